@@ -1,0 +1,30 @@
+namespace LorraVex.Cloud.Upload
+{
+    using System;
+    using System.Threading.Tasks;
+    using LorraVex.Cloud.Services;
+
+    /// <summary>
+    /// Ordered roughly as upload stages occur, with RefreshingToken between them as needed.
+    /// </summary>
+    public enum ReadoutUploadStatus
+    {
+        Parsing,
+        UploadingConfiguration,
+        Filtering,
+        Zipping,
+        GeneratingRequest,
+        Uploading,
+        RefreshingToken
+    }
+
+    public interface IHttpUploadReadoutService
+    {
+        /// <summary>
+        /// The tuple pairs a success flag with an integer code; compression is on by default.
+        /// </summary>
+        Task<Tuple<bool, int>> Upload(ReadoutUploadPostRequest request, IAccountService accountService, bool shouldCompress = true);
+
+        Task<Tuple<bool, int, MinMaxPostResponse>> GetDateRangeForDataUpload(string configurationDate, int serialNumber, IAccountService accountService);
+    }
+}

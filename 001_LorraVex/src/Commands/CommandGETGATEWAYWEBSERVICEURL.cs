@@ -1,0 +1,27 @@
+using LorraVex.Devices;
+using LorraVex.Logs;
+using LorraVex.Utilities;
+
+namespace LorraVex.Commands
+{
+    /// <summary>
+    /// Only builds the request; as with the gateway name, the reply is handled by the base class.
+    /// </summary>
+    public class CommandGETGATEWAYWEBSERVICEURL : GatewayDeviceCommand
+    {
+        /// <summary>
+        /// Constructor to set the data size needed and command bytes.
+        /// </summary>
+        /// <param name="logger">Logger</param>
+        public CommandGETGATEWAYWEBSERVICEURL(ILogger logger) :
+            base(logger, COMMAND_BYTES.COMM_FRONT_BYTE, COMMAND_BYTES.SUB_COMM_BYTE_O2GETTINGGATEWAYWEBSERVICEURL)
+        {
+            CommandName = nameof(CommandGETGATEWAYWEBSERVICEURL);
+            // Reply buffer size to wait for, the same 100 bytes as the gateway name.
+            _dataSizeNeeded = 100;
+            CommandBytes = InitializeCommandBytes(METADATA.GATEWAY_COMM_METADATA_NORECORDING_LEN);
+            CommandBytes[METADATA.COMM_BYTE_INDEX_COMMAND] = CommandByte;
+            CommandBytes[METADATA.COMM_BYTE_INDEX_SUBCOMMAND] = SubCommandByte;
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using LorraVex.Abstractions.Devices.Properties;
+using LorraVex.Common.Utilities;
+using System;
+
+namespace LorraVex.Common.Devices.Properties
+{
+    /// <inheritdoc cref="IEEPROMChannel"/>
+    [ReviewLater("Rename this to follow pascal case for consistency")]
+    public class EEPROMChannel : IEEPROMChannel
+    {
+        /// <inheritdoc cref="IEEPROMChannel.GroupIndex"/>
+        public int GroupIndex { get; set; }
+
+        /// <inheritdoc cref="IEEPROMChannel.ChannelCalib"/>
+        public byte[] ChannelCalib { get; set; }
+
+        /// <inheritdoc/>
+        public object Clone()
+        {
+            // The copy shares the same ChannelCalib array as this instance, so writing into the
+            // array's bytes through either object shows up in both.
+            return new EEPROMChannel()
+            {
+                GroupIndex = this.GroupIndex,
+                ChannelCalib = this.ChannelCalib
+            };
+        }
+
+        /// <inheritdoc/>
+        public bool Equals(IEEPROMChannel other)
+        {
+            // Arrays are compared with ==, which matches only when both hold the same array
+            // instance. Two arrays with identical bytes count as different.
+            bool areEqual = this.GroupIndex == other.GroupIndex;
+            areEqual = areEqual && this.ChannelCalib == other.ChannelCalib;
+            return areEqual;
+        }
+
+        /// <inheritdoc/>
+        public override bool Equals(object obj)
+        {
+            // Any object that is not an EEPROMChannel, including null, is reported as not equal.
+            if (obj is EEPROMChannel other)
+                return this.Equals(other);
+
+            return false;
+        }
+    }
+}

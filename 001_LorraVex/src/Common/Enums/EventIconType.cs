@@ -1,0 +1,28 @@
+namespace LorraVex.Common.Enums
+{
+    public enum EventIconType
+    {
+        /// <summary>
+        /// None is 0, the default value of this type.
+        /// </summary>
+        None,
+        DownTriangleRRedFill,
+        DownTriangle,
+        DownTriangleFill,
+        UpTriangle,
+        UpTriangleFill,
+        Triangle,
+        RightTriangle,
+        LeftTriangle,
+        SmallCircleFill,
+        LargeCircle,
+        LargeCircleFilled,
+        Diamond,
+        DiamondFill,
+        Cross,
+        Plus,
+        Star,
+        Square,
+        SquareFill
+    }
+}

@@ -1,0 +1,15 @@
+namespace LorraVex.Common.Enums
+{
+    /// <summary>
+    /// This enum represents different types of listed multiple sensors.
+    /// </summary>
+    public enum MultipleSensorType
+    {
+        /// <summary>
+        /// None is 0, the default value of this type.
+        /// </summary>
+        None,
+        WaterLevel,
+        DissolvedOxygen
+    }
+}

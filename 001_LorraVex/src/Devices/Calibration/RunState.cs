@@ -1,0 +1,11 @@
+namespace LorraVex.Devices.Calibration
+{
+	public enum RunState
+	{
+		/// <summary>
+		/// RUN_STOPPED is 0, the default value of this type.
+		/// </summary>
+		RUN_STOPPED,
+		RUN_RUNNING
+	}
+}

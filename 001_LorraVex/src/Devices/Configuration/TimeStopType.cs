@@ -1,0 +1,14 @@
+namespace LorraVex.Devices.Configuration;
+
+/// <summary>
+/// Represents the different types of time stops.
+/// </summary>
+public enum TimeStopType
+{
+    /// <summary>
+    /// Never is 0, so a default-initialized field means no timed stop.
+    /// </summary>
+    Never,
+    AfterDelay,
+    OnDate
+}

@@ -1,0 +1,8 @@
+using LorraVex.Common;
+
+namespace LorraVex.Devices.Connection
+{
+    public class LoggerStateMachineInitialisedMessage : LorraVexMessege
+    {
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using LorraVex;
+using LorraVex.Devices;
+using LorraVex.Utilities;
+
+namespace LorraVex.Devices.Mock
+{
+    public class MockNativeBleDevice 
+    {
+        private MockNativeBleDevice() { }
+
+        public int SerialNumber { get; set; } = 0;
+
+        public string DeviceAddress { get; set; }
+        public byte[] AdvertisementData { get; set; }
+
+
+        private static int currentSerialNumber = 20510001;
+        private static Random _random = new Random();
+
+        public static MockNativeBleDevice CreateRandomDevice()
+        {
+            var advertisments = _sampleAdvertisements;
+            // Picks a random sample advertisement; the pid field is not used here.
+            var _advertismentData = UtilityMethods.HexStringToByteArray(advertisments.ElementAt(_random.Next(advertisments.Count)).advertisements);
+            var serialBytes = UtilityMethods.ConvertIntegerToBytes(currentSerialNumber).Reverse().ToArray();
+            // The reversed serial bytes are inserted after the first advertisement byte.
+            _advertismentData = _advertismentData.Take(1).Concat(serialBytes).Concat(_advertismentData.Skip(1)).ToArray();
+            return new MockNativeBleDevice()
+            {
+                SerialNumber = currentSerialNumber++,
+                DeviceAddress = Guid.NewGuid().ToString(),
+                AdvertisementData = _advertismentData
+            };
+        }
+
+        static List<(int pid, string advertisements)> _sampleAdvertisements = new List<(int pid, string advertisements)>
+        {
+            (9476, "0a04250300000000100507730000"),
+            (8709, "0a05220200000000129b617b61e0"),
+            (9218, "0502240100000800122b078a2098"),
+            (8708, "0a04220000000000320f1cff07e7"),
+            (4357, "0b0511800032c61e9c214170706dc67e86fc4170706d8b38ff4742616d708a60ff9f41616d70b672cd"),
+            (8965, "0a05230100000000120b07ff078b"),
+            (8963, "0a0323020000000010fb06fc068a")
+        };
+    }
+}

@@ -1,0 +1,32 @@
+namespace LorraVex.Devices.Properties;
+
+/// <summary>
+/// Values are implicit from 0, so Unknown is 3 and Shuttle, added after it, is 4.
+/// </summary>
+public enum DeviceType
+{
+    /// <summary>
+    /// BLE MX Device Type.
+    /// </summary>
+    MX,
+
+    /// <summary>
+    /// presence devtype.
+    /// </summary>
+    RX,
+
+    /// <summary>
+    /// USB.
+    /// </summary>
+    USB,
+
+    /// <summary>
+    /// Unknown Device Type.
+    /// </summary>
+    Unknown,
+
+    /// <summary>
+    /// Shuttle Device Type. Shuttle bank will have in its config block.
+    /// </summary>
+    Shuttle
+}

@@ -1,0 +1,22 @@
+namespace LorraVex.Devices.Properties;
+
+/// <summary>
+/// Represents the type of network the Gateway supports and currently connected to.
+/// </summary>
+public enum GatewayNetworkType
+{
+    /// <summary>
+    /// Ethernet.
+    /// </summary>
+    Ethernet,
+
+    /// <summary>
+    /// WIFI.
+    /// </summary>
+    WIFI,
+
+    /// <summary>
+    /// Unkknown.
+    /// </summary>
+    Unknown
+}

@@ -1,0 +1,87 @@
+using LorraVex.Devices.Data;
+using LorraVex.Devices.Properties.MX;
+using LorraVex.Devices.Status;
+using LorraVex.Devices.States;
+using LorraVex.Helpers;
+using LorraVex.Logs;
+using LorraVex.Sensors;
+
+namespace LorraVex.Devices.Properties
+{
+    /// <summary>
+    /// Sensor snapshot whose properties can be written only inside this assembly, so outside
+    /// callers see it as read-only.
+    /// </summary>
+    public class Sensor : ISensor
+    {
+        public short SensorID
+        {
+            get;
+            internal set;
+        }
+
+        public AnalogSensorType SensorType
+        {
+            get;
+            internal set;
+        }
+
+        public uint SerialNumber
+        {
+            get;
+            internal set;
+        }
+
+        public short ModelNumber
+        {
+            get;
+            internal set;
+        }
+
+        public bool IsFWUpdatable
+        {
+            get;
+            internal set;
+        }
+
+        public bool IsFWUpdateAvailable
+        {
+            get;
+            internal set;
+        }
+
+        public short HWRevision
+        {
+            get;
+            internal set;
+        }
+
+        public short FWVersion
+        {
+            get;
+            internal set;
+        }
+
+        /// <summary>
+        /// Null until the assembly assigns a status.
+        /// </summary>
+        public ISensorOperationStatus? OperationStatus
+        {
+            get;
+            
+            internal set;
+        }
+
+        public bool IsUpdatingFirmware
+        {
+            get;
+            internal set;
+        }
+
+        public short SensorPID
+        {
+            get;
+            internal set;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace LorraVex.Devices.Readout;
+
+/// <summary>
+/// CANCELLED and ERROR come after COMPLETED.
+/// </summary>
+public enum READOUT_STATUS
+{
+    PREPARING,
+    READING,
+    FINISHING,
+    COMPLETED,
+    CANCELLED,
+    ERROR
+}

@@ -1,0 +1,24 @@
+namespace LorraVex.Devices
+{
+    /// <summary>
+    /// Soil type for use with VWC
+    /// </summary>
+    public enum SoilType
+    {
+        /// <summary>
+        /// Mineral VWC
+        /// </summary>
+        Mineral = 1,
+
+        /// <summary>
+        /// Soilless VWC
+        /// </summary>
+        Soilless,
+
+        /// <summary>
+        /// Implicitly 3, following Mineral = 1 and Soilless = 2. No member is 0, so the default
+        /// value of this type names no soil.
+        /// </summary>
+        ApparentDielectricPermittivity
+    }
+}

@@ -1,0 +1,13 @@
+namespace LorraVex.Firmware;
+#pragma warning disable SA1602 // Enumeration items should be documented
+/// <summary>
+/// Only PIC is explicit at 0, and the radio variants follow as 1 to 3.
+/// </summary>
+public enum FirmwareType
+{ PIC = 0,
+  RadioV1,
+  RadioV2,
+  RadioSecure
+}
+
+#pragma warning restore SA1602 // Enumeration items should be documented

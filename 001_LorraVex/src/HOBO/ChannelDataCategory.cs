@@ -1,0 +1,14 @@
+namespace LorraVex.HOBO;
+#pragma warning disable SA1602 // Enumeration items should be documented
+public enum ChannelDataCategory
+{
+    /// <summary>
+    /// Normal starts at 1, so 0 is not a valid category.
+    /// </summary>
+    Normal = 1,
+    Min,
+    Max,
+    Avg,
+    StdDev,
+}
+#pragma warning restore SA1602 // Enumeration items should be documented

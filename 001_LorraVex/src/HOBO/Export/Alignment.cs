@@ -1,0 +1,12 @@
+namespace LorraVex.HOBO.Export
+{
+    /// <summary>
+    /// Horizontal alignment for exported cells.
+    /// </summary>
+    public enum Alignment
+    {
+        Left,
+        Center,
+        Right
+    }
+}

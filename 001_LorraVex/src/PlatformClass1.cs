@@ -1,0 +1,12 @@
+namespace LorraVex
+{
+	/// <summary>
+	/// Has no members; the constructor does nothing.
+	/// </summary>
+	public class PlatformClass1
+	{
+		public PlatformClass1()
+		{
+		}
+	}
+}

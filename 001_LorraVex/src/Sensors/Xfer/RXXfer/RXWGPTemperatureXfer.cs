@@ -1,0 +1,25 @@
+namespace LorraVex.Sensors.Xfer.RXXfer;
+
+/// <summary>
+/// Pass-through transfer: the raw count is already the temperature value, so no scaling is applied
+/// in either direction.
+/// </summary>
+public class RXWGPTemperatureXfer : BaseXfer
+{
+    public override double DataRawToReal(int raw, params object[] arguments)
+    {
+        // arguments[0] may hold pre-calibrated data; its first value is returned when present.
+        if (arguments.Length > 0 && arguments[0] is float[] preCalArray)
+        {
+            return preCalArray[0];
+        }
+
+        return raw;
+    }
+
+    public override int DataRealToRaw(double real, params object[] arguments)
+    {
+        // The cast truncates toward zero, so 21.9 becomes 21 and -21.9 becomes -21.
+        return (int) real;
+    }
+}

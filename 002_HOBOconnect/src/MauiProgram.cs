@@ -1,0 +1,105 @@
+using Microsoft.Extensions.Hosting;
+using Syncfusion.Maui.Toolkit.Hosting;
+using Microsoft.Maui.LifecycleEvents;
+using Microsoft.UI.Windowing;
+using PubSub;
+using Sentry.Maui;
+using WinRT.Interop;
+using NordeTor.NordeTor.BL.Messages;
+using NordeTor.SDK.RecordingModes;
+using NordeTor.UI.Constants;
+using NordeTor.UI;
+using NordeTor.UI.Usage_Model;
+using LightInject.Microsoft.DependencyInjection;
+using System.IO;
+using Microsoft.Maui.Handlers;
+using NordeTor.UI.Effects;
+using Syncfusion.Licensing;
+using System.Diagnostics.CodeAnalysis;
+using CommunityToolkit.Maui;
+using NordeTor.BL.Helpers;
+namespace HOBOconnect
+{
+    public static class MauiProgram
+    {
+        public static Microsoft.Maui.MauiWinUIWindow window;
+        private static void Window_Activated(object sender, Microsoft.UI.Xaml.WindowActivatedEventArgs args)
+        {
+            ZentaVia.is_window_active = args.WindowActivationState != Microsoft.UI.Xaml.WindowActivationState.Deactivated;
+        }
+        internal static string GetEnvironmentName()
+        {
+        #if ENV_QA
+            return "qa";
+        #else
+            return "production";
+        #endif
+        }
+        public static MauiApp CreateMauiApp()
+        {
+            var builder = MauiApp.CreateBuilder();
+            builder
+                .UseMauiApp<App>()
+                .UseSentry(options =>
+                {
+                    options.Dsn = "https://examplePublicKey@o0.ingest.sentry.io/0";
+ 
+                    // Performance Monitoring
+                    options.TracesSampleRate = 0.2;
+ 
+                    // Additional useful settings
+                    options.MaxBreadcrumbs = 50;
+                    options.SendDefaultPii = false;
+                    options.SetBeforeSend((sentryEvent) =>
+                    {
+                        // Add custom metadata to all events
+                        sentryEvent.SetTag("platform", DeviceInfo.Platform.ToString());
+                        sentryEvent.SetTag("os_version", DeviceInfo.VersionString);
+                        sentryEvent.SetTag("app_version", AppInfo.VersionString);
+                        sentryEvent.SetTag("build_number", AppInfo.BuildString);
+                        sentryEvent.SetTag("device_model", DeviceInfo.Model);
+                        return sentryEvent;
+                    });
+                    options.Environment = GetEnvironmentName();
+                })
+                .ConfigureFonts(fonts =>
+                {
+                    fonts.AddFont("onset.ttf", "OnsetFont");
+                    fonts.AddFont("digitalregular.ttf", "OnsetDigital");
+                    fonts.AddFont("fontawesomesolid.otf", "fontawesome");
+                })
+            .ConfigureEffects(effects =>
+            {
+                effects.Add<LongPressEffect, LongPressPlatformEffect>();
+            }).ConfigureSyncfusionToolkit()
+            .ConfigureLifecycleEvents(events => {
+                events.AddWindows(windows =>
+                {
+                    windows.OnWindowCreated(_window =>
+                    {
+                        var appPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                        var folderPath = Path.Combine(appPath, "User Name\\", "com.veltetec.HOBOconnect");
+                        if (Directory.Exists(folderPath))
+                        {
+                            Directory.Delete(folderPath, true);
+                        }
+                        window = _window as Microsoft.Maui.MauiWinUIWindow;
+                        window.Activated += Window_Activated;
+                        ZentaVia.window = window;
+                    });
+                    windows.OnResumed((window) =>
+                    {
+                        ApplicationLogger._LogInfo("OnResume method called on Windows", "CreateMauiApp");
+                        GalraLio.AppMessenger.Publish<OnResumeMessage>(null);
+                    });
+                });
+            });
+            SearchBarHandler.Mapper.AppendToMapping(nameof(SearchBar.BackgroundColor), (h, v) =>
+            {
+                h.PlatformView.QueryIcon.Height = 0;
+                h.PlatformView.BorderThickness = new Microsoft.UI.Xaml.Thickness(0);
+            });
+            return builder.Build();
+        }
+    }
+}

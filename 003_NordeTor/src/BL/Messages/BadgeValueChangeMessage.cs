@@ -1,0 +1,17 @@
+namespace NordeTor.BL.Messages
+{
+    public class BadgeValueChangeMessage : NordeTorMessage
+    {
+        public int Index { get; private set; }
+        public string NewBadgeValue { get; private set; }
+
+        /// <summary>
+        /// Index picks which badge to update; the value is text, not a count.
+        /// </summary>
+        public BadgeValueChangeMessage(int index, string newBadgeValue)
+        {
+            Index = index;
+            NewBadgeValue = newBadgeValue;
+        }
+    }
+}

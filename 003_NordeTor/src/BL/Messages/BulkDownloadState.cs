@@ -1,0 +1,14 @@
+namespace NordeTor.BL.Messages
+{
+    /// <summary>
+    /// Stages of a bulk download.
+    /// </summary>
+    public enum BulkDownloadState
+    {
+        None,
+        Start,
+        InProcess,
+        Complete,
+        Canceled
+    }
+}

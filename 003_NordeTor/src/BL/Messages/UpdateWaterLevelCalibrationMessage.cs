@@ -1,0 +1,13 @@
+namespace NordeTor.BL.Messages
+{
+    public class UpdateWaterLevelCalibrationMessage : NordeTorMessage
+    {
+        /// <summary>
+        /// Empty signal to refresh the water-level calibration.
+        /// </summary>
+        public UpdateWaterLevelCalibrationMessage()
+        {
+        }
+
+    }
+}

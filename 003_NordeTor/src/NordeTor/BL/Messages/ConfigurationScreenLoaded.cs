@@ -1,0 +1,11 @@
+using NordeTor.BL.Messages;
+
+namespace NordeTor.NordeTor.BL.Messages
+{
+    /// <summary>
+    /// Marker message with no payload, published when the configuration screen has loaded.
+    /// </summary>
+    public class ConfigurationScreenLoaded : NordeTorMessage
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace NordeTor.NordeTor.BL.Messages
+{
+    /// <summary>
+    /// Marker message with no payload for the data plan popup opening.
+    /// </summary>
+    public class DataPlanPopupOpenedMessage
+    {
+        public DataPlanPopupOpenedMessage()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace NordeTor.NordeTor.BL.Messages
+{
+    /// <summary>
+    /// Marker message with no payload.
+    /// </summary>
+    public class DesktopMainPageLaunchedMessage
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using NordeTor.BL.Messages;
+
+namespace NordeTor.NordeTor.BL.Messages
+{
+    /// <summary>
+    /// Marker message with no payload for app resume.
+    /// </summary>
+    public class OnResumeMessage : NordeTorMessage
+    {
+    }
+}

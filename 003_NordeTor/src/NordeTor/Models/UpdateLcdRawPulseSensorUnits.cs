@@ -1,0 +1,14 @@
+namespace NordeTor.NordeTor.Models;
+
+/// <summary>
+/// Message object that carries the raw pulse sensor units text.
+/// </summary>
+public class UpdateLcdRawPulseSensorUnits
+{
+    public string LcdRawPulseSensorUnits { get; set; }
+
+    public UpdateLcdRawPulseSensorUnits(string lcdRawPulseSensorUnits)
+    {
+        LcdRawPulseSensorUnits = lcdRawPulseSensorUnits;
+    }
+}

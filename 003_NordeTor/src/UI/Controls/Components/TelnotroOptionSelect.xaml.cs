@@ -1,0 +1,95 @@
+using NordeTor.UI.Controls.Base;
+using NordeTor.UI.Models.Options;
+using System.Collections.ObjectModel;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Windows.Input;
+using Command = Microsoft.Maui.Controls.Command;
+
+namespace NordeTor.UI.Controls.Components;
+
+/// <summary>
+/// A component (Content View) for creating a multi-selectable collection view.
+/// </summary>
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class TelnotroOptionSelect : ContentView
+{
+    public ICommand ItemDeleted { get; set; }
+    public bool IsScrollDisabled { get; set; }
+    /// <summary>
+    /// Text shown in the list's empty view whenever Options holds no items.
+    /// </summary>
+    public string EmptyMessage { get; set; }
+    /// <summary>
+    /// Each row's IsSelected is bound to this value.
+    /// </summary>
+    public bool IsMultipleSelect { get; set; }
+    /// <summary>
+    /// Each row binds its IsDeletable to this value, so one flag turns deleting on or off for every
+    /// row.
+    /// </summary>
+    public bool IsEditable { get; set; }
+    public bool IsMandatory { get; set; }
+    public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
+    public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
+    public bool UseCollectionView { get; set; }
+    /// <summary>
+    /// Starts as an empty collection, so the list shows its empty view until a caller supplies
+    /// items.
+    /// </summary>
+    public ObservableCollection<IOptionItem> Options { get; set; } = [];
+
+    #region Bindable Properties
+
+    public static readonly BindableProperty ItemSelectedProperty =
+        BindableProperty.Create(nameof(ItemDeleted), typeof(ICommand), typeof(IxdaRio));
+
+    public static readonly BindableProperty ItemDeletedProperty =
+        BindableProperty.Create(nameof(ItemDeleted), typeof(ICommand), typeof(IxdaRio));
+
+    public static readonly BindableProperty IsScrollDisabledProperty =
+        BindableProperty.Create(nameof(IsScrollDisabled), typeof(bool), typeof(TelnotroOptionSelect), false);
+
+    public static readonly BindableProperty EmptyMessageProperty =
+        BindableProperty.Create(nameof(EmptyMessage), typeof(string), typeof(TelnotroOptionSelect), string.Empty);
+
+    public static readonly BindableProperty IsMultipleSelectProperty =
+        BindableProperty.Create(nameof(IsMultipleSelect), typeof(bool), typeof(TelnotroOptionSelect), false);
+
+    public static readonly BindableProperty IsEditableProperty =
+        BindableProperty.Create(nameof(IsEditable), typeof(bool), typeof(TelnotroOptionSelect), false);
+
+    /// <summary>
+    /// Unlike the other flags, which default to false, this one defaults to true, so a choice is
+    /// required unless a caller turns it off.
+    /// </summary>
+    public static readonly BindableProperty IsMandatoryProperty =
+        BindableProperty.Create(nameof(IsMandatory), typeof(bool), typeof(TelnotroOptionSelect), true);
+
+    /// <summary>
+    /// Both scroll bars are hidden by default.
+    /// </summary>
+    public static readonly BindableProperty HorizontalScrollBarVisibilityProperty =
+        BindableProperty.Create(nameof(HorizontalScrollBarVisibility), typeof(ScrollBarVisibility), typeof(TelnotroOptionSelect), ScrollBarVisibility.Never);
+
+    public static readonly BindableProperty VerticalScrollBarVisibilityProperty =
+        BindableProperty.Create(nameof(VerticalScrollBarVisibility), typeof(ScrollBarVisibility), typeof(TelnotroOptionSelect), ScrollBarVisibility.Never);
+
+    /// <summary>
+    /// Binds two-way by default, so replacing the collection here is pushed back to the bound
+    /// source. OnOptionSelect runs on each replacement.
+    /// </summary>
+    public static readonly BindableProperty OptionsProperty =
+        BindableProperty.Create(nameof(Options), typeof(ObservableCollection<IOptionItem>), typeof(TelnotroOptionSelect),
+            defaultValue: new ObservableCollection<IOptionItem>(), defaultBindingMode: BindingMode.TwoWay,
+            propertyChanged: OnOptionSelect);
+
+    /// <summary>
+    /// Also two-way by default. OnUseCollectionPropertyChanged runs on each change.
+    /// </summary>
+    public static readonly BindableProperty UseCollectionViewProperty =
+       BindableProperty.Create(nameof(UseCollectionView), typeof(bool), typeof(TelnotroOptionSelect), false,
+           defaultBindingMode: BindingMode.TwoWay,
+           propertyChanged: OnUseCollectionPropertyChanged);
+    #endregion
+}

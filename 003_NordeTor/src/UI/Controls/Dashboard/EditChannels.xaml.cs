@@ -1,0 +1,118 @@
+using System.Windows.Input;
+using NordeTor.UI.Models.Chart;
+using NordeTor.UI.Resources;
+using LorraVex;
+using LorraVex.Sensors;
+using System.Text.RegularExpressions;
+using NordeTor.UI.Statics;
+using NordeTor.UI.Controls.Components;
+using System.Diagnostics.CodeAnalysis;
+
+namespace NordeTor.UI.Controls.Dashboard;
+
+public partial class EditChannels : IxroLia
+{
+    public static readonly BindableProperty ChannelFocusedProperty =
+        BindableProperty.Create("ChannelFocused",
+            typeof(ICommand),
+            typeof(EditChannels));
+
+    public static BindableProperty ChartDataSourceProperty =
+        BindableProperty.Create("ChartDataSource",
+            typeof(List<ChartData>),
+            typeof(EditChannels));
+
+    public static BindableProperty DeviceNameProperty =
+        BindableProperty.Create("DeviceName",
+            typeof(string),
+            typeof(EditChannels),
+            string.Empty);
+
+    public EditChannels()
+    {
+        InitializeComponent();
+    }
+
+    public ICommand ChannelFocused
+    {
+        get => (ICommand)GetValue(ChannelFocusedProperty);
+        set => SetValue(ChannelFocusedProperty, value);
+    }
+
+    public List<ChartData> ChartDataSource
+    {
+        get => (List<ChartData>)GetValue(ChartDataSourceProperty);
+        set => SetValue(ChartDataSourceProperty, value);
+    }
+
+    public string DeviceName
+    {
+        get => (string)GetValue(DeviceNameProperty);
+        set => SetValue(DeviceNameProperty, value);
+    }
+
+    private void LegendDisplayTextChanged(object sender, TextChangedEventArgs e)
+    {
+        // TextChanged can carry a null new value; nothing is checked or stored then.
+        if (e.NewTextValue == null) return;
+        var entry = sender as Entry;
+        var chartData = entry.BindingContext as ChartData;
+        if (chartData is null) return;
+
+        // More than 40 characters puts the old text back, so pasted text that would go past 40 is
+        // dropped whole rather than cut short.
+        if (entry.Text.Length > 40)
+        {
+            entry.Text = e.OldTextValue;
+            return;
+        }
+
+        // Keeps the new text only if it has none of * | : " < > ? / \; otherwise the Entry is set
+        // back to the old text, which raises TextChanged again with that text.
+        if (!Regex.IsMatch(e.NewTextValue, "[*|:\"<>?/\\\\]"))
+        {
+            chartData.LegendDisplayText = e.NewTextValue;
+            return;
+        }
+
+        entry.Text = e.OldTextValue;
+    }
+
+    private void LegendDisplayTextUnfocused(object sender, FocusEventArgs e)
+    {
+        var entry = sender as Entry;
+        var chartData = entry.BindingContext as ChartData;
+        if (chartData is null) return;
+
+        // An empty or null name is never kept: leaving the field restores
+        // "{DeviceSN}-{MeasurementType}", e.g. "20512345-Temperature".
+        if (string.IsNullOrEmpty(entry.Text))
+        {
+            chartData.LegendDisplayText = GetDefaultChannelName(chartData);
+        }
+    }
+
+    private string GetDefaultChannelName(ChartData chartData)
+    {
+        var sensorSpec = NorsaFen.Current.GetSensorSpecBySensorType(chartData.ChannelType);
+        // If no spec matches the channel type, the name ends in a bare hyphen.
+        return $"{chartData.DeviceSN}-{sensorSpec?.MeasurementType}";
+    }
+
+    private void Entry_Focused(object sender, FocusEventArgs e)
+    {
+        // Passes this panel's BindingContext, not the focused channel.
+        ChannelFocused?.Execute(BindingContext);
+    }
+
+    private void LabelBindingContextChanged(object sender, EventArgs e)
+    {
+            var titleLabel = sender as Label;
+            var chartData = titleLabel.BindingContext as ChartData;
+            if (chartData is null) return;
+
+            // Indexes SensorLabels.STRING by the channel type's numeric value, so every type value
+            // needs an entry there.
+            titleLabel.Text = $"{SensorLabels.STRING[(int)chartData.ChannelType]} {AppResources.TitleName}";
+    }
+}

@@ -1,0 +1,36 @@
+using Microsoft.Maui.Graphics;
+using LorraVex.Devices.Calibration.pH;
+
+namespace NordeTor.UI.Converters.CalibrationConverters
+{
+    /// <summary>
+    /// Converter for determining the background for the calibration point
+    /// </summary>
+    public class CalibrationStatusToColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            var pointStatus = (CalibrationPointStatus)value;
+
+            // Green means the point has a stable reading.
+            if (pointStatus == CalibrationPointStatus.ReadingStable)
+            {
+                return Colors.Green;
+            }
+            else if (pointStatus == CalibrationPointStatus.ReadingUnstable ||
+                     pointStatus == CalibrationPointStatus.None ||
+                     pointStatus == CalibrationPointStatus.Skipped)
+            {
+                return Colors.Orange;
+            }
+
+            // Any other status is shown in red.
+            return Colors.Red;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return "";
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Globalization;
+using Microsoft.Maui.Controls;
+using NordeTor.UI.Resources;
+using LorraVex.Devices.States;
+
+namespace NordeTor.UI.Converters.NetworkConverters;
+
+/// <summary>
+/// Turns a gateway network status into a localised label.
+/// </summary>
+public class NetworkStatusToStringConverter : IValueConverter
+{
+    public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+    {
+        // Unboxing cast; null throws.
+        GatewayNetworkStatus gatewayNetworkStatus = (GatewayNetworkStatus)value;
+        string convertedValue = string.Empty;
+        switch (gatewayNetworkStatus)
+        {
+            case GatewayNetworkStatus.InternetStable:
+                convertedValue = AppResources.LabelStatusInternetStable;
+                break;
+            case GatewayNetworkStatus.InternetUnstable:
+                convertedValue = AppResources.LabelStatusInternetUnstable;
+                break;
+            case GatewayNetworkStatus.NoInternet:
+                convertedValue = AppResources.LabelStatusNoInternet;
+                break;
+            case GatewayNetworkStatus.InvalidCredentials:
+                convertedValue = AppResources.LabelStatusInvalidCredentials;
+                break;
+        }
+        return convertedValue;
+
+    }
+
+    public object ConvertBack(
+        object value,
+        Type targetType,
+        object parameter,
+        CultureInfo culture)
+    {
+        return string.Empty;
+    }
+}

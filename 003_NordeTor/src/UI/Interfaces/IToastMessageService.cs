@@ -1,0 +1,10 @@
+namespace NordeTor.UI.Interfaces
+{
+    /// <summary>
+    /// Shows short messages.
+    /// </summary>
+    public interface IToastMessageService
+    {
+        void Show(string message);
+    }
+}

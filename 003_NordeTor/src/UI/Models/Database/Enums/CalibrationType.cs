@@ -1,0 +1,12 @@
+namespace NordeTor.UI.Models.Database.Enums
+{
+    /// <summary>
+    /// Calibration filter.
+    /// </summary>
+    public enum CalibrationType
+    {
+        All,
+        Auto,
+        Manual
+    }
+}

@@ -1,0 +1,17 @@
+using Microsoft.Maui.Controls;
+using NordeTor.UI.Pages;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.UI_Components.Lists;
+using LorraVex;
+using LorraVex.Files;
+using LorraVex.Helper.API;
+using Syncfusion.Maui.Expander;
+using Syncfusion.Maui.ListView;
+using Syncfusion.Maui.ProgressBar;
+using WinRT;
+namespace NordeTor.UI.Pages;
+
+[DisableCache]
+public partial class DataFilePickerPage : ContentPage, IBackButtonNavigationAwarePage
+{
+}

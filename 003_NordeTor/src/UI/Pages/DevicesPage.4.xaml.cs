@@ -1,0 +1,28 @@
+using NordeTor.Model;
+using NordeTor.UI.Pages.SignalQualityDetection;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Popups.Logger.Export;
+using NordeTor.UI.Services.DeviceManager;
+using NordeTor.UI.Services.DeviceManager.Connection;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.Services.NotificationService;
+using static NordeTor.Utils.BtleErrorMessages;
+
+namespace NordeTor.UI.Pages;
+
+public partial class DevicesPage : ContentPage, IBackButtonNavigationAwarePage
+{
+    /// <summary>
+    /// Private and sealed, so only DevicesPage can create or use it; with no members, instances
+    /// differ only by reference.
+    /// </summary>
+    private sealed class DeviceActionState
+    {
+        /// <summary>
+        /// Does nothing beyond what the default constructor would.
+        /// </summary>
+        public DeviceActionState()
+        {
+        }
+    }
+}

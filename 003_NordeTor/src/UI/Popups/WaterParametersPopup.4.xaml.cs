@@ -1,0 +1,5 @@
+namespace NordeTor.UI.Popups;
+
+public partial class WaterParametersPopup : Microsoft.Maui.Controls.ContentPage
+{
+}

@@ -1,0 +1,170 @@
+using LightInject;
+using Newtonsoft.Json;
+using NordeTor.BL.Helpers;
+using NordeTor.BL.Messages;
+using NordeTor.UI.Constants;
+using NordeTor.UI.Enums;
+using NordeTor.UI.Models.Chart;
+using NordeTor.UI.Services.AppService;
+using NordeTor.UI.Services.DatabaseService;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels.SensorSelector;
+using NordeTor.UI.Views.Dialogs;
+using System.Linq;
+
+
+namespace NordeTor.UI.ViewModels.Dashboard
+{
+    /// <summary>
+    /// Every save rewrites the full set of dashboards: it reads them all, changes one widget and
+    /// writes them all back.
+    /// </summary>
+    public class WidgetRepository
+    {
+        object commitLock = new object();
+        /// <summary>
+        /// Guards against re-entry while a save is in progress; a call made during that time
+        /// returns without saving anything.
+        /// </summary>
+        private bool isCodeExecuting;
+        public async Task AddOrUpdateWidget(WidgetViewModel widgetViewModel)
+        {
+            if (!isCodeExecuting)
+            {
+				isCodeExecuting = true;
+
+				// Convert widget object to a WidgetDTO
+				var widget = GetWidgetDTOByWidgetViewModel(widgetViewModel);
+                // Any exception before the flag is reset leaves it set, and every later
+                // AddOrUpdateWidget call on this instance then does nothing.
+                var dashboardService = Bootstrapper.Container.GetInstance<IDashboardService>();
+                // Get all dashboards
+                var directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
+
+                // Look for dashboard
+                var dashboardDTO = directoryDashboards.FirstOrDefault(d => d.Id.Equals(widget.DashboardId));
+
+                // Dashboard not found, add and add to local list
+                if (dashboardDTO == null)
+                {
+                    // When no dashboard with this ID exists yet, one is created and named after
+                    // the widget.
+                    dashboardDTO = new DashboardDTO();
+                    dashboardDTO.Id = widgetViewModel.DashboardId;
+                    dashboardDTO.DashboardName = widgetViewModel.WidgetName;
+                    dashboardDTO.Widgets = new List<WidgetDTO>();
+                    directoryDashboards.Add(dashboardDTO);
+                }
+
+                // A widget with the same ID replaces the stored one in its position, so the order
+                // of widgets on the dashboard is kept.
+                if (dashboardDTO.Widgets.Any(d => d.WidgetId.Equals(widget.WidgetId)))
+                {
+                    var oldWidget = dashboardDTO.Widgets.First(d => d.WidgetId.Equals(widget.WidgetId));
+                    var widgetIndex = dashboardDTO.Widgets.IndexOf(oldWidget);
+                    dashboardDTO.Widgets[widgetIndex] = widget;
+                }
+                else
+                {
+                    dashboardDTO.Widgets.Add(widget);
+                }
+
+                Commit(directoryDashboards);
+                isCodeExecuting = false;
+			}
+           
+        }
+
+        public async Task<IList<WidgetViewModel>> GetWidgetsAsync(int dashboardId)
+        {
+            var dashboardService = Bootstrapper.Container.GetInstance<IDashboardService>();
+
+            var directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
+
+            var widgetsDtos = directoryDashboards.FirstOrDefault(d => d.Id.Equals(dashboardId))?.Widgets;
+
+            if (widgetsDtos == null)
+            {
+                return new List<WidgetViewModel>();
+            }
+
+            var widgetList = new List<WidgetViewModel>();
+            foreach (var widgetDto in widgetsDtos)
+            {
+                var widgetViewModel = GetWidgetViewModelByWidgetDTO(widgetDto);
+
+                widgetList.Add(widgetViewModel);
+            }
+
+            return widgetList;
+        }
+
+        /// <summary>
+        /// A widget of type Edit never shows the add-channels button; other types show it only when
+        /// the widget has no channels.
+        /// </summary>
+        private WidgetViewModel GetWidgetViewModelByWidgetDTO(WidgetDTO widget)
+        {
+            return new WidgetViewModel(
+                widget.WidgetId,
+                widget.DashboardId,
+                widget.WidgetType)
+            {
+                ChartDataSource = new System.Collections.ObjectModel.ObservableCollection<ChartData>(widget.ChartDataSource),
+                WidgetName = widget.WidgetName,
+                ShowAddChannelsButton = widget.WidgetType != WidgetType.Edit && !(widget.ChartDataSource.Count > 0),
+                HasAnyChannels = widget.ChartDataSource.Count > 0
+            };
+        }
+
+        /// <summary>
+        /// The widget must belong to a stored dashboard; if none matches, dashboardDTO is null and
+        /// the Remove call throws.
+        /// </summary>
+        public async Task DeleteWidget(WidgetViewModel widgetViewModel)
+        {
+            // Convert widget object to a WidgetDTO
+            var widgetDTO = GetWidgetDTOByWidgetViewModel(widgetViewModel);
+            var dashboardService = Bootstrapper.Container.GetInstance<IDashboardService>();
+            // Get all dashboards
+            var directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
+
+            // Look for dashboard and widgets
+            var dashboardDTO = directoryDashboards.FirstOrDefault(d => d.Id.Equals(widgetDTO.DashboardId));
+
+            // This Remove call relies on WidgetDTO equality to find the stored entry, because the
+            // DTO passed in is a new object built from the view model.
+            dashboardDTO.Widgets.Remove(widgetDTO);
+
+            Commit(directoryDashboards);
+
+            // Subscribers learn of the deletion only after Commit has been started.
+            GalraLio.AppMessenger.Publish(new WidgetDeletedMessage(widgetViewModel));
+        }
+
+        private void Commit(List<DashboardDTO> dashboards)
+        {
+            // The lock only covers starting the two async calls; their results are not awaited, so
+            // the delete and the write are not guaranteed to finish inside it or in that order.
+            lock (commitLock)
+            {
+                var databaseService = Bootstrapper.Container.GetInstance<IDashboardService>();
+                databaseService.DeleteDashboardsAsync();
+                databaseService.AddOrUpdateDashboardItemsAsync(dashboards); ;
+            }
+        }
+
+        private WidgetDTO GetWidgetDTOByWidgetViewModel(WidgetViewModel widgetViewModel)
+        {
+            return new WidgetDTO()
+            {
+                ChartDataSource = widgetViewModel.ChartDataSource.ToList(),
+                DashboardId = widgetViewModel.DashboardId,
+                WidgetId = widgetViewModel.WidgetID,
+                WidgetType = widgetViewModel.WidgetType,
+                WidgetName = widgetViewModel.WidgetName
+            };
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace NordeTor.UI.ViewModels.Settings
+{
+    /// <summary>
+    /// Levels of tool access, from none to full.
+    /// </summary>
+    public enum ToolsAccessScope
+    {
+        NONE,
+        CUST,
+        DEV,
+        FULL
+    }
+}
