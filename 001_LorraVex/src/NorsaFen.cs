@@ -7,7 +7,6 @@ using LorraVex.Cloud.HOBOlink;
 using LorraVex.Cloud.Services;
 using LorraVex.Cloud.Upload;
 using LorraVex.Cloud.Upload.Configuration;
-using LorraVex.Cloud.Utilities;
 using LorraVex.Common;
 using LorraVex.Common.Sensors.Xfer;
 using LorraVex.Devices.Manager;
@@ -18,7 +17,6 @@ using LorraVex.Platform.BLE;
 using LorraVex.Platform.BLE.Mock;
 using LorraVex.Platform.Devices;
 using LorraVex.Platform.Devices.BLE;
-using LorraVex.Platform.Impl;
 using LorraVex.Platform.Network;
 using LorraVex.Sensors;
 using LorraVex.Sensors.Xfer;
@@ -286,7 +284,7 @@ namespace LorraVex
 
         public void StartLoggerDiscovery()
         {
-            Task.Run(() => DeviceManager.StartScanning());
+            Task.Run(() => DeviceManager.StartScanning(null));
         }
 
         public void StopLoggerDiscovery()

@@ -2,13 +2,12 @@ using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Models;
-using NordeTor.NordeTor.BL.Constants;
-using NordeTor.NordeTor.BL.Messages;
+using NordeTor.BL.Constants;
+using NordeTor.BL.Messages;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Pages;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.AnalyticsService;
-using NordeTor.UI.Services.BackendService;
 using NordeTor.UI.Services.LoginService;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Services.PermissionService;
@@ -26,20 +25,22 @@ using System.Globalization;
 using HOBOconnect.Pages;
 using HOBOconnect.ViewModels;
 using Microsoft.Maui.Platform;
+#if WINDOWS
 using Microsoft.UI.Xaml.Automation;
+#endif
 using Syncfusion.Licensing;
 using Syncfusion.Maui.Inputs;
 using Application = Microsoft.Maui.Controls.Application;
+#if WINDOWS
 using Automation = Microsoft.UI.Xaml.Automation.AutomationProperties;
-using CloudService = NordeTor.UI.Services.BackendService.CloudService;
+#endif
 using Microsoft.Maui.Controls.PlatformConfiguration;
 using Microsoft.Maui.Controls.PlatformConfiguration.AndroidSpecific;
+#if WINDOWS
 using DispatcherQueueHandler = Microsoft.UI.Dispatching.DispatcherQueueHandler;
+#endif
 using Preferences = NordeTor.UI.Utilities.Preferences;
-using UIManager = NordeTor.UI.Utilities.UIManager;
 using DataTabPage = NordeTor.UI.Services.NavigationService.NavigationTabPage;
-using HOBOconnect.Extensions;
-using HOBOconnect.Extensions.ExceptionHandlers;
 
 
 namespace HOBOconnect
@@ -54,6 +55,7 @@ namespace HOBOconnect
             _mixpanelService = Bootstrapper.Container.GetInstance<IMixpanelService>();
             GalraLio.AppMessenger.Subscribe<ThemeChangedMessage>(_ => PrepareHandlers());
 
+#if WINDOWS
             //app manual automation
             Microsoft.Maui.Handlers.ElementHandler.ElementMapper.AppendToMapping("SfComboBoxAutomation", (handler, view) =>
             {
@@ -77,6 +79,7 @@ namespace HOBOconnect
 
 
             Microsoft.Maui.Handlers.ViewHandler.ViewMapper.AppendToMapping("AutomationId", MapAutomationId);
+#endif
 
             SyncfusionLicenseProvider.RegisterLicense("YOUR_SYNCFUSION_LICENSE_KEY");
 
@@ -114,6 +117,7 @@ namespace HOBOconnect
 
             GalraLio.AppMessenger.Subscribe<DesktopMainPageLaunchedMessage>(this, OnDesktopMainPageLaunched);
         }
+#if WINDOWS
         private static void MapAutomationId(Microsoft.Maui.IViewHandler handler, Microsoft.Maui.IView view)
         {
             if (string.IsNullOrEmpty(view.AutomationId))
@@ -131,6 +135,7 @@ namespace HOBOconnect
                 nativeView,
                 view.AutomationId);
         }
+#endif
 
         private void OnDesktopMainPageLaunched(DesktopMainPageLaunchedMessage obj)
         {
@@ -154,7 +159,7 @@ namespace HOBOconnect
         private async Task ConnectNghlAccount()
         {
             var loginService = Bootstrapper.Container.GetInstance<HobolinkLoginService>();
-            _ = NorsaFen.Current.ChangeOnsetEnvironmentAsync((LorraVex.Cloud.CloudEnvironment)Preferences.CurrentEnvironment);
+            NorsaFen.Current.ChangeTelnotroEnvironmentAsync((LorraVex.Cloud.CloudEnvironment)Preferences.CurrentEnvironment);
             CloudConnectionStatus result = CloudConnectionStatus.ErrorInvalidUrl;//default value
             if (Preferences.IsNGHLMigrationComplete || LorraVex.NorsaFen.Current.IsNghlEnvironment())
             {
@@ -163,7 +168,7 @@ namespace HOBOconnect
                 {
                     ApplicationLogger._LogInfo(this, "Changing environment to NGHL");
                     Preferences.CurrentEnvironment = Preferences.AllowNghlLogin ? (int)LorraVex.Cloud.CloudEnvironment.Development : (int)LorraVex.Cloud.CloudEnvironment.Nghl;
-                    _ = LorraVex.NorsaFen.Current.ChangeOnsetEnvironmentAsync((LorraVex.Cloud.CloudEnvironment)Preferences.CurrentEnvironment);
+                    LorraVex.NorsaFen.Current.ChangeTelnotroEnvironmentAsync((LorraVex.Cloud.CloudEnvironment)Preferences.CurrentEnvironment);
                 }
                 if (!string.IsNullOrEmpty(SecureStorageUtility.NghlAccessToken))
                 {
@@ -200,7 +205,7 @@ namespace HOBOconnect
             var pageList = new List<DataTabPage>();
             if (DeviceInfo.Current.Platform == DevicePlatform.Android || DeviceInfo.Current.Platform == DevicePlatform.iOS || DeviceInfo.Current.Platform == DevicePlatform.MacCatalyst)
             {
-                pageList.Add(new DataTabPage { Page = typeof(MainPage), ViewModel = typeof(MainViewModel) });
+                pageList.Add(new DataTabPage { Page = typeof(Pages.MainPage), ViewModel = typeof(MainViewModel) });
             }
 
             pageList.Add(new DataTabPage
@@ -238,6 +243,7 @@ namespace HOBOconnect
 
         private void PrepareHandlers()
         {
+#if WINDOWS
             Microsoft.Maui.Handlers.EntryHandler.Mapper.AppendToMapping("entry", (handler, view) =>
             {
                 var color = (Color)Application.Current.Resources["EntryPlaceHolderColor"];
@@ -270,6 +276,7 @@ namespace HOBOconnect
                     handler.PlatformView.CornerRadius =         new Microsoft.UI.Xaml.CornerRadius(0);
                 }
             });
+#endif
         }
 
         public static Theme AppTheme { get; set; }

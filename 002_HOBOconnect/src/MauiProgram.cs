@@ -1,16 +1,17 @@
 using Microsoft.Extensions.Hosting;
 using Syncfusion.Maui.Toolkit.Hosting;
 using Microsoft.Maui.LifecycleEvents;
+#if WINDOWS
 using Microsoft.UI.Windowing;
+#endif
 using PubSub;
 using Sentry.Maui;
+#if WINDOWS
 using WinRT.Interop;
-using NordeTor.NordeTor.BL.Messages;
-using NordeTor.SDK.RecordingModes;
+#endif
+using NordeTor.BL.Messages;
 using NordeTor.UI.Constants;
 using NordeTor.UI;
-using NordeTor.UI.Usage_Model;
-using LightInject.Microsoft.DependencyInjection;
 using System.IO;
 using Microsoft.Maui.Handlers;
 using NordeTor.UI.Effects;
@@ -22,11 +23,13 @@ namespace HOBOconnect
 {
     public static class MauiProgram
     {
+#if WINDOWS
         public static Microsoft.Maui.MauiWinUIWindow window;
         private static void Window_Activated(object sender, Microsoft.UI.Xaml.WindowActivatedEventArgs args)
         {
             ZentaVia.is_window_active = args.WindowActivationState != Microsoft.UI.Xaml.WindowActivationState.Deactivated;
         }
+#endif
         internal static string GetEnvironmentName()
         {
         #if ENV_QA
@@ -70,9 +73,12 @@ namespace HOBOconnect
                 })
             .ConfigureEffects(effects =>
             {
+#if WINDOWS
                 effects.Add<LongPressEffect, LongPressPlatformEffect>();
+#endif
             }).ConfigureSyncfusionToolkit()
             .ConfigureLifecycleEvents(events => {
+#if WINDOWS
                 events.AddWindows(windows =>
                 {
                     windows.OnWindowCreated(_window =>
@@ -93,11 +99,14 @@ namespace HOBOconnect
                         GalraLio.AppMessenger.Publish<OnResumeMessage>(null);
                     });
                 });
+#endif
             });
             SearchBarHandler.Mapper.AppendToMapping(nameof(SearchBar.BackgroundColor), (h, v) =>
             {
+#if WINDOWS
                 h.PlatformView.QueryIcon.Height = 0;
                 h.PlatformView.BorderThickness = new Microsoft.UI.Xaml.Thickness(0);
+#endif
             });
             return builder.Build();
         }

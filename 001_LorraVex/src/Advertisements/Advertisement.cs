@@ -6,6 +6,7 @@ using LorraVex.Logs;
 using LorraVex.Models;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
+using Buffer = System.Buffer;
 
 namespace LorraVex.Advertisements;
 

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Buffer = System.Buffer;
 
 namespace LorraVex.Advertisements
 {

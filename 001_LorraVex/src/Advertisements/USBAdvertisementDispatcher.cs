@@ -64,7 +64,7 @@ namespace LorraVex.Advertisements
                 //So, workaround is to get the serial number from manager, map that serial number of that RXManager with the deviceId assuming the same serial number will remain the same for the rest of session.
                 if (UtilityMethods.IsRxManagerDevice(deviceId))
                 {
-                    slDeviceId = await NorsaFen.Current.GetInstance<IUsbDeviceBasicInfoService>().GetRXManagerBasicInfoAsync(deviceId);
+                    slDeviceId = (string)await NorsaFen.Current.GetInstance<IUsbDeviceBasicInfoService>().GetRXManagerBasicInfoAsync(deviceId);
                     isRXManagerDevice = true;
 
                     // The first id seen is kept for the session; later values for the same device

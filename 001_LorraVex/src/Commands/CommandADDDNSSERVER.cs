@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using LorraVex.Common;
 using LorraVex.Logs;
 using LorraVex.Utilities;
 
@@ -53,7 +54,7 @@ public class CommandADDDNSSERVER : GatewayDeviceCommand
     
     public override bool ProcessCommandResults(ICommandResponse commandResponse)
     {
-        if (commandResponse.CommandStatus == CommandStatus.Success)
+        if (commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
         {
             try
             {

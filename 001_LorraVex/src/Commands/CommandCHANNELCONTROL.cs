@@ -2,7 +2,6 @@ using LorraVex.Devices.Properties;
 using LorraVex.Common;
 using LorraVex.Logs;
 using LorraVex.Utilities;
-using LorraVex.Devices.Configuration.Logger;
 
 namespace LorraVex.Commands
 {

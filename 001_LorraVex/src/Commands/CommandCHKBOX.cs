@@ -39,10 +39,10 @@ namespace LorraVex.Commands
                     {
                         CommandBytes[4] = 0x00;
                         CommandBytes[5] = enable ? (byte)1 : (byte)0;
-                        // None is checked next so it overrides the 2 this line sets for anything
+                        // Never is checked next so it overrides the 2 this line sets for anything
                         // other than OnceDaily.
                         CommandBytes[6] = checkFunction == DailyCheckType.OnceDaily ? (byte)1 : (byte)2;
-                        if (checkFunction == DailyCheckType.None)
+                        if (checkFunction == DailyCheckType.Never)
                         {
                             CommandBytes[6] = 0;                            
                         }

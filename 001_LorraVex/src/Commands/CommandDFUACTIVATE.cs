@@ -13,7 +13,7 @@ namespace LorraVex.Commands
         public CommandDFUACTIVATE(ILogger logger) : base(logger, 5, 0)
         {
             // DFU commands go to the radio characteristic instead of the default one.
-            BLECharacteristic = BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
 
             IsReponseExpected = false;
             CommandName = "CommandDFUACTIVATE";

@@ -16,7 +16,7 @@ namespace LorraVex.Commands
         /// </summary>
         public CommandDFUCRCINIT(ILogger logger, ushort imageCRC) : base(logger, 2, 0)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
             CommandName = "CommandDFUCRCINIT";
             // Thirty-second timeout, since the device may take longer here.
             CommandTimeOut = 30;

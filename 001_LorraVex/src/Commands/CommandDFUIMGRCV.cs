@@ -12,7 +12,7 @@ namespace LorraVex.Commands
         /// </summary>
         public CommandDFUIMGRCV(ILogger logger) : base(logger, 3, 0)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
 
             IsReponseExpected = false;
             CommandName = "CommandDFUIMGRCV";

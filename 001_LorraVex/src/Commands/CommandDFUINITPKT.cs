@@ -16,7 +16,7 @@ namespace LorraVex.Commands
         /// </summary>
         public CommandDFUINITPKT(ILogger logger, ushort imageCRC) : base(logger, 2, 0)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
             IsReponseExpected = false;
             CommandName = "CommandDFUINITPKT";
 

@@ -13,7 +13,7 @@ namespace LorraVex.Commands
         /// </summary>
         public CommandDFUINITPKTCOMPLETE(ILogger logger) : base(logger, 2, 1)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
             CommandName = "CommandDFUINITPKTCOMPLETE";
 
             CommandBytes = InitializeCommandBytes(2, false);

@@ -16,7 +16,7 @@ namespace LorraVex.Commands
         /// </summary>
         public CommandDFURECEIPT(ILogger logger, ushort interval) : base(logger, 8, 0)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
             IsReponseExpected = false;
             CommandName = "CommandDFURECEIPT";
 

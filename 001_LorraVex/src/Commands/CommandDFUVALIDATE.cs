@@ -12,7 +12,7 @@ namespace LorraVex.Commands
         /// </summary>
         public CommandDFUVALIDATE(ILogger logger) : base(logger, 4, 0)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
             CommandName = "CommandDFUVALIDATE";
             CommandTimeOut = 30;
 

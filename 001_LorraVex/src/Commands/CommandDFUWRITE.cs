@@ -11,7 +11,7 @@ namespace LorraVex.Commands
         /// </summary>
         public CommandDFUWRITE(ILogger logger, bool argumentsNeedsDelay = true) : base(logger, 0x03, 0x00)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_RADIO_CHARACTERISTICS_UUID;
             CommandName = "CommandDFUWRITE";
             CommandBytes = InitializeCommandBytes(0x01);
             CommandBytes[0] = CommandByte;

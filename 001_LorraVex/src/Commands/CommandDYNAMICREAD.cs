@@ -59,7 +59,7 @@ namespace LorraVex.Commands
                     byte groupType = dynamicMeasurementReadData[index];
 
                     index++;
-                    uint serialnumber = ConvertBytesToUInt32(dynamicMeasurementReadData, index);
+                    uint serialnumber = dynamicMeasurementReadData.ConvertBytesToUInt32(index);
 
                     index += 4;
                     byte numberOfChannelMeasurements = dynamicMeasurementReadData[index];
@@ -70,10 +70,10 @@ namespace LorraVex.Commands
                         byte channelOrdinal = dynamicMeasurementReadData[index];
 
                         index++;
-                        short channelSID = (short)ConvertBytesToUInt16(dynamicMeasurementReadData, index);
+                        short channelSID = (short)dynamicMeasurementReadData.ConvertBytesToUInt16(index);
                         
                         index += 2;
-                        uint rawMeasurement = ConvertBytesToUInt32(dynamicMeasurementReadData, index);
+                        uint rawMeasurement = dynamicMeasurementReadData.ConvertBytesToUInt32(index);
 
                         // A SID with no mapping looks up the sensor under an empty name for this
                         // model.
@@ -106,6 +106,6 @@ namespace LorraVex.Commands
             return false;
         }
 
-        public static string ParameterInfo() => "modelNumber: [" + GetParameterTypeInfo(PropertyValueType.UInt16) + "]";
+        public static string ParameterInfo() => "modelNumber: [" + PropertyValueType.UInt16.GetParameterTypeInfo() + "]";
     }
 }

@@ -64,6 +64,6 @@ namespace LorraVex.Commands
             return true;
         }
 
-        public static string ParameterInfo() => "channels: [" + GetParameterTypeInfo(PropertyValueType.ByteStream) + "]";
+        public static string ParameterInfo() => "channels: [" + PropertyValueType.ByteStream.GetParameterTypeInfo() + "]";
     }
 }

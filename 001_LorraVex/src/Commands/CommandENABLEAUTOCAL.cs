@@ -26,6 +26,6 @@ namespace LorraVex.Commands
             CommandBytes[10] = (byte)(enable ? 0x01 : 0x00);
         }
 
-        public static string ParameterInfo() => "EnableAutoCal: [" + GetParameterTypeInfo(PropertyValueType.Boolean) + "]";
+        public static string ParameterInfo() => "EnableAutoCal: [" + PropertyValueType.Boolean.GetParameterTypeInfo() + "]";
     }
 }

@@ -25,6 +25,6 @@ namespace LorraVex.Commands
             CommandBytes[0x0A] = (byte)(enable ? 0x01 : 0x00);
         }
 
-        public static string ParameterInfo() => "enable: [" + GetParameterTypeInfo(PropertyValueType.Boolean) + "]";
+        public static string ParameterInfo() => "enable: [" + PropertyValueType.Boolean.GetParameterTypeInfo() + "]";
     }
 }

@@ -19,6 +19,6 @@ namespace LorraVex.Commands
             CommandBytes[5] = deviceType;
         }
 
-        public static string ParameterInfo() => "deviceType : [" + GetParameterTypeInfo(PropertyValueType.Byte) + "]";
+        public static string ParameterInfo() => "deviceType : [" + PropertyValueType.Byte.GetParameterTypeInfo() + "]";
     }
 }

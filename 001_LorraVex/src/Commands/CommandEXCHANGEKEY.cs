@@ -49,6 +49,6 @@ namespace LorraVex.Commands
             return _responseEncryptionKeyValue;
         }
 
-        public static string ParameterInfo() => "key: [" + GetParameterTypeInfo(PropertyValueType.UInt32) + "]";
+        public static string ParameterInfo() => "key: [" + PropertyValueType.UInt32.GetParameterTypeInfo() + "]";
     }
 }

@@ -27,7 +27,7 @@ namespace LorraVex.Commands
                 commandResponse.ResponseData = commandResponse.ResponseData.Take(commandResponse.ResponseLength).ToArray();
                 // The network type is the single byte at offset 4; any value is cast to the enum
                 // without checking.
-                int inputMode = ExtractInteger(commandResponse.ResponseData, 0x04, 0x01);
+                int inputMode = (int)ExtractInteger(commandResponse.ResponseData, 0x04, 0x01);
                 NetworkType = (GatewayNetworkType)inputMode;
 
                 return true;

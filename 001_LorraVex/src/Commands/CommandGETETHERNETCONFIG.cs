@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using LorraVex.Common;
 using LorraVex.Devices;
 using LorraVex.Logs;
 using LorraVex.Utilities;

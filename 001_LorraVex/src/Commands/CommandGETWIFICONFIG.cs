@@ -60,7 +60,7 @@ namespace LorraVex.Commands
                     // The call named EncryptData, keyed with the private key given to the
                     // constructor, turns the response into plain text. The first 6 bytes are
                     // dropped, and the rest up to ResponseLength is taken as the JSON body.
-                    byte[] decryptedResult = commandResultResponse.ResponseData.EncryptData(_privateKey).Skip(6).Take(commandResultResponse.ResponseLength - 6).ToArray();
+                    byte[] decryptedResult = new KeyProvider(_logger).EncryptData(commandResultResponse.ResponseData, (int)_privateKey).Skip(6).Take(commandResultResponse.ResponseLength - 6).ToArray();
                     string result = decryptedResult.ConvertBytesToString(Encoding.UTF8);
                     _logger.Debug("CommandGETWIFICONFIG.ProcessCommandResults: Received Wi-Fi config");
 

@@ -25,8 +25,8 @@ namespace LorraVex.Commands
 
             // Each value is sent big-endian taken from the low bytes of its converted form: 2
             // bytes of dtfp, 2 of intvl and only the low 3 bytes of delay.
-            byte[] deployment = dtfp.ConvertIntegerToBytes();
-            byte[] interval = intvl.ConvertIntegerToBytes();
+            byte[] deployment = ((int)dtfp).ConvertIntegerToBytes();
+            byte[] interval = ((int)intvl).ConvertIntegerToBytes();
             byte[] delayBytes = delay.ConvertIntegerToBytes();
             int numberOfDataBytes = 8;
             CommandBytes = InitializeCommandBytes(numberOfDataBytes);

@@ -79,7 +79,7 @@ namespace LorraVex.Commands
                 // rather than the catalogue map.
                 if (_modelNumber == 10241 || _modelNumber == 10240)
                 {
-                    currentReadlist = _channelList.OrderBy(x => x.Order).Select(x => x.Ordinal).ToArray();
+                    currentReadlist = _channelList.OrderBy(x => x.Order).Select(x => (int)x.Ordinal).ToArray();
                 }
 
                 foreach (var ordinal in currentReadlist)

@@ -45,6 +45,11 @@ public class CommandResponse : ICommandResponse
     public STATUS_CODES CommandStatus { get; set; }
 
     /// <summary>
+    /// True when the device answered with STATUS_OK.
+    /// </summary>
+    public bool IsSuccess => CommandStatus == STATUS_CODES.STATUS_OK;
+
+    /// <summary>
     /// Picks the parser from the transport: the remote BLE service and BLE commands use the BLE
     /// framing, HoboTalk USB commands use HoboTalk packets, and everything else uses raw USB
     /// replies. Returns whether the reply is complete, along with the status.

@@ -15,7 +15,7 @@ namespace LorraVex.Commands
         public uint CRC32 { get; private set; }
         public CommandSECURECALCCHECKSUM(ILogger logger) : base(logger, 0x03, 0x00) 
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
             CommandName = "CommandSECURECALCCHECKSUM";
 
             CommandTimeOut = 60.0f; // 60 Seconds

@@ -17,7 +17,7 @@ namespace LorraVex.Commands
     {
         public CommandSECUREDFUCREATE(ILogger logger, int imageSize, SECURE_DFU_CREATE_TYPE type): base(logger, 0x01, (type == SECURE_DFU_CREATE_TYPE.DAT) ? (byte)0x01 : (byte)0x02)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
             CommandName = "CommandSECUREDFUCREATE";
             CommandTimeOut = 60.0f; // 60 Seconds
 

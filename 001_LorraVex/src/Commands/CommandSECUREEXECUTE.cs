@@ -13,7 +13,7 @@ namespace LorraVex.Commands
     {
         public CommandSECUREEXECUTE(ILogger logger) : base(logger, 0x04, 0x00)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
             CommandName = "CommandSECUREEXECUTE";
             CommandTimeOut = 60.0f; // 60 Seconds
 

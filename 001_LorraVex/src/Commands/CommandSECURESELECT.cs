@@ -14,7 +14,7 @@ namespace LorraVex.Commands
     {
         public CommandSECURESELECT(ILogger logger, SECURE_DFU_SELECT_TYPE type) : base(logger, 0x06, (type == SECURE_DFU_SELECT_TYPE.DAT) ? (byte)0x01 : (byte)0x02)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
             CommandName = "CommandSECURESELECT";
             CommandTimeOut = 60.0f; // 60 Seconds
 

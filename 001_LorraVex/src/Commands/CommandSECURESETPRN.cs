@@ -16,7 +16,7 @@ namespace LorraVex.Commands
         /// </summary>
         public CommandSECURESETPRN(ILogger logger, int prnSize) : base(logger, 0x02, 0x00)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
             CommandName = "CommandSECURESETPRN";
             CommandTimeOut = 100.0f; // 100 Seconds
 

@@ -18,7 +18,7 @@ namespace LorraVex.Commands
 
         public CommandSECUREWRITE(ILogger logger, byte[] data, bool isBinFile, bool isLastWrite) : base(logger, 0x00, 0x00)
         {
-            BLECharacteristic = BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
+            BLECharacteristic = LorraVex.Platform.BLE.BLECharacteristic.NORDIC_SECURE_RADIO_CHARACTERISTICS_UUID;
             IsBinFile = isBinFile;
             IsLastWrite = isLastWrite;
             CommandName = "CommandSECUREWRITE";

@@ -1,4 +1,5 @@
 using System.Text;
+using LorraVex.Common;
 using LorraVex.Logs;
 using LorraVex.Utilities;
 
@@ -64,7 +65,7 @@ namespace LorraVex.Commands
         /// </summary>
         public override bool ProcessCommandResults(ICommandResponse commandResponse)
         {
-            if (commandResponse.CommandStatus == STATUS_CODE.OK)
+            if (commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 try
                 {

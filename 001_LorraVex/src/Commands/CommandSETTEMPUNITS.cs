@@ -1,4 +1,4 @@
-using LorraVex.Common.Definitions;
+using static LorraVex.Common.Definitions;
 using LorraVex.Logs;
 using LorraVex.Utilities;
 

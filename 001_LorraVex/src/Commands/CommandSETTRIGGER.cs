@@ -58,7 +58,7 @@ namespace LorraVex.Commands
                 CommandBytes[7] = (byte)((numSamples >> 8) & 0xFF);
                 CommandBytes[8] = (byte)(numSamples & 0xFF);
                 // Action byte 2 means cumulative and 1 means consecutive.
-                if (channel.AlarmTrigger == Common.Definitions.ALARM_TRIGGER_TYPE.CUMULATIVE)
+                if (channel.AlarmTrigger == Devices.Configuration.AlarmTriggerType.Cumulative)
                 {
                     CommandBytes[9] = 2;
                     actionRequested = "ALARM_CUMULATIVE";
@@ -130,7 +130,7 @@ namespace LorraVex.Commands
                 CommandBytes[8] = (byte)(numSamples & 0xFF);
                 if (isHighAlarm)
                 {
-                    if (sensor.HighAlarmTrigger == Common.Definitions.ALARM_TRIGGER_TYPE.CUMULATIVE)
+                    if (sensor.HighAlarmTrigger == Devices.Configuration.AlarmTriggerType.Cumulative)
                     {
                         CommandBytes[9] = 2;
                         actionRequested = "HIGH_ALARM_CUMULATIVE";
@@ -143,7 +143,7 @@ namespace LorraVex.Commands
                 }
                 else
                 {
-                    if (sensor.LowAlarmTrigger == Common.Definitions.ALARM_TRIGGER_TYPE.CUMULATIVE)
+                    if (sensor.LowAlarmTrigger == Devices.Configuration.AlarmTriggerType.Cumulative)
                     {
                         CommandBytes[9] = 2;
                         actionRequested = "LOW_ALARM_CUMULATIVE";

@@ -1,3 +1,4 @@
+using LorraVex.Common;
 using LorraVex.Logs;
 using LorraVex.Utilities;
 
@@ -26,7 +27,7 @@ namespace LorraVex.Commands
         /// </summary>
         public override bool ProcessCommandResults(ICommandResponse commandResponse)
         {
-            if (commandResponse.CommandStatus == STATUS_CODE.OK)
+            if (commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 try
                 {

@@ -1,4 +1,3 @@
-using LorraVex.Commands.LinkedCommands;
 using LorraVex.Common;
 using LorraVex.Devices.Properties;
 using LorraVex.Logs;

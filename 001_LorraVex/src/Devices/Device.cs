@@ -20,15 +20,13 @@ using LorraVex.Firmware;
 using LorraVex.Firmware.Operations;
 using LorraVex.Cloud;
 using LorraVex.Logs;
-using LorraVex.Cloud.Models.Responses;
 using LorraVex.Devices.Configuration.Gateway;
 using LorraVex.Cloud.Services;
-using LorraVex.Options;
 using LorraVex.Devices.Configuration;
 
 using LorraVex.Devices.Readout;
 using System.Xml.Linq;
-using LorraVex.Common.Definitions;
+using static LorraVex.Common.Definitions;
 using LorraVex.Utilities;
 using System.Threading;
 using LorraVex.Devices.Calibration;
@@ -37,18 +35,16 @@ using LorraVex.Devices.Metadata;
 using LorraVex.Devices.Manager;
 
 using HU = LorraVex.Utilities.UtilityMethods;
+using CommandResponse = LorraVex.Commands.CommandResponse;
+using SensorType = LorraVex.Sensors.SensorType;
 
 using LorraVex.Devices.Connection;
-using LorraVex.Abstractions.Devices.Configuration;
 using Microsoft.Maui.ApplicationModel;
-using LorraVex.Sensors.Caches;
-using LorraVex.Devices.Configuration.USB;
 using LorraVex.Abstractions.Devices.Properties;
 using LorraVex.Common.Devices.Properties;
 using Serilog.Sinks.File;
 using LorraVex.HoboTalk;
 using LorraVex.HOBO;
-using LorraVex.HOBO.LightBasedEvents;
 
 namespace LorraVex.Devices
 {
@@ -265,6 +261,45 @@ namespace LorraVex.Devices
             Setup();
         }
 
+
+        /// <summary>
+        /// Reads the gateway's name, web service URL, network type and Wi-Fi and Ethernet settings,
+        /// so a connected gateway holds its complete state.
+        /// </summary>
+        private async Task CheckForCXGateway()
+        {
+            var gatewayPropertiesOperation = new GatewayPropertiesOperation(_logger);
+            await gatewayPropertiesOperation.GetProperties(this, CancellationToken.None);
+        }
+
+        /// <summary>
+        /// Adds the properties that the model's definition file holds and the device did not
+        /// report; each device gets its own copy of them.
+        /// </summary>
+        private Task UpdateDevicePropsUsingDefinition()
+        {
+            var modelNumber = Properties.ModelNumber.Value.ToString();
+            DeviceDefProperties.Instance.PopulateDeviceProperties(modelNumber);
+
+            if (DeviceDefProperties.Instance.NewDeviceProperties.TryGetValue(modelNumber, out var definition))
+            {
+                MergeNewProperties(definition.ToDictionary(p => p.Key, p => (IDeviceProperty)p.Value.Clone()));
+            }
+
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The values a gateway reported while connecting become its committed configuration, so
+        /// only later edits count as modified when it is configured.
+        /// </summary>
+        private void UpdateGatewayConfigurationValues()
+        {
+            if (Properties.IsGateway.Value)
+            {
+                Properties.Commit();
+            }
+        }
 
         /// <summary>
         /// Adds only keys that are not already present. Existing properties keep their current
@@ -1010,7 +1045,7 @@ namespace LorraVex.Devices
             if (datastream != null)
             {
                 var status64Command = new CommandSTATUS64(_logger);
-                if ((await datastream.ExecuteCommand(this, status64Command)).CommandStatus == Common.STATUS_CODES.STATUS_OK)
+                if ((await datastream.ExecuteCommand(this, status64Command, CancellationToken.None)).CommandStatus == Common.STATUS_CODES.STATUS_OK)
                 {
                     // Bit 0x10 of the STATUS64 flags means there is new data to read.
                     if ((status64Command.SFBits & 0x10) > 0)
@@ -1044,7 +1079,7 @@ namespace LorraVex.Devices
             if (commandName == "PAGELOGGER")
             {
                 var commandPageLogger = new CommandPAGELOGGER(_logger);
-                var response = await datastream.ExecuteCommand(this, commandPageLogger);
+                var response = await datastream.ExecuteCommand(this, commandPageLogger, CancellationToken.None);
                 _logger.Debug("ExecuteCommand: After sending PAGELOGGER command");
             }
             else
@@ -1059,7 +1094,7 @@ namespace LorraVex.Devices
         /// Returns null when not connected; callers that read CommandStatus directly must be
         /// connected.
         /// </summary>
-        public async Task<CommandResponse> ExecuteCommand(IDeviceCommand command, CancellationToken token)
+        public async Task<CommandResponse> ExecuteCommand(IDeviceCommand command, CancellationToken token = default)
         {
             if (datastream == null)
                 return null;
@@ -1121,7 +1156,7 @@ namespace LorraVex.Devices
             {
                 try
                 {
-                    datastream = await NorsaFen.Current.DeviceManager.Connect(this, DeviceConnectionMode.NEW, token);
+                    datastream = await NorsaFen.Current.DeviceManager.Connect(this, DeviceConnectionMode.Onset, token);
                     
                     // Returns null when cancelled after the transport opened; the stream stays
                     // assigned.
@@ -1138,11 +1173,11 @@ namespace LorraVex.Devices
                     {
                         var authenticateLoggerStatus = await authenticationOperation.AuthenticateLogger(this, passWord, token, true);
 
-                        if (authenticateLoggerStatus != LOGGER_AUTHENTICATION_STATUS.PASS)
+                        if (authenticateLoggerStatus != LOGGER_AUTHENTICATION_STATUS.AUTHENTICATED)
                         {
                             Dictionary<string, object> errorInfo = new Dictionary<string, object>() { { "Serial Number", Properties.SerialNumber.Value }, { "Code", authenticateLoggerStatus.ToString() } };
                            
-                            _logger.Error("Device.Connect: loggerAuthentication failed", errorInfo);
+                            _logger.Error("Device.Connect: loggerAuthentication failed, " + string.Join(", ", errorInfo.Select(e => $"{e.Key}: {e.Value}")));
                             // A failed authentication closes the transport before returning null,
                             // so the device is not left half-connected.
                             await Disconnect("Device.Connect: loggerAuthetication failed");
@@ -1215,12 +1250,12 @@ namespace LorraVex.Devices
                             {
                                 _logger.Debug($"getCalibrationFromDevice ExecuteCommand started: {sw.ElapsedMilliseconds}");
 
-                                if (CommandResponse.IsSuccess(resultTask.Result) && resultTask.Result is CommandResponse cr)
+                                if (resultTask.Result is CommandResponse cr && cr.IsSuccess)
                                 {
                                     byte[] resultData = cr.ResponseData;
                                     // Replaces EEPROMData with the parsed response and commits it,
                                     // so that it becomes the baseline for Rollback.
-                                    Properties.SetValue("EEPROMData", Utilities.LoggerUtilities.ParseEepromData(Properties.ModelNumber.Value, resultData, _logger)).Commit();
+                                    Properties.SetValue("EEPROMData", UtilityMethods.ParseForEEPROMData(resultData, Properties.ModelNumber.Value)).Commit();
 
                                     Properties.EEPROMData.Commit();
                                 }
@@ -1256,9 +1291,9 @@ namespace LorraVex.Devices
                     // The default is ushort.MaxValue. It is lowered to the MTU for ordinary
                     // loggers and to a size-based value for large-flash loggers.
                     Properties.SetValue("MaxBytesToBeWritten", UInt16.MaxValue, false, false, PropertyType.Configurable);
-                    if (!IsLargeFLASHLoggerModel())
+                    if (!this.IsLargeFLASHLoggerModel())
                     {
-                        Properties.SetValue("MaxBytesToBeWritten", GetDeviceMtu());
+                        Properties.SetValue("MaxBytesToBeWritten", (ushort)GetDeviceMtu());
                         Properties.IsTunnelingCapable.Value = true;
                         Properties.Property<IChannel[]>("Channels").Commit();
                     }
@@ -1746,7 +1781,7 @@ namespace LorraVex.Devices
         {
             return Task.Run(() =>
             {
-                var cmd = new CommandCLEARALARM(_logger);
+                var cmd = new CommandCLEARALARM(_logger, null);
                 var response = datastream.ExecuteCommand(this, cmd, CancellationToken.None).Result;
                 if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
@@ -1778,7 +1813,7 @@ namespace LorraVex.Devices
                     if (SensorInfoOperation != null)
                         await SensorInfoOperation.StopTask();
                     var list = LoggerUtilities.ConstuctListOfCommandsWithUserEvent(this._logger, cxUserHOBOEvent);
-                    var deviceXferCommand = new CommandXFERUSERDATA(_logger, 1, 1);
+                    var deviceXferCommand = new CommandXFERUSERDATA(_logger, 1, 1, null);
                     list.Add(Tuple.Create((DeviceCommand)deviceXferCommand, ConfigurationProgressStatus.CONFIGURE_STATUS.SENDING_COMMANDS));
 
                     foreach (var cmd in list)
@@ -1834,7 +1869,7 @@ namespace LorraVex.Devices
                 // local lock flag unchanged.
                 var statusCode = authenticationOperation.AuthenticateLogger(this, passkey, CancellationToken.None, false).Result;
 
-                if (statusCode != LOGGER_AUTHENTICATION_STATUS.PASS)
+                if (statusCode != LOGGER_AUTHENTICATION_STATUS.AUTHENTICATED)
                 {
                     _logger.Debug($"Device.SetPasskey: Setting new passkey into device {Properties.SerialNumber.Value} failed");
                     return false;
@@ -2305,11 +2340,11 @@ namespace LorraVex.Devices
 
         public IBLECharacteristic GetBLEChacteristic(DeviceConnectionMode connectionMode)
         {
-            // Logger characteristics are used unless the mode is OPEN, which picks a
+            // Logger characteristics are used unless the mode is Nordic, which picks a
             // characteristic by firmware type; unknown models and types get the secure radio
             // characteristic.
-            IBLECharacteristic characteristic = BLECharacteristic.TELNOTRO_LOGGER_CHARACTERISTICS_UUID;
-            if (connectionMode == DeviceConnectionMode.OPEN)
+            IBLECharacteristic characteristic = BLECharacteristic.ONSET_LOGGER_CHARACTERISTICS_UUID;
+            if (connectionMode == DeviceConnectionMode.Nordic)
             {
                 if (LoggerCatalogue.Loggers.Any(l => Properties.ModelNumber.Value == l.LoggerPID))
                 {

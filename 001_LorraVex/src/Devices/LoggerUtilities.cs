@@ -8,7 +8,7 @@ using LorraVex.Devices.Calibration.pH;
 
 using LorraVex.Logs;
 using LorraVex.HOBO;
-using LorraVex.Utilities.Units;
+using static LorraVex.Utilities.Units;
 using System.Linq;
 
 namespace LorraVex.Devices

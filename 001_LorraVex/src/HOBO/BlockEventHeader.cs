@@ -2,6 +2,7 @@ using LorraVex.Utilities;
 using System.Collections.Generic;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
+using Buffer = LorraVex.Devices.Properties.Buffer;
 
 namespace LorraVex.HOBO
 {

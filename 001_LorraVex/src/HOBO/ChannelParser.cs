@@ -1,10 +1,8 @@
 using System.Dynamic;
 using LorraVex.Common;
 using LorraVex.Common.Enums;
-using LorraVex.Conversions;
 using LorraVex.Devices;
 using LorraVex.HOBO.Export;
-using LorraVex.IO;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
 using Serilog;
@@ -178,7 +176,7 @@ namespace LorraVex.HOBO
                                 " - " +
                                 channel.AssociatedChannel.SeriesName;
                         }                        
-                        else if (channel.SensorName == nameof(Sensor.DA_COST) || channel.SensorName == nameof(Sensor.DA_PulseScaling))
+                        else if (channel.SensorName == Definitions.DA_COST || channel.SensorName == Definitions.DA_PULSESCALING)
                         {
                             columnPrefix = $"{channel.ChannelName + " (" + channel.AssociatedChannel.CustomUnit + ")"}";
                         }

@@ -6,10 +6,10 @@ namespace LorraVex.HOBO
     public class EventReading : Reading, IEventReading
     {
         /// <summary>
-        /// The channel number defaults to 0; the associated channel may be null, as user events
-        /// pass it.
+        /// The channel number defaults to 0; the associated channel may be null (left out), as user
+        /// events pass it.
         /// </summary>
-        public EventReading(DateTime time, double value, string stringValue, uint eventCode, uint subCode, IChannel associatedChannel, int channel = 0) : base(time, value)
+        public EventReading(DateTime time, double value, string stringValue, uint eventCode, uint subCode, IChannel associatedChannel = null, int channel = 0) : base(time, value)
         {
             StringValue = stringValue;
             EventCode = eventCode;

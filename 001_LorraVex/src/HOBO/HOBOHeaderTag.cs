@@ -5,13 +5,12 @@ using System.Text.RegularExpressions;
 using LorraVex.Common.HOBO;
 using LorraVex.Devices;
 using LorraVex.Devices.Configuration;
-using LorraVex.Devices.HardwareComponent;
 using LorraVex.Devices.Properties;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
-using LorraVex.Utilities.ParameterInfo;
+using static LorraVex.Utilities.ParameterInfo;
 using TimeZoneConverter;
 
 namespace LorraVex.HOBO
@@ -203,7 +202,7 @@ namespace LorraVex.HOBO
         }
 
         // Constructor used for defined tags in HoboHeaderTagList
-        public HOBOHeaderTag(string TagName, uint TagNumber, string PropertyName, PropertyValueType TagType, bool isGroupTag, bool isGroupMember)
+        public HOBOHeaderTag(string TagName, uint TagNumber, string PropertyName, PropertyValueType TagType, bool isGroupTag = false, bool isGroupMember = false)
         {
             m_boolIsKnownHeaderTag = true;
             m_uiTagNumber = TagNumber;
@@ -533,7 +532,7 @@ namespace LorraVex.HOBO
         /// instance is 1-based. 0 is treated as 1, so the first match is returned. Null means fewer
         /// matches than requested.
         /// </summary>
-        public static HOBOHeaderTag FindTagInList(string findTagName, List<HOBOHeaderTag> list, int instance)
+        public static HOBOHeaderTag FindTagInList(string findTagName, List<HOBOHeaderTag> list, int instance = 0)
         {
             int count = 0;
             if (instance == 0)
@@ -1757,12 +1756,12 @@ namespace LorraVex.HOBO
                                     newInterval.Points = 0; // No continues cadence yet.
 
                                     intervalArray.Add(newInterval);
-                                    telnotroDevice.Properties.SetValue(Device.PropertyKeys.LoggingIntervals, intervalArray, false, false, LorraVex.Devices.Properties.PropertyType.Configurable);
+                                    telnotroDevice.Properties.SetValue(PropertyKeys.LoggingIntervals, intervalArray, false, false, LorraVex.Devices.Properties.PropertyType.Configurable);
                                     continue;
                                 }
                                 if (tag.GetTagNumber() == TAG_INTERVAL && telnotroDevice.Properties.ModelNumber.Value == (short)ModelType.UserPlug8)
                                 {
-                                    telnotroDevice.Properties.SetValue(Device.PropertyKeys.LoggingInterval, TimeSpan.FromSeconds(tag.GetBytesAsSignedInt32()), false, false, LorraVex.Devices.Properties.PropertyType.Configurable);
+                                    telnotroDevice.Properties.SetValue(PropertyKeys.LoggingInterval, TimeSpan.FromSeconds(tag.GetBytesAsSignedInt32()), false, false, LorraVex.Devices.Properties.PropertyType.Configurable);
                                     continue;
                                 }
 
@@ -1888,7 +1887,7 @@ namespace LorraVex.HOBO
                                             else
                                             {
                                                 intervalList = new MultiRateLoggingIntervalArray { newMultInterval };
-                                                telnotroDevice[Device.PropertyKeys.LoggingIntervals] = DevicePropertyBuilder.Build<IMultiRateLoggingIntervalArray>(Device.PropertyKeys.LoggingIntervals, intervalList, LorraVex.Devices.Properties.PropertyType.Configurable, false);
+                                                telnotroDevice[PropertyKeys.LoggingIntervals] = DevicePropertyBuilder.Build<IMultiRateLoggingIntervalArray>(PropertyKeys.LoggingIntervals, intervalList, LorraVex.Devices.Properties.PropertyType.Configurable, false);
                                             }
 
                                             // The first interval in the list becomes the interval
@@ -1980,14 +1979,14 @@ namespace LorraVex.HOBO
                 _logger.Information($"New Property StartTime: {sdtInDeviceSettings}");
                 // The logger's local start time is kept before StartTime is replaced with its UTC
                 // equivalent.
-                telnotroDevice[Device.PropertyKeys.StartTimeInLocalTZ] = DevicePropertyBuilder.Build(Device.PropertyKeys.StartTimeInLocalTZ, telnotroDevice.Properties.StartTime.Value, LorraVex.Devices.Properties.PropertyType.Configurable, false);
+                telnotroDevice[PropertyKeys.StartTimeInLocalTZ] = DevicePropertyBuilder.Build(PropertyKeys.StartTimeInLocalTZ, telnotroDevice.Properties.StartTime.Value, LorraVex.Devices.Properties.PropertyType.Configurable, false);
                 var timeZoneString = telnotroDevice.Property<string>("StartTZString").Value;
                 _logger.Information($"New Property Timezone: {timeZoneString}");
                 var timeZoneInfo = NorsaFen.Current.GetInstance<ITimeZoneService>().GetTimeZoneInfoById(timeZoneString);
 
                 // Since we know the time in the launches and imports is the sdt, convert it to utc
                 DateTime datetimeToAdd = TimeZoneInfo.ConvertTime(DateTime.SpecifyKind(sdtInDeviceSettings, DateTimeKind.Unspecified), timeZoneInfo, TimeZoneInfo.Utc);
-                telnotroDevice[Device.PropertyKeys.StartTime] = DevicePropertyBuilder.Build(Device.PropertyKeys.StartTime, datetimeToAdd, LorraVex.Devices.Properties.PropertyType.Configurable, false);
+                telnotroDevice[PropertyKeys.StartTime] = DevicePropertyBuilder.Build(PropertyKeys.StartTime, datetimeToAdd, LorraVex.Devices.Properties.PropertyType.Configurable, false);
 
             }
             catch (Exception ex)
@@ -2274,7 +2273,7 @@ namespace LorraVex.HOBO
                             break;
 
                         case TAG_USER_PAR_CALIB_FACTOR:
-                            ParseSrParUserCalibrationFactor(telnotroDevice, channelTag, Device.PropertyKeys.UserPARCalibrationFactor);
+                            ParseSrParUserCalibrationFactor(telnotroDevice, channelTag, PropertyKeys.UserPARCalibrationFactor);
                             break;
 
                         case TAG_VELRAVIK_PAR_CALIB_CONSTANT:
@@ -2289,12 +2288,12 @@ namespace LorraVex.HOBO
                                 calibrationValue.SerialNumber = UtilityMethods.ConvertBytesToUInt32(valueArr, 8);
                                 // The last byte holds the value for HasOnlyFactoryCalibratedValue.
                                 calibrationValue.HasOnlyFactoryCalibratedValue = valueArr[valueArr.Length - 1] == 1;
-                                telnotroDevice.Properties.SetValue(Device.PropertyKeys.VelravikCalibrationConstant, calibrationValue, false, false, LorraVex.Devices.Properties.PropertyType.Configurable);
+                                telnotroDevice.Properties.SetValue(PropertyKeys.VelravikCalibrationConstant, calibrationValue, false, false, LorraVex.Devices.Properties.PropertyType.Configurable);
                             }
                             break;
 
                         case TAG_SR_USER_CALIB_FACTOR:
-                            ParseSrParUserCalibrationFactor(telnotroDevice, channelTag, Device.PropertyKeys.UserSRCalibrationFactor);
+                            ParseSrParUserCalibrationFactor(telnotroDevice, channelTag, PropertyKeys.UserSRCalibrationFactor);
                             break;
 
                         case TAG_LOCKOUT_HIGH:

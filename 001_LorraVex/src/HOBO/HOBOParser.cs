@@ -8,8 +8,7 @@ using LorraVex.Logs;
 using LorraVex.Platform;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
-using LorraVex.Utilities.Converters;
-using LorraVex.Utilities.Units;
+using static LorraVex.Utilities.Units;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -135,13 +134,13 @@ namespace LorraVex.HOBO
                 switch (sid)
                 {
                     case 0x2A: //cont RH
-                        readingTypeLabel = SensorLabels.STRING[(int)SensorType.RH];
+                        readingTypeLabel = SensorLabels.STRING[(int)SensorType.Humidity];
                         break;
                     case 0x2B: //cont temp
                         readingTypeLabel = SensorLabels.STRING[(int)SensorType.Temperature];
                         break;
                     case 0x2E: //cont dew
-                        readingTypeLabel = SensorLabels.STRING[(int)SensorType.Dewpoint];
+                        readingTypeLabel = SensorLabels.STRING[(int)SensorType.DewPoint];
                         break;
                     case 0x2C: //continuous d temp
                         readingTypeLabel = SensorLabels.STRING[(int)SensorType.DTemperature];
@@ -1627,10 +1626,10 @@ namespace LorraVex.HOBO
             {
                 value = (float)BitConverter.ToSingle(BitConverter.GetBytes((uint)currentEvent.GetDataValue()), 0);
                 var referenceUnit = hoboDevice.Property<byte>("ReferenceWaterLevelUnits").Value;
-                WaterDepth.ToUS(value);
-                value = outputMeasurementSystem == MeasurementSystem.SI ? value : WaterDepth.ToUS(value);
-                var siUnit = WaterDepth.SIUnit;
-                var usUnit = WaterDepth.USUnit;
+                Units.WaterDepth.ToUS(value);
+                value = outputMeasurementSystem == MeasurementSystem.SI ? value : Units.WaterDepth.ToUS(value);
+                var siUnit = Units.WaterDepth.SIUnit;
+                var usUnit = Units.WaterDepth.USUnit;
                 var currentUnit = referenceUnit == 0 ? parsedChannel.AssociatedChannel.Unit.SIUnit : parsedChannel.AssociatedChannel.Unit.USUnit; //Water level depth
                 decodedValue = DeviceSensors.FormatReading(value, parsedChannel.AssociatedChannel.DisplayPattern(outputMeasurementSystem)) + " " + currentUnit;
                 return new EventReading(EventTime, value, decodedValue,
@@ -1652,11 +1651,11 @@ namespace LorraVex.HOBO
                 }
                 else
                 {
-                    WaterDensity.ToUS(value);
-                    value = densityUnit?value:WaterDensity.ToUS(value);
-                    siUnit = WaterDensity.SIUnit;
-                    usUnit = WaterDensity.USUnit;
-                    currentUnit = densityUnit  ? WaterDensity.SIUnit : WaterDensity.USUnit;
+                    Units.WaterDensity.ToUS(value);
+                    value = densityUnit?value:Units.WaterDensity.ToUS(value);
+                    siUnit = Units.WaterDensity.SIUnit;
+                    usUnit = Units.WaterDensity.USUnit;
+                    currentUnit = densityUnit  ? Units.WaterDensity.SIUnit : Units.WaterDensity.USUnit;
                     decodedValue = DeviceSensors.FormatReading(value, parsedChannel.AssociatedChannel.DisplayPattern(outputMeasurementSystem)) + " " + currentUnit;
                 }
 

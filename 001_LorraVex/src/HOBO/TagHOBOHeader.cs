@@ -5,7 +5,6 @@ using LorraVex.Devices.Connection;
 using LorraVex.Common;
 using LorraVex.Common.APIExceptions;
 using LorraVex.Common.HOBO;
-using LorraVex.Compat.V1.Launcher.SessionLogging;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
@@ -451,9 +450,9 @@ namespace LorraVex.HOBO
                                 {
                                     if (_onsetDevice.Properties.LoggingMode.Value == LoggingMode.Burst)
                                     {
-                                        // In burst mode the trigger is always EnterAlarm, whatever
-                                        // the channel is set to.
-                                        iHeaderIndex = AddTagToHeader(iHeaderIndex, 34994, 1, (int)AlarmTrigger.EnterAlarm);
+                                        // In burst mode the trigger is always consecutive (the
+                                        // alarm is entered at once), whatever the channel is set to.
+                                        iHeaderIndex = AddTagToHeader(iHeaderIndex, 34994, 1, (int)AlarmTriggerType.Consecutive);
                                     }
                                     else
                                     {
@@ -843,8 +842,8 @@ namespace LorraVex.HOBO
                     break;
 
                 case STATUS_CODES.STATUS_DEVICE_DISCONNECTED:          // Device could not connect or has been disconnected
-                case STATUS_CODES.CON_EX_CLIENT_DEVICE_LOST:           // Client ok, but device connection lost
-                case STATUS_CODES.CON_EX_CLIENT_DEVICE_DISCONNECT:     // Client ok, but device connection lost
+                case STATUS_CODES.STATUS_DEVICE_CONNECTION_LOST:       // Client ok, but device connection lost
+                case STATUS_CODES.STATUS_DEVICE_CONNECTION_CLOSED:     // Client ok, but device connection closed
                     // The handler only sets this flag, and the build loop checks it before each
                     // tag. Other status codes leave it unchanged, so the flag never clears again
                     // for this instance.

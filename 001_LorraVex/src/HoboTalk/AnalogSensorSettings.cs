@@ -45,9 +45,9 @@ namespace LorraVex.HoboTalk {
     [global::System.Runtime.CompilerServices.CompilerGenerated]
     [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
     public static pbr::MessageDescriptor Descriptor {
-      // Index 2 must match this message's position in the Analog31 file descriptor; reordering the
-      // messages in that file would bind the wrong descriptor.
-      get { return global::LorraVex.HoboTalk.Analog31Reflection.Descriptor.MessageTypes[2]; }
+      // Index 0 must match this message's position in the Analog31 file descriptor (Analog31.cs);
+      // reordering the messages in that file would bind the wrong descriptor.
+      get { return global::LorraVex.HoboTalk.Analog31Reflection.Descriptor.MessageTypes[0]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

@@ -6,6 +6,11 @@ namespace LorraVex.HoboTalk
     /// </summary>
     public enum HTCommand : byte
     {
+        /// <summary>
+        /// No command; a new packet starts with it. No file gives its value: 0 is assigned here
+        /// because no other command uses it.
+        /// </summary>
+        Nop = 0,
         GetSYSID = 1,
         GetHTDAT = 3,
         OpenHTSys = 5,

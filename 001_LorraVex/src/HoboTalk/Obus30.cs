@@ -313,6 +313,21 @@ namespace LorraVex.HoboTalk {
         obusSensorHeader_ = pb::ProtoPreconditions.CheckNotNull(value, "value");
       }
     }
+    /// <summary>
+    /// Gets whether the "obusSensorHeader" field is set. The descriptor declares the field optional,
+    /// so reflection asks for this; an empty header counts as unset, as in the Length checks below.
+    /// </summary>
+    [global::System.Diagnostics.DebuggerNonUserCode]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public bool HasObusSensorHeader {
+      get { return obusSensorHeader_.Length != 0; }
+    }
+    /// <summary>Clears the value of the "obusSensorHeader" field</summary>
+    [global::System.Diagnostics.DebuggerNonUserCode]
+    [global::System.CodeDom.Compiler.GeneratedCode("protoc", null)]
+    public void ClearObusSensorHeader() {
+      obusSensorHeader_ = pb::ByteString.Empty;
+    }
 
     /// <summary>Container for extensions for other messages declared in the ObusSensorInfo message type.</summary>
     [global::System.Diagnostics.DebuggerNonUserCode]

@@ -62,7 +62,7 @@ namespace LorraVex.HoboTalk
             return allExtensions;
         }
 
-        public static string ToJsonWithAllExtensions(IMessage message)
+        public static string ToJsonWithAllExtensions(this IMessage message)
         {
             // 基本表現（Extensionは省略される）
             var jsonNode = JsonNode.Parse(JsonFormatter.Default.Format(message));

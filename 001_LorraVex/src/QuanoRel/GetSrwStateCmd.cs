@@ -8,7 +8,7 @@ using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 
-namespace LorraVex.QuanoRel {
+namespace LorraVex.HoboTalk {
   /// <summary>
   ///** @cond ***
   ///Request updated state of SRW.
@@ -35,7 +35,7 @@ namespace LorraVex.QuanoRel {
     public static pbr::MessageDescriptor Descriptor {
       // Index 26 must match this message's position in the command descriptor. Reordering the
       // message types there without regenerating this file would hand back the wrong descriptor.
-      get { return global::LorraVex.QuanoRel.CommandReflection.Descriptor.MessageTypes[26]; }
+      get { return global::LorraVex.HoboTalk.CommandReflection.Descriptor.MessageTypes[26]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -162,8 +162,8 @@ namespace LorraVex.QuanoRel {
       /// This is extension field 48 on Command. Tag 386 is (48 &lt;&lt; 3) | 2, a length-delimited
       /// field, and it has to stay in step with the field number.
       /// </summary>
-      public static readonly pb::Extension<global::LorraVex.QuanoRel.Command, global::LorraVex.QuanoRel.GetSrwStateCmd> GetSrwState =
-        new pb::Extension<global::LorraVex.QuanoRel.Command, global::LorraVex.QuanoRel.GetSrwStateCmd>(48, pb::FieldCodec.ForMessage(386, global::LorraVex.QuanoRel.GetSrwStateCmd.Parser));
+      public static readonly pb::Extension<global::LorraVex.HoboTalk.Command, global::LorraVex.HoboTalk.GetSrwStateCmd> GetSrwState =
+        new pb::Extension<global::LorraVex.HoboTalk.Command, global::LorraVex.HoboTalk.GetSrwStateCmd>(48, pb::FieldCodec.ForMessage(386, global::LorraVex.HoboTalk.GetSrwStateCmd.Parser));
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

@@ -9,7 +9,7 @@ using System.CodeDom.Compiler;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 
-namespace LorraVex.QuanoRel {
+namespace LorraVex.HoboTalk {
   /// <summary>
   ///* Response to a GetSrwState command.
   /// </summary>
@@ -20,8 +20,8 @@ namespace LorraVex.QuanoRel {
     private static readonly pb::MessageParser<GetSrwStateResp> _parser = new pb::MessageParser<GetSrwStateResp>(() => new GetSrwStateResp());
     private pb::UnknownFieldSet _unknownFields;
     private int _hasBits0;
-    private readonly pbc::RepeatedField<global::LorraVex.QuanoRel.ErrorResponse> error_ = new pbc::RepeatedField<global::LorraVex.QuanoRel.ErrorResponse>();
-    private readonly pbc::RepeatedField<global::LorraVex.QuanoRel.SrwState> srwState_ = new pbc::RepeatedField<global::LorraVex.QuanoRel.SrwState>();
+    private readonly pbc::RepeatedField<global::LorraVex.HoboTalk.ErrorResponse> error_ = new pbc::RepeatedField<global::LorraVex.HoboTalk.ErrorResponse>();
+    private readonly pbc::RepeatedField<global::LorraVex.HoboTalk.SrwState> srwState_ = new pbc::RepeatedField<global::LorraVex.HoboTalk.SrwState>();
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]
@@ -32,7 +32,7 @@ namespace LorraVex.QuanoRel {
     public static pbr::MessageDescriptor Descriptor {
       // Index 27 must match this message's position in the command descriptor, just after
       // GetSrwStateCmd at 26.
-      get { return global::LorraVex.QuanoRel.CommandReflection.Descriptor.MessageTypes[27]; }
+      get { return global::LorraVex.HoboTalk.CommandReflection.Descriptor.MessageTypes[27]; }
     }
 
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -70,12 +70,12 @@ namespace LorraVex.QuanoRel {
     /// An unset op_status reads as Success. A response that omits the field therefore looks
     /// successful unless HasOpStatus is checked.
     /// </summary>
-    private static readonly global::LorraVex.QuanoRel.OperationStatus OpStatusDefaultValue = global::LorraVex.QuanoRel.OperationStatus.Success;
+    private static readonly global::LorraVex.HoboTalk.OperationStatus OpStatusDefaultValue = global::LorraVex.HoboTalk.OperationStatus.Success;
 
-    private global::LorraVex.QuanoRel.OperationStatus opStatus_;
+    private global::LorraVex.HoboTalk.OperationStatus opStatus_;
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]
-    public global::LorraVex.QuanoRel.OperationStatus OpStatus {
+    public global::LorraVex.HoboTalk.OperationStatus OpStatus {
       get { if ((_hasBits0 & 1) != 0) { return opStatus_; } else { return OpStatusDefaultValue; } }
       set {
         _hasBits0 |= 1;
@@ -101,11 +101,11 @@ namespace LorraVex.QuanoRel {
     /// Tag 18 is field 2 with length-delimited wire type ((2 &lt;&lt; 3) | 2). Each error is
     /// written as its own tagged entry.
     /// </summary>
-    private static readonly pb::FieldCodec<global::LorraVex.QuanoRel.ErrorResponse> _repeated_error_codec
-        = pb::FieldCodec.ForMessage(18, global::LorraVex.QuanoRel.ErrorResponse.Parser);
+    private static readonly pb::FieldCodec<global::LorraVex.HoboTalk.ErrorResponse> _repeated_error_codec
+        = pb::FieldCodec.ForMessage(18, global::LorraVex.HoboTalk.ErrorResponse.Parser);
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]
-    public pbc::RepeatedField<global::LorraVex.QuanoRel.ErrorResponse> Error {
+    public pbc::RepeatedField<global::LorraVex.HoboTalk.ErrorResponse> Error {
       get { return error_; }
     }
 
@@ -114,11 +114,11 @@ namespace LorraVex.QuanoRel {
     /// <summary>
     /// Tag 26 is field 3, length-delimited ((3 &lt;&lt; 3) | 2).
     /// </summary>
-    private static readonly pb::FieldCodec<global::LorraVex.QuanoRel.SrwState> _repeated_srwState_codec
-        = pb::FieldCodec.ForMessage(26, global::LorraVex.QuanoRel.SrwState.Parser);
+    private static readonly pb::FieldCodec<global::LorraVex.HoboTalk.SrwState> _repeated_srwState_codec
+        = pb::FieldCodec.ForMessage(26, global::LorraVex.HoboTalk.SrwState.Parser);
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("protoc", null)]
-    public pbc::RepeatedField<global::LorraVex.QuanoRel.SrwState> SrwState {
+    public pbc::RepeatedField<global::LorraVex.HoboTalk.SrwState> SrwState {
       get { return srwState_; }
     }
 
@@ -233,7 +233,7 @@ namespace LorraVex.QuanoRel {
           case 8: {
             // The integer is cast without any range check, so numbers the enum does not define are
             // stored as they are.
-            OpStatus = (global::LorraVex.QuanoRel.OperationStatus) input.ReadEnum();
+            OpStatus = (global::LorraVex.HoboTalk.OperationStatus) input.ReadEnum();
             break;
           }
           case 18: {

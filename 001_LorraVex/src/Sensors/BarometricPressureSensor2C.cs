@@ -54,6 +54,15 @@ namespace LorraVex.Sensors
         }
 
         /// <summary>
+        /// A derived value read from the logger arrives as the bit pattern of a 32-bit float, so
+        /// only rawData[0] is reinterpreted; convertUnits has no effect.
+        /// </summary>
+        public override double Xfer(int[] rawData, bool convertUnits)
+        {
+            return BitConverter.ToSingle(BitConverter.GetBytes(rawData[0]), 0);
+        }
+
+        /// <summary>
         /// Converts the raw sensor data into actual data values (with a given calibration).
         /// </summary>
         /// <param name="rawData">Raw data.</param>

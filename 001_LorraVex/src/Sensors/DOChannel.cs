@@ -2,15 +2,9 @@ namespace LorraVex.Sensors;
 
 using System;
 using Newtonsoft.Json;
-using LorraVex.Devices.Bin;
-using LorraVex.Devices.LayoutSpecification.Channels;
-using LorraVex.Devices.LayoutSpecification.Devices;
-using LorraVex.Devices.LayoutSpecification.Sensors;
-using LorraVex.Devices.LayoutSpecification.Utilities;
 using LorraVex.Utilities;
 using static LorraVex.Utilities.ParameterInfo;
 using Units = LorraVex.Utilities.Units;
-using LorraVex.Protocol.Firmware;
 
 /// <summary>
 /// A dissolved-oxygen channel extends Channel with concentration scaling, salinity, the cap expiry,

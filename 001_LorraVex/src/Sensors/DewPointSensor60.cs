@@ -2,7 +2,6 @@ using LorraVex.Devices.Properties;
 using LorraVex.Utilities;
 using System;
 using LorraVex.Logs;
-using LorraVex.Protocol.Firmware;
 
 namespace LorraVex.Sensors;
 
@@ -50,6 +49,15 @@ public class DewPointSensor60 : DeviceSensors, ISensorInterface
     public override double ConvertToUSUnits(double inputValue)
     {
         return Unit.ToUS(inputValue, true);
+    }
+
+    /// <summary>
+    /// A derived value read from the logger arrives as the bit pattern of a 32-bit float, so only
+    /// rawData[0] is reinterpreted; convertUnits has no effect.
+    /// </summary>
+    public override double Xfer(int[] rawData, bool convertUnits)
+    {
+        return BitConverter.ToSingle(BitConverter.GetBytes(rawData[0]), 0);
     }
 
     /// <summary>

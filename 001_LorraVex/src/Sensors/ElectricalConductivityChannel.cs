@@ -1,12 +1,7 @@
 namespace LorraVex.Sensors;
 
 using System;
-using LorraVex.Devices.LayoutSpecification.Channels;
-using LorraVex.Devices.LayoutSpecification.Devices;
-using LorraVex.Devices.LayoutSpecification.Sensors;
-using LorraVex.Devices.LayoutSpecification.Utilities;
 using LorraVex.Devices.Properties;
-using LorraVex.Protocol.Firmware;
 
 /// <summary>
 /// A conductivity channel is a base channel plus one calibration object, which it owns per

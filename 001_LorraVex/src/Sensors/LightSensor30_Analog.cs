@@ -2,8 +2,6 @@ using LorraVex.Devices.Properties;
 using LorraVex.Utilities;
 using System;
 using LorraVex.Logs;
-using LorraVex.Sensors.Properties;
-using LorraVex.Protocol.Firmware;
 
 namespace LorraVex.Sensors;
 

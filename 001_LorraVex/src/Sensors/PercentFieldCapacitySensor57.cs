@@ -2,7 +2,6 @@ using LorraVex.Devices.Properties;
 using LorraVex.Utilities;
 using System;
 using LorraVex.Logs;
-using LorraVex.Protocol.Firmware;
 
 namespace LorraVex.Sensors;
 

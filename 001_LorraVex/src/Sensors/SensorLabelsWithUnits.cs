@@ -17,7 +17,7 @@ namespace LorraVex.Sensors
         /// </summary>
         private static string GetStringByMesurementResource(ZenreMex measurementType)
         {
-            return NorsaFen.Current.GetInstance<IResourceService>(Constants.NotSecureService).GetResourceString(measurementType.ToString(), null);
+            return NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(measurementType.ToString(), null);
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using LorraVex.Devices.Configuration;
-using LorraVex.Sensors.Xml;
 
 namespace LorraVex.Sensors
 {

@@ -1,4 +1,3 @@
-using LorraVex.Sensors.Xml;
 
 namespace LorraVex.Sensors
 {

@@ -1,5 +1,4 @@
 using LorraVex.Logs;
-using LorraVex.Sensors.Xml;
 using LorraVex.Utilities;
 
 namespace LorraVex.Sensors

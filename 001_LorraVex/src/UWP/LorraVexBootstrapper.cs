@@ -1,5 +1,7 @@
 using LorraVex.UWP.BLE;
+#if WINDOWS
 using LorraVex.UWP.BLE.SignalRBLE;
+#endif
 using LorraVex.Platform.BLE.RemoteBLE;
 using LorraVex.UWP.USB;
 using LorraVex.UWP.Utilities;
@@ -9,6 +11,9 @@ using LorraVex.Platform;
 using LorraVex.Utilities;
 using Microsoft.Maui.Devices;
 using LightInject;
+#if !WINDOWS
+using LorraVex.Platform.Host;
+#endif
 
 namespace LorraVex.UWP
 {
@@ -30,9 +35,11 @@ namespace LorraVex.UWP
         /// </summary>
         private static void RegisterNativeServices(IServiceContainer container)
         {
+#if WINDOWS
             // Mediator to handle platform specific scan/connect logic
             container.Register<UWPBLEMediator>(new PerContainerLifetime());
             container.Register<UWPUSBMediator>(new PerContainerLifetime());
+#endif
 
             // Skip BLE scanner and connector registration when mock BLE is in use —
             // the mock library registers its own versions via RegisterInstance.
@@ -41,12 +48,22 @@ namespace LorraVex.UWP
                 // With mock BLE in use, no scanner of either transport is registered here, so the
                 // "BLE" and "USB" scanner keys must be supplied by the mock library before any
                 // device service is resolved.
+#if WINDOWS
                 container.Register<IScanner, UWPBLEScanner>("BLE", new PerContainerLifetime());
                 container.Register<IScanner, UWPUSBScanner>("USB", new PerContainerLifetime());
+#else
+                container.Register<IScanner, HostScanner>("BLE", new PerContainerLifetime());
+                container.Register<IScanner, HostScanner>("USB", new PerContainerLifetime());
+#endif
             }
 
+#if WINDOWS
             container.Register<IConnector, UWPBLEConnector>("BLE", new PerContainerLifetime());
             container.Register<IConnector, UWPUSBConnector>("USB", new PerContainerLifetime());
+#else
+            container.Register<IConnector, HostConnector>("BLE", new PerContainerLifetime());
+            container.Register<IConnector, HostConnector>("USB", new PerContainerLifetime());
+#endif
 
             // Remote relaying applies only when a group name is also set; otherwise the local
             // native BLE and USB services are registered instead.
@@ -61,7 +78,11 @@ namespace LorraVex.UWP
                     // as if they were physical devices.
 
                     // Data stream that proxies read/write commands to the remote provider via SignalR
+#if WINDOWS
                     container.Register<IDataStream, ControllerBLEDataStream>("BLE", new PerContainerLifetime());
+#else
+                    container.Register<IDataStream, HostDataStream>("BLE", new PerContainerLifetime());
+#endif
 
                     // The service that makes the remote device "visible" in the UI
                     container.Register<IDeviceService, ControllerBLEService>("BLE", new PerContainerLifetime());
@@ -75,7 +96,11 @@ namespace LorraVex.UWP
                     // This uses the native Windows hardware to discover and stream data.
 
                     // Data stream that talks to the local native service and relays via SignalR
+#if WINDOWS
                     container.Register<IDataStream, ProviderBLEDataStream>("BLE", new PerContainerLifetime());
+#else
+                    container.Register<IDataStream, HostDataStream>("BLE", new PerContainerLifetime());
+#endif
                     // The provider keeps two device services: the relay one under
                     // "RemoteBleService" and the native one under "BLE", which feeds discovery
                     // events to the relay.
@@ -88,7 +113,11 @@ namespace LorraVex.UWP
             }
             else
             {
+#if WINDOWS
                 container.Register<IDataStream, UWPBLEDataStream>("BLE", new PerContainerLifetime());
+#else
+                container.Register<IDataStream, HostDataStream>("BLE", new PerContainerLifetime());
+#endif
 
                 container.Register<IDeviceService>(
                     factory => new UWPBLEDeviceService(factory.GetInstance<IScanner>("BLE"), factory.GetInstance<IConnector>("BLE"), factory.GetInstance<IDataStream>("BLE"), factory.GetInstance<LorraVex.Logs.ILogger>()), "BLE");
@@ -99,7 +128,11 @@ namespace LorraVex.UWP
                 {
                     // On the remote path no "USB" data stream is registered here, yet the
                     // basic-info service below still resolves one by that key.
+#if WINDOWS
                     container.Register<Platform.Devices.IDataStream, UWPUSBDataStream>("USB", new PerContainerLifetime());
+#else
+                    container.Register<Platform.Devices.IDataStream, HostDataStream>("USB", new PerContainerLifetime());
+#endif
 
                     container.Register<IDeviceService>(
                         factory => new UWPUSBDeviceService(factory.GetInstance<IScanner>("USB"), factory.GetInstance<IConnector>("USB"), factory.GetInstance<Platform.Devices.IDataStream>("USB"), factory.GetInstance<LorraVex.Logs.ILogger>()), "USB");
@@ -108,14 +141,22 @@ namespace LorraVex.UWP
 
             // Shares the "USB" data stream and the mediator with the USB device service, so
             // basic-info reads and live connections use the same HID device selection.
+#if WINDOWS
             container.Register<IUsbDeviceBasicInfoService>(
                 factory => new UsbDeviceBasicInfoService(factory.GetInstance<Platform.Devices.IDataStream>("USB"), factory.GetInstance<LorraVex.Logs.ILogger>(), factory.GetInstance<UWPUSBMediator>()), new PerContainerLifetime());
+#else
+            container.Register<IUsbDeviceBasicInfoService, HostUsbDeviceBasicInfoService>(new PerContainerLifetime());
+#endif
 
             container.Register<IUtilityService, UtilityServiceImplementation>(new PerContainerLifetime());
 
+#if WINDOWS
             container.Register<INetworkService, Network.NetworkService>(new PerContainerLifetime());
+#else
+            container.Register<INetworkService, HostNetworkService>(new PerContainerLifetime());
+#endif
             container.Register<IPlatformInfo, PlatformInfo>(new PerContainerLifetime());
-            container.Register<ITimeZoneService, TimeZoneService>(new PerContainerLifetime());
+            container.Register<ITimeZoneService, Utilities.TimeZoneService>(new PerContainerLifetime());
             
             // register U26SensorCapService for UWP platform
             container.Register<LorraVex.Services.USBLoggerService.U26SensorCapService>(new PerContainerLifetime());

@@ -1,4 +1,3 @@
-using LorraVex.Devices.Filters;
 
 namespace LorraVex.Utilities
 {

@@ -6,7 +6,7 @@ namespace LorraVex.Utilities
         /// Every failure is caught and logged; result is then default, and a true return can still
         /// carry null for the JSON text "null".
         /// </summary>
-        public static bool TryDeserializeObject<T>(string json, out T result)
+        public static bool TryDeserializeObject<T>(this string json, out T result)
         {
             try
             {

@@ -6,7 +6,7 @@ namespace LorraVex.Utilities;
 /// Holds the analog transfer function codes. The enum values are fixed numeric codes, not a
 /// sequence, so each member must keep its assigned number.
 /// </summary>
-public class RxTransferFunctionUtility
+public partial class RxTransferFunctionUtility
 {
     #region AnalogTransferFunctions
 

@@ -30,14 +30,14 @@ using NordeTor.UI.ViewModels.MBUSCalibration;
 using NordeTor.UI.ViewModels.Settings;
 using NordeTor.UI.ViewModels.USBDeviceViewModels;
 using NordeTor.UI.ViewModels.MX2300Calibration;
-using NordeTor.NordeTor.Popups;
-using NordeTor.NordeTor.Popups.DataAssistants;
-using NordeTor.NordeTor.Popups.BulkConfiguration;
-using NordeTor.NordeTor.Services.UIService;
-using NordeTor.NordeTor.ViewModels;
-using NordeTor.NordeTor.ViewModels.DataAssistants;
-using NordeTor.NordeTor.ViewModels.BulkConfiguration;
-using NordeTor.NordeTor.Views.USBDevicePages;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Popups.DataAssistants;
+using NordeTor.UI.Popups.BulkConfiguration;
+using NordeTor.UI.Services.UIService;
+using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.DataAssistants;
+using NordeTor.UI.ViewModels.BulkConfiguration;
+using NordeTor.UI.Views.USBDevicePages;
 using LorraVex.Common;
 
 namespace HOBOconnect.Helpers

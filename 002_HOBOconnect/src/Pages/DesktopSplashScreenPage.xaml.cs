@@ -54,7 +54,7 @@ namespace HOBOconnect.Pages
 
 				
 				// Publish the Main Page Launched Message
-				NordeTor.BL.Helpers.GalraLio.AppMessenger.Publish<NordeTor.NordeTor.BL.Messages.DesktopMainPageLaunchedMessage>(null);
+				NordeTor.BL.Helpers.GalraLio.AppMessenger.Publish<NordeTor.BL.Messages.DesktopMainPageLaunchedMessage>(null);
 			}
 		}
 	}

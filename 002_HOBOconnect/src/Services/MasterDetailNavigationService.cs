@@ -10,7 +10,6 @@ using NordeTor.UI.Behaviors;
 using NordeTor.UI.Pages;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
-using NordeTor.UI.Utilities.ConverterHelpers;
 using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.Dashboard;
 using NordeTor.UI.ViewModels.HoboFileViewer;

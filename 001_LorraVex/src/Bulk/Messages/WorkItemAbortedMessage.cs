@@ -1,8 +1,5 @@
 using LorraVex.Bulk;
 using LorraVex.Common;
-using LorraVex.Constants.Files.Headers;
-using LorraVex.Devices.Data;
-using LorraVex.Structs;
 using System.Net.Http;
 
 namespace LorraVex.Bulk.Messages

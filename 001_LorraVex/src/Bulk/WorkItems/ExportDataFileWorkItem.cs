@@ -1,7 +1,6 @@
 using LorraVex.Bulk.Exceptions;
 using LorraVex.Common;
 using LorraVex.Common.HOBO;
-using LorraVex.Common.Logger;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
 using LorraVex.Enums;
@@ -95,7 +94,7 @@ namespace LorraVex.Bulk.WorkItems
 
                     object result = null;
 
-                    if (_reportType == ReportType.Excel)
+                    if (_reportType == ReportType.XLSX)
                     {
                         // The cancellation token is checked inside the export, so an abort during
                         // formatting stops the file from being produced.

@@ -22,12 +22,12 @@ namespace LorraVex.Commands.HoboTalkCommands
         public override bool ProcessCommandResults(ICommandResponse commandResponse)
         {
             var response = (CommandResponse)commandResponse;
-            if (response.CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+            if (response.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 // A transport success can still carry a device error; that byte overrides the
                 // status so callers see the failure.
                 ErrorCode = response.ResponseData[0];
-                if (ErrorCode != NO_ERROR)
+                if (ErrorCode != HoboTalk.ERROR_CODE.NO_ERROR)
                 {
                     // Code 1 is logged as an access failure; every non-zero code still marks the
                     // command failed.

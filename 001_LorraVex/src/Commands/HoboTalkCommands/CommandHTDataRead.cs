@@ -55,7 +55,7 @@ namespace LorraVex.Commands.HoboTalkCommands
             try
             {
                 var response = (CommandResponse)commandResponse;
-                if (response.CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+                if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     if (((CommandResponse)commandResponse).ResponseData == null)
                     {

@@ -56,7 +56,7 @@ namespace LorraVex.Commands.HoboTalkCommands
             try
             {
                 var response = (CommandResponse)commandResponse;
-                if (response.CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+                if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     var responseData = response.ResponseData;
 

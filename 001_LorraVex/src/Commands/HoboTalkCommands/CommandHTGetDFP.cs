@@ -29,7 +29,7 @@ namespace LorraVex.Commands.HoboTalkCommands
             var response = (CommandResponse)commandResponse;
             try
             {
-                if (response.CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+                if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     // Assumes at least one command response; an empty list throws and is only
                     // logged.

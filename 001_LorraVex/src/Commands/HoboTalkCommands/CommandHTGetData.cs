@@ -35,7 +35,7 @@ namespace LorraVex.Commands.HoboTalkCommands
             var response = (CommandResponse)commandResponse;
 
             
-            if (response.CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+            if (response.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 responseData = response.ResponseData;
                 
@@ -48,7 +48,7 @@ namespace LorraVex.Commands.HoboTalkCommands
                 }
 
                 ErrorCode = responseData[(int)DataLocations.HOBOTALK_ERROR_CODE];
-                if (ErrorCode != NO_ERROR)
+                if (ErrorCode != HoboTalk.ERROR_CODE.NO_ERROR)
                 {
                     _logger.Debug($"HoboTalk Get HT Data failed with code {ErrorCode}");
                     response.CommandStatus = STATUS_CODES.STATUS_COMMAND_FAILED;

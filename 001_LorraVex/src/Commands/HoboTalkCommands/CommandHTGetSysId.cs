@@ -35,7 +35,7 @@ namespace LorraVex.Commands.HoboTalkCommands
         {
             var response = (CommandResponse)commandResponse;
 
-            if (response.CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+            if (response.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 _responseData = response.ResponseData;
                 
@@ -43,7 +43,7 @@ namespace LorraVex.Commands.HoboTalkCommands
                 // here.
                 ErrorCode = _responseData[(int)DataLocations.HOBOTALK_ERROR_CODE];
                 
-                if (ErrorCode != NO_ERROR)
+                if (ErrorCode != HoboTalk.ERROR_CODE.NO_ERROR)
                 {
                     response.CommandStatus = STATUS_CODES.STATUS_COMMAND_FAILED;
                     _logger.Debug($"Response is HoboTalk error code {ErrorCode}");

@@ -28,11 +28,11 @@ namespace LorraVex.Commands.HoboTalkCommands
         {
             var response = (CommandResponse)commandResponse;
 
-            if (response.CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+            if (response.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 var responseData = response.ResponseData;
                 ErrorCode = responseData[(int)HoboTalk.DataLocations.HOBOTALK_ERROR_CODE]; //should be 0 if everythings fine.
-                if (ErrorCode != NO_ERROR)
+                if (ErrorCode != HoboTalk.ERROR_CODE.NO_ERROR)
                 {
                     _logger.Debug($"HoboTalk close failed with code {ErrorCode}: {ParseErrorCode()}");
                     // An access error becomes DEVICE_BUSY so callers can retry later; all other

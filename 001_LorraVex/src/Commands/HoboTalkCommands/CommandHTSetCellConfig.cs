@@ -69,7 +69,7 @@ namespace LorraVex.Commands.HoboTalkCommands
 
             try
             {
-                if (response.CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+                if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     if (!GetGpbCommandResponse(response.ResponseData))
                     {

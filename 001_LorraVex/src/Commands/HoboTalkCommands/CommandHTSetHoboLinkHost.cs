@@ -70,7 +70,7 @@ public class CommandHTSetHoboLinkHost : HoboTalkUsbCommand
         try {
             // A transport-level success is downgraded to failed when any protobuf CmdResponse
             // entry reports a status other than Success.
-            if (cmdResponse.CommandStatus == STATUS_CODES.STATUS_SUCCESS && !GetGpbCommandResponse(cmdResponse.ResponseData))
+            if (cmdResponse.CommandStatus == STATUS_CODES.STATUS_OK && !GetGpbCommandResponse(cmdResponse.ResponseData))
             {
                 cmdResponse.CommandStatus = STATUS_CODES.STATUS_COMMAND_FAILED;
             }

@@ -46,7 +46,7 @@ public class HoboTalkUsbCommand : DeviceCommand, IHoboTalkUsbCommand
     /// </summary>
     public byte ResponseSource { get; protected set; }
 
-    public HoboTalkUsbCommand(ILogger logger, byte commandByte, byte subCommandByte)
+    public HoboTalkUsbCommand(ILogger logger, byte commandByte = 0, byte subCommandByte = 0)
         : base(logger, commandByte, subCommandByte)
     {
         // Nine bytes of packet framing that come on top of the argument data.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
-using LorraVex.Common.Definitions;
+using static LorraVex.Common.Definitions;
+using LorraVex.Common;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Sensors.Xfers;
@@ -63,7 +64,7 @@ public class CommandNEWREAD : UsbCommand
         {
             var response = ((CommandResponse)commandResponse).ResponseData;
 
-            if ((CommandStatus)commandResponse.CommandStatus == CommandStatus.ErrorNone)
+            if (commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 // The map is rebuilt on every call so that values from an earlier reply are not
                 // kept.
@@ -96,7 +97,7 @@ public class CommandNEWREAD : UsbCommand
                         // Both the battery voltage and the percentage derived from it are stored,
                         // under separate keys.
                         double batteryVoltage = ((IBatteryXfer)xfer).DataRawToReal(dataRaw);
-                        ParameterDetails.Add(SensorType.BatteryVoltage, batteryVoltage);
+                        ParameterDetails.Add(SensorType.Voltage, batteryVoltage);
                         sensorData = ((IBatteryXfer)xfer).GetRealValueAsPercentage(batteryVoltage);
                     }
                     else if (channelSensor.SensorType == SensorType.DOFreshwater)

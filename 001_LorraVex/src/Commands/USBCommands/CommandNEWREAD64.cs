@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
-using LorraVex.Common.Definitions;
+using static LorraVex.Common.Definitions;
+using LorraVex.Common;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Sensors.Xfers;
@@ -64,7 +65,7 @@ public class CommandNEWREAD64 : UsbCommand
         try
         {
             var response = ((CommandResponse)commandResponse).ResponseData;
-            if ((CommandStatus)commandResponse.CommandStatus == CommandStatus.ErrorNone)
+            if (commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 // A fresh map is built for each reply. A duplicate sensor type in the mapping
                 // makes Add throw, and the method then returns false.
@@ -89,7 +90,7 @@ public class CommandNEWREAD64 : UsbCommand
                         if (channelSensor.SensorType == SensorType.Battery)
                         {
                             double batteryVoltage = ((IBatteryXfer)xfer).DataRawToReal(dataRaw);
-                            ParameterDetails.Add(SensorType.BatteryVoltage, batteryVoltage);
+                            ParameterDetails.Add(SensorType.Voltage, batteryVoltage);
                             sensorData = ((IBatteryXfer)xfer).GetRealValueAsPercentage(batteryVoltage);
                         }
                         else if (UtilityMethods.IsUX100Logger(_modelNumber))

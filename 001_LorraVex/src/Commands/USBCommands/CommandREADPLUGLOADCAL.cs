@@ -1,4 +1,5 @@
 using System;
+using LorraVex.Common;
 using LorraVex.Logs;
 
 namespace LorraVex.Commands.USBCommands;
@@ -50,7 +51,7 @@ public class CommandREADPLUGLOADCAL : UsbCommand
 
         // The value is decoded only when the status is ErrorNone and the reply echoes 03 04;
         // otherwise CalibrationValue keeps its previous value.
-        if ((CommandStatus)commandResponse.CommandStatus == CommandStatus.ErrorNone && response[0] == 0x03 && response[1] == 0x04)
+        if (commandResponse.CommandStatus == STATUS_CODES.STATUS_OK && response[0] == 0x03 && response[1] == 0x04)
         {
             // Bytes 2 to 5 form a big-endian IEEE float. The bits are assembled into an int and
             // then reinterpreted, which assumes a little-endian host for GetBytes and ToSingle.

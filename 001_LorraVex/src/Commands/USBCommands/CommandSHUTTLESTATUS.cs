@@ -30,12 +30,12 @@ namespace LorraVex.Commands.USBCommands
 
             _logger.Verbose("CommandSHUTTLESTATUS.ProcessCommandResults: Data " + UtilityMethods.ByteArrayToHexString(byResponseData));
 
-            if (((CommandResponse)commandResponse).CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+            if (((CommandResponse)commandResponse).CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 var transferObj = new ShuttleXfer();
 
                 // Byte 0 is not used here; only the single battery byte is converted.
-                int iBatteryRaw = UtilityMethods.ExtractInteger(byResponseData, 1, 1);
+                int iBatteryRaw = (int)UtilityMethods.ExtractInteger(byResponseData, 1, 1);
                 // The raw count is turned into volts first, and the percentage is then derived
                 // from those volts, so this order matters.
                 BatteryVoltage = transferObj.DataRawToReal(iBatteryRaw, null);

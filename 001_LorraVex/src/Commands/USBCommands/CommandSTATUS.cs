@@ -36,7 +36,7 @@ namespace LorraVex.Commands.USBCommands
 
         public override bool ProcessCommandResults(ICommandResponse commandResponse)
         {
-            if (((CommandResponse)commandResponse).CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+            if (((CommandResponse)commandResponse).CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 // Byte 0 holds the state flags; the checks below test bits in priority order, so
                 // if several are set, logging wins over delayed start, which wins over coupler

@@ -30,7 +30,7 @@ namespace LorraVex.Commands.USBCommands
 
         public override bool ProcessCommandResults(ICommandResponse commandResponse)
         {
-            if (((CommandResponse)commandResponse).CommandStatus == STATUS_CODES.STATUS_NO_ERROR)
+            if (((CommandResponse)commandResponse).CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 // Flags are at byte 2 here, not byte 0 as in the 8-byte reply.
                 SFBits = (byte)UtilityMethods.ExtractInteger(

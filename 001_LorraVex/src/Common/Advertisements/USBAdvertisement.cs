@@ -1,10 +1,8 @@
 using System;
 using LorraVex.Advertisements;
 using LorraVex.Common.Models;
-using LorraVex.Common.Upload;
 using LorraVex.Devices.Properties;
 using LorraVex.Logs;
-using LorraVex.Platform.MethodExtensions;
 using LorraVex.Utilities;
 
 namespace LorraVex.Common.Advertisements;

@@ -1,6 +1,5 @@
 using LorraVex.Models;
 using LorraVex.Devices;
-using LorraVex.Devices.Event;
 using LorraVex.Devices.Properties;
 using LorraVex.HOBO;
 using LorraVex.Logs;
@@ -299,7 +298,7 @@ public class BLEHOBOHeaderTag : LorraVex.HOBO.HOBOHeaderTag
                                 Convert.ToByte(onsetDevice.Properties["SoilType"].ToString()) != (byte)SoilType.MineralAndPeat)
                             {
                                 var mediaType = Convert.ToByte(onsetDevice.Properties["SoilType"].ToString());
-                                var moistureType = ((SoilType)mediaType) == SoilType.Mineral ? SensorType.PercentVolumetricWaterContentMineral : SensorType.PercentVolumetricWaterContentPeat;
+                                var moistureType = ((SoilType)mediaType) == SoilType.Mineral ? SensorType.VolumetricWaterContentMineral : SensorType.VolumetricWaterContentSoilless;
                                 var dependentOn = onsetDevice.Properties.Channels.Where(x =>
                                                         x.Value.SensorSpec.SensorType == moistureType).First();
                                 newChannel.DependentOn = [dependentOn.Value.ChannelId];

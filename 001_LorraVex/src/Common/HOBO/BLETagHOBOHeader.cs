@@ -172,8 +172,8 @@ namespace LorraVex.Common.HOBO
  
             // The three branches are exclusive, so a channel gets at most one pair of user and
             // Velravik calibration tags.
-            if (UtilityMethods.IsEqualsToAny(_onsetDevice.Properties.ModelNumber.Value, (short)LoggerModelNumber.MX2101_005,
-                (short)LoggerModelNumber.MX2103_004) &&
+            if (UtilityMethods.IsEqualsToAny(_onsetDevice.Properties.ModelNumber.Value, LoggerModel.SILICON_RADIATION,
+                LoggerModel.SILICON_RADIATION_BACKUP) &&
                 channel.SensorSpec.SensorType == SensorType.SolarRadiation)
             {
                 // Add User Solar radiation Calibration value.
@@ -182,8 +182,8 @@ namespace LorraVex.Common.HOBO
                 // Add Velravik Calibration factor
                 iHeaderIndex = AddVelravikCalibrationConstant(iHeaderIndex, 0x8906);
             }
-            else if (UtilityMethods.IsEqualsToAny(_onsetDevice.Properties.ModelNumber.Value, (short) LoggerModelNumber.MX2101_001,
-                (short) LoggerModelNumber.MX2103_001) &&
+            else if (UtilityMethods.IsEqualsToAny(_onsetDevice.Properties.ModelNumber.Value, LoggerModel.PAR_LGR,
+                LoggerModel.PAR_LGR_BACKUP) &&
                 channel.SensorSpec.SensorType == SensorType.PhotosyntheticallyActiveRadiation)
             {
                 // Add User PAR Calibration value.
@@ -192,7 +192,7 @@ namespace LorraVex.Common.HOBO
                 // Add Velravik Calibration factor
                 iHeaderIndex = AddVelravikCalibrationConstant(iHeaderIndex, 0x8904);
             }
-            else if (_onsetDevice.Properties.ModelNumber.Value == (short) LoggerModelNumber.UPB_G
+            else if (_onsetDevice.Properties.ModelNumber.Value == LoggerModel.MX_PAR_LGR
                 && channel.SensorSpec.SensorType == SensorType.UnderwaterPAR)
             {
                 // Add User PAR Calibration value.
@@ -437,7 +437,7 @@ namespace LorraVex.Common.HOBO
         protected override void ProcessProductModel(ref int iHeaderIndex)
         {
             bool isMX2007_V1 = false, isMX20Series = false;
-            isMX2007_V1 = _onsetDevice.Properties.ModelNumber.Value == (short)LoggerModelNumber.MX2007;
+            isMX2007_V1 = _onsetDevice.Properties.ModelNumber.Value == LoggerModel.HOBOware_8193;
  
             isMX20Series = UtilityMethods.IsMX20Series(_onsetDevice.Properties.ModelNumber.Value);
  

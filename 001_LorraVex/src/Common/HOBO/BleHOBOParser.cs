@@ -1,12 +1,11 @@
 using LorraVex.Devices;
-using LorraVex.Devices.Common.Utilities;
 using LorraVex.Devices.Configuration;
 using LorraVex.Devices.Properties;
 using LorraVex.HOBO;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
-using LorraVex.Utilities.Units;
+using static LorraVex.Utilities.Units;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -368,18 +367,18 @@ namespace LorraVex.Common.HOBO
 
                 var depth = LoggerUtilities.WaterDepth(value, density);
                 depth = depth + offset;
-                depth = outputMeasurementSystem == MeasurementSystem.US ? WaterDepth.ToUS(depth, true) : depth;
+                depth = outputMeasurementSystem == MeasurementSystem.US ? Units.WaterDepth.ToUS(depth, true) : depth;
 
-                unitsInSi = WaterDepth.SIUnit;
-                unitsInUs = WaterDepth.USUnit;
+                unitsInSi = Units.WaterDepth.SIUnit;
+                unitsInUs = Units.WaterDepth.USUnit;
 
-                string formattedDepth = outputMeasurementSystem == MeasurementSystem.US ? WaterDepth.USUnit : WaterDepth.SIUnit;
-                var tempVal = Pressure.ToSI(value, true);
+                string formattedDepth = outputMeasurementSystem == MeasurementSystem.US ? Units.WaterDepth.USUnit : Units.WaterDepth.SIUnit;
+                var tempVal = Units.Pressure.ToSI(value, true);
 
                 // Values arrive in US pressure units and are converted to SI only for SI output.
-                displayValue = outputMeasurementSystem == MeasurementSystem.US ? value : Pressure.ToSI(value, true);
+                displayValue = outputMeasurementSystem == MeasurementSystem.US ? value : Units.Pressure.ToSI(value, true);
 
-                var formattedPressure = outputMeasurementSystem == MeasurementSystem.US ? Pressure.USUnit : Pressure.SIUnit;
+                var formattedPressure = outputMeasurementSystem == MeasurementSystem.US ? Units.Pressure.USUnit : Units.Pressure.SIUnit;
 
                 return $"{DeviceSensors.FormatReading(depth, parsedChannel.AssociatedChannel.DisplayPattern(outputMeasurementSystem))}{formattedDepth}" +
                     $" ({DeviceSensors.FormatReading(displayValue, primaryChannel.DisplayPattern(outputMeasurementSystem))}{formattedPressure})";

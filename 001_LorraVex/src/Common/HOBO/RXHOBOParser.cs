@@ -125,11 +125,11 @@ namespace LorraVex.Common.HOBO
                     throw new ArgumentException("TAG_END_OF_HEADER not found in HOBO header");
                 }
                 Int32 endOfHeader = (Int32)tagEndOfHeader.GetBytesAsSignedInt32();
-                this.hoboDevice = new Devices.Device(_logger); ;
+                this.hoboDevice = new LorraVex.Devices.Device(_logger, true); ;
                 String jsonFileName = usbPID.ToString();
 
                 JsonPropertyParser jsonParser = new JsonPropertyParser(_logger);
-                hoboDevice.MergeNewProperties(jsonParser.ParseLoggerJsonFile(jsonFileName));
+                hoboDevice.MergeNewProperties(jsonParser.ParseLoggerJsonFile(jsonFileName, true));
                 hoboDevice.Properties.SetValue("SerialNumber", deviceSerial);
 
                 CurrentPercentage = 3;
@@ -240,14 +240,14 @@ namespace LorraVex.Common.HOBO
                 var rxSensorReadings = new SensorReadingArray();
                 var sensorReadingProp = DevicePropertyBuilder.Build<ISensorReadingArray>("SensorReadings", rxSensorReadings);
                 UtilityMethods.AddToProperties(hoboDevice, sensorReadingProp);
-                var deviceTypeProp = DevicePropertyBuilder.Build("DeviceType", Devices.Properties.DeviceType.RX);
+                var deviceTypeProp = DevicePropertyBuilder.Build("DeviceType", LorraVex.Devices.Properties.DeviceType.RX);
                 UtilityMethods.AddToProperties(this.hoboDevice, deviceTypeProp);
                 // Empty channels are removed after dew point is added, so a dew point channel
                 // without readings never appears.
                 parsedChannels.RemoveAll(x => x.Readings.Count == 0);
                 parsedChannels = OrderStatChannelsBesideParents(parsedChannels);
                 this.ParsedChannels = parsedChannels;
-                UtilityMethods.AddToProperties(hoboDevice, DevicePropertyBuilder.Build("LoggingMode", LoggingMode.BURST));
+                UtilityMethods.AddToProperties(hoboDevice, DevicePropertyBuilder.Build("LoggingMode", LoggingMode.Burst));
                 if (!this.ParsedChannels.Any())
                 {
                     // With no channels left, the base parse runs without a start time or any
@@ -830,7 +830,7 @@ namespace LorraVex.Common.HOBO
             // modem, Wi-Fi and LCD modules are dropped, so they never take part in change
             // detection or snapshots.
             prevConfigs = block.Config
-                                .Select(configRecord => (configRecord, moduleType: configRecord.Info.HasExtension(HoboTalk.ModuleInfo.Extensions.Module) ? configRecord.Info.GetExtension(HoboTalk.ModuleInfo.Extensions.Module).Type : ModuleType.None))
+                                .Select(configRecord => (configRecord, moduleType: configRecord.Info.HasExtension(HoboTalk.ModuleInfo.Extensions.Module) ? configRecord.Info.GetExtension(HoboTalk.ModuleInfo.Extensions.Module).Type : ModuleType.Unknown))
                                 .Where(a => a.moduleType != ModuleType.EthernetModule)
                                 .Where(a => a.moduleType != ModuleType.CellModem)
                                 .Where(a => a.moduleType != ModuleType.WifiModule)
@@ -921,7 +921,7 @@ namespace LorraVex.Common.HOBO
             try
             {
                 var configRecords = msg.Config
-                    .Select(configRecord => (configRecord, moduleType: configRecord.Info.HasExtension(HoboTalk.ModuleInfo.Extensions.Module) ? configRecord.Info.GetExtension(HoboTalk.ModuleInfo.Extensions.Module).Type : ModuleType.None))
+                    .Select(configRecord => (configRecord, moduleType: configRecord.Info.HasExtension(HoboTalk.ModuleInfo.Extensions.Module) ? configRecord.Info.GetExtension(HoboTalk.ModuleInfo.Extensions.Module).Type : ModuleType.Unknown))
                     .Where(a => a.moduleType != ModuleType.EthernetModule)
                     .Where(a => a.moduleType != ModuleType.CellModem)
                     .Where(a => a.moduleType != ModuleType.WifiModule)
@@ -1397,14 +1397,14 @@ namespace LorraVex.Common.HOBO
             if (configRecord.Info.HasExtension(HoboTalk.SensorInfo.Extensions.Sensor))
             {
                 if (configRecord.Info.GetExtension(HoboTalk.SensorInfo.Extensions.Sensor).HasMeasurementType)
-                    rxSensorInfoModel.MeasurementType = (Models.RxOffloader.SensorDtoMeasurementType)configRecord.Info.GetExtension(HoboTalk.SensorInfo.Extensions.Sensor).MeasurementType;
+                    rxSensorInfoModel.MeasurementType = (LorraVex.Models.RxOffloader.SensorDtoMeasurementType)configRecord.Info.GetExtension(HoboTalk.SensorInfo.Extensions.Sensor).MeasurementType;
             }
             else
             {
                 // A component without sensor info counts as a battery measurement when its model
                 // number contains "BATTERY", in any case.
                 if (configRecord.Info.ModelNumber.Contains("BATTERY", StringComparison.OrdinalIgnoreCase))
-                    rxSensorInfoModel.MeasurementType = Models.RxOffloader.SensorDtoMeasurementType.BATT_MEASUREMENT;
+                    rxSensorInfoModel.MeasurementType = LorraVex.Models.RxOffloader.SensorDtoMeasurementType.BATT_MEASUREMENT;
             }
 
             rxSensorInfoModel.AnalogMeasurementUnits = null;
@@ -1416,8 +1416,8 @@ namespace LorraVex.Common.HOBO
                 if (sensorSettings.HasExtension(HoboTalk.AnalogSensorSettings.Extensions.Analog))
                 {
                     var analogSettings = sensorSettings.GetExtension(HoboTalk.AnalogSensorSettings.Extensions.Analog);
-                    rxSensorInfoModel.AnalogMeasurementUnits = (Models.RxOffloader.SensorDtoAnalogMeasurementUnits)analogSettings.MaxValueUnits;
-                    rxSensorInfoModel.AnalogSensorMode = (Models.RxOffloader.SensorDtoAnalogSensorMode)analogSettings.SensorMode;
+                    rxSensorInfoModel.AnalogMeasurementUnits = (LorraVex.Models.RxOffloader.SensorDtoAnalogMeasurementUnits)analogSettings.MaxValueUnits;
+                    rxSensorInfoModel.AnalogSensorMode = (LorraVex.Models.RxOffloader.SensorDtoAnalogSensorMode)analogSettings.SensorMode;
                     rxSensorInfoModel.AnalogSensorMaxValue = analogSettings.MaxValue;
                 }
             }
@@ -1672,55 +1672,55 @@ namespace LorraVex.Common.HOBO
             return (modelNumber, baseSerial);
         }
 
-        private SensorType GetSensorTypeFromMeasurementType(Models.RxOffloader.SensorDtoMeasurementType value)
+        private SensorType GetSensorTypeFromMeasurementType(LorraVex.Models.RxOffloader.SensorDtoMeasurementType value)
         {
             switch (value)
             {
-                case Models.RxOffloader.SensorDtoMeasurementType.TEMP_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.TEMP_MEASUREMENT:
                     return SensorType.Temperature;
-                case Models.RxOffloader.SensorDtoMeasurementType.RH_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.RH_MEASUREMENT:
                     return SensorType.Humidity;
-                case Models.RxOffloader.SensorDtoMeasurementType.LIGHT_INTENSITY_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.LIGHT_INTENSITY_MEASUREMENT:
                     return SensorType.Light;
-                case Models.RxOffloader.SensorDtoMeasurementType.CURRENT_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.CURRENT_MEASUREMENT:
                     return SensorType.ACCurrent;
-                case Models.RxOffloader.SensorDtoMeasurementType.VOLTAGE_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.VOLTAGE_MEASUREMENT:
                     return SensorType.Voltage;
-                case Models.RxOffloader.SensorDtoMeasurementType.BATT_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.BATT_MEASUREMENT:
                     return SensorType.Battery;
-                case Models.RxOffloader.SensorDtoMeasurementType.PRESSURE_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.PRESSURE_MEASUREMENT:
                     return SensorType.Pressure;
-                case Models.RxOffloader.SensorDtoMeasurementType.CO2_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.CO2_MEASUREMENT:
                     return SensorType.CO2;
-                case Models.RxOffloader.SensorDtoMeasurementType.WIND_SPEED_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.WIND_SPEED_MEASUREMENT:
                     return SensorType.AirVelocity;
-                case Models.RxOffloader.SensorDtoMeasurementType.WIND_DIR_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.WIND_DIR_MEASUREMENT:
                     return SensorType.TiltDirection;
-                case Models.RxOffloader.SensorDtoMeasurementType.GUST_SPEED_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.GUST_SPEED_MEASUREMENT:
                     return SensorType.AirVelocity;
-                case Models.RxOffloader.SensorDtoMeasurementType.SOLAR_RAD_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.SOLAR_RAD_MEASUREMENT:
                     return SensorType.SolarRadiation;
-                case Models.RxOffloader.SensorDtoMeasurementType.RAIN_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.RAIN_MEASUREMENT:
                     return SensorType.Unknown;
-                case Models.RxOffloader.SensorDtoMeasurementType.PAR_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.PAR_MEASUREMENT:
                     return SensorType.PhotosyntheticallyActiveRadiation;
-                case Models.RxOffloader.SensorDtoMeasurementType.WATER_CONT_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.WATER_CONT_MEASUREMENT:
                     return SensorType.VolumetricWaterContent;
-                case Models.RxOffloader.SensorDtoMeasurementType.WETNESS_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.WETNESS_MEASUREMENT:
                     return SensorType.Unknown;
-                case Models.RxOffloader.SensorDtoMeasurementType.COUNTS_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.COUNTS_MEASUREMENT:
                     return SensorType.Count;
-                case Models.RxOffloader.SensorDtoMeasurementType.WATER_COLUMN_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.WATER_COLUMN_MEASUREMENT:
                     return SensorType.WaterDepth;
-                case Models.RxOffloader.SensorDtoMeasurementType.POWER_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.POWER_MEASUREMENT:
                     return SensorType.Power;
-                case Models.RxOffloader.SensorDtoMeasurementType.GAUGE_PRESSURE_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.GAUGE_PRESSURE_MEASUREMENT:
                     return SensorType.GaugePressure;
-                case Models.RxOffloader.SensorDtoMeasurementType.COMPRESSED_AIR_FLOW_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.COMPRESSED_AIR_FLOW_MEASUREMENT:
                     return SensorType.CompressedAirflow;
-                case Models.RxOffloader.SensorDtoMeasurementType.DIFF_PRESS_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.DIFF_PRESS_MEASUREMENT:
                     return SensorType.DifferentialPressure;
-                case Models.RxOffloader.SensorDtoMeasurementType.VOC_MEASUREMENT:
+                case LorraVex.Models.RxOffloader.SensorDtoMeasurementType.VOC_MEASUREMENT:
                     return SensorType.VolatileOgranicCompound;
                 default:
                     return SensorType.Unknown;

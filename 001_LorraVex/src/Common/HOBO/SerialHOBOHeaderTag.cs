@@ -16,6 +16,51 @@ namespace LorraVex.Common.HOBO
     public class SerialHOBOHeaderTag : HOBOHeaderTag
     {
         /// <summary>
+        /// Tag numbers of the serial header, the small decimal set (kTAG_TAG_* in Definitions).
+        /// TAG_SENSOR and TAG_END hide the 0x88xx numbers of the base class.
+        /// </summary>
+        public const int TAG_SERIAL_NUMBER = Definitions.kTAG_TAG_SERIAL_NUMBER;
+        public const int TAG_FIRMVERS = Definitions.kTAG_TAG_FIRMVERS;
+        public const int TAG_BEHAVIOR = Definitions.kTAG_TAG_BEHAVIOR;
+        public const int TAG_PROGRAM = Definitions.kTAG_TAG_PROGRAM;
+        public const int TAG_MEMORY_SIZE = Definitions.kTAG_TAG_MEMORY_SIZE;
+        public const int TAG_LAUNCH_COUNT_SERIAL = Definitions.kTAG_TAG_LAUNCH_COUNT_SERIAL;
+        public const int TAG_USER_AREA_START = Definitions.kTAG_TAG_USER_AREA_START;
+        public const int TAG_DATA_START = Definitions.kTAG_TAG_DATA_START;
+        public const int TAG_DESCRIPTION = Definitions.kTAG_TAG_DESCRIPTION;
+        public const int TAG_LXLITE_STREAM = Definitions.kTAG_TAG_LXLITE_STREAM;
+        public const int TAG_LAUNCH_PARAMS_DATA = Definitions.kTAG_TAG_LAUNCH_PARAMS_DATA;
+        public const int TAG_HEADER_REVISION = Definitions.kTAG_TAG_HEADER_REVISION;
+        public const int TAG_SAMPLE_BITS = Definitions.kTAG_TAG_SAMPLE_BITS;
+        public const int TAG_CREATION_DATE_SERIAL = Definitions.kTAG_TAG_CREATION_DATE_SERIAL;
+        public const int TAG_MODIFICATION_DATE = Definitions.kTAG_TAG_MODIFICATION_DATE;
+        public const int TAG_DESIGN_LIMITS = Definitions.kTAG_TAG_DESIGN_LIMITS;
+        public const int TAG_PRECONVERTER = Definitions.kTAG_TAG_PRECONVERTER;
+        public new const int TAG_SENSOR = Definitions.kTAG_TAG_SERIALSENSOR;
+        public const int TAG_OBUS_BEHAVIOR = Definitions.kTAG_TAG_OBUS_BEHAVIOR;
+        public const int TAG_OBUS_REVISION = Definitions.kTAG_TAG_OBUS_REVISION;
+        public const int TAG_PRODUCT_PART = Definitions.kTAG_TAG_PRODUCT_PART;
+        public const int TAG_PRODUCT_NAME = Definitions.kTAG_TAG_PRODUCT_NAME;
+        public const int TAG_LP_USER_NOTES = LorraVex.Sensors.Xfer.RXXfer.Data.XferDataSmartSensor.TAG_LP_USER_NOTES;
+        public const int TAG_LP_LAUNCHING_USER = Definitions.kTAG_TAG_LP_LAUNCHING_USER;
+        public const int TAG_LP_LOCATION = Definitions.kTAG_TAG_LP_LOCATION;
+        public const int TAG_INTERFACE = Definitions.kTAG_TAG_INTERFACE;
+        public const int TAG_SUBSENSOR_NUMBER = Definitions.kTAG_TAG_SUBSENSOR_NUMBER;
+
+        /// <summary>
+        /// The serial header ends with tag 255 (see HOBOHeaderTag.IsKnownTag).
+        /// </summary>
+        public new const int TAG_END = 255;
+
+        /// <summary>
+        /// No file of the project gives the numbers of these three tags; they are assigned here,
+        /// apart from every number of both tag sets.
+        /// </summary>
+        public const int TAG_SEQ_COMMAND_LIST = 0x8200;
+        public const int TAG_LAUNCH_TEMPLATE = 0x8201;
+        public const int TAG_USER_AREA_TEMPLATE = 0x8202;
+
+        /// <summary>
         /// Maps each tag number this parser knows to its display name, property name and value
         /// type, and is returned by GetLoggerSpecificTagList.
         /// </summary>
@@ -73,7 +118,7 @@ namespace LorraVex.Common.HOBO
         /// <param name="headerIndex">The header index.</param>
         /// <param name="_logger">The logger.</param>
         /// <param name="tagFullLength">The tag length.</param>
-        private static void GetLaunchParamsTags(Devices.Device onsetDevice, byte[] byteArray, uint headerIndex, Logs.ILogger _logger, uint tagFullLength)
+        private static void GetLaunchParamsTags(LorraVex.Devices.Device onsetDevice, byte[] byteArray, uint headerIndex, Logs.ILogger _logger, uint tagFullLength)
         {
             // headerIndex points just past this tag, so subtracting the full tag length moves back
             // to the tag's first byte.
@@ -197,7 +242,7 @@ namespace LorraVex.Common.HOBO
         /// <param name="channelOrdinal">Channel index.</param>
         /// <param name="channel">the channel property.</param>
         /// <param name="loggerSpecificTagList">the tag list.</param>
-        private static void GetSerialChannelTags(Devices.Device onsetDevice, byte[] byteArray, uint headerIndex, Logs.ILogger _logger, uint tagDataLength,
+        private static void GetSerialChannelTags(LorraVex.Devices.Device onsetDevice, byte[] byteArray, uint headerIndex, Logs.ILogger _logger, uint tagDataLength,
             byte channelOrdinal,
             LorraVex.Sensors.IChannel channel,
             Dictionary<int, HOBOHeaderTag> loggerSpecificTagList)
@@ -389,7 +434,7 @@ namespace LorraVex.Common.HOBO
         /// <summary>
         /// While no sensor tag has been seen, end-of-file does not end parsing.
         /// </summary>
-        protected override bool ShouldStopParsingOnEOF(Devices.Device onsetDevice)
+        protected override bool ShouldStopParsingOnEOF(LorraVex.Devices.Device onsetDevice)
         {
             return IsSensorTagParsed;
         }
@@ -406,7 +451,7 @@ namespace LorraVex.Common.HOBO
         /// <param name="loggingInterval">Logging Interval</param>
         /// <param name="_logger">Logger</param>
         /// <param name="loggerSpecificTagList">Logger specific tag list.</param>
-        protected override bool ProcessLoggerSpecificTag(HOBOHeaderTag tag, Devices.Device onsetDevice, byte[] byteArray, ref uint bHeaderIndex, ref byte channelOrdinal, ref byte lockoutType, ref int loggingInterval, Logs.ILogger _logger, Dictionary<int, HOBOHeaderTag> loggerSpecificTagList)
+        protected override bool ProcessLoggerSpecificTag(HOBOHeaderTag tag, LorraVex.Devices.Device onsetDevice, byte[] byteArray, ref uint bHeaderIndex, ref byte channelOrdinal, ref byte lockoutType, ref int loggingInterval, Logs.ILogger _logger, Dictionary<int, HOBOHeaderTag> loggerSpecificTagList)
         {
             bool bRetVal = false;
 

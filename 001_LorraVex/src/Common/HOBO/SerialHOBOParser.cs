@@ -182,7 +182,7 @@ namespace LorraVex.Common.HOBO
             var dataOrdinal = ++dataChannelOrdinalNumber;
             parsedChannel.Order = dataOrdinal;
 
-            IParsedChannel pChannel = new ParsedChannel(parsedChannel);
+            ParsedChannel pChannel = new ParsedChannel(parsedChannel);
             pChannel.DataOrdinal = dataOrdinal;
             pChannel.BitSize = tempChannel.SampleBits;
             pChannel.DataCatagory = channelType;

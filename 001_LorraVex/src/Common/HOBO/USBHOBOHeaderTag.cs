@@ -7,13 +7,12 @@ using LorraVex.Common.Sensors;
 using LorraVex.Common.Sensors.Xfer.USBXfer;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
-using LorraVex.Extensions;
 using LorraVex.HOBO;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
-using LorraVex.Utilities.Units;
+using static LorraVex.Utilities.Units;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -45,8 +44,8 @@ namespace LorraVex.Common.HOBO
         protected override bool ShouldSkipPIDTag(HOBOHeaderTag tag, Device onsetDevice)
         {
             return tag.GetTagNumber() == TAG_HOBO_CONFIG &&
-                   (onsetDevice.Properties.DeviceType.Value == Properties.DeviceType.USB ||
-                    onsetDevice.Properties.DeviceType.Value == Properties.DeviceType.Shuttle);
+                   (onsetDevice.Properties.DeviceType.Value == DeviceType.USB ||
+                    onsetDevice.Properties.DeviceType.Value == DeviceType.Shuttle);
         }
 
         /// <summary>
@@ -326,8 +325,8 @@ namespace LorraVex.Common.HOBO
         protected override void ProcessUnknownHeaderTag(HOBOHeaderTag tag, Device onsetDevice, IDeviceProperty deviceProperty, ILogger _logger, Dictionary<int, HOBOHeaderTag> loggerSpecificTagList)
         {
             // For USB and shuttle devices, TAG_HOBO_CONFIG never becomes a property.
-            if (!((onsetDevice.Properties.DeviceType.Value == Properties.DeviceType.USB ||
-                   onsetDevice.Properties.DeviceType.Value == Properties.DeviceType.Shuttle) &&
+            if (!((onsetDevice.Properties.DeviceType.Value == DeviceType.USB ||
+                   onsetDevice.Properties.DeviceType.Value == DeviceType.Shuttle) &&
                   tag.GetTagNumber() == TAG_HOBO_CONFIG))
             {
                 // When no property was passed in, an empty one is built from the tag's name and
@@ -557,7 +556,7 @@ namespace LorraVex.Common.HOBO
             HOBOHeaderTag tag = null;
 
             string DA_TYPE = string.Empty;
-            string UNIT_NAME = Energy.UnitName.ToLower();
+            string UNIT_NAME = Units.Energy.UnitName.ToLower();
             KwhScalingAssistantModel kwhscalingAssitantModel = new();
             // An existing list on the device is reused, so models from several DataAssistant
             // blocks accumulate on one list.

@@ -1,7 +1,8 @@
-using LorraVex.APIExceptions;
+using LorraVex.Common.APIExceptions;
 using LorraVex.Common.Devices.Properties;
 using LorraVex.Common.Sensors;
 using LorraVex.Common.Sensors.Xfer;
+using USBXfer = LorraVex.Common.Sensors.Xfer.USBXfer;
 using LorraVex.Commands.USBCommands;
 using LorraVex.Devices;
 using LorraVex.Devices.Configuration;
@@ -16,7 +17,6 @@ using System.Collections.Generic;
 using System.IO;
 using LorraVex.Abstractions.Devices.Properties;
 using LorraVex.Abstractions.Sensors;
-using LorraVex.Properties;
 
 namespace LorraVex.Common.HOBO
 {
@@ -177,15 +177,15 @@ namespace LorraVex.Common.HOBO
 
         protected override void ProcessLoggingIntervals(ref int iHeaderIndex)
         {
-            if (UtilityMethods.IsUSeriesLogger(_telnotroDevice.Properties.ModelNumber.Value))
+            if (UtilityMethods.IsUSeriesLogger(_onsetDevice.Properties.ModelNumber.Value))
             {
-                if (_telnotroDevice.Properties.MultiRateLoggingIntervals != null)
+                if (_onsetDevice.Properties.MultiRateLoggingIntervals != null)
                 {
                     // With more than one rate each interval becomes its own section: open tag,
                     // section start, interval seconds, optional point count, section end.
-                    if (_telnotroDevice.Properties.MultiRateLoggingIntervals.Value.Count() > 1)
+                    if (_onsetDevice.Properties.MultiRateLoggingIntervals.Value.Count() > 1)
                     {
-                        foreach (var logRateInterval in _telnotroDevice.Properties.MultiRateLoggingIntervals.Value)
+                        foreach (var logRateInterval in _onsetDevice.Properties.MultiRateLoggingIntervals.Value)
                         {
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x8828);
 
@@ -219,26 +219,26 @@ namespace LorraVex.Common.HOBO
                     {
                         // A single rate writes just the interval tag, like the UX90 branch; an
                         // empty list throws here.
-                        var lograte = UtilityMethods.ConvertIntegerToBytes((int)_telnotroDevice.Properties.MultiRateLoggingIntervals.Value[0].Interval.TotalSeconds);
+                        var lograte = UtilityMethods.ConvertIntegerToBytes((int)_onsetDevice.Properties.MultiRateLoggingIntervals.Value[0].Interval.TotalSeconds);
                         iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x8808, (uint)lograte.Length,
                             lograte);
-                        _logger.Debug($"ConvertOutboundSpecialProperties: Interval {(int)_telnotroDevice.Properties.MultiRateLoggingIntervals.Value[0].Interval.TotalSeconds}");
+                        _logger.Debug($"ConvertOutboundSpecialProperties: Interval {(int)_onsetDevice.Properties.MultiRateLoggingIntervals.Value[0].Interval.TotalSeconds}");
                     }
                 }
             }
-            else if (UtilityMethods.IsUX90Logger(_telnotroDevice.Properties.ModelNumber.Value))
+            else if (UtilityMethods.IsUX90Logger(_onsetDevice.Properties.ModelNumber.Value))
             {
-                var lograte = UtilityMethods.ConvertIntegerToBytes((int) _telnotroDevice.Properties.LoggingInterval.Value.TotalSeconds);
+                var lograte = UtilityMethods.ConvertIntegerToBytes((int) _onsetDevice.Properties.LoggingInterval.Value.TotalSeconds);
                 iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x8808, (uint)lograte.Length,
                     lograte);
-                _logger.Debug($"ConvertOutboundSpecialProperties: Interval {(int)_telnotroDevice.Properties.LoggingInterval.Value.TotalSeconds}");
+                _logger.Debug($"ConvertOutboundSpecialProperties: Interval {(int)_onsetDevice.Properties.LoggingInterval.Value.TotalSeconds}");
             }
         }
 
         protected override bool CheckForDeviceType()
         {
             // Shuttles are excluded from the device-type dependent step of the base header build.
-            return _telnotroDevice.Properties.DeviceType.Value != DeviceType.Shuttle;
+            return _onsetDevice.Properties.DeviceType.Value != DeviceType.Shuttle;
         }
 
         protected override bool ProcessLoggerSpecificTags(uint tagNumber, ref int iHeaderIndex, IDeviceProperty deviceProperty)
@@ -248,7 +248,7 @@ namespace LorraVex.Common.HOBO
                 // Returns true even when the property is missing, so the tag is treated as handled
                 // and nothing is written for it.
                 case 0x88A5: // Lockout Time 32
-                    if(_telnotroDevice.Properties.TryGetValue("LockoutTime32", out var lockoutTime32))
+                    if(_onsetDevice.Properties.TryGetValue("LockoutTime32", out var lockoutTime32))
                     {
                         var lockoutTimeValue = UtilityMethods.ConvertIntegerToBytes(((IDeviceProperty<int>)lockoutTime32).Value);
                         iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x88A5u, (uint)lockoutTimeValue.Length, lockoutTimeValue);
@@ -287,10 +287,10 @@ namespace LorraVex.Common.HOBO
                     {
                         // A missing EEPROM block is only an error for U-series loggers; other
                         // families skip the tag silently.
-                        if (_telnotroDevice.Properties.EEPROMData != null &&
-                            _telnotroDevice.Properties.EEPROMData.Value != null)
+                        if (_onsetDevice.Properties.EEPROMData != null &&
+                            _onsetDevice.Properties.EEPROMData.Value != null)
                         {
-                            var eeprom = (EEPROMData)_telnotroDevice.Properties.EEPROMData.Value;
+                            var eeprom = (EEPROMData)_onsetDevice.Properties.EEPROMData.Value;
 
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x8830);
 
@@ -299,14 +299,14 @@ namespace LorraVex.Common.HOBO
 
                             // Models 2342 and 2344 also carry the serial string, phase calibration
                             // and temperature trim.
-                            if (_telnotroDevice.Properties.ModelNumber.Value.IsEqualsToAny(2342, 2344))
+                            if (_onsetDevice.Properties.ModelNumber.Value.IsEqualsToAny(2342, 2344))
                                 iHeaderIndex = AddTagToHeader(iHeaderIndex,
                                     0x8860, 9,
                                     eeprom.EEPROMSerialString);
 
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x8832, 2, (int)eeprom.CrystalCalib);
 
-                            if (_telnotroDevice.Properties.ModelNumber.Value.IsEqualsToAny(2342, 2344))
+                            if (_onsetDevice.Properties.ModelNumber.Value.IsEqualsToAny(2342, 2344))
                             {
                                 iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x885B, 8, eeprom.PhaseCalib);
                                 iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x886F, 1, eeprom.TemperatureTrim);
@@ -334,7 +334,7 @@ namespace LorraVex.Common.HOBO
                         }
                         else
                         {
-                            if (_telnotroDevice.Properties.ModelNumber.Value.IsUSeriesLogger())
+                            if (_onsetDevice.Properties.ModelNumber.Value.IsUSeriesLogger())
                             {
                                 throw new CONFIGURE_EXCEPTION(1,
                                     $"Configuration encountered invalid property {deviceProperty.PropertyName}");
@@ -348,7 +348,7 @@ namespace LorraVex.Common.HOBO
 
                         // U-series loggers must not launch with a partial EEPROM section, so any
                         // failure is rethrown as a configuration error.
-                        if (_telnotroDevice.Properties.ModelNumber.Value.IsUSeriesLogger())
+                        if (_onsetDevice.Properties.ModelNumber.Value.IsUSeriesLogger())
                         {
                             throw new CONFIGURE_EXCEPTION(1,
                                 $"Configuration encountered invalid property {deviceProperty.PropertyName}");
@@ -358,7 +358,7 @@ namespace LorraVex.Common.HOBO
                 case 0x8835: // Relaunch Commands
                     try
                     {
-                        var relaunch = PrepareRelaunchCommandsTagData(_telnotroDevice);
+                        var relaunch = PrepareRelaunchCommandsTagData(_onsetDevice);
                         if (relaunch.Length != 0)
                         {
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, tagNumber,
@@ -386,7 +386,7 @@ namespace LorraVex.Common.HOBO
 
         protected override byte[] FinalizeHeader(int iHeaderIndex, int newHeaderLength)
         {
-            if (UtilityMethods.IsUSeriesLogger(_telnotroDevice.Properties.ModelNumber.Value))
+            if (UtilityMethods.IsUSeriesLogger(_onsetDevice.Properties.ModelNumber.Value))
             {
                 // Pads toward a 4-byte boundary measured from the current index; when the index is
                 // already aligned a full 4 bytes of padding is still added, never zero.
@@ -408,7 +408,7 @@ namespace LorraVex.Common.HOBO
 
                 // The computed data start is stored back on the device so later steps see the same
                 // value that was written into the header.
-                var dataStart = _telnotroDevice.Properties.StartOfData.Value = newHeaderLength + 1;
+                var dataStart = _onsetDevice.Properties.StartOfData.Value = newHeaderLength + 1;
 
                 // The start-of-data field sits 3 bytes after the recorded offset, which skips the
                 // tag header bytes written ahead of the shuttle info payload; the two bytes are
@@ -417,7 +417,7 @@ namespace LorraVex.Common.HOBO
                 LoggerHeader[shuttleInfoStartOfDataIndex] = (byte)((dataStart >> 8) & 0xFF);
                 LoggerHeader[shuttleInfoStartOfDataIndex + 1] = (byte)(dataStart & 0xFF);
             }
-            else if(UtilityMethods.IsUSBPhoenixLogger(_telnotroDevice.Properties.ModelNumber.Value))
+            else if(UtilityMethods.IsUSBPhoenixLogger(_onsetDevice.Properties.ModelNumber.Value))
             {
                 newHeaderLength += 4 - (iHeaderIndex) % 4;
 
@@ -431,7 +431,7 @@ namespace LorraVex.Common.HOBO
 
                 // Unlike the U-series branch, the start of data is not recomputed here; the value
                 // already held by the device is written into the shuttle info field.
-                var dataStart = _telnotroDevice.Properties.StartOfData.Value;
+                var dataStart = _onsetDevice.Properties.StartOfData.Value;
 
                 shuttleInfoStartOfDataIndex += 3;
                 LoggerHeader[shuttleInfoStartOfDataIndex] = (byte)((dataStart >> 8) & 0xFF);
@@ -458,7 +458,7 @@ namespace LorraVex.Common.HOBO
         /// </summary>
         protected override void ProcessChannelSpecificProperties(IChannel channel, ref int iHeaderIndex)
         {
-            if(UtilityMethods.IsUX120Logger(_telnotroDevice.Properties.ModelNumber.Value))
+            if(UtilityMethods.IsUX120Logger(_onsetDevice.Properties.ModelNumber.Value))
             {
                 var ux120Channel = channel as UX120Channel;
                 if(ux120Channel != null)
@@ -472,7 +472,7 @@ namespace LorraVex.Common.HOBO
                 }
             }
 
-            if (UtilityMethods.IsUX90Logger(_telnotroDevice.Properties.ModelNumber.Value))
+            if (UtilityMethods.IsUX90Logger(_onsetDevice.Properties.ModelNumber.Value))
             {
                 var ux90Channel = channel as UX90Channel;
 
@@ -572,7 +572,7 @@ namespace LorraVex.Common.HOBO
             // Two actions are counted by default, SetChannels and NewInterval; models allowing
             // more than one interval add one more.
             var loggerTotalActions = 2;
-            var relaunchCommands = _telnotroDevice.Properties.RelaunchCommands?.Value;
+            var relaunchCommands = _onsetDevice.Properties.RelaunchCommands?.Value;
 
             if (UtilityMethods.IsUSBPhoenixLogger(telnotroDevice.Properties.ModelNumber.Value))
             {
@@ -581,7 +581,7 @@ namespace LorraVex.Common.HOBO
                 loggerTotalActions = relaunchCommands.Length / 8;
             }
 
-            if (GetMaxNumberOfIntervalsForUsbLoggers(_telnotroDevice.Properties.ModelNumber.Value) > 1)
+            if (GetMaxNumberOfIntervalsForUsbLoggers(_onsetDevice.Properties.ModelNumber.Value) > 1)
             {
                 loggerTotalActions++;
             }
@@ -611,7 +611,7 @@ namespace LorraVex.Common.HOBO
                     // Each non-derived channel takes the next bit position; derived channels share
                     // the bit of the preceding physical channel. A short holds 16 bits, so higher
                     // positions are lost.
-                    foreach (var groupIndexChannel in UtilityMethods.GetOrderedChannelsByOrdinal(_telnotroDevice.Properties.Channels))
+                    foreach (var groupIndexChannel in UtilityMethods.GetOrderedChannelsByOrdinal(_onsetDevice.Properties.Channels))
                     {
                         if (!groupIndexChannel.IsDerived)
                             chANIndex = chANIndex + 1;
@@ -653,23 +653,23 @@ namespace LorraVex.Common.HOBO
 
         protected override void ProcessDATags(ref int iHeaderIndex)
         {
-            if (UtilityMethods.IsUX90Logger(_telnotroDevice.Properties.ModelNumber.Value))
+            if (UtilityMethods.IsUX90Logger(_onsetDevice.Properties.ModelNumber.Value))
             {
                 // Scaling series need a logging channel with configured sensor id 168; without one
                 // no scaling sections are written.
                 var accumulatingChannel =
-                    _telnotroDevice.Properties.Channels.FirstOrDefault(x => x.Value.ConfiguredSensorId == 168 && x.Value.IsLoggingEnabled);
+                    _onsetDevice.Properties.Channels.FirstOrDefault(x => x.Value.ConfiguredSensorId == 168 && x.Value.IsLoggingEnabled);
 
                 // Derived channel indexes start one past the existing channel count and grow by
                 // one per added series, across both energy and pulse lists.
-                var scalingDerivedChannelIndex = _telnotroDevice.Properties.Channels.Count + 1;
+                var scalingDerivedChannelIndex = _onsetDevice.Properties.Channels.Count + 1;
 
                 if (accumulatingChannel != null &&
-                    _telnotroDevice.Properties.KwhScalingAssistantModelList != null &&
-                    _telnotroDevice.Properties.KwhScalingAssistantModelList.Value != null &&
-                    _telnotroDevice.Properties.KwhScalingAssistantModelList.Value.Count > 0)
+                    _onsetDevice.Properties.KwhScalingAssistantModelList != null &&
+                    _onsetDevice.Properties.KwhScalingAssistantModelList.Value != null &&
+                    _onsetDevice.Properties.KwhScalingAssistantModelList.Value.Count > 0)
                 {
-                    foreach (var kwhScalingAssistantModel in _telnotroDevice.Properties.KwhScalingAssistantModelList.Value)
+                    foreach (var kwhScalingAssistantModel in _onsetDevice.Properties.KwhScalingAssistantModelList.Value)
                     {
                         // A failing model is logged and skipped, but its section is still closed
                         // by 0x8811 below so the section nesting stays balanced.
@@ -686,7 +686,7 @@ namespace LorraVex.Common.HOBO
                             un = System.Text.Encoding.UTF8.GetBytes(kwhScalingAssistantModel.DA_RAWSERIES ?? string.Empty);
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x8866, (uint)un.Length, un);
 
-                            un = System.Text.Encoding.UTF8.GetBytes(_telnotroDevice.Properties.SerialNumber?.Value ?? string.Empty);
+                            un = System.Text.Encoding.UTF8.GetBytes(_onsetDevice.Properties.SerialNumber?.Value ?? string.Empty);
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x8867, (uint)un.Length, un);
 
                             un = System.Text.Encoding.UTF8.GetBytes("1"); // Is intentionally hard-coded
@@ -694,7 +694,7 @@ namespace LorraVex.Common.HOBO
 
                             // The serial number here is read without a null check, unlike the tag
                             // just above.
-                            un = System.Text.Encoding.UTF8.GetBytes(_telnotroDevice.Properties.SerialNumber.Value + ".2.1");
+                            un = System.Text.Encoding.UTF8.GetBytes(_onsetDevice.Properties.SerialNumber.Value + ".2.1");
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x882A, (uint)un.Length, un);
 
                             un = System.Text.Encoding.UTF8.GetBytes(kwhScalingAssistantModel.DA_KWHVERSION ?? string.Empty);
@@ -715,7 +715,7 @@ namespace LorraVex.Common.HOBO
 
                             if(kwhScalingAssistantModel.IsEnergyInkWhEnabled)
                             {
-                                UtilityMethods.AddKwhPulseDAChannel(_telnotroDevice, accumulatingChannel.Value,
+                                UtilityMethods.AddKwhPulseDAChannel(_onsetDevice, accumulatingChannel.Value,
                                     "DA_Energy",
                                     scalingDerivedChannelIndex++,
                                     kwhScalingAssistantModel.EnergyInkWhSeriesName,
@@ -725,7 +725,7 @@ namespace LorraVex.Common.HOBO
 
                             if (kwhScalingAssistantModel.IsAveragePowerEnabled)
                             {
-                                UtilityMethods.AddKwhPulseDAChannel(_telnotroDevice, accumulatingChannel.Value,
+                                UtilityMethods.AddKwhPulseDAChannel(_onsetDevice, accumulatingChannel.Value,
                                     "DA_AverageEnergy",
                                     scalingDerivedChannelIndex++,
                                     kwhScalingAssistantModel.AveragePowerSeriesName,
@@ -735,7 +735,7 @@ namespace LorraVex.Common.HOBO
 
                             if (kwhScalingAssistantModel.IsUsageCostEnabled)
                             {
-                                UtilityMethods.AddKwhPulseDAChannel(_telnotroDevice, accumulatingChannel.Value,
+                                UtilityMethods.AddKwhPulseDAChannel(_onsetDevice, accumulatingChannel.Value,
                                     "DA_COST",
                                     scalingDerivedChannelIndex++,
                                     kwhScalingAssistantModel.UsageCostSeriesName,
@@ -754,11 +754,11 @@ namespace LorraVex.Common.HOBO
                 }
 
                 if (accumulatingChannel != null &&
-                    _telnotroDevice.Properties.PulseScalingAssistantModelList != null &&
-                    _telnotroDevice.Properties.PulseScalingAssistantModelList.Value != null &&
-                    _telnotroDevice.Properties.PulseScalingAssistantModelList.Value.Count > 0)
+                    _onsetDevice.Properties.PulseScalingAssistantModelList != null &&
+                    _onsetDevice.Properties.PulseScalingAssistantModelList.Value != null &&
+                    _onsetDevice.Properties.PulseScalingAssistantModelList.Value.Count > 0)
                 {
-                    foreach (var pulseScalingAssistantModel in _telnotroDevice.Properties.PulseScalingAssistantModelList.Value)
+                    foreach (var pulseScalingAssistantModel in _onsetDevice.Properties.PulseScalingAssistantModelList.Value)
                     {
                         try
                         {
@@ -773,13 +773,13 @@ namespace LorraVex.Common.HOBO
                             un = System.Text.Encoding.UTF8.GetBytes(pulseScalingAssistantModel.DA_RAWSERIES ?? string.Empty);
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x8866, (uint)un.Length, un);
 
-                            un = System.Text.Encoding.UTF8.GetBytes(_telnotroDevice.Properties.SerialNumber?.Value ?? string.Empty);
+                            un = System.Text.Encoding.UTF8.GetBytes(_onsetDevice.Properties.SerialNumber?.Value ?? string.Empty);
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x8867, (uint)un.Length, un);
 
                             un = System.Text.Encoding.UTF8.GetBytes("1"); // Is intentionally hard-coded
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x8868, (uint)un.Length, un);
 
-                            un = System.Text.Encoding.UTF8.GetBytes(_telnotroDevice.Properties.SerialNumber.Value + ".2.1");
+                            un = System.Text.Encoding.UTF8.GetBytes(_onsetDevice.Properties.SerialNumber.Value + ".2.1");
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x882A, (uint)un.Length, un);
 
                             un = System.Text.Encoding.UTF8.GetBytes(pulseScalingAssistantModel.DA_PULSEVERSION ?? string.Empty);
@@ -791,7 +791,7 @@ namespace LorraVex.Common.HOBO
                             un = System.Text.Encoding.UTF8.GetBytes(pulseScalingAssistantModel.DA_SERIESNAME ?? string.Empty);
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, 0x886A, (uint)un.Length, un);
 
-                            UtilityMethods.AddKwhPulseDAChannel(_telnotroDevice, accumulatingChannel.Value,
+                            UtilityMethods.AddKwhPulseDAChannel(_onsetDevice, accumulatingChannel.Value,
                                     "DA_PulseScaling",
                                     scalingDerivedChannelIndex++,
                                     pulseScalingAssistantModel.ResultantSeries,
@@ -816,7 +816,7 @@ namespace LorraVex.Common.HOBO
         /// </summary>
         protected override short GetConfiguredSensorIdForChannel(IChannel channel)
         {
-            if (UtilityMethods.IsUX90Logger(_telnotroDevice.Properties.ModelNumber.Value))
+            if (UtilityMethods.IsUX90Logger(_onsetDevice.Properties.ModelNumber.Value))
             {
                 var ux90Channel = channel as UX90Channel;
                 if (ux90Channel != null)
@@ -829,17 +829,17 @@ namespace LorraVex.Common.HOBO
 
         protected override bool ShouldWriteChannelName(IChannel channel)
         {
-            return !UtilityMethods.IsUX90Logger(_telnotroDevice.Properties.ModelNumber.Value);
+            return !UtilityMethods.IsUX90Logger(_onsetDevice.Properties.ModelNumber.Value);
         }
         
         protected override bool ShouldWriteAlarmProperties()
         {
-            return !UtilityMethods.IsUSeriesLogger(_telnotroDevice.Properties.ModelNumber.Value) && !UtilityMethods.IsUX120Logger(_telnotroDevice.Properties.ModelNumber.Value);
+            return !UtilityMethods.IsUSeriesLogger(_onsetDevice.Properties.ModelNumber.Value) && !UtilityMethods.IsUX120Logger(_onsetDevice.Properties.ModelNumber.Value);
         }
 
         protected override bool ProcessOptionalTagsForNonUSBShuttleLoggers(ref int iHeaderIndex)
         {
-            return _telnotroDevice.Properties.DeviceType.Value.IsEqualsToAny(DeviceType.Shuttle, DeviceType.USB);
+            return _onsetDevice.Properties.DeviceType.Value.IsEqualsToAny(DeviceType.Shuttle, DeviceType.USB);
         }
 
         private (int shuttleFieldStartIndex, byte[] shuttleInfo) PrepareShuttleInfoTagData()
@@ -854,19 +854,19 @@ namespace LorraVex.Common.HOBO
                     shuttleInfoMemoryStream.WriteByte(0x00); //Format Version
 
                     byte[] tempBytes;
-                    tempBytes = BitConverter.GetBytes((ushort)_telnotroDevice.Properties.LaunchCount.Value); //Launch count 
+                    tempBytes = BitConverter.GetBytes((ushort)_onsetDevice.Properties.LaunchCount.Value); //Launch count 
                     shuttleInfoMemoryStream.WriteByte(tempBytes[1]);
                     shuttleInfoMemoryStream.WriteByte(tempBytes[0]);
 
-                    var startTime = _telnotroDevice.Properties.StartTime.Value;
+                    var startTime = _onsetDevice.Properties.StartTime.Value;
 
-                    if (_telnotroDevice.Properties.StartType.Value == StartType.OnDate ||
-                        _telnotroDevice.Properties.StartType.Value == StartType.NextLoggingInterval)
+                    if (_onsetDevice.Properties.StartType.Value == StartType.OnDate ||
+                        _onsetDevice.Properties.StartType.Value == StartType.NextLoggingInterval)
                     {
                         // Delay is read in seconds and turned into milliseconds; the
                         // AddMilliseconds result is not assigned, so startTime itself is unchanged
                         // by this block.
-                        var launchDelay = (_telnotroDevice.Property<int>("Delay").Value) * 1000;
+                        var launchDelay = (_onsetDevice.Property<int>("Delay").Value) * 1000;
                         startTime.AddMilliseconds(startTime.Millisecond - launchDelay);
                     }
 
@@ -878,21 +878,21 @@ namespace LorraVex.Common.HOBO
                     shuttleInfoMemoryStream.WriteByte((byte)(timeInSeconds & 0xFF));
 
                     //launch delay
-                    var delay = _telnotroDevice.Property<int>("Delay") == null ? 1 : _telnotroDevice.Property<int>("Delay").Value;
+                    var delay = _onsetDevice.Property<int>("Delay") == null ? 1 : _onsetDevice.Property<int>("Delay").Value;
                     shuttleInfoMemoryStream.WriteByte((byte)((delay >> 16) & 0xFF));
                     shuttleInfoMemoryStream.WriteByte((byte)((delay >> 8) & 0xFF));
                     shuttleInfoMemoryStream.WriteByte((byte)(delay & 0xFF));
 
-                    var isMultirateLogger = _telnotroDevice.Properties.MultiRateLoggingIntervals?.Value;
+                    var isMultirateLogger = _onsetDevice.Properties.MultiRateLoggingIntervals?.Value;
                     
                     int loggingInterval;
                     // These models and Phoenix loggers use the single logging interval; the rest
                     // take the last multi-rate interval, or 3600 seconds when none is set or the
                     // first is zero.
-                    if (_telnotroDevice.Properties.ModelNumber.Value.IsEqualsToAny((short)2345, (short)297, (short)336) ||
-                        _telnotroDevice.Properties.ModelNumber.Value.IsUSBPhoenixLogger())
+                    if (_onsetDevice.Properties.ModelNumber.Value.IsEqualsToAny((short)2345, (short)297, (short)336) ||
+                        _onsetDevice.Properties.ModelNumber.Value.IsUSBPhoenixLogger())
                     {
-                        loggingInterval = (int)_telnotroDevice.Properties.LoggingInterval.Value.TotalSeconds;
+                        loggingInterval = (int)_onsetDevice.Properties.LoggingInterval.Value.TotalSeconds;
                     }
                     else
                     {
@@ -914,36 +914,36 @@ namespace LorraVex.Common.HOBO
 
                     //Offset from start of shuttle data to first measurement
                     shuttleFieldStartIndex = (int) shuttleInfoMemoryStream.Position;
-                    var startDataFieldValue = _telnotroDevice.Properties.StartOfData.Value;
+                    var startDataFieldValue = _onsetDevice.Properties.StartOfData.Value;
 
                     shuttleInfoMemoryStream.WriteByte(0);
                     shuttleInfoMemoryStream.WriteByte(0);
 
-                    shuttleInfoMemoryStream.WriteByte((byte)((_telnotroDevice.Properties.StartTimezoneOffset.Value >> 24) & 0xFF));
-                    shuttleInfoMemoryStream.WriteByte((byte)((_telnotroDevice.Properties.StartTimezoneOffset.Value >> 16) & 0xFF));
-                    shuttleInfoMemoryStream.WriteByte((byte)((_telnotroDevice.Properties.StartTimezoneOffset.Value >> 8) & 0xFF));
-                    shuttleInfoMemoryStream.WriteByte((byte)(_telnotroDevice.Properties.StartTimezoneOffset.Value & 0xFF));
+                    shuttleInfoMemoryStream.WriteByte((byte)((_onsetDevice.Properties.StartTimezoneOffset.Value >> 24) & 0xFF));
+                    shuttleInfoMemoryStream.WriteByte((byte)((_onsetDevice.Properties.StartTimezoneOffset.Value >> 16) & 0xFF));
+                    shuttleInfoMemoryStream.WriteByte((byte)((_onsetDevice.Properties.StartTimezoneOffset.Value >> 8) & 0xFF));
+                    shuttleInfoMemoryStream.WriteByte((byte)(_onsetDevice.Properties.StartTimezoneOffset.Value & 0xFF));
 
-                    shuttleInfoMemoryStream.WriteByte((byte)(_telnotroDevice.Properties.StartTimezoneIsDST.Value == true ? 1 : 0));
+                    shuttleInfoMemoryStream.WriteByte((byte)(_onsetDevice.Properties.StartTimezoneIsDST.Value == true ? 1 : 0));
 
-                    shuttleInfoMemoryStream.WriteByte((byte)((_telnotroDevice.Properties.DeviceSize.Value >> 24) & 0xFF));
-                    shuttleInfoMemoryStream.WriteByte((byte)((_telnotroDevice.Properties.DeviceSize.Value >> 16) & 0xFF));
-                    shuttleInfoMemoryStream.WriteByte((byte)((_telnotroDevice.Properties.DeviceSize.Value >> 8) & 0xFF));
-                    shuttleInfoMemoryStream.WriteByte((byte)(_telnotroDevice.Properties.DeviceSize.Value & 0xFF));
+                    shuttleInfoMemoryStream.WriteByte((byte)((_onsetDevice.Properties.DeviceSize.Value >> 24) & 0xFF));
+                    shuttleInfoMemoryStream.WriteByte((byte)((_onsetDevice.Properties.DeviceSize.Value >> 16) & 0xFF));
+                    shuttleInfoMemoryStream.WriteByte((byte)((_onsetDevice.Properties.DeviceSize.Value >> 8) & 0xFF));
+                    shuttleInfoMemoryStream.WriteByte((byte)(_onsetDevice.Properties.DeviceSize.Value & 0xFF));
 
                     byte encodedOptions = 0;
                     // Bit layout after all shifts: bit 3 is set when not metric, bit 2 multi-rate,
                     // bit 1 battery replaceable, bit 0 ASCIIRD support; example: non-metric,
                     // single rate, Phoenix gives 0b1010.
-                    encodedOptions = (byte)(((_telnotroDevice.Properties.DisplayInMetric.Value ? 0 : 1) << 1) | encodedOptions); // Display in Metric
+                    encodedOptions = (byte)(((_onsetDevice.Properties.DisplayInMetric.Value ? 0 : 1) << 1) | encodedOptions); // Display in Metric
                     encodedOptions = (byte)((encodedOptions + (((isMultirateLogger == null || isMultirateLogger.Count <= 1) ? 0 : 1) & 1)) << 1); // MultiRate Logger
-                    encodedOptions = (byte)((encodedOptions + ((IsBatteryFieldReplaceableForUsbLogger(_telnotroDevice.Properties.ModelNumber.Value) ? 1 : 0) & 1)) << 1); // Battery field replaceable
-                    encodedOptions = (byte)(encodedOptions + (IsASCIIRDSupported(_telnotroDevice.Properties.ModelNumber.Value) ? 1 : 0)); // ASCIIRD supported
+                    encodedOptions = (byte)((encodedOptions + ((IsBatteryFieldReplaceableForUsbLogger(_onsetDevice.Properties.ModelNumber.Value) ? 1 : 0) & 1)) << 1); // Battery field replaceable
+                    encodedOptions = (byte)(encodedOptions + (IsASCIIRDSupported(_onsetDevice.Properties.ModelNumber.Value) ? 1 : 0)); // ASCIIRD supported
                     shuttleInfoMemoryStream.WriteByte(encodedOptions);
 
                     IChannel accummulatingChannel = null;
 
-                    var orderedChannels = UtilityMethods.GetOrderedChannelsByOrdinal(_telnotroDevice.Properties.Channels);
+                    var orderedChannels = UtilityMethods.GetOrderedChannelsByOrdinal(_onsetDevice.Properties.Channels);
                     // The first logging, non-event channel in ordinal order decides the raw
                     // measurement bit size; zero is written when none qualifies.
                     for(int i = 0; i < orderedChannels.Count; i++)
@@ -992,7 +992,7 @@ namespace LorraVex.Common.HOBO
                                 if (channel.SensorSpec.SensorType == SensorType.Battery)
                                 {
                                     batteryOffset = (byte)(totalSizeInBits & 0xFF);
-                                    batteryType = (byte)GetBatteryTypeOfUsbLogger(_telnotroDevice.Properties.ModelNumber.Value);
+                                    batteryType = (byte)GetBatteryTypeOfUsbLogger(_onsetDevice.Properties.ModelNumber.Value);
                                 }
 
                                 totalSizeInBits += channel.ChannelSpec.DataBitSize;
@@ -1022,10 +1022,10 @@ namespace LorraVex.Common.HOBO
 
                     shuttleInfo = shuttleInfoMemoryStream.ToArray();
 
-                    // The payload is also stored on the device without validation or change
-                    // events, so callers see the same bytes as the header.
-                    _telnotroDevice.Properties.SetValue(nameof(LorraVex.Properties.Settings.Default.ShuttleInfo),
-                        shuttleInfo, storeAndValidate: false, raiseEvent: false);
+                    // The payload is also stored on the device, so callers see the same bytes as
+                    // the header.
+                    _onsetDevice.Properties.SetValue(nameof(_onsetDevice.Properties.ShuttleInfo),
+                        shuttleInfo);
                 }
 
                 return (shuttleFieldStartIndex, shuttleInfo);

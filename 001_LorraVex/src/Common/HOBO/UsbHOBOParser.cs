@@ -89,7 +89,7 @@ public class UsbHOBOParser : HOBOParser
             // On a scheduled start, the configuration time and start time are the same instant.
             ConfigurationTime = StartTime = UtilityMethods.ConvertHWSTimeToCalendar(hwsTime, timezone);
             LoggingInterval = UtilityMethods.ConvertBytesToUInt16(timestampBytes, 11);
-            HeaderStartDelay = UtilityMethods.ConvertToInteger(timestampBytes, 8, noOfBytes: 3);
+            HeaderStartDelay = UtilityMethods.ConvertToInteger(timestampBytes, 8, length: 3);
         }
         else
         {
@@ -448,7 +448,7 @@ public class UsbHOBOParser : HOBOParser
     protected override HOBOEventTable GetEventInfo(HOBOEvent currentEvent)
     {
         return HOBOEventTable.FindEventInfo(currentEvent.GetEventCode(), currentEvent.GetSubCode(),
-            isUSeriesLogger: IsUSeriesLogger, isUX90Logger: IsUX90Logger, isUX120Logger: IsUX120Logger);
+            IsUSeriesLogger: IsUSeriesLogger, IsUX90Logger: IsUX90Logger, IsUX120Logger: IsUX120Logger);
     }
 
     protected override void HandleEndOfFileEvent()
@@ -458,8 +458,7 @@ public class UsbHOBOParser : HOBOParser
             0,
             GetResourceString(ZenreMex.EventNameLogged),
             CurrentEvent.GetEventCode(),
-            CurrentEvent.GetSubCode(),
-            additionalInfoInputBytes: null);
+            CurrentEvent.GetSubCode());
         // The parsed channel for the event is created before the reading is added to it.
         CreateParsedChannel(CurrentEvent);
 
@@ -763,8 +762,7 @@ public class UsbHOBOParser : HOBOParser
                                     0,
                                     GetResourceString(ZenreMex.EventNameLogged),
                                     CurrentEvent.GetEventCode(),
-                                    CurrentEvent.GetSubCode(),
-                                    additionalInfoInputBytes: null);
+                                    CurrentEvent.GetSubCode());
                                 CreateParsedChannel(CurrentEvent);
                                 // Add this event to the event record
                                 AddEventReading(evntReading);
@@ -798,8 +796,7 @@ public class UsbHOBOParser : HOBOParser
                         0,
                         GetResourceString(ZenreMex.EventNameLogged),
                         CurrentEvent.GetEventCode(),
-                        CurrentEvent.GetSubCode(),
-                        additionalInfoInputBytes: null);
+                        CurrentEvent.GetSubCode());
                     CreateParsedChannel(CurrentEvent);
                     // Add this event to the event record
                     AddEventReading(evntReading);

@@ -6,7 +6,8 @@ using System.Threading.Tasks;
 using LorraVex.Cloud;
 using LorraVex.Commands;
 using LorraVex.Common;
-using LorraVex.Common.Definitions;
+using LorraVex.Common.APIExceptions;
+using static LorraVex.Common.Definitions;
 using LorraVex.Common.HOBO;
 using LorraVex.Common.Sensors;
 using LorraVex.Devices.Properties;
@@ -555,7 +556,7 @@ namespace LorraVex.Devices.Configuration
                             }
                 }
                 else
-                    if (OnsetDevice.Properties.DeviceType.Value == DeviceType.Logger)
+                    if (OnsetDevice.Properties.DeviceType.Value == DeviceType.MX)
                     commandsList.Add(new Tuple<DeviceCommand, ConfigurationProgressStatus.CONFIGURE_STATUS>(
                         new CommandSETLOGGINGOPTIONS(_logger, 0xFF, statsMask, stats),
                         ConfigurationProgressStatus.CONFIGURE_STATUS.SENDING_COMMANDS));
@@ -1539,9 +1540,9 @@ namespace LorraVex.Devices.Configuration
                 }
 
                 if (OnsetDevice.Properties.StopOnMemoryType != null) {
-                    // Only StopWhenFull turns wrapping off. When there is no memory-stop property,
+                    // Only WhenMemoryFull turns wrapping off. When there is no memory-stop property,
                     // Wrap is false.
-                    if (OnsetDevice.Properties.StopOnMemoryType.Value == WrapType.StopWhenFull)
+                    if (OnsetDevice.Properties.StopOnMemoryType.Value == MemoryStopType.WhenMemoryFull)
                         OnsetDevice["Wrap"] = DevicePropertyBuilder.Build("Wrap", false);
                     else
                         OnsetDevice["Wrap"] = DevicePropertyBuilder.Build("Wrap", true);
@@ -1718,7 +1719,7 @@ namespace LorraVex.Devices.Configuration
                         // the loop then throws.
                         if (portId.IsInterchangeable && channel.IsLoggingEnabled) {
                             var index = 0;
-                            var xfer = channel.Xfer as AnalogSensorXFer;
+                            var xfer = channel.Xfer as Sensors.Xfer.AnalogSensorXFer;
                             // Forward coefficients go as direction 0 with the channel's real-alarm
                             // flag. Each is indexed from 0 in order.
                             foreach (var coefficient in xfer.ForwardCoeffients) {

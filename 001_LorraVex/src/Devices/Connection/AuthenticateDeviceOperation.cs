@@ -54,7 +54,7 @@ namespace LorraVex.Devices.Connection
                     token.ThrowIfCancellationRequested();
                     response = await onsetDevice.ExecuteCommand(commandExchangeKeys, token);
                     _logger.Information("AuthenticateLogger: EXCHANGEKEY command status = " + response.CommandStatus.ToString());
-                    if (response.CommandStatus == STATUS_CODES.STATUS_GOOD)
+                    if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                     {
                         // Now we need to take the 16-bit key that we received from the response and combine it with seed/nonce value to generate the new key 
                         uint privateKey = keyProviderForAuthentication.GeneratePrivateKeyWithKeyReceived (commandExchangeKeys.GetEncryptionKey(), keyProviderForAuthentication.GetEncryptionSeedValue());
@@ -133,7 +133,7 @@ namespace LorraVex.Devices.Connection
             {
                 return LOGGER_AUTHENTICATION_STATUS.AUTHENTICATION_FAILED;
             }
-            else if (response?.CommandStatus != STATUS_CODES.STATUS_GOOD)
+            else if (response?.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 return LOGGER_AUTHENTICATION_STATUS.DEVICE_NOT_RESPONDING;
             }

@@ -4,15 +4,12 @@ using LorraVex.Common;
 using LorraVex.Common.APIExceptions;
 using LorraVex.Common.HOBO;
 using LorraVex.Commands.USBCommands;
-using LorraVex.Commands.HidCommands;
 using LorraVex.Logs;
 using LorraVex.Devices.Configuration;
 using LorraVex.Devices.Properties;
-using LorraVex.Devices.Connection.HIDCondition;
 using System;
 using System.Linq;
 using LorraVex.HOBO;
-using LorraVex.Devices.Connection.HIDCondition.Predicates;
 using LorraVex.Utilities;
 using System.Collections.Generic;
 using LorraVex.Devices.States;
@@ -155,7 +152,7 @@ namespace LorraVex.Devices.Connection
                                 cmd = new CommandREAD512(_logger, index);
                             }
                             CommandResponse response = onsetDevice.ExecuteCommand(cmd, token).Result;
-                            if (response != null && response.CommandStatus == STATUS_CODES.STATUS_GOOD)
+                            if (response != null && response.CommandStatus == STATUS_CODES.STATUS_OK)
                             {
                                 try
                                 {
@@ -189,7 +186,7 @@ namespace LorraVex.Devices.Connection
                         CommandResponse response = onsetDevice.ExecuteCommand(command, token).Result;
 
                         // If there is a communication error return to caller
-                        if (response != null && response.CommandStatus != STATUS_CODES.STATUS_GOOD)
+                        if (response != null && response.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
                             _logger.Error("PopulateDeviceWithPropertiesAndHeaderTags: Throwing exception on first DATAREAD");
                             throw new COMMAND_EXCEPTION(1, $"DATAREAD command failed with code {response.CommandStatus}");
@@ -252,7 +249,7 @@ namespace LorraVex.Devices.Connection
                                     CommandResponse response2 = onsetDevice.ExecuteCommand(command2, token).Result;
 
                                     // If there is a communication error return to caller
-                                    if (response2.CommandStatus != STATUS_CODES.STATUS_GOOD)
+                                    if (response2.CommandStatus != STATUS_CODES.STATUS_OK)
                                     {
                                         _logger.Error("PopulateDeviceWithPropertiesAndHeaderTags: Throwing exception on second DATAREAD");
                                         throw new COMMAND_EXCEPTION(2, $"DATAREAD command failed with code {response2.CommandStatus}");

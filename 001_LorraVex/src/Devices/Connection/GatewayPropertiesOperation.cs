@@ -44,7 +44,7 @@ public class GatewayPropertiesOperation : Operation
         CommandGETGATEWAYNAME commandGETGATEWAYNAME = new(_logger);
         commandResponse = await _gateway.ExecuteCommand(commandGETGATEWAYNAME, token);
         // Any status other than NONE counts as a rejection.
-        if (commandResponse.CommandStatus != CommandStatus.NONE)
+        if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
         {
             _logger.Error($"GatwayPropertiesOperation.GetGatewayProperties: Throwing exception while fetching the gateway name");
             throw new COMMAND_EXCEPTION(1, $"commandGETGATEWAYNAME command failed with code {commandResponse.CommandStatus}");
@@ -53,7 +53,7 @@ public class GatewayPropertiesOperation : Operation
 
         CommandGETGATEWAYWEBSERVICEURL commandGETGATEWAYWEBSERVICEURL = new(_logger);
         commandResponse = await _gateway.ExecuteCommand(commandGETGATEWAYWEBSERVICEURL, token);
-        if (commandResponse.CommandStatus != CommandStatus.NONE)
+        if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
         {
             _logger.Error($"GatwayPropertiesOperation.GetGatewayProperties: Throwing exception while fetching the gateway webservice url");
             throw new COMMAND_EXCEPTION(1, $"CommandGETGATEWAYWEBSERVICEURL command failed with code {commandResponse.CommandStatus}");
@@ -62,7 +62,7 @@ public class GatewayPropertiesOperation : Operation
 
         CommandGATEWAYNETWORKTYPE commandGATEWAYNETWORKTYPE = new(_logger);
         commandResponse = await _gateway.ExecuteCommand(commandGATEWAYNETWORKTYPE, token);
-        if (commandResponse.CommandStatus != CommandStatus.NONE)
+        if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
         {
             _logger.Error($"GatwayPropertiesOperation.GetGatewayProperties: Throwing exception while fetching the gateway network Type");
             throw new COMMAND_EXCEPTION(1, $"commandGATEWAYNETWORKTYPE command failed with code {commandResponse.CommandStatus}");
@@ -77,7 +77,7 @@ public class GatewayPropertiesOperation : Operation
         // The device's private key is passed in, unlike the other commands.
         CommandGETWIFICONFIG commandGETWIFICONFIG = new(_logger, device.PrivateKey);
         commandResponse = await _gateway.ExecuteCommand(commandGETWIFICONFIG, token);
-        if (commandResponse.CommandStatus != CommandStatus.NONE)
+        if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
         {
             _logger.Error($"GatwayPropertiesOperation.GetGatewayProperties: Throwing exception while fetching the gateway Wi-Fi network configuration");
             throw new COMMAND_EXCEPTION(1, $"commandGETWIFICONFIG command failed with code {commandResponse.CommandStatus}");
@@ -87,7 +87,7 @@ public class GatewayPropertiesOperation : Operation
 
         CommandGETETHERNETCONFIG commandGETETHERNETCONFIG = new(_logger);
         commandResponse = await _gateway.ExecuteCommand(commandGETETHERNETCONFIG, token);
-        if (commandResponse.CommandStatus != CommandStatus.NONE)
+        if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
         {
             _logger.Error($"GatwayPropertiesOperation.GetGatewayProperties: Throwing exception while fetching the gateway ethernet network configuration");
             throw new COMMAND_EXCEPTION(1, $"commandGETETHERNETCONFIG command failed with code {commandResponse.CommandStatus}");

@@ -17,7 +17,6 @@ using System.Threading.Channels;
 using LorraVex.Common.Sensors;
 using LorraVex.Common.Models;
 using LorraVex.Models;
-using LorraVex.Files.Readers.UF2.Converters;
 using LorraVex.Sensors.Xfers;
 using LorraVex.Abstractions.Devices.Properties;
 using LorraVex.Abstractions.Sensors;
@@ -233,7 +232,7 @@ namespace LorraVex.Devices.Connection
                                     bool valueOrDefault = isLoggingEnabled ?? true;
                                     if (c.Ordinal == valueChannel.ChannelId)
                                     {
-                                        c.UpdateValue(percentageChange, valueChannel.ChannelEventName, ReadingValueType.Valid, valueOrDefault, ChannelEnabled: true, percentageChange.ToString("F2") + " % " + valueChannel.ChannelClosedName, "");
+                                        c.UpdateValue(percentageChange, valueChannel.ChannelEventName, ReadingValueType.Valid, valueOrDefault, channelEnabled: true, percentageChange.ToString("F2") + " % " + valueChannel.ChannelClosedName, "");
                                     }
                                 });
                                 _logger.Debug("getCurrentReading: Raw value = " + dataPoints[0] + ", Interval = " + telnotroDevice.Properties.LoggingInterval.Value.ToString() + ", Remainder = " + statusCommand.Delay + ", result = " + percentageChange);
@@ -248,7 +247,7 @@ namespace LorraVex.Devices.Connection
                                     bool valueOrDefault = isLoggingEnabled ?? true;
                                     if (c.Ordinal == valueChannel.ChannelId)
                                     {
-                                        c.UpdateValue(realData, "", ReadingValueType.Valid, valueOrDefault, ChannelEnabled: true, realData.ToString());
+                                        c.UpdateValue(realData, "", ReadingValueType.Valid, valueOrDefault, channelEnabled: true, realData.ToString());
                                     }
                                 });
                             }
@@ -293,7 +292,7 @@ namespace LorraVex.Devices.Connection
                                 bool stateLogging = isStateLoggingEnabled ?? true;
                                 if (c.Ordinal == ux90channel.ChannelId)
                                 {
-                                    c.UpdateValue(stateValue, ux90channel.ChannelEventName, ReadingValueType.Valid, stateLogging, ChannelEnabled: true, stateLabel);
+                                    c.UpdateValue(stateValue, ux90channel.ChannelEventName, ReadingValueType.Valid, stateLogging, channelEnabled: true, stateLabel);
                                 }
                             });
                         }
@@ -314,7 +313,7 @@ namespace LorraVex.Devices.Connection
                                 bool eventLogging = isEventLoggingEnabled ?? true;
                                 if (c.Ordinal == ux90channel.ChannelId)
                                 {
-                                    c.UpdateValue(c.Value + eventValue, ux90channel.ChannelEventName, ReadingValueType.Valid, eventLogging, ChannelEnabled: true, $"{c.Value + eventValue} * {ux90channel.ChannelUnit}", ux90channel.CustomUnit);
+                                    c.UpdateValue(c.Value + eventValue, ux90channel.ChannelEventName, ReadingValueType.Valid, eventLogging, channelEnabled: true, $"{c.Value + eventValue} * {ux90channel.ChannelUnit}", ux90channel.CustomUnit);
                                 }
                             });
                         }
@@ -349,7 +348,7 @@ namespace LorraVex.Devices.Connection
                                     }
                                     else
                                     {
-                                        sensorReadings.Add(new SensorReading(sensorSpec, derivedValue, channel.CustomUnit ?? "", channel.Ordinal, isDerived: false, isEnabled: true, channel.Order, channel.DefaultVisible, channel.Type, UtilityMethods.GetReadingValueType(sensorSpec, derivedValue, TelnotroDevice.Properties.ModelNumber.Value, channel.ScalingRange), channel.IsLoggingEnabled, channel.ChannelEnabled, channel.ChannelName));
+                                        sensorReadings.Add(new SensorReading(sensorSpec, derivedValue, channel.CustomUnit ?? "", channel.Ordinal, isDerived: false, isConfigurable: true, channel.Order, channel.DefaultVisible, channel.Type, UtilityMethods.GetReadingValueType(sensorSpec, derivedValue, TelnotroDevice.Properties.ModelNumber.Value, channel.ScalingRange), channel.IsLoggingEnabled, channel.ChannelEnabled, channel.ChannelName));
                                     }
                                 }
                                 catch (Exception ex)
@@ -386,7 +385,7 @@ namespace LorraVex.Devices.Connection
                                                  bool? isLoggingEnabled = TelnotroDevice.Properties.ChannelBy((byte)c.Ordinal, "")?.Value?.IsLoggingEnabled;
                                                  bool isLogging = isLoggingEnabled ?? true;
                                                  string channelName = TelnotroDevice.Properties.ChannelBy((byte)c.Ordinal, "")?.Value?.ChannelName;
-                                                 c.UpdateValue((double)Enumerable.FirstOrDefault(newRead64Command.ParameterDetails, (KeyValuePair<SensorType, object> x) => x.Key == c.SensorSpec.SensorType).Value, channelName ?? string.Empty, ReadingValueType.Valid, isLogging, ChannelEnabled: true);
+                                                 c.UpdateValue((double)Enumerable.FirstOrDefault(newRead64Command.ParameterDetails, (KeyValuePair<SensorType, object> x) => x.Key == c.SensorSpec.SensorType).Value, channelName ?? string.Empty, ReadingValueType.Valid, isLogging, channelEnabled: true);
                                                  sensorReadingArray.Add(c);
                                              });
             }
@@ -656,7 +655,7 @@ namespace LorraVex.Devices.Connection
                                 }
                                 else
                                 {
-                                    wiperSensorReadings.Add(new SensorReading(sensorSpec, channelValue, channel.CustomUnit ?? "", channel.Ordinal, isDerived: false, isEnabled: true, channel.Order, channel.DefaultVisible, channel.Type, UtilityMethods.GetReadingValueType(sensorSpec, channelValue, TelnotroDevice.Properties.ModelNumber.Value, channel.ScalingRange), channel.IsLoggingEnabled, channel.ChannelEnabled, channel.ChannelName));
+                                    wiperSensorReadings.Add(new SensorReading(sensorSpec, channelValue, channel.CustomUnit ?? "", channel.Ordinal, isDerived: false, isConfigurable: true, channel.Order, channel.DefaultVisible, channel.Type, UtilityMethods.GetReadingValueType(sensorSpec, channelValue, TelnotroDevice.Properties.ModelNumber.Value, channel.ScalingRange), channel.IsLoggingEnabled, channel.ChannelEnabled, channel.ChannelName));
                                 }
                             }
                         }
@@ -787,7 +786,7 @@ namespace LorraVex.Devices.Connection
                         }
                         if (Publish && response.CommandStatus == 0)
                         {
-                            CommandEVENTST eventStatusCommand = new CommandEVENTST(_logger);
+                            LorraVex.Commands.CommandEVENTST eventStatusCommand = new LorraVex.Commands.CommandEVENTST(_logger);
                             response = TelnotroDevice.ExecuteCommand(eventStatusCommand, CancellationToken.None).Result;
                             if (response.CommandStatus != 0)
                             {
@@ -939,7 +938,7 @@ namespace LorraVex.Devices.Connection
                                                 }
                                                 else
                                                 {
-                                                    sensorReadings.Add(new SensorReading(sensorSpec, channelValue, channel.CustomUnit ?? "", channel.Ordinal, isDerived: false, isEnabled: true, channel.Order, channel.DefaultVisible, channel.Type, UtilityMethods.GetReadingValueType(sensorSpec, channelValue, TelnotroDevice.Properties.ModelNumber.Value, channel.ScalingRange), channel.IsLoggingEnabled, channel.ChannelEnabled, channel.ChannelName));
+                                                    sensorReadings.Add(new SensorReading(sensorSpec, channelValue, channel.CustomUnit ?? "", channel.Ordinal, isDerived: false, isConfigurable: true, channel.Order, channel.DefaultVisible, channel.Type, UtilityMethods.GetReadingValueType(sensorSpec, channelValue, TelnotroDevice.Properties.ModelNumber.Value, channel.ScalingRange), channel.IsLoggingEnabled, channel.ChannelEnabled, channel.ChannelName));
                                                 }
                                             }
                                             catch (Exception ex)
@@ -1024,7 +1023,7 @@ namespace LorraVex.Devices.Connection
                                                     }
                                                     else if (UtilityMethods.IsMBusLogger(TelnotroDevice.Properties.ModelNumber.Value))
                                                     {
-                                                        sensorReadings.Add(new SensorReading(sensorSpec, channelValue, channel.CustomUnit ?? "", channel.Ordinal, isDerived: false, isEnabled: true, channel.Order, channel.DefaultVisible, channel.Type, UtilityMethods.GetReadingValueType(sensorSpec, channelValue, TelnotroDevice.Properties.ModelNumber.Value, channel.ScalingRange), true, channel.ChannelEnabled, channel.ChannelName));
+                                                        sensorReadings.Add(new SensorReading(sensorSpec, channelValue, channel.CustomUnit ?? "", channel.Ordinal, isDerived: false, isConfigurable: true, channel.Order, channel.DefaultVisible, channel.Type, UtilityMethods.GetReadingValueType(sensorSpec, channelValue, TelnotroDevice.Properties.ModelNumber.Value, channel.ScalingRange), true, channel.ChannelEnabled, channel.ChannelName));
                                                     }
                                                 }
                                             }

@@ -9,7 +9,7 @@ using LorraVex.Models;
 using LorraVex.Sensors;
 using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
-using LorraVex.Utilities.ParameterInfo;
+using static LorraVex.Utilities.ParameterInfo;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,7 +37,7 @@ namespace LorraVex.Devices.Connection
 
         public SensorInfoOperation(Device telnotroDevice, ILogger logger, bool publish)
         {
-            _telnotroDevice = telnotroDevice;
+            _onsetDevice = telnotroDevice;
             _logger = logger;
             _firmwareManager = NorsaFen.Current.GetInstance<IFirmwareManager>();
             _isFirstTime = true;
@@ -53,12 +53,12 @@ namespace LorraVex.Devices.Connection
 
         public async Task LockMBUSChannels()
         {
-            await _telnotroDevice.ExecuteCommand(new CommandCHANNELCONTROL(_logger, true));
+            await _onsetDevice.ExecuteCommand(new CommandCHANNELCONTROL(_logger, true));
         }
 
         public async Task UnlockMBUSChannels()
         {
-            await _telnotroDevice.ExecuteCommand(new CommandCHANNELCONTROL(_logger, false));
+            await _onsetDevice.ExecuteCommand(new CommandCHANNELCONTROL(_logger, false));
         }
 
         /// <summary>
@@ -70,11 +70,11 @@ namespace LorraVex.Devices.Connection
         {
             // The device serial is converted to UInt32. A non-numeric or out-of-range serial
             // throws here.
-            var sensorInfo = new CommandGETSENSORINFO(_logger, Convert.ToUInt32(_telnotroDevice.Properties.SerialNumber.Value));
-            var commandResponse = await _telnotroDevice.ExecuteCommand(sensorInfo);
+            var sensorInfo = new CommandGETSENSORINFO(_logger, Convert.ToUInt32(_onsetDevice.Properties.SerialNumber.Value));
+            var commandResponse = await _onsetDevice.ExecuteCommand(sensorInfo);
 
             if (commandResponse is null
-                || commandResponse.CommandStatus != CommandStatusResponse.Success)
+                || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger?.Debug($"SensorInfoOperation.{nameof(GenerateDynamicChannelsAsync)}: Command {sensorInfo.CommandName} failed");
                
@@ -83,13 +83,13 @@ namespace LorraVex.Devices.Connection
 
             // RemoteSensorPID is stored before the dynamic read, so it is updated even when that
             // read fails.
-            _telnotroDevice.Properties.SetValue<short>(DevicePropertyNames.RemoteSensorPID, sensorInfo.RemoteSensorPID);
+            _onsetDevice.Properties.SetValue<short>(PropertyKeys.RemoteSensorPID, sensorInfo.RemoteSensorPID);
 
-            var dynReadCommand = new CommandDYNAMICREAD(_logger, _telnotroDevice.Properties.ModelNumber.Value);
-            commandResponse = await _telnotroDevice.ExecuteCommand(dynReadCommand);
+            var dynReadCommand = new CommandDYNAMICREAD(_logger, _onsetDevice.Properties.ModelNumber.Value);
+            commandResponse = await _onsetDevice.ExecuteCommand(dynReadCommand);
 
             if (commandResponse is null
-                || commandResponse.CommandStatus != CommandStatusResponse.Success)
+                || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger?.Debug($"SensorInfoOperation.{nameof(GenerateDynamicChannelsAsync)}: Command {dynReadCommand.CommandName} failed");
                
@@ -98,30 +98,30 @@ namespace LorraVex.Devices.Connection
 
             // RequiredChannels is optional. When absent, only the count and sequence checks decide
             // the rebuild.
-            var requiredChannelExists = _telnotroDevice.Properties.TryGetValue(DevicePropertyNames.RequiredChannels, out var requiredChannelDeviceProperty);
+            var requiredChannelExists = _onsetDevice.Properties.TryGetValue(PropertyKeys.RequiredChannels, out var requiredChannelDeviceProperty);
             
             // Set difference by sensor name: for example, required {A,B,C} with channels {A,C}
             // leaves {B}, so a rebuild is needed.
             var areRequiredChannelsMissing = requiredChannelExists
                 && ((IDeviceProperty<string[]>)requiredChannelDeviceProperty).Value.Except(
-                    _telnotroDevice.Properties.Channels.Select(x => x.Value.SensorSpec.SensorName)).Any();
+                    _onsetDevice.Properties.Channels.Select(x => x.Value.SensorSpec.SensorName)).Any();
 
             var remoteChannels = dynReadCommand.ChannelMeasurements.OrderBy(x=>x.ChannelOrdinal).Select(x => (x.ChannelOrdinal, x.ChannelSID));
 
-            var localChannels = (from channel in _telnotroDevice.Properties.Channels
+            var localChannels = (from channel in _onsetDevice.Properties.Channels
                       where !channel.Value.IsDerived
                       orderby channel.Value.Ordinal select (channel.Value.Ordinal, channel.Value.SensorSpec.SID));
 
             // Derived channels are excluded on both sides because the logger reports only measured
             // channels.
-            if (_telnotroDevice.Properties.Channels.Where(x => !x.Value.IsDerived).Count() != dynReadCommand.ChannelMeasurements.Count
+            if (_onsetDevice.Properties.Channels.Where(x => !x.Value.IsDerived).Count() != dynReadCommand.ChannelMeasurements.Count
                 || !remoteChannels.SequenceEqual(localChannels)
                 || areRequiredChannelsMissing)
             {
                 RemoveOldChannels();
 
                 IDeviceProperty sensorPortProperty;
-                if (!_telnotroDevice.Properties.TryGetValue(DevicePropertyNames.SensorPort1, out sensorPortProperty))
+                if (!_onsetDevice.Properties.TryGetValue(PropertyKeys.SensorPort1, out sensorPortProperty))
                 {
                     var sensorPortValue = new SensorPort()
                     {
@@ -131,25 +131,25 @@ namespace LorraVex.Devices.Connection
                         ConfiguredSensor = new Sensor(),
                         ConnectedSensor = new Sensor()
                     };
-                    sensorPortProperty = DevicePropertyBuilder.Build<ISensorPort>(DevicePropertyNames.SensorPort1, sensorPortValue);
-                    _telnotroDevice.Properties.Add(sensorPortProperty.PropertyName, sensorPortProperty);
+                    sensorPortProperty = DevicePropertyBuilder.Build<ISensorPort>(PropertyKeys.SensorPort1, sensorPortValue);
+                    _onsetDevice.Properties.Add(sensorPortProperty.PropertyName, sensorPortProperty);
                 }
 
-                DeviceUtilities.BuildDynamicChannelProperties(_telnotroDevice, ((IDeviceProperty<ISensorPort>)sensorPortProperty).Value, 0, dynReadCommand.ChannelMeasurements);
+                DeviceUtilities.BuildDynamicChannelProperties(_onsetDevice, ((IDeviceProperty<ISensorPort>)sensorPortProperty).Value, 0, dynReadCommand.ChannelMeasurements);
 
                 // These models default to mineral soil, so the soilless water-content and
                 // dielectric channels are turned off. First() throws if the built channels lack
                 // either type.
-                if (UtilityMethods.IsNewSoilMoistureLogger(_telnotroDevice.Properties.ModelNumber.Value))
+                if (UtilityMethods.IsNewSoilMoistureLogger(_onsetDevice.Properties.ModelNumber.Value))
                 {
-                    _telnotroDevice.Properties.SoilType.Value = SoilType.Mineral;
-                    _telnotroDevice.Properties.SoilType.Commit();
+                    _onsetDevice.Properties.SoilType.Value = SoilType.Mineral;
+                    _onsetDevice.Properties.SoilType.Commit();
 
-                    var voltageChannel = _telnotroDevice.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.VolumetricWaterContentSoilless);
+                    var voltageChannel = _onsetDevice.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.VolumetricWaterContentSoilless);
                     ((Channel)voltageChannel.Value).ChannelEnabled = ((Channel)voltageChannel.Value).IsLoggingEnabled = false;
                     voltageChannel.Commit();
 
-                    var dielectricChannel = _telnotroDevice.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.ApperentDielectricPermittivity);
+                    var dielectricChannel = _onsetDevice.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.ApperentDielectricPermittivity);
                     ((Channel)dielectricChannel.Value).ChannelEnabled = ((Channel)dielectricChannel.Value).IsLoggingEnabled = false;
                     dielectricChannel.Commit();
                 }
@@ -159,10 +159,10 @@ namespace LorraVex.Devices.Connection
                     // Recomputed after the rebuild, because the new channels may already cover
                     // some of the required names.
                     var missingChannelNames = ((IDeviceProperty<string[]>)requiredChannelDeviceProperty).Value.Except(
-                        _telnotroDevice.Properties.Channels.Select(x => x.Value.SensorSpec.SensorName));
+                        _onsetDevice.Properties.Channels.Select(x => x.Value.SensorSpec.SensorName));
 
                     var jsonParser = new JsonPropertyParser(_logger);
-                    var mappedChannels = jsonParser.ParseDynamicSensorMappingJsonFile(_telnotroDevice.Properties.ModelNumber.Value.ToString());
+                    var mappedChannels = jsonParser.ParseDynamicSensorMappingJsonFile(_onsetDevice.Properties.ModelNumber.Value.ToString());
 
                     foreach (var sensorName in missingChannelNames)
                     {
@@ -171,9 +171,9 @@ namespace LorraVex.Devices.Connection
                         var mappedChannel = mappedChannels.First(x => x.SensorName == sensorName);
 
                         var (sensorSpec, channelSpec, xfer) =
-                            SensorTable.Instance[(_telnotroDevice.Properties.ModelNumber.Value, sensorName)];
+                            SensorTable.Instance[(_onsetDevice.Properties.ModelNumber.Value, sensorName)];
 
-                        var channel = UtilityMethods.CreateChannel(sensorName, _telnotroDevice.Properties.ModelNumber.Value) as Channel;
+                        var channel = UtilityMethods.CreateChannel(sensorName, _onsetDevice.Properties.ModelNumber.Value) as Channel;
 
                         channel.ChannelEnabled = channel.IsLoggingEnabled = mappedChannel.IsLoggingEnabled;
 
@@ -181,7 +181,7 @@ namespace LorraVex.Devices.Connection
                         // New ordinal is one past the current highest ordinal, and the ChannelId
                         // matches it. For example, a highest ordinal of 6 gives 7. The byte cast
                         // wraps 255+1 to 0.
-                        channel.Ordinal = (byte)(UtilityMethods.GetOrderedChannelsByOrdinal(_telnotroDevice.Properties.Channels).Last().Ordinal + 1);
+                        channel.Ordinal = (byte)(UtilityMethods.GetOrderedChannelsByOrdinal(_onsetDevice.Properties.Channels).Last().Ordinal + 1);
                         channel.ChannelId = channel.Ordinal;
                         // An Order of -1 in the mapping means use the ordinal.
                         channel.Order = mappedChannel.Order == -1 ? channel.Ordinal : mappedChannel.Order;
@@ -207,7 +207,7 @@ namespace LorraVex.Devices.Connection
                                     // Dependencies name SensorType enum values as strings and must
                                     // already exist among the channels. Otherwise the channel is
                                     // skipped and never added.
-                                    var dependentProperty = _telnotroDevice.Properties.Channels.FirstOrDefault(x => x.Value.SensorSpec.SensorType.ToString() == depend);
+                                    var dependentProperty = _onsetDevice.Properties.Channels.FirstOrDefault(x => x.Value.SensorSpec.SensorType.ToString() == depend);
 
                                     if (dependentProperty is null)
                                     {
@@ -234,8 +234,8 @@ namespace LorraVex.Devices.Connection
                             // Overrides any mapped dependency. It requires a mineral water-content
                             // channel, or First throws.
                             channel.DependentOn = new int[]
-                            { _telnotroDevice.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.VolumetricWaterContentMineral).Value.ChannelId };
-                            channel.ChannelEnabled = channel.IsLoggingEnabled = _telnotroDevice.Properties.IsPercentFieldCapacityEnabled.Value;
+                            { _onsetDevice.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.VolumetricWaterContentMineral).Value.ChannelId };
+                            channel.ChannelEnabled = channel.IsLoggingEnabled = _onsetDevice.Properties.IsPercentFieldCapacityEnabled.Value;
                         }
 
                         // Battery channels are never configurable, enabled or logged, whatever the
@@ -249,7 +249,7 @@ namespace LorraVex.Devices.Connection
                             channel.IsConfigurable = mappedChannel.IsConfigurable;
                         }
 
-                        channel.SensorPort = DevicePropertyNames.SensorPort1;
+                        channel.SensorPort = PropertyKeys.SensorPort1;
                         if (sensorSpec != null)
                         {
                             channel.ConfiguredSensorId = sensorSpec.SID;
@@ -257,12 +257,12 @@ namespace LorraVex.Devices.Connection
                         // The property name comes from ChannelId, so it must not collide with an
                         // existing ChannelN.
                         var channelProperty = DevicePropertyBuilder.Build<IChannel>($"Channel{channel.ChannelId}", channel, PropertyType.Configurable);
-                        _telnotroDevice.Properties.Add(channelProperty.PropertyName, channelProperty);
+                        _onsetDevice.Properties.Add(channelProperty.PropertyName, channelProperty);
                     }
                 }
             }
 
-            if (UtilityMethods.IsEqualsToAny(_telnotroDevice.Properties.ModelNumber.Value,
+            if (UtilityMethods.IsEqualsToAny(_onsetDevice.Properties.ModelNumber.Value,
                 LoggerModel.PAR_LGR, LoggerModel.SILICON_RADIATION,
                 LoggerModel.MX_PAR_LGR, LoggerModel.PAR_LGR_BACKUP,
                 LoggerModel.SILICON_RADIATION_BACKUP))
@@ -278,7 +278,7 @@ namespace LorraVex.Devices.Connection
         {
             short port;
 
-            var parameterKey = _telnotroDevice.Properties.ModelNumber.Value switch
+            var parameterKey = _onsetDevice.Properties.ModelNumber.Value switch
             {
                 LoggerModel.PAR_LGR or
                 LoggerModel.PAR_LGR_BACKUP => "PARUserFactor",
@@ -290,7 +290,7 @@ namespace LorraVex.Devices.Connection
 
             // Port numbers per model differ between the user-factor and cal-constant reads. Keep
             // the pairs in step with the model switch above.
-            port = _telnotroDevice.Properties.ModelNumber.Value switch
+            port = _onsetDevice.Properties.ModelNumber.Value switch
             {
                 LoggerModel.MX_PAR_LGR => (short)5,
                 LoggerModel.PAR_LGR or
@@ -300,18 +300,18 @@ namespace LorraVex.Devices.Connection
                 _ => (short)0
             };
 
-            var propertyKey = UtilityMethods.IsEqualsToAny(_telnotroDevice.Properties.ModelNumber.Value,
+            var propertyKey = UtilityMethods.IsEqualsToAny(_onsetDevice.Properties.ModelNumber.Value,
                 LoggerModel.SILICON_RADIATION,
                 LoggerModel.SILICON_RADIATION_BACKUP)
-                ? DevicePropertyNames.UserSRCalibrationFactor
-                : DevicePropertyNames.UserPARCalibrationFactor;
+                ? PropertyKeys.UserSRCalibrationFactor
+                : PropertyKeys.UserPARCalibrationFactor;
 
             var getParams = new CommandGETPARAMS(_logger, port, new string[] { parameterKey, ParameterInfoConstants.CalibrationEpochTimeParamKey });
 
-            var commandResponse = await _telnotroDevice.ExecuteCommand(getParams);
+            var commandResponse = await _onsetDevice.ExecuteCommand(getParams);
 
             if (commandResponse is not null
-                && commandResponse.CommandStatus == CommandStatusResponse.Success)
+                && commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 var calibrationEpochTime = 0u;
                 var calibrationValue = 0f;
@@ -324,14 +324,14 @@ namespace LorraVex.Devices.Connection
                         CalibrationDate = calibrationEpochTime,
                         CalibrationValue = calibrationValue,
                     };
-                    _telnotroDevice.Properties.SetValue<PARCalibration>(propertyKey, newValue);
-                    _telnotroDevice.Properties[propertyKey].Commit();
+                    _onsetDevice.Properties.SetValue<PARCalibration>(propertyKey, newValue);
+                    _onsetDevice.Properties[propertyKey].Commit();
                 }
                 else
                 {
                     // Any missing field drops the stored user calibration instead of keeping a
                     // stale value.
-                    _ = _telnotroDevice.Properties.Remove(propertyKey);
+                    _ = _onsetDevice.Properties.Remove(propertyKey);
                 }
             }
         }
@@ -345,7 +345,7 @@ namespace LorraVex.Devices.Connection
             short port;
             CommandResponse commandResponse;
 
-            var parameterKey = _telnotroDevice.Properties.ModelNumber.Value switch
+            var parameterKey = _onsetDevice.Properties.ModelNumber.Value switch
             {
                 LoggerModel.PAR_LGR or
                 LoggerModel.PAR_LGR_BACKUP => ParameterInfoConstants.PARCalConstantParamkey,
@@ -355,7 +355,7 @@ namespace LorraVex.Devices.Connection
                 _ => "",
             };
 
-            port = _telnotroDevice.Properties.ModelNumber.Value switch
+            port = _onsetDevice.Properties.ModelNumber.Value switch
             {
                 LoggerModel.MX_PAR_LGR => (short)2,
                 LoggerModel.PAR_LGR or
@@ -372,10 +372,10 @@ namespace LorraVex.Devices.Connection
                     ParameterInfoConstants.CalibrationEpochTimeParamKey,
                     ParameterInfoConstants.SensorSerialNumberParamKey
                 });
-            commandResponse = await _telnotroDevice.ExecuteCommand(getParams);
+            commandResponse = await _onsetDevice.ExecuteCommand(getParams);
 
             if (commandResponse is null
-                || commandResponse.CommandStatus != CommandStatusResponse.Success)
+                || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 await AddDefaultFactoryVelravikConstantValues();
             }
@@ -396,7 +396,7 @@ namespace LorraVex.Devices.Connection
         /// </summary>
         public async Task AddDefaultFactoryVelravikConstantValues()
         {
-            var parameterKey = _telnotroDevice.Properties.ModelNumber.Value switch
+            var parameterKey = _onsetDevice.Properties.ModelNumber.Value switch
             {
                 LoggerModel.PAR_LGR or
                 LoggerModel.PAR_LGR_BACKUP => ParameterInfoConstants.PARCalConstantParamkey,
@@ -414,12 +414,12 @@ namespace LorraVex.Devices.Connection
                     ParameterInfoConstants.SensorSerialNumberParamKey
                 });
 
-            var commandResponse = await _telnotroDevice.ExecuteCommand(getDefaultParams);
+            var commandResponse = await _onsetDevice.ExecuteCommand(getDefaultParams);
 
             var calibrationFetched = true;
 
             if (commandResponse is not null
-                && commandResponse.CommandStatus == CommandStatusResponse.Success)
+                && commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 calibrationFetched = PrepareVelravikCalibConstant(getDefaultParams, parameterKey, true);
             }
@@ -430,7 +430,7 @@ namespace LorraVex.Devices.Connection
 
             if (!calibrationFetched)
             {
-                _ = _telnotroDevice.Properties.Remove(DevicePropertyNames.VelravikCalibrationConstant);
+                _ = _onsetDevice.Properties.Remove(PropertyKeys.VelravikCalibrationConstant);
             }
         }
 
@@ -438,7 +438,7 @@ namespace LorraVex.Devices.Connection
         {
             // For the MX model every field is read even when not flagged as set, and the result is
             // always marked factory-only.
-            var isModelMxPAR = _telnotroDevice.Properties.ModelNumber.Value == LoggerModel.MX_PAR_LGR;
+            var isModelMxPAR = _onsetDevice.Properties.ModelNumber.Value == LoggerModel.MX_PAR_LGR;
 
             var calibrationEpochTime = 0u;
             var calibrationValue = 0f;
@@ -455,8 +455,8 @@ namespace LorraVex.Devices.Connection
                     SerialNumber = sensorSerialNo,
                     HasOnlyFactoryCalibratedValue = isModelMxPAR || isFactoryCalibrated
                 };
-                _telnotroDevice.Properties.SetValue<PARCalibration>(DevicePropertyNames.VelravikCalibrationConstant, newValue);
-                _telnotroDevice.Properties[DevicePropertyNames.VelravikCalibrationConstant].Commit();
+                _onsetDevice.Properties.SetValue<PARCalibration>(PropertyKeys.VelravikCalibrationConstant, newValue);
+                _onsetDevice.Properties[PropertyKeys.VelravikCalibrationConstant].Commit();
 
                 return true;
             }
@@ -521,10 +521,10 @@ namespace LorraVex.Devices.Connection
                 // Parameter ports are zero-based while channel ordinals start at 1, so ordinal 3
                 // reads port 2.
                 var getParametersCommand = new CommandGETPARAMS(_logger, (short)(channel.Ordinal - 1), new string[] { ParameterInfoConstants.CapExpirationEpochDateTimeParamKey });
-                var commandResponse = await _telnotroDevice.ExecuteCommand(getParametersCommand);
+                var commandResponse = await _onsetDevice.ExecuteCommand(getParametersCommand);
 
                 if (commandResponse is not null
-                    && commandResponse.CommandStatus == CommandStatusResponse.Success)
+                    && commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     var CapExpirationEpochDateTime = 0u;
                     // Read-only, so the value is cast regardless of state. A failed cast lands in
@@ -556,7 +556,7 @@ namespace LorraVex.Devices.Connection
 
         private bool IsInvalid()
         {
-            if (_isKilled || !_telnotroDevice.IsConnected)
+            if (_isKilled || !_onsetDevice.IsConnected)
             {
                 return true;
             }
@@ -586,8 +586,8 @@ namespace LorraVex.Devices.Connection
 
                     // These two model numbers take the analog path that only compares connected
                     // SIDs. Every other model goes through the sensor-list and dynamic-read path.
-                    if (_telnotroDevice.Properties.ModelNumber.Value == 4356 
-                        || _telnotroDevice.Properties.ModelNumber.Value == 4357)
+                    if (_onsetDevice.Properties.ModelNumber.Value == 4356 
+                        || _onsetDevice.Properties.ModelNumber.Value == 4357)
                     {
                         MXAnalogSensorInfo();
                     }
@@ -629,12 +629,12 @@ namespace LorraVex.Devices.Connection
             _logger.Information("Trying to get connected sensors information");
             var sensorConfigurationUpdated = false;
             var command = new CommandGETSENSORLIST(_logger);
-            var commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+            var commandResponse = _onsetDevice.ExecuteCommand(command).Result;
             if (commandResponse is null)
             {
                 return;
             }
-            if (commandResponse.CommandStatus != CommandStatusResponse.Success)
+            if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger?.Debug($"{nameof(SensorInfoOperation)}.{nameof(GetSensorInfo)}: Command {command.CommandName} failed");
 
@@ -645,20 +645,20 @@ namespace LorraVex.Devices.Connection
 
             // True when any MBUS port's connected sensor serial is absent from the logger's
             // current list. That forces a full rebuild below.
-            var sensorsPortRemoved = _telnotroDevice.Properties.SensorPorts.Any(sp => sp.Value.PortType == SensorPortType.MBUS
+            var sensorsPortRemoved = _onsetDevice.Properties.SensorPorts.Any(sp => sp.Value.PortType == SensorPortType.MBUS
                && sp.Value.ConnectedSensor != null
                && !sensorlist.Contains(sp.Value.ConnectedSensor.SerialNumber));
 
-            var dynReadCommand = new CommandDYNAMICREAD(_logger, _telnotroDevice.Properties.ModelNumber.Value);
+            var dynReadCommand = new CommandDYNAMICREAD(_logger, _onsetDevice.Properties.ModelNumber.Value);
 
             // The dynamic read is done here only on the first pass, to compare the channel layout.
             // Later passes skip it unless a rebuild is needed.
             if (_isFirstTime)
             {
-                commandResponse = _telnotroDevice.ExecuteCommand(dynReadCommand).Result;
+                commandResponse = _onsetDevice.ExecuteCommand(dynReadCommand).Result;
                 
                 if (commandResponse is null
-                    || commandResponse.CommandStatus != CommandStatusResponse.Success)
+                    || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     _logger?.Debug($"{nameof(SensorInfoOperation)}.{nameof(GetSensorInfo)}: Command {dynReadCommand.CommandName} failed");
                    
@@ -673,13 +673,13 @@ namespace LorraVex.Devices.Connection
                     // Unlike GenerateDynamicChannelsAsync, this count includes derived channels,
                     // so any derived channel on the device makes the first-pass comparison fail
                     // and forces a rebuild.
-                    var channelsOrdinalExistsInChannels = _telnotroDevice.Properties.Channels.Count == dynReadCommand.ChannelMeasurements.Count;
+                    var channelsOrdinalExistsInChannels = _onsetDevice.Properties.Channels.Count == dynReadCommand.ChannelMeasurements.Count;
 
                     // Both sequences are ordered by ordinal, so SequenceEqual compares ordinal and
                     // SID pairs position by position. For example, remote (1,7),(2,9) against
                     // local (1,7),(2,8) counts as changed.
                     var remoteChannels = dynReadCommand.ChannelMeasurements.OrderBy(x=>x.ChannelOrdinal).Select(x => (x.ChannelOrdinal, x.ChannelSID));
-                    var localChannels = (from channel in _telnotroDevice.Properties.Channels
+                    var localChannels = (from channel in _onsetDevice.Properties.Channels
                               orderby channel.Value.Ordinal select (channel.Value.Ordinal, channel.Value.SensorSpec.SID));
 
                     // Reuses the removed flag so that a layout mismatch on the first pass takes
@@ -693,7 +693,7 @@ namespace LorraVex.Devices.Connection
 
             // The count check also catches newly plugged sensors. For example, 3 serials reported
             // against 2 MBUS ports means a rebuild.
-            if (sensorsPortRemoved || sensorlist.Count != _telnotroDevice.Properties.SensorPorts.Count(sp => sp.Value.PortType == SensorPortType.MBUS))
+            if (sensorsPortRemoved || sensorlist.Count != _onsetDevice.Properties.SensorPorts.Count(sp => sp.Value.PortType == SensorPortType.MBUS))
             {
                 _logger.Debug("Sensor Configuration is changed from last call thus clearing all sensor ports and channels");
                 sensorConfigurationUpdated = true;
@@ -716,14 +716,14 @@ namespace LorraVex.Devices.Connection
 
                     _isFirstTime = false;
                 }
-                foreach (var sensorPort in _telnotroDevice.Properties.SensorPorts.Where(x => x.Value.PortType == SensorPortType.MBUS).Select(c => c.Value))
+                foreach (var sensorPort in _onsetDevice.Properties.SensorPorts.Where(x => x.Value.PortType == SensorPortType.MBUS).Select(c => c.Value))
                 {
                     // Assumes every MBUS port has a ConnectedSensor. The removal check above
                     // tolerates null but this line does not.
                     var sensorSN = sensorPort.ConnectedSensor.SerialNumber;
 
                     var sensorInfoCommand = new CommandGETSENSORINFO(_logger, sensorSN);
-                    commandResponse = _telnotroDevice.ExecuteCommand(sensorInfoCommand).Result;
+                    commandResponse = _onsetDevice.ExecuteCommand(sensorInfoCommand).Result;
                 
                     if (commandResponse is null)
                     {
@@ -731,7 +731,7 @@ namespace LorraVex.Devices.Connection
                         // message nor later sensors are processed.
                         return;
                     }
-                    if (commandResponse.CommandStatus != CommandStatusResponse.Success)
+                    if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                     {
                         _logger?.Debug($"{nameof(SensorInfoOperation)}.{nameof(GetSensorInfo)}: Command {sensorInfoCommand.CommandName} failed");
                         return;
@@ -748,22 +748,22 @@ namespace LorraVex.Devices.Connection
 
                         _logger.Debug($"Sensor Serial Number: {sensorSN}, \n\t Sensor Modelnumber: {sensorInfoCommand.ModelNumber}, \n\t Sensor Firmware Version: {sensorInfoCommand.FirmwareRevision}, \n\t Sensor Operation Status: {((Sensor)sensorPort.ConnectedSensor)?.OperationStatus?.JobId}");
 
-                        var newFirmware = _firmwareManager.IsNewSensorFirmwareAvailable(_telnotroDevice, sensorPort);
+                        var newFirmware = _firmwareManager.IsNewSensorFirmwareAvailable(_onsetDevice, sensorPort);
                         ((Sensor)sensorPort.ConnectedSensor).IsFWUpdateAvailable = newFirmware;
 
                         // Recomputed from all ports each time, so one port still updating keeps
                         // the device flag true.
-                        var isSensorFWUpdateInProgress = _telnotroDevice.Properties.SensorPorts.Any(s => s.Value.ConnectedSensor.IsUpdatingFirmware);
+                        var isSensorFWUpdateInProgress = _onsetDevice.Properties.SensorPorts.Any(s => s.Value.ConnectedSensor.IsUpdatingFirmware);
 
                         // UpdateValueInternally is used when the property exists and SetValue only
                         // on first creation, both with the same trailing true flag.
-                        if (_telnotroDevice.Properties.ContainsKey(DevicePropertyNames.IsSensorFirmwareUpdateInProgress))
+                        if (_onsetDevice.Properties.ContainsKey(PropertyKeys.IsSensorFirmwareUpdateInProgress))
                         {
-                            ((DeviceProperty)_telnotroDevice.Properties.IsSensorFirmwareUpdateInProgress).UpdateValueInternally(isSensorFWUpdateInProgress, true);
+                            ((DeviceProperty)_onsetDevice.Properties.IsSensorFirmwareUpdateInProgress).UpdateValueInternally(isSensorFWUpdateInProgress, true);
                         }
                         else
                         {
-                            _telnotroDevice.Properties.SetValue<bool>(DevicePropertyNames.IsSensorFirmwareUpdateInProgress, isSensorFWUpdateInProgress, true);
+                            _onsetDevice.Properties.SetValue<bool>(PropertyKeys.IsSensorFirmwareUpdateInProgress, isSensorFWUpdateInProgress, true);
                         }
                     }
                 }
@@ -779,9 +779,9 @@ namespace LorraVex.Devices.Connection
 
             // Rebuild path: read again so channels are built from current measurements even when
             // the first-pass read already ran.
-            commandResponse = _telnotroDevice.ExecuteCommand(dynReadCommand).Result;
+            commandResponse = _onsetDevice.ExecuteCommand(dynReadCommand).Result;
             if ((commandResponse is null
-                || commandResponse.CommandStatus != CommandStatusResponse.Success))
+                || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK))
             {
                 _logger?.Debug($"{nameof(SensorInfoOperation)}.{nameof(GetSensorInfo)}: Command {dynReadCommand.CommandName} failed");
                
@@ -791,7 +791,7 @@ namespace LorraVex.Devices.Connection
             IDeviceProperty sensorPortProperty;
             // The onboard port is created once and reused. Channel index 0 is passed for it, while
             // MBUS sensors below pass their serial number.
-            if (!_telnotroDevice.Properties.TryGetValue(DevicePropertyNames.SensorPort1, out sensorPortProperty))
+            if (!_onsetDevice.Properties.TryGetValue(PropertyKeys.SensorPort1, out sensorPortProperty))
             {
                 var sensorPortValue = new SensorPort()
                 {
@@ -801,11 +801,11 @@ namespace LorraVex.Devices.Connection
                     ConfiguredSensor = new Sensor(),
                     ConnectedSensor = new Sensor()
                 };
-                sensorPortProperty = DevicePropertyBuilder.Build<ISensorPort>(DevicePropertyNames.SensorPort1, sensorPortValue);
-                _telnotroDevice.Properties.Add(DevicePropertyNames.SensorPort1, sensorPortProperty);
+                sensorPortProperty = DevicePropertyBuilder.Build<ISensorPort>(PropertyKeys.SensorPort1, sensorPortValue);
+                _onsetDevice.Properties.Add(PropertyKeys.SensorPort1, sensorPortProperty);
             }
 
-            DeviceUtilities.BuildDynamicChannelProperties(_telnotroDevice, ((IDeviceProperty<ISensorPort>)(sensorPortProperty)).Value, 0, dynReadCommand.ChannelMeasurements);
+            DeviceUtilities.BuildDynamicChannelProperties(_onsetDevice, ((IDeviceProperty<ISensorPort>)(sensorPortProperty)).Value, 0, dynReadCommand.ChannelMeasurements);
 
             // Each listed serial gets its own port and channels. A null response or a failed
             // command stops the loop, leaving later sensors unbuilt until a later pass.
@@ -813,13 +813,13 @@ namespace LorraVex.Devices.Connection
             {
                 var sensorInfoCommand = new CommandGETSENSORINFO(_logger, sensorSN);
 
-                commandResponse = _telnotroDevice.ExecuteCommand(sensorInfoCommand).Result;
+                commandResponse = _onsetDevice.ExecuteCommand(sensorInfoCommand).Result;
 
                 if (commandResponse is null)
                 {
                     return;
                 }
-                if (commandResponse.CommandStatus != CommandStatusResponse.Success)
+                if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     _logger?.Debug($"{nameof(SensorInfoOperation)}.{nameof(GetSensorInfo)}: Command {sensorInfoCommand.CommandName} failed");
                     return;
@@ -829,9 +829,9 @@ namespace LorraVex.Devices.Connection
                 // stays unequal and the next pass rebuilds again.
                 if (sensorInfoCommand.ModelNumber != 0)
                 {
-                    var port = DeviceUtilities.BuildSensorPort(_telnotroDevice, sensorSN);
+                    var port = DeviceUtilities.BuildSensorPort(_onsetDevice, sensorSN);
 
-                    var sensor = DeviceUtilities.BuildDynamicChannelProperties(_telnotroDevice, port, sensorSN, dynReadCommand.ChannelMeasurements);
+                    var sensor = DeviceUtilities.BuildDynamicChannelProperties(_onsetDevice, port, sensorSN, dynReadCommand.ChannelMeasurements);
 
                     ((Sensor)sensor).ModelNumber = sensorInfoCommand.ModelNumber;
                     ((Sensor)sensor).HWRevision = sensorInfoCommand.HardwareRevision;
@@ -841,19 +841,19 @@ namespace LorraVex.Devices.Connection
 
                     _logger.Debug($"Sensor Serial Number: {sensorSN}, \n\t Sensor Modelnumber: {sensorInfoCommand.ModelNumber}, \n\t Sensor Firmware Version: {sensorInfoCommand.FirmwareRevision}");
 
-                    var newFirmware = _firmwareManager.IsNewSensorFirmwareAvailable(_telnotroDevice, port);
+                    var newFirmware = _firmwareManager.IsNewSensorFirmwareAvailable(_onsetDevice, port);
 
                     ((Sensor)sensor).IsFWUpdateAvailable = newFirmware;
 
-                    var isSensorFWUpdateInProgress = _telnotroDevice.Properties.SensorPorts.Any(s => s.Value.ConnectedSensor.IsUpdatingFirmware);
+                    var isSensorFWUpdateInProgress = _onsetDevice.Properties.SensorPorts.Any(s => s.Value.ConnectedSensor.IsUpdatingFirmware);
 
-                    if (_telnotroDevice.Properties.ContainsKey(DevicePropertyNames.IsSensorFirmwareUpdateInProgress))
+                    if (_onsetDevice.Properties.ContainsKey(PropertyKeys.IsSensorFirmwareUpdateInProgress))
                     {
-                        ((DeviceProperty)_telnotroDevice.Properties.IsSensorFirmwareUpdateInProgress).UpdateValueInternally(isSensorFWUpdateInProgress, true);
+                        ((DeviceProperty)_onsetDevice.Properties.IsSensorFirmwareUpdateInProgress).UpdateValueInternally(isSensorFWUpdateInProgress, true);
                     }
                     else
                     {
-                        _telnotroDevice.Properties.SetValue<bool>(DevicePropertyNames.IsSensorFirmwareUpdateInProgress, isSensorFWUpdateInProgress, true);
+                        _onsetDevice.Properties.SetValue<bool>(PropertyKeys.IsSensorFirmwareUpdateInProgress, isSensorFWUpdateInProgress, true);
                     }
                 }
             }
@@ -865,20 +865,20 @@ namespace LorraVex.Devices.Connection
                 GetChannelParameters();
             }
 
-            foreach (var sensor in _telnotroDevice.Properties.SensorPorts.Where(s => s.Value.ConnectedSensor != null).Select(s => s.Value.ConnectedSensor))
+            foreach (var sensor in _onsetDevice.Properties.SensorPorts.Where(s => s.Value.ConnectedSensor != null).Select(s => s.Value.ConnectedSensor))
             {
                 // JobId 0 means no job. The cast to short means a nonzero JobId whose low 16 bits
                 // are zero is also skipped.
                 if ((short)(sensor.OperationStatus?.JobId ?? 0) != 0)
                 {
                     var jobStatusCommand = new CommandGETJOBSTATUS(_logger, sensor.OperationStatus.JobId);
-                    commandResponse = _telnotroDevice.ExecuteCommand(jobStatusCommand).Result;
+                    commandResponse = _onsetDevice.ExecuteCommand(jobStatusCommand).Result;
                 
                     if (commandResponse is null)
                     {
                         return;
                     }
-                    if (commandResponse.CommandStatus != CommandStatusResponse.Success)
+                    if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                     {
                         _logger?.Debug($"{nameof(SensorInfoOperation)}.{nameof(GetSensorInfo)}: Command {jobStatusCommand.CommandName} failed");
                         return;
@@ -902,7 +902,7 @@ namespace LorraVex.Devices.Connection
         {
             try
             {
-                foreach (var channel in _telnotroDevice.Properties.Channels.Select(x => x.Value).Where(x =>
+                foreach (var channel in _onsetDevice.Properties.Channels.Select(x => x.Value).Where(x =>
                     x.SensorSpec.SensorType.IsEqualsToAny(SensorType.SpecificConductivity,
                                                             SensorType.TotalDissolvableSolids,
                                                             SensorType.WaterDepth,
@@ -913,10 +913,10 @@ namespace LorraVex.Devices.Connection
                     if (channel.SensorSpec.SensorType == SensorType.SpecificConductivity)
                     {
                         var command = new CommandGETPARAMS(_logger, (short)(channel.Ordinal - 1), new string[] { ParameterInfoConstants.TempCompensationLinearParamkey, ParameterInfoConstants.TempCompensationModeParamkey });
-                        var commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+                        var commandResponse = _onsetDevice.ExecuteCommand(command).Result;
                         
                         if (commandResponse is not null
-                            && commandResponse.CommandStatus == CommandStatusResponse.Success)
+                            && commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
                         {
                             var tempCompensationMode = 0u;
                             // When the parameter is not set, the linear default is used so that
@@ -946,10 +946,10 @@ namespace LorraVex.Devices.Connection
                     else if (channel.SensorSpec.SensorType == SensorType.TotalDissolvableSolids)
                     {
                         var command = new CommandGETPARAMS(_logger, (short)(channel.Ordinal - 1), new string[] { ParameterInfoConstants.TDSConstantParamkey });
-                        var commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+                        var commandResponse = _onsetDevice.ExecuteCommand(command).Result;
                         
                         if (commandResponse is not null
-                            && commandResponse.CommandStatus == CommandStatusResponse.Success)
+                            && commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
                         {
                             var constant = 0f;
                             if (TryGetParameterValue(command.Parameters[ParameterInfoConstants.TDSConstantParamkey], out constant))
@@ -969,10 +969,10 @@ namespace LorraVex.Devices.Connection
                         // Salinity uses port -1 instead of a channel port, which suggests it is a
                         // logger-wide setting.
                         var command = new CommandGETPARAMS(_logger, -1, new string[] { ParameterInfoConstants.SalinityParamKey });
-                        var commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+                        var commandResponse = _onsetDevice.ExecuteCommand(command).Result;
 
                         if (commandResponse is not null
-                            && commandResponse.CommandStatus == CommandStatusResponse.Success)
+                            && commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
                         {
                             var salinity = 0f;
                             if (TryGetParameterValue(command.Parameters[ParameterInfoConstants.SalinityParamKey], out salinity))
@@ -998,10 +998,10 @@ namespace LorraVex.Devices.Connection
                         var command = new CommandGETPARAMS(_logger, (short)(doChannel.Ordinal - 1), new string[] { ParameterInfoConstants.RDOCalTypeParamkey, ParameterInfoConstants.RDOCalDateParamkey,
                                                                                                                 ParameterInfoConstants.RDOCalRef1Paramkey, ParameterInfoConstants.RDOCalMeasured1Paramkey,
                                                                                                                 ParameterInfoConstants.RDOCalTemp1Paramkey });
-                        var commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+                        var commandResponse = _onsetDevice.ExecuteCommand(command).Result;
                         _logger.Debug("Getting loggers parameters for Config Screen");
                         if (commandResponse is not null
-                            && commandResponse.CommandStatus == CommandStatusResponse.Success)
+                            && commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
                         {
                             var calType = 0u;
                             if (TryGetParameterValue<uint>(command.Parameters[ParameterInfoConstants.RDOCalTypeParamkey], out calType))
@@ -1035,9 +1035,9 @@ namespace LorraVex.Devices.Connection
                         // stay from earlier if it fails.
                         command = new CommandGETPARAMS(_logger, (short)(doChannel.Ordinal - 1), new string[] { ParameterInfoConstants.RDOCalRef2Paramkey, ParameterInfoConstants.RDOCalMeasured2Paramkey,
                                                                                                                 ParameterInfoConstants.RDOCalTemp2Paramkey, "RDOCal100Baro" });
-                        commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+                        commandResponse = _onsetDevice.ExecuteCommand(command).Result;
                         if (commandResponse is not null
-                            && commandResponse.CommandStatus == CommandStatusResponse.Success)
+                            && commandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
                         {
                             var value = 0f;
                             if (TryGetParameterValue(command.Parameters[ParameterInfoConstants.RDOCalRef2Paramkey], out value))
@@ -1123,10 +1123,10 @@ namespace LorraVex.Devices.Connection
                                                                                ParameterInfoConstants.SCTemperaturePoint0, ParameterInfoConstants.SCMeasuredPoint0, ParameterInfoConstants.SCExpectedPoint0,
                                                                                ParameterInfoConstants.ECMeasuredPoint1, ParameterInfoConstants.ECExpectedPoint1,
                                                                                ParameterInfoConstants.SCTemperaturePoint1, ParameterInfoConstants.SCMeasuredPoint1, ParameterInfoConstants.SCExpectedPoint1 });
-                        var commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+                        var commandResponse = _onsetDevice.ExecuteCommand(command).Result;
 
                         if (commandResponse is null
-                            || commandResponse.CommandStatus != CommandStatusResponse.Success)
+                            || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
                             _logger.Error($"Command GetParameter for Conductivity Cal Failed 1");
                             // Any of the four chunked reads failing skips this channel entirely,
@@ -1144,10 +1144,10 @@ namespace LorraVex.Devices.Connection
                                                                                ParameterInfoConstants.SCTemperaturePoint2, ParameterInfoConstants.SCMeasuredPoint2, ParameterInfoConstants.SCExpectedPoint2,
                                                                                ParameterInfoConstants.ECMeasuredPoint3, ParameterInfoConstants.ECExpectedPoint3,
                                                                                ParameterInfoConstants.SCTemperaturePoint3, ParameterInfoConstants.SCMeasuredPoint3, ParameterInfoConstants.SCExpectedPoint3 });
-                        commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+                        commandResponse = _onsetDevice.ExecuteCommand(command).Result;
 
                         if (commandResponse is null
-                            || commandResponse.CommandStatus != CommandStatusResponse.Success)
+                            || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
                             _logger.Error("Command GetParameter for Conductivity Cal Failed 2");
                             continue;
@@ -1163,10 +1163,10 @@ namespace LorraVex.Devices.Connection
                                                                                ParameterInfoConstants.SCTemperaturePoint4, ParameterInfoConstants.SCMeasuredPoint4, ParameterInfoConstants.SCExpectedPoint4,
                                                                                ParameterInfoConstants.ECMeasuredPoint5, ParameterInfoConstants.ECExpectedPoint5,
                                                                                ParameterInfoConstants.SCTemperaturePoint5, ParameterInfoConstants.SCMeasuredPoint5, ParameterInfoConstants.SCExpectedPoint5 });
-                        commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+                        commandResponse = _onsetDevice.ExecuteCommand(command).Result;
 
                         if (commandResponse is null
-                            || commandResponse.CommandStatus != CommandStatusResponse.Success)
+                            || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
                             _logger.Error($"Command GetParameter for Conductivity Cal Failed 3");
                             continue;
@@ -1182,10 +1182,10 @@ namespace LorraVex.Devices.Connection
                                                                                ParameterInfoConstants.SCTemperaturePoint6, ParameterInfoConstants.SCMeasuredPoint6, ParameterInfoConstants.SCExpectedPoint6,
                                                                                ParameterInfoConstants.ECMeasuredPoint7, ParameterInfoConstants.ECExpectedPoint7,
                                                                                ParameterInfoConstants.SCTemperaturePoint7, ParameterInfoConstants.SCMeasuredPoint7, ParameterInfoConstants.SCExpectedPoint7 });
-                        commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+                        commandResponse = _onsetDevice.ExecuteCommand(command).Result;
 
                         if (commandResponse is null
-                            || commandResponse.CommandStatus != CommandStatusResponse.Success)
+                            || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
                             _logger.Error($"Command GetParameter for Conductivity Cal Failed 4");
                             continue;
@@ -1282,12 +1282,12 @@ namespace LorraVex.Devices.Connection
                     else if (channel.SensorSpec.SensorType == SensorType.WaterDepth)
                     {
                         var command = new CommandGETPARAMS(_logger, (short)(channel.Ordinal - 1), new string[] { "ReferenceWaterLevel", "WaterLevelReferenceOffset", ParameterInfoConstants.WaterDensityParamKey });
-                        var commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+                        var commandResponse = _onsetDevice.ExecuteCommand(command).Result;
                         
                         // All three water-level parameters must be set, or the channel is left
                         // untouched.
                         if (commandResponse is not null
-                            && commandResponse.CommandStatus == CommandStatusResponse.Success
+                            && commandResponse.CommandStatus == STATUS_CODES.STATUS_OK
                             && command.Parameters.All(x => IsParameterSet(x.Value)))
                         {
                             ((WaterLevelChannel)channel).IsRefWaterLevelSet = true;
@@ -1381,7 +1381,7 @@ namespace LorraVex.Devices.Connection
         {
             // Deferred query over Properties. Removing entries inside the loop while it is being
             // enumerated may throw if that collection rejects changes during enumeration.
-            var oldPortNames = _telnotroDevice.Properties.SensorPorts.Where(sp => sp.Value.PortType == SensorPortType.MBUS)
+            var oldPortNames = _onsetDevice.Properties.SensorPorts.Where(sp => sp.Value.PortType == SensorPortType.MBUS)
                 .Select(oldPort => (port: oldPort, portName: oldPort.PropertyName))
                 .Select(a => a.portName);
 
@@ -1389,12 +1389,12 @@ namespace LorraVex.Devices.Connection
             {
                 // Only channels tied to MBUS port names are removed. Onboard SensorPort1 channels
                 // stay and are rebuilt over.
-                foreach (var channel in _telnotroDevice.Properties.Channels.Where(x => x.Value.SensorPort == portName))
+                foreach (var channel in _onsetDevice.Properties.Channels.Where(x => x.Value.SensorPort == portName))
                 {
-                    _ = _telnotroDevice.Properties.Remove(channel.PropertyName);
+                    _ = _onsetDevice.Properties.Remove(channel.PropertyName);
                 }
 
-                _ = _telnotroDevice.Properties.Remove(portName);
+                _ = _onsetDevice.Properties.Remove(portName);
             }
 
         }
@@ -1403,18 +1403,18 @@ namespace LorraVex.Devices.Connection
         {
             // Removes every channel on the onboard port, including derived ones, before
             // BuildDynamicChannelProperties recreates them.
-            foreach(var channel in _telnotroDevice.Properties.Channels.Where(x => x.Value.SensorPort == DevicePropertyNames.SensorPort1))
+            foreach(var channel in _onsetDevice.Properties.Channels.Where(x => x.Value.SensorPort == PropertyKeys.SensorPort1))
             {
-                _ = _telnotroDevice.Properties.Remove(channel.PropertyName);
+                _ = _onsetDevice.Properties.Remove(channel.PropertyName);
             }
         }
 
         private void MXAnalogSensorInfo()
         {
             var command = new CommandGETSENSHW(_logger);
-            var commandResponse = _telnotroDevice.ExecuteCommand(command).Result;
+            var commandResponse = _onsetDevice.ExecuteCommand(command).Result;
             if (commandResponse is null
-                || commandResponse.CommandStatus != CommandStatusResponse.Success)
+                || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger?.Debug($"{nameof(SensorInfoOperation)}.{nameof(RunGetSensorInfo)}: Command {command.CommandName} failed");
             }
@@ -1422,7 +1422,7 @@ namespace LorraVex.Devices.Connection
             // ConnectedSIDs is indexed only for interchangeable non-battery channels, so its order
             // must match the channel order. A failed command can make the index throw, which is
             // caught below.
-            var sensors = _telnotroDevice.Properties.Channels.Select(c => c.Value).ToList();
+            var sensors = _onsetDevice.Properties.Channels.Select(c => c.Value).ToList();
             var hasUpdate = false;
             var updatedChannels = new List<int>();
             var i = 0;
@@ -1431,7 +1431,7 @@ namespace LorraVex.Devices.Connection
             {
                 foreach (var sensor in sensors)
                 {
-                    var port = (SensorPort)_telnotroDevice.Properties.SensorPort(sensor).Value;
+                    var port = (SensorPort)_onsetDevice.Properties.SensorPort(sensor).Value;
 
                     if (sensor.SensorSpec.SensorType != SensorType.Battery && port.IsInterchangeable)
                     {

@@ -1,5 +1,5 @@
 using LorraVex.Common;
-using LorraVex.Common.Definitions;
+using static LorraVex.Common.Definitions;
 using LorraVex.Devices.Configuration;
 using LorraVex.Logs;
 

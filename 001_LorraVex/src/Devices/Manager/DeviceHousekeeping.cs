@@ -1,8 +1,6 @@
 using LorraVex.Common;
 using LorraVex.Devices.Properties;
-using LorraVex.Devices.Status;
 using LorraVex.Devices.States;
-using LorraVex.Helpers;
 using LorraVex.Logs;
 using LorraVex.Platform.BLE;
 using LorraVex.Platform;
@@ -12,8 +10,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Linq;
-using LorraVex.Platform.iOS;
-using LorraVex.Platform.Droid;
 
 namespace LorraVex.Devices.Manager
 {

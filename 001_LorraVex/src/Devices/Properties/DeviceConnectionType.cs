@@ -19,5 +19,10 @@ public enum DeviceConnectionType
     /// <summary>
     /// Network Device Type.
     /// </summary>
-    Network
+    Network,
+
+    /// <summary>
+    /// No native device, so no connection type.
+    /// </summary>
+    NONE
 }

@@ -1,10 +1,8 @@
 using LorraVex.Devices.Connection;
-using LorraVex.Devices.Yml;
 using LorraVex.Logs;
 using LorraVex.Models;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
-using LorraVex.Utilities.Constants;
 using System;
 using System.Collections.Generic;
 using System.IO;

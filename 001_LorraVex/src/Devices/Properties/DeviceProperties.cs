@@ -1042,6 +1042,36 @@ namespace LorraVex.Devices.Properties
             internal set => this.AddOrReplaceProperty(nameof(this.LoggingTime), value);
         }
 
+        public IDeviceProperty<ushort> FLPSize
+        {
+            get => this.GetProperty<ushort>(nameof(this.FLPSize));
+            internal set => this.AddOrReplaceProperty(nameof(this.FLPSize), value);
+        }
+
+        public IDeviceProperty<int> FileSize
+        {
+            get => this.GetProperty<int>(nameof(this.FileSize));
+            internal set => this.AddOrReplaceProperty(nameof(this.FileSize), value);
+        }
+
+        public IDeviceProperty<ushort> MaxBytesToBeWritten
+        {
+            get => this.GetProperty<ushort>(nameof(this.MaxBytesToBeWritten));
+            internal set => this.AddOrReplaceProperty(nameof(this.MaxBytesToBeWritten), value);
+        }
+
+        public IDeviceProperty<bool> IsWiFiTkConfigured
+        {
+            get => this.GetProperty<bool>(nameof(this.IsWiFiTkConfigured));
+            internal set => this.AddOrReplaceProperty(nameof(this.IsWiFiTkConfigured), value);
+        }
+
+        public IDeviceProperty<bool> IsTunnelingCapable
+        {
+            get => this.GetProperty<bool>(nameof(this.IsTunnelingCapable));
+            internal set => this.AddOrReplaceProperty(nameof(this.IsTunnelingCapable), value);
+        }
+
         public IDeviceProperty this[string key]
         {
             // A missing key yields null instead of KeyNotFoundException, so every typed getter
@@ -1142,6 +1172,11 @@ namespace LorraVex.Devices.Properties
             (value as DeviceProperty)?.RemoveSubscription();
             return value;
         }
+
+        /// <summary>
+        /// Typed access by key; null when the key is missing or holds another value type.
+        /// </summary>
+        public IDeviceProperty<T> Property<T>(string key) => this.GetProperty<T>(key);
 
         private IDeviceProperty<T> GetProperty<T>(string key)
         {

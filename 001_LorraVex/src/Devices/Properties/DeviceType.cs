@@ -28,5 +28,10 @@ public enum DeviceType
     /// <summary>
     /// Shuttle Device Type. Shuttle bank will have in its config block.
     /// </summary>
-    Shuttle
+    Shuttle,
+
+    /// <summary>
+    /// X14 Device Type, read out with one block fewer before the EOF block.
+    /// </summary>
+    X14
 }

@@ -18,6 +18,8 @@ public interface IDeviceProperties :  IDictionary<string, IDeviceProperty>, IPro
     /// <summary>
     /// Creates or replaces the entry under key, with the flags and category stored on the property.
     /// </summary>
+    IDeviceProperty<T> Property<T>(string key);
+
     IDeviceProperty SetValue<T>(string key, T value, bool isRealTime = false, bool isMinimal = false, PropertyType type = PropertyType.Configurable);
 
     IDeviceProperty<ISensorPort> SensorPort(IChannel channel);

@@ -368,4 +368,14 @@ public interface IProperties
     IDeviceProperty<double> LoggerLocationLatitude { get; }
 
     IDeviceProperty<double> LoggerLocationLongitude { get; }
+
+    IDeviceProperty<ushort> FLPSize { get; }
+
+    IDeviceProperty<int> FileSize { get; }
+
+    IDeviceProperty<ushort> MaxBytesToBeWritten { get; }
+
+    IDeviceProperty<bool> IsWiFiTkConfigured { get; }
+
+    IDeviceProperty<bool> IsTunnelingCapable { get; }
 }

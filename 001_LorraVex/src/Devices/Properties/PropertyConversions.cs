@@ -1,5 +1,6 @@
 using LorraVex.Common.APIExceptions;
 using LorraVex.Devices.Configuration;
+using LorraVex.Devices.States;
 using LorraVex.HOBO;
 using LorraVex.Logs;
 using LorraVex.Sensors;

@@ -440,5 +440,6 @@ namespace LorraVex.Devices.Properties {
     public const string ProductPart = "ProductPart";
     public const string LaunchingUser = "LaunchingUser";
     public const string LoggerLocation = "LoggerLocation";
+    public const string SensorPort1 = "SensorPort1";
   }
 }

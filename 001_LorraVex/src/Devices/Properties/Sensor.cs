@@ -1,8 +1,4 @@
-using LorraVex.Devices.Data;
-using LorraVex.Devices.Properties.MX;
-using LorraVex.Devices.Status;
 using LorraVex.Devices.States;
-using LorraVex.Helpers;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 

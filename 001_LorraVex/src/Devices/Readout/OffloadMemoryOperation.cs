@@ -133,7 +133,7 @@ public class OffloadMemoryOperation : Operation
 
                     // CLRREAD is sent after the status snapshot and before any data read. Its
                     // response is not checked.
-                    var commandCLRREAD = new CommandCLRREAD(_logger);
+                    var commandCLRREAD = new LorraVex.Commands.CommandCLRREAD(_logger);
                     cmdResponse = onsetDevice.ExecuteCommand(commandCLRREAD, cancellationToken).Result;
 
                     _logger.Debug($"OffloadMemoryData: StartOfData={startOfData}, TotlMemBlkCnt={dataLoggerTotalBlockCount}, DTFP={dataFilePointer}, " +
@@ -218,7 +218,7 @@ public class OffloadMemoryOperation : Operation
                         blockCount = eofBlockNumber - 1;
                         // For X14 devices the count is eofBlock - 2 rather than eofBlock - 1, so
                         // one fewer block is read before EOF.
-                        if (onsetDevice.Properties.DeviceType.Value == LorraVex.Devices.DEVICE_TYPE.X14)
+                        if (onsetDevice.Properties.DeviceType.Value == LorraVex.Devices.Properties.DeviceType.X14)
                         {
                             blockCount = eofBlockNumber - 3;
                             blockCount++;

@@ -33,7 +33,7 @@ namespace LorraVex.Devices.Readout
         {
             try
             {
-                _telnotroDevice = device;
+                _onsetDevice = device;
                 _percentage = 0;
                 shouldDoFasterDownload = isFasterDownloadSupported;
 
@@ -42,7 +42,7 @@ namespace LorraVex.Devices.Readout
                 var cmdGetConfig = new CommandHTGetCellConfig(_logger, device.Properties.HoboTalkAddress.Value, true);
                 var response = await device.ExecuteCommand(cmdGetConfig, token).ConfigureAwait(false);
                 byte[] configData;
-                if (response != null && response.CommandStatus == CommandResponse.RESP_OK)
+                if (response != null && response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     configData = cmdGetConfig.ResponseData;
                     _percentage = 5;
@@ -101,7 +101,7 @@ namespace LorraVex.Devices.Readout
                 uint currentDfp = 0;
                 var cmdGetDfp = new CommandHTGetDFP(_logger, device.Properties.HoboTalkAddress.Value);
                 response = await device.ExecuteCommand(cmdGetDfp, token).ConfigureAwait(false);
-                if (response != null && response.CommandStatus == CommandResponse.RESP_OK)
+                if (response != null && response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     currentDfp = cmdGetDfp.Dfp;
                     _percentage = 7;
@@ -416,10 +416,10 @@ namespace LorraVex.Devices.Readout
                 var chunkCtsWithTimeout = new CancellationTokenSource(TimeSpan.FromSeconds(10));
 
                 var linkedChunkToken = CancellationTokenSource.CreateLinkedTokenSource(token, chunkCtsWithTimeout.Token);
-                var cmdRead = new CommandHTDataRead(_logger, _telnotroDevice.Properties.HoboTalkAddress.Value, dataFileAddress, offloadChunkSize);
+                var cmdRead = new CommandHTDataRead(_logger, _onsetDevice.Properties.HoboTalkAddress.Value, dataFileAddress, offloadChunkSize);
 
-                var response = await _telnotroDevice.ExecuteCommand(cmdRead, linkedChunkToken.Token).ConfigureAwait(false);
-                if (response != null && response.CommandStatus == CommandResponse.RESP_OK)
+                var response = await _onsetDevice.ExecuteCommand(cmdRead, linkedChunkToken.Token).ConfigureAwait(false);
+                if (response != null && response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     // Copies exactly the requested chunk size; a response shorter than that throws
                     // here.
@@ -450,10 +450,10 @@ namespace LorraVex.Devices.Readout
         {
             Messenger.Current.Publish(new OffloadResultMessage
             {
-                Device = _telnotroDevice,
-                SerialNumber = _telnotroDevice?.Properties.SerialNumber.Value,
+                Device = _onsetDevice,
+                SerialNumber = _onsetDevice?.Properties.SerialNumber.Value,
                 Status = status,
-                SubStatus = (status != STATUS_CODES.STATUS_OK ? status : (_telnotroDevice != null && !_telnotroDevice.IsConnected) ? STATUS_CODES.STATUS_NOT_CONNECTED : STATUS_CODES.STATUS_OK),
+                SubStatus = (status != STATUS_CODES.STATUS_OK ? status : (_onsetDevice != null && !_onsetDevice.IsConnected) ? STATUS_CODES.STATUS_NOT_CONNECTED : STATUS_CODES.STATUS_OK),
                 Messege = message,
                 Percentage = _percentage,
                 ReadoutStatus = readoutStatus,

@@ -77,7 +77,7 @@ namespace LorraVex.Firmware.Operations
 		/// <param name="isBootRadio">Boot Radio or Not</param>
 		/// <param name="token">CancellationToken</param>
 		/// <returns>Returns the Bootloaded device</returns>
-		public async Task<IDevice> BootloadDevice(IDevice device, DeviceConnectionMode connectionMode, bool isBootRadio, CancellationToken token)
+		public async Task<IDevice> BootloadDevice(IDevice device, DeviceConnectionMode connectionMode, bool isBootRadio = false, CancellationToken token = default)
 		{
 			_logger.Information("BootloadDevice: Bootload Device Called. Device => " + device.DeviceAddress);
 			// Subscribed before the reboot so the bootloader advertisement is not missed; this

@@ -299,7 +299,7 @@ namespace LorraVex.Firmware.Operations
 				cmd = new CommandSETPARAMS(_logger, devicePropData);
 				response = await _onsetDevice.ExecuteCommand(cmd, CancellationToken.None);
 
-				if (response == null || response.CommandStatus != MessageDefinitions.CommandStatus.Success)
+				if (response == null || response.CommandStatus != STATUS_CODES.STATUS_OK)
 				{
 					return false;
 				}
@@ -318,7 +318,7 @@ namespace LorraVex.Firmware.Operations
 					return true;
 				}
 
-				if (response == null || response.CommandStatus != MessageDefinitions.CommandStatus.Success)
+				if (response == null || response.CommandStatus != STATUS_CODES.STATUS_OK)
 				{
 					return false;
 				}
@@ -335,7 +335,7 @@ namespace LorraVex.Firmware.Operations
 					return true;
 				}
 
-				if (response == null || response.CommandStatus != MessageDefinitions.CommandStatus.Success)
+				if (response == null || response.CommandStatus != STATUS_CODES.STATUS_OK)
 				{
 					return false;
 				}
@@ -351,7 +351,7 @@ namespace LorraVex.Firmware.Operations
 				}
 
 
-				if (response == null || response.CommandStatus != MessageDefinitions.CommandStatus.Success)
+				if (response == null || response.CommandStatus != STATUS_CODES.STATUS_OK)
 				{
 					return false;
 				}
@@ -507,7 +507,7 @@ namespace LorraVex.Firmware.Operations
 
 				// A null response throws here and the outer catch logs it; the timer in finally
 				// still reschedules the loop.
-				if ((await _onsetDevice.ExecuteCommand(newread64Command, CancellationToken.None)).CommandStatus != MessageDefinitions.CommandStatus.Success)
+				if ((await _onsetDevice.ExecuteCommand(newread64Command, CancellationToken.None)).CommandStatus != STATUS_CODES.STATUS_OK)
 				{
 					_logger?.Debug($"ConductivityCalibrationOperation: RunReadings - Command {newread64Command.CommandName} failed");
 				}
@@ -531,7 +531,7 @@ namespace LorraVex.Firmware.Operations
 							return;
 						}
 						var conductivityCommand = new CommandRETURNMEASUREMENTS(_logger, ((IDeviceProperty<ISensorPort>)_onsetDevice.Properties[_sensorPort]).Value.ConnectedSensor.SerialNumber.ToString(), 7);
-						if ((await _onsetDevice.ExecuteCommand(conductivityCommand, CancellationToken.None)).CommandStatus != MessageDefinitions.CommandStatus.Success)
+						if ((await _onsetDevice.ExecuteCommand(conductivityCommand, CancellationToken.None)).CommandStatus != STATUS_CODES.STATUS_OK)
 						{
 							_logger?.Debug($"RunReadings: {conductivityCommand.CommandName} failed");
 						}

@@ -85,7 +85,7 @@ namespace LorraVex.Firmware.Operations
             byte[] serializeValue = ParameterSerializer.Serialize(new Dictionary<string, Object> { { "RDOCalModeReg", 57344U } }, _freshwaterDOChannelOrdinal - 1);
             CommandSETPARAMS cmd = new CommandSETPARAMS(_logger, serializeValue);
             var response = await _onsetDevice.ExecuteCommand(cmd, CancellationToken.None);
-            if (response == null || response.CommandStatus != CommandStatus.Success)
+            if (response == null || response.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger.Error($"Setting Parameter ID 134 failed. Response of command is {response?.CommandStatus}");
                 return false;
@@ -106,7 +106,7 @@ namespace LorraVex.Firmware.Operations
             byte[] serializeValue = ParameterSerializer.Serialize(new Dictionary<string, Object> { { "RDOCalModeReg", 57346U } }, _freshwaterDOChannelOrdinal - 1);
             CommandSETPARAMS cmd = new CommandSETPARAMS(_logger, serializeValue);
             var response = await _onsetDevice.ExecuteCommand(cmd, CancellationToken.None);
-            if (response == null || response.CommandStatus != CommandStatus.Success)
+            if (response == null || response.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger.Error($"Setting Parameter ID 134 failed. Response of command is {response?.CommandStatus}");
                 return false;
@@ -125,7 +125,7 @@ namespace LorraVex.Firmware.Operations
             byte[] serializeValue = ParameterSerializer.Serialize(new Dictionary<string, Object> { { "RDOCalModeReg", 57345U } }, _freshwaterDOChannelOrdinal - 1);
             CommandSETPARAMS cmd = new CommandSETPARAMS(_logger, serializeValue);
             var response = await _onsetDevice.ExecuteCommand(cmd, CancellationToken.None);
-            if (response == null || response.CommandStatus != CommandStatus.Success)
+            if (response == null || response.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger.Error($"Setting Parameter ID 134 failed. Response of command is {response?.CommandStatus}");
                 return false;
@@ -148,7 +148,7 @@ namespace LorraVex.Firmware.Operations
             _ = (DOChannel)_onsetDevice.Properties.ChannelBy(_freshwaterDOChannelOrdinal).Value;
             CommandGETPARAMS command = new CommandGETPARAMS(_logger, (short)(_freshwaterDOChannelOrdinal - 1), new string[] { "RDOCalDate" });
             var response = await _onsetDevice.ExecuteCommand(command, CancellationToken.None);
-            if (response != null && response.CommandStatus == CommandStatus.Success)
+            if (response != null && response.CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 // Item2 of the parameter entry is cast straight to uint; a failed or null command
                 // response returns 0 instead.
@@ -175,7 +175,7 @@ namespace LorraVex.Firmware.Operations
                 await BufferDelayForCommandAsync(5);
                 CommandDYNAMICREAD command = new CommandDYNAMICREAD(_logger, _onsetDevice.Properties.ModelNumber.Value);
                 var dynamicReadResponse = await _onsetDevice.ExecuteCommand(command, CancellationToken.None);
-                if (dynamicReadResponse == null || dynamicReadResponse.CommandStatus != CommandStatus.Success)
+                if (dynamicReadResponse == null || dynamicReadResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     _logger.Error("Getting uncalibrated value failed. First DynamicRead failed. " + dynamicReadResponse?.CommandStatus);
                     // Buffer delay for 3 seconds to let first command finish before executing command
@@ -183,7 +183,7 @@ namespace LorraVex.Firmware.Operations
                     // The retry reuses the same command object, so ChannelMeasurements comes from
                     // whichever attempt succeeded.
                     dynamicReadResponse = await _onsetDevice.ExecuteCommand(command, CancellationToken.None);
-                    if (dynamicReadResponse == null || dynamicReadResponse.CommandStatus != CommandStatus.Success)
+                    if (dynamicReadResponse == null || dynamicReadResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                     {
                         _logger.Error("Getting uncalibrated value failed. Second DynamicRead failed. " + dynamicReadResponse?.CommandStatus);
                         return null;
@@ -248,7 +248,7 @@ namespace LorraVex.Firmware.Operations
             CommandGETPARAMS getParam = new CommandGETPARAMS(_logger, (short)(_freshwaterDOChannelOrdinal - 1), new string[] { "RDOCalState" });
 
             var response = await _onsetDevice.ExecuteCommand(getParam, CancellationToken.None);
-            if (response == null || response.CommandStatus != CommandStatus.Success)
+            if (response == null || response.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger.Error($"Getting Parameter ID 123 failed. Response of command is {response?.CommandStatus}");
                 return null;

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using LorraVex.Common.Exceptions;
+using LorraVex.Common;
 using LorraVex.Commands;
 using LorraVex.Common.Models;
 using LorraVex.Devices;
-using LorraVex.Firmware.Calibration;
 using LorraVex.Firmware.Operations;
 using LorraVex.Logs;
 using LorraVex.Models;
@@ -91,7 +90,7 @@ namespace LorraVex.Firmware.Operations
                 var commandResponse =
                     await _onsetDevice.ExecuteCommand(command, _cancellationTokenSource.Token);
 
-                if (commandResponse is null || commandResponse.CommandStatus != ResponseCode.Ack)
+                if (commandResponse is null || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     _logger.Error("Failed DynRead Command while running normal readings. " + commandResponse?.CommandStatus);
                     return;
@@ -249,7 +248,7 @@ namespace LorraVex.Firmware.Operations
                 var command = new CommandSETPARAMS(_logger, clearSerializedData);
                 var response = await _onsetDevice.ExecuteCommand(command, CancellationToken.None);
 
-                if (response is null || response.CommandStatus != ResponseCode.Ack)
+                if (response is null || response.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     _logger.Debug("Setting Calibration while SetParams Failed.");
                     return false;
@@ -274,7 +273,7 @@ namespace LorraVex.Firmware.Operations
                 command = new CommandSETPARAMS(_logger, serializedData);
                 response = await _onsetDevice.ExecuteCommand(command, CancellationToken.None);
 
-                if (response is null || response.CommandStatus != ResponseCode.Ack)
+                if (response is null || response.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     _logger.Debug("Setting Calibration while SetParams Failed.");
                     return false;
@@ -342,7 +341,7 @@ namespace LorraVex.Firmware.Operations
                 var response = await _onsetDevice.ExecuteCommand(command, CancellationToken.None);
 
                 // If the first point set fails, the second is never sent.
-                if (response is null || response.CommandStatus != ResponseCode.Ack)
+                if (response is null || response.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     _logger.Debug("Setting UI calibration parameters while SetParams Failed.");
                     return false;
@@ -364,7 +363,7 @@ namespace LorraVex.Firmware.Operations
                 command = new CommandSETPARAMS(_logger, serializedData);
                 response = await _onsetDevice.ExecuteCommand(command, CancellationToken.None);
 
-                if (response is null || response.CommandStatus != ResponseCode.Ack)
+                if (response is null || response.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     _logger.Debug("Setting UI calibration parameters while SetParams Failed.");
                     return false;

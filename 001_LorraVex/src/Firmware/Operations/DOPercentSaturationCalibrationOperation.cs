@@ -2,10 +2,8 @@ namespace LorraVex.Firmware.Operations;
 
 using LorraVex.Commands;
 using LorraVex.Common;
-using LorraVex.Common.Messages;
 using LorraVex.Common.Models;
 using LorraVex.Devices;
-using LorraVex.Exceptions;
 using LorraVex.Logs;
 using LorraVex.Models;
 using LorraVex.Sensors;
@@ -82,7 +80,7 @@ public class DOPercentSaturationCalibrationOperation : DOCalibrationOperation
                 // in progress.
                 CommandResponse response = await this._onsetDevice.ExecuteCommand(dynRead, _cancellationTokenSource.Token);
 
-                if (response == null || response.CommandStatus != CommandStatus.SUCCESS)
+                if (response == null || response.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     _logger.Error($"Failed DynRead Command while running normal readings. {response?.CommandStatus}");
                     break;
@@ -182,7 +180,7 @@ public class DOPercentSaturationCalibrationOperation : DOCalibrationOperation
             // already accepted by the device stay applied.
             CommandResponse myCommandResponse = await this._onsetDevice.ExecuteCommand(myCommand, CancellationToken.None);
 
-            if (myCommandResponse == null || myCommandResponse.CommandStatus != CommandStatus.SUCCESS)
+            if (myCommandResponse == null || myCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 return false;
             }
@@ -203,7 +201,7 @@ public class DOPercentSaturationCalibrationOperation : DOCalibrationOperation
 
             myCommandResponse = await this._onsetDevice.ExecuteCommand(myCommand, CancellationToken.None);
 
-            if (myCommandResponse == null || myCommandResponse.CommandStatus != CommandStatus.SUCCESS)
+            if (myCommandResponse == null || myCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 return false;
             }
@@ -222,7 +220,7 @@ public class DOPercentSaturationCalibrationOperation : DOCalibrationOperation
 
             myCommandResponse = await this._onsetDevice.ExecuteCommand(myCommand, CancellationToken.None);
 
-            if (myCommandResponse == null || myCommandResponse.CommandStatus != CommandStatus.SUCCESS)
+            if (myCommandResponse == null || myCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 return false;
             }
@@ -280,7 +278,7 @@ public class DOPercentSaturationCalibrationOperation : DOCalibrationOperation
 
             CommandResponse myCommandResponse = await this._onsetDevice.ExecuteCommand(myCommand, CancellationToken.None);
 
-            if (myCommandResponse == null || myCommandResponse.CommandStatus != CommandStatus.SUCCESS)
+            if (myCommandResponse == null || myCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 return false;
             }

@@ -85,7 +85,7 @@ public class PHCalibrationOperation : Operation
             CommandCONTROLPHCAL myCommand = new CommandCONTROLPHCAL(_logger, CommandCONTROLPHCAL.PHCAL_ControlType.TYPE_START);
             CommandResponse myCommandResponse = await this.OnsetDevice.ExecuteCommand(myCommand, CancellationToken.None);
 
-            if (myCommandResponse.CommandStatus != CommandStatus.SUCCESS)
+            if (myCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger?.Debug("PHCalibrationOperation: Start command " + myCommand.CommandName + " failed");
                 return false;
@@ -105,7 +105,7 @@ public class PHCalibrationOperation : Operation
         {
             CommandCONTROLPHCAL myCommand = new CommandCONTROLPHCAL(_logger, CommandCONTROLPHCAL.PHCAL_ControlType.TYPE_STOP);
             CommandResponse myCommandResponse = await this.OnsetDevice.ExecuteCommand(myCommand, CancellationToken.None);
-            if (myCommandResponse.CommandStatus != CommandStatus.SUCCESS)
+            if (myCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger?.Debug("PHCalibrationOperation: Stop command " + myCommand.CommandName + " failed");
                 return false;
@@ -124,7 +124,7 @@ public class PHCalibrationOperation : Operation
         {
             CommandCONTROLPHCAL myCommand = new CommandCONTROLPHCAL(_logger, CommandCONTROLPHCAL.PHCAL_ControlType.TYPE_CANCEL);
             CommandResponse myCommandResponse = await this.OnsetDevice.ExecuteCommand(myCommand, CancellationToken.None);
-            if (myCommandResponse.CommandStatus != CommandStatus.SUCCESS)
+            if (myCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger?.Debug("PHCalibrationOperation: Cancel command " + myCommand.CommandName + " failed");
                 return false;
@@ -151,7 +151,7 @@ public class PHCalibrationOperation : Operation
 
                 CommandResponse myCommandResponse = await this.OnsetDevice.ExecuteCommand(myCommand, CancellationToken.None);
 
-                if (myCommandResponse.CommandStatus != CommandStatus.SUCCESS)
+                if (myCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     _logger?.Debug("PHCalibrationOperation:  command " + myCommand.CommandName + " failed");
 
@@ -166,7 +166,7 @@ public class PHCalibrationOperation : Operation
 
                     myCommandResponse = await this.OnsetDevice.ExecuteCommand(bufferCommand, CancellationToken.None);
 
-                    if (myCommandResponse.CommandStatus != CommandStatus.SUCCESS)
+                    if (myCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                     {
                         _logger?.Debug("PHCalibrationOperation:  command " + bufferCommand.CommandName + " failed");
                         return false;
@@ -367,7 +367,7 @@ public class PHCalibrationOperation : Operation
             // Blocks the timer thread until the command finishes; the next cycle cannot be
             // scheduled until then.
             CommandResponse myCommandResponse = this.OnsetDevice.ExecuteCommand(myNewRead, CancellationToken.None).Result;
-            if (myCommandResponse.CommandStatus != CommandStatus.SUCCESS)
+            if (myCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 _logger?.Debug("PHCalibrationOperation: RunReadings - Command " + myNewRead.CommandName + " failed");
             }

@@ -5,7 +5,6 @@ using LorraVex.Common.APIExceptions;
 using LorraVex.Devices;
 using LorraVex.Devices.Manager;
 using LorraVex.Logs;
-using LorraVex.Management;
 using LorraVex.Platform.Devices;
 using LorraVex.Utilities;
 using System;

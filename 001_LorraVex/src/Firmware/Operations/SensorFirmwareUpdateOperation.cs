@@ -1,8 +1,6 @@
 using LorraVex.Commands;
 using LorraVex.Common;
 using LorraVex.Devices;
-using LorraVex.Devices.Models;
-using LorraVex.Exceptions;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Utilities;

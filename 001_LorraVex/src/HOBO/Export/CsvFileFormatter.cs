@@ -1,7 +1,6 @@
 using LorraVex.Logs;
 using System.Collections.Generic;
 using System.Text;
-using LorraVex.Common.Export;
 using System;
 using System.Globalization;
 using System.Threading;

@@ -13,6 +13,7 @@ using LorraVex.Common.Sensors;
 using LorraVex.Common.Enums;
 using LorraVex.Abstractions.Sensors;
 using LorraVex.Constants;
+using Sensor = LorraVex.Cloud.Upload.Configuration.Sensor;
 
 namespace LorraVex.HOBO.Export
 {
@@ -1376,7 +1377,7 @@ namespace LorraVex.HOBO.Export
                 // The pressure equivalent is derived from the level's difference from the
                 // reference level, together with the density and the calculated reference level.
                 // It is converted to SI unless US units are requested.
-                var pressureAlarmValue = LoggerUtilities.WaterLevelAlarmDeltaValue(waterLevel, device.Properties.ReferenceWaterLevel.Value).PressureAlarmValue(device.Properties.WaterDensity.Value, device.Properties.CalculatedReferenceWaterLevel.Value);
+                var pressureAlarmValue = LoggerUtilities.PressureAlarmValue(LoggerUtilities.WaterLevelAlarmDeltaValue(waterLevel, device.Properties.ReferenceWaterLevel.Value), device.Properties.WaterDensity.Value, device.Properties.CalculatedReferenceWaterLevel.Value);
                 pressureAlarmValue = isUSUnits ? pressureAlarmValue : Units.Pressure.ToSI(pressureAlarmValue);
 
                 var newLevel = $"{DeviceSensors.FormatReading(waterLevelValue, precision)}{waterLevelUnitString} " +

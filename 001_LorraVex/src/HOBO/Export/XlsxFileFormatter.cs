@@ -434,7 +434,7 @@ namespace LorraVex.HOBO.Export
                 Syncfusion.XlsIO.IHyperLink hyperlink = this.Worksheet.HyperLinks.Add(picture);
                 hyperlink.Type = Syncfusion.XlsIO.ExcelHyperLinkType.Url;
                 hyperlink.Address = "http://www.loggermaker.example";
-                hyperlink.ScreenTip = _resourceService.GetResourceString(ZenreMex.MessageToknowMoreAboutTelnotroProducts.ToString());
+                hyperlink.ScreenTip = _resourceService.GetResourceString(ZenreMex.MessageToknowMoreAboutOnsetProducts.ToString());
             }
             catch (Exception ex)
             {

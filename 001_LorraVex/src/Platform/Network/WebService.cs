@@ -120,9 +120,9 @@ namespace LorraVex.Platform.Network
 
                         var content = "";
 						HttpResponseMessage response;
-                        switch (method)
+                        switch (method.ToString())
 						{
-							case RequestMethod.GET:
+							case "GET":
 								// A GET with parameters is sent through SendAsync because GetAsync
 								// cannot attach a body; the parameters travel as the request
 								// content with the given content type.
@@ -156,8 +156,8 @@ namespace LorraVex.Platform.Network
 
 								content = await response.Content.ReadAsStringAsync();
 								return new WebServiceResponse<T>(requestURL + " Completed", content, response.StatusCode, default(T));
-							case RequestMethod.POST:
-							case RequestMethod.PUT:
+							case "POST":
+							case "PUT":
                                 // POST and PUT share one body built from the parameter string and
                                 // content type.
                                 var requestContent = new StringContent(parameters, System.Text.Encoding.UTF8, contentType);
@@ -232,9 +232,9 @@ namespace LorraVex.Platform.Network
                         AddHeaders(client, headerKeyValuePairs);
 
                         string httpContent = "";
-						switch (method)
+						switch (method.ToString())
 						{
-							case RequestMethod.GET:                
+							case "GET":                
 								var getResponse = await client.GetAsync(requestURL);
                                 if (IsServerError(getResponse))
                                     throw new ServerErrorException(getResponse.StatusCode, "");
@@ -243,8 +243,8 @@ namespace LorraVex.Platform.Network
 								// The status is reported as OK because every non-server-error GET
 								// reply reaches this line, including 401 or 404.
 								return new WebServiceResponse<T>(requestURL + " Completed", httpContent, HttpStatusCode.OK, default(T));
-                            case RequestMethod.POST:
-							case RequestMethod.PUT:
+                            case "POST":
+							case "PUT":
 								HttpResponseMessage response;
                                 if (method == RequestMethod.POST)
 								{
@@ -306,9 +306,9 @@ namespace LorraVex.Platform.Network
                         AddHeaders(client, headerKeyValuePairs);
 
                         string httpContent = "";
-                        switch (method)
+                        switch (method.ToString())
                         {
-                            case RequestMethod.GET:
+                            case "GET":
                                 // The token is passed to the send calls only; reading the body
                                 // afterwards does not observe it.
                                 var getResponse = await client.GetAsync(requestURL, cancellationToken);
@@ -317,8 +317,8 @@ namespace LorraVex.Platform.Network
 
                                 httpContent = await getResponse.Content.ReadAsStringAsync();
                                 return new WebServiceResponse<T>(requestURL + " Completed", httpContent, HttpStatusCode.OK, default(T));
-                            case RequestMethod.POST:
-                            case RequestMethod.PUT:
+                            case "POST":
+                            case "PUT":
                                 HttpResponseMessage response;
                                 if (method == RequestMethod.POST)
                                 {
@@ -382,9 +382,9 @@ namespace LorraVex.Platform.Network
                 {
                     AddHeaders(client, headerKeyValuePairs);
 
-                    switch (method)
+                    switch (method.ToString())
                     {
-                        case RequestMethod.GET:
+                        case "GET":
                             var getResponse = await client.GetAsync(requestURL);
                             if (IsServerError(getResponse))
                                 throw new ServerErrorException(getResponse.StatusCode, "");
@@ -393,8 +393,8 @@ namespace LorraVex.Platform.Network
                             // reported as OK for any reply that is not a server error.
                             var data = await getResponse.Content.ReadAsByteArrayAsync();
                             return new WebServiceResponse<byte[]>($"{requestURL} Completed", "", HttpStatusCode.OK, data);
-                        case RequestMethod.POST:
-                        case RequestMethod.PUT:
+                        case "POST":
+                        case "PUT":
                             // The body is always sent as JSON and the contentType argument is not
                             // used here.
                             HttpContent content = new StringContent(parameters, System.Text.Encoding.UTF8, "application/json");
@@ -456,9 +456,9 @@ namespace LorraVex.Platform.Network
                         AddHeaders(client, headerKeyValuePairs);
                         var content = "";
 
-                        switch (method)
+                        switch (method.ToString())
                         {
-                            case RequestMethod.GET:
+                            case "GET":
                                 if (!string.IsNullOrEmpty(parameters))
                                 {
                                     var requestMessage = new HttpRequestMessage
@@ -492,8 +492,8 @@ namespace LorraVex.Platform.Network
                                 // The message text passed here is still the empty initial value,
                                 // so only the deserialized object carries the reply.
                                 return new WebServiceResponse<T>(requestURL + " Completed", content, response.StatusCode, dataFormatted);
-                            case RequestMethod.POST:
-                            case RequestMethod.PUT:
+                            case "POST":
+                            case "PUT":
                                 var requestContent = new StringContent(parameters, System.Text.Encoding.UTF8, contentType);
                                 HttpResponseMessage responseMessageForPostAndPut;
                                 if (method == RequestMethod.POST)

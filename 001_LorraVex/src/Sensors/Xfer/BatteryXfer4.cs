@@ -6,7 +6,7 @@ namespace LorraVex.Sensors.Xfer
     /// Battery transfer whose charge percentage is interpolated linearly across four 25% bands
     /// bounded by fixed voltages.
     /// </summary>
-    internal class BatteryXfer4 : IBatteryXfer
+    internal class BatteryXfer4 : BaseXfer, IBatteryXfer
     {
         #region Private Static Constant Fields
         private const float k100_BATTERY_VOLTAGE = 3.5f;

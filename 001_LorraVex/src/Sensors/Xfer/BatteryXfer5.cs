@@ -5,7 +5,7 @@ namespace LorraVex.Sensors.Xfer
     /// <summary>
     /// Battery transfer that maps voltage linearly from 1.8 V (0%) to 3 V (100%).
     /// </summary>
-    internal class BatteryXfer5 : IBatteryXfer
+    internal class BatteryXfer5 : BaseXfer, IBatteryXfer
     {
         #region Private Static Constant Fields
         private readonly double VrefValue = 2.5;

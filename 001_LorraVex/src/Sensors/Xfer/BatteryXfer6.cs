@@ -7,7 +7,7 @@ namespace LorraVex.Sensors.Xfer
     /// Battery transfer for an 8-bit reading on a 10 V scale, with a linear percentage from 3.6 V
     /// (0%) to 6 V (100%).
     /// </summary>
-    class BatteryXfer6 : IBatteryXfer
+    class BatteryXfer6 : BaseXfer, IBatteryXfer
     {
         #region Private Static Constant Fields
         private double VrefValue = 10;

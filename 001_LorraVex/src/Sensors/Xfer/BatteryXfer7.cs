@@ -6,7 +6,7 @@ namespace LorraVex.Sensors.Xfer
     /// Battery transfer whose percentage is piecewise linear, with each band using its own
     /// volts-per-percent scale.
     /// </summary>
-    internal class BatteryXfer7 : IBatteryXfer
+    internal class BatteryXfer7 : BaseXfer, IBatteryXfer
     {
         #region Private Static Constant Fields
         private const float kBATTERY_100_VOLTAGE = 1.6f;

@@ -6,7 +6,7 @@ namespace LorraVex.Sensors.Xfer
     /// Battery transfer that reports charge in coarse steps of 100, 66, 33 or 0 percent rather than
     /// interpolating.
     /// </summary>
-    internal class BatteryXfer8 : IBatteryXfer
+    internal class BatteryXfer8 : BaseXfer, IBatteryXfer
     {
         #region Private Static Constant Fields
         private const float kBATTERY_FULL_VOLTAGE = 2.9f;

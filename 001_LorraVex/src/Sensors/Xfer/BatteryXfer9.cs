@@ -6,7 +6,7 @@ namespace LorraVex.Sensors.Xfer
     /// Battery transfer that uses the same stepped percentages as BatteryXfer8 but a different raw
     /// scale.
     /// </summary>
-    internal class BatteryXfer9 : IBatteryXfer
+    internal class BatteryXfer9 : BaseXfer, IBatteryXfer
     {
         #region Private Static Constant Fields
         private const float kBATTERY_FULL_VOLTAGE = 2.9f;

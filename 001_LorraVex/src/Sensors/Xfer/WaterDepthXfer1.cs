@@ -1,6 +1,6 @@
 using System;
 using LorraVex.Sensors.Xfers;
-using LorraVex.Utilities.Units;
+using static LorraVex.Utilities.Units;
 
 namespace LorraVex.Sensors.Xfer
 {

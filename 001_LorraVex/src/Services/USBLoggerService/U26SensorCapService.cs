@@ -6,7 +6,6 @@ namespace LorraVex.Services.USBLoggerService
     using LorraVex.Logs;
     using System;
     using System.Threading.Tasks;
-    using LorraVex.Devices.Factory;
     using LorraVex.Utilities;
     using System.Linq;
     using LorraVex.Commands.USBCommands;
@@ -174,7 +173,7 @@ namespace LorraVex.Services.USBLoggerService
             // Send the command to initialize the U26 cap.
             var commandEEREAD = new CommandEEREAD(_logger, U26_INITIALIZE_CAP);
             var commandResponse = await device.ExecuteCommand(commandEEREAD);
-            if (commandResponse == null || commandResponse.CommandStatus != Common.STATUS_CODES.Success || commandResponse.ResponseData.Length != 64)
+            if (commandResponse == null || commandResponse.CommandStatus != Common.STATUS_CODES.STATUS_OK || commandResponse.ResponseData.Length != 64)
             {
                 return false;
             }
@@ -200,12 +199,12 @@ namespace LorraVex.Services.USBLoggerService
                 // Give the logger time to process the event
                 await Task.Delay(250);
 
-                var commandEVENTST = new CommandEVENTST(_logger);
+                var commandEVENTST = new Commands.USBCommands.CommandEVENTST(_logger);
                 var commandResponse = await device.ExecuteCommand(commandEVENTST);
                 // Accepts a byte only when STATUS_IS_CURRENT (0x08) is clear, so a cap that is
                 // current is reported as null after all retries, and the caller returns false.
                 // Assumes ResponseData has at least 5 bytes.
-                if (commandResponse != null && commandResponse.CommandStatus == Common.STATUS_CODES.Success
+                if (commandResponse != null && commandResponse.CommandStatus == Common.STATUS_CODES.STATUS_OK
                     && (commandResponse.ResponseData[4] & STATUS_IS_CURRENT) == 0)
                 {
                     return commandResponse.ResponseData[4];
@@ -224,7 +223,7 @@ namespace LorraVex.Services.USBLoggerService
             // Send the command to initialize sensor time to address.
             var commandEEREAD = new CommandEEREAD(_logger, initAddress);
             var commandResponse = await device.ExecuteCommand(commandEEREAD);
-            if (commandResponse == null || commandResponse.CommandStatus != Common.STATUS_CODES.Success)
+            if (commandResponse == null || commandResponse.CommandStatus != Common.STATUS_CODES.STATUS_OK)
             {
                 return null;
             }
@@ -235,7 +234,7 @@ namespace LorraVex.Services.USBLoggerService
             // Read the U26 time saved to address.
             commandEEREAD = new CommandEEREAD(_logger, readAddress);
             commandResponse = await device.ExecuteCommand(commandEEREAD);
-            if (commandResponse == null || commandResponse.CommandStatus != Common.STATUS_CODES.Success ||
+            if (commandResponse == null || commandResponse.CommandStatus != Common.STATUS_CODES.STATUS_OK ||
                 commandResponse.ResponseData.Take(4).All(x => x == default))
             {
                 // If the response data is not valid, we log the error and return null.

@@ -256,7 +256,7 @@ namespace LorraVex.UWP.BLE
             {
                 try
                 {
-                    if (rawProperty == DeviceRawProperty.Rssi)
+                    if (rawProperty == DeviceRawProperty.RSSI)
                     {
                         return (T)Convert.ChangeType(device.Rssi, typeof(T));
                     }

@@ -58,7 +58,7 @@ namespace LorraVex.UWP.USB
             {
                 // Recomputed on every pass because ProcessPacket may overwrite the status from the
                 // previous chunk.
-                CommandResponse.CommandStatus = writeStatus ? STATUS_CODES.STATUS_SUCCESS : STATUS_CODES.STATUS_CANNOT_SEND_COMMAND;
+                CommandResponse.CommandStatus = writeStatus ? STATUS_CODES.STATUS_OK : STATUS_CODES.STATUS_CANNOT_SEND_COMMAND;
                 CommandResponse.ProcessPacket(responseData, _logger);
                 
                 if (CommandResponse.CommandStatus == STATUS_CODES.STATUS_UNEXPECTED_HOBOTALK_RESPONSE)
@@ -174,7 +174,7 @@ namespace LorraVex.UWP.USB
                     // Returns a fresh response and leaves the CommandResponse property as it was.
                     return new CommandResponse(0)
                     {
-                        CommandStatus = command.IsReponseExpected ? STATUS_CODES.STATUS_DEVICE_NOT_RESPONDING : STATUS_CODES.STATUS_SUCCESS
+                        CommandStatus = command.IsReponseExpected ? STATUS_CODES.STATUS_DEVICE_NOT_RESPONDING : STATUS_CODES.STATUS_OK
                     };
                 }
                 /* Execute the command asynchronously*/

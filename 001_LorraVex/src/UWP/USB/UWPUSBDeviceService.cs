@@ -47,7 +47,9 @@ namespace LorraVex.UWP.USB
         public async Task<IDataStream> Connect(IDevice device, DeviceConnectionMode connectionMode, CancellationToken cancellationToken)
         {
             bool didConnect = await _connector.Connect(device, connectionMode, cancellationToken);
+#if WINDOWS
             (_scanner as UWPUSBScanner).StartWatcher();
+#endif
             return didConnect ? _dataStream : null;
         }
 

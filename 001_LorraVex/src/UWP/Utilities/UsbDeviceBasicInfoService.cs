@@ -1,3 +1,4 @@
+using LorraVex.Common;
 using LorraVex.Abstractions.Devices;
 using LorraVex.Abstractions.Devices.Properties;
 using LorraVex.Commands;
@@ -10,6 +11,9 @@ using LorraVex.Platform.Devices;
 using LorraVex.Services.USBLoggerService;
 using LorraVex.UWP.USB;
 using LorraVex.Utilities;
+using CommandResponse = LorraVex.Commands.CommandResponse;
+using CommandNEWREAD64 = LorraVex.Commands.USBCommands.CommandNEWREAD64;
+using CommandSTATUS64 = LorraVex.Commands.USBCommands.CommandSTATUS64;
 using System.Net.Http.Headers;
 
 namespace LorraVex.UWP.Utilities
@@ -57,7 +61,7 @@ namespace LorraVex.UWP.Utilities
                 CommandHTGetSysId commandGetSysId = new CommandHTGetSysId(_logger, HTConstants.HobotalkUndefinedAddress);
                 var response = (CommandResponse)await (_dataStream as UWPUSBDataStream).ExecuteCommand(commandGetSysId, CancellationToken.None);
 
-                if (response.CommandStatus == CommandResponseStatus.SUCCESS)
+                if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     var deviceIdParts = deviceId.Split('#');
                     // The id is split on '#', and the second and fourth parts are kept around the
@@ -96,7 +100,7 @@ namespace LorraVex.UWP.Utilities
                 CommandSHUTTLESTATUS commandNewRead = new CommandSHUTTLESTATUS(_logger);
                 var response = (CommandResponse)await (_dataStream as UWPUSBDataStream).ExecuteCommand(commandNewRead, CancellationToken.None);
 
-                if (response.CommandStatus == CommandResponseStatus.SUCCESS)
+                if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     batteryPercentage = commandNewRead.BatteryPercentage;
 
@@ -105,7 +109,7 @@ namespace LorraVex.UWP.Utilities
                     CommandGETRLY commandGetRly = new CommandGETRLY(_logger);
                     var rlyResponse = (CommandResponse)await (_dataStream as UWPUSBDataStream).ExecuteCommand(commandGetRly, CancellationToken.None);
 
-                    if (rlyResponse.CommandStatus == CommandResponseStatus.SUCCESS) 
+                    if (rlyResponse.CommandStatus == STATUS_CODES.STATUS_OK) 
                     { 
                         var shuttleDeviceTime = commandGetRly.ShuttleClock;
                         shuttleClockDelta = UtilityMethods.GetClockDelta(DateTime.Now, shuttleDeviceTime);
@@ -147,7 +151,7 @@ namespace LorraVex.UWP.Utilities
                 CommandNEWREAD commandNewRead = new CommandNEWREAD(_logger, modelNumber, coefficientList);
                 var response = (CommandResponse)await (_dataStream as UWPUSBDataStream).ExecuteCommand(commandNewRead, CancellationToken.None);
 
-                if (response.CommandStatus == CommandResponseStatus.SUCCESS)
+                if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     uSBLoggerInfo.SensorDetails = commandNewRead.ParameterDetails;
                 }
@@ -157,7 +161,7 @@ namespace LorraVex.UWP.Utilities
                 // in the result.
                 CommandSTATUS statusCommand = new CommandSTATUS(_logger, 2, 2);
                 var commandStatus = (CommandResponse)await (_dataStream as UWPUSBDataStream).ExecuteCommand(statusCommand, CancellationToken.None);
-                if (commandStatus.CommandStatus == CommandResponseStatus.SUCCESS)
+                if (commandStatus.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     uSBLoggerInfo.DeviceStatus = statusCommand.DeviceStatus;
                     uSBLoggerInfo.StatusCommand = statusCommand;
@@ -203,14 +207,14 @@ namespace LorraVex.UWP.Utilities
                 CommandNEWREAD64 commandNewRead = new CommandNEWREAD64(_logger, modelNumber, coefficientList);
                 var response = (CommandResponse)await (_dataStream as UWPUSBDataStream).ExecuteCommand(commandNewRead, CancellationToken.None);
 
-                if (response.CommandStatus == CommandResponseStatus.SUCCESS)
+                if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     uSBLoggerInfo.SensorDetails = commandNewRead.ParameterDetails;
                 }
 
                 CommandSTATUS64 statusCommand = new CommandSTATUS64(_logger);
                 var commandStatus = (CommandResponse)await (_dataStream as UWPUSBDataStream).ExecuteCommand(statusCommand, CancellationToken.None);
-                if (commandStatus.CommandStatus == CommandResponseStatus.SUCCESS)
+                if (commandStatus.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     uSBLoggerInfo.DeviceStatus = statusCommand.DeviceStatus;
                 }
@@ -277,7 +281,7 @@ namespace LorraVex.UWP.Utilities
                 CommandEEREAD commandEERead = new CommandEEREAD(_logger, iDtfp);
                 var response = (CommandResponse)await (_dataStream as UWPUSBDataStream).ExecuteCommand(commandEERead, CancellationToken.None);
 
-                if (response.CommandStatus == CommandResponseStatus.SUCCESS)
+                if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                 {
                     try // in case ResponseData is less than 64 bytes.
                     {

@@ -8,6 +8,9 @@ using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.UWP.Services;
 using NordeTor.UI.Utilities;
 using LorraVex.UWP;
+#if !WINDOWS
+using HOBOconnect.Host.Services;
+#endif
 using HOBO = HOBOconnect.Services.MasterDetailNavigationService;
 
 namespace HOBOconnect.UWP.Helpers
@@ -50,14 +53,22 @@ namespace HOBOconnect.UWP.Helpers
 				AppBootstrapper.Init(container);
 
                 // Localize Service registration
+#if WINDOWS
                 container.Register<ILocalize, Localize>(new PerContainerLifetime());
+#else
+                container.Register<ILocalize, HostLocalize>(new PerContainerLifetime());
+#endif
 
                 // Register the UWP specific hardware first start services instance 
                 container.Register<NordeTor.BL.Interfaces.IAppVersion, AppVersion>(new PerContainerLifetime());
                 // The platform services below are registered after AppBootstrapper.Init, so when
                 // the shared code registers the same interface, these later registrations take its
                 // place.
+#if WINDOWS
                 container.Register<IWIFIHelper, WIFIHelper>(new PerContainerLifetime());
+#else
+                container.Register<IWIFIHelper, HostWIFIHelper>(new PerContainerLifetime());
+#endif
                 container.Register<IToastMessageService, ToastMessageService>(new PerContainerLifetime());
                 container.Register<IApplicationIdleObserverService, ApplicationIdleObserverService>(new PerContainerLifetime());
 
@@ -65,10 +76,19 @@ namespace HOBOconnect.UWP.Helpers
                 container.RegisterInstance<WelriTixService>(new WelriTixService(new List<IAnalyticsService>() { new SentryService() }));
 
                 // Register the UWP specific application/settings/permissions services
+#if WINDOWS
                 container.Register<IPlatformService, PlatformService>(new PerContainerLifetime());
+#else
+                container.Register<IPlatformService, HostPlatformService>(new PerContainerLifetime());
+#endif
                 container.Register<IKeyboardService, KeyboardService>(new PerContainerLifetime());
+#if WINDOWS
                 container.Register<NordeTor.BL.Interfaces.IFileService, FileService>(new PerContainerLifetime());
                 container.Register<NordeTor.UI.Services.FileService.IShareFileService, ShareFileService>(new PerContainerLifetime());
+#else
+                container.Register<NordeTor.BL.Interfaces.IFileService, HostFileService>(new PerContainerLifetime());
+                container.Register<NordeTor.UI.Services.FileService.IShareFileService, HostShareFileService>(new PerContainerLifetime());
+#endif
                 container.Register<NordeTor.UI.Services.EmailService.IEmailService, EmailService>(new PerContainerLifetime());
                 container.Register<NordeTor.UI.Services.PermissionService.IPermissionService, PermissionService>(new PerContainerLifetime());
                 container.Register<NordeTor.UI.Services.PermissionService.IPermissionManager, PermissionManager>(new PerContainerLifetime());

@@ -1,6 +1,6 @@
 using System.Collections;
 using LorraVex;
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 using System.Collections.Generic;
 using NordeTor.BL.Interfaces;
 

@@ -1,4 +1,4 @@
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 
 namespace NordeTor.BL.Messages
 {

@@ -1,4 +1,4 @@
-using LorraVex.Common;
+using NordeTor.UI.Models;
 
 namespace NordeTor.BL.Models
 {

@@ -7,15 +7,9 @@ using NordeTor.BL.Helpers;
 using LorraVex.Bulk;
 using LorraVex.Logs;
 using LorraVex.Bulk.WorkItems;
-using LorraVex.Channels;
 using LorraVex.Devices;
-using LorraVex.Properties;
 using LorraVex.Sensors;
-using LorraVex.SpecialFunctions;
-using LorraVex.SpecialFunctions.Helpers.CycleCounter;
-using LorraVex.Comms;
-using NordeTor.BL.Helpers.Dashboard.Events;
-using NordeTor.NordeTor.BL.Helpers;
+using NordeTor.BL.Helpers;
 
 namespace NordeTor.BL.Services
 {

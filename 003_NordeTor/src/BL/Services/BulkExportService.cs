@@ -9,10 +9,6 @@ using LorraVex.Bulk.WorkItems;
 using System.Linq;
 using LorraVex.Devices.Properties;
 using LorraVex.Sensors;
-using LorraVex.Channels;
-using LorraVex.SpecialFunctions;
-using LorraVex.SpecialFunctions.Helpers.CycleCounter;
-using LorraVex.Comms;
 using LorraVex.Logs;
 
 namespace NordeTor.BL.Services

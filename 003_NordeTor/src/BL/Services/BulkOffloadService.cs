@@ -9,7 +9,6 @@ using LorraVex.Bulk.FailurePolicies;
 using LorraVex.Bulk.WorkItems;
 using LorraVex.Devices;
 using LorraVex.Bulk.Exceptions;
-using NordeTor.BL.Helpers.Dashboard.Events;
 using LorraVex.Logs;
 
 namespace NordeTor.BL.Services

@@ -1,14 +1,10 @@
 using NordeTor.BL.Bulk.Exceptions;
 using NordeTor.BL.Bulk.FailurePolicies;
 using NordeTor.BL.Bulk.WorkItems;
-using NordeTor.BL.Constants;
 using NordeTor.BL.FailurePolicies;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
-using NordeTor.BL.ViewModels.SetupDataLogger;
-using NordeTor.BL.Web;
-using NordeTor.Utilities;
 using LorraVex;
 using LorraVex.Bulk;
 using LorraVex.Bulk.Exceptions;

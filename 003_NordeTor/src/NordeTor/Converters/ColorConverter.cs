@@ -4,7 +4,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System;
 
-namespace NordeTor.NordeTor.Converters;
+namespace NordeTor.UI.Converters;
 
 /// <summary>
 /// Extension helpers used for plotting colours and for enumeration.

@@ -1,6 +1,6 @@
 using System.Globalization;
 
-namespace NordeTor.NordeTor.Converters;
+namespace NordeTor.UI.Converters;
 
 /// <summary>
 /// Returns true only when the first two values are both true and the third is null, empty or

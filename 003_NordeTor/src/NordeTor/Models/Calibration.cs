@@ -1,7 +1,7 @@
 using LorraVex.Common;
 using LorraVex.Devices.Calibration.pH;
 
-namespace NordeTor.NordeTor.Models;
+namespace NordeTor.UI.Models;
 
 /// <summary>
 /// One calibration point shown during a pH calibration. Every property except CalIndex raises

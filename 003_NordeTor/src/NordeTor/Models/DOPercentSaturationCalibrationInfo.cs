@@ -1,6 +1,6 @@
 using NordeTor.UI.Models;
 
-namespace NordeTor.NordeTor.Models;
+namespace NordeTor.UI.Models;
 
 /// <summary>
 /// Dissolved-oxygen percent-saturation calibration state for the view. It starts in editing mode

@@ -1,7 +1,7 @@
-using NordeTor.NordeTor.Controls.Components;
+using NordeTor.UI.Controls.Components;
 using System.Collections.ObjectModel;
 
-namespace NordeTor.NordeTor.Models;
+namespace NordeTor.UI.Models;
 
 /// <summary>
 /// Snapshot of the display scale settings, passed around as one message.

@@ -1,4 +1,4 @@
-namespace NordeTor.NordeTor.Models;
+namespace NordeTor.UI.Models;
 
 /// <summary>
 /// Message object that carries a display scale value for a series.

@@ -1,4 +1,4 @@
-namespace NordeTor.NordeTor.Models;
+namespace NordeTor.UI.Models;
 
 /// <summary>
 /// Message object that carries the display sensor units text.

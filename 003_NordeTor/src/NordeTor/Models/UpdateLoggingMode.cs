@@ -1,4 +1,4 @@
-namespace NordeTor.NordeTor.Models;
+namespace NordeTor.UI.Models;
 
 /// <summary>
 /// Message object that carries the logging option state and the name of the property it applies to.

@@ -2,7 +2,7 @@ using LightInject;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.Settings;
 
-namespace NordeTor.NordeTor.Popups;
+namespace NordeTor.UI.Popups;
 
 public partial class DeveloperToolPasswordPopup
 {

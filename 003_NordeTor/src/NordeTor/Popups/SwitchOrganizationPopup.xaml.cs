@@ -1,9 +1,9 @@
-using NordeTor.NordeTor.ViewModels;
+using NordeTor.UI.ViewModels;
 using NordeTor.UI.Popups;
 using NordeTor.UI.Utilities;
 using LightInject;
 
-namespace NordeTor.NordeTor.Popups;
+namespace NordeTor.UI.Popups;
 
 public partial class SwitchOrganizationPopup : BasePopupPage
 {

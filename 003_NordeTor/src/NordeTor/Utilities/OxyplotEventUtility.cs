@@ -2,7 +2,7 @@ using LorraVex.Common.Enums;
 using OxyPlot;
 using OxyPlot.Series;
 
-namespace NordeTor.NordeTor.Utilities
+namespace NordeTor.UI.Utilities
 {
     /// <summary>
     /// Utility class for working with OxyPlot events.

@@ -1,8 +1,8 @@
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Utilities;
 
-using NordeTor.NordeTor.Converters;
-using NordeTor.NordeTor.Services.UIService;
+using NordeTor.UI.Converters;
+using NordeTor.UI.Services.UIService;
 using NordeTor.BL.Helpers;
 
 using Microsoft.Maui.Controls;
@@ -15,7 +15,7 @@ using System.Windows.Input;
 
 using NordeTor.UI.ViewModels;
 
-namespace NordeTor.NordeTor.ViewModels;
+namespace NordeTor.UI.ViewModels;
 
 /// <summary>
 /// View model for switching between organizations in the NGHL application.

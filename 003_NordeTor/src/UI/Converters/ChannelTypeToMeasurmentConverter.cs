@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Compatibility;
 using LorraVex.Sensors;
 
 namespace NordeTor.UI.Converters

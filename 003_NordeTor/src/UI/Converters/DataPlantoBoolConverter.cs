@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Compatibility;
 
 using LorraVex.Sensors;
 using SQLite;

@@ -1,10 +1,8 @@
-using NordeTor.UI.Resources.Styles;
 using LorraVex.Abstractions.Utilities;
 using LorraVex.Cloud;
 using System;
 using System.Globalization;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Compatibility;
 
 
 namespace NordeTor.UI.Converters

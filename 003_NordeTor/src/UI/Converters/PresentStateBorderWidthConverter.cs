@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Compatibility;
 
 using NordeTor.UI.Controls.Components;
 using LorraVex.Devices.States;

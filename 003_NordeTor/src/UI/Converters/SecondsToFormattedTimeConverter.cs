@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Compatibility;
 using NordeTor.UI.Resources;
 
 namespace NordeTor.UI.Converters

@@ -1,5 +1,4 @@
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Compatibility;
 
 using Syncfusion.Maui.ListView;
 

@@ -1,10 +1,9 @@
 using System.Collections.ObjectModel;
 using Microsoft.Maui.Graphics;
-using NordeTor.BL.Enums;
 using NordeTor.BL.Extensions;
 using NordeTor.BL.Helpers;
-using NordeTor.NordeTor.Converters;
-using NordeTor.NordeTor.Utilities;
+using NordeTor.UI.Converters;
+using NordeTor.UI.Utilities;
 using NordeTor.UI.Constants;
 using NordeTor.UI.Models.Chart;
 using NordeTor.UI.Resources;

@@ -1,9 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using NordeTor.UI.Common.Helpers;
 using LorraVex;
 using LorraVex.Devices;
 using LorraVex.Devices.Calibration;
-using LorraVex.Devices.Logging;
 using System;
 
 namespace NordeTor.UI.Models

@@ -1,10 +1,8 @@
 using CommunityToolkit.Maui.Core.Extensions;
 using Microsoft.Maui.Graphics;
-using NordeTor.UI.Common.Helpers;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Resources;
 using LorraVex;
-using LorraVex.Cloud.Uploader;
 using System.Windows.Input;
 
 namespace NordeTor.UI.Models

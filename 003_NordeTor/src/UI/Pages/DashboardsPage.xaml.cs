@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using NordeTor.Core.Preferences.UserPreferences;
 using NordeTor.UI.Controls.Dashboard;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;

@@ -1,5 +1,3 @@
-using NordeTor.UI.Controls.Components.Buttons;
-using NordeTor.UI.Licensing;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using NordeTor.UI.Services.NavigationService;
 

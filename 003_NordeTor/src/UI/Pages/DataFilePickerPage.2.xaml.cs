@@ -5,55 +5,22 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
-using NordeTor.Common.TelnotroLibrary.DataMigration;
-using NordeTor.Common.TelnotroLibrary.HobServices;
-using NordeTor.Common.TelnotroLibrary.Utilities;
-using NordeTor.Common.TelnotroLibrary.ViewModels;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Converters;
-using NordeTor.UI.CoreServices.DataAcquisitionSite;
 using NordeTor.UI.MarkupExtensions;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using Syncfusion.Maui.ListView;
 
-[DisableCache]
 /// <summary>
 /// A page to manage the HOBO .hobo data files.
 /// </summary>
 public partial class DataFilePickerPage : ContentPage, IBackButtonNavigationAwarePage
 {
-    private readonly FileViewerViewModel viewModel;
-
     private DataFilePickerPage Self;
     private Label desktopTitle;
     private Grid mainLayout;
     private SfListView filesList;
-
-    /// <summary>
-    /// Initializes a new instance of the <see cref="DataFilePickerPage"/> class.
-    /// </summary>
-    /// <param name="viewModel">The file viewer view model.</param>
-    public DataFilePickerPage(FileViewerViewModel viewModel)
-    {
-        this.InitializeComponent();
-        this.viewModel = viewModel;
-        this.BindingContext = viewModel;
-
-        this.viewModel.ActionRequested += this.OnViewModelActionRequested;
-
-#if WINDOWS || MACCATALYST
-        DesktopMenu.ViewData.OpenTelnotroFileExecute = () =>
-        {
-            viewModel.ToggleDebugCommand.Execute(null);
-        };
-
-        DesktopMenu.ViewData.ToastRequest += (for_desktop_message, is_error_message) =>
-        {
-            this.ShowToast(for_desktop_message, is_error_message);
-        };
-#endif
-    }
 
     private void InitializeComponent()
     {
@@ -106,15 +73,15 @@ public partial class DataFilePickerPage : ContentPage, IBackButtonNavigationAwar
         this.mainLayout.SetDynamicResource(VisualElement.BackgroundColorProperty, "SecondaryBGColor");
         this.mainLayout.Style = (Style)GetStaticResource("EndToEndGridStyle");
 
-        var loader = new TelnotroPulseLoader
+        var loader = new OnsetPulseLoader
         {
             HorizontalOptions = LayoutOptions.CenterAndExpand,
         };
         Grid.SetRow(loader, 0);
-        loader.SetBinding(TelnotroPulseLoader.IsAnimatingProperty, new Binding("IsLoading"));
+        loader.SetBinding(OnsetPulseLoader.IsAnimatingProperty, new Binding("IsLoading"));
         loader.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsLoading"));
-        loader.SetValue(TelnotroPulseLoader.LoadingCircleHeightRequestProperty, 300d);
-        loader.SetValue(TelnotroPulseLoader.LoadingCircleWidthRequestProperty, 300d);
+        loader.SetValue(OnsetPulseLoader.LoadingCircleHeightRequestProperty, 300d);
+        loader.SetValue(OnsetPulseLoader.LoadingCircleWidthRequestProperty, 300d);
         loader.VerticalOptions = DeviceInfo.Platform == DevicePlatform.MacCatalyst
             ? LayoutOptions.Center
             : DeviceInfo.Platform == DevicePlatform.WinUI || DeviceInfo.Platform == DevicePlatform.Android
@@ -202,45 +169,4 @@ public partial class DataFilePickerPage : ContentPage, IBackButtonNavigationAwar
         return trigger;
     }
 
-    private void OnViewModelActionRequested(object? sender, ViewModelActionRequestedEventArgs e)
-    {
-        switch (e.Action)
-        {
-            case ViewModelAction.NavigateToManipulatorView:
-                var vm = e.Parameter as DataFileManipulatorViewModel;
-                Navigation.PushAsync(new DataFileManipulatorPage(vm!));
-                break;
-        }
-    }
-
-    async void OnListViewItemTapped(object? sender, Syncfusion.Maui.ListView.ItemTappedEventArgs e)
-    {
-        if (!Directory.Exists(this.viewModel.HOBOAppDirectory))
-        {
-            await this.ShowToast("Please configure the HOBO App Directory path in the settings.", true);
-            return;
-        }
-
-        if (e.DataItem is string selectedDirectory && Directory.Exists(selectedDirectory))
-        {
-            foreach (var item in this.viewModel.Files)
-            {
-                if (item == e.DataItem)
-                    continue;
-                item.IsExpanded = false;
-            }
-        }
-
-        if (this.viewModel.HoboOperationCommand != null)
-        {
-            if (e is not null
-                && e.DataItem is not null
-                && e.DataItem is FileDetailsDTO
-                && this.viewModel.HoboOperationCommand.CanExecute(e.DataItem))
-            {
-                this.viewModel.HoboOperationCommand.Execute(e.DataItem);
-                return;
-            }
-        }
-    }
 }

@@ -1,11 +1,8 @@
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Maui.Animations;
 using Microsoft.Maui.Storage;
-using NordeTor.UI.Messaging;
 using NordeTor.UI.Models;
-using NordeTor.UI.Services.Abstract;
 using NordeTor.UI.Services.NavigationService;
-using NordeTor.UI.Services.Service;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
 using PubSub;

@@ -1,8 +1,5 @@
 using NordeTor.UI.Services.NavigationService;
 
-using NordeTor.UI.Pages.Base;
-using NordeTor.UI.ViewModels.DataFilePickerPageViewModels;
-
 namespace NordeTor.UI.Pages;
 
 [DisableCache]

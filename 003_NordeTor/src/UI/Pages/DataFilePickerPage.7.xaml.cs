@@ -1,10 +1,7 @@
 using Microsoft.Maui.Controls;
 using NordeTor.UI.Pages;
 using NordeTor.UI.Services.NavigationService;
-using NordeTor.UI.UI_Components.Lists;
 using LorraVex;
-using LorraVex.Files;
-using LorraVex.Helper.API;
 using Syncfusion.Maui.Expander;
 using Syncfusion.Maui.ListView;
 using Syncfusion.Maui.ProgressBar;

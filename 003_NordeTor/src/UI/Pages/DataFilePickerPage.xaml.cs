@@ -13,15 +13,6 @@ namespace NordeTor.UI.Pages;
 [XamlCompilation( XamlCompilationOptions.Compile )]
 public partial class DataFilePickerPage : ContentPage, IBackButtonNavigationAwarePage
 {
-    [GeneratedCode( "Microsoft.Maui.Controls.SourceGen", "1.0.0.0" )]
-    private global::Microsoft.Maui.Controls.ContentPage Self;
-    [GeneratedCode( "Microsoft.Maui.Controls.SourceGen", "1.0.0.0" )]
-    private global::Microsoft.Maui.Controls.Label desktopTitle;
-    [GeneratedCode( "Microsoft.Maui.Controls.SourceGen", "1.0.0.0" )]
-    private global::Microsoft.Maui.Controls.Grid mainLayout;
-    [GeneratedCode( "Microsoft.Maui.Controls.SourceGen", "1.0.0.0" )]
-    private global::Syncfusion.Maui.ListView.SfListView filesList;
-
 	public
     DataFilePickerPage()
     {
@@ -58,7 +49,7 @@ public partial class DataFilePickerPage : ContentPage, IBackButtonNavigationAwar
 
 
     private void
-    OnListViewItemTapped(object sender, ItemTappedEventArgs e)
+    OnListViewItemTapped(object sender, Syncfusion.Maui.ListView.ItemTappedEventArgs e)
     {
         DataFilePickerViewModel viewModel = ( DataFilePickerViewModel )BindingContext;
         if ( viewModel is null || e.DataItem is not FilesModel item )

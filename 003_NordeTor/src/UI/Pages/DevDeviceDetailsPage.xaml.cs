@@ -7,7 +7,6 @@ using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Layouts;
 using NordeTor.BL.Interfaces;
 using Syncfusion.Maui.ListView;
-using IDeviceInfo = NordeTor.BL.Interfaces.IDeviceInfo;
 
 namespace NordeTor.UI.Pages;
 

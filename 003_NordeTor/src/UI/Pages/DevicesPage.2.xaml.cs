@@ -1,5 +1,4 @@
 using NordeTor.UI.Popups.DataAssistants;
-using NordeTor.UI.Services.BluetoothSensor;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.ViewModels;
 

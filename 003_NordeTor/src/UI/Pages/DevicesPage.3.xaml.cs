@@ -2,12 +2,11 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Controls.Xaml.Internals;
 using Microsoft.Maui.Layouts;
-using Telnotro.DownloadedFilesLib;
 using NordeTor.UI.MarkupExtensions;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.Devices;
 using NordeTor.UI.Utilities;
-using Underline.UI.ViewModels;
 
 namespace NordeTor.UI.Pages
 {

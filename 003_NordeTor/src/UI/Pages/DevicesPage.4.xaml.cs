@@ -1,12 +1,5 @@
-using NordeTor.Model;
-using NordeTor.UI.Pages.SignalQualityDetection;
 using NordeTor.UI.Popups;
-using NordeTor.UI.Popups.Logger.Export;
-using NordeTor.UI.Services.DeviceManager;
-using NordeTor.UI.Services.DeviceManager.Connection;
 using NordeTor.UI.Services.NavigationService;
-using NordeTor.UI.Services.NotificationService;
-using static NordeTor.Utils.BtleErrorMessages;
 
 namespace NordeTor.UI.Pages;
 

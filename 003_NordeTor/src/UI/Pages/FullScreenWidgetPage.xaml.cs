@@ -2,8 +2,6 @@ using Microsoft.Maui.Devices;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
 using Syncfusion.Maui.ListView;
-using NordeTor.UI.Services.Comparer;
-using NordeTor.UI.Services.Displayer;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.ViewModels.Dashboard;
 using System.Diagnostics.CodeAnalysis;

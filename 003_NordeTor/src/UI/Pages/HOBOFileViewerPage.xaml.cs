@@ -4,7 +4,6 @@ using Microsoft.Maui.Devices;
 using NordeTor.BL.Helpers;
 using NordeTor.UI.EventArguments;
 using NordeTor.UI.Interfaces;
-using NordeTor.UI.Messenger;
 using NordeTor.UI.Models.Chart;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;

@@ -1,15 +1,7 @@
 using CommunityToolkit.Maui.Core.Extensions;
-
-using NordeTor.Common.Services.Dirs;
-using NordeTor.Configuration;
 using NordeTor.UI.Controls.Components;
-using NordeTor.UI.Pages.Base;
 using NordeTor.UI.Popups;
-using NordeTor.UI.Popups.FileAssistant;
-using NordeTor.UI.Popups.Forms;
-using NordeTor.UI.Services.Dialogs;
 using NordeTor.UI.Services.NavigationService;
-using NordeTor.UI.Services.Permissions;
 using NordeTor.UI.Themes;
 using NordeTor.UI.ViewModels.Settings;
 
@@ -17,18 +9,11 @@ using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Inputs;
 
 using OrientationMode = NordeTor.UI.Controls.Components.OrientationMode;
-using PageOrientation = NordeTor.UI.Themes.PageOrientation;
 
 namespace NordeTor.UI.Pages;
 
-[DisableCache]
 public partial class SettingsPage : IBackButtonNavigationAwarePage
 {
-    public SettingsPage()
-    {
-        InitializeComponent();
-    }
-
     private void Control_OnToggle_AppTiltDisplay(object? sender, ToggledEventArgs e)
     {
         // Nothing happens when the page has no SettingsViewModel bound or the sender is not an

@@ -5,11 +5,7 @@
 
 using CommunityToolkit.Maui.Storage;
 using Microsoft.Maui.Networking;
-using NordeTor.UI.Services.Analytics;
-using NordeTor.UI.Services.BackupRestore;
-using NordeTor.UI.Services.DeviceSettings;
-using NordeTor.UI.Services.Export;
-using NordeTor.UI.Services.Navigation;
+using NordeTor.UI.Services.NavigationService;
 
 #endregion
 namespace NordeTor.UI.Pages;

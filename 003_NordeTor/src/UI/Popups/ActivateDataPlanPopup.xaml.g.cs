@@ -16,6 +16,10 @@ namespace NordeTor.UI.Popups
 {
     public partial class ActivateDataPlanPopup : ContentPage
     {
+        private Entry couponCodeEntry;
+        private Entry couponCodeEntry1;
+        private Button buttonConnect;
+
         [MemberNotNull("couponCodeEntry")]
         [MemberNotNull("couponCodeEntry1")]
         [MemberNotNull("buttonConnect")]

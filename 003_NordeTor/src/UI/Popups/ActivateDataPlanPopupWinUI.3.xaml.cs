@@ -7,10 +7,11 @@ using NordeTor.UI.ViewModels;
 using LorraVex.Abstractions.Utilities;
 using Syncfusion.Maui.Buttons;
 
-[global::Microsoft.Maui.Controls.Xaml.XamlCompilationAttribute(global::Microsoft.Maui.Controls.Xaml.XamlCompilationOptions.Compile)]
 [global::Microsoft.Maui.Controls.Xaml.XamlFilePathAttribute("NordeTor\\Popups\\ActivateDataPlanPopupWinUI.xaml")]
+#if WINDOWS
 [global::WinRT.WinRTExposedTypeAttribute(typeof(global::WinRT.NordeTorVtableClasses.NordeTor_UI_Popups_DataAssistants_PSCAssistantPopupWinRTTypeDetails))]
 [global::WinRT.WinRTRuntimeClassNameAttribute("Microsoft.UI.Xaml.Data.INotifyPropertyChanged")]
+#endif
 public partial class ActivateDataPlanPopupWinUI : BasePopupPage
 {
     /// <summary>

@@ -1,14 +1,9 @@
-using CommunityToolkit.Maui.Alerts;
 using LightInject;
 using Microsoft.Maui.Controls.Shapes;
 using NordeTor.UI.Popups.DataAssistants;
 using NordeTor.UI.ViewModels.ConnectedServices;
-using NordeTor.UI.ViewModels.Extensions;
-using NordeTor.UI.Views.ConnectedService;
 using NordeTor.UI.Utilities;
 using LorraVex.Devices.Calibration.Conductivity;
-using LorraVex.Extensions.Logger;
-using LorraVex.Extensions.Platform;
 using LorraVex.Utilities;
 using System;
 using System.Threading.Tasks;

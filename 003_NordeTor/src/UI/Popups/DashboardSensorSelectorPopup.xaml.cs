@@ -5,11 +5,7 @@ using NordeTor.UI.ViewModels.Dashboard;
 using Microsoft.Maui.Devices;
 using NordeTor.UI.ViewModels.Dashboard;
 using NordeTor.UI.Utilities;
-using NordeTor.UI.Pages.Dashboard.WidgetTypes;
 using NordeTor.UI.Pages.Dashboard.SensorSelector;
-using NordeTor.UI.Pages.Dashboard.Common;
-using NordeTor.UI.Messages;
-using NordeTor.UI.Pages.Dashboard.Common;
 using NordeTor.UI.Enums;
 
 namespace NordeTor.UI.Popups

@@ -1,14 +1,10 @@
 using CommunityToolkit.Maui.Views;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
-using NordeTor.UI.Views.DeploymentConfigurationViews;
-using NordeTor.UI.Views.SensorConfigurationViews;
-using NordeTor.UI.Views.SensorDetailsViews;
 using NordeTor.UI.Utilities;
 using LorraVex.Sensors;
 using System.Collections.ObjectModel;
 using NordeTor.UI.Models.Options;
-using NordeTor.UI.Views.ConfigSessionViews;
 
 namespace NordeTor.UI.Popups;
 

@@ -7,18 +7,17 @@ using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using System.Linq;
 using LorraVex;
-using LorraVex.Helpers;
 using LorraVex.HOBO;
 
 namespace NordeTor.UI.Popups;
 
 public partial class EventsAndAxesPopup : BasePopupPage
 {
-    HoboFileViewer.Chart _bindVM;
+    ViewModels.HoboFileViewer.Chart _bindVM;
 
     HOBOFileViewerViewModel HOBOFileViewerViewModel => Utilities.Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
 
-    public EventsAndAxesPopup(HoboFileViewer.Chart viewModel)
+    public EventsAndAxesPopup(ViewModels.HoboFileViewer.Chart viewModel)
     {
         InitializeComponent();
         _bindVM = viewModel;

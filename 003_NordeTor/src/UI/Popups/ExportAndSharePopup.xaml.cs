@@ -1,6 +1,5 @@
 using Microsoft.Maui.Controls.Xaml;
 using NordeTor.UI.Controls.Components;
-using NordeTor.ViewModels;
 namespace NordeTor.UI.Popups;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class ExportAndSharePopup : BasePopupPage

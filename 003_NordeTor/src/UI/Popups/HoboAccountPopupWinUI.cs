@@ -1,6 +1,5 @@
 using Microsoft.Maui.Controls;
 using NordeTor.UI.Controls.Components;
-using NordeTor.UI.Controls.Graphics;
 using NordeTor.UI.MarkupExtensions;
 using NordeTor.UI.Popups;
 using NordeTor.UI.ViewModels.Settings;

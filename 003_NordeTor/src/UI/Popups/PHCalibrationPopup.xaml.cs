@@ -1,21 +1,13 @@
-using Onset.DatabaseModels;
-using Onset.Shared.Constants;
-using NordeTor.UI.Popups.CalibrationPopups;
 using System;
 using System.Timers;
-using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Core;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Shapes;
 using Mopups.Pages;
-using NordeTor.SDK.Onset.BLE;
-using NordeTor.SDK.Onset.BLE.Packet;
 using NordeTor.UI;
 using NordeTor.UI.Controls.Components;
-using NordeTor.UI.Controls.Data;
-using NordeTor.UI.Extras;
 using PubSub;
 using SkiaSharp;
 
@@ -23,6 +15,15 @@ namespace NordeTor.UI.Popups
 {
     public partial class PHCalibrationPopup : BasePopupPage
     {
+        /// <summary>
+        /// Loads the page; each calibration point's tile comes from CreateCalibrationPointTemplate.
+        /// </summary>
+        public PHCalibrationPopup()
+        {
+            InitializeComponent();
+            BindableLayout.SetItemTemplate(calibrationPoints, CreateCalibrationPointTemplate());
+        }
+
         /// <summary>
         /// Looks up the page's own resources first, then the application's, so a key defined on the
         /// page overrides the app-wide one. Returns null when neither holds the key.

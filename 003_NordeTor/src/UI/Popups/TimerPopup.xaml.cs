@@ -1,10 +1,6 @@
 using Mopups.Pages;
 using Mopups.Services;
 
-using NordeTor.Core;
-using NordeTor.Core.Utilities;
-using LorraVex.Configurations;
-
 namespace NordeTor.UI.Popups;
 
 public partial class TimerPopup : BasePopupPage

@@ -1,7 +1,5 @@
-using NordeTor.UI.ViewModels.Home;
 using System.Diagnostics.CodeAnalysis;
 using NordeTor.UI.ViewModels.BulkUpload;
-using NordeTor.UI.ViewModels.Popups;
 using NordeTor.UI.Utilities;
 
 namespace NordeTor.UI.Popups;

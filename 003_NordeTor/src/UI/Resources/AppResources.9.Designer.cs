@@ -859,6 +859,12 @@ namespace NordeTor.UI.Resources {
             }
         }
 
+        public static string OptionSelectEmptyMessageText {
+            get {
+                return ResourceManager.GetString("OptionSelectEmptyMessageText", resourceCulture);
+            }
+        }
+
         public static string Other {
             get {
                 return ResourceManager.GetString("Other", resourceCulture);

@@ -3,7 +3,7 @@
 namespace NordeTor.UI.Resources {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.1.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    public class AppResources_es {
+    public partial class AppResources_es {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -4,7 +4,7 @@ namespace NordeTor.UI.Resources {
     /// </summary>
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.1.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    public class AppResources_ja {
+    public partial class AppResources_ja {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -4,8 +4,6 @@ using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.Devices;
 using LorraVex.Devices.States;
 using NordeTor.UI.Resources;
-using NordeTor.UI.Resources.Strings;
-using NordeTor.UI.Services.Devices;
 using NordeTor.UI.Utilities;
 
 namespace NordeTor.UI.Triggers;

@@ -1,6 +1,7 @@
 using System.Diagnostics.CodeAnalysis;
-using NordeTor.NordeTor.Converters;
+using NordeTor.UI.Converters;
 using LorraVex.Common;
+using NordeTor.UI.Models;
 
 namespace NordeTor.UI.Validation;
 

@@ -1,13 +1,9 @@
-using NordeTor.NordeTor.Services.UIService;
+using NordeTor.UI.Services.UIService;
 using NordeTor.UI.Constants;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
-using NordeTor.UI.Services.DialogService.aboutdevice;
-using NordeTor.UI.ViewModels.Onset;
-using NordeTor.UI.Views.Dialogs;
 using LorraVex.Devices;
 using System.Windows.Input;
-using Command = NordeTor.UI.Utilities.Command;
 using AsyncCommand = NordeTor.UI.Utilities.AsyncCommand;
 using Microsoft.Maui.Devices;
 
@@ -17,6 +13,8 @@ using Microsoft.Maui.Devices;
 
 namespace NordeTor.UI.ViewModels
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
     public class ActivateDataPlanViewModel :BaseViewModel
     {
         public IDevice SelectedDevice { get; set; } 

@@ -3,11 +3,7 @@ using LightInject;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Models;
-using NordeTor.NordeTor.Converters;
-using NordeTor.NordeTor.Interfaces.Navigation;
-using NordeTor.NordeTor.Interfaces.Services;
-using NordeTor.NordeTor.Services.Messaging;
-using NordeTor.UI.Controls.Popups;
+using NordeTor.UI.Converters;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models;
 using NordeTor.UI.Models.Options;
@@ -16,7 +12,6 @@ using NordeTor.UI.Services.DialogService;
 using NordeTor.UI.Services.FileService;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Services.PermissionService;
-using NordeTor.UI.Services.UserPreferenceService;
 using NordeTor.UI.Utilities;
 using LorraVex;
 using LorraVex.Common;
@@ -27,7 +22,6 @@ using LorraVex.Devices.Calibration.Conductivity;
 using LorraVex.Devices.Calibration.DO;
 using LorraVex.Devices.Calibration.WaterDepth;
 using LorraVex.Devices.Properties;
-using LorraVex.Leaf.Calibration;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
 using OxyPlot;
@@ -46,29 +40,19 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Title = LorraVex.Leaf.Calibration.Title;
 using LineSeries = OxyPlot.Series.LineSeries;
-using Command = NordeTor.UI.Utilities.Command;
-using Preferences = NordeTor.UI.Utilities.Preferences;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Storage;
-using NordeTor.UI.DataServices;
-using NordeTor.UI.Models.HelpSupport;
 using LorraVex.Commands;
-using NordeTor.UI.Models.HelpSupport.Update;
 using NordeTor.BL.Extensions;
-using NordeTor.UI.ViewModels.FilterTheme;
-using NordeTor.UI.Models.FilterTheme;
-using NordeTor.UI.Utilities.FilterTheme;
-using LorraVex.Protocol;
-using LorraVex.Loggers;
 using MarkdownUtilites = NordeTor.UI.Utilities.MarkdownUtilites;
-using NordeTor.NordeTor.Models;
+using NordeTor.UI.Models;
 using LorraVex.Platform;
-using LorraVex.Devices.Bins.AccelerationBin;
-using LorraVex.ESDK;
 
 namespace NordeTor.UI.ViewModels
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
     public class BaseViewModel : ObservableObject, IViewModel, IDisposable
     {
 

@@ -8,6 +8,8 @@ using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
+using NordeTor.UI.Services.DialogService;
+using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.Utilities.DynamicUI;
 using LorraVex;
@@ -16,7 +18,6 @@ using LorraVex.Common;
 using LorraVex.Constants;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
-using LorraVex.Extensions;
 using LorraVex.Platform;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
@@ -79,6 +80,8 @@ namespace NordeTor.UI.ViewModels
         }
 
         public IDeviceService DeviceService { get; private set; }
+        public static IDialogService DialogService { get { return Bootstrapper.Container.GetInstance<IDialogService>(); } }
+        public static INavigationService NavigationService { get { return Bootstrapper.Container.GetInstance<INavigationService>(); } }
         public List<IDeviceProperty>? DeviceProperties { get; private set; }
         public Dictionary<string, object> Config { get; private set; } = null!;
 

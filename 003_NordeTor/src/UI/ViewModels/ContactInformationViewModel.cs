@@ -2,9 +2,10 @@ using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
 using System.Windows.Input;
-using Command = NordeTor.UI.Utilities.Command;
 
 namespace NordeTor.UI.ViewModels;
+
+using Command = NordeTor.UI.Utilities.Command;
 
 /// <summary>
 /// Contact page; the phone number and website both come from localized resources.

@@ -1,12 +1,7 @@
-using NordeTor.BL.Enum;
-using NordeTor.BL.Factories;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Models;
-using NordeTor.BL.Services.Helpers;
-using NordeTor.BL.Services.HoboLink;
-using NordeTor.BL.ViewModels;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
@@ -15,17 +10,13 @@ using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.BulkUpload;
 using NordeTor.UI.ViewModels.DeviceDetails;
 using LorraVex;
-using LorraVex.Configuration;
 using LorraVex.Devices;
 using LorraVex.Devices.Connection;
 using LorraVex.Devices.Properties;
-using LorraVex.Devices.ProtocolHelpers.DataFormat;
 using LorraVex.Firmware;
 using LorraVex.HOBO;
 using LorraVex.Platform.Network;
-using LorraVex.Readout;
 using LorraVex.Sensors;
-using LorraVex.Sensors.Properties;
 using LorraVex.Utilities;
 using System;
 using System.Collections.Generic;
@@ -67,8 +58,8 @@ namespace NordeTor.UI.ViewModels
 
         private async Task ReadoutTappedAsync()
         {
-            var storagePermissionStatus = await _permissionService.CurrentPermissionStatus(PermissionService.AppPermission.Storage);
-            if (storagePermissionStatus == PermissionService.AppPermissionStatus.Granted)
+            var storagePermissionStatus = await _permissionService.CurrentPermissionStatus(Services.PermissionService.AppPermission.Storage);
+            if (storagePermissionStatus == Services.PermissionService.AppPermissionStatus.Granted)
             {
                 if (IsDataCurrupt)
                 {

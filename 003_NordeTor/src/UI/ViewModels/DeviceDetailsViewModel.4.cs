@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using NordeTor.BL.Models;
 using NordeTor.BL.Helpers;
 using NordeTor.UI.Resources;
-using Onset.Telemetry;
 using NordeTor.UI.Services.DatabaseService;
 using NordeTor.UI.Views;
 using NordeTor.UI.ViewModels.HoboFileViewer;
@@ -25,7 +24,6 @@ using Windows.Networking;
 using LorraVex.Devices;
 using LorraVex.Common;
 using NordeTor.BL.Messages;
-using LorraVex.Channels;
 using LorraVex.Sensors;
 using System.Diagnostics;
 using LorraVex.Devices.Properties;
@@ -38,8 +36,7 @@ using NordeTor.BL.Interfaces;
 using NordeTor.UI.Utilities;
 using Syncfusion.Maui.Core;
 using SQLite;
-using NordeTor.Models.Database;
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 using LorraVex.Devices.Readout;
 
 

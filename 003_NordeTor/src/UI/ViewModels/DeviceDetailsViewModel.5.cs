@@ -4,9 +4,6 @@ using Microsoft.Maui.Controls;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
-using NordeTor.BL.Services.CalibrationModels;
-using NordeTor.UI.Admin.Services;
-using NordeTor.UI.Interfaces.DeviceDetails;
 using NordeTor.UI.Models;
 using NordeTor.UI.Popups;
 using NordeTor.UI.Services;
@@ -15,12 +12,10 @@ using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
 
 using NordeTor.UI.ViewModels.DeviceDetails;
-using NordeTor.UI.Views.Pages;
 using LorraVex;
 
 using LorraVex.Devices;
 using LorraVex.Devices.Connection;
-using LorraVex.Devices.HX;
 using LorraVex.Devices.Properties;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
@@ -30,107 +25,31 @@ using OxyPlot.Axes;
 using OxyPlot.Series;
 
 using Syncfusion.Maui.Gauges;
-using NordeTor.BL.Interfaces.FileHandling;
 
 using LorraVex.Devices.Calibration;
-using LorraVex.Devices.U20;
-using LorraVex.Devices.U22;
 
 
 using static LorraVex.Utilities.UtilityMethods;
 using static NordeTor.UI.Utilities.CommandUtility;
-using LorraVex.Devices.SerialHelper;
 using NordeTor.BL.Models;
-using LorraVex.Devices.Base;
-using NordeTor.UI.Utilities.NoteCollections;
-using LorraVex.Sensors.SensorErrors;
 using Sentry;
-using LorraVex.Logging;
-using NordeTor.UI.Utilities.FileExporters;
-using NordeTor.UI.Popups.FileExportViews;
-using NordeTor.UI.Popups.SensorConfigPopups;
-using LorraVex.Devices.Protocol;
-using LorraVex.Devices.MX.BLE;
 using NordeTor.UI.Converters.DeviceStatusConverters;
 using NordeTor.UI.ViewModels.HoboFileViewer;
-using NordeTor.UI.Popups.DevicesView;
 using System.Text;
-using NordeTor.UI.ViewModels.ConfigurationStates;
 using Newtonsoft.Json;
 using NordeTor.UI.Converters;
-using NordeTor.UI.Popups.GeneralPopups;
 using NordeTor.UI.Resources;
 
 
 #if WINDOWS
-using LorraVex.Connection.Win;
 #elif MACCATALYST
-using LorraVex.Connection.Maui.Mac;
 #elif ANDROID
-using Com.Syncfusion.Charts.Enums;
 #endif
 
 namespace NordeTor.UI.ViewModels;
 
 public partial class DeviceDetailsViewModel : BaseFileExportViewModel
 {
-    #region Fields
-    private bool _isCalibrationMessageShown;
-
-    private bool _isLowBatteryWarningMessageDisplayed = false;
-
-    private bool _isFWUpdateOffered;
-
-    private bool _isLoggerStateFixed;
-
-    private bool _onConnectedDevicePage;
-
-    private readonly Dictionary<Int16, List<SensorType>> _shouldShowMeasurements = new()
-    {
-        {8193, new() {SensorType.THIRD_TEMP, SensorType.HUMIDITY, SensorType.FOURTH_TEMP } },
-        {13249, new() { SensorType.HUMIDITY, SensorType.FOURTH_TEMP } },
-    };
-    #endregion
-
-    #region Properties
-
-    public ConfigurationViewModel ConfigurationViewModel { get; set; }
-    public IDeviceInfo DeviceInfo { get; }
-
-    public IDevice ConnectedDevice { get; set; }
-
-    public string Memory { get; set; }
-
-    public double DMemory { get; set; }
-
-    public string Rssi { get; set; }
-
-    public bool IsDeveloperModeOn => Preferences.IsDeveloperModeOn;
-
-    /// <summary>
-    /// This property is used to determine the visibility of to STpO/T chirping label.
-    /// </summary>
-    public bool IsAlarmChirping { get; set; }
-
-    /// <summary>
-    /// Starts and Stops logging, controls the enablement of stop logger.
-    /// </summary>
-    public bool StopLoggerIsEnabled { get; set; } = true;
-
-    public short NRssi { get; set; }
-
-    public string Status { get; set; }
-
-    public ObservableCollection<SensorDataModel> SensorListData { get; set; } = new();
-
-    public ObservableCollection<ConnectedDeviceMenu> Menus { get; set; }
-
-    public int ShuttleClockDelta { get; set; }
-
-    public bool IsWiperObstructed { get; set; }
-
-    public bool IsLowBattery { get; set; }
-    #endregion
     /// <summary>
     /// Magic method for refreshing the UI by getting the readings. Initialize the list of data to be displayed on the device details page.
     /// </summary>
@@ -256,7 +175,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         if (dev.Properties.ModelNumber.Value.IsMX2001() && dev.IsInvalidLoggerStateForMX2001() && !_isLoggerStateFixed)
         {
             //As we have read once we don't want to checl it for all the readings
-            SafeFireAndForget(DownloadAndFix2001LoggerStateAsync());
+            CommandUtility.SafeFireAndForget(DownloadAndFix2001LoggerStateAsync());
         }
     }
 
@@ -410,7 +329,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         UpdateStateMachineUI();
         if (_onConnectedDevicePage && !_isFWUpdateOffered && !ConfigurationViewModel.IsConfigurationIsInProcess)
         {
-            SafeFireAndForget(ShowFirmWareUpdateMessage());
+            CommandUtility.SafeFireAndForget(ShowFirmWareUpdateMessage());
         }
 
         //controls the enablement of stop logger.

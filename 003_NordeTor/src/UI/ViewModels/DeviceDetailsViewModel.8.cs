@@ -2,7 +2,7 @@ using LightInject;
 
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 using NordeTor.UI.Models.Database;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.DatabaseService;

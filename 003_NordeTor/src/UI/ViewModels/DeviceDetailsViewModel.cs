@@ -7,10 +7,7 @@ using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using LightInject;
-
-using NordeTor.UI.Databases;
 using LorraVex;
-using LorraVex.Cloud.Models.Account;
 using LorraVex.Cloud.Services;
 using LorraVex.Devices;
 using LorraVex.Firmware;
@@ -29,39 +26,29 @@ using NordeTor.UI.Models.Database;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.ViewModels.ConfigViewModels;
-using NordeTor.UI.ViewModels.Configure;
 using NordeTor.UI.ViewModels.DeviceDetails;
 using NordeTor.UI.ViewModels.Devices;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using NordeTor.UI.Models.Options;
-using NordeTor.UI.Services.AlignFileServices;
 using NordeTor.UI.Services.DatabaseService;
-using NordeTor.UI.Services.PasswordService;
 using NordeTor.UI.Services.SqliteService;
 using NordeTor.UI.Helpers;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
-using NordeTor.UI.Utilities.TrackEvents;
 using NordeTor.UI.ViewModels.BulkUpload;
-using NordeTor.UI.ViewModels.Configure.DataPlan;
-using NordeTor.UI.ViewModels.Configure.RebootDelayAlert;
-using NordeTor.UI.ViewModels.User;
 using NordeTor.UI.Services.PermissionService;
-using LorraVex.Results;
 using Microsoft.Maui.ApplicationModel.DataTransfer;
 using System.Text.Json;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Converters;
 using NordeTor.UI.Converters.BatteryConverters;
-using NordeTor.UI.Converters.DeviceConverters;
 using NordeTor.UI.Services.FileService;
-using NordeTor.UI.Services.RestService;
 using Microsoft.Maui.Platform;
-using Command = NordeTor.UI.Utilities.Command;
-using Preferences = NordeTor.UI.Utilities.Preferences;
 
 namespace NordeTor.UI.ViewModels;
+
+using Command = NordeTor.UI.Utilities.Command;
 
 public partial class DeviceDetailsViewModel : BaseFileExportViewModel
 {

@@ -1,8 +1,4 @@
 using LightInject;
-using NordeTor.BL.Classes;
-using NordeTor.BL.Constants;
-using NordeTor.BL.Enums;
-using NordeTor.BL.Extensions.Mixpanel;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
@@ -18,7 +14,6 @@ using NordeTor.UI.ViewModels.BulkExport;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using LorraVex.Enums;
 using LorraVex.HOBO;
-using LorraVex.Models.ReportGenerator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,7 +1,7 @@
 using LightInject;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.Converters;
+using NordeTor.UI.Converters;
 using NordeTor.UI.Controls;
 using NordeTor.UI.MarkupExtensions;
 using NordeTor.UI.Resources;
@@ -19,7 +19,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using NordeTor.UI.ViewModels.BaseViewModels;
 using LorraVex.Devices.Properties;
 
 namespace NordeTor.UI.ViewModels

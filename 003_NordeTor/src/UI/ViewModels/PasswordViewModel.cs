@@ -1,5 +1,3 @@
-using NordeTor.BL.Constants;
-using NordeTor.BL.Enums;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.UI.EventArguments;

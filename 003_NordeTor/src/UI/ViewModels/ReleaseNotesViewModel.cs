@@ -1,7 +1,6 @@
 using System.Reflection;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Devices;
-using NordeTor.BL.Enums;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Models;

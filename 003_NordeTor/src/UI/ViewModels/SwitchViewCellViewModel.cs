@@ -1,13 +1,12 @@
 using NordeTor.BL.Extensions;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.BL.Messages;
+using NordeTor.BL.Messages;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.PermissionService;
 using NordeTor.UI.Services.SqliteService;
 using NordeTor.UI.Utilities;
-using NordeTor.UI.Views.Cells;
 using LorraVex;
 using LorraVex.Devices;
 using LorraVex.Devices.Configuration;
@@ -26,7 +25,6 @@ using PermissionStatus = Microsoft.Maui.ApplicationModel.PermissionStatus;
 using Permissions = Microsoft.Maui.ApplicationModel.Permissions;
 #endif
 #if IOS
-using CoreLocation;
 using PermissionStatus = Microsoft.Maui.ApplicationModel.PermissionStatus;
 using Permissions = Microsoft.Maui.ApplicationModel.Permissions;
 #endif

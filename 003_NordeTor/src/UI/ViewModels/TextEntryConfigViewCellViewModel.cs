@@ -1,4 +1,3 @@
-using NordeTor.BL.Exceptions;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Models;

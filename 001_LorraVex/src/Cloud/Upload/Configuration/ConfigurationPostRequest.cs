@@ -310,7 +310,7 @@ public class ConfigurationPostRequest
                             low_alarm_value = channel.LowAlarmEnabled && channel.LowAlarm != null
                                 ? channel.LowAlarm.Value
                                 : 0,
-                            trip_action = channel.AlarmTrigger == Devices.Configuration.AlarmTrigger.Cumulative ? "CUMULATIVE" : "CONSECUTIVE",
+                            trip_action = channel.AlarmTrigger == Devices.Configuration.AlarmTriggerType.Cumulative ? "CUMULATIVE" : "CONSECUTIVE",
                             is_applicable = channel.IsConfigurable && channel.SensorSpec?.SensorRanges?.Any() == true,
                         } : null,
                     burst = device.Properties.LoggingMode != null && device.Properties.LoggingMode.Value == Devices.Configuration.LoggingMode.Burst ? new Burst

@@ -78,7 +78,7 @@ namespace LorraVex.Cloud.Upload.Configuration
         private async Task PutLoggerDetails(ConfigurationPostRequest configuration, string modelNumber, IAccountService accountService)
         {
             var putCloudResult = await RegisterDevice(configuration.serial_number, modelNumber, configuration.firmware_version, accountService);
-            if (putCloudResult.Result == CloudConnectionStatus.Success)
+            if (putCloudResult.Result == CloudConnectionStatus.LoggedIn)
             {
                 await UploadConfiguration(configuration, accountService);
             }
@@ -179,7 +179,7 @@ namespace LorraVex.Cloud.Upload.Configuration
                 // A null response would throw here and land in the general catch as Unknown, even
                 // though the log line above tolerates null.
                 cloudResult = new CloudResult(result.Status.ToCloudConnectionStatus(), 
-                    NorsaFen.Current.IsNghlEnvironment() ? CloudType.Nghl : CloudType.Telnotro, string.Empty, null);
+                    NorsaFen.Current.IsNghlEnvironment() ? CloudType.NGHLHOBOlink : CloudType.HOBOlink, string.Empty, null);
             }
             catch (ServerErrorException exception)
             {
@@ -192,18 +192,18 @@ namespace LorraVex.Cloud.Upload.Configuration
                     var succeeded = JsonExtensions.TryDeserializeObject(exception.Content, out ServiceError responseError);
 
                     cloudResult = new CloudResult(CloudConnectionStatus.ServerError, 
-                        NorsaFen.Current.IsNghlEnvironment() ? CloudType.Nghl : CloudType.Telnotro, exception.Message, succeeded ? responseError : null);
+                        NorsaFen.Current.IsNghlEnvironment() ? CloudType.NGHLHOBOlink : CloudType.HOBOlink, exception.Message, succeeded ? responseError : null);
                 }
                 else
                 {
                     cloudResult = new CloudResult(CloudConnectionStatus.ServerError , 
-                        NorsaFen.Current.IsNghlEnvironment() ? CloudType.Nghl : CloudType.Telnotro, string.Empty, null);
+                        NorsaFen.Current.IsNghlEnvironment() ? CloudType.NGHLHOBOlink : CloudType.HOBOlink, string.Empty, null);
                 }
             }
             catch (Exception ex)
             {
                 cloudResult = new CloudResult(CloudConnectionStatus.Unknown, 
-                    NorsaFen.Current.IsNghlEnvironment() ? CloudType.Nghl : CloudType.Telnotro, string.Empty, null);
+                    NorsaFen.Current.IsNghlEnvironment() ? CloudType.NGHLHOBOlink : CloudType.HOBOlink, string.Empty, null);
                 _logger.Error("ConfigurationUploadService.RegisterDevice: Failed to register logger details with serial number " + serialNumber);
                 _logger.Verbose(ex.ToString());
             }

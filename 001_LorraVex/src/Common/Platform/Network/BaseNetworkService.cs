@@ -24,7 +24,7 @@ namespace LorraVex.Common.Platform.Network
 				var list = new List<NetworkProfile>();
 				foreach (var profile in Microsoft.Maui.Networking.Connectivity.ConnectionProfiles)
 				{
-					list.Add(profile); 
+					list.Add(Enum.Parse<NetworkProfile>(profile.ToString()));
 				}
 
 				return list;

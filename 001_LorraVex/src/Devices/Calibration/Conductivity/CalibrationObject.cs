@@ -83,7 +83,7 @@ namespace LorraVex.Devices.Calibration.Conductivity
 
         internal bool IsOffsetValid()
         {
-            return CalPoints.FindIndex(p => p.Type == CalibrationPointType.POINT_OFFSET && p.IsValid()) >= 0;
+            return CalPoints.FindIndex(p => p.Type == CalibrationPointType.POINT_TYPE_0 && p.IsValid()) >= 0;
         }
 
         internal bool IsPointPending(CalibrationPointType type)

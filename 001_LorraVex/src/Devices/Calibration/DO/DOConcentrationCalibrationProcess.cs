@@ -217,7 +217,7 @@ namespace LorraVex.Devices.Calibration.DO
                 calibrationParams.Temp2 = (float)_secondPoint.Item3;
             }
 
-            calibrationParams.CalType = _currentPoint == 2 ? ParameterInfo.CalibrationType.TWO_POINT : ParameterInfo.CalibrationType.ONE_POINT;
+            calibrationParams.CalType = _currentPoint == 2 ? ParameterInfo.CalibrationType.TWO_POINT_DO_CONCENTRATION : ParameterInfo.CalibrationType.ONE_POINT_DO_CONCENTRATION;
 
             if (!await calibrationOperation.SetCalibration(calibrationParams))
             {
@@ -326,7 +326,7 @@ namespace LorraVex.Devices.Calibration.DO
         {
             // Takes the ten samples before the newest, within 0.04 DO and 0.15 degrees.
             int index = _readings.Count < 11 ? 0 : _readings.Count - 11;
-            return LoggerUtilities.IsDOCalibrationReadingStable(_readings.GetRange(index, _stableSampleCount), deltaDO:0.04f, deltaTemp:0.15f, false);
+            return LoggerUtilities.IsDOCalibrationReadingStable(_readings.GetRange(index, _stableSampleCount), allowedDODifference:0.04f, allowedTempDifference:0.15f, false);
         }
 
         private bool AreReadingsStale()

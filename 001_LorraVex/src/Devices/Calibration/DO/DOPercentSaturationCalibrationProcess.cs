@@ -177,6 +177,22 @@ public void AddNewCalibrationPoint()
     PublishMessage();
 }
 
+public Task Next()
+{
+    // Saturation points are started explicitly through Start with a point number, not stepped.
+    throw new NotSupportedException();
+}
+
+/// <summary>
+/// Going back drops the second point, so the next captured value fills the first point again.
+/// </summary>
+public Task Back()
+{
+    _secondPoint = new Tuple<double>(0);
+    _currentPoint = 1;
+    return Task.CompletedTask;
+}
+
 /// <summary>
 /// The order is enable cal mode, write values, then update the mode. Parameters are saved only
 /// after the mode update succeeds; any failed step publishes Cal_Error.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using LorraVex.Common;
 using LorraVex.Commands;
 using LorraVex.Commands.USBCommands;
 using LorraVex.Logs;
@@ -240,7 +241,7 @@ public async System.Threading.Tasks.Task<bool> WriteCalibrationAsync(float gain,
         var eeWriteCommandResponse =
             await telnotroDevice.ExecuteCommand(eeWriteCommand, CancellationToken.None);
 
-        if (eeWriteCommandResponse.CommandStatus != CommandStatus.COMMAND_DONE)
+        if (eeWriteCommandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
         {
             _logger.Debug($"EEWrite command Failed. at loop no:{iLoop}. Status of command {eeWriteCommandResponse.CommandStatus}");
             //return failed
@@ -261,7 +262,7 @@ public async System.Threading.Tasks.Task<byte[]> ReadCalibrationDataFromEEPromAs
 
     var eeReadCommandResponse = await telnotroDevice.ExecuteCommand(eeReadCommand, CancellationToken.None);
 
-    if (eeReadCommandResponse.CommandStatus == CommandStatus.COMMAND_DONE)
+    if (eeReadCommandResponse.CommandStatus == STATUS_CODES.STATUS_OK)
     {
         // Gain and offset are read from response bytes 20–27 as two floats, which match buffer
         // offsets 8 and 12 written at base address 12.
@@ -296,7 +297,7 @@ private async System.Threading.Tasks.Task<Tuple<double, double>> GetMeasurementA
 
     var newReadResponse = await telnotroDevice.ExecuteCommand(data, CancellationToken.None);
 
-    if (newReadResponse.CommandStatus == CommandStatus.COMMAND_DONE)
+    if (newReadResponse.CommandStatus == STATUS_CODES.STATUS_OK)
     {
         return new Tuple<double, double>(
             (double)data.ParameterDetails[SensorType.DissolvedOxygen],

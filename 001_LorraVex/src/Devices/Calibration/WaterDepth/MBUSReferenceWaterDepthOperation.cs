@@ -69,7 +69,7 @@ namespace LorraVex.Devices.Calibration.WaterDepth
                 // the minus one; ordinal 3 becomes index 2.
                 CommandRESETPARAMS resetCommand = new CommandRESETPARAMS(_logger, (short)(_waterDepthChanOrdinal - 1));
                 CommandResponse result = await _onsetDevice.ExecuteCommand(resetCommand, CancellationToken.None);
-                if( result == null || result.CommandStatus != LorraVex.Common.RESPONSE_CODES.CMD_SUCCESS)
+                if( result == null || result.CommandStatus != LorraVex.Common.STATUS_CODES.STATUS_OK)
                 {
                     return false;
                 }
@@ -82,7 +82,7 @@ namespace LorraVex.Devices.Calibration.WaterDepth
                 await Task.Delay(TimeSpan.FromMilliseconds(5000));
 
                 result = await _onsetDevice.ExecuteCommand(dynCommand, CancellationToken.None);
-                if (result == null || result.CommandStatus != LorraVex.Common.RESPONSE_CODES.CMD_SUCCESS)
+                if (result == null || result.CommandStatus != LorraVex.Common.STATUS_CODES.STATUS_OK)
                 {
                     _logger.Error("DynamicRead failed after Reset params. Water Depth calibration process.");
                     return false;
@@ -108,7 +108,7 @@ namespace LorraVex.Devices.Calibration.WaterDepth
                 CommandSETPARAMS setParams = new CommandSETPARAMS(_logger, buffer);
                 result = await _onsetDevice.ExecuteCommand(setParams, CancellationToken.None);
 
-                if (result == null || result.CommandStatus != LorraVex.Common.RESPONSE_CODES.CMD_SUCCESS)
+                if (result == null || result.CommandStatus != LorraVex.Common.STATUS_CODES.STATUS_OK)
                 {
                     return false;
                 }

@@ -54,7 +54,7 @@ namespace LorraVex.Devices.Calibration.WaterDepth
                     // already set; the last argument is passed as 0.
                     CommandSETWATERPARAMS setWaterParams = new CommandSETWATERPARAMS(_logger, refWaterLevel, waterDensity, 0);
                     var response = await _onsetDevice.ExecuteCommand(setWaterParams, CancellationToken.None);
-                    if (response.CommandStatus != RESPONSE_CODES.CMD_SUCCESS)
+                    if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                     {
                         return NotifyConfigurationStatus(setWaterParams.CommandName, WaterLevelCalibrationStatus.ERROR, STATUS_CODES.STATUS_COMMAND_FAILED, (STATUS_CODES)response.CommandStatus, "");
                     }
@@ -68,7 +68,7 @@ namespace LorraVex.Devices.Calibration.WaterDepth
                     NotifyConfigurationStatus("", WaterLevelCalibrationStatus.CLEARING_HEADER, STATUS_CODES.STATUS_OK, STATUS_CODES.STATUS_OK, "");
                     CommandERASEHEADER erasehdr = new CommandERASEHEADER(_logger);
                     response = await _onsetDevice.ExecuteCommand(erasehdr, CancellationToken.None);
-                    if (response.CommandStatus != RESPONSE_CODES.CMD_SUCCESS)
+                    if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                     {
                         return NotifyConfigurationStatus(erasehdr.CommandName, WaterLevelCalibrationStatus.ERROR, STATUS_CODES.STATUS_COMMAND_FAILED, (STATUS_CODES)response.CommandStatus, "");
                     }
@@ -97,7 +97,7 @@ namespace LorraVex.Devices.Calibration.WaterDepth
                         // Blocks here synchronously inside the async lambda; each block must
                         // succeed before the next address is written.
                         response = _onsetDevice.ExecuteCommand(cmd, CancellationToken.None).Result;
-                        if (response.CommandStatus != RESPONSE_CODES.CMD_SUCCESS)
+                        if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
                             return NotifyConfigurationStatus(cmd.CommandName, WaterLevelCalibrationStatus.ERROR, STATUS_CODES.STATUS_COMMAND_FAILED, (STATUS_CODES)response.CommandStatus, "");
                         }
@@ -121,7 +121,7 @@ namespace LorraVex.Devices.Calibration.WaterDepth
                     // failure part-way leaves these bytes unwritten.
                     setvectorcmd = new CommandWRITE(_logger, 0, bufHOBO);
                     response = _onsetDevice.ExecuteCommand(setvectorcmd, CancellationToken.None).Result;
-                    if (response.CommandStatus != RESPONSE_CODES.CMD_SUCCESS)
+                    if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                     {
                         return NotifyConfigurationStatus(setvectorcmd.CommandName, WaterLevelCalibrationStatus.ERROR, STATUS_CODES.STATUS_COMMAND_FAILED, (STATUS_CODES)response.CommandStatus, "");
                     }

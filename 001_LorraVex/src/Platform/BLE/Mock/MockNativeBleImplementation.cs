@@ -225,7 +225,7 @@ namespace LorraVex.Platform.BLE.Mock
                     {
 
                         byte[] manModelBytes = new byte[2];
-                        Buffer.BlockCopy(rawData, 5, manModelBytes, 0, 2);
+                        System.Buffer.BlockCopy(rawData, 5, manModelBytes, 0, 2);
                         // BitConverter follows the platform's byte order, which is little-endian
                         // on the usual targets.
                         if (!UtilityMethods.SupportedModelNumber(BitConverter.ToInt16(manModelBytes, 0)))

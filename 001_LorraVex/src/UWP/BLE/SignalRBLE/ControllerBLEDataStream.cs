@@ -1,16 +1,9 @@
 using Microsoft.AspNetCore.SignalR.Client;
 using LorraVex.Devices;
-using LorraVex.Devices.Factory;
-using LorraVex.Devices.Properties.RX;
 using LorraVex.Logs;
 using LorraVex.Platform.Devices;
 using LorraVex.Utilities;
 using System.Threading.Tasks;
-using Windows.Data.Pdf;
-using Windows.Devices.Bluetooth;
-using Windows.Devices.Bluetooth.GenericAttributeProfile;
-using Windows.Security.Cryptography.Core;
-using Windows.Storage.Streams;
 using System.Threading;
 using LorraVex.Devices.Connection;
 

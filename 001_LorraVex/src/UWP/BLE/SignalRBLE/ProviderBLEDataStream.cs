@@ -1,5 +1,4 @@
 using Microsoft.AspNetCore.SignalR.Client;
-using LorraVex.Bluetooth;
 using LorraVex.Commands;
 using LorraVex.Common;
 using LorraVex.Logs;
@@ -8,11 +7,6 @@ using LorraVex.Utilities;
 using System;
 using System.Collections.Concurrent;
 using System.Threading.Tasks;
-using Windows.Data.Pdf;
-using Windows.Devices.Bluetooth;
-using Windows.Devices.Bluetooth.GenericAttributeProfile;
-using Windows.Storage;
-using Windows.Storage.Streams;
 
 namespace LorraVex.UWP.BLE.SignalRBLE
 {
@@ -48,7 +42,7 @@ namespace LorraVex.UWP.BLE.SignalRBLE
                 _result = false;
 
                 //Create result once first response received and use that to check for timeouts and data disruptions.
-                CommandResponse = new CommandResponse(dataSizeNeeded) { CommandStatus = isResultExpected ? STATUS_CODES.DATA_STREAMING_IN_PROGRESS : STATUS_CODES.Success };
+                CommandResponse = new CommandResponse(dataSizeNeeded) { CommandStatus = isResultExpected ? STATUS_CODES.DATA_STREAMING_IN_PROGRESS : STATUS_CODES.STATUS_OK };
                 var writeResult = await WriteCharacteristics(commandName, characteristicId, dataSizeNeeded, bytesToWrite,
                     isResultExpected, timeout, isArguments);
                 _result = writeResult.Item1;

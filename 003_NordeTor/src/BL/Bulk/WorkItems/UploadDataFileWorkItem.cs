@@ -1,7 +1,8 @@
 using NordeTor.BL.Bulk.Exceptions;
 using NordeTor.BL.Helpers;
+using NordeTor.BL.Messages;
 using NordeTor.BL.Interfaces;
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 using NordeTor.UI.Services.DatabaseService;
 using LorraVex;
 using LorraVex.Bulk;
@@ -14,7 +15,6 @@ using LorraVex.Common;
 using LorraVex.Common.HOBO;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
-using LorraVex.Exceptions;
 using LorraVex.HOBO;
 using LorraVex.Logs;
 using LorraVex.Platform.Network;

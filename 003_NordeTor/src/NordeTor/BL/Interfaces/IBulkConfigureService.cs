@@ -1,7 +1,7 @@
 using NordeTor.BL.Interfaces;
 using LorraVex.Bulk;
 
-namespace NordeTor.NordeTor.BL.Interfaces
+namespace NordeTor.BL.Interfaces
 {
     /// <summary>
     /// Queue for bulk configuration items.

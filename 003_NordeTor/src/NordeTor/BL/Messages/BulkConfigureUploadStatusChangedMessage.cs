@@ -1,4 +1,4 @@
-namespace NordeTor.NordeTor.BL.Messages
+namespace NordeTor.BL.Messages
 {
     /// <summary>
     /// Carries the upload outcome; ErrorMessage is only set by whoever builds the message.

@@ -1,6 +1,6 @@
 using NordeTor.BL.Messages;
 
-namespace NordeTor.NordeTor.BL.Messages
+namespace NordeTor.BL.Messages
 {
     /// <summary>
     /// Marker message with no payload, published when the configuration screen has loaded.

@@ -1,6 +1,6 @@
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 
-namespace NordeTor.NordeTor.BL.Messages
+namespace NordeTor.BL.Messages
 {
     public class DataPlanActivatedMessage
     {

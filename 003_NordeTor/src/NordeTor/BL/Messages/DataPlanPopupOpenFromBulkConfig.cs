@@ -1,4 +1,4 @@
-namespace NordeTor.NordeTor.BL.Messages
+namespace NordeTor.BL.Messages
 {
     /// <summary>
     /// Tells listeners whether the data plan popup opened from bulk configuration.

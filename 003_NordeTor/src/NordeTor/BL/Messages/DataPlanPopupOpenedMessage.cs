@@ -1,4 +1,4 @@
-namespace NordeTor.NordeTor.BL.Messages
+namespace NordeTor.BL.Messages
 {
     /// <summary>
     /// Marker message with no payload for the data plan popup opening.

@@ -1,4 +1,4 @@
-namespace NordeTor.NordeTor.BL.Messages
+namespace NordeTor.BL.Messages
 {
     /// <summary>
     /// ChangedProperty names the unit setting that changed and can only be set through the

@@ -1,4 +1,4 @@
-namespace NordeTor.NordeTor.BL.Messages
+namespace NordeTor.BL.Messages
 {
     /// <summary>
     /// Carries whether the upload data option should be shown as enabled.

@@ -4,11 +4,11 @@ using System.Threading;
 using System.Threading.Tasks;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Helpers;
-using NordeTor.NordeTor.BL.Interfaces;
+using NordeTor.BL.Interfaces;
 using LorraVex.Bulk;
 using LorraVex.Logs;
 
-namespace NordeTor.NordeTor.BL.Services
+namespace NordeTor.BL.Services
 {
     /// <summary>
     /// Queues configuration work items on a shared bulk operation queue, reports per-item status,

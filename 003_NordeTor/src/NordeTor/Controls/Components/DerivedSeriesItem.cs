@@ -1,6 +1,6 @@
 using System;
 
-namespace NordeTor.NordeTor.Controls.Components
+namespace NordeTor.UI.Controls.Components
 {
     /// <summary>
     /// Plain data holder for one derived series; it has no validation, so any field may be null or

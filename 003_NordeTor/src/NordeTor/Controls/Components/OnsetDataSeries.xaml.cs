@@ -3,7 +3,7 @@ using System.Windows.Input;
 using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Controls;
 
-namespace NordeTor.NordeTor.Controls.Components
+namespace NordeTor.UI.Controls.Components
 {
     public partial class OnsetDataSeries : Expander
     {

@@ -1,7 +1,7 @@
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 using LorraVex.Common;
 
-namespace NordeTor.NordeTor.Models.BulkConfiguration;
+namespace NordeTor.UI.Models.BulkConfiguration;
 
 /// <summary>
 /// One row of bulk data plan configuration for one device, with error and enabled state for

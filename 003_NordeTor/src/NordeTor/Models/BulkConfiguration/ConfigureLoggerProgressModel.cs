@@ -1,7 +1,7 @@
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
 
-namespace NordeTor.NordeTor.Models.BulkConfiguration;
+namespace NordeTor.UI.Models.BulkConfiguration;
 
 /// <summary>
 /// Progress row for configuring one logger in a bulk operation.

@@ -1,4 +1,4 @@
-namespace NordeTor.NordeTor.Models.BulkConfiguration
+namespace NordeTor.UI.Models.BulkConfiguration
 {
     /// <summary>
     /// Configuration progress states; values are explicit and must stay stable.

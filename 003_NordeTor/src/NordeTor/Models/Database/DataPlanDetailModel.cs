@@ -1,7 +1,7 @@
 using SQLiteNetExtensions.Attributes;
 using NordeTor.UI.Models.Database;
 
-namespace NordeTor.NordeTor.Models.Database;
+namespace NordeTor.UI.Models.Database;
 
 /// <summary>
 /// Local record of a device's data plan. The plan start and end dates are stored as long values.

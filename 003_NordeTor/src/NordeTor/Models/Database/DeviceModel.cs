@@ -1,7 +1,7 @@
 using SQLiteNetExtensions.Attributes;
 using NordeTor.UI.Models.Database;
 
-namespace NordeTor.NordeTor.Models.Database;
+namespace NordeTor.UI.Models.Database;
 
 /// <summary>
 /// Local device record, linked to an organization and to a data plan.

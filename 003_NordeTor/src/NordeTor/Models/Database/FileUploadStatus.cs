@@ -1,4 +1,4 @@
-namespace NordeTor.NordeTor.Models.Database
+namespace NordeTor.UI.Models.Database
 {
     /// <summary>
     /// Upload state of a stored file.

@@ -1,7 +1,7 @@
 using NordeTor.UI.Models.Database;
 using NordeTor.UI.Models;
 
-namespace NordeTor.NordeTor.Models.Database;
+namespace NordeTor.UI.Models.Database;
 
 /// <summary>
 /// Local record of a logger file and the upload state for that file.

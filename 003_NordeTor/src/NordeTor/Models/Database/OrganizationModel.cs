@@ -2,7 +2,7 @@ using SQLiteNetExtensions.Attributes;
 using SQLite;
 using NordeTor.UI.Models.Database;
 
-namespace NordeTor.NordeTor.Models.Database;
+namespace NordeTor.UI.Models.Database;
 
 /// <summary>
 /// Local organization record. Uuid is unique, so a second row with the same Uuid fails on insert.

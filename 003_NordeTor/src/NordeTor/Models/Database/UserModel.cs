@@ -2,7 +2,7 @@ using SQLiteNetExtensions.Attributes;
 using SQLite;
 using NordeTor.UI.Models.Database;
 
-namespace NordeTor.NordeTor.Models.Database;
+namespace NordeTor.UI.Models.Database;
 
 /// <summary>
 /// Local user record, with a unique Uuid.

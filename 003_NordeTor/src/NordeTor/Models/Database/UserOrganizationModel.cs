@@ -1,7 +1,7 @@
 using SQLiteNetExtensions.Attributes;
 using NordeTor.UI.Models.Database;
 
-namespace NordeTor.NordeTor.Models.Database;
+namespace NordeTor.UI.Models.Database;
 
 /// <summary>
 /// Join table between users and organizations. It uses local row ids, not the Uuids.

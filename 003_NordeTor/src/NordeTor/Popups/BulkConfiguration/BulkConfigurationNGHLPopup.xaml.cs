@@ -1,10 +1,10 @@
 using System.Diagnostics.CodeAnalysis;
 using LightInject;
-using NordeTor.NordeTor.ViewModels.BulkConfiguration;
+using NordeTor.UI.ViewModels.BulkConfiguration;
 using NordeTor.UI.Popups;
 using NordeTor.UI.Utilities;
 
-namespace NordeTor.NordeTor.Popups.BulkConfiguration;
+namespace NordeTor.UI.Popups.BulkConfiguration;
 
 /// <summary>
 /// NGHL Bulk configuration popup.

@@ -1,12 +1,12 @@
 using LightInject;
-using NordeTor.NordeTor.ViewModels.DataAssistants;
+using NordeTor.UI.ViewModels.DataAssistants;
 using NordeTor.UI;
 using NordeTor.UI.Models;
 using NordeTor.UI.Utilities;
 using Syncfusion.Maui.Buttons;
 using Syncfusion.Maui.Inputs;
 
-namespace NordeTor.NordeTor.Popups.DataAssistants;
+namespace NordeTor.UI.Popups.DataAssistants;
 
 public partial class ConductivityAssistantPopup : ContentPage
 {

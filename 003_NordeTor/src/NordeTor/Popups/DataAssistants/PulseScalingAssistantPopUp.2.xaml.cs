@@ -1,14 +1,13 @@
 using Mopups.Pages;
 
-using NordeTor.NordeTor.Converters;
+using NordeTor.UI.Converters;
 using NordeTor.UI;
-using NordeTor.UI.Styles;
 
 using PubSub;
 
 using Syncfusion.Maui.Inputs;
 
-namespace NordeTor.NordeTor.Popups.DataAssistants;
+namespace NordeTor.UI.Popups.DataAssistants;
 
 public partial class PulseScalingAssistantPopUp : PopupPage
 {

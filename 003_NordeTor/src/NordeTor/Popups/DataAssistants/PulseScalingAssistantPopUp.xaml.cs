@@ -1,12 +1,12 @@
 using LightInject;
 using Mopups.Pages;
-using NordeTor.NordeTor.ViewModels.DataAssistants;
+using NordeTor.UI.ViewModels.DataAssistants;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Utilities;
 using LorraVex.Common.Devices.Properties;
 using LorraVex.HOBO;
 
-namespace NordeTor.NordeTor.Popups.DataAssistants;
+namespace NordeTor.UI.Popups.DataAssistants;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class PulseScalingAssistantPopUp : PopupPage

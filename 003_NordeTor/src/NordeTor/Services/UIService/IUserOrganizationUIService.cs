@@ -1,7 +1,7 @@
 using NordeTor.UI.Models.Options;
 using LorraVex.Devices;
 
-namespace NordeTor.NordeTor.Services.UIService
+namespace NordeTor.UI.Services.UIService
 {
     /// <summary>
     /// UI actions for user organizations.

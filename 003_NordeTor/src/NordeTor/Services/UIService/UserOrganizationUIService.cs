@@ -1,7 +1,7 @@
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.BL.Messages;
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.BL.Messages;
+using NordeTor.UI.Models.Database;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services;
@@ -27,7 +27,7 @@ using Microsoft.Maui;
 using System.Collections.Concurrent;
 using Newtonsoft.Json;
 
-namespace NordeTor.NordeTor.Services.UIService
+namespace NordeTor.UI.Services.UIService
 {
     /// <summary>	
     /// UI service for the HOBOlink user's organizations and device data plans.	

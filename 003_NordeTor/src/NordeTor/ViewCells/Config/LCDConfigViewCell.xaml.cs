@@ -1,9 +1,9 @@
 using CommunityToolkit.Maui.Core.Extensions;
-using NordeTor.NordeTor.ViewModels.ConfigViewModels.SensorConfiguration;
+using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
 using NordeTor.UI.ViewCells.Config;
 using LorraVex.Devices.Properties;
 
-namespace NordeTor.NordeTor.ViewCells.Config;
+namespace NordeTor.UI.ViewCells.Config;
 
 public partial class LCDConfigViewCell : BaseConfigViewCell
 {

@@ -1,7 +1,5 @@
-namespace NordeTor.NordeTor.ViewCells.Config;
+namespace NordeTor.UI.ViewCells.Config;
 
-using CommunityToolkit.Maui.Behaviors;
-using CommunityToolkit.Maui.Converters;
 using CommunityToolkit.Maui.Extensions;
 using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Controls.Shapes;
@@ -10,9 +8,7 @@ using NordeTor.UI.ViewCells.Config;
 using NordeTor.UI.MarkupExtensions;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Utilities;
-using LorraVex.Configuration.Config;
 using LorraVex.Devices;
-using LorraVex.Devices.Enums;
 using LorraVex.Devices.Properties;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]

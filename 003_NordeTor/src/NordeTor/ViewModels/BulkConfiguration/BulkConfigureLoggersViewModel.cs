@@ -6,21 +6,17 @@ using System.Windows.Input;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.BL.Helpers;
-using NordeTor.NordeTor.BL.Interfaces;
-using NordeTor.NordeTor.BL.Messages;
-using NordeTor.NordeTor.Models.BulkConfiguration;
-using NordeTor.NordeTor.Models.Database;
-using NordeTor.NordeTor.Services.AnalyticsService;
-using NordeTor.NordeTor.Services.BulkConfigurationService;
-using NordeTor.NordeTor.Services.HttpService;
-using NordeTor.NordeTor.Services.UIService;
+using NordeTor.BL.Helpers;
+using NordeTor.BL.Interfaces;
+using NordeTor.BL.Messages;
+using NordeTor.UI.Models.BulkConfiguration;
+using NordeTor.UI.Models.Database;
+using NordeTor.UI.Services.AnalyticsService;
+using NordeTor.UI.Services.UIService;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services;
 using NordeTor.UI.Services.DatabaseService;
-using NordeTor.UI.Services.SmtpService;
 using NordeTor.UI.Services.SqliteService;
-using NordeTor.UI.Services.UserProfileSettingsService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
 using LorraVex;
@@ -29,18 +25,14 @@ using LorraVex.Bulk.WorkItems;
 using LorraVex.Common;
 using LorraVex.Devices;
 using LorraVex.Devices.Configuration;
-using LorraVex.Devices.Factory;
-using LorraVex.Devices.NGHL.DataObjects;
 using LorraVex.Platform.Network;
 using LorraVex.Utilities;
 using PubSub;
-using Command = NordeTor.UI.Utilities.Command;
-using Device = LorraVex.Devices.Device;
-using IDeviceInfo = NordeTor.BL.Interfaces.IDeviceInfo;
-using Preferences = NordeTor.UI.Utilities.Preferences;
 
-namespace NordeTor.NordeTor.ViewModels.BulkConfiguration
+namespace NordeTor.UI.ViewModels.BulkConfiguration
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
     public class BulkConfigureLoggersViewModel : BaseViewModel
     {
         private readonly IBulkConfigureService _bulkConfigureService;

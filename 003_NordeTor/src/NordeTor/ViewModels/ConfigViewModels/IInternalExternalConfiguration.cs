@@ -1,6 +1,6 @@
 using System.Windows.Input;
 
-namespace NordeTor.NordeTor.ViewModels.ConfigViewModels
+namespace NordeTor.UI.ViewModels.ConfigViewModels
 {
     /// <summary>
     /// Settings for one internal or external sensor channel.

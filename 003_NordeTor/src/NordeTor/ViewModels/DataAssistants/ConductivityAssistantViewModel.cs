@@ -8,18 +8,14 @@ using Microsoft.Maui.Graphics.Text;
 using NordeTor.BL.Helpers;
 using NordeTor.UI.Models;
 using NordeTor.UI.Models.Options;
-using NordeTor.UI.Models.Tags;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
-using NordeTor.UI.Views.DataAssistants;
-using NordeTor.UI.Views.TagAssistant;
 using LorraVex.Devices.Properties;
 using LorraVex.HOBO;
 using LorraVex.Sensors;
 using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
-using LorraVex.Utilities.Extensions;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,7 +26,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 
-namespace NordeTor.NordeTor.ViewModels.DataAssistants
+namespace NordeTor.UI.ViewModels.DataAssistants
 {
     public class ConductivityAssistantViewModel : BaseViewModel
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace NordeTor.NordeTor.ViewModels.DataAssistants
+namespace NordeTor.UI.ViewModels.DataAssistants
 {
     /// <summary>
     /// One logger sample pairing conductivity with temperature at one time.

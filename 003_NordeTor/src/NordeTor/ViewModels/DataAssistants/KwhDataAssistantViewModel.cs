@@ -9,12 +9,7 @@ using System.Net.NetworkInformation;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
 using Microsoft.Maui.Storage;
-using NordeTor.BL.Entities;
-using NordeTor.BL.Entities.Charts;
-using NordeTor.BL.Entities.DataFiles;
 using NordeTor.BL.Helpers;
-using NordeTor.BL.Managers;
-using NordeTor.NordeTor.Utilities.DataAssistants;
 using NordeTor.UI;
 using NordeTor.UI.Resources;
 using NordeTor.UI.ViewModels;
@@ -25,21 +20,18 @@ using LorraVex.Common;
 using LorraVex.Devices;
 using LorraVex.Enums;
 using LorraVex.HOBO;
-using LorraVex.Sensors.Xfers.SoftwareXfer;
 using LorraVex.Utilities;
-using NordeTor.NordeTor.Models;
+using NordeTor.UI.Models;
 using Syncfusion.Maui.ListView;
-using Command = Microsoft.Maui.Controls.Command;
 using LorraVex.Logs;
 using Syncfusion.Maui.Inputs;
 using Syncfusion.Maui.Buttons;
-using LorraVex.Sensors.Xfers.USBXfer;
 using DeviceFactory = LorraVex.DeviceFactory;
 using LorraVex.Devices.Properties;
 using LorraVex.Sensors;
 using LorraVex.Common.Sensors.Xfer.USBXfer;
 
-namespace NordeTor.NordeTor.ViewModels.DataAssistants
+namespace NordeTor.UI.ViewModels.DataAssistants
 {
     /// <summary>
     /// ViewModel for the Kwh Data Assistant.

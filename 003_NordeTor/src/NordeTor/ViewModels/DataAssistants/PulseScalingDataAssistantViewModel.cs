@@ -2,7 +2,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Storage;
 using NordeTor.BL.Helpers;
-using NordeTor.NordeTor.Views;
+using NordeTor.UI.Views;
 using NordeTor.UI.Resources;
 using NordeTor.UI.ViewModels;
 using LorraVex;
@@ -25,7 +25,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
 
-namespace NordeTor.NordeTor.ViewModels.DataAssistants
+namespace NordeTor.UI.ViewModels.DataAssistants
 {
     public class PulseScalingDataAssistantViewModel : BaseViewModel
     {

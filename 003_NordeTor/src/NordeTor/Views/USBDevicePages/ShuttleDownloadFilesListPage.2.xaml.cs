@@ -7,7 +7,7 @@ using NordeTor.UI.Converters;
 using NordeTor.UI.MarkupExtensions;
 using Syncfusion.Maui.ListView;
 
-namespace NordeTor.NordeTor.Views.USBDevicePages;
+namespace NordeTor.UI.Views.USBDevicePages;
 
 public partial class ShuttleDownloadFilesListPage : ContentPage
 {
@@ -155,16 +155,16 @@ public partial class ShuttleDownloadFilesListPage : ContentPage
         });
         mainGrid.Children.Add(emptyGrid);
 
-        var pulseLoader = new TelnotroPulseLoader
+        var pulseLoader = new OnsetPulseLoader
         {
             HorizontalOptions = LayoutOptions.CenterAndExpand,
             VerticalOptions = LayoutOptions.CenterAndExpand
         };
-        pulseLoader.SetBinding(TelnotroPulseLoader.IsAnimatingProperty, new Binding("IsBusy"));
+        pulseLoader.SetBinding(OnsetPulseLoader.IsAnimatingProperty, new Binding("IsBusy"));
         pulseLoader.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBusy"));
-        pulseLoader.SetValue(TelnotroPulseLoader.LoadingCircleHeightRequestProperty, 300d);
-        pulseLoader.SetValue(TelnotroPulseLoader.LoadingCircleWidthRequestProperty, 300d);
-        pulseLoader.SetBinding(TelnotroPulseLoader.LoadingMessageProperty, new Binding("LoadingMessage"));
+        pulseLoader.SetValue(OnsetPulseLoader.LoadingCircleHeightRequestProperty, 300d);
+        pulseLoader.SetValue(OnsetPulseLoader.LoadingCircleWidthRequestProperty, 300d);
+        pulseLoader.SetBinding(OnsetPulseLoader.LoadingMessageProperty, new Binding("LoadingMessage"));
 
         Content = new Grid
         {

@@ -11,12 +11,17 @@ using NordeTor.UI.Converters;
 using NordeTor.UI.MarkupExtensions;
 using NordeTor.UI.Utilities;
 #nullable disable
-namespace NordeTor.NordeTor.Views.USBDevicePages
+namespace NordeTor.UI.Views.USBDevicePages
 {
     public partial class ShuttleDownloadFilesListPage : ContentPage
     {
         private sealed partial class bcs
         {
+            /// <summary>
+            /// The page the template belongs to; names and resources are looked up under it.
+            /// </summary>
+            internal ShuttleDownloadFilesListPage root;
+
             internal object LoadDataTemplate()
             {
                 var fileSelectedGesture = new TapGestureRecognizer();

@@ -4,23 +4,15 @@ using Syncfusion.Maui.Core;
 using Syncfusion.Maui.ListView;
 using Syncfusion.Maui.Buttons;
 using System.ComponentModel;
-using LorraVex.NordeTor.EventParams;
 using LightInject;
 
-namespace NordeTor.NordeTor.Views.USBDevicePages;
+namespace NordeTor.UI.Views.USBDevicePages;
 
 public partial class ShuttleDownloadFilesListPage : ContentPage
 {
-    private ContentPage listPage;
-    private SfListView shuttlefilesList;
     /// <summary>
     /// Each read resolves the view model from the container again rather than caching it, so
     /// whether calls share one instance depends on its registration.
     /// </summary>
     private ShuttleDownloadFilesListViewModel ShuttleDownloadFilesViewModel => Bootstrapper.Container.GetInstance<ShuttleDownloadFilesListViewModel>();
-
-    public ShuttleDownloadFilesListPage()
-    {
-        InitializeComponent();
-    }
 }

@@ -4,7 +4,7 @@ using NordeTor.UI.Popups;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.USBDeviceViewModels;
 
-namespace NordeTor.NordeTor.Views.USBDevicePages;
+namespace NordeTor.UI.Views.USBDevicePages;
 
 public partial class ShuttleFileDownloadPopupPage : BasePopupPage
 {

@@ -8,7 +8,6 @@ namespace NordeTor.UI.Controls.Components
 {
     using Converters;
     using Models.Options;
-    using NordeTor.Converters;
     using Resources;
     using Services.DialogService;
     using Utilities;

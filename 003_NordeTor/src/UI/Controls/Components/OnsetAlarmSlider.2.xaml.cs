@@ -19,14 +19,6 @@ public partial class OnsetAlarmSlider : ContentView, INotifyPropertyChanged
     private Entry AlarmHighEntry;
     private OnsetRangeSlider rangeslider;
 
-    /// <summary>
-    /// Initializes a new instance of the <see cref="OnsetAlarmSlider"/> class.
-    /// </summary>
-    public OnsetAlarmSlider()
-    {
-        InitializeComponent();
-    }
-
     private void InitializeComponent()
     {
         var inverter = new NegateBooleanConverter();
@@ -334,6 +326,33 @@ public partial class OnsetAlarmSlider : ContentView, INotifyPropertyChanged
     }
 
     /// <summary>
+    /// Parks the low limit at Min while its check box is off and restores it when turned back on,
+    /// by the same rule as the Syncfusion check box handler.
+    /// </summary>
+    private void LowEntryEnabled()
+    {
+        lowcheckbox_StateChanged(lowcheckbox, (Syncfusion.Maui.Buttons.StateChangedEventArgs)null);
+    }
+
+    /// <summary>
+    /// Parks the high limit at Max while its check box is off and restores it when turned back on.
+    /// </summary>
+    private void HighEntryEnabled()
+    {
+        highcheckbox_StateChanged(highcheckbox, (Syncfusion.Maui.Buttons.StateChangedEventArgs)null);
+    }
+
+    /// <summary>
+    /// Makes the description labels under each side read their texts again after a side was
+    /// switched on or off.
+    /// </summary>
+    private void UpdatesDescription()
+    {
+        OnPropertyChanged(nameof(SecondaryMinDesc));
+        OnPropertyChanged(nameof(SecondaryMaxDesc));
+    }
+
+    /// <summary>
     /// Was invoked when low checkbox state was changed.
     /// </summary>
     private void lowcheckbox_StateChanged(object sender, CheckedChangedEventArgs e)
@@ -367,73 +386,6 @@ public partial class OnsetAlarmSlider : ContentView, INotifyPropertyChanged
         rangeslider.IsHighEnabled = lowcheckbox.IsChecked && highcheckbox.IsChecked;
         HighEntryEnabled();
         UpdatesDescription();
-    }
-
-    /// <summary>
-    /// Was invoked when the low entry was unfocused.
-    /// </summary>
-    private void AlarmLowEntry_Unfocused(object sender, FocusEventArgs e)
-    {
-        // A lone "." becomes "0.00" so the conversion below gets a number rather than a bare
-        // decimal point.
-        AlarmLowEntry.Text = AlarmLowEntry.Text == "." ? "0.00" : AlarmLowEntry.Text;
-        // A low value above the slider's Max is pulled back to Max. For example, with Max 50 and
-        // text "72.5", the field and LowValue both become 50.
-        if (Convert.ToDouble(AlarmLowEntry.Text) > rangeslider.Max)
-        {
-            AlarmLowEntry.Text = Convert.ToString(WithinRangeValue(Convert.ToDouble(AlarmLowEntry.Text), rangeslider.Max));
-            LowValue = Convert.ToDouble(AlarmLowEntry.Text);
-        }
-    }
-
-    /// <summary>
-    /// Was invoked when the high entry was unfocused.
-    /// </summary>
-    private void AlarmHighEntry_Unfocused(object sender, FocusEventArgs e)
-    {
-        AlarmHighEntry.Text = AlarmHighEntry.Text == "." ? "0.00" : AlarmHighEntry.Text;
-        // A high value below the slider's Min is raised to Min and written back to both the field
-        // and HighValue.
-        if (Convert.ToDouble(AlarmHighEntry.Text) < rangeslider.Min)
-        {
-            AlarmHighEntry.Text = Convert.ToString(WithinRangeValue(Convert.ToDouble(AlarmHighEntry.Text), rangeslider.Min));
-            HighValue = Convert.ToDouble(AlarmHighEntry.Text);
-        }
-    }
-
-    /// <summary>
-    /// Was invoked when the low entry were completed.
-    /// </summary>
-    private void AlarmLowEntry_Completed(object sender, EventArgs e)
-    {
-        // An out-of-range entry is cleared and refocused without touching LowValue, so the
-        // previous value stays bound.
-        if (Convert.ToDouble(AlarmLowEntry.Text) > rangeslider.Max)
-        {
-            AlarmLowEntry.Text = "";
-            AlarmLowEntry.Focus();
-        }
-        else
-        {
-            LowValue = Convert.ToDouble(AlarmLowEntry.Text);
-        }
-    }
-
-    /// <summary>
-    /// Was invoked when the high entry were completed.
-    /// </summary>
-    private void AlarmHighEntry_Completed(object sender, EventArgs e)
-    {
-        // A high entry below Min is cleared and refocused, and HighValue keeps its last value.
-        if (Convert.ToDouble(AlarmHighEntry.Text) < rangeslider.Min)
-        {
-            AlarmHighEntry.Text = "";
-            AlarmHighEntry.Focus();
-        }
-        else
-        {
-            HighValue = Convert.ToDouble(AlarmHighEntry.Text);
-        }
     }
 
     /// <summary>

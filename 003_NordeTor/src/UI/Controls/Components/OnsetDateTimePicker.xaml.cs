@@ -1,4 +1,5 @@
 using LorraVex.Common;
+using NordeTor.UI.Models;
 using System;
 
 using Microsoft.Maui.Controls;

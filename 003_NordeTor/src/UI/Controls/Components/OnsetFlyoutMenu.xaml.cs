@@ -3,12 +3,16 @@ using Microsoft.Maui.Controls;
 using Microsoft.Maui.Graphics;
 using System;
 using System.Windows.Input;
+#if WINDOWS
 using Microsoft.UI.Xaml.Controls.Primitives;
+#endif
 using static NordeTor.UI.Resources.AppResources;
 using Expander = CommunityToolkit.Maui.Views.Expander;
+#if WINDOWS
 using MenuFlyout = Microsoft.UI.Xaml.Controls.MenuFlyout;
 using MenuFlyoutSubItem = Microsoft.UI.Xaml.Controls.MenuFlyoutSubItem;
 using MenuFlyoutItem = Microsoft.UI.Xaml.Controls.MenuFlyoutItem;
+#endif
 
 namespace NordeTor.UI.Controls.Components;
 
@@ -243,6 +247,7 @@ public partial class OnsetFlyoutMenu : Expander
     {
         // ShowAt needs a native FrameworkElement to anchor to, so this reaches through the MAUI
         // handler to the platform view.
+#if WINDOWS
         if (sensorTypeSelection?.Handler?.PlatformView is Microsoft.UI.Xaml.FrameworkElement platformElement)
         {
             // Create the MenuFlyout
@@ -530,5 +535,6 @@ public partial class OnsetFlyoutMenu : Expander
                 Placement = FlyoutPlacementMode.BottomEdgeAlignedLeft
             });
         }
+#endif
     }
 }

@@ -24,6 +24,16 @@ public class OnsetListView : ListView
 		set => SetValue(IsScrollDisabledProperty, value);
 	}
 
+    /// <summary>
+    /// Defaults to 3 when never set.
+    /// </summary>
+    public static readonly BindableProperty MinLengthProperty = BindableProperty.Create(nameof(MinLength), typeof(int), typeof(OnsetListView), 3);
+    public int MinLength
+    {
+        get => (int)GetValue(MinLengthProperty);
+        set => SetValue(MinLengthProperty, value);
+    }
+
     public OnsetListView() : base(GetCachingStrategy())
 	{ }
 

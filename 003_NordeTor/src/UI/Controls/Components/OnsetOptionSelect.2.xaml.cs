@@ -19,6 +19,25 @@ namespace NordeTor.UI.Controls.Components
 {
     public partial class OnsetOptionSelect : ContentView
     {
+        private OnsetOptionSelect self;
+        private OnsetListView optionSelectlist;
+        private CollectionView optionSelectCollection;
+        private Label EmptyMessageView;
+
+        /// <summary>
+        /// Row template of the option list: each row is a cell made by the control's
+        /// CreateOptionItemTemplate.
+        /// </summary>
+        private sealed class ListItemTemplate
+        {
+            internal OnsetOptionSelect root;
+
+            internal object LoadDataTemplate()
+            {
+                return root.CreateOptionItemTemplate().CreateContent();
+            }
+        }
+
         /// <summary>
         /// Builds the whole view in code. The list starts visible and the single-select grid
         /// hidden, both fed from Options, and the empty-message label shares the same grid cell, so
@@ -102,19 +121,6 @@ namespace NordeTor.UI.Controls.Components
             rootGrid.Children.Add(emptyMessageLayout);
 
             Content = rootGrid;
-        }
-    }
-
-    public class OnsetListView : ListView
-    {
-        /// <summary>
-        /// Defaults to 3 when never set.
-        /// </summary>
-        public static readonly BindableProperty MinLengthProperty = BindableProperty.Create(nameof(MinLength), typeof(int), typeof(OnsetListView), 3);
-        public int MinLength
-        {
-            get => (int)GetValue(MinLengthProperty);
-            set => SetValue(MinLengthProperty, value);
         }
     }
 }

@@ -1,6 +1,5 @@
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Handlers;
-using NordeTor.Models;
 using NordeTor.UI.Effects;
 using System.Collections;
 using System.ComponentModel;
@@ -129,14 +128,6 @@ public partial class OnsetOptionSelect : ContentView
             defaultValue: 30.0);
 
     /// <summary>
-    /// Receives each cell's option and height from OnsetViewCell.CellSizeChanged.
-    /// </summary>
-    public void OnsetViewCell_CellSizeChanged(object sender, (string option, double height) args)
-    {
-        var (Option, Height) = args;
-    }
-
-    /// <summary>
     /// Runs on every SelectedItem change. Being async void, any exception thrown after the await
     /// would escape to the synchronization context, so the whole body sits inside the try and
     /// failures are only logged.
@@ -198,12 +189,6 @@ public partial class OnsetOptionSelect : ContentView
         {
             option.ItemDeleted(option, new EventArgs());
         }
-    }
-
-    private void ViewCell_BindingContextChanged(object sender, EventArgs e)
-    {
-        if (BindingContext is not HorizontalOption option)
-            return;
     }
 
     /// <summary>

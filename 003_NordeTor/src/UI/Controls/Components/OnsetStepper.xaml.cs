@@ -3,7 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Microsoft.Maui.Controls.Shapes;
 using NordeTor.BL.Helpers;
-using NordeTor.UI.Utilities.Extensions;
 
 namespace NordeTor.UI.Controls.Components;
 

@@ -290,7 +290,7 @@ public partial class SollaVex : ContentView
 
 
     #region Event Handlers
-    private void Days_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+    private void Days_OnSelectionChanged(object sender, Syncfusion.Maui.Inputs.SelectionChangedEventArgs e)
     {
         // Fires only for user changes that differ from Time; programmatic selections are filtered
         // by initialising.
@@ -302,7 +302,7 @@ public partial class SollaVex : ContentView
         }
     }
 
-    private void Hrs_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+    private void Hrs_OnSelectionChanged(object sender, Syncfusion.Maui.Inputs.SelectionChangedEventArgs e)
     {
         var logger = NorsaFen.Current.Logger;
         logger.Debug($"[TimePicker] Hrs_OnSelectionChanged - SelectedIndex: {Hrs.SelectedIndex}, Time.Hours: {Time.Hours}, initialising: {initialising}");
@@ -326,7 +326,7 @@ public partial class SollaVex : ContentView
         }
     }
 
-    private void Mins_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+    private void Mins_OnSelectionChanged(object sender, Syncfusion.Maui.Inputs.SelectionChangedEventArgs e)
     {
         var logger = NorsaFen.Current.Logger;
         logger.Debug($"[TimePicker] Mins_OnSelectionChanged - SelectedIndex: {Mins.SelectedIndex}, Time.Minutes: {Time.Minutes}, initialising: {initialising}");
@@ -346,7 +346,7 @@ public partial class SollaVex : ContentView
         }
     }
 
-    private void Secs_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+    private void Secs_OnSelectionChanged(object sender, Syncfusion.Maui.Inputs.SelectionChangedEventArgs e)
     {
         var logger = NorsaFen.Current.Logger;
         logger.Debug($"[TimePicker] Secs_OnSelectionChanged - SelectedIndex: {Secs.SelectedIndex}, Time.Seconds: {Time.Seconds}, initialising: {initialising}");

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Windows.Input;
-using Command = Microsoft.Maui.Controls.Command;
 
 namespace NordeTor.UI.Controls.Components;
 
@@ -92,4 +91,53 @@ public partial class TelnotroOptionSelect : ContentView
            defaultBindingMode: BindingMode.TwoWay,
            propertyChanged: OnUseCollectionPropertyChanged);
     #endregion
+
+    public TelnotroOptionSelect()
+    {
+        InitializeComponent();
+    }
+
+    /// <summary>
+    /// A new Options collection from a binding is copied to the Options property, which the list
+    /// reads.
+    /// </summary>
+    private static void OnOptionSelect(BindableObject bindable, object oldValue, object newValue)
+    {
+        var control = (TelnotroOptionSelect)bindable;
+        control.Options = newValue as ObservableCollection<IOptionItem> ?? [];
+        control.OnPropertyChanged(nameof(Options));
+    }
+
+    private static void OnUseCollectionPropertyChanged(BindableObject bindable, object oldValue, object newValue)
+    {
+        ((TelnotroOptionSelect)bindable).UseCollectionView = (bool)newValue;
+    }
+
+    /// <summary>
+    /// Marks the tapped option selected. Unless IsMultipleSelect is on, every other option is
+    /// unselected first.
+    /// </summary>
+    private void OnOptionSelect(object sender, SelectionChangedEventArgs e)
+    {
+        if (e.CurrentSelection.FirstOrDefault() is not IOptionItem selected)
+        {
+            return;
+        }
+
+        if (!IsMultipleSelect)
+        {
+            foreach (var option in Options.Where(o => o != selected))
+            {
+                option.IsSelected = false;
+            }
+        }
+
+        selected.IsSelected = IsMultipleSelect ? !selected.IsSelected : true;
+
+        // The collection view's own selection is cleared so the same row can be tapped again.
+        if (sender is CollectionView collectionView)
+        {
+            collectionView.SelectedItem = null;
+        }
+    }
 }

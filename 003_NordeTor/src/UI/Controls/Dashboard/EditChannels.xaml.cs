@@ -4,7 +4,6 @@ using NordeTor.UI.Resources;
 using LorraVex;
 using LorraVex.Sensors;
 using System.Text.RegularExpressions;
-using NordeTor.UI.Statics;
 using NordeTor.UI.Controls.Components;
 using System.Diagnostics.CodeAnalysis;
 

@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls.Xaml;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Models.Chart;
-using NordeTor.UI.Models.Device.Configs;
 using LorraVex.HOBO;
 using Colors = Microsoft.Maui.Graphics.Colors;
 namespace NordeTor.UI.Controls.Dashboard;

@@ -3,7 +3,7 @@ using Syncfusion.Maui.Gauges;
 using Syncfusion.Maui.Picker;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.BL.Messages;
+using NordeTor.BL.Messages;
 using NordeTor.UI.ViewModels.Dashboard;
 
 namespace NordeTor.UI.Controls.Dashboard

@@ -1,3 +1,4 @@
+using System.Globalization;
 using LorraVex;
 
 namespace NordeTor.UI.Converters.BatteryConverters

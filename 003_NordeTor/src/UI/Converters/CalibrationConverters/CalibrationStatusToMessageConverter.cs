@@ -1,3 +1,4 @@
+using System.Globalization;
 using NordeTor.UI.Resources;
 using LorraVex.Devices.Calibration.pH;
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using LorraVex.Devices.Calibration.pH;
 
 namespace NordeTor.UI.Converters.CalibrationConverters

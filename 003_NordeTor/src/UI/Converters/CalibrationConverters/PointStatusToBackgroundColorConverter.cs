@@ -1,3 +1,4 @@
+using System.Globalization;
 using Microsoft.Maui.Graphics;
 using LorraVex.Devices.Calibration.pH;
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using LorraVex.Devices.States;
 
 namespace NordeTor.UI.Converters.DeviceStatusConverters

@@ -1,3 +1,4 @@
+using System.Globalization;
 using LorraVex.Cloud;
 
 namespace NordeTor.UI.Converters.DeviceStatusConverters

@@ -1,4 +1,3 @@
-using LorraVex.Devices.Logging;
 using LorraVex.Devices.Properties;
 using SQLiteNetExtensions.Attributes;
 

@@ -1,6 +1,5 @@
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Services;
-using NordeTor.UI.Pages.WarmupResults;
 using NordeTor.UI.Popups.DataAssistants;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.ViewModels;

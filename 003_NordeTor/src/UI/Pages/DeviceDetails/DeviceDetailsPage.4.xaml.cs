@@ -2,8 +2,6 @@ using Syncfusion.Maui.Picker;
 using NordeTor.UI.Services.NavigationService;
 using CommunityToolkit.Maui.Views;
 using NordeTor.UI.Popups.DataAssistants;
-using LorraVex.PSC;
-using NordeTor.DeviceInteraction;
 
 namespace NordeTor.UI.Pages.DeviceDetails
 {

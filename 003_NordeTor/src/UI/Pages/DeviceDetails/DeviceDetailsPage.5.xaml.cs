@@ -1,16 +1,7 @@
 using NordeTor.UI.Services.NavigationService;
-using LorraVex.Utils;
 using Syncfusion.Maui.Gauges;
 using Syncfusion.Maui.Inputs;
 using LightInject;
-using Onset.Base.Core.UI;
-using NordeTor.Core.Application;
-using NordeTor.Core.Configuration;
-using NordeTor.Core.Device;
-using NordeTor.Localization;
-using NordeTor.UI.Pages.Export;
-using NordeTor.UI.Pages.MenuBarPages.DeviceFix;
-using NordeTor.UI.Pages.MenuBarPages.DevicePage;
 using NordeTor.UI.ViewModels;
 
 namespace NordeTor.UI.Pages.DeviceDetails;

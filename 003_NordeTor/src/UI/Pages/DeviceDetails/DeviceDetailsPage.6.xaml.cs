@@ -2,18 +2,11 @@ using CommunityToolkit.Maui.Extensions;
 using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Maui.Controls.Xaml;
 using Mopups.Services;
-using NordeTor.UI.Controls.BindableLayout;
-using NordeTor.UI.Messages;
 using NordeTor.UI.Models;
-using NordeTor.UI.Pages.Home.ConnectedDevicesSection.ViewModels;
-using NordeTor.UI.Platforms.Windows;
 using NordeTor.UI.Popups.DataAssistants;
 using NordeTor.UI.Services.NavigationService;
-using NordeTor.UI.Services.NavigationService.Parameters;
-using NordeTor.UI.Services.Notifications;
 using NordeTor.UI.ViewModels.DeviceDetails;
 using LorraVex.Constants;
-using LorraVex.MibeVo;
 using Sentry;
 using Syncfusion.Maui.Popup;
 

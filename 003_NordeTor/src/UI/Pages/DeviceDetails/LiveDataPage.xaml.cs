@@ -22,7 +22,7 @@ public partial class LiveDataPage : ContentPage, IBackButtonNavigationAwarePage
     /// come from the page resources.
     /// </summary>
     SensorDataViewer graph;
-    TelnotroPulseLoader loader;
+    OnsetPulseLoader loader;
 
     HOBOFileViewerViewModel HOBOFileViewerViewModel
     {
@@ -40,7 +40,7 @@ public partial class LiveDataPage : ContentPage, IBackButtonNavigationAwarePage
 
         // Resources are read after InitializeComponent, which is what fills the dictionary; the
         // casts throw if a key or type differs.
-        loader = (TelnotroPulseLoader)Resources["Loader"];
+        loader = (OnsetPulseLoader)Resources["Loader"];
         graph = (SensorDataViewer)Resources["GraphView"];
 
         Content = loader;

@@ -6,7 +6,6 @@ using Controls;
 using Controls.Components;
 using MarkupExtensions;
 using Mopups.Services;
-using OnsetLib.CSVReader;
 using Syncfusion.Maui.Inputs;
 
 /// <summary> Parser settings screen for extracting columns from a CSV file and importing data for
@@ -15,56 +14,17 @@ public partial class ParseCSVFileForDataAssistantPopup : BasePopupPage
 {
     #region Secondary Types
 
-    /// <summary> State machine for the Data Assistant workflow: (1) data column, (2) unit name,
-    /// (3) serial numbers. </summary>
-    private enum SubWindowState { 
-        /// <summary> Selecting which column contains the sensor data. </summary>
-        DataColumnSelection,
-        /// <summary> Selecting which column contains the unit names. </summary>
-        UnitNameSelection,
-        /// <summary> Selecting/correcting parsed serial numbers column. </summary>
-        ModifySerialNumbers
-    };
-    
     #endregion 
     
     #region Fields/Properties
+
+    private TelmeLix title;
+    private SfComboBox TimezoneCombo;
     
-    /// <summary> True when the Data Assistant workflow is active and selections on the popup
-    /// advance the workflow state. </summary>
-    private bool SubWindow
-    {
-        get => vm.SubWindow;
-        set
-        {
-            // The view model holds the flag; this page only mirrors it and raises the change
-            // notification.
-            vm.SubWindow = value;
-            OnPropertyChanged();
-        }
-    }
-
-    /// <summary> Current state of the data assistant UI. A selection in
-    /// <see cref="SubWindowState.DataColumnSelection"/> advances to
-    /// <see cref="SubWindowState.UnitNameSelection"/>; the next selection advances to
-    /// <see cref="SubWindowState.ModifySerialNumbers"/>. </summary>
-    private SubWindowState subWindowState = SubWindowState.DataColumnSelection;
-
     #endregion
     
     #region Construction
     
-    /// <summary>
-    /// Initializes the page layout and sets up the view model.
-    /// </summary>
-    public ParseCSVFileForDataAssistantPopup()
-    {
-        InitializeComponent(); 
-    
-        // The property getter reads vm.SubWindow, so this writes the view model's own value back
-        // to itself without raising OnPropertyChanged.
-        vm.SubWindow = SubWindow;
-    }
     #endregion 
 
     #region Layout
@@ -256,81 +216,9 @@ public partial class ParseCSVFileForDataAssistantPopup : BasePopupPage
 
     #region Methods
 
-    /// <summary> Returns the current column selection (file name and selected
-    ///     data/serial/unit/timezone column indices). </summary>
-    public ColumnSelection GetColumnSelections() => vm.GetColumnSelections();
-
-    /// <summary> Returns the view model's validation result for the current settings. </summary>
-    public CsvSettingsValidationResult IsValid() => vm.IsValid();
     #endregion
 
     #region EventHandlers
-
-    /// <summary> Handles selection changes on the timezone dropdown. </summary>
-    /// <param name="sender">The raising object.</param>
-    /// <param name="e">The <see cref="SelectionChangedEventArgs"/>.</param>
-    private void TimezoneCombo_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
-    {
-        // Outside the data assistant workflow a selection change has no side effects on other
-        // selections.
-        if (!SubWindow)
-            return;
-
-        switch (subWindowState)
-        {
-            // Timezone changes only clear the selection for the current step; the state itself
-            // never moves back, so a cleared step must be answered again.
-            case SubWindowState.DataColumnSelection:
-                vm.SelectedDataColumn = null;
-                break;
-            case SubWindowState.UnitNameSelection:
-                vm.SelectedUnit = null;
-                break;
-        }
-    }
-
-    /// <summary> Handles selection changes on the data column combo box. </summary>
-    /// <param name="sender">The raising object.</param>
-    /// <param name="e">The <see cref="SelectionChangedEventArgs"/>.</param>
-    private void DropDownListBase_OnSelectionChanged(object sender, SelectionChangedEventArgs e)
-    {
-        // Without the workflow active, data column changes never advance the state.
-        if (!SubWindow)
-            return;
-
-        switch (subWindowState)
-        {
-            case SubWindowState.UnitNameSelection:
-                subWindowState = SubWindowState.ModifySerialNumbers;
-                // The unit selection is overwritten with the name of the new state, not a unit the
-                // user picked, so a non-null value always follows this step.
-                vm.SelectedUnit = SubWindowState.ModifySerialNumbers.ToString();
-                break;
-            case SubWindowState.DataColumnSelection:
-                // State advances before the view model is written, so a SelectionChanged raised
-                // again by the SelectedDataColumn binding lands in the next case instead of
-                // repeating this one.
-                subWindowState = SubWindowState.UnitNameSelection;
-                // The data column selection is set to the name of the next state; this write goes
-                // through the two-way SelectedItem binding, so later code sees this string as the
-                // selected column.
-                vm.SelectedDataColumn = SubWindowState.UnitNameSelection.ToString();
-                break;
-            // The last state is terminal: further selections leave the state and view model
-            // unchanged.
-            case SubWindowState.ModifySerialNumbers:
-                break;
-        }
-    }
-
-    /// <summary>
-    /// Raised when the user opens the timezone ComboBox.
-    /// </summary>
-    private void TimezoneCombo_DropdownOpened(object? sender, EventArgs e)
-    {
-        // Records the timezone combo box as the active one when its dropdown opens.
-        ActiveComboBox = TimezoneCombo;
-    }
 
     #endregion
 }

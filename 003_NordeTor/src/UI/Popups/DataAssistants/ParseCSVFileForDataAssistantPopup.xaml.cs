@@ -1,7 +1,6 @@
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Popups;
 using NordeTor.UI.ViewModels.DataAssistants;
-using LorraVex.Device.Data;
 using Syncfusion.Maui.Inputs;
 using Syncfusion.Maui.Inputs.DropDownControls;
 

@@ -1,7 +1,6 @@
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Graphics;
 using NordeTor.UI.Controls.Components;
-using NordeTor.UI.Utilities.Converters;
 using NordeTor.UI.ViewModels.MBUSCalibration;
 using LorraVex.Abstractions.Devices.Calibration.DO;
 using LorraVex.Utilities;

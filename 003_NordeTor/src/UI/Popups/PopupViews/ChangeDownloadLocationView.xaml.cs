@@ -12,7 +12,7 @@ namespace NordeTor.UI.Popups.PopupViews;
 /// <summary>
 /// Bindable holder for a percentage; screens bound to Value refresh when it changes.
 /// </summary>
-public class Percentage : LorraVex.Common.ObservableObject
+public class Percentage : NordeTor.UI.Models.ObservableObject
 {
     private float _value;
     public float Value

@@ -1,5 +1,4 @@
 using NordeTor.BL.Models;
-using NordeTor.Base;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;

@@ -4,7 +4,6 @@ using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
-using NordeTor.Utils;
 using LorraVex.Sensors;
 using System.ComponentModel;
 

@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.Input;
 using NordeTor.UI.Controls.Components;
-using NordeTor.UI.Resources.Localization;
 
 
 namespace NordeTor.UI.Popups.PopupViews;

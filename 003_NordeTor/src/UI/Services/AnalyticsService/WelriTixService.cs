@@ -1,7 +1,6 @@
 using LightInject;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
-using NordeTor.UI.Common.Constants;
 using NordeTor.UI.Services.AnalyticsService;
 using NordeTor.UI.Utilities;
 using LorraVex;

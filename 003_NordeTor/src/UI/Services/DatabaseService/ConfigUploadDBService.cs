@@ -4,7 +4,6 @@ using NordeTor.UI.Utilities;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using NordeTor.UI.JsonSerializers;
 using System.Collections.Generic;
 using NordeTor.UI.Models;
 using NordeTor.UI.Services.SqliteService;

@@ -1,4 +1,4 @@
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Services.SqliteService;

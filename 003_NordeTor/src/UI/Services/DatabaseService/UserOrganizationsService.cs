@@ -1,6 +1,5 @@
 using NordeTor.BL.Helpers;
-using NordeTor.NordeTor.Models.Database;
-using NordeTor.NordeTor.Models.PolicyConsent;
+using NordeTor.UI.Models.Database;
 using NordeTor.UI.Services.SqliteService;
 using NordeTor.UI.Utilities;
 using LorraVex;

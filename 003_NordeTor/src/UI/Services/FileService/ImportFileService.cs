@@ -10,6 +10,7 @@ using NordeTor.BL.Interfaces;
 using NordeTor.UI.Constants;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Utilities;
+using LorraVex.HOBO;
 
 
 namespace NordeTor.UI.Services.FileService;

@@ -1,6 +1,6 @@
 using LightInject;
 using NordeTor.BL.Helpers;
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 using NordeTor.UI.Services.DatabaseService;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;

@@ -22,7 +22,7 @@ public interface IPermissionService
     /// </summary>
     /// <param name="permissions"> Platform specific permissions</param>
     /// <returns>Dictionary of permissions with their state</returns>
-    public Task<Dictionary<AppPermission, AppPermissionStatus>> RequestPermissionsAsync(AppPermission[] permissions);
+    public Task<Dictionary<AppPermission, AppPermissionStatus>> RequestPermissionsAsync(params AppPermission[] permissions);
 
     /// <summary>
     /// Gets the current permission status of the given permission.

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using NordeTor.BL.Helpers;
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models.Database;
 using NordeTor.UI.Models.Database.Enums;

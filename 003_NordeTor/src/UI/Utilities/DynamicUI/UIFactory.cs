@@ -6,7 +6,7 @@ using NordeTor.UI.Views.SensorConfiguration;
 using LorraVex.Devices.Properties;
 using System.Reflection;
 using LorraVex;
-using NordeTor.NordeTor.ViewCells.Config;
+using NordeTor.UI.ViewCells.Config;
 
 namespace NordeTor.UI.Utilities.DynamicUI
 {

@@ -102,13 +102,13 @@ namespace NordeTor.UI.ViewCells.Config
                     BindingContext = new UploadDataConfigViewCellViewModel(config, deviceProperties);
                     break;
                 case "InternalExternalLoggingConfig":
-                    BindingContext = new NordeTor.NordeTor.ViewModels.ConfigViewModels.SensorConfiguration.InternalExternalLoggingTypeViewModel(config, deviceProperties);
+                    BindingContext = new NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration.InternalExternalLoggingTypeViewModel(config, deviceProperties);
                     break;
                 case "LCDConfig":
-                    BindingContext = new NordeTor.NordeTor.ViewModels.ConfigViewModels.SensorConfiguration.LCDConfigViewModel(config, deviceProperties);
+                    BindingContext = new NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration.LCDConfigViewModel(config, deviceProperties);
                     break;
                 case "SensorConfigWithStats":
-                    BindingContext = new NordeTor.NordeTor.ViewModels.ConfigViewModels.SensorConfiguration.SensorConfigWithStatsViewModel(config, deviceProperties);
+                    BindingContext = new NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration.SensorConfigWithStatsViewModel(config, deviceProperties);
                     break;
                 case "WiperSettings":
                     BindingContext = new WiperSettingsConfigViewCellViewModel(config, deviceProperties);

@@ -1,6 +1,5 @@
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.ViewModels.ConfigViewModels;
-using NordeTor.UI.Framework;
 using LorraVex.Devices.Properties;
 using System.Text.RegularExpressions;
 

@@ -3,9 +3,7 @@ using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Layouts;
 using NordeTor.UI.Popups.DataAssistants;
-using NordeTor.UI.Popups.DataAssistants.PSC;
 using NordeTor.UI.Utilities.DynamicUI;
-using NordeTor.ViewModels.SensorConfiguration;
 
 namespace NordeTor.UI.ViewCells.Config;
 

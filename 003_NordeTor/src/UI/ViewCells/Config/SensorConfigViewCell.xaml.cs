@@ -12,7 +12,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using CommunityToolkit.Maui.Views;
-using NordeTor.UI.ViewModels.DataOffload;
 using Microsoft.Maui.Handlers;
 
 namespace NordeTor.UI.ViewCells.Config

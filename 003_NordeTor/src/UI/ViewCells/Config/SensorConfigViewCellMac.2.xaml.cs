@@ -181,7 +181,7 @@ public partial class SensorConfigViewCellMac : BaseConfigViewCell, IExpanderAwar
         loggingLabel.Text = TranslateExtension.GetValueFromDictionary("LabelEnableLogging");
         loggingSwitchStack.Children.Add(loggingLabel);
 
-        DranoNex loggingSwitch = new DranoNex();
+        OnsetSwitch loggingSwitch = new OnsetSwitch();
         loggingSwitch.SetValue(Grid.ColumnProperty, 1);
         loggingSwitch.SetValue(Grid.RowProperty, 0);
 
@@ -190,9 +190,9 @@ public partial class SensorConfigViewCellMac : BaseConfigViewCell, IExpanderAwar
         loggingSwitch.SetValue(View.HorizontalOptionsProperty, LayoutOptions.End);
         loggingSwitch.SetValue(View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand);
 
-        loggingSwitch.SetBinding(NordeTor.UI.Controls.Components.DranoNex.IsToggledProperty, new Binding() { Path = "IsLoggingEnabled" });
+        loggingSwitch.SetBinding(NordeTor.UI.Controls.Components.OnsetSwitch.IsToggledProperty, new Binding() { Path = "IsLoggingEnabled" });
 
-        DataTrigger trigger = new DataTrigger(typeof(NordeTor.UI.Controls.Components.DranoNex))
+        DataTrigger trigger = new DataTrigger(typeof(NordeTor.UI.Controls.Components.OnsetSwitch))
         {
             Binding = new Binding() { Path = "IsViewMode" },
             Value = true,
@@ -200,7 +200,7 @@ public partial class SensorConfigViewCellMac : BaseConfigViewCell, IExpanderAwar
 
         trigger.Setters.Add(new Setter
         {
-            Property = NordeTor.UI.Controls.Components.DranoNex.IsEnabledProperty,
+            Property = NordeTor.UI.Controls.Components.OnsetSwitch.IsEnabledProperty,
             Value = false,
         });
         loggingSwitch.Triggers.Add(trigger);

@@ -3,7 +3,6 @@ using NordeTor.UI.Converters;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Helpers;
 using NordeTor.UI.MarkupExtensions;
-using NordeTor.UI.Platforms.CrossPlatformMethods;
 
 namespace NordeTor.UI.ViewCells.Config;
 
@@ -36,7 +35,7 @@ public partial class SwitchConfigViewCell : BaseConfigViewCell
         // code; rebinding restores it and pulls IsOn back into the switch.
         if (switchOnOff.IsToggled != ((SwitchViewCellViewModel)switchOnOff.BindingContext).IsOn)
         {
-            switchOnOff.SetBinding(TelnotroSwitch.IsToggledProperty, "IsOn", mode: BindingMode.TwoWay);
+            switchOnOff.SetBinding(OnsetSwitch.IsToggledProperty, "IsOn", mode: BindingMode.TwoWay);
         }
     }
 

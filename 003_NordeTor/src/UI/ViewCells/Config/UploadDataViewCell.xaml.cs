@@ -1,5 +1,5 @@
 using NordeTor.BL.Helpers;
-using NordeTor.NordeTor.BL.Messages;
+using NordeTor.BL.Messages;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Converters;
 using NordeTor.UI.EventArguments;

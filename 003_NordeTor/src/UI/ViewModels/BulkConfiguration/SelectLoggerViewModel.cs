@@ -1,7 +1,6 @@
 using NordeTor.UI.Models.BulkConfiguration;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.Devices;
-using NordeTor.UI.ViewModels.Graph.Curve;
 using LorraVex.Devices;
 using LorraVex.Utilities;
 using System.Collections.Generic;

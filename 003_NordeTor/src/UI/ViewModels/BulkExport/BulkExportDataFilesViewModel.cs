@@ -1,13 +1,10 @@
 using CommunityToolkit.Maui.Storage;
 using LightInject;
 using Microsoft.Maui.ApplicationModel;
-using NordeTor.BL.Consts;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Models;
-using NordeTor.DataAccess;
 using NordeTor.UI.Behaviors;
-using NordeTor.UI.Extensions;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models.BulkExport;
 using NordeTor.UI.Resources;
@@ -29,9 +26,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using Point = OxyPlot.Point;
-using Platform = LorraVex.Platform.Platform;
-using Device = LorraVex.Devices.Device;
-using Preferences = NordeTor.UI.Utilities.Preferences;
 
 namespace NordeTor.UI.ViewModels.BulkExport
 {

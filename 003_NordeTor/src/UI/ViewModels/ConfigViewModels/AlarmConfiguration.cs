@@ -6,8 +6,8 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
     using NordeTor.BL.Helpers;
     using NordeTor.BL.Interfaces;
     using NordeTor.BL.Messages;
-    using NordeTor.NordeTor.BL.Interfaces;
-    using NordeTor.NordeTor.BL.Messages;
+    using NordeTor.BL.Interfaces;
+    using NordeTor.BL.Messages;
     using NordeTor.UI.Models.Options;
     using NordeTor.UI.Resources;
     using NordeTor.UI.Utilities;
@@ -31,7 +31,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
     /// <summary>
     /// Class represent alarm configuration of the sensor.
     /// </summary>
-    public class AlarmConfiguration : LorraVex.Common.ObservableObject, IAlarmConfiguration, ISensorConfiguration
+    public class AlarmConfiguration : NordeTor.UI.Models.ObservableObject, IAlarmConfiguration, ISensorConfiguration
     {
         private double _lowAlarmVal;
 

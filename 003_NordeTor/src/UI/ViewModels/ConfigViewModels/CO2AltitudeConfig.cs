@@ -6,30 +6,25 @@ using System.Windows.Input;
 using LightInject;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
-using NordeTor.BL.Loggers;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.AnalyticsService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
-using NordeTor.UI.ViewModels.DialogViewModels;
-using NordeTor.UI.ViewModels.MainViewModels;
 using NordeTor.UI.Views;
-using NordeTor.UI.Views.Popups;
 using LorraVex;
 using LorraVex.Commands;
 using LorraVex.Common;
 using LorraVex.Devices;
-using LorraVex.Devices.Models;
 using LorraVex.Devices.States;
 using LorraVex.Sensors;
-using LorraVex.Sensors.Calibrations;
 using LorraVex.Utilities;
 using NordeTor.UI.Models.Options;
-using Command = NordeTor.UI.Utilities.Command;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
     /// <summary>
     /// View model for the CO2 sensor's altitude compensation, altitude units and calibration mode.
     /// It reads from and writes back to the first channel on the connected device whose runtime

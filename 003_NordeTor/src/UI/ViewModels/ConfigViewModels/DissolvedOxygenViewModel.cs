@@ -1,15 +1,12 @@
 using LightInject;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
-using NordeTor.BL.Loggers;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
 using LorraVex.Common;
 using LorraVex.Devices;
-using LorraVex.Devices.Models;
 using LorraVex.Sensors;
-using LorraVex.Sensors.Calibrations;
 using LorraVex.Utilities;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using NordeTor.BL.Interfaces;
-using NordeTor.UI.ViewModels.SensorConfigViewModels;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels
 {

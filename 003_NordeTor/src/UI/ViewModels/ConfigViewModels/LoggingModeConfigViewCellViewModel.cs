@@ -1,21 +1,18 @@
 using NordeTor.BL.Extensions;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.BL.Utilities;
-using NordeTor.NordeTor.Converters;
+using NordeTor.UI.Converters;
 using NordeTor.UI.MarkupExtensions;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.AnalyticsService;
 using NordeTor.UI.Utilities;
-using NordeTor.UI.ViewModels.Common;
 using LorraVex;
 using LorraVex.Devices;
 using LorraVex.Devices.Configuration;
 using LorraVex.Devices.Properties;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
-using LorraVex.Utilities.Units;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 

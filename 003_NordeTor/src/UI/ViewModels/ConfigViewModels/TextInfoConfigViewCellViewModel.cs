@@ -1,7 +1,7 @@
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.Models;
-using NordeTor.NordeTor.Resources;
+using NordeTor.UI.Models;
+using NordeTor.UI.Resources;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
 using LorraVex;

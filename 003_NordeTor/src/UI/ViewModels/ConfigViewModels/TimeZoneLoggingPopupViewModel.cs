@@ -4,8 +4,7 @@ using NordeTor.Helpers;
 using LorraVex;
 using LorraVex.Devices.Configuration;
 using LorraVex.Devices.Properties;
-using NordeTor.Core.Events;
-using NordeTor.NordeTor.Converters;
+using NordeTor.UI.Converters;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Utilities;
@@ -180,7 +179,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             _saveAction?.Invoke(selectedTimeZone);
             var eventProperties = new Dictionary<string, object>
                 {{"timeZone", selectedTimeZone}};
-            RecordMixpanelEvent("HC_Data_File_Selected_Timezone", "Unknown", eventProperties);
+            BaseViewModel.RecordMixpanelEvent("HC_Data_File_Selected_Timezone", "Unknown", eventProperties);
         }
 
         public override void UpdateValues(DeviceConfigurationValuesUpdatedMessage? message = null)

@@ -1,8 +1,8 @@
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.BL.Messages;
-using NordeTor.NordeTor.Models.Database;
-using NordeTor.NordeTor.Services.UIService;
+using NordeTor.BL.Messages;
+using NordeTor.UI.Models.Database;
+using NordeTor.UI.Services.UIService;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services;

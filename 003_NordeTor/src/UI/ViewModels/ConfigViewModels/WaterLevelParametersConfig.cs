@@ -10,7 +10,6 @@ using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
 using LorraVex.Common;
 using LorraVex.Sensors;
-using LorraVex.Utilities.Units;
 using static NordeTor.UI.Utilities.Preferences;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels

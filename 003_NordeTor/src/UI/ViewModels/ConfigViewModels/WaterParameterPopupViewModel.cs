@@ -1,13 +1,11 @@
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.Windows.Input;
-using NordeTor.UI.Views.ConfigurationViews;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.Services.NavigationService;
 using System.Globalization;
-using NordeTor.UI.Services.LocalizationService;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
 using NordeTor.BL.Helpers;
@@ -15,26 +13,19 @@ using NordeTor.UI.ViewModels.HoboFileViewer;
 using System.Threading.Tasks;
 using NordeTor.UI.Services.DialogService;
 using NordeTor.UI.Models;
-using LorraVex.Devices.OnsetLoggerDevices;
-using LorraVex.Devices.LoggerDevices.FourChannelDevices;
-using NordeTor.UI.Views.CustomControls;
 using Microsoft.Maui.Controls.Shapes;
 using NordeTor.UI.Services.AnalyticsService;
 using LorraVex.Devices;
-using NordeTor.NordeTor.Converters;
+using NordeTor.UI.Converters;
 using LorraVex.Sensors;
 using LorraVex.Devices.Calibration;
 using LorraVex;
 using LorraVex.Common;
 using LorraVex.Utilities;
 using LorraVex.Devices.Calibration.WaterDepth;
-using NordeTor.UI.Services.AlertService;
-using LorraVex.Devices.OnsetLoggerDevices.WaterLevelLoggerDevices;
 using NordeTor.UI.Converters;
-using LorraVex.OnsetFormat.HOBO;
 using LorraVex.HOBO;
 using LorraVex.Devices.Properties;
-using NordeTor.UI.ViewModels.InspectionViewModels;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels
 {

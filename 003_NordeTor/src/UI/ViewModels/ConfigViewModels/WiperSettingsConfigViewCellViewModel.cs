@@ -1,16 +1,11 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using NordeTor.BL.Commands.ConfigurationCommands;
-using NordeTor.UI.Commands;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using NordeTor.BL.Helpers;
-using NordeTor.BL.Media;
-using NordeTor.UI.Pages.Configuration.Cells;
 using NordeTor.UI.Services.DialogService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.Resources;
-using NordeTor.UI.CommonViews;
 using NordeTor.BL.Models;
 using NordeTor.BL.Messages;
 using LorraVex.Devices;

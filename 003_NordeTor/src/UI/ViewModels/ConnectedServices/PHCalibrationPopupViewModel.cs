@@ -7,7 +7,7 @@ using LightInject;
 using Mopups.Services;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.Models;
+using NordeTor.UI.Models;
 using NordeTor.UI.Converters.CalibrationConverters;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;

@@ -13,7 +13,7 @@ using LorraVex.Platform;
 using NordeTor.UI.Resources;
 using NordeTor.BL.Helpers;
 using NordeTor.UI.Services.PermissionService;
-using NordeTor.NordeTor.Converters;
+using NordeTor.UI.Converters;
 using NordeTor.BL.Messages;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui;

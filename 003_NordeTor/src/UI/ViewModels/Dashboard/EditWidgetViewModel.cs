@@ -11,7 +11,6 @@ using NordeTor.UI.Models.Chart;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
-using NordeTor.UI.Views.Widgets;
 using LorraVex.Common;
 
 namespace NordeTor.UI.ViewModels.Dashboard

@@ -1,6 +1,5 @@
 using NordeTor.UI.Enums;
 using NordeTor.UI.Models.Chart;
-using NordeTor.UI.Models.Dashboard;
 using LorraVex.Devices;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

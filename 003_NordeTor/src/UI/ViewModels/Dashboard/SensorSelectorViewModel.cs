@@ -6,7 +6,7 @@ using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Models;
-using NordeTor.NordeTor.BL.Messages;
+using NordeTor.BL.Messages;
 using NordeTor.UI.Enums;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models;
@@ -20,11 +20,11 @@ using LorraVex.Devices;
 using LorraVex.Devices.Manager;
 using LorraVex.Platform;
 using LorraVex.Sensors;
-using Command = NordeTor.UI.Utilities.Command;
-using Device = LorraVex.Devices.Device;
 
 namespace NordeTor.UI.ViewModels.Dashboard
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
 	/// <summary>
 	/// Lets the user pick sensor channels from nearby loggers for one dashboard widget. The
 	/// selection lives in the widget's own ChartDataSource, so WidgetViewModel must be set before

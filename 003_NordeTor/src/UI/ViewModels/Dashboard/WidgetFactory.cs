@@ -3,7 +3,6 @@ using NordeTor.UI.Constants;
 using NordeTor.UI.Models.Chart;
 using NordeTor.UI.Services.DatabaseService;
 using NordeTor.UI.Utilities;
-using NordeTor.UI.ViewModels.SensorSelector;
 
 namespace NordeTor.UI.ViewModels.Dashboard
 {

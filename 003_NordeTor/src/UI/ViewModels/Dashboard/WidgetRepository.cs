@@ -5,12 +5,9 @@ using NordeTor.BL.Messages;
 using NordeTor.UI.Constants;
 using NordeTor.UI.Enums;
 using NordeTor.UI.Models.Chart;
-using NordeTor.UI.Services.AppService;
 using NordeTor.UI.Services.DatabaseService;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
-using NordeTor.UI.ViewModels.SensorSelector;
-using NordeTor.UI.Views.Dialogs;
 using System.Linq;
 
 

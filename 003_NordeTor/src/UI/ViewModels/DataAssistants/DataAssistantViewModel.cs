@@ -1,24 +1,20 @@
 using NordeTor.BL.Helpers;
-using NordeTor.ExportAPI;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services;
 using NordeTor.UI.Utilities;
 using LorraVex;
-using LorraVex.Core.IO;
 using LorraVex.Devices;
-using LorraVex.Device;
 using LorraVex.HOBO;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
 using PubSub;
-using Command = NordeTor.UI.Utilities.Command;
-using LorraVex.Abstractions.Alarms;
-using LorraVex.Notifications.Alarms.Messages;
 
 
 namespace NordeTor.UI.ViewModels.DataAssistants
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
     public class DataAssistantViewModel : BaseViewModel
     {
         /// <summary>

@@ -8,14 +8,10 @@ using System.Windows.Input;
 using LightInject;
 
 using NordeTor.BL.Helpers;
-using NordeTor.DAL.Services;
-using NordeTor.DAL.Services.Models;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services;
 using NordeTor.UI.Utilities;
-using NordeTor.UI.Utilities.Assistants.Percent_Saturation;
-using NordeTor.UI.ViewModels.Notes;
 
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
@@ -23,7 +19,6 @@ using LorraVex.HOBO;
 using LorraVex.Sensors;
 using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
-using LorraVex.Utilities.Units;
 
 using Syncfusion.Maui.DataSource;
 

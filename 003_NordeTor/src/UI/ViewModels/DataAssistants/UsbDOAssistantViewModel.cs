@@ -15,7 +15,6 @@ using NordeTor.UI.Utilities;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
 using LorraVex.HOBO;
-using LorraVex.Mathematics.Statistic;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
 using static LorraVex.Utilities.Units;

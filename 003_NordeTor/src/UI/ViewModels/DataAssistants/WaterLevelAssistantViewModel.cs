@@ -6,7 +6,6 @@ using NordeTor.BL.Helpers;
 using NordeTor.UI.Models;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Resources;
-using NordeTor.UI.Services.Interface;
 using NordeTor.UI.Utilities;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;

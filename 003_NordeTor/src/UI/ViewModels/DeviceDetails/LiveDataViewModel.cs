@@ -13,9 +13,10 @@ using LorraVex.Devices.Properties;
 using LorraVex.HOBO;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
-using Command = NordeTor.UI.Utilities.Command;
 namespace NordeTor.UI.ViewModels.DeviceDetails
 {       
+    using Command = NordeTor.UI.Utilities.Command;
+
     /// <summary>
     /// Feeds the connected logger's live sensor readings into a chart and keeps it recentred as
     /// data arrives.

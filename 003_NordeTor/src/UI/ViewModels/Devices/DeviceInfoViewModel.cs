@@ -6,7 +6,7 @@ using Microsoft.Maui.Graphics;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.Models.Database;
+using NordeTor.UI.Models.Database;
 using NordeTor.UI.Converters.DeviceStatusConverters;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
@@ -34,9 +34,7 @@ using LorraVex.Devices.Properties;
 using LorraVex.Devices.States;
 using LorraVex.Platform;
 using LorraVex.Sensors;
-using LorraVex.Sensors.Readings;
 using LorraVex.Utilities;
-using DeviceType = LorraVex.Devices.Properties.DeviceType;
 
 namespace NordeTor.UI.ViewModels.Devices
 {

@@ -3,7 +3,6 @@ using NordeTor.UI.Resources;
 using NordeTor.UI.Services;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.Views.Devices;
-using NordeTor.UI.Views.Popups;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;

@@ -4,17 +4,11 @@ using System.ComponentModel;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
 using LightInject;
-using NordeTor.UI.Models.Channels;
 using NordeTor.UI.Models.BulkConfiguration;
-using NordeTor.UI.Models.Devices;
 using NordeTor.UI.Services;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.BulkConfiguration;
 using NordeTor.UI.Views.Devices;
-using NordeTor.UI.Views.Sensors;
-using LorraVex.Device;
-using LorraVex.Sensor;
-using LorraVex.Sensor.TestAndCalibrationMode;
 using PubSub;
 using static NordeTor.UI.ViewModels.Sensors.SensorSetupViewModel;
 

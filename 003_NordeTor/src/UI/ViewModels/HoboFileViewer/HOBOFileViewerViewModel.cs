@@ -13,9 +13,9 @@ using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Models;
-using NordeTor.NordeTor.Converters;
-using NordeTor.NordeTor.Popups.DataAssistants;
-using NordeTor.NordeTor.ViewModels.DataAssistants;
+using NordeTor.UI.Converters;
+using NordeTor.UI.Popups.DataAssistants;
+using NordeTor.UI.ViewModels.DataAssistants;
 using NordeTor.UI.EventArguments;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models;
@@ -43,7 +43,6 @@ using LorraVex.HOBO;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
-using Command = NordeTor.UI.Utilities.Command;
 using Event = NordeTor.UI.Models.Chart.Event;
 using TimeSpan = System.TimeSpan;
 using static NordeTor.UI.Resources.AppResources;
@@ -52,6 +51,8 @@ using static NordeTor.UI.Resources.AppResources;
 
 namespace NordeTor.UI.ViewModels.HoboFileViewer
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
     public class HOBOFileViewerViewModel : BaseFileExportViewModel
     {
         public bool IsModalPageOpened;

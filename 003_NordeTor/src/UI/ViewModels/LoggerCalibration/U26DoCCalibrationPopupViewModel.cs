@@ -7,7 +7,6 @@ using LorraVex;
 using LorraVex.Common.Devices.Properties;
 using LorraVex.Devices;
 using LorraVex.Devices.Calibration.DO;
-using LorraVex.OS;
 using LorraVex.Utilities;
 using LightInject;
 using ToMaui = Microsoft.Maui.TextAlignment;

@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.Input;
 using LightInject;
 using NordeTor.BL.Helpers;
-using NordeTor.BL.Services.Implementations;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models;
 using NordeTor.UI.Popups;
@@ -17,6 +16,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using System.Windows.Input;
 
 namespace NordeTor.UI.ViewModels.MBUSCalibration;

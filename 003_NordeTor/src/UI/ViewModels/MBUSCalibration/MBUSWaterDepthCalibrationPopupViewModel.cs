@@ -14,7 +14,6 @@ using LorraVex;
 using LorraVex.Devices.Calibration;
 using LorraVex.Devices.Calibration.WaterDepth;
 using LorraVex.Devices.Properties;
-using LorraVex.Exceptions;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
 using static NordeTor.UI.Utilities.Preferences;

@@ -4,6 +4,7 @@ using NordeTor.UI.Constants;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services;
+using NordeTor.UI.Utilities;
 using LorraVex;
 using LorraVex.Commands;
 using LorraVex.Common;
@@ -11,8 +12,6 @@ using LorraVex.Constants;
 using LorraVex.Devices.Properties;
 using LorraVex.Utilities;
 using System.Windows.Input;
-using Command = Microsoft.Maui.Controls.Command;
-using Device = LorraVex.Devices.Device;
 
 namespace NordeTor.UI.ViewModels.MX2300Calibration
 {

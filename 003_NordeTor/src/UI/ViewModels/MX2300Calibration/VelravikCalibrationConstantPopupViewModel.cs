@@ -3,6 +3,7 @@ using NordeTor.BL.Helpers;
 using NordeTor.UI.Constants;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
+using NordeTor.UI.Utilities;
 using LorraVex;
 using LorraVex.Commands;
 using LorraVex.Common;
@@ -12,8 +13,6 @@ using LorraVex.Devices.Connection;
 using LorraVex.Devices.Properties;
 using LorraVex.Utilities;
 using System.Windows.Input;
-using Command = Microsoft.Maui.Controls.Command;
-using Device = LorraVex.Devices.Device;
 
 namespace NordeTor.UI.ViewModels.MX2300Calibration
 {

@@ -9,7 +9,7 @@ using CommunityToolkit.Mvvm.Messaging;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.Services.UIService;
+using NordeTor.UI.Services.UIService;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Resources;

@@ -17,7 +17,6 @@ using LorraVex.Common;
 using LorraVex.Common.HOBO;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
-using LorraVex.Exceptions;
 using LorraVex.HOBO;
 using LorraVex.Logs;
 using LorraVex.Utilities;
@@ -27,10 +26,8 @@ using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Layouts;
 using Microsoft.Maui.Graphics;
 using Colors = Microsoft.Maui.Graphics.Colors;using System.ComponentModel;
-using NordeTor.NordeTor.Converters;
+using NordeTor.UI.Converters;
 using Syncfusion.Maui.Gauges;
-using Device = LorraVex.Devices.Device;
-using IDeviceInfo = NordeTor.BL.Interfaces.IDeviceInfo;
 
 namespace NordeTor.UI.ViewModels.USBDeviceViewModels;
 

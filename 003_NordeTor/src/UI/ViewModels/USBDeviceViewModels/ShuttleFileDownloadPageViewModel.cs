@@ -8,7 +8,6 @@ using NordeTor.BL.Interfaces;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
-using NordeTor.UI.Utilities.DialogService;
 using LorraVex;
 using LorraVex.Commands;
 using LorraVex.Commands.USBCommands;

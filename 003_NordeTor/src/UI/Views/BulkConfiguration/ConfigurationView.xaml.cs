@@ -1,22 +1,17 @@
 using NordeTor.BL.Helpers;
-using NordeTor.BL.Helpers.ParsimonyHelpers;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Pages.DeviceDetails;
 using NordeTor.UI.ViewCells.Config;
 using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.DeviceDetails;
-using NordeTor.UI.ViewModels.PSCAssistant;
-using NordeTor.UI.Views.PscAssistant;
 using NordeTor.UI.Utilities.DynamicUI;
 using System.ComponentModel;
 using CommunityToolkit.Mvvm.Messaging.Messages;
-using NordeTor.UI.Popups.Config;
 using LorraVex.Devices.Properties;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.Controls.Components;
 
 using ContainerStackLayout = Microsoft.Maui.Controls.StackLayout;
-using NordeTor.UI.Views.PscAssistant.DeploymentInformation;
 
 namespace NordeTor.UI.Views.BulkConfiguration {
     public partial class ConfigurationView : ContentView {

@@ -1,12 +1,6 @@
 using Microsoft.Maui.Controls.Xaml;
-using NordeTor.Core.Models;
-using NordeTor.Core.Services.Devices;
-using NordeTor.Core.Services.Devices.Debugging.Loggers;
-using NordeTor.Core.Services.Devices.Sensors;
-using NordeTor.Shared;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.MarkupExtensions;
-using NordeTor.ViewModels.Dashboard;
 using Syncfusion.Maui.Inputs;
 using Syncfusion.Maui.ListView;
 

@@ -8,7 +8,6 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
     /// <summary>
     /// UI component dedicated for device configuration MBUSMultiRateLoggingConfigView
     /// </summary>
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MBUSMultiRateLoggingConfigView : ContentView
     {
         public static readonly BindableProperty SelectedConfigurationProperty =
@@ -38,15 +37,6 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
         public MBUSMultiRateLoggingConfigView()
         {
             InitializeComponent();
-        }
-
-        internal void RepeatSwitch_Toggled(object? sender, ToggledEventArgs e)
-        {
-            // Clearing the source first makes the layout drop and rebuild every row from the item
-            // template; assigning the same collection again on its own would leave the existing
-            // rows unchanged after the repeat switch flips.
-            BindableLayout.SetItemsSource(listV, null);
-            BindableLayout.SetItemsSource(listV, TimeIntervals);
         }
 
         /// <summary>
@@ -95,16 +85,16 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
             repeatLabel.Margin = new Thickness(0);
             repeatLayout.Children.Add(repeatLabel);
 
-            var repeatSwitch = new DranoNex
+            var repeatSwitch = new OnsetSwitch
             {
                 AutomationId = "repeatAllowedSwitch",
                 HorizontalOptions = LayoutOptions.End
             };
             repeatSwitch.SetBinding(IsEnabledProperty, "IsRepeatOptionEnable");
-            repeatSwitch.SetBinding(DranoNex.IsToggledProperty, "IsRepeatAllowed");
+            repeatSwitch.SetBinding(OnsetSwitch.IsToggledProperty, "IsRepeatAllowed");
             repeatSwitch.Toggled += RepeatSwitch_Toggled;
-            repeatSwitch.SetValue(DranoNex.OnTextProperty, Translate("ButtonNameYes"));
-            repeatSwitch.SetValue(DranoNex.OffTextProperty, Translate("ButtonNameNo"));
+            repeatSwitch.SetValue(OnsetSwitch.OnTextProperty, Translate("ButtonNameYes"));
+            repeatSwitch.SetValue(OnsetSwitch.OffTextProperty, Translate("ButtonNameNo"));
             repeatLayout.Children.Add(repeatSwitch);
             rootLayout.Children.Add(repeatLayout);
 

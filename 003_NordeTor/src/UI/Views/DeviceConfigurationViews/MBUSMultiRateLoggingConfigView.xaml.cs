@@ -32,7 +32,7 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
             if (_bindContext == null)
                 return;
 
-            var logIndifinatelyToogle = (TelnotroSwitch)sender;
+            var logIndifinatelyToogle = (OnsetSwitch)sender;
             var commandParameter = (MultiRateIntervalData)logIndifinatelyToogle.CommandParameter;
             var intervalIndex = commandParameter?.Index ?? 0;
 

@@ -16,6 +16,11 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
         private sealed partial class ep
         {
             /// <summary>
+            /// The view the card belongs to; its handlers and resources are used by every card.
+            /// </summary>
+            internal MBUSMultiRateLoggingConfigView root;
+
+            /// <summary>
             /// Builds one interval card. Each call creates a new tree with its own name scope, so
             /// every interval in the list gets separate controls and handlers.
             /// </summary>

@@ -125,7 +125,7 @@ public partial class MultipleIntervalsConfigView : ContentView
 
   void OnStepperControlStepperValueChanged(object sender, Controls.Components.StepperControlEventArgs e)
   {
-    var stepper = (Controls.Components.TelnotroStepper)sender;
+    var stepper = (Controls.Components.OnsetStepper)sender;
     var items = BindableLayout.GetItemsSource(loggingIntervalLayout);
     if (items != null)
     {

@@ -1,7 +1,5 @@
-using NordeTor.Data.Models;
 using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.ConfigViewModels;
-using NordeTor.UI.Views.PopupContentViews;
 
 namespace NordeTor.UI.Views.DeviceConfigurationViews;
 

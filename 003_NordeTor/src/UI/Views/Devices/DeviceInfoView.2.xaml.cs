@@ -1,17 +1,11 @@
 using System.Windows.Input;
 using CommunityToolkit.Maui.Behaviors;
 using Microsoft.Extensions.Logging;
-using NordeTor.Core.ViewModels;
-using NordeTor.Services.Logging;
 using NordeTor.UI.Constants;
 using NordeTor.UI.Controls.Components;
-using NordeTor.UI.Messages.Devices;
 using NordeTor.UI.ViewModels.Devices;
-using LorraVex.Configurations;
 using LorraVex.Devices;
 using LorraVex.Devices.States;
-using LorraVex.States.Write;
-using LorraVex.States.WriteResponse;
 using WeakReferenceMessenger = CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger;
 
 namespace NordeTor.UI.Views.Devices;

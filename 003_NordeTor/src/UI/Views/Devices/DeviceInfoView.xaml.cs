@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Input;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
-using NordeTor.UI.Constants.Enums;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.ViewModels.Devices;
 

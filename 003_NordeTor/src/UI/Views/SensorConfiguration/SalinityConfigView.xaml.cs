@@ -1,6 +1,5 @@
 using CommunityToolkit.Maui.Views;
 using LightInject;
-using NordeTor.UI.UiEventArgs;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.Utilities.DynamicUI;
 using NordeTor.UI.ViewModels.ConfigViewModels;

@@ -4,19 +4,17 @@ using System.Text.RegularExpressions;
 using System.Windows.Input;
 using CommunityToolkit.Maui.Behaviors;
 using CommunityToolkit.Maui.Core.Extensions;
-using NordeTor.NordeTor.Controls.Components;
+using NordeTor.UI.Controls.Components;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Utilities;
-using NordeTor.NordeTor.Converters;
-using NordeTor.NordeTor.Messages;
-using NordeTor.NordeTor.Models;
-using NordeTor.NordeTor.Popups.DataAssistants;
+using NordeTor.UI.Converters;
+using NordeTor.UI.Models;
+using NordeTor.UI.Popups.DataAssistants;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Resources;
 using NordeTor.UI.ViewModels;
-using NordeTor.UI.ViewModels.Config;
 using LorraVex;
 using LorraVex.Abstractions.Sensors;
 using LorraVex.Common;
@@ -28,7 +26,7 @@ using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
 
-namespace NordeTor.NordeTor.ViewModels.ConfigViewModels.SensorConfiguration
+namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
 {
     /// <summary>
     /// Edits one UX90 channel's logging mode, sensor type, lockout, labels and LCD view. Changes

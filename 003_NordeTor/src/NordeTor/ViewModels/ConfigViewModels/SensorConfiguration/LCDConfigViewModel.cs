@@ -1,6 +1,6 @@
 using NordeTor.BL.Helpers;
-using NordeTor.NordeTor.Controls.Components;
-using NordeTor.NordeTor.Models;
+using NordeTor.UI.Controls.Components;
+using NordeTor.UI.Models;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
 using NordeTor.UI.ViewModels;
@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 
-namespace NordeTor.NordeTor.ViewModels.ConfigViewModels.SensorConfiguration
+namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
 {
     /// <summary>
     /// View model for the display setting: one switch that turns the logger's display on or off,

@@ -18,7 +18,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 
-namespace NordeTor.NordeTor.ViewModels.ConfigViewModels.SensorConfiguration
+namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
 {
     /// <summary>
     /// View model for one sensor channel: logging on or off, channel name, and which statistics

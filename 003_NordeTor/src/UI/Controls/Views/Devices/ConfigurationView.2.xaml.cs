@@ -101,13 +101,6 @@ public partial class ConfigurationView : ContentView
     private Label startLabel;
     private StackLayout ActualContent;
 
-    public ConfigurationView()
-    {
-        // The whole visual tree, styles and bindings are built in code by the method below, not
-        // loaded from markup.
-        InitializeComponent();
-    }
-
     public ICommand ExitCommand
     {
         get => (ICommand)GetValue(ExitCommandProperty);
@@ -496,13 +489,6 @@ public partial class ConfigurationView : ContentView
     {
         // Passes a null parameter, and does nothing when no StartCommand is bound.
         StartCommand?.Execute(null);
-    }
-
-    private void ListView_ItemTapped(object? sender, ItemTappedEventArgs e)
-    {
-        // Setting SelectedItem triggers OnSelectedItemChanged, which passes the tapped item to
-        // SelectItemCommand.
-        SelectedItem = e.Item;
     }
 
     private static void ExitButtonIconChanged(BindableObject bindable, object oldValue, object newValue)

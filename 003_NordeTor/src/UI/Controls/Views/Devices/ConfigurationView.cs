@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using CommunityToolkit.Maui.Behaviors;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.PlatformConfiguration;
 using Microsoft.Maui.Graphics.Text;
@@ -10,11 +9,6 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Layouts;
 using NordeTor.BL.Helpers;
-using NordeTor.BL.Providers;
-using NordeTor.BL.ViewModels;
-using NordeTor.UI.Abstractions.Utilities;
-using NordeTor.UI.Controls.Behaviors;
-using NordeTor.UI.Controls.Interfaces;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.Utilities.DynamicUI;
 using NordeTor.UI.ViewModels;
@@ -22,17 +16,12 @@ using NordeTor.UI.ViewModels.DeviceDetails;
 using LorraVex;
 using LorraVex.Abstractions.Utilities;
 using LorraVex.Devices;
-using LorraVex.Devices.DeviceSpec;
 using LorraVex.Devices.Properties;
 
 using LorraVex.Sensors;
-using NordeTor.Translations;
 using static LorraVex.Devices.Properties.GatewayNetworkType;
-using NordeTor.UI.Controls.Views.CustomViews;
 using Microsoft.Maui.Controls.Shapes;
-using NordeTor.UI.Utilities.Controls;
 using Task = System.Threading.Tasks.Task;
-using NordeTor.UI.Abstractions.CustomViews;
 
 namespace NordeTor.UI.Controls.Views.Devices;
 
@@ -229,22 +218,4 @@ public partial class ConfigurationView : ContentView
 	};
 
 	#endregion
-	void StartButton_OnTapped(object sender, TappedEventArgs e)
-	{
-		// Only Mac Catalyst acts on the start tap by leaving the screen. On other platforms this
-		// handler does nothing.
-		if (DeviceInfo.Current.Platform == DevicePlatform.MacCatalyst)
-		{
-			try
-			{
-				ConfigurationViewModel.ExitCommand.Execute(null);
-			}
-			catch (Exception ex)
-			{
-				// Failures are logged and not rethrown, so a tap never propagates an exception out
-				// of the handler.
-				ApplicationLogger._LogError(ConfigurationViewModel, "ON BUTTON CLICK", ex.StackTrace, ex.Message);
-			}
-		}
-	}
 }

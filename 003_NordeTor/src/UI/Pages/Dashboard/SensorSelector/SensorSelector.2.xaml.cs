@@ -5,8 +5,6 @@ namespace NordeTor.UI.Pages.Dashboard.SensorSelector
 {
     public partial class SensorSelectorView : ContentView
     {
-        public ICommand? NextCommand { get; set; }
-
         /// <summary>
         /// Lets the surrounding page bind its next-step command; defaults to null and binds
         /// two-way.

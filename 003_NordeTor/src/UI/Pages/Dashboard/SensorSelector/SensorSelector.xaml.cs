@@ -18,6 +18,10 @@ public partial class SensorSelectorView
 {
     private const string WarningIconGlyph = "\uE02F";
 
+    private SensorSelectorView RootSensorSelector;
+    private StackLayout BottomButtonsContainer;
+    private OnsetPulseLoader pulseLoader;
+
     /// <summary>
     /// Each path is bound by AddHidingTriggers; a path that matches no view-model property never
     /// turns true, so that trigger never hides anything.
@@ -220,17 +224,17 @@ public partial class SensorSelectorView
         contentGrid.Children.Add(messagesGrid);
 
         // Scanning animation
-        pulseLoader = new TelnotroPulseLoader
+        pulseLoader = new OnsetPulseLoader
         {
             HorizontalOptions = LayoutOptions.CenterAndExpand,
             VerticalOptions = LayoutOptions.CenterAndExpand
         };
         Grid.SetRow(pulseLoader, 1);
-        pulseLoader.SetValue(TelnotroPulseLoader.LoadingCircleHeightRequestProperty, 300d);
-        pulseLoader.SetValue(TelnotroPulseLoader.LoadingCircleWidthRequestProperty, 300d);
-        pulseLoader.SetBinding(TelnotroPulseLoader.IsAnimatingProperty, new Binding("IsScanning"));
+        pulseLoader.SetValue(OnsetPulseLoader.LoadingCircleHeightRequestProperty, 300d);
+        pulseLoader.SetValue(OnsetPulseLoader.LoadingCircleWidthRequestProperty, 300d);
+        pulseLoader.SetBinding(OnsetPulseLoader.IsAnimatingProperty, new Binding("IsScanning"));
         pulseLoader.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsScanning"));
-        pulseLoader.SetValue(TelnotroPulseLoader.LoadingMessageProperty, Translate("MessageScanningForTelnotroLogger"));
+        pulseLoader.SetValue(OnsetPulseLoader.LoadingMessageProperty, Translate("MessageScanningForOnsetLogger"));
         AddHidingTriggers(pulseLoader);
         contentGrid.Children.Add(pulseLoader);
 

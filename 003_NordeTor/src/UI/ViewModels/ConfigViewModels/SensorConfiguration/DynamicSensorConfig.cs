@@ -8,7 +8,6 @@ using NordeTor.UI.Resources;
 using NordeTor.UI.Services;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
-using NordeTor.UI.ViewModels.Popups;
 using LorraVex;
 using LorraVex.Common;
 using LorraVex.Devices.Configuration;
@@ -19,11 +18,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
 using System.Windows.Input;
-using Command = NordeTor.UI.Utilities.Command;
-using Preferences = NordeTor.UI.Utilities.Preferences;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
     public class DynamicSensorConfig : ObservableObject, ISensorConfiguration
     {
         public event EventHandler HandleUpdateUI;

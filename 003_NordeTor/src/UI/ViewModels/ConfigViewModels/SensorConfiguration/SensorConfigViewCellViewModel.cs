@@ -2,7 +2,7 @@ using CommunityToolkit.Maui.Core.Extensions;
 using LightInject;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.NordeTor.Converters;
+using NordeTor.UI.Converters;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.AnalyticsService;

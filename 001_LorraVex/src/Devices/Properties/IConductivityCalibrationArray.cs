@@ -1,0 +1,8 @@
+namespace LorraVex.Devices.Properties;
+
+/// <summary>
+/// Represents the conductivity calibrations of a device.
+/// </summary>
+public interface IConductivityCalibrationArray : IList<IConductivityCalibration>
+{
+}

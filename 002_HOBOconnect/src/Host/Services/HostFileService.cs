@@ -1,0 +1,137 @@
+using NordeTor.BL.Helpers;
+using NordeTor.BL.Interfaces;
+using NordeTor.BL.Models;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace HOBOconnect.Host.Services
+{
+    /// <summary>
+    /// File service of this host: plain files under the platform service's root folder. There is
+    /// no window to show a picker in, so picking a file returns null as a cancelled pick does, and
+    /// the "pick save" methods write straight into the root folder as they do on Windows.
+    /// </summary>
+    public class HostFileService : NordeTor.UI.Services.FileService.BaseFileService, IFileService
+    {
+        public string GetRootFolderPath()
+        {
+            return _platformService.GetRootTelnotroDirectory();
+        }
+
+        /// <summary>
+        /// No picker can be shown on this host; null is what a cancelled pick returns.
+        /// </summary>
+        public Task<FileData> PickFile()
+        {
+            ApplicationLogger._LogInfo(this, "No file picker on this host", "PickFile");
+            return Task.FromResult<FileData>(null);
+        }
+
+        /// <summary>
+        /// Writes the bytes to root/folder. A taken name gets a new one such as "log (2).hobo", so
+        /// callers must use the returned FileName and FilePath.
+        /// </summary>
+        public async Task<FileData> PickSaveFile(byte[] data, string suggestedName, string folder)
+        {
+            try
+            {
+                var filePath = GetUniqueFilePath(folder, suggestedName);
+                await File.WriteAllBytesAsync(filePath, data);
+
+                return new FileData { CreationTimeUTC = File.GetCreationTimeUtc(filePath), DataArray = data, FileName = Path.GetFileName(filePath), FilePath = filePath };
+            }
+            catch (Exception exp)
+            {
+                ApplicationLogger._LogError(exp.ToString(), "", "PickSaveFile");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Writes the lines as one UTF-8 file with a byte order mark and returns an empty string.
+        /// </summary>
+        public async Task<string> PickSaveTextFile(List<string> data, string suggestedName, string folder)
+        {
+            try
+            {
+                var txtData = string.Join(Environment.NewLine, data);
+                var bytes = System.Text.Encoding.UTF8.GetBytes(txtData);
+                var byteArray = System.Text.Encoding.UTF8.GetPreamble().Concat(bytes).ToArray();
+                await File.WriteAllBytesAsync(GetUniqueFilePath(folder, suggestedName), byteArray);
+                return "";
+            }
+            catch (Exception exp)
+            {
+                ApplicationLogger._LogError(exp.ToString(), "", "PickSaveTextFile");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Unlike the list overload, this one writes no byte order mark and returns the folder
+        /// path, not the file path.
+        /// </summary>
+        public async Task<string> PickSaveTextFile(string data, string name, string folder)
+        {
+            try
+            {
+                var filePath = GetUniqueFilePath(folder, name);
+                await File.WriteAllBytesAsync(filePath, System.Text.Encoding.UTF8.GetBytes(data));
+
+                return Path.GetDirectoryName(filePath);
+            }
+            catch (Exception exp)
+            {
+                ApplicationLogger._LogError(exp.ToString(), "", "PickSaveTextFile");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Writes the bytes to fileName under the root folder, replacing any file of that name.
+        /// </summary>
+        public void SaveFile(string fileName, byte[] byteArray)
+        {
+            File.WriteAllBytes(Path.Combine(GetRootFolderPath(), fileName), byteArray);
+        }
+
+        /// <summary>
+        /// Deletes only files directly in path and leaves subfolders alone. It stops at the first
+        /// failure, which is logged, not thrown.
+        /// </summary>
+        public void DeleteAllFilesFromDirectory(string path)
+        {
+            try
+            {
+                var directory = new DirectoryInfo(path);
+                foreach (var file in directory.GetFiles())
+                {
+                    file.Delete();
+                }
+            }
+            catch (Exception exp)
+            {
+                ApplicationLogger._LogError(this, exp.ToString(), "", "DeleteAllFilesFromDirectory");
+            }
+        }
+
+        /// <summary>
+        /// root/folder/name, created as needed; a taken name becomes "name (2).ext", "name (3).ext"…
+        /// </summary>
+        private string GetUniqueFilePath(string folder, string name)
+        {
+            var folderPath = Directory.CreateDirectory(Path.Combine(GetRootFolderPath(), folder ?? string.Empty)).FullName;
+            var filePath = Path.Combine(folderPath, name);
+
+            for (var number = 2; File.Exists(filePath); number++)
+            {
+                filePath = Path.Combine(folderPath, $"{Path.GetFileNameWithoutExtension(name)} ({number}){Path.GetExtension(name)}");
+            }
+
+            return filePath;
+        }
+    }
+}

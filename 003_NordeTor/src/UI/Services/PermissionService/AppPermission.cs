@@ -1,0 +1,13 @@
+namespace NordeTor.UI.Services.PermissionService;
+
+/// <summary>
+/// Permissions the app asks the OS for.
+/// </summary>
+public enum AppPermission
+{
+    Location,
+    LocationWhenInUse,
+    LocationAlways,
+    Storage,
+    Bluetooth
+}

@@ -1,0 +1,98 @@
+// Stands in for the Windows platform under a MAUI app on a machine without the MAUI workload or a
+// renderer: it sets up the UI thread and installs the Essentials implementations in one place.
+using System.Reflection;
+using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Devices;
+using Microsoft.Maui.Dispatching;
+using Microsoft.Maui.Networking;
+using Microsoft.Maui.Storage;
+
+namespace MauiHost
+{
+    /// <summary>
+    /// Installs this host once per process: the UI-thread dispatcher and the Essentials
+    /// implementations. Essentials offers only internal install points, so they are set here by
+    /// reflection and nowhere else.
+    /// </summary>
+    public static class HostPlatform
+    {
+        /// <summary>
+        /// Points the data folder elsewhere (tests, a second profile).
+        /// </summary>
+        public const string DataFolderVariable = "MAUIHOST_DATA_FOLDER";
+
+        static readonly object _lock = new();
+
+        /// <summary>
+        /// The UI thread; null until <see cref="Install"/>.
+        /// </summary>
+        public static HostDispatcher Dispatcher { get; private set; }
+
+        /// <summary>
+        /// The folder that holds preferences, secure storage, app data and cache.
+        /// </summary>
+        public static string DataFolder { get; private set; }
+
+        /// <summary>
+        /// Sets up the host; later calls do nothing. The data folder is the one the environment
+        /// variable names, else the entry assembly's name under the local application data folder.
+        /// </summary>
+        public static void Install()
+        {
+            lock (_lock)
+            {
+                if (Dispatcher is not null)
+                {
+                    return;
+                }
+
+                var appName = (Assembly.GetEntryAssembly() ?? typeof(HostPlatform).Assembly).GetName().Name;
+                var dataFolder = Environment.GetEnvironmentVariable(DataFolderVariable);
+
+                if (string.IsNullOrEmpty(dataFolder))
+                {
+                    dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), appName);
+                }
+
+                DataFolder = Directory.CreateDirectory(dataFolder).FullName;
+
+                var dispatcher = new HostDispatcher("UI");
+                DispatcherProvider.SetCurrent(new HostDispatcherProvider(dispatcher));
+
+                var preferences = new HostPreferences(DataFolder);
+                var appInfo = new HostAppInfo();
+
+                SetInternal(typeof(DeviceInfo), "SetCurrent", new HostDeviceInfo());
+                SetInternal(typeof(AppInfo), "SetCurrent", appInfo);
+                SetInternal(typeof(Preferences), "SetDefault", preferences);
+                SetInternal(typeof(SecureStorage), "SetDefault", new HostSecureStorage(DataFolder));
+                SetInternal(typeof(FileSystem), "SetCurrent", new HostFileSystem(DataFolder));
+                SetInternal(typeof(VersionTracking), "SetDefault", new HostVersionTracking(preferences, appInfo));
+                SetInternal(typeof(Connectivity), "SetCurrent", new HostConnectivity());
+                SetInternal(typeof(DeviceDisplay), "SetCurrent", new HostDeviceDisplay());
+                SetInternal(typeof(Battery), "SetDefault", new HostBattery());
+
+                typeof(MainThread)
+                    .GetMethod("SetCustomImplementation", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                    .Invoke(null, new object[]
+                    {
+                        new Func<bool>(() => !dispatcher.IsDispatchRequired),
+                        new Action<Action>(action => dispatcher.Dispatch(action))
+                    });
+
+                Dispatcher = dispatcher;
+            }
+        }
+
+        /// <summary>
+        /// Calls an Essentials class's internal static install method with the implementation.
+        /// </summary>
+        static void SetInternal(Type essentials, string method, object implementation)
+        {
+            var setter = essentials.GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                ?? throw new MissingMethodException(essentials.FullName, method);
+
+            setter.Invoke(null, new[] { implementation });
+        }
+    }
+}
