@@ -92,7 +92,7 @@ namespace CommunityToolkit.Maui.Storage
     /// </summary>
     public static class FolderPicker
     {
-        public static IFolderPicker Default { get; set; } = new NoDialogFolderPicker();
+        public static IFolderPicker Default { get; } = new NoDialogFolderPicker();
 
         /// <summary>
         /// This host shows no dialogs, so no folder can be picked: the result tells so.

@@ -55,7 +55,7 @@ namespace OxyPlot.Maui.Skia
         }
 
         /// <summary>The tracker shown now, if any.</summary>
-        public TrackerHitResult CurrentTracker { get; private set; }
+        private TrackerHitResult _currentTracker;
 
         public PlotModel ActualModel => Model;
 
@@ -69,7 +69,7 @@ namespace OxyPlot.Maui.Skia
 
         public void HideTracker()
         {
-            CurrentTracker = null;
+            _currentTracker = null;
         }
 
         public void HideZoomRectangle()
@@ -98,7 +98,7 @@ namespace OxyPlot.Maui.Skia
 
         public void ShowTracker(TrackerHitResult trackerHitResult)
         {
-            CurrentTracker = trackerHitResult;
+            _currentTracker = trackerHitResult;
         }
 
         public void ShowZoomRectangle(OxyRect rectangle)

@@ -38,7 +38,15 @@ namespace PubSub
                 }
                 else
                 {
-                    handler.Action.DynamicInvoke(data);
+                    try
+                    {
+                        handler.Action.DynamicInvoke(data);
+                    }
+                    catch (System.Reflection.TargetInvocationException ex) when (ex.InnerException != null)
+                    {
+                        // A handler's own exception reaches the publisher as it was thrown.
+                        System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+                    }
                 }
             }
         }

@@ -85,7 +85,7 @@ namespace SQLiteNetExtensions.Extensions
                     if (ownKey != null)
                     {
                         var targetKey = ownKey.GetValue(element);
-                        return IsEmptyKey(targetKey) ? null : connection.Find(targetKey, targetMapping);
+                        return targetKey == null ? null : connection.Find(targetKey, targetMapping);
                     }
                     var inverseKey = ForeignKeyColumn(targetMapping, targetType, originType);
                     return connection.Query(targetMapping, $"select * from \"{targetMapping.TableName}\" where \"{inverseKey.Name}\" = ? limit 1", key).FirstOrDefault();
@@ -290,11 +290,6 @@ namespace SQLiteNetExtensions.Extensions
         private static object DefaultOf(Type type)
         {
             return type.IsValueType && Nullable.GetUnderlyingType(type) == null ? Activator.CreateInstance(type) : null;
-        }
-
-        private static bool IsEmptyKey(object key)
-        {
-            return key == null || Equals(key, DefaultOf(key.GetType()));
         }
 
         private static Type ListItemType(Type listType)

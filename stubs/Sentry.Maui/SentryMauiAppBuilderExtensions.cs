@@ -37,13 +37,13 @@ namespace Sentry.Maui
     /// <summary>
     /// A transport that sends nothing: it keeps the latest envelopes in memory.
     /// </summary>
-    public class LocalTransport : ITransport
+    internal sealed class LocalTransport : ITransport
     {
         private const int MaxEnvelopes = 100;
         private readonly Queue<Envelope> _envelopes = new Queue<Envelope>();
 
         /// <summary>The envelopes kept, oldest first.</summary>
-        public IReadOnlyList<Envelope> Envelopes
+        internal IReadOnlyList<Envelope> Envelopes
         {
             get
             {

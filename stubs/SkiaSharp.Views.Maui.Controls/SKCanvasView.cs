@@ -79,17 +79,6 @@ namespace SkiaSharp.Views.Maui.Controls
             Touch?.Invoke(this, e);
         }
 
-        /// <summary>
-        /// Hands a touch to the view when touch events are enabled.
-        /// </summary>
-        public void SendTouch(SKTouchEventArgs e)
-        {
-            if (EnableTouchEvents)
-            {
-                OnTouch(e);
-            }
-        }
-
         protected override void OnSizeAllocated(double width, double height)
         {
             base.OnSizeAllocated(width, height);

@@ -11,7 +11,7 @@ namespace Syncfusion.Licensing
         /// <summary>
         /// The key last registered, as given.
         /// </summary>
-        public static string LicenseKey { get; private set; }
+        internal static string LicenseKey { get; private set; }
 
         /// <summary>
         /// Keeps the given license key.

@@ -1,6 +1,6 @@
 // Stand-in for Syncfusion.Maui.Buttons (not served by any registry here), written from its callers:
 // radio buttons with a Value inside a radio group whose SelectedValue is bound and whose
-// CheckedChanged event tells which button was checked.
+// CheckedChanged event tells which button was checked, or grouped by GroupName on a page.
 namespace Syncfusion.Maui.Buttons
 {
     /// <summary>
@@ -11,11 +11,23 @@ namespace Syncfusion.Maui.Buttons
         public static readonly BindableProperty ValueProperty =
             BindableProperty.Create(nameof(Value), typeof(object), typeof(SfRadioButton), null);
 
+        public static readonly BindableProperty GroupNameProperty =
+            BindableProperty.Create(nameof(GroupName), typeof(string), typeof(SfRadioButton), null);
+
         /// <summary>The value the group takes as SelectedValue while this button is checked.</summary>
         public object Value
         {
             get => GetValue(ValueProperty);
             set => SetValue(ValueProperty, value);
+        }
+
+        /// <summary>
+        /// Outside a radio group, the buttons of one page with the same group name form a group.
+        /// </summary>
+        public string GroupName
+        {
+            get => (string)GetValue(GroupNameProperty);
+            set => SetValue(GroupNameProperty, value);
         }
 
         /// <summary>
@@ -28,9 +40,29 @@ namespace Syncfusion.Maui.Buttons
 
         protected override void OnStateChanged(bool? isChecked)
         {
-            if (isChecked == true && Parent is SfRadioGroup group)
+            if (isChecked != true)
+            {
+                return;
+            }
+
+            if (Parent is SfRadioGroup group)
             {
                 group.OnButtonChecked(this);
+            }
+            else if (!string.IsNullOrEmpty(GroupName))
+            {
+                Element root = this;
+                while (root.Parent != null)
+                {
+                    root = root.Parent;
+                }
+                foreach (var other in ((IVisualTreeElement)root).GetVisualTreeDescendants().OfType<SfRadioButton>())
+                {
+                    if (other != this && other.GroupName == GroupName)
+                    {
+                        other.IsChecked = false;
+                    }
+                }
             }
         }
     }

@@ -44,12 +44,17 @@ namespace Syncfusion.Maui.Picker
             BindableProperty.Create(nameof(SelectedTextStyle), typeof(PickerTextStyle), typeof(SfDatePicker), null, propertyChanged: OnPartChanged);
 
         private readonly DatePicker _picker = new DatePicker();
+        private bool _updating;
 
         public SfDatePicker()
         {
             Content = _picker;
             _picker.DateSelected += (sender, e) =>
             {
+                if (_updating)
+                {
+                    return;
+                }
                 SelectedDate = e.NewDate;
                 IsOpen = false;
                 OkButtonClicked?.Invoke(this, EventArgs.Empty);
@@ -150,13 +155,24 @@ namespace Syncfusion.Maui.Picker
             }
         }
 
+        /// <summary>
+        /// Puts the picker's own dates on the inner picker; that is no pick by the user.
+        /// </summary>
         private void UpdatePicker()
         {
-            _picker.MinimumDate = MinimumDate;
-            _picker.MaximumDate = MaximumDate;
-            if (SelectedDate.HasValue)
+            _updating = true;
+            try
             {
-                _picker.Date = SelectedDate.Value;
+                _picker.MinimumDate = MinimumDate;
+                _picker.MaximumDate = MaximumDate;
+                if (SelectedDate.HasValue)
+                {
+                    _picker.Date = SelectedDate.Value;
+                }
+            }
+            finally
+            {
+                _updating = false;
             }
         }
     }

@@ -2183,7 +2183,7 @@ namespace LorraVex.HOBO
             var flagsSet = false;
             foreach (var channel in channels)
             {
-                var bitsize = channel.ChannelSpec.DataBitSize;
+                int bitsize = channel.ChannelSpec.DataBitSize;
                 var logging = channel.IsLoggingEnabled;
 
                 // Only the first logging channel that is not skipped sets the event flag width and

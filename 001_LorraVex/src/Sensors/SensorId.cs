@@ -1,23 +1,25 @@
+using LorraVex.Common;
+
 namespace LorraVex.Sensors
 {
     /// <summary>
-    /// Sensor ids (SID) of the sensors that callers name; each value is the type code in the
-    /// sensor class name, e.g. LightSensor30 is 0x30 = 48.
+    /// Sensor ids (SID) of the sensors that callers name; the values are the kSENSOR_*_SID
+    /// constants of Definitions, e.g. LightSensor30 is 0x30 = 48.
     /// </summary>
     public static class SensorId
     {
-        public const byte SENID_DIFF_PRESSURE_42 = 0x2A;
+        public const byte SENID_DIFF_PRESSURE_42 = Definitions.kSENSOR_DIFF_PRESSURE_SID;
 
         /// <summary>
         /// The pressure channel of a water level logger, whose alarm limits are kept with the
         /// reference water level; the same sensor as SENID_DIFF_PRESSURE_42.
         /// </summary>
-        public const byte ExtPress = SENID_DIFF_PRESSURE_42;
+        public const byte ExtPress = Definitions.kSENSOR_DIFF_PRESSURE_SID;
 
-        public const byte Pa = 0x2B;
-        public const byte WaterLevelDepth = 0x2E;
-        public const byte SENID_LIGHT_48 = 0x30;
-        public const byte SENID_MILLIVOLT_63 = 0x3F;
+        public const byte Pa = Definitions.kSENSOR_ABS_PRESSURE_SID;
+        public const byte WaterLevelDepth = Definitions.kSENSOR_WATER_DEPTH_SID;
+        public const byte SENID_LIGHT_48 = Definitions.kSENSOR_AMBIENT_LIGHT_SID;
+        public const byte SENID_MILLIVOLT_63 = Definitions.kSENSOR_MV_SID;
     }
 
     /// <summary>
@@ -25,7 +27,7 @@ namespace LorraVex.Sensors
     /// </summary>
     public static class SENSOR_SID
     {
-        public const byte CO2Sensor28 = 0x28;
-        public const byte ConductivitySensor51 = 0x51;
+        public const byte CO2Sensor28 = Definitions.kSENSOR_CO2_SID;
+        public const byte ConductivitySensor51 = Definitions.kSENSOR_MX_CONDUCTIVITY_SID;
     }
 }

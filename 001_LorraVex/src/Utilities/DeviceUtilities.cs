@@ -1,7 +1,9 @@
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
 using LorraVex.Logs;
+using LorraVex.Models;
 using LorraVex.Sensors;
+using System.Collections.Generic;
 using System.Linq;
 
 
@@ -81,5 +83,26 @@ namespace LorraVex.Utilities
             return sensorPort;
         }
 
+        /// <summary>
+        /// Adds to the device the channels that its dynamic sensor mapping gives for the measurements
+        /// of the sensor with this serial number (0 for the bundled sensor), and returns the sensor
+        /// connected to the port.
+        /// </summary>
+        public static ISensor BuildDynamicChannelProperties(IDevice device, ISensorPort sensorPort, uint serialNumber, List<MBUSChannelMeasurement> channelMeasurements)
+        {
+            var channelProperties = DeviceDefProperties.Instance.GetDynamicChannelProperties(device.Properties.ModelNumber.Value, serialNumber, channelMeasurements);
+            if (channelProperties == null)
+            {
+                _logger.Debug($"BuildDynamicChannelProperties: no channels for sensor serial number {serialNumber}");
+                return sensorPort?.ConnectedSensor;
+            }
+
+            foreach (var channelProperty in channelProperties)
+            {
+                UtilityMethods.AddToProperties(device, channelProperty);
+            }
+
+            return sensorPort?.ConnectedSensor;
+        }
     }
 }

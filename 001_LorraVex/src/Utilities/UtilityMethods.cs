@@ -12,6 +12,7 @@ using LorraVex.Sensors;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -21,9 +22,10 @@ using static LorraVex.Common.Definitions;
 namespace LorraVex.Utilities
 {
     /// <summary>
-    /// Shared helpers of the SDK: byte codecs (values written to a logger are big-endian, values
-    /// read back go through BitConverter in host order), checksums, model-number families, channel
-    /// helpers and time and format helpers.
+    /// Shared helpers of the SDK: byte codecs (the Convert...ToBytes writers and ConvertToFloat
+    /// are big-endian except ConvertUnsignedIntegerToBytes; the ConvertBytesTo... readers go
+    /// through BitConverter in host order), checksums, model-number families, channel helpers and
+    /// time and format helpers.
     /// </summary>
     public static class UtilityMethods
     {
@@ -46,8 +48,8 @@ namespace LorraVex.Utilities
         public const double DEFAULT_PCTSAT_VALUE = 0.0;
 
         /// <summary>
-        /// Seconds between 1970-01-01 and 2001-01-01, the reference date of the iOS time values
-        /// that the loggers store.
+        /// 2001-01-01 UTC, the reference date from which the iOS time values that the loggers
+        /// store count seconds.
         /// </summary>
         private static readonly DateTime IOSReferenceDate = new DateTime(2001, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
@@ -56,6 +58,12 @@ namespace LorraVex.Utilities
         /// here, apart from every code in Definitions.
         /// </summary>
         private const short WaterproofShuttleModelNumber = 0x0A10;
+
+        /// <summary>
+        /// Model code of a development logger, which loads the DevLogger definition. No file of the
+        /// project names it; it is assigned here, apart from every code in Definitions.
+        /// </summary>
+        private const short DevelopmentModelNumber = 0x0A11;
 
         /// <summary>
         /// Lookup table of the 16-bit frame check sequence (reflected polynomial 0x8408) used by
@@ -143,7 +151,7 @@ namespace LorraVex.Utilities
             { WaterproofShuttleModelNumber, "Waterproof Shuttle" },
         };
 
-        public static bool IsMX2001(short modelNumber) => MX2001Models.Contains(modelNumber);
+        public static bool IsMX2001(this short modelNumber) => MX2001Models.Contains(modelNumber);
 
         public static bool IsMX20Series(this short modelNumber) => MX20SeriesModels.Contains(modelNumber);
 
@@ -187,15 +195,15 @@ namespace LorraVex.Utilities
 
         public static bool IsSerialLogger(short modelNumber) => SerialModels.Contains(modelNumber);
 
-        public static bool IsSoilMoisture(short modelNumber) => modelNumber == MX2307;
+        public static bool IsSoilMoisture(this short modelNumber) => modelNumber == MX2307;
 
-        public static bool IsNewSoilMoistureLogger(short modelNumber) => modelNumber == MX2307A;
+        public static bool IsNewSoilMoistureLogger(this short modelNumber) => modelNumber == MX2307A;
 
         public static bool IsAnySoilMoistureLogger(short modelNumber) => IsSoilMoisture(modelNumber) || IsNewSoilMoistureLogger(modelNumber);
 
         public static bool IsLightAndOccupancyLogger(short modelNumber) => modelNumber == UX90_004 || modelNumber == UX90_004M || modelNumber == UX90_006 || modelNumber == UX90_006M;
 
-        public static bool IsDevelopmentDevice(short modelNumber) => modelNumber == RECOVERING_MODEL;
+        public static bool IsDevelopmentDevice(short modelNumber) => modelNumber == DevelopmentModelNumber;
 
         /// <summary>
         /// The current BLE generation (the loggers that take MULTIRATELOGGING and the dynamic
@@ -204,6 +212,13 @@ namespace LorraVex.Utilities
         public static bool IsNewLogger(this IDevice device) => HasDynamicChannels(device.Properties.ModelNumber.Value) || IsUberLogger(device.Properties.ModelNumber.Value);
 
         public static bool IsMXGateway(this IDevice device) => device.Properties.ModelNumber.Value == MXGateway;
+
+        public static bool IsGateway(short modelNumber) => modelNumber == MXGateway;
+
+        /// <summary>
+        /// Loggers whose channel ordinals come from the sensors found at connection time.
+        /// </summary>
+        public static bool IsLoggerHasDynamicOrdinals(int modelNumber) => HasDynamicChannels((short)modelNumber);
 
         /// <summary>
         /// The RX stations, which talk HoboTalk.
@@ -229,9 +244,9 @@ namespace LorraVex.Utilities
             return IsUberLogger(modelNumber) || HasDynamicChannels(modelNumber) || IsRxManagerDevice(modelNumber) || IsPulseV3Logger(device) || IsLoadLogger(device);
         }
 
-        public static bool HasMultipleLoggingIntervals(short modelNumber) => IsMBusLogger(modelNumber) || IsMX20Series(modelNumber);
+        public static bool HasMultipleLoggingIntervals(this short modelNumber) => IsMBusLogger(modelNumber) || IsMX20Series(modelNumber);
 
-        public static bool HasMultipleLoggingIntervals(IDevice device) => HasMultipleLoggingIntervals(device.Properties.ModelNumber.Value);
+        public static bool HasMultipleLoggingIntervals(this IDevice device) => HasMultipleLoggingIntervals(device.Properties.ModelNumber.Value);
 
         public static bool LoggerRequiresEncryption(short modelNumber) => modelNumber == MXGateway;
 
@@ -275,7 +290,12 @@ namespace LorraVex.Utilities
             return DeviceType.Unknown;
         }
 
-        public static List<DeviceType> GetSupportedDeviceTypes(SDKMode sdkMode) => new List<DeviceType> { DeviceType.MX, DeviceType.RX, DeviceType.USB, DeviceType.Shuttle };
+        /// <summary>
+        /// MX limits the SDK to the MX models; All allows every supported type.
+        /// </summary>
+        public static List<DeviceType> GetSupportedDeviceTypes(SDKMode sdkMode) => sdkMode == SDKMode.MX
+            ? new List<DeviceType> { DeviceType.MX }
+            : new List<DeviceType> { DeviceType.MX, DeviceType.RX, DeviceType.USB, DeviceType.Shuttle };
 
         /// <summary>
         /// A U-series logger reports its _LOW code as USB product id; its model number is that
@@ -317,8 +337,6 @@ namespace LorraVex.Utilities
         #region Comparisons
 
         public static bool IsEqualsToAny<T>(this T value, params T[] values) => values != null && values.Contains(value);
-
-        public static bool IsEqualsToAny<T>(this T value, IEnumerable<T> values) => values != null && values.Contains(value);
 
         /// <summary>
         /// A model number compared with integer literals.
@@ -378,7 +396,10 @@ namespace LorraVex.Utilities
 
         public static double ConvertBytesToDouble(this byte[] data, int offset = 0) => BitConverter.ToDouble(data, offset);
 
-        public static float ConvertToFloat(this byte[] data, int offset = 0) => BitConverter.ToSingle(data, offset);
+        /// <summary>
+        /// Reads a float written by ConvertFloatToBytes, most significant byte first.
+        /// </summary>
+        public static float ConvertToFloat(this byte[] data, int offset = 0) => BitConverter.ToSingle(ToBigEndian(data.Skip(offset).Take(sizeof(float)).ToArray()), 0);
 
         public static string ConvertBytesToString(this byte[] data, Encoding encoding) => encoding.GetString(data);
 
@@ -398,26 +419,26 @@ namespace LorraVex.Utilities
 
         public static int ConvertToInteger(this byte[] data, int startIndex, int length) => (int)ConvertToLong(data, startIndex, length);
 
-        public static long ExtractInteger(byte[] data, int startIndex, int length) => ConvertToLong(data, startIndex, length);
+        public static int ExtractInteger(byte[] data, int startIndex, int length) => (int)ConvertToLong(data, startIndex, length);
 
         /// <summary>
         /// Combines length bytes from startIndex, least significant first.
         /// </summary>
-        public static long ExtractIntegerLittleEndian(byte[] data, int startIndex, int length)
+        public static int ExtractIntegerLittleEndian(byte[] data, int startIndex, int length)
         {
             long value = 0;
             for (int i = startIndex + length - 1; i >= startIndex; i--)
             {
                 value = (value << 8) | data[i];
             }
-            return value;
+            return (int)value;
         }
 
         /// <summary>
         /// Splits the bytes into 4-byte floats; trailing bytes that do not fill a float are
         /// ignored. Null gives null.
         /// </summary>
-        public static float[] ToFloatArray(byte[] data)
+        public static float[] ToFloatArray(this byte[] data)
         {
             if (data == null)
                 return null;
@@ -589,9 +610,11 @@ namespace LorraVex.Utilities
         public static GATEWAY_RESPONSE_CODE GetGatewayResponseCode(byte[] data) => (GATEWAY_RESPONSE_CODE)(int)ConvertToLong(data, 0, data.Length);
 
         /// <summary>
-        /// The argument of the alarm chirp command: chirp on or off.
+        /// The alarm chirp properties: the six argument bytes that CommandALARMCHIRP copies, and
+        /// the AlarmChirpProperties header tag. The first byte is 1 for an audible alarm and 0 for
+        /// none; the others stay 0.
         /// </summary>
-        public static byte[] GetAlarmChirpProperties(bool isAudibleAlarmEnabled) => new[] { (byte)(isAudibleAlarmEnabled ? 1 : 0) };
+        public static byte[] GetAlarmChirpProperties(bool isAudibleAlarmEnabled) => new byte[] { (byte)(isAudibleAlarmEnabled ? 1 : 0), 0, 0, 0, 0, 0 };
 
         /// <summary>
         /// The argument that stops a sounding alarm chirp.
@@ -624,16 +647,25 @@ namespace LorraVex.Utilities
         public static DateTime DateForIntervalSinceIOSReferenceForInTemp(uint seconds) => DateForIntervalSinceIOSReference(seconds).ToLocalTime();
 
         /// <summary>
-        /// The seconds since the iOS reference date as four bytes, most significant first.
+        /// The eight date bytes of a logger header: century, year of the century, month, day,
+        /// hour, minute, second and hundredths of a second (see HOBOHeaderTag.GetBytesAsDateTime).
         /// </summary>
-        public static byte[] ConvertDateTimeToByteArray(DateTime date) => ConvertIntegerToBytes(secondsSinceIOSReference(date));
+        public static byte[] ConvertDateTimeToByteArray(DateTime date) => new[]
+        {
+            (byte)(date.Year / 100), (byte)(date.Year % 100), (byte)date.Month, (byte)date.Day,
+            (byte)date.Hour, (byte)date.Minute, (byte)date.Second, (byte)(date.Millisecond / 10)
+        };
+
+        /// <summary>
+        /// Reads the eight date bytes written by ConvertDateTimeToByteArray.
+        /// </summary>
+        public static DateTime ConvertBytesToDateTime(this byte[] data) =>
+            new DateTime(data[0] * 100 + data[1], data[2], data[3], data[4], data[5], data[6], Math.Min(data[7] * 10, 999), DateTimeKind.Unspecified);
 
         /// <summary>
         /// Logger (HWS) time is Unix seconds; the result is in the given time zone.
         /// </summary>
-        public static DateTime ConvertHWSTimeToCalendar(int hwsTime, TimeZoneInfo timeZone) => TimeZoneInfo.ConvertTimeFromUtc(DateTimeOffset.FromUnixTimeSeconds(hwsTime).UtcDateTime, timeZone ?? TimeZoneInfo.Utc);
-
-        public static DateTime ConvertHWSTimeToCalendar(int hwsTime, string timeZoneId) => ConvertHWSTimeToCalendar(hwsTime, NorsaFen.Current.GetInstance<ITimeZoneService>().GetTimeZoneInfoById(timeZoneId));
+        public static DateTime ConvertHWSTimeToCalendar(int hwsTime, string timeZoneId) => TimeZoneInfo.ConvertTimeFromUtc(DateTimeOffset.FromUnixTimeSeconds(hwsTime).UtcDateTime, NorsaFen.Current.GetInstance<ITimeZoneService>().GetTimeZoneInfoById(timeZoneId));
 
         public static DateTime ConvertFromSourceToTarget(DateTime dateTime, string sourceTimeZoneId, string targetTimeZoneId)
         {
@@ -641,7 +673,7 @@ namespace LorraVex.Utilities
             return TimeZoneInfo.ConvertTime(DateTime.SpecifyKind(dateTime, DateTimeKind.Unspecified), timeZoneService.GetTimeZoneInfoById(sourceTimeZoneId), timeZoneService.GetTimeZoneInfoById(targetTimeZoneId));
         }
 
-        public static DateTime ConvertFromUTCDateToPreferredTimeZone(DateTime utcDate, string targetTimeZoneId) => ConvertFromSourceToTarget(utcDate, TimeZoneInfo.Utc.Id, targetTimeZoneId);
+        public static DateTime ConvertFromUTCDateToPreferredTimeZone(this DateTime utcDate, string targetTimeZoneId) => ConvertFromSourceToTarget(utcDate, TimeZoneInfo.Utc.Id, targetTimeZoneId);
 
         /// <summary>
         /// The en-US abbreviations of the zone, daylight first, as TimeZoneService takes them.
@@ -656,7 +688,7 @@ namespace LorraVex.Utilities
         /// A date text (current culture) in the HOBOlink date format, yyyy-MM-dd HH:mm:ss; text
         /// that is no date is returned as it is.
         /// </summary>
-        public static string FormatToHOBOLinkDate(string date) => DateTime.TryParse(date, out var dateTime) ? dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) : date;
+        public static string FormatToHOBOLinkDate(this string date) => DateTime.TryParse(date, out var dateTime) ? dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) : date;
 
         /// <summary>
         /// Whole seconds by which the logger clock is ahead of the host clock (negative when
@@ -693,10 +725,12 @@ namespace LorraVex.Utilities
 
         public static string GetPrecisionStringFormat(int precision) => ChannelParser.GetPrecisionStringFormat(precision);
 
+        public static string FormatReading(double value, string displayPattern) => DeviceSensors.FormatReading(value, displayPattern);
+
         /// <summary>
         /// Number of digits after the decimal point of a display pattern such as "#0.00".
         /// </summary>
-        public static int GetDecimalPointsAllowed(string displayPattern)
+        public static int GetDecimalPointsAllowed(this string displayPattern)
         {
             if (string.IsNullOrEmpty(displayPattern))
                 return 0;
@@ -790,6 +824,20 @@ namespace LorraVex.Utilities
 
         #region Calculations
 
+        /// <summary>
+        /// The whole divisors of value in ascending order, for example 1, 2, 3, 4, 6 and 12 for 12.
+        /// </summary>
+        public static Collection<long> Factors(long value)
+        {
+            var factors = new Collection<long>();
+            for (long i = 1; i <= value; i++)
+            {
+                if (value % i == 0)
+                    factors.Add(i);
+            }
+            return factors;
+        }
+
         public static double CalculateStandardDeviation(IList<double> values)
         {
             if (values == null || values.Count == 0)
@@ -836,9 +884,22 @@ namespace LorraVex.Utilities
         /// <summary>
         /// Adds the property to the device under its name, replacing one of the same name.
         /// </summary>
-        public static void AddToProperties(IDevice device, IDeviceProperty deviceProperty)
+        public static void AddToProperties(this IDevice device, IDeviceProperty deviceProperty)
         {
             device[deviceProperty.PropertyName] = deviceProperty;
+        }
+
+        /// <summary>
+        /// The group (axis) of a derived channel that cannot be configured: the ordinal and name of
+        /// the first channel it depends on, or its own when it depends on none on the device.
+        /// </summary>
+        public static Tuple<int, string> GetGroupIdForDerivedAndNonConfigurableChannel(IDevice device, IChannel channel)
+        {
+            var sourceOrdinal = channel.DependentOn?.FirstOrDefault() ?? 0;
+            var source = device.Properties.Channels.Select(c => c.Value).FirstOrDefault(c => c.Ordinal == sourceOrdinal);
+            return source == null
+                ? Tuple.Create((int)channel.Ordinal, channel.ChannelName)
+                : Tuple.Create((int)source.Ordinal, source.ChannelName);
         }
 
         public static List<IChannel> GetOrderedChannelsByOrdinal(this IEnumerable<IDeviceProperty<IChannel>> channels) => channels.Select(c => c.Value).OrderBy(c => c.Ordinal).ToList();
@@ -875,13 +936,15 @@ namespace LorraVex.Utilities
         }
 
         /// <summary>
-        /// A copy of the channel with the scaling range of its ordinal: the first channel uses
-        /// range 0, every other channel range 1.
+        /// A copy of the channel whose scaling range is the sensor range of its ordinal: ordinal 1
+        /// takes range 0, ordinal 2 range 1 and so on; an ordinal past the sensor's ranges takes
+        /// range 0.
         /// </summary>
         public static IChannel UpdateScalingRangeByOrdinal(IChannel channel)
         {
             var updated = (Channel)channel.Clone();
-            updated.ScalingRange = channel.Ordinal <= 1 ? 0 : 1;
+            var rangeCount = channel.SensorSpec?.SensorRanges?.Length ?? 0;
+            updated.ScalingRange = channel.Ordinal >= 1 && channel.Ordinal <= rangeCount ? channel.Ordinal - 1 : 0;
             return updated;
         }
 
@@ -961,10 +1024,10 @@ namespace LorraVex.Utilities
         public static bool IsValidSensor(short sensorId) => sensorId > 0 && sensorId != kSENSOR_ANALOG_OPEN_SID && sensorId != kSENSOR_ANALOG_GENERIC_SID && sensorId != kSENSOR_ANALOG_ERROR_SID;
 
         /// <summary>
-        /// Sensor ids a port configured for sensorId accepts: that sensor and the generic analog
-        /// id.
+        /// Sensor ids an input configured for sensorId accepts, from the SensorSpec catalogue; an
+        /// input without a list there accepts its own sensor only.
         /// </summary>
-        public static int[] CompatibleSensorList(short sensorId) => new[] { (int)sensorId, kSENSOR_ANALOG_GENERIC_SID };
+        public static int[] CompatibleSensorList(short sensorId) => SensorSpec.SupportedSensors.TryGetValue(sensorId, out var sensorIds) ? sensorIds : new[] { (int)sensorId };
 
         public static (string, string) GetSensorMeasurementTypeAndProductTypeBySID(short sid, ISensorSpec sensorSpec = null)
         {

@@ -1,5 +1,6 @@
 using Google.Protobuf;
 using LorraVex.HoboTalk;
+using Command = LorraVex.HoboTalk.Command;
 using LorraVex.Logs;
 using System;
 using System.Collections.Generic;

@@ -813,7 +813,7 @@ namespace LorraVex.Common.HOBO
                                     else
                                     {
                                         float[] tempCal = UtilityMethods.ToFloatArray(hoboDevice.Properties.ChannelCalibration.Value);
-                                        ParsedChannel rawTemp = ParsedChannels.FirstOrDefault(c => c.DataCatagory == chanData.DataCatagory && c.Ordinal == (int)ChannelOrder.LUX);
+                                        ParsedChannel rawTemp = (ParsedChannel)ParsedChannels.FirstOrDefault(c => c.DataCatagory == chanData.DataCatagory && c.Ordinal == (int)ChannelOrder.LUX);
 
                                         if (rawTemp == null)
                                         {

@@ -10,6 +10,12 @@ namespace LorraVex.Devices.Properties
     /// </summary>
     public class Sensor : ISensor
     {
+        /// <summary>
+        /// Configured sensor id of the accumulating channel from which the energy and pulse
+        /// scaling channels of a UX90 logger are derived.
+        /// </summary>
+        public const short DERIVED_DATA_MT50_MT50 = 168;
+
         public short SensorID
         {
             get;

@@ -18,7 +18,7 @@ namespace HOBOconnect.Host.Services
     {
         public string GetRootFolderPath()
         {
-            return _platformService.GetRootTelnotroDirectory();
+            return _platformService.GetRootOnsetDirectory();
         }
 
         /// <summary>

@@ -36,15 +36,20 @@ namespace HOBOconnect.Host.Services
         /// <returns></returns>
         public string GetRootDirectory()
         {
-            return GetRootTelnotroDirectory();
+            return GetRootOnsetDirectory();
         }
 
         /// <summary>
         /// The folder under RootFolderName is created on first use and reused afterwards.
         /// </summary>
-        public string GetRootTelnotroDirectory()
+        public string GetRootOnsetDirectory()
         {
             return Directory.CreateDirectory(Path.Combine(FileSystem.AppDataDirectory, RootFolderName)).FullName;
+        }
+
+        public string GetRootTelnotroDirectory()
+        {
+            return GetRootOnsetDirectory();
         }
 
         public bool IsBluetoothEnabled()

@@ -61,7 +61,7 @@ namespace NordeTor.BL.Services
         {
             if (obj.Status == STATUS_CODES.INFO)
             {
-                if (obj.SubStatus == STATUS_CODES.DEVICE_CONNECTED)
+                if (obj.SubStatus == STATUS_CODES.STATUS_DEVICE_CONNECTION_CONNNECTED)
                     ConnectedDevice = obj.Device as Device;
                 else
                     ConnectedDevice = null;
@@ -116,7 +116,7 @@ namespace NordeTor.BL.Services
 
                     NorsaFen.Current.Publish(new DeviceConnectionStateChangedMessege()
                     {
-                        Status = STATUS_CODES.DEVICE_DISCONNECTED,
+                        Status = STATUS_CODES.STATUS_DEVICE_DISCONNECTED,
                         Device = GalraLio.Session.ConnectedDevice.Device,
                         SerialNumber = GalraLio.Session.ConnectedDevice.Device.Properties.SerialNumber.Value
                     });

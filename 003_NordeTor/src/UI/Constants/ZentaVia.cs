@@ -46,7 +46,9 @@ namespace NordeTor.UI.Constants
 
         // I/O Folders, Files, Keys
         public const string LOGFILENAME = "HOBOconnect.log";
+#if WINDOWS
         public static MauiWinUIWindow window { get; set; }
+#endif
         /// <summary>
         /// Starts false and is shared by every caller in the process.
         /// </summary>

@@ -27,6 +27,10 @@ namespace NordeTor.UI.Interfaces
         /// Directory for the database file.
         /// </summary>
         string GetPathForStoringDatabase();
+        /// <summary>
+        /// The app's own folder under the user's documents, where exports and logs are saved.
+        /// </summary>
+        string GetRootOnsetDirectory();
         bool IsDeviceLocationServiceEnabled();
     }
 }

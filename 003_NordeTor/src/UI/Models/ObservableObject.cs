@@ -37,6 +37,14 @@ namespace NordeTor.UI.Models
         }
 
 
+        /// <summary>
+        /// Sets the value of the property, raising the change under the given name.
+        /// </summary>
+        protected bool SetProperty<T>(ref T backingStore, T value, string propertyName)
+        {
+            return SetProperty(ref backingStore, value, false, propertyName);
+        }
+
         public event PropertyChangedEventHandler PropertyChanged;
 
         public void OnPropertyChanged([CallerMemberName] string propertyName = "")

@@ -22,6 +22,46 @@ public partial class DataFilePickerPage : ContentPage, IBackButtonNavigationAwar
     private Grid mainLayout;
     private SfListView filesList;
 
+    /// <summary>
+    /// Builds the delete icon shown when a file row is swiped.
+    /// </summary>
+    private sealed class EndSwipeTemplateLoader
+    {
+        internal DataFilePickerPage root;
+
+        internal object LoadDataTemplate() => root.CreateDeleteIconTemplate().CreateContent();
+    }
+
+    /// <summary>
+    /// Builds one file row.
+    /// </summary>
+    private sealed class ItemTemplateLoader
+    {
+        internal DataFilePickerPage root;
+
+        internal object LoadDataTemplate() => root.CreateFileOptionTemplate();
+    }
+
+    /// <summary>
+    /// Builds the list header with the select-file row.
+    /// </summary>
+    private sealed class HeaderTemplateLoader
+    {
+        internal DataFilePickerPage root;
+
+        internal object LoadDataTemplate() => root.LoadDataTemplate();
+    }
+
+    /// <summary>
+    /// Builds the list footer with the bulk export button.
+    /// </summary>
+    private sealed class FooterTemplateLoader
+    {
+        internal DataFilePickerPage root;
+
+        internal object LoadDataTemplate() => new BulkExportFooterTemplate().LoadDataTemplate();
+    }
+
     private void InitializeComponent()
     {
         this.Self = this;

@@ -15,6 +15,16 @@ namespace NordeTor.UI.Popups;
 
 public partial class WaterParametersPopup : ContentPage
 {
+    private TelmeLix title;
+    private StackLayout waterParameterView;
+    private Label LabelInfoIcon;
+    private Label waterLeveldesc;
+    private Entry waterLevel;
+    private StackLayout optionsSelectUnits;
+    private StackLayout optionSelectDensity;
+    private Entry manualEntry;
+    private StackLayout optionsSelectWaterDensityUnits;
+
     /// <summary>
     /// Builds the whole view in code. The resource dictionary is set before any StaticResource
     /// call, so "LabelTitle" and the radio button style are found locally.

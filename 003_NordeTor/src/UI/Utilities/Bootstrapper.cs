@@ -4,6 +4,7 @@ using NordeTor.BL.Interfaces;
 using NordeTor.BL.Services;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Services.AnalyticsService;
+using NordeTor.UI.Services.DatabaseService;
 using NordeTor.UI.Services.DialogService;
 using NordeTor.UI.Services.FileService;
 using NordeTor.UI.Services.LoginService;
@@ -57,6 +58,8 @@ namespace NordeTor.UI.Utilities
             container.Register<IDeviceTemplateProvider, DeviceTemplateProvider>(new PerContainerLifetime());
             container.Register<UIUtilities>(new PerContainerLifetime());
             container.Register<HobolinkLoginService>(new PerContainerLifetime());
+            container.Register<IConfigUploadDBService, ConfigUploadDBService>(new PerContainerLifetime());
+            container.Register<ConfigurationUploadQueue>(new PerContainerLifetime());
         }
 
         #endregion

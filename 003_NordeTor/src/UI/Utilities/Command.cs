@@ -16,14 +16,14 @@ namespace NordeTor.UI.Utilities
         /// Constructor
         /// </summary>
         /// <param name="execute">Execution code</param>
-        /// <param name="allowQuickActions">If set to <see langword="true"/> - will allow the command to fire many times quickly, otherwise command will fire only once every 750 MilliSeconds</param>
+        /// <param name="handleTapEventWhileProcessing">If set to <see langword="true"/> - will allow the command to fire many times quickly, otherwise command will fire only once every 750 MilliSeconds</param>
         /// <param name="canExecute">CanExecute code</param>
         public Command(Action<object> execute,
-                       bool allowQuickActions = false,
+                       bool handleTapEventWhileProcessing = false,
                        Func<object, bool> canExecute = null)
         {
             _execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            _allowQuickActions = allowQuickActions;
+            _allowQuickActions = handleTapEventWhileProcessing;
             _canExecute = canExecute;
         }
 

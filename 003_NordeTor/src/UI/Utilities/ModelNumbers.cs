@@ -19,6 +19,10 @@ namespace NordeTor.UI.Utilities
         public const short HOBO_UX90_006 = Definitions.UX90_006;
         public const short HOBO_UX120_018_DM = Definitions.UX120_018;
 
+        // These names carry their model number.
+        public const short HOBOware_8193 = 8193;
+        public const short WaterSense_9222 = 9222;
+
         public const short HOBO_MX2302G = -1;
         public const short HOBO_MX2314 = -2;
         public const short HOBO_MX2315 = -3;
@@ -72,5 +76,12 @@ namespace NordeTor.UI.Utilities
         public const short LaunchPad_PAR = -51;
         public const short LaunchPad_Solar = -52;
         public const short MX2302_Par = -53;
+        public const short PulseLogger = -54;
+        public const short HydraBactsense = -55;
+        public const short PARDefender = -56;
+        public const short PhotoLinkPAR = -57;
+        public const short PhotoLinkSolar = -58;
+        public const short SRDefender = -59;
+        public const short UwPARTempU26_P501 = -60;
     }
 }

@@ -306,7 +306,7 @@ namespace NordeTor.UI.ViewModels
                 SelectedFiltersInText = GetSelectedFiltersText();
                 IsBulkDownloadVisible = SelectedFiltersInText != AppResources.LabelGateways;
                 FilterUpdated(SelectedFiltersInText);
-                if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Windows && !_platformService.IsBluetoothEnabled())
+                if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.UWP && !_platformService.IsBluetoothEnabled())
                 {
                     LoadingMessage = AppResources.MessageScanningForUsbLoggers;
                 }
@@ -344,7 +344,7 @@ namespace NordeTor.UI.ViewModels
             });
             OnFilterTappedCommand = new AsyncCommand(OnFilterTapped);
             OrderByTappedCommand = new AsyncCommand(OrderByTapped);
-            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Windows)
+            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.UWP)
             {
                 SetLoadingMessageForUwpPlatform();
             }
@@ -541,7 +541,7 @@ namespace NordeTor.UI.ViewModels
                                     // On Windows with Bluetooth off, USB loggers are not added
                                     // here. On every other platform, or with Bluetooth on, all
                                     // filtered devices are added.
-                                    if (_platformInfo.CurrentPlatform != LorraVex.Platform.Platform.Windows
+                                    if (_platformInfo.CurrentPlatform != LorraVex.Platform.Platform.UWP
                                         || _platformService.IsBluetoothEnabled()
                                         || deviceInfo.Device.Properties.DeviceType.Value != LorraVex.Devices.Properties.DeviceType.usbLogger)
                                     {
@@ -629,7 +629,7 @@ namespace NordeTor.UI.ViewModels
         public async Task ManageLocationPermissionsStatus()
         {
             IsScanning = false;
-            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Windows)
+            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.UWP)
             {
                 ShouldShowDevicesList = true;
                 ShouldShowLocationDisbledMessage = false;
@@ -761,7 +761,7 @@ namespace NordeTor.UI.ViewModels
         {
             var scanPermissionGranted = await GetBluetoothScanPermissionCurrentStatusAsync() == AppPermissionStatus.Granted;
             var isBluetoothEnabled = _platformService.IsBluetoothEnabled();
-            if (scanPermissionGranted && (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Windows || isBluetoothEnabled))
+            if (scanPermissionGranted && (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.UWP || isBluetoothEnabled))
             {
                 _deviceService.StartDiscovery();
                 IsConnectingToDevice = false;
@@ -781,7 +781,7 @@ namespace NordeTor.UI.ViewModels
 
         protected async Task<bool> RequestBluetoothScanPermissionAsync()
         {
-            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Windows)
+            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.UWP)
             {
                 return true;
             }
@@ -799,7 +799,7 @@ namespace NordeTor.UI.ViewModels
         {
             // Mac and Maui platforms are reported as Granted without asking the permission
             // service.
-            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Mac || _platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Maui)
+            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Mac || _platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Mac)
             {
                 return AppPermissionStatus.Granted;
             }
@@ -808,7 +808,7 @@ namespace NordeTor.UI.ViewModels
 
         protected async Task<AppPermissionStatus> GetBluetoothScanPermissionCurrentStatusAsync()
         {
-            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Windows)
+            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.UWP)
             {
                 return AppPermissionStatus.Granted;
             }

@@ -60,6 +60,8 @@ namespace NordeTor.UI.ViewModels
 
         public static IMixpanelService MixpanelService { get { return Bootstrapper.Container.GetInstance<IMixpanelService>(); } }
 
+        public static IServiceContainer Container { get { return Bootstrapper.Container; } }
+
         public static IDialogService DialogService { get { return Bootstrapper.Container.GetInstance<IDialogService>(); } }
         public BaseViewModel()
         {

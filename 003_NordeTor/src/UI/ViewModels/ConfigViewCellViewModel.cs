@@ -359,15 +359,15 @@ namespace NordeTor.UI.ViewModels
             string propName;
             switch (device.Properties.ModelNumber.Value)
             {
-                case (short)DeviceModel.PARDefender:
-                case (short)DeviceModel.PhotoLinkPAR:
+                case ModelNumbers.PARDefender:
+                case ModelNumbers.PhotoLinkPAR:
                     propName = "UserPARCalibrationFactor";
                     break;
-                case (short)DeviceModel.SRDefender:
-                case (short)DeviceModel.PhotoLinkSolar:
+                case ModelNumbers.SRDefender:
+                case ModelNumbers.PhotoLinkSolar:
                     propName = "UserSRCalibrationFactor";
                     break;
-                case (short)DeviceModel.UwPARTempU26_P501:
+                case ModelNumbers.UwPARTempU26_P501:
                     propName = "UserPARCalibrationFactor";
                     break;
                 // An unknown model gives an empty name, so TryGetValue fails and the "none" block
@@ -417,15 +417,15 @@ namespace NordeTor.UI.ViewModels
                     string? snPredecessor;
                     switch (device.Properties.ModelNumber.Value)
                     {
-                        case (short)DeviceModel.PARDefender:
-                        case (short)DeviceModel.PhotoLinkPAR:
+                        case ModelNumbers.PARDefender:
+                        case ModelNumbers.PhotoLinkPAR:
                             snPredecessor = GlobalConstants.PARVelravikCalibConstantSerialNumberPredecessor + x;
                             break;
-                        case (short)DeviceModel.SRDefender:
-                        case (short)DeviceModel.PhotoLinkSolar:
+                        case ModelNumbers.SRDefender:
+                        case ModelNumbers.PhotoLinkSolar:
                             snPredecessor = GlobalConstants.SRVelravikCalibConstantSerialNumberPredecessor + x;
                             break;
-                        case (short)DeviceModel.UwPARTempU26_P501:
+                        case ModelNumbers.UwPARTempU26_P501:
                             snPredecessor = GlobalConstants.UWPARVelravikCalibConstantSerialNumberPredecessor + x;
                             break;
                         default:
@@ -549,7 +549,7 @@ namespace NordeTor.UI.ViewModels
 
                     //Note: In windows if timezone is Indian Standard Time we will receive tzid as Kolkata Standard Time , if we pass this value to ConvertFromUTCDateToPreferredTimezone function it will fail
                     // call ConvertFromUTCDateToPreferredTimezone using timezone.Id (when its in M_US and Android) or tzId (when platform is in Windows and IOS)
-                    var tzStr = cPlatform.CurrentPlatform == Platform.Windows ? tzId : timezone.Id;
+                    var tzStr = cPlatform.CurrentPlatform == Platform.UWP ? tzId : timezone.Id;
                     var ph = str.Append("\n" + string.Format(AppResources.LabelPHUncalibrationTime, $"{UtilityMethods.ConvertFromUTCDateToPreferredTimeZone(date, tzStr)} {timezone.StandardName}"));
 
                     //Add extra line to display multiple calibrations in new line

@@ -25,6 +25,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Maui;
 using Microsoft.Maui.Devices;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels
 {
@@ -242,7 +243,7 @@ namespace NordeTor.UI.ViewModels
             }
 
 
-            await NavigationService.NavigateToAsync("WaterParametersPopup", NavigationService.DisplayType.Popup, new ConfigViewModels.WaterParameterPopupViewModel(parameters, deviceProperties, true));
+            await NavigationService.NavigateToAsync("WaterParametersPopup", DisplayType.Popup, new ConfigViewModels.WaterParameterPopupViewModel(parameters, deviceProperties, true));
 
         }
 
@@ -553,7 +554,7 @@ namespace NordeTor.UI.ViewModels
             var passwordPopupVm = Bootstrapper.Container.GetInstance<PasswordViewModel>();
             passwordPopupVm.Password = string.Empty;
             passwordPopupVm.IsLocked = IsLocked;
-            await NavigationService.NavigateToAsync("PasswordPopup", NavigationService.DisplayType.Popup, passwordPopupVm);
+            await NavigationService.NavigateToAsync("PasswordPopup", DisplayType.Popup, passwordPopupVm);
         }
 
         void PageCommandTapped()

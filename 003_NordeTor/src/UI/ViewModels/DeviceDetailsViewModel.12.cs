@@ -76,7 +76,7 @@ namespace NordeTor.UI.ViewModels
                         // dialog and popups and abandons the rest, so the header can be left
                         // partly overwritten.
                         CommandResponse response = await ((Device)ConnectedDevice).ExecuteCommand(commandWrite, System.Threading.CancellationToken.None);
-                        if (response.CommandStatus != STATUS_CODES.Success)
+                        if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
                             await BaseViewModel.NavigationService.HideDialog();
                             await BaseViewModel.NavigationService.PopAllPopup();
@@ -92,7 +92,7 @@ namespace NordeTor.UI.ViewModels
                     {
                         CommandSTOPLGR commandSTOPLGR = new CommandSTOPLGR(null);
                         CommandResponse response = await ((Device)this.ConnectedDevice).ExecuteCommand(commandSTOPLGR, System.Threading.CancellationToken.None);
-                        if (response.CommandStatus != STATUS_CODES.Success)
+                        if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
                             await BaseViewModel.NavigationService.HideDialog();
                             await BaseViewModel.NavigationService.PopAllPopup();
@@ -128,7 +128,7 @@ namespace NordeTor.UI.ViewModels
             {
                 CommandSTOPLGR commandSTOPLGR = new CommandSTOPLGR(null);
                 CommandResponse response = await ((Device)this.ConnectedDevice).ExecuteCommand(commandSTOPLGR, System.Threading.CancellationToken.None);
-                if (response.CommandStatus != STATUS_CODES.Success)
+                if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     await BaseViewModel.DialogService.ShowMessage(AppResources.TitleErrorClearingHeader, "", "", AppResources.ButtonOK);
                     return false;
@@ -137,7 +137,7 @@ namespace NordeTor.UI.ViewModels
                 // The stop must succeed first; a launch is only attempted on a stopped logger.
                 CommandLAUNCH commandLAUNCH = new CommandLAUNCH(null, 4096, 3600, 3600);
                 response = await ((Device)this.ConnectedDevice).ExecuteCommand(commandLAUNCH, System.Threading.CancellationToken.None);
-                if (response.CommandStatus != STATUS_CODES.Success)
+                if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     await BaseViewModel.DialogService.ShowMessage(AppResources.TitleErrorClearingHeader, "", "", AppResources.ButtonOK);
                     return false;
@@ -168,7 +168,7 @@ namespace NordeTor.UI.ViewModels
                     CommandResponse response = ((Device)this.ConnectedDevice).ExecuteCommand(commandDataRead, System.Threading.CancellationToken.None).Result;
                     // A short response counts as failure, since the copy below always takes a full
                     // block and would read past a short one.
-                    if (response.CommandStatus != STATUS_CODES.Success || response.ResponseLength < blockSize)
+                    if (response.CommandStatus != STATUS_CODES.STATUS_OK || response.ResponseLength < blockSize)
                     {
                         await BaseViewModel.NavigationService.HideDialog();
                         await BaseViewModel.NavigationService.PopAllPopup();
@@ -253,7 +253,7 @@ namespace NordeTor.UI.ViewModels
                         {
                             CommandWRITE commandWrite = new CommandWRITE(null, addr, fourBytes);
                             CommandResponse response = await ((Device)ConnectedDevice).ExecuteCommand(commandWrite, System.Threading.CancellationToken.None);
-                            if (response.CommandStatus != STATUS_CODES.Success)
+                            if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                             {
                                 await BaseViewModel.NavigationService.HideDialog();
                                 await BaseViewModel.NavigationService.PopAllPopup();
@@ -268,7 +268,7 @@ namespace NordeTor.UI.ViewModels
                         // from StopAndLaunchLogger.
                         CommandSTOPLGR commandSTOPLGR = new CommandSTOPLGR(null);
                         CommandResponse response = await ((Device)this.ConnectedDevice).ExecuteCommand(commandSTOPLGR, System.Threading.CancellationToken.None);
-                        if (response.CommandStatus != STATUS_CODES.Success)
+                        if (response.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
                             await BaseViewModel.NavigationService.HideDialog();
                             await BaseViewModel.NavigationService.PopAllPopup();

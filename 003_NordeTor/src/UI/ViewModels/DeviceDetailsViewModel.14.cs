@@ -26,6 +26,7 @@ using NordeTor.BL.Services;
 using NordeTor.UI.Models.Database;
 using LorraVex.Devices.Configuration;
 using LorraVex.Devices.States;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels
 {
@@ -150,7 +151,7 @@ namespace NordeTor.UI.ViewModels
         private async Task GoToShuttleDownloadFilesPage()
         {
             SetMixpanelEvent("HC_Shuttle_Download_Files_Page");
-            await NavigationService.NavigateToAsync<ShuttleDownloadFilesListViewModel>(NavigationService.DisplayType.Page);
+            await NavigationService.NavigateToAsync<ShuttleDownloadFilesListViewModel>(DisplayType.Page);
         }
 
 

@@ -24,6 +24,7 @@ using LorraVex.Services.USBLoggerService;
 using LorraVex.Utilities;
 using System;
 using System.Threading.Tasks;
+using NordeTor.UI.Services.NavigationService;
 using static NordeTor.BL.Enums.CalibrationType;
 using static LorraVex.Devices.Capabilities.CapabilityType;
 
@@ -41,7 +42,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         // null-conditional check lets this branch fail quietly when no device is connected.
         if (DeviceInfo.Device?.Properties.ModelNumber.Value == 9472)
         {
-            await NavigationService.NavigateToAsync<PHCalibrationPopupViewModel>(DeviceInfo.Device.GetCalibration(LorraVex.Devices.Calibration.CalibrationType.H2SCalibration), NavigationService.DisplayType.Popup);
+            await NavigationService.NavigateToAsync<PHCalibrationPopupViewModel>(DeviceInfo.Device.GetCalibration(LorraVex.Devices.Calibration.CalibrationType.H2SCalibration), DisplayType.Popup);
         }
         else if (LorraVex.Utilities.UtilityMethods.IsMX2001(DeviceInfo.Device.Properties.ModelNumber.Value))
         {
@@ -130,7 +131,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
                 return;
             }
 
-            _ = await NavigationService.NavigateToAsync(PageName.U26DOCalibrationPopup.ToString(), NavigationService.DisplayType.Popup, new U26DoCalibrationProcess((Device)DeviceInfo.Device, _logger));
+            _ = await NavigationService.NavigateToAsync(PageName.U26DOCalibrationPopup.ToString(), DisplayType.Popup, new U26DoCalibrationProcess((Device)DeviceInfo.Device, _logger));
         }
 
         _isMenuTapped = false;

@@ -27,7 +27,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
     /// </summary>
     private async Task DisplayFirmwareUpdateStatusMessages(FirmwareUpdateStatusMessage obj)
     {
-        if (obj.Status != LorraVex.Common.STATUS_CODES.OK)
+        if (obj.Status != LorraVex.Common.STATUS_CODES.STATUS_OK)
         {
             // A lost connection counts as a disconnect whether the SDK reports it through
             // SubStatus or as a communication-error update status. Both close the connection once
@@ -43,7 +43,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                     await CloseConnection();
                 }, TextAlignment.Center);
             }
-            else if (obj.SubStatus == LorraVex.Common.STATUS_CODES.OPERATION_CANCELLED)
+            else if (obj.SubStatus == LorraVex.Common.STATUS_CODES.STATUS_CANCELLED)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorFirmwareUpdateCancelled, "", AppResources.ButtonNameOk, async () =>
@@ -52,7 +52,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                     await CloseConnection();
                 }, TextAlignment.Center);
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_CHECK_NO_INTERNET)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.INTERNET_NOT_AVAILABLE)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.MessageNoInternetTitle, AppResources.ErrorInternetNotAvailable, "", AppResources.ButtonNameOk, () =>
@@ -64,7 +64,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                 // branches instead close the connection.
                 _applicationIdleObserverService.Start();
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_FAILED_GET_FIRMWARE_FAILED)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOAD_FAILED)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorFirmwareNotFound, "", AppResources.ButtonNameOk, () =>
@@ -73,7 +73,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                 }, TextAlignment.Center);
                 _applicationIdleObserverService.Start();
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_FAILED_SERVER_ERROR)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.SERVER_UNAVAILABLE)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorWebServicesDown, "", AppResources.ButtonNameOk, () =>
@@ -82,7 +82,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                 }, TextAlignment.Center);
                 _applicationIdleObserverService.Start();
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_SENSOR_FAILED_BOOTLOAD_FAILED_STATUS)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.SENSOR_FW_BOOTLOAD_FAILED)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorSensorBootloadFailed, "", AppResources.ButtonNameOk, () =>
@@ -91,7 +91,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                 }, TextAlignment.Center);
                 _applicationIdleObserverService.Start();
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_SENSOR_FAILED_IMAGE_UPLOAD_FAILED_STATUS)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.SENSOR_FW_IMAGE_UPLOAD_FAILED)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorSensorFwImageUploadFailed, "", AppResources.ButtonNameOk, () =>
@@ -110,9 +110,9 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                 }, TextAlignment.Center);
             }
         }
-        else if (obj.Status == LorraVex.Common.STATUS_CODES.OK)
+        else if (obj.Status == LorraVex.Common.STATUS_CODES.STATUS_OK)
         {
-            if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_COMPLETE_FIRMWARE_UP_TO_DATE)
+            if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_UP_TO_DATE)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleFirmwareUptoDate, AppResources.MessageFirmwareUptoDate, "", AppResources.ButtonNameOk, () =>
@@ -122,7 +122,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                 }, TextAlignment.Center);
                 IsNewVersionAvailable = false;
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_COMPLETE)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.COMPLETED)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleFirmwareUptoDate, AppResources.MessageFirmwwareUpdatedSuccessfully, "", AppResources.ButtonNameOk, () =>
@@ -150,14 +150,14 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
             {
                 // These phases are shown with an indeterminate bar. Every other non-terminal
                 // status shows obj.Percentage as determinate progress.
-                if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_DOWNLOADING_PIC_FIRMWARE
-                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_DOWNLOADING_RADIO_FIRMWARE
-                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_INITIATING_PIC_FIRMWARE_UPDATE
-                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_INITIATING_RADIO_FIRMWARE_UPDATE
+                if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOADING_PIC
+                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOADING_RADIO
+                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.INITIATING_PIC_UPDATE
+                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.INITIATING_RADIO_UPDATE
                     || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_RECOVERY_INITIATING_RADIO_FIRMWARE_UPDATE
                     || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_IN_PROGRESS_STATUS
-                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_SENSOR_BOOTLOAD_IN_PROGRESS
-                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_DOWNLOADING_SENSOR_FIRMWARE)
+                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.SENSOR_FW_BOOTLOADING_IMAGE
+                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOADING_SENSOR_FW)
                 {
                     _readoutDialogStateChangedMessage.IsInderminate = true;
                 }
@@ -175,17 +175,17 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
 
                 switch (obj.FirmwareUpdateStatus)
                 {
-                    case FIRMWARE_UPDATE_STATUS.FW_UPDATE_DOWNLOADING_PIC_FIRMWARE:
+                    case FIRMWARE_UPDATE_STATUS.DOWNLOADING_PIC:
                         _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageDownloadingFirmware, AppResources.LabelPic);
                         break;
 
-                    case FIRMWARE_UPDATE_STATUS.FW_UPDATE_DOWNLOADING_RADIO_FIRMWARE:
+                    case FIRMWARE_UPDATE_STATUS.DOWNLOADING_RADIO:
                         _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageDownloadingFirmware, AppResources.LabelRadio);
                         break;
 
-                    case FIRMWARE_UPDATE_STATUS.FW_UPDATE_INITIATING_PIC_FIRMWARE_UPDATE:
-                    case FIRMWARE_UPDATE_STATUS.FW_UPDATE_INITIATING_RADIO_FIRMWARE_UPDATE:
-                        _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageInitiatingFirmwareUpdate, obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_INITIATING_PIC_FIRMWARE_UPDATE ? AppResources.LabelPic : AppResources.LabelRadio);
+                    case FIRMWARE_UPDATE_STATUS.INITIATING_PIC_UPDATE:
+                    case FIRMWARE_UPDATE_STATUS.INITIATING_RADIO_UPDATE:
+                        _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageInitiatingFirmwareUpdate, obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.INITIATING_PIC_UPDATE ? AppResources.LabelPic : AppResources.LabelRadio);
                         break;
 
                     case FIRMWARE_UPDATE_STATUS.FW_UPDATE_RECOVERY_INITIATING_RADIO_FIRMWARE_UPDATE:
@@ -196,21 +196,21 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                         _readoutDialogStateChangedMessage.Message = AppResources.MessageFinalisingFirmwareUpdate;
                         break;
 
-                    case FIRMWARE_UPDATE_STATUS.FW_UPDATE_UPDATING_PIC_FIRMWARE_IN_PROGRESS:
-                    case FIRMWARE_UPDATE_STATUS.FW_UPDATE_UPDATING_RADIO_FIRMWARE_IN_PROGRESS:
-                        _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageUpdatingFirmware, obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_UPDATING_PIC_FIRMWARE_IN_PROGRESS ? AppResources.LabelPic : AppResources.LabelRadio);
+                    case FIRMWARE_UPDATE_STATUS.UPDATING_PIC:
+                    case FIRMWARE_UPDATE_STATUS.UPDATING_RADIO:
+                        _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageUpdatingFirmware, obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.UPDATING_PIC ? AppResources.LabelPic : AppResources.LabelRadio);
                         break;
-                    case FIRMWARE_UPDATE_STATUS.FW_UPDATE_SENSOR_UPLOAD_IMAGE_IN_PROGRESS:
+                    case FIRMWARE_UPDATE_STATUS.SENSOR_FW_UPLOADING_IMAGE:
                         _readoutDialogStateChangedMessage.Message = AppResources.MessageUploadingSensorFWImage;
                         break;
-                    case FIRMWARE_UPDATE_STATUS.FW_UPDATE_SENSOR_BOOTLOAD_IN_PROGRESS:
+                    case FIRMWARE_UPDATE_STATUS.SENSOR_FW_BOOTLOADING_IMAGE:
                         _readoutDialogStateChangedMessage.Message = AppResources.MessageBootLoadingSensor;
                         // The progress message is filled here first. The call may overwrite it
                         // with sensor job details, or close it and show a result dialog, before
                         // the shared publish further down runs.
                         await DisplaySenorFirmwareUpdateProgressAsync();
                         break;
-                    case FIRMWARE_UPDATE_STATUS.FW_UPDATE_DOWNLOADING_SENSOR_FIRMWARE:
+                    case FIRMWARE_UPDATE_STATUS.DOWNLOADING_SENSOR_FW:
                         _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageDownloadingFirmware,AppResources.LabelSensor);
                         break;
                     // Statuses not listed here, such as any new SDK phase, fall back to the
@@ -335,7 +335,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
         }
         // A timeout and an invalid connection both close the connection when the dialog is
         // dismissed. Other statuses are ignored here.
-        if (obj.Status == LorraVex.Common.STATUS_CODES.CONNECTION_TIMEOUT_ERROR)
+        if (obj.Status == LorraVex.Common.STATUS_CODES.STATUS_COMMAND_TIMED_OUT)
         {
             // The dialog is not awaited, so the handler returns right away and cleanup runs only
             // from the dismiss callback.

@@ -56,7 +56,7 @@ namespace NordeTor.UI.ViewModels
             {
                 ApplicationLogger._LogInfo(this, $"Readout status {obj.Status} & {obj.SubStatus} & {obj.ReadoutStatus}", nameof(OffloadResultChanged_Handler));
 
-                if (obj.SubStatus == STATUS_CODES.LOGGER_DISCONNECTED)
+                if (obj.SubStatus == STATUS_CODES.STATUS_DEVICE_DISCONNECTED)
                 {
                     TaskCompletionSource<bool> okayPressed = new TaskCompletionSource<bool>();
 
@@ -74,7 +74,7 @@ namespace NordeTor.UI.ViewModels
                 }
                 else
                 {
-                    if (obj.ReadoutStatus == READOUT_STATUS.DOWNLOADDEVICEDATA && obj.Status == STATUS_CODES.NO_ERROR)
+                    if (obj.ReadoutStatus == READOUT_STATUS.DOWNLOADDEVICEDATA && obj.Status == STATUS_CODES.STATUS_OK)
                     {
                         try
                         {
@@ -202,7 +202,7 @@ namespace NordeTor.UI.ViewModels
 
                         GalraLio.AppMessenger.Publish(_readoutDialogStateChangedMessage);
                     }
-                    else if (obj.SubStatus == STATUS_CODES.READOUT_CANCELLED)
+                    else if (obj.SubStatus == STATUS_CODES.STATUS_CANCELLED)
                     {
                         await NavigationService.HideDialog();
                         await DialogService.ShowMessage(AppResources.TitleReadoutCancelled, AppResources.MessageReadoutCancelled, "", AppResources.ButtonOK, async () =>
@@ -210,7 +210,7 @@ namespace NordeTor.UI.ViewModels
                             isReadingOut = false;
                         });
                     }
-                    else if (obj.Status != STATUS_CODES.NO_ERROR)
+                    else if (obj.Status != STATUS_CODES.STATUS_OK)
                     {
                         await NavigationService.HideDialog();
                         await DialogService.ShowMessage(AppResources.TitleReadoutFailed, AppResources.ErrorErrorWhileReadingData, "", AppResources.ButtonOK, () =>

@@ -15,6 +15,7 @@ using NordeTor.UI.ViewModels.DeviceDetails;
 using LorraVex;
 
 using LorraVex.Devices;
+using LorraVex.Devices.States;
 using LorraVex.Devices.Connection;
 using LorraVex.Devices.Properties;
 using LorraVex.Sensors;

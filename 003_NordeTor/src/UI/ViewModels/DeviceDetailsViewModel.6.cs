@@ -32,6 +32,7 @@ using Sentry;
 using Environment = NordeTor.BL.Constants.Messages.Environment;
 using NordeTor.BL.Models;
 using LorraVex.HOBO;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels
 {
@@ -407,7 +408,7 @@ namespace NordeTor.UI.ViewModels
                         }
                     case "LiveData":
                         SetMixpanelEvent("HC_Live_Data");
-                        await BaseViewModel.NavigationService.NavigateToAsync<LiveDataViewModel>(NavigationService.DisplayType.Page);
+                        await BaseViewModel.NavigationService.NavigateToAsync<LiveDataViewModel>(DisplayType.Page);
                         break;
                     case "AddToFav":
                         FavouriteTapped();
@@ -464,11 +465,11 @@ namespace NordeTor.UI.ViewModels
                         break;
                     case "PARUserFactorCalibration":
                         SetMixpanelEvent("HC_PAR_User_Factor_Calibration");
-                        await BaseViewModel.NavigationService.NavigateToAsync("PARUserCalibrationFactorPopup", NavigationService.DisplayType.Popup);
+                        await BaseViewModel.NavigationService.NavigateToAsync("PARUserCalibrationFactorPopup", DisplayType.Popup);
                         break;
                     case "VelravikCalibrationConstant":
                         SetMixpanelEvent("HC_Velravik_Calibration_Constant");
-                        await BaseViewModel.NavigationService.NavigateToAsync("VelravikCalibrationConstantPopup", NavigationService.DisplayType.Popup);
+                        await BaseViewModel.NavigationService.NavigateToAsync("VelravikCalibrationConstantPopup", DisplayType.Popup);
                         break;
                     case "DOConcentrationCalibration":
                         BaseViewModel.RecordMixpanelEvent("HC_DO_Concentration_Calibration", "Connected", BaseViewModel.GetDeviceAnalyticsProperties(DeviceInfo.Device, ("calibrationType", LorraVex.Devices.Calibration.CalibrationType.DO_Concentration.ToString())));

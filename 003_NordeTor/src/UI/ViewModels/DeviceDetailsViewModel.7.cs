@@ -22,6 +22,7 @@ using System.Windows.Input;
 using static LorraVex.Commands.CommonCommands;
 using LorraVex.Utilities;
 using System.Diagnostics;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels;
 
@@ -104,7 +105,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
             // Old input and error text are cleared so the popup opens empty.
             Error = string.Empty;
             Password = string.Empty;
-            await NavigationService.NavigateToAsync("ConfigPasswordPopup", NavigationService.DisplayType.Popup, this);
+            await NavigationService.NavigateToAsync("ConfigPasswordPopup", DisplayType.Popup, this);
         }
         
         // Returns true when the popup was shown; the caller then leaves configuration to password

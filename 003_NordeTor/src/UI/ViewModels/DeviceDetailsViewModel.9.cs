@@ -44,6 +44,7 @@ using LorraVex;
 using static NordeTor.UI.Utilities.Bootstrapper;
 using RXStationType = LorraVex.HoboTalk.RXStationType;
 using LightInject;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels
 {
@@ -448,11 +449,11 @@ namespace NordeTor.UI.ViewModels
                             await LockMBUSChannels();
                             if (Microsoft.Maui.Devices.DeviceInfo.Platform == Microsoft.Maui.Devices.DevicePlatform.iOS)
                             {
-                                NavigationService.NavigateToAsync<ConfigurationViewModel>(false, NavigationService.DisplayType.Page);
+                                NavigationService.NavigateToAsync<ConfigurationViewModel>(false, DisplayType.Page);
                             }
                             else
                             {
-                                await NavigationService.NavigateToAsync<ConfigurationViewModel>(false, NavigationService.DisplayType.Page);
+                                await NavigationService.NavigateToAsync<ConfigurationViewModel>(false, DisplayType.Page);
                             }
                             // Returns false because the configuration page has taken over the
                             // flow.
@@ -477,7 +478,7 @@ namespace NordeTor.UI.ViewModels
                 }
                 SetIntitialValuesBeforeMovingInConfigurationMode();
                 await LockMBUSChannels();
-                await NavigationService.NavigateToAsync<ConfigurationViewModel>(false, NavigationService.DisplayType.Page);
+                await NavigationService.NavigateToAsync<ConfigurationViewModel>(false, DisplayType.Page);
                 return isDefaultConfigureProceed;
             }
         }
@@ -612,14 +613,14 @@ namespace NordeTor.UI.ViewModels
                 UseCollectionView = true,
             };
 
-            await NavigationService.NavigateToAsync<OptionSelectionPopupViewModel>(optionPopupInfo, NavigationService.DisplayType.Popup);
+            await NavigationService.NavigateToAsync<OptionSelectionPopupViewModel>(optionPopupInfo, DisplayType.Popup);
         }
 
         private async Task<byte[]> PickFile()
         {
             // On MacCatalyst an information message comes first, and the picker opens only after
             // OK is tapped. The returned task waits until then.
-            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.MacCatalyst)
+            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Mac)
             {
                 TaskCompletionSource<byte[]> taskCompletion = new TaskCompletionSource<byte[]>();
                 await DialogService.ShowMessage(AppResources.TitleInformation, AppResources.MessageFilePickerInfo, string.Empty,
@@ -754,7 +755,7 @@ namespace NordeTor.UI.ViewModels
             // lost.
             Container.GetInstance<FilePickerPopupViewModel>().FileSelected = copletitionCallback;
 
-            await NavigationService.NavigateToAsync<FilePickerPopupViewModel>(NavigationService.DisplayType.Popup);
+            await NavigationService.NavigateToAsync<FilePickerPopupViewModel>(DisplayType.Popup);
 
             return await taskCompletion.Task;
         }

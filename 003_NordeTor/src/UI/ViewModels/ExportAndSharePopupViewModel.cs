@@ -20,6 +20,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels;
 
@@ -113,7 +114,7 @@ public class ExportAndSharePopupViewModel : BaseFileExportViewModel
             // Navigation happens only if the export queue could be built. The analytics event
             // below is recorded either way.
             if (viewModel.BuildExportQueue(this.FilesListToExport))
-                await NavigationService.NavigateToAsync<BulkExportDataFilesViewModel>(NavigationService.DisplayType.Popup);
+                await NavigationService.NavigateToAsync<BulkExportDataFilesViewModel>(DisplayType.Popup);
         }
         Dictionary<string, object> additionalProperties = new() { { "exportType", selectedReportType.ToString() } };
         RecordMixpanelEvent("HC_Data_File_Export", "Data Files", additionalProperties);

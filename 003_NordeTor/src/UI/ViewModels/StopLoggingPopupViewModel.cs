@@ -7,6 +7,7 @@ using NordeTor.UI.Services.AnalyticsService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.DeviceDetails;
 using LorraVex;
+using LorraVex.Devices;
 using LorraVex.Devices.Configuration;
 using LorraVex.Devices.Properties;
 using LorraVex.Utilities;

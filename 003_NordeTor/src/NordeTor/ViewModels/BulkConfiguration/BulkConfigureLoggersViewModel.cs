@@ -28,6 +28,7 @@ using LorraVex.Devices.Configuration;
 using LorraVex.Platform.Network;
 using LorraVex.Utilities;
 using PubSub;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.BulkConfiguration
 {
@@ -238,11 +239,11 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
                 // Windows, iOS and Mac Catalyst use a separate popup route. Other platforms first
                 // publish the bulk-config flag for the popup.
                 if (DeviceInfo.Current.Platform == DevicePlatform.WinUI || DeviceInfo.Current.Platform == DevicePlatform.iOS || DeviceInfo.Current.Platform == DevicePlatform.MacCatalyst)
-                    await BaseViewModel.NavigationService.NavigateToAsync("ActivateDataPlanPopupWinUI", NavigationService.DisplayType.Popup, item);
+                    await BaseViewModel.NavigationService.NavigateToAsync("ActivateDataPlanPopupWinUI", DisplayType.Popup, item);
                 else
                 {
                     GalraLio.AppMessenger.Publish(new DataPlanPopupOpenFromBulkConfig(true));
-                    await BaseViewModel.NavigationService.NavigateToAsync("ActivateDataPlanPopup", NavigationService.DisplayType.Popup, item);
+                    await BaseViewModel.NavigationService.NavigateToAsync("ActivateDataPlanPopup", DisplayType.Popup, item);
                 }
             }
             else
@@ -713,7 +714,7 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
                 // The popup is opened from the root. Its OnAppearing then calls
                 // StartBulkConfigureProcess, which starts the queued work.
                 await BaseViewModel.NavigationService.PopToRoot();
-                await BaseViewModel.NavigationService.NavigateToAsync("BulkConfigurLoggersPopup", NavigationService.DisplayType.Popup);
+                await BaseViewModel.NavigationService.NavigateToAsync("BulkConfigurLoggersPopup", DisplayType.Popup);
             }
 
             return;

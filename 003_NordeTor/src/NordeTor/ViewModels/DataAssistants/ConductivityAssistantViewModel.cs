@@ -580,7 +580,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             CalibrationReadings = new ObservableCollection<OptionItem>();
             _newConductanceSeriesSource = string.Empty;
 
-            _ = ApplicationLogger._LogInfo(this, $"U24 Conductivity data assistant. Base file name {SensorSelectionInfo.BaseFileName}", "Init");
+            ApplicationLogger._LogInfo(this, $"U24 Conductivity data assistant. Base file name {SensorSelectionInfo.BaseFileName}", "Init");
             BaseViewModel.RecordMixpanelEvent("HC_Conductivity_Assistance", "Data File Viewer");
         }
         #endregion
@@ -625,7 +625,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             catch (Exception ex)
             {
                 // Failures are logged and swallowed, so the previous readings stay in place.
-                _ = ApplicationLogger._LogError(this, nameof(ConductivityAssistantViewModel), nameof(SetConductivitySeriesValue), ex.Message);
+                ApplicationLogger._LogError(this, nameof(ConductivityAssistantViewModel), nameof(SetConductivitySeriesValue), ex.Message);
             }
         }
 
@@ -681,7 +681,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             }
             else
             {
-                _ = ApplicationLogger._LogError(this, nameof(ConductivityAssistantViewModel), nameof(CreateCalibrationReadingsList), "Readings or TemperatureReadings is null");
+                ApplicationLogger._LogError(this, nameof(ConductivityAssistantViewModel), nameof(CreateCalibrationReadingsList), "Readings or TemperatureReadings is null");
             }
         }
 
@@ -701,7 +701,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                 if (ApplyDataAssistant())
                 {
                     BaseViewModel.RecordMixpanelEvent("HC_Conductivity_Assistance_Save", "Data File Viewer");
-                    _ = ApplicationLogger._LogInfo(this, nameof(HandleProceedClicked), "Data Assistant Applied Successfully");
+                    ApplicationLogger._LogInfo(this, nameof(HandleProceedClicked), "Data Assistant Applied Successfully");
                     this.OnDataAssistantApplied?.Invoke(this, EventArgs.Empty);
                 }
             }

@@ -528,7 +528,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
         private async void HandleSaveClicked(object obj)
         {
             // The event call is fire-and-forget, so its failure never blocks saving.
-            _= RecordMixpanelEvent("HC_Kwh_Scaling_Assistance_Save", "Data File Viewer");
+            RecordMixpanelEvent("HC_Kwh_Scaling_Assistance_Save", "Data File Viewer");
 
             // Persist DataAssistant Stepper value also as per client's request.
             Model.UsageCostStepperValue = UsageCostStepperValue;
@@ -1031,7 +1031,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             SelectedVeris = Model.SelectedVeris;
             // The file is set last. Until then Save treats the dialog as device setup.
             BaseHOBOFile = hoboParsedFile;
-            _ = RecordMixpanelEvent("HC_Kwh_Scaling_Assistance", "Data File Viewer");
+            RecordMixpanelEvent("HC_Kwh_Scaling_Assistance", "Data File Viewer");
         }
 
         /// <summary>

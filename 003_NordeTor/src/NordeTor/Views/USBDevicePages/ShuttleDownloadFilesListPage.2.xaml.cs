@@ -14,6 +14,16 @@ public partial class ShuttleDownloadFilesListPage : ContentPage
     private ShuttleDownloadFilesListPage listPage;
     private SfListView shuttlefilesList;
 
+    /// <summary>
+    /// Builds one stored-file tile of the list.
+    /// </summary>
+    private sealed class FileTemplateLoader
+    {
+        internal ShuttleDownloadFilesListPage root;
+
+        internal object LoadDataTemplate() => new bcs { root = root }.LoadDataTemplate();
+    }
+
     public ShuttleDownloadFilesListPage()
     {
         InitializeComponent();

@@ -39,6 +39,20 @@ namespace NordeTor.UI.Controls.Components
         }
 
         /// <summary>
+        /// Item template of the single-select collection: each item is an OnsetOptionItem made by
+        /// CreateCollectionItemTemplate.
+        /// </summary>
+        private sealed class CollectionItemTemplate
+        {
+            internal OnsetOptionSelect root;
+
+            internal object LoadDataTemplate()
+            {
+                return root.CreateCollectionItemTemplate().CreateContent();
+            }
+        }
+
+        /// <summary>
         /// Builds the whole view in code. The list starts visible and the single-select grid
         /// hidden, both fed from Options, and the empty-message label shares the same grid cell, so
         /// it overlays them.

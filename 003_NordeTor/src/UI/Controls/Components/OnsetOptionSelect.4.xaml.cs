@@ -6,7 +6,7 @@ namespace NordeTor.UI.Controls.Components
         /// Each item binds its option to its own data context, while the three commands bind to
         /// this control, so handlers live on the owner rather than on each option.
         /// </summary>
-        private DataTemplate CreateOptionItemTemplate()
+        private DataTemplate CreateCollectionItemTemplate()
         {
             return new DataTemplate(() =>
             {

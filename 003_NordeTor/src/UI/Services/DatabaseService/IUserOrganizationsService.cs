@@ -17,7 +17,7 @@ public interface IUserOrganizationsService
 
     Task<OrganizationModel?> GetOrganization(Guid orgUuid);
 
-    Task<DataPlanDetailModel?> GetDeviceDataPlan(string serialNumber, long orgId);
+    Task<DataPlanDetailModel?> GetDeviceDataPlan(string deviceSerialNo, long organizationId);
 
     Task<DataPlanDetailModel?> GetDeviceDataPlan(string serialNumber);
 

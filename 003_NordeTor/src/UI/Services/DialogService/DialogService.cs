@@ -1,6 +1,7 @@
 using NordeTor.BL.Helpers;
 using NordeTor.UI.Enums;
 using NordeTor.UI.Popups;
+using NordeTor.UI.Resources;
 using NordeTor.UI.Services.NavigationService;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices;
@@ -90,10 +91,18 @@ public class DialogService : IDialogService
     }
 
     /// <summary>
+    /// A plain message whose one button says OK.
+    /// </summary>
+    public Task<Guid> ShowMessage(string title, string message)
+    {
+        return ShowMessage(title, message, string.Empty, AppResources.ButtonOK, null);
+    }
+
+    /// <summary>
     /// Each Show method completes with the page Id once the push has finished on the main thread.
     /// Callers can keep that Id to refer to the dialog later.
     /// </summary>
-    public Task<Guid> ShowMessage(string title, string message, string description, string accept, Action dialogTapped,
+    public Task<Guid> ShowMessage(string title, string message, string description, string accept, Action dialogTapped = null,
         TextAlignment textAlignment = TextAlignment.Center, bool isHyperlink = false)
     {
         return Task.Run(async () =>
@@ -197,7 +206,7 @@ public class DialogService : IDialogService
            });
     }
 
-    public Task<Guid> ShowInderminate(string title, string message, string description, Action tapped = null, TextAlignment textAlignment = TextAlignment.Center)
+    public Task<Guid> ShowInderminate(string title, string message, string description = "", Action tapped = null, TextAlignment textAlignment = TextAlignment.Center)
     {
         return Task.Run(async () =>
            {

@@ -17,10 +17,18 @@ public interface IDialogService
 
     Task PopAllPopup();
 
-    Task<Guid> ShowMessage(string title, string message, string description, string accept, Action dialogTapped,
+    /// <summary>
+    /// A message with one button and the accept text on it.
+    /// </summary>
+    Task<Guid> ShowMessage(string title, string message);
+
+    Task<Guid> ShowMessage(string title, string message, string details, string accept, Action firstButtonAction = null,
         TextAlignment textAlignment = TextAlignment.Center, bool isHyperlink = false);
 
-    Task<Guid> ShowMessage(string title, string message, string description, Action<int> resultBlock,
+    /// <summary>
+    /// The index of the button pressed goes to <paramref name="index"/>.
+    /// </summary>
+    Task<Guid> ShowMessage(string title, string message, string details, Action<int> index,
         TextAlignment textAlignment = TextAlignment.Center, params string[] buttons);
 
     Task<Guid> ShowMessage(string title, string message, string description, string accept, string reject,
@@ -28,7 +36,7 @@ public interface IDialogService
 
     Task<Guid> ShowDeterminate(string title, string message, string description, Action tapped = null, TextAlignment textAlignment = TextAlignment.Center);
 
-    Task<Guid> ShowInderminate(string title, string message, string description, Action tapped = null, TextAlignment textAlignment = TextAlignment.Center);
+    Task<Guid> ShowInderminate(string title, string message, string description = "", Action tapped = null, TextAlignment textAlignment = TextAlignment.Center);
 
     Task Hide();
 

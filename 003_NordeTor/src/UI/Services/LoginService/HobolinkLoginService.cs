@@ -208,7 +208,7 @@ public class HobolinkLoginService : ObservableObject
             ApplicationLogger._LogInfo(this, "Invoked Login API call done in HOBOLinkLoginService");
             if (NorsaFen.Current.IsNghlEnvironment())
             {
-                if ((_platformInfo.CurrentPlatform == Platform.WinUI || _platformInfo.CurrentPlatform == Platform.Win))
+                if ((_platformInfo.CurrentPlatform == Platform.UWP || _platformInfo.CurrentPlatform == Platform.UWP))
                 {
                     // On Windows the OAuth popup completes this source, so sign-in waits here
                     // until the popup sets a result.

@@ -8,6 +8,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.BulkConfiguration
 {
@@ -69,7 +70,7 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
         private async Task OnGroupSelected(object obj)
         {
             ConfigurationGroup group = obj as ConfigurationGroup;
-            await NavigationService.NavigateToAsync<GroupConfigurationSetupViewModel>(group, NavigationService.DisplayType.Page);
+            await NavigationService.NavigateToAsync<GroupConfigurationSetupViewModel>(group, DisplayType.Page);
         }
 
         public override void OnAppearing()
@@ -91,7 +92,7 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
             ConfigurationGroup group = obj as ConfigurationGroup;
             // The group is passed so the logger picker can leave out models already configured in
             // it.
-            NavigationService.NavigateToAsync<SelectLoggerViewModel>(group, NavigationService.DisplayType.Popup);
+            NavigationService.NavigateToAsync<SelectLoggerViewModel>(group, DisplayType.Popup);
         }
 
         private void DeleteConfigurationGroup(object obj)

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Input;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.Services;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.BulkConfiguration
 {
@@ -58,7 +59,7 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
         {
             // The picker receives this group so models already present are filtered out of the
             // choices.
-            NavigationService.NavigateToAsync<SelectLoggerViewModel>(Group,NavigationService.DisplayType.Popup);
+            NavigationService.NavigateToAsync<SelectLoggerViewModel>(Group,DisplayType.Popup);
         }
 
         private void DeleteConfiguration(object obj)

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.BulkConfiguration
 {
@@ -31,7 +32,7 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
             var deviceSummary = obj as DeviceSummary;
             // An anonymous object carries both the chosen summary and the group to the edit view
             // model.
-            await NavigationService.NavigateToAsync<EditConfigurationViewModel>(new { deviceSummary, group = ConfigurationGroup }, NavigationService.DisplayType.Popup);
+            await NavigationService.NavigateToAsync<EditConfigurationViewModel>(new { deviceSummary, group = ConfigurationGroup }, DisplayType.Popup);
         }
 
         public List<DeviceSummary> Devices

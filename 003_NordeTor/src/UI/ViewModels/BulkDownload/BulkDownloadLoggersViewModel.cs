@@ -173,12 +173,12 @@ namespace NordeTor.UI.ViewModels.BulkDownload
 
             // The checks run in order. A disconnect sub-status wins over any readout state, and a
             // complete readout counts as success only when the overall status is also SUCCESS.
-            if (obj.SubStatus == STATUS_CODES.ERROR_DEVICE_DISCONNECTED)
+            if (obj.SubStatus == STATUS_CODES.STATUS_DEVICE_DISCONNECTED)
             {
                 // Connection lost
                 configProgressItem.Status = DownloadStatus.DownloadFailedConnectionLost;
             }
-            else if (obj.ReadoutStatus == READOUT_STATUS.Complete && obj.Status == STATUS_CODES.SUCCESS)
+            else if (obj.ReadoutStatus == READOUT_STATUS.Complete && obj.Status == STATUS_CODES.STATUS_OK)
             {
                 configProgressItem.Status = DownloadStatus.DownloadSucess;
                 configProgressItem.Progress = (int)100;
@@ -248,15 +248,15 @@ namespace NordeTor.UI.ViewModels.BulkDownload
             {
                 configProgressItem.Status = DownloadStatus.Downloading;
             }
-            else if (obj.SubStatus == STATUS_CODES.ERROR_OPERATION_ABORTED)
+            else if (obj.SubStatus == STATUS_CODES.STATUS_CANCELLED)
             {
                 configProgressItem.Status = DownloadStatus.Canceled;
             }
-            else if (obj.SubStatus == STATUS_CODES.ERROR_AUTHENTICATION_PIN_ERROR)
+            else if (obj.SubStatus == STATUS_CODES.STATUS_AUTHENTICATION_FAILED)
             {
                 configProgressItem.Status = DownloadStatus.AuthenticationFailed;
             }
-            else if (obj.Status != STATUS_CODES.SUCCESS)
+            else if (obj.Status != STATUS_CODES.STATUS_OK)
             {
                 configProgressItem.Status = DownloadStatus.DownloadFailed;
             }
@@ -308,7 +308,7 @@ namespace NordeTor.UI.ViewModels.BulkDownload
         /// </summary>
         public override void OnDisAppearing()
         {
-            if (_platformInfo.CurrentPlatform == Platform.MacCatalyst)
+            if (_platformInfo.CurrentPlatform == Platform.Mac)
             {
                 CancelBulkDownloadProcess();
             }

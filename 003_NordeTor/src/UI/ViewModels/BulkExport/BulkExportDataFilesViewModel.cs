@@ -290,7 +290,7 @@ namespace NordeTor.UI.ViewModels.BulkExport
                 // On Windows and Mac the files are passed straight to the share service, together
                 // with the report type and the raw data. The size checks and zipping are used on
                 // the other platforms only.
-                if (_platformInfo.CurrentPlatform == Platform.Windows || _platformInfo.CurrentPlatform == Platform.Mac)
+                if (_platformInfo.CurrentPlatform == Platform.UWP || _platformInfo.CurrentPlatform == Platform.Mac)
                 {
                     MainThread.BeginInvokeOnMainThread(async () =>
                     {
@@ -400,7 +400,7 @@ namespace NordeTor.UI.ViewModels.BulkExport
 
         private async Task ShowSharePopup(bool isMultipleFiles)
         {
-            if (_platformInfo.CurrentPlatform == Platform.Android)
+            if (_platformInfo.CurrentPlatform == Platform.droid)
             {
                 await DialogService.ShowMessage(
                     AppResources.DataFileExportAndShare,
@@ -516,7 +516,7 @@ namespace NordeTor.UI.ViewModels.BulkExport
                 // On Android, earlier files in the Excel or CSV folder are cleared before the new
                 // files are written. Without this, the versioned file names would keep growing
                 // across runs.
-                if (_reportType != ReportType.ExportData && _platformInfo.CurrentPlatform == Platform.Android)
+                if (_reportType != ReportType.ExportData && _platformInfo.CurrentPlatform == Platform.droid)
                 {
                     _fileService.DeleteAllFilesFromDirectory(Path.Combine(_platformService.GetRootOnsetDirectory(), GetFolderName()));
                 }

@@ -18,6 +18,7 @@ using LorraVex.Sensors;
 using LorraVex.Utilities;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels
 {
@@ -292,14 +293,14 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
                     if (DeviceInfo.Current.Platform == DevicePlatform.WinUI || DeviceInfo.Current.Platform == DevicePlatform.MacCatalyst)
                     {
-                        await NavigationService.NavigateToAsync("ActivateDataPlanPopupWinUI", NavigationService.DisplayType.Popup, navInfo);
+                        await NavigationService.NavigateToAsync("ActivateDataPlanPopupWinUI", DisplayType.Popup, navInfo);
                     }
                     else
                     {
                         // On mobile, listeners are told a data-plan popup is opening before
                         // navigating to it.
                         GalraLio.AppMessenger.Publish<DataPlanPopupOpenedMessage>(null);
-                        await NavigationService.NavigateToAsync("ActivateDataPlanPopup", NavigationService.DisplayType.Popup, navInfo);
+                        await NavigationService.NavigateToAsync("ActivateDataPlanPopup", DisplayType.Popup, navInfo);
                     }
                 }
                 else

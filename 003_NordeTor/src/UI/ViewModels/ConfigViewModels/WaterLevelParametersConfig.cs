@@ -11,6 +11,7 @@ using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
 using LorraVex.Common;
 using LorraVex.Sensors;
 using static NordeTor.UI.Utilities.Preferences;
+using static LorraVex.Utilities.Units;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels
 {

@@ -29,6 +29,8 @@ using LorraVex.Devices.Properties;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
     /// <summary>
     /// View model for the water-parameter popup. It edits the reference water level and water
     /// density of the connected device, or of an open data file when IsHoboFileViewMode is set.
@@ -541,7 +543,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
         async void CalibrationStatusHandler(WaterLevelCalibrationOperationMessage obj)
         {
             // A failure status ends the handler with only an error message.
-            if (obj.Status != STATUS_CODES.SUCCESSFUL)
+            if (obj.Status != STATUS_CODES.STATUS_OK)
             {
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorCalibratingRefWaterLevel, "", AppResources.ButtonOK);
 

@@ -385,7 +385,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                 {
                     CommandGETWIPERSTATUS wiperStatus = new CommandGETWIPERSTATUS(LorraVex.NorsaFen.Current.Logger);
 
-                    if ((await device.ExecuteCommand(wiperStatus)).CommandStatus != (STATUS_CODES.Success))
+                    if ((await device.ExecuteCommand(wiperStatus)).CommandStatus != (STATUS_CODES.STATUS_OK))
                     {
                         LorraVex.NorsaFen.Current.Logger?.Debug("RunKeepAlive: Command " + wiperStatus.CommandName + " failed");
                     }

@@ -750,7 +750,7 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
             if (double.IsNaN(value))
                 return "--";
             if (!skipConversion)
-                value = Preferences.Units == BaseUnits.US ? sensor.Unit.ToUS(value, true) : value;
+                value = Preferences.Units == UnitSystem.US ? sensor.Unit.ToUS(value, true) : value;
             if (shouldHaveDecimals)
                 return DeviceSensors.FormatReading(value, sensor.Unit.DisplayPattern) + " ";
             else
@@ -761,7 +761,7 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
 
         private string GetUnit(IChannel sensor)
         {
-            if (Preferences.Units == BaseUnits.US)
+            if (Preferences.Units == UnitSystem.US)
                 return sensor.Unit.USUnit;
             return sensor.Unit.SIUnit;
         }

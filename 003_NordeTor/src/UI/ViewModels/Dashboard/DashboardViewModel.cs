@@ -240,7 +240,7 @@ namespace NordeTor.UI.ViewModels.Dashboard
         {
             AppPermissionStatus result = AppPermissionStatus.Unknown;
 
-            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Android)
+            if (_platformInfo.CurrentPlatform == LorraVex.Platform.Platform.droid)
             {
                 result = AppPermissionStatus.Granted;
             }

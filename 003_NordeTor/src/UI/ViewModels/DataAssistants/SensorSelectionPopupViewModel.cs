@@ -12,6 +12,7 @@ using NordeTor.UI.Converters.PIDConverters;
 using LorraVex.Utilities;
 using NordeTor.UI.Services;
 using System.Threading.Tasks;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.DataAssistants
 {
@@ -205,7 +206,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             {
                 page = "UsbDOAssistantPopup";
             }
-            await NavigationService.NavigateToAsync(page, NavigationService.DisplayType.Popup, _sensorSelectionInfo);
+            await NavigationService.NavigateToAsync(page, DisplayType.Popup, _sensorSelectionInfo);
         }
 
         /// <summary>

@@ -17,6 +17,7 @@ using LorraVex.Devices.Properties;
 using LorraVex.HOBO;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
+using NordeTor.UI.Services.NavigationService;
 using static LorraVex.Utilities.Units;
 using SensorManager = NordeTor.BL.Drivers.SensorManager;
 using SensorPort = LorraVex.Devices.Properties.SensorPort;
@@ -810,7 +811,7 @@ public class UsbDOAssistantViewModel : DataAssistantViewModel
         dvm.PickedFileSelected -= Vm_PickedFileSelected;
         dvm.PickedFileSelected += Vm_PickedFileSelected;
         await NavigationService.NavigateToAsync<PickDataFileForDataAssistantViewModel>(
-            new PickFilePolicy(SensorSelectionInfo.BaseFileName, dataType, dialogParams), NavigationService.DisplayType.Popup);
+            new PickFilePolicy(SensorSelectionInfo.BaseFileName, dataType, dialogParams), DisplayType.Popup);
     }
 
     private void Vm_PickedFileSelected(object sender, PickedFileEventArgs e)

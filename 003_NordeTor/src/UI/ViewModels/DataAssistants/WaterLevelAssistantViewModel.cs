@@ -346,7 +346,7 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
     {
         // The unit system is read again in Init, since preferences can change between visits while
         // this instance is reused.
-        _isSIUint = Preferences.Units == UnitSystem.Si;
+        _isSIUint = Preferences.Units == UnitSystem.SI;
         CancelCommand = new Command(HandleCancelClicked);
         SaveCommand = new Command(async obj => await HandleSaveClicked(obj));
         PickFileCommand = new AsyncCommand(HandlePickFileClicked);
@@ -413,7 +413,7 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
     /// <param name="parsedFileInfo">The selection describing the base file and sensor.</param>
     public void Init(SensorSelectionInfo parsedFileInfo)
     {
-        _isSIUint = Preferences.Units == UnitSystem.Si;
+        _isSIUint = Preferences.Units == UnitSystem.SI;
         SensorSelectionInfo = parsedFileInfo;
         BaseHOBOFile = SensorSelectionInfo.HOBOParsedFile;
         var selectedReadings = BaseHOBOFile.Channels

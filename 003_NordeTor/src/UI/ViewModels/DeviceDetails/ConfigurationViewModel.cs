@@ -24,6 +24,7 @@ using NordeTor.UI.ViewModels.ConfigViewModels;
 using NordeTor.UI.ViewModels.Devices;
 using LorraVex;
 using LorraVex.Devices;
+using LorraVex.Devices.Properties;
 using LorraVex.Devices.Configuration;
 using LorraVex.HoboTalk;
 using LorraVex.Sensors;
@@ -680,7 +681,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                     }
                 }
 
-                if (device.Properties.ModelNumber.Value == (LoggerModel.WaterSense_9222))
+                if (device.Properties.ModelNumber.Value == (ModelNumbers.WaterSense_9222))
                 {
                     LorraVex.Sensors.SensorReading sensorReading;
                     // Assumes the 9222 has a channel configured with sensor 42 and a reading with
@@ -1138,14 +1139,14 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                     properties.Add(("confCaptureLocation", device.Properties.SendLocation?.Value));
 
 
-                    if (device.Property<bool>(nameof(PropertyName.AudibleAlarms)) != null)
+                    if (device.Property<bool>(PropertyKeys.AudibleAlarm) != null)
                     {
                         if ((device.Properties.IsAudibleAlarmSupported?.Value ?? false) && device.Properties.ModelNumber.Value != 9222)
-                            properties.Add(("confAudibleAlarms", device.Property<bool>(nameof(PropertyName.AudibleAlarms)).Value));
+                            properties.Add(("confAudibleAlarms", device.Property<bool>(PropertyKeys.AudibleAlarm).Value));
                     }
 
                     // Extract the string value of the alarm setting
-                    var stringValue = device[nameof(PropertyName.MaintainVisualAlarm)].ToString();
+                    var stringValue = device[PropertyKeys.MaintainVisualAlarm].ToString();
 
                     // Convert the string value to the corresponding string representation
                     var maintainVisualAlarmString = stringValue switch
@@ -1314,7 +1315,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                 // devices that are not of Logger type.
                 if (!(bool)device.Properties.IsGateway?.Value)
                 {
-                    if (device.Properties.ModelNumber.Value != (LoggerModel.HOBOware_8193))
+                    if (device.Properties.ModelNumber.Value != (ModelNumbers.HOBOware_8193))
                     {
                         // Counts channels that are configurable and have a valid sensor. At least
                         // one such channel must exist, and at least one of them must have logging

@@ -71,7 +71,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
             else
             {
                 // macOS never reports a weak Wi-Fi signal here.
-                if (_platformInfo.CurrentPlatform == Platform.macOS)
+                if (_platformInfo.CurrentPlatform == Platform.Mac)
                 {
                     isWIFISignalWeak = false;
                 }

@@ -13,6 +13,7 @@ using LorraVex.Devices.Properties;
 using LorraVex.HOBO;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
+using NordeTor.UI.Services.NavigationService;
 namespace NordeTor.UI.ViewModels.DeviceDetails
 {       
     using Command = NordeTor.UI.Utilities.Command;
@@ -91,7 +92,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
 
         private void HandleOnpenAxesClicked(object obj)
         {
-            NavigationService.NavigateToAsync("EventsAndAxesPopup", NavigationService.DisplayType.Popup, HOBODataViewModel);
+            NavigationService.NavigateToAsync("EventsAndAxesPopup", DisplayType.Popup, HOBODataViewModel);
         }
 
         public override void OnAppearing()

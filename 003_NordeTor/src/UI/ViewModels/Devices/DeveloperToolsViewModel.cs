@@ -268,7 +268,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
         var command = new CommandENUMERATEDEVICE(_logger, 0x00);
         var res = await (ConnectedDevice as Device).ExecuteCommand(command, CancellationToken.None);
         // A null response is treated the same as a failed status.
-        if (res == null || res.CommandStatus != STATUS_CODES.SUCCESS)
+        if (res == null || res.CommandStatus != STATUS_CODES.STATUS_OK)
         {
             await DialogService.Hide();
             await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorEnumeratingDeviceFailed, string.Empty, AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
@@ -289,7 +289,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
 
                 var command = new CommandRESETATTACHEDDEVICE(_logger, 0x00);
                 var res = await (ConnectedDevice as Device).ExecuteCommand(command, CancellationToken.None);
-                if (res == null || res.CommandStatus != STATUS_CODES.SUCCESS)
+                if (res == null || res.CommandStatus != STATUS_CODES.STATUS_OK)
                 {
                     await DialogService.Hide();
                     await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorResettingAttachedDeviceFailed, string.Empty, AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
@@ -536,7 +536,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
 
             var command = new CommandWRITE(null, addr, fourBytes);
             var res = await (ConnectedDevice as Device).ExecuteCommand(command, CancellationToken.None);
-            if (res.CommandStatus != STATUS_CODES.SUCCESS)
+            if (res.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 await NavigationService.HideDialog();
                 await NavigationService.PopAllPopup();
@@ -556,7 +556,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
         {
             var comandSTOPLGR = new CommandSTOPLGR(null);
             var result = await (device as Device).ExecuteCommand(comandSTOPLGR, CancellationToken.None);
-            if (result.CommandStatus != STATUS_CODES.SUCCESS)
+            if (result.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 await NavigationService.HideDialog();
                 await NavigationService.PopAllPopup();
@@ -595,7 +595,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
         {
             var comandSTOPLGR = new CommandSTOPLGR(null);
             var result = await (ConnectedDevice as Device).ExecuteCommand(comandSTOPLGR, CancellationToken.None);
-            if (result.CommandStatus != STATUS_CODES.SUCCESS)
+            if (result.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 await DialogService.ShowMessage(AppResources.TitleErrorClearingHeader, string.Empty, string.Empty, AppResources.ButtonOK, null, TextAlignment.Center);
                 return false;
@@ -604,7 +604,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
             // 3600 arguments.
             var command = new CommandLAUNCH(null, 4096, 3600, 3600);
             var response = await (ConnectedDevice as Device).ExecuteCommand(command, CancellationToken.None);
-            if (response.CommandStatus != STATUS_CODES.SUCCESS)
+            if (response.CommandStatus != STATUS_CODES.STATUS_OK)
             {
                 await DialogService.ShowMessage(AppResources.TitleErrorClearingHeader, string.Empty, string.Empty, AppResources.ButtonOK, null, TextAlignment.Center);
                 return false;
@@ -632,7 +632,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
                     {
                         var command = new CommandWRITE(null, addr, fourBytes);
                         var res = await (ConnectedDevice as Device).ExecuteCommand(command, CancellationToken.None);
-                        if (res.CommandStatus != STATUS_CODES.SUCCESS)
+                        if (res.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
                             await NavigationService.HideDialog();
                             await NavigationService.PopAllPopup();
@@ -649,7 +649,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
                 {
                     var command = new CommandSTOPLGR(null);
                     var res = await (ConnectedDevice as Device).ExecuteCommand(command, CancellationToken.None);
-                    if (res.CommandStatus != STATUS_CODES.SUCCESS)
+                    if (res.CommandStatus != STATUS_CODES.STATUS_OK)
                     {
                         await NavigationService.HideDialog();
                         await NavigationService.PopAllPopup();
@@ -694,7 +694,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
             // read.
             var res = (ConnectedDevice as Device).ExecuteCommand(command, CancellationToken.None).Result;
 
-            if (res.CommandStatus != STATUS_CODES.SUCCESS || res.ResponseLength < numByte)
+            if (res.CommandStatus != STATUS_CODES.STATUS_OK || res.ResponseLength < numByte)
             {
                 //Error
                 await NavigationService.HideDialog();
@@ -726,9 +726,9 @@ public partial class DeveloperToolsViewModel : BaseViewModel
     /// </summary>
     private async Task DisplayFirmwareUpdateStatusMessages(FirmwareUpdateStatusMessage obj)
     {
-        if (obj.Status != STATUS_CODES.SUCCESS)
+        if (obj.Status != STATUS_CODES.STATUS_OK)
         {
-            if (obj.SubStatus == STATUS_CODES.DEVICE_DISCONNECTED || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_DEVICE_DISCONNECTED)
+            if (obj.SubStatus == STATUS_CODES.STATUS_DEVICE_DISCONNECTED || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DEVICE_DISCONNETED)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorDeviceDisconnectedWhileFirmwareUpdate, string.Empty, AppResources.ButtonNameOk, async () => { IsFirmwareUpdating = false; await CloseConnection(); }, Microsoft.Maui.TextAlignment.Center);
@@ -744,13 +744,13 @@ public partial class DeveloperToolsViewModel : BaseViewModel
                 await DialogService.ShowMessage(AppResources.MessageNoInternetTitle, AppResources.ErrorInternetNotAvailable, string.Empty, AppResources.ButtonNameOk, () => { IsFirmwareUpdating = false; }, Microsoft.Maui.TextAlignment.Center);
                 _applicationIdleObserverService.Start();
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_NOT_FOUND)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_IMAGE_NOT_FOUND)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorFirmwareNotFound, string.Empty, AppResources.ButtonNameOk, () => { IsFirmwareUpdating = false; }, Microsoft.Maui.TextAlignment.Center);
                 _applicationIdleObserverService.Start();
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_WEB_SERVICES_DOWN)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.SERVER_UNAVAILABLE)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorWebServicesDown, string.Empty, AppResources.ButtonNameOk, () => { IsFirmwareUpdating = false; }, Microsoft.Maui.TextAlignment.Center);
@@ -762,20 +762,20 @@ public partial class DeveloperToolsViewModel : BaseViewModel
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorFirmwareUpdateFailed, string.Empty, AppResources.ButtonNameOk, () => { IsFirmwareUpdating = false; CloseConnection(); }, Microsoft.Maui.TextAlignment.Center);
             }
         }
-        else if (obj.Status == STATUS_CODES.SUCCESS)
+        else if (obj.Status == STATUS_CODES.STATUS_OK)
         {
-            if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_UPTO_DATE)
+            if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_UP_TO_DATE)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleFirmwareUptoDate, AppResources.MessageFirmwareUptoDate, string.Empty, AppResources.ButtonNameOk, () => { IsFirmwareUpdating = false; CloseConnection(); }, Microsoft.Maui.TextAlignment.Center);
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_UPDATE_SUCCEEDED)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.COMPLETED)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleFirmwareUptoDate, AppResources.MessageFirmwwareUpdatedSuccessfully, string.Empty, AppResources.ButtonNameOk, () => { IsFirmwareUpdating = false; }, Microsoft.Maui.TextAlignment.Center);
                 _applicationIdleObserverService.Start();
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_SAVE_TO_DISK_SUCCEEDED)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOAD_COMPLETE)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleFirmwareTransferSuccess, AppResources.MessageFirmwareTransferSuccess, string.Empty, AppResources.ButtonNameOk, () => { IsFirmwareUpdating = false; CloseConnection(); }, Microsoft.Maui.TextAlignment.Center);
@@ -784,9 +784,9 @@ public partial class DeveloperToolsViewModel : BaseViewModel
             {
                 // Download, start, preparation and radio-finalising phases are shown without a
                 // percentage. The other phases show obj.Percentage.
-                if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_DOWNLOADING_LOGGER
-                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_DOWNLOADING_RADIO
-                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_STARTED
+                if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOADING_PIC
+                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOADING_RADIO
+                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.STARTED
                     || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_PREPARING_FOR_UPDATE
                     || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_PREPARING_RADIO_FOR_UPDATE
                     || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_RADIO_FINIALISING)
@@ -806,17 +806,17 @@ public partial class DeveloperToolsViewModel : BaseViewModel
 
                 switch (obj.FirmwareUpdateStatus)
                 {
-                    case FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_DOWNLOADING_LOGGER:
-                    case FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_DOWNLOADING_RADIO:
+                    case FIRMWARE_UPDATE_STATUS.DOWNLOADING_PIC:
+                    case FIRMWARE_UPDATE_STATUS.DOWNLOADING_RADIO:
                         // The format argument is "pic" for logger download and "radio" for radio
                         // download.
                         _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageDownloadingFirmware,
-                            obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_DOWNLOADING_LOGGER ? "pic" : "radio");
+                            obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOADING_PIC ? "pic" : "radio");
                         break;
-                    case FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_STARTED:
+                    case FIRMWARE_UPDATE_STATUS.STARTED:
                     case FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_PREPARING_FOR_UPDATE:
                         _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageInitiatingFirmwareUpdate,
-                            obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_STARTED ? "pic" : "radio");
+                            obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.STARTED ? "pic" : "radio");
                         break;
                     case FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_PREPARING_RADIO_FOR_UPDATE:
                         _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageInitiatingFirmwareUpdate, "radio");
@@ -849,7 +849,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
     {
         Task.Run(async () =>
         {
-            if (obj.SubStatus == STATUS_CODES.DEVICE_DISCONNECTED)
+            if (obj.SubStatus == STATUS_CODES.STATUS_DEVICE_DISCONNECTED)
             {
                 // okayPressed is completed when OK is tapped, but nothing awaits it, so navigation
                 // back does not wait for the tap.
@@ -862,7 +862,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
 
                 await NavigationService.NavigateBack();
             }
-            else if (obj.ReadoutStatus == READOUT_STATUS.READOUT_COMPLETE && obj.Status == STATUS_CODES.SUCCESS)
+            else if (obj.ReadoutStatus == READOUT_STATUS.READOUT_COMPLETE && obj.Status == STATUS_CODES.STATUS_OK)
             {
                 try
                 {
@@ -936,7 +936,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleReadoutCancelled, AppResources.MessageReadoutCancelled, string.Empty, AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
             }
-            else if (obj.Status != STATUS_CODES.SUCCESS)
+            else if (obj.Status != STATUS_CODES.STATUS_OK)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleReadoutFailed, AppResources.ErrorErrorWhileReadingData, string.Empty, AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);

@@ -771,7 +771,7 @@ namespace NordeTor.UI.ViewModels.Devices
             IsUSBControlled = device.Properties.IsUSBControlled.Value;
             BatteryPercentage = device.BatteryPercentage;
 
-            if (device.Properties.ModelNumber.Value == ProductModelNumber.PulseLogger)
+            if (device.Properties.ModelNumber.Value == ModelNumbers.PulseLogger)
             {
                 IsLowBattery = (device.Advertisement as Advertisement).IsLowBattery;
                 IsWiperObstructed = (device.Advertisement as Advertisement).IsWiperObstructed;
@@ -831,7 +831,7 @@ namespace NordeTor.UI.ViewModels.Devices
         {
             // The same PulseLogger status rule as in Refresh is applied when the logging flag
             // changes.
-            if (Device.Properties.ModelNumber.Value == ProductModelNumber.PulseLogger && UtilityMethods.IsEqualsToAny(Device.Status, DeviceStatus.Concluding, DeviceStatus.Stopped))
+            if (Device.Properties.ModelNumber.Value == ModelNumbers.PulseLogger && UtilityMethods.IsEqualsToAny(Device.Status, DeviceStatus.Concluding, DeviceStatus.Stopped))
             {
                 Status = DeviceStatusToDisplayValueConverter.Convert(DeviceStatus.PausedByUser);
             }
@@ -1059,7 +1059,7 @@ namespace NordeTor.UI.ViewModels.Devices
 
             // A PulseLogger that is Concluding or Stopped is shown as paused by the user. Every
             // other model and state shows its own status.
-            if (device.Properties.ModelNumber.Value == ProductModelNumber.PulseLogger && UtilityMethods.IsEqualsToAny(device.Status, DeviceStatus.Concluding, DeviceStatus.Stopped))
+            if (device.Properties.ModelNumber.Value == ModelNumbers.PulseLogger && UtilityMethods.IsEqualsToAny(device.Status, DeviceStatus.Concluding, DeviceStatus.Stopped))
             {
                 Status = DeviceStatusToDisplayValueConverter.Convert(DeviceStatus.PausedByUser);
             }
@@ -1086,7 +1086,7 @@ namespace NordeTor.UI.ViewModels.Devices
 
             BatteryPercentage = device.BatteryPercentage;
 
-            if (device.Properties.ModelNumber.Value == ProductModelNumber.PulseLogger)
+            if (device.Properties.ModelNumber.Value == ModelNumbers.PulseLogger)
             {
                 IsLowBattery = (device.Advertisement as Advertisement).IsLowBattery;
                 IsWiperObstructed = (device.Advertisement as Advertisement).IsWiperObstructed;

@@ -6,6 +6,7 @@ using NordeTor.UI.Views.Devices;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.Devices;
 
@@ -85,7 +86,7 @@ public class DevicesBulkConfigurationViewModel : BaseViewModel
         {
             // Opens as a popup only when at least one listed device is selected; the returned task
             // is not awaited, so the command returns before navigation completes.
-            NavigationService.NavigateToAsync<SelectConfigurationGroupViewModel>(NavigationService.DisplayType.Popup);
+            NavigationService.NavigateToAsync<SelectConfigurationGroupViewModel>(DisplayType.Popup);
         }
         else
         {

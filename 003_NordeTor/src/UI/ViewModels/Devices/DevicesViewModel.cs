@@ -19,6 +19,7 @@ using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.BulkDownload;
 using LorraVex;
+using LorraVex.HOBO;
 using LorraVex.Common;
 using LorraVex.Devices;
 using LorraVex.Devices.Configuration;
@@ -33,6 +34,7 @@ using Syncfusion.Maui.DataSource.Internals;
 using System.Collections.ObjectModel;
 using System.Text;
 using System.Windows.Input;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.Devices
 {
@@ -433,7 +435,7 @@ namespace NordeTor.UI.ViewModels.Devices
 			{
 				// Marks that a popup is open so OnAppearing can pop it on Android.
 				isBulkDownloadPopupShown = true;
-				await NavigationService.NavigateToAsync("BulkDownloadLoggersPopup", displayType: NavigationService.DisplayType.Popup);
+				await NavigationService.NavigateToAsync("BulkDownloadLoggersPopup", displayType: DisplayType.Popup);
 			}
 
 			RecordMixpanelEvent("HC_Bulk_Download", "Devices");
@@ -458,12 +460,12 @@ namespace NordeTor.UI.ViewModels.Devices
 			{
 				configurerViewModel.UpdateOrgCommand = UpdateOrgOnDataPlanActivateCommand;
 				await configurerViewModel.PrepareNGHlBulkConfigurData(userSelectedDevices);
-				await NavigationService.NavigateToAsync("BulkConfigurationNGHLPopup", displayType: NavigationService.DisplayType.Popup);
+				await NavigationService.NavigateToAsync("BulkConfigurationNGHLPopup", displayType: DisplayType.Popup);
 			}
 			else if (configurerViewModel.BuildConfigureQueue(userSelectedDevices).hasValidOperation)
 			{
 				isBulkDownloadPopupShown = true;
-				await NavigationService.NavigateToAsync("BulkConfigurLoggersPopup", displayType: NavigationService.DisplayType.Popup);
+				await NavigationService.NavigateToAsync("BulkConfigurLoggersPopup", displayType: DisplayType.Popup);
 			}
 		}
 
@@ -644,7 +646,7 @@ namespace NordeTor.UI.ViewModels.Devices
 			{
 				// On macOS, USB loggers can still be found without Bluetooth, so only BLE entries
 				// are removed. Other platforms clear the whole list.
-				if (_platformInfo.CurrentPlatform == Platform.MacOS)
+				if (_platformInfo.CurrentPlatform == Platform.Mac)
 				{
 					var bleDevices = Devices.Where(c => ((LorraVex.Devices.Properties.IProperties)c.Device.Properties).DeviceType.Value == DeviceType.BLE).ToList();
 
@@ -682,7 +684,7 @@ namespace NordeTor.UI.ViewModels.Devices
 					MainThread.BeginInvokeOnMainThread(() => FilteredDevices.Clear());
 				}
 			}
-			else if (Preferences.ShowWelcomeMessage && _isApplicationLaunched && _platformInfo.CurrentPlatform == Platform.Windows && _isBluetoothEnabled && _initialPermissionsAreAsked)
+			else if (Preferences.ShowWelcomeMessage && _isApplicationLaunched && _platformInfo.CurrentPlatform == Platform.UWP && _isBluetoothEnabled && _initialPermissionsAreAsked)
 			{
 				_isApplicationLaunched = false;
 
@@ -700,7 +702,7 @@ namespace NordeTor.UI.ViewModels.Devices
 		{
 			// On platforms other than macOS, discovery updates are ignored while Bluetooth is off.
 			// This keeps stale entries from coming back after the list was cleared.
-			if (_platformInfo.CurrentPlatform != Platform.MacOS && _platformService.IsBluetoothEnabled() == false)
+			if (_platformInfo.CurrentPlatform != Platform.Mac && _platformService.IsBluetoothEnabled() == false)
 			{
 				return;
 			}
@@ -742,7 +744,7 @@ namespace NordeTor.UI.ViewModels.Devices
 				IsScanning = false;
 				ShouldShowBluetoothDisbledMessage = false;
 
-				if (_platformInfo.CurrentPlatform == Platform.MacOS && IsBluetoothDisabled)
+				if (_platformInfo.CurrentPlatform == Platform.Mac && IsBluetoothDisabled)
 				{
 					ShouldShowBluetoothEnabledMessageUmpUsb = true;
 				}
@@ -758,7 +760,7 @@ namespace NordeTor.UI.ViewModels.Devices
 			else
 			{
 				//to avoideing the clash between showing searching animation or showing no device animation when the use had turned off the BT
-				if (_platformInfo.CurrentPlatform != Platform.MacOS)
+				if (_platformInfo.CurrentPlatform != Platform.Mac)
 				{
 					if (ShouldShowBluetoothDisbledMessage || ShouldShowLocationDisbledMessage || ShouldShowGrantPermissionMessage || ShouldShowGrantBluetoothScanPermissionMessage)
 					{
@@ -850,7 +852,7 @@ namespace NordeTor.UI.ViewModels.Devices
 				DevicesBulkConfigurationViewModel = new DevicesBulkConfigurationViewModel(this);
 			}
 
-			if (_platformInfo.CurrentPlatform == Platform.Android)
+			if (_platformInfo.CurrentPlatform == Platform.droid)
 			{
 				_ = DisplayMigrationMessage().SafeFireAndForget();
 
@@ -867,7 +869,7 @@ namespace NordeTor.UI.ViewModels.Devices
 
 			// On Android the bulk popup can still be on the stack when this page comes back, so
 			// the stack is popped to root once and the flag is cleared.
-			if (isBulkDownloadPopupShown && _platformInfo.CurrentPlatform == Platform.Android)
+			if (isBulkDownloadPopupShown && _platformInfo.CurrentPlatform == Platform.droid)
 			{
 				await NavigationService.PopToRoot();
 				isBulkDownloadPopupShown = false;
@@ -902,7 +904,7 @@ namespace NordeTor.UI.ViewModels.Devices
 					{
 						if (result)
 						{
-							UpdateFileImportStatus(await ServiceFactoryExtensions.GetInstance<IImportFileService>(Bootstrapper.Container).ImportHoboFiles(showAlerts: false));
+							UpdateFileImportStatus(await ServiceFactoryExtensions.GetInstance<IImportFileService>(Bootstrapper.Container).ImportHoboFiles(isInAdminMode: false));
 						}
 					});
 			}
@@ -916,7 +918,7 @@ namespace NordeTor.UI.ViewModels.Devices
 			// RemoveModalPageAsync. Other platforms use the dialog service and HideDialog.
 			if (Microsoft.Maui.Devices.DeviceInfo.Current.Platform == DevicePlatform.iOS)
 			{
-				await NavigationService.NavigateToAsync("WelcomePopup", displayType: NavigationService.DisplayType.Popup, navigationData: tuple);
+				await NavigationService.NavigateToAsync("WelcomePopup", displayType: DisplayType.Popup, navigationData: tuple);
 			}
 			else
 			{
@@ -1022,7 +1024,7 @@ namespace NordeTor.UI.ViewModels.Devices
 			// once per launch whichever of the permission or Bluetooth handlers gets there first.
 			if (Preferences.ShowWelcomeMessage && _isApplicationLaunched)
 			{
-				if (_platformInfo.CurrentPlatform == Platform.Windows)
+				if (_platformInfo.CurrentPlatform == Platform.UWP)
 				{
 					// on wndows workflow BT enable/Disable event is trigger before permission changed message
 					// hence need to ckeck for BTState alaso before display welcome message
@@ -1046,7 +1048,7 @@ namespace NordeTor.UI.ViewModels.Devices
 			// On Android, when both location and Bluetooth were answered, discovery is stopped
 			// before the status is rechecked, so scanning can start again under the new
 			// permissions.
-			if (_platformInfo.CurrentPlatform == Platform.Android && obj.PermissionResult.ContainsKey(AppPermission.Location) && obj.PermissionResult.ContainsKey(AppPermission.Bluetooth))
+			if (_platformInfo.CurrentPlatform == Platform.droid && obj.PermissionResult.ContainsKey(AppPermission.Location) && obj.PermissionResult.ContainsKey(AppPermission.Bluetooth))
 			{
 				_ = Task.Run(async () =>
 				{
@@ -1123,7 +1125,7 @@ namespace NordeTor.UI.ViewModels.Devices
 		{
 			// The session's connected device is set before the bulk-operation check, so it stays
 			// current even while a bulk flow ignores the rest of this message.
-			if (obj.Status == STATUS_CODES.STATUS_OPERATION_SUCCESS && obj.SubStatus == STATUS_CODES.SUCCESS_CONNECTION_CONNECTED)
+			if (obj.Status == STATUS_CODES.STATUS_OK && obj.SubStatus == STATUS_CODES.STATUS_DEVICE_CONNECTION_CONNNECTED)
 			{
 				GalraLio.Session.ConnectedDevice = FilteredDevices.FirstOrDefault(x => x.SerialNumber == obj.Device.Properties.SerialNumber.Value);
 			}
@@ -1139,7 +1141,7 @@ namespace NordeTor.UI.ViewModels.Devices
 
 			MainThread.BeginInvokeOnMainThread(async () =>
 			{
-				if (obj.Status == STATUS_CODES.STATUS_OPERATION_SUCCESS && obj.SubStatus == STATUS_CODES.SUCCESS_CONNECTION_CONNECTED)
+				if (obj.Status == STATUS_CODES.STATUS_OK && obj.SubStatus == STATUS_CODES.STATUS_DEVICE_CONNECTION_CONNNECTED)
 				{
 					IsConnectingToDevice = false;
 					// Unsubscribing before navigating keeps later events for this connection from
@@ -1206,7 +1208,7 @@ namespace NordeTor.UI.ViewModels.Devices
 					IsConnectingToDevice = false;
 					ShouldShowScanningAnimation();
 				}
-				else if (obj.Status == STATUS_CODES.ERR_USB_CONNECTION_FAILED || obj.Status == STATUS_CODES.ERR_CONNECTION_FAILED || obj.Status == STATUS_CODES.ERR_CONNECTION_COMMUNICATION_FAILED)
+				else if (obj.Status == STATUS_CODES.STATUS_DEVICE_CONNECTION_FAILED || obj.Status == STATUS_CODES.STATUS_DEVICE_CONNECTION_FAILED || obj.Status == STATUS_CODES.STATUS_DEVICE_CONNECTION_LOST)
 				{
 					IsConnectingToDevice = false;
 					await NavigationService.HideDialog();
@@ -1215,7 +1217,7 @@ namespace NordeTor.UI.ViewModels.Devices
 
 					ApplicationLogger._LogInfo(this, "Unable to connect device " + obj.Device.Properties.SerialNumber?.Value, "DeviceConnectionStateChanged_Handler");
 				}
-				else if (STATUS_CODES.ERR_AUTHENTICATION_FAILED == obj.Status)
+				else if (STATUS_CODES.STATUS_AUTHENTICATION_FAILED == obj.Status)
 				{
 					IsConnectingToDevice = false;
 					//Password was wrong
@@ -1243,7 +1245,7 @@ namespace NordeTor.UI.ViewModels.Devices
 						}, TextAlignment.Center, false);
 					}
 				}
-				else if (STATUS_CODES.ERR_CONNECTION_CLOSED == obj.Status)
+				else if (STATUS_CODES.STATUS_DEVICE_CONNECTION_CLOSED == obj.Status)
 				{
 					// A closed connection only counts as an error while a connect is pending.
 					// Otherwise it is the normal end of a session and shows no dialog.
@@ -1255,13 +1257,13 @@ namespace NordeTor.UI.ViewModels.Devices
 						await DialogService.ShowMessage(AppResources.TitleConnectionError, AppResources.MessageConnectionClosed, string.Empty, AppResources.ButtonClose, null, TextAlignment.Center, false);
 					}
 				}
-				else if (STATUS_CODES.ERR_CONNECTION_CANCELLED == obj.Status)
+				else if (STATUS_CODES.STATUS_CANCELLED == obj.Status)
 				{
 					IsConnectingToDevice = false;
 
 					await NavigationService.HideDialog();
 				}
-				else if (STATUS_CODES.ERR_USB_DEVICE_BUSY == obj.Status)
+				else if (STATUS_CODES.STATUS_DEVICE_BUSY == obj.Status)
 				{
 					IsConnectingToDevice = false;
 
@@ -1269,14 +1271,14 @@ namespace NordeTor.UI.ViewModels.Devices
 					//Show device busy popup
 					await ShowConnectionBusy(obj.Device);
 				}
-				else if (STATUS_CODES.ERR_USB_DEVICE_NO_PERMISSION == obj.Status)
+				else if (STATUS_CODES.STATUS_INSUFFICIENT_PERMISSION == obj.Status)
 				{
 					IsConnectingToDevice = false;
 
 					await NavigationService.HideDialog();
 					await DialogService.ShowMessage(AppResources.TitleConnectionError, AppResources.MessageConnectionFailedForInsufficientAccess, string.Empty, AppResources.ButtonClose, null, TextAlignment.Center, false);
 				}
-				else if (STATUS_CODES.ERR_USB_DE_AUTHENTICATION == obj.Status)
+				else if (STATUS_CODES.STATUS_INSUFFICIENT_PERMISSION == obj.Status)
 				{
 					IsConnectingToDevice = false;
 

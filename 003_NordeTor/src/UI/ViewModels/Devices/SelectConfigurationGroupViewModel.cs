@@ -10,6 +10,7 @@ using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.BulkConfiguration;
 using NordeTor.UI.Views.Devices;
 using PubSub;
+using NordeTor.UI.Services.NavigationService;
 using static NordeTor.UI.ViewModels.Sensors.SensorSetupViewModel;
 
 namespace NordeTor.UI.ViewModels.Devices
@@ -90,7 +91,7 @@ namespace NordeTor.UI.ViewModels.Devices
 
             // The returned task is not awaited, so the command returns before the popup opens and
             // any navigation failure is not observed here.
-            NavigationService.NavigateToAsync("GroupSummaryPopup", NavigationService.DisplayType.Popup, selectedGroup);
+            NavigationService.NavigateToAsync("GroupSummaryPopup", DisplayType.Popup, selectedGroup);
 
         }
 

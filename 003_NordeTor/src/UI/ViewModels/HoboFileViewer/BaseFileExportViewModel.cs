@@ -10,6 +10,7 @@ using NordeTor.UI.Models.Options;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.AnalyticsService;
 using NordeTor.UI.Services.FileService;
+using NordeTor.UI.Helpers;
 using NordeTor.UI.Utilities;
 using LorraVex;
 using LorraVex.Common.HOBO;
@@ -191,7 +192,7 @@ public class BaseFileExportViewModel : BaseViewModel
         set
         {
             SetProperty(ref _isHoboFileOpened, value);
-            OnPropertyChanged(nameof(ShouldShowHOBOInfoIcon));
+            OnPropertyChanged(nameof(HOBOFileViewerViewModel.ShouldShowHOBOInfoIcon));
         }
     }
 
@@ -346,7 +347,7 @@ public class BaseFileExportViewModel : BaseViewModel
         string exportMessage = AppResources.MessageExportedCSV;
         // On Android the share prompt uses the generic success text instead of the format-specific
         // one.
-        if (_platformInfo.CurrentPlatform == Platform.Android)
+        if (_platformInfo.CurrentPlatform == Platform.droid)
         {
             exportMessage = AppResources.MessageExportSuccessful;
         }
@@ -370,7 +371,7 @@ public class BaseFileExportViewModel : BaseViewModel
         }
 
         string exportMessage = AppResources.MessageExportedXLSX;
-        if (_platformInfo.CurrentPlatform == Platform.Android)
+        if (_platformInfo.CurrentPlatform == Platform.droid)
         {
             exportMessage = AppResources.MessageExportSuccessful;
         }
@@ -412,7 +413,7 @@ public class BaseFileExportViewModel : BaseViewModel
         string rootDir = _fileService.GetRootFolderPath();
         // On WinUI, a file opened from outside the app root is shared from its own location, but
         // only for the HOBO case, where no folder is given.
-        if (_platformInfo.CurrentPlatform == Platform.WinUI && !CurrentSelectedFileData.FilePath.Contains(rootDir) && string.IsNullOrEmpty(folder))
+        if (_platformInfo.CurrentPlatform == Platform.UWP && !CurrentSelectedFileData.FilePath.Contains(rootDir) && string.IsNullOrEmpty(folder))
         {
             fullPath = CurrentSelectedFileData.FilePath;
         }
@@ -588,7 +589,7 @@ public class BaseFileExportViewModel : BaseViewModel
     protected async Task ShareExportFileAsync(string exportedFilePath, ReportType reportType, object rawData, string exportMessage, string eventType, string folder)
     {
         await NavigationService.HideDialog();
-        if (_platformInfo.CurrentPlatform == Platform.WinUI || _platformInfo.CurrentPlatform == Platform.macOS)
+        if (_platformInfo.CurrentPlatform == Platform.UWP || _platformInfo.CurrentPlatform == Platform.Mac)
         {
             // On desktop, sharing is posted to the main thread and runs without a prompt. The
             // event is recorded after the share call returns.
@@ -598,7 +599,7 @@ public class BaseFileExportViewModel : BaseViewModel
                 RecordEvent(eventType);
             });
         }
-        else if (_platformInfo.CurrentPlatform == Platform.Android)
+        else if (_platformInfo.CurrentPlatform == Platform.droid)
         {
             // Android shows a single Share button. Other mobile platforms also offer Done, which
             // publishes a reset instead of sharing.
@@ -863,8 +864,7 @@ public class BaseFileExportViewModel : BaseViewModel
         if (ExportChannels == null)
         {
             await NavigationService.HideDialog();
-            await DialogService.ShowMessage(AppResources.TitleError, AppResources.MessageErrorContactSupport, "", AppResources.ButtonOK, firstButtonAction: null, TextAlignment.Center,
-                closeIcon: false);
+            await DialogService.ShowMessage(AppResources.TitleError, AppResources.MessageErrorContactSupport, "", AppResources.ButtonOK, firstButtonAction: null, TextAlignment.Center);
             shouldShowExportSuccessMsg = false;
             return shouldShowExportSuccessMsg;
         }
@@ -874,8 +874,7 @@ public class BaseFileExportViewModel : BaseViewModel
         if (!exportedChannels.Any(c => c.SensorType != SensorType.Undefined && c.Readings.Count() > 0))
         {
             await NavigationService.HideDialog();
-            await DialogService.ShowMessage(AppResources.TitleEmptyHOBOFile, AppResources.MessageEmptyHOBOFile, "", AppResources.ButtonOK, firstButtonAction: null, TextAlignment.Center,
-                closeIcon: false);
+            await DialogService.ShowMessage(AppResources.TitleEmptyHOBOFile, AppResources.MessageEmptyHOBOFile, "", AppResources.ButtonOK, firstButtonAction: null, TextAlignment.Center);
             shouldShowExportSuccessMsg = false;
         }
 

@@ -9,11 +9,13 @@ using NordeTor.UI.Models.Options;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services;
 using NordeTor.UI.Services.DatabaseService;
+using NordeTor.UI.Services.DialogService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.BulkUpload;
 using LorraVex;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.HoboFileViewer;
 
@@ -372,7 +374,7 @@ public class DataFilePickerViewModel : BaseViewModel
                 await _hoboFileInfoService.DeleteHoboFileInfo(item.Option);
                 // Windows deletes by full path and other platforms by file name; the delete is not
                 // awaited, so the reload right after it may still list the file.
-                _ = _fileService.DeleteFile(DeviceInfo.Current.Platform == DevicePlatform.WinUI ? item.Value.ToString() : item.Option);
+                _fileService.DeleteFile(DeviceInfo.Current.Platform == DevicePlatform.WinUI ? item.Value.ToString() : item.Option);
                 await GetHOBOFiles();
             }
             else
@@ -415,7 +417,7 @@ public class DataFilePickerViewModel : BaseViewModel
         {
             // The viewer opens first, and the file is read and sent by message afterwards, so it
             // fills in once loading is done.
-            await NavigationService.NavigateToAsync<HOBOFileViewerViewModel>(NavigationService.DisplayType.Page);
+            await NavigationService.NavigateToAsync<HOBOFileViewerViewModel>(DisplayType.Page);
             // File names are matched exactly, case-sensitive.
             FileData? currentFile = _fileInfoList.FirstOrDefault(f => f.FileName.Equals(item.Option));
             currentFile.DataArray = await _fileService.ReadFileAsync(item.Value.ToString());
@@ -447,7 +449,7 @@ public class DataFilePickerViewModel : BaseViewModel
             }
             // Any status, including an unknown one with an empty message, shows a toast; only
             // Retry also starts another upload.
-            await DialogService.ShowToast(message, ToastType.Info, DialogService.ToastDuration.Short, "", DialogService.IconType.FontAwesome, DialogService.ToastPosition.Bottom);
+            await DialogService.ShowToast(message, ToastType.Info, ToastDuration.Short, "", IconType.FontAwesome, ToastPosition.Bottom);
 
             if (fileData.FileUploadStatus == FileUploadStatus.Retry)
             {
@@ -468,7 +470,7 @@ public class DataFilePickerViewModel : BaseViewModel
     private async Task ProcessBulkExportHandler()
     {
         List<IOptionItem>? selectedFiles = Files.Where(x => x.IsCheckVisible).ToList();
-        await NavigationService.NavigateToAsync<ExportAndSharePopupViewModel>(NavigationService.DisplayType.Popup);
+        await NavigationService.NavigateToAsync<ExportAndSharePopupViewModel>(DisplayType.Popup);
         List<FileData> exportFileList = new();
         foreach (IOptionItem? file in selectedFiles)
         {

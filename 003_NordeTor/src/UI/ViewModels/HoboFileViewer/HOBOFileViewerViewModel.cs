@@ -26,6 +26,7 @@ using NordeTor.UI.Services.DialogService;
 using NordeTor.UI.Services.FileService;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Services.PermissionService;
+using NordeTor.UI.Helpers;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.ConfigViewModels;
 using NordeTor.UI.ViewModels.DataAssistants;
@@ -156,7 +157,7 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
                     await BaseViewModel.NavigationService.HideDialog();
 
                     await ShareExportFileAsync(exportedFilePath, ReportType.PNG, null,
-                        _platformInfo.CurrentPlatform == LorraVex.Platform.Platform.MacOS
+                        _platformInfo.CurrentPlatform == LorraVex.Platform.Platform.Mac
                             ? MessageExportSuccessful
                             : MessageExportedPNG, "Export_To_PNG", "Images");
                 });

@@ -234,7 +234,7 @@ public class DOConcentrationCalibrationPopupViewModel : BaseViewModel
 
     public DOConcentrationCalibrationPopupViewModel()
     {
-        _isSIUnits = Preferences.Units == unit_system.si;
+        _isSIUnits = Preferences.Units == UnitSystem.SI;
         CancelCommand = new AsyncCommand(CancelTapped);
         StartCalCommand = new AsyncCommand(StartTapped);
         ConfirmCalCommand = new AsyncCommand(ConfirmTapped);
@@ -406,7 +406,7 @@ public class DOConcentrationCalibrationPopupViewModel : BaseViewModel
     {
         RefDO = string.Empty;
         Salinity = string.Empty;
-        _isSIUnits = Preferences.Units == unit_system.si;
+        _isSIUnits = Preferences.Units == UnitSystem.SI;
         countDownTimer = TimeSpan.FromMinutes(15);
         // 2 × 450 = 900 ticks, which matches the 15-minute countdown at one tick per second.
         countDownValue = _maxPointsToBeAdded * 450;

@@ -488,7 +488,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
     /// </summary>
     private void SetPressureFieldAccess()
     {
-        if (GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value == (short)ModelNumber.HydraBactsense)
+        if (GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value == ModelNumbers.HydraBactsense)
         {
             IsPressureFieldEnabled = false;
         }
@@ -523,7 +523,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
 
         if (CalibrationSummary.Count == 0)
         {
-            if (GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value != (short)ModelNumber.HydraBactsense)
+            if (GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value != ModelNumbers.HydraBactsense)
             {
                 // When the device does not measure pressure, the value is pre-filled with standard
                 // sea-level atmospheric pressure in the unit system in use. A Hydra Bactsense
@@ -605,7 +605,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
 
         // On a Hydra Bactsense the pressure comes from the device reading and the field is
         // disabled. On other models the pressure stays as entered.
-        if (GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value == (short)ModelNumber.HydraBactsense)
+        if (GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value == ModelNumbers.HydraBactsense)
         {
             // GetDisplayValue appends a trailing space. float.Parse with its default number styles
             // accepts trailing white space, so the string parses.
@@ -829,7 +829,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
         {
             return false;
         }
-        else if (pressure == 0 && GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value != (short)ModelNumber.HydraBactsense)
+        else if (pressure == 0 && GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value != ModelNumbers.HydraBactsense)
         {
             CurrentCalibration.PressureErrorMessage = AppResources.EnterBaroPressurePrompt;
             return false;

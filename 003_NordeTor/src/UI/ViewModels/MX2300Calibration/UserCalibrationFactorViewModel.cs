@@ -12,6 +12,7 @@ using LorraVex.Constants;
 using LorraVex.Devices.Properties;
 using LorraVex.Utilities;
 using System.Windows.Input;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.MX2300Calibration
 {
@@ -126,7 +127,7 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 				CommandResponse result = await ((Device)device).ExecuteCommand(commandSETPARAMS, CancellationToken.None);
 				await DialogService.Hide();
 
-				if (result is null || result.CommandStatus != STATUS_CODES.COMMAND_SUCCESSFUL)
+				if (result is null || result.CommandStatus != STATUS_CODES.STATUS_OK)
 				{
 					await HideUserCalibrationPopup();
 					await DialogService.ShowMessage(AppResources.UserCalibrationFactor, AppResources.ErrorSettingCalibration,
@@ -172,7 +173,7 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 			CommandResponse result = await ((Device)device).ExecuteCommand(commandRESETPARAMS, CancellationToken.None);
 			await DialogService.Hide();
 
-			if (result is null || result.CommandStatus != STATUS_CODES.COMMAND_SUCCESSFUL)
+			if (result is null || result.CommandStatus != STATUS_CODES.STATUS_OK)
 			{
 				await HideUserCalibrationPopup();
 				await DialogService.ShowMessage(AppResources.UserCalibrationFactor, AppResources.ErrorResettingCalibration, string.Empty, AppResources.ButtonNameOk, async () =>
@@ -194,7 +195,7 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 
 		private async Task OpenInfoPopup()
 		{
-			await NavigationService.NavigateToAsync("UserCalibrationFactorInfoPopup", NavigationService.DisplayType.Popup);
+			await NavigationService.NavigateToAsync("UserCalibrationFactorInfoPopup", DisplayType.Popup);
 		}
 
 		private bool Validate()

@@ -195,7 +195,7 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 				CommandResponse result = await device.ExecuteCommand(commandSETPARAMS, CancellationToken.None);
 				await DialogService.Hide();
 
-				if (result is null || result.CommandStatus != STATUS_CODES.COMMAND_SUCCESSFUL)
+				if (result is null || result.CommandStatus != STATUS_CODES.STATUS_OK)
 				{
 					await HideVelravikCalibrationPopup();
 					await DialogService.ShowMessage(AppResources.VelravikCalibrationconstant, AppResources.ErrorSettingCalibration,
@@ -217,7 +217,7 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 				var commandRESETPARAMS = new CommandRESETPARAMS(NorsaFen.Current.Logger, 6);
 				result = await device.ExecuteCommand(commandRESETPARAMS, CancellationToken.None);
 
-				if (result is null || result.CommandStatus != STATUS_CODES.COMMAND_SUCCESSFUL)
+				if (result is null || result.CommandStatus != STATUS_CODES.STATUS_OK)
 				{
 					await HideVelravikCalibrationPopup();
 					await DialogService.ShowMessage(AppResources.VelravikCalibrationconstant, AppResources.MessageCalibrationSuccess,
@@ -261,8 +261,8 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 				SerialNumber = uint.Parse(SerialNumber),
 				HasOnlyFactoryCalibratedValue = false
 			};
-			GalraLio.Session.ConnectedDevice.Device.Properties.SetValue(OnsetDevicePropertyNames.VelravikCalibrationConstant, onsetCalibration);
-			GalraLio.Session.ConnectedDevice.Device.Properties[OnsetDevicePropertyNames.VelravikCalibrationConstant].Commit();
+			GalraLio.Session.ConnectedDevice.Device.Properties.SetValue(PropertyKeys.VelravikCalibrationConstant, onsetCalibration);
+			GalraLio.Session.ConnectedDevice.Device.Properties[PropertyKeys.VelravikCalibrationConstant].Commit();
 
 			return onsetCalibration;
 		}
@@ -280,7 +280,7 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 			var result = await device.ExecuteCommand(commandRESETPARAMS, CancellationToken.None);
 			await DialogService.Hide();
 
-			if (result is null || result.CommandStatus != STATUS_CODES.COMMAND_SUCCESSFUL)
+			if (result is null || result.CommandStatus != STATUS_CODES.STATUS_OK)
 			{
 				await HideVelravikCalibrationPopup();
 				await DialogService.ShowMessage(AppResources.VelravikCalibrationconstant, AppResources.ErrorResettingCalibration, string.Empty, AppResources.ButtonNameOk, async () =>

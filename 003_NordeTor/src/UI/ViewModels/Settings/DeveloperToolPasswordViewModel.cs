@@ -212,7 +212,7 @@ namespace NordeTor.UI.ViewModels.Settings
             }
             catch (Exception ex)
             {
-                ApplicationLogger._LogError(this, $"Error while validating the developer tools: {ex}", exceptionMethodName: nameof(OnValidateTapped));
+                ApplicationLogger._LogError(this, $"Error while validating the developer tools: {ex}", methodName: nameof(OnValidateTapped));
             }
         }
 

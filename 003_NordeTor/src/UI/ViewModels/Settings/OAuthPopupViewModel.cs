@@ -137,7 +137,7 @@ namespace NordeTor.UI.ViewModels.Settings
             {
                 ApplicationLogger._LogInfo(this, $"Exception occured while logging through webview in WINUI", nameof(ParseLoginResponse));
                 ApplicationLogger._LogError(this, $"{ex.Message}",
-                    exceptionMethodName: nameof(ParseLoginResponse));
+                    methodName: nameof(ParseLoginResponse));
                 _hoboLinkLoginService.WinUiOAuthResult.SetResult(new CloudResult(CloudConnectionStatus.OperationFailure, CloudType.HOBOlink, string.Empty));
             }
         }

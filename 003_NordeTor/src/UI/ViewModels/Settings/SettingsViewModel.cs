@@ -25,6 +25,7 @@ using NordeTor.UI.ViewModels.BulkUpload;
 using NordeTor.UI.ViewModels.ConfigViewModels;
 
 using LorraVex;
+using LorraVex.HOBO;
 using LorraVex.Abstractions.Cloud;
 using LorraVex.Cloud;
 using LorraVex.Cloud.HOBOlink;
@@ -36,6 +37,7 @@ using LorraVex.Enums;
 using LorraVex.Logs;
 using LorraVex.Platform;
 using LorraVex.Platform.Network;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.Settings;
 
@@ -395,7 +397,7 @@ public class SettingsViewModel : BaseViewModel
         ClearDataCommand = new AsyncCommand(ClearBackgroundQueues);
         EditTimeSavingCommand = new Command((args) =>
         {
-            _ = NavigationService.NavigateToAsync<BulkConfigurationSetupViewModel>(NavigationService.DisplayType.Page);
+            _ = NavigationService.NavigateToAsync<BulkConfigurationSetupViewModel>(DisplayType.Page);
         });
 
         _analyticService = BaseViewModel.Container.GetInstance<WelriTixService>();
@@ -1246,7 +1248,7 @@ public class SettingsViewModel : BaseViewModel
         {
             if (Preferences.CurrentEnvironment == (int)CloudEnvironment.NGHL_PRODUCTION)
             {
-                await BaseViewModel.NavigationService.NavigateToAsync("DeveloperToolPasswordPopup", NavigationService.DisplayType.Popup, null).ConfigureAwait(false);
+                await BaseViewModel.NavigationService.NavigateToAsync("DeveloperToolPasswordPopup", DisplayType.Popup, null).ConfigureAwait(false);
             }
             else
             {
@@ -1406,7 +1408,7 @@ public class SettingsViewModel : BaseViewModel
             }
 
             await NavigationService.NavigateToAsync(DeviceInfo.Platform == DevicePlatform.WinUI ||
-            DeviceInfo.Current.Platform == DevicePlatform.MacCatalyst ? "HoboAccountPopupWinUI" : "HobolinkAccountPopup", NavigationService.DisplayType.Popup, this).ConfigureAwait(true);
+            DeviceInfo.Current.Platform == DevicePlatform.MacCatalyst ? "HoboAccountPopupWinUI" : "HobolinkAccountPopup", DisplayType.Popup, this).ConfigureAwait(true);
         }
     }
 
@@ -1651,20 +1653,20 @@ public class SettingsViewModel : BaseViewModel
 
             // Android and Mac names include a local timestamp, for example
             // "HOBOconnectLogs-2024-03-05 14_07_09.zip". Other platforms reuse one fixed name.
-            string zipFileName = _platformInfo.CurrentPlatform == Platform.Android || _platformInfo.CurrentPlatform == Platform.MacCatalyst ? "HOBOconnectLogs-" + DateTime.Now.ToString(" yyyy-MM-dd HH_mm_ss").Trim() + ".zip" : "HOBOconnectLogs.zip";
+            string zipFileName = _platformInfo.CurrentPlatform == Platform.droid || _platformInfo.CurrentPlatform == Platform.Mac ? "HOBOconnectLogs-" + DateTime.Now.ToString(" yyyy-MM-dd HH_mm_ss").Trim() + ".zip" : "HOBOconnectLogs.zip";
             string filename = Path.Combine(Directory.GetParent(defaultLogsFolder).FullName, zipFileName);
             _shareLogsWithOnsetDialog.Message = AppResources.MessageCompressingLogs;
             _shareLogsWithOnsetDialog.IsInderminate = true;
             _shareLogsWithOnsetDialog.Description = string.Empty;
             GalraLio.AppMessenger.Publish(_shareLogsWithOnsetDialog);
-            isZippingSuccessful = await Container.GetInstance<IZipFileService>().ZipFileAsync(_platformInfo.CurrentPlatform == Platform.MacCatalyst ? defaultLogsFolder + "New" : defaultLogsFolder, filename);
+            isZippingSuccessful = await Container.GetInstance<IZipFileService>().ZipFileAsync(_platformInfo.CurrentPlatform == Platform.Mac ? defaultLogsFolder + "New" : defaultLogsFolder, filename);
             await BaseViewModel.NavigationService.HideDialog().ConfigureAwait(true);
 
             try
             {
                 if (isZippingSuccessful)
                 {
-                    if (_platformInfo.CurrentPlatform == Platform.Android) //Copy to HOBOconnect
+                    if (_platformInfo.CurrentPlatform == Platform.droid) //Copy to HOBOconnect
                     {
                         // The first character of the configured folder name is dropped before it
                         // is used as a relative folder.
@@ -1678,7 +1680,7 @@ public class SettingsViewModel : BaseViewModel
                             ShouldEnableShareWithOnset = true;
                         });
                     }
-                    else if (_platformInfo.CurrentPlatform == Platform.MacCatalyst)
+                    else if (_platformInfo.CurrentPlatform == Platform.Mac)
                     {
                         var folderPickerResult = await FolderPicker.Default.PickAsync();
 
@@ -1818,16 +1820,16 @@ public class SettingsViewModel : BaseViewModel
     private void AboutTapped(object obj)
     {
         RecordMixpanelEvent("HC_About_Page", "Settings");
-        BaseViewModel.NavigationService.NavigateToAsync<HelpAboutViewModel>(NavigationService.DisplayType.Page);
+        BaseViewModel.NavigationService.NavigateToAsync<HelpAboutViewModel>(DisplayType.Page);
     }
 
     private void ReleaseNoteTapped(object obj)
     {
         RecordMixpanelEvent("HC_Release_Notes", "Settings");
         if (DeviceInfo.Current.Platform == DevicePlatform.MacCatalyst)
-            BaseViewModel.NavigationService.NavigateToAsync("ReleaseNotesPageMac", NavigationService.DisplayType.Page, null);
+            BaseViewModel.NavigationService.NavigateToAsync("ReleaseNotesPageMac", DisplayType.Page, null);
         else
-            BaseViewModel.NavigationService.NavigateToAsync<ReleaseNotesViewModel>(NavigationService.DisplayType.Page);
+            BaseViewModel.NavigationService.NavigateToAsync<ReleaseNotesViewModel>(DisplayType.Page);
 
         IsNewRelease = false;
     }
@@ -1876,6 +1878,6 @@ public class SettingsViewModel : BaseViewModel
 
     private void AdminModeUploadFilesCommandHanlder(object obj)
     {
-        BaseViewModel.NavigationService.NavigateToAsync<AdminModeViewModel>(NavigationService.DisplayType.Page);
+        BaseViewModel.NavigationService.NavigateToAsync<AdminModeViewModel>(DisplayType.Page);
     }
 }

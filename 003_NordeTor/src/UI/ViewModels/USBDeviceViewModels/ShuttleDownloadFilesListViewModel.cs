@@ -28,6 +28,7 @@ using Microsoft.Maui.Graphics;
 using Colors = Microsoft.Maui.Graphics.Colors;using System.ComponentModel;
 using NordeTor.UI.Converters;
 using Syncfusion.Maui.Gauges;
+using NordeTor.UI.Services.NavigationService;
 
 namespace NordeTor.UI.ViewModels.USBDeviceViewModels;
 
@@ -283,7 +284,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
 
         CommandResponse response = await OnsetDevice.ExecuteCommand(commandDelete, CancellationToken.None);
 
-        return response.CommandStatus == STATUS_CODES.SUCCESS; 
+        return response.CommandStatus == STATUS_CODES.STATUS_OK; 
     }
 
     private async void DownloadFilesAsync()
@@ -315,7 +316,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
         // This query is lazy and reads IsChecked only when the popup page enumerates it.
         var selectedFiles = ShuttleFiles.Where(x => x.IsChecked);
 
-        await NavigationService.NavigateToAsync<ShuttleFileDownloadPageViewModel>((selectedFiles, DeleteFilesOnDownload) , NavigationService.DisplayType.Popup);
+        await NavigationService.NavigateToAsync<ShuttleFileDownloadPageViewModel>((selectedFiles, DeleteFilesOnDownload) , DisplayType.Popup);
     }
 
     private void FileSelected(ShuttleDataFile shuttleDataFile)
@@ -377,7 +378,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
 
                 var response = await OnsetDevice.ExecuteCommand(command, CancellationToken.None);
 
-                if (response != null && response.CommandStatus == LorraVex.Common.STATUS_CODES.SUCCESS)
+                if (response != null && response.CommandStatus == LorraVex.Common.STATUS_CODES.STATUS_OK)
                 {
                     try
                     {
@@ -413,7 +414,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
             // All three analog reads must succeed. Response 1 holds a bit mask of banks that exist
             // and response 2 a bit mask of banks already offloaded; when any read fails no files
             // are listed.
-            if (responseGETANALOGDATA.CommandStatus == LorraVex.Common.STATUS_CODES.SUCCESS && responseGETANALOGDATA1.CommandStatus == LorraVex.Common.STATUS_CODES.SUCCESS && responseGETANALOGDATA2.CommandStatus == LorraVex.Common.STATUS_CODES.SUCCESS)
+            if (responseGETANALOGDATA.CommandStatus == LorraVex.Common.STATUS_CODES.STATUS_OK && responseGETANALOGDATA1.CommandStatus == LorraVex.Common.STATUS_CODES.STATUS_OK && responseGETANALOGDATA2.CommandStatus == LorraVex.Common.STATUS_CODES.STATUS_OK)
             {
                 List<ShuttleDataFile> tempCollection = new List<ShuttleDataFile>();
 
@@ -748,7 +749,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
                 iNewEndOfData = iNewDtfp + _expectedReadResponseSize - 1;
                 var command = new CommandREAD(_logger, iNewDtfp);
                 CommandResponse response = await device.ExecuteCommand(command, CancellationToken.None);
-                if (response.CommandStatus is not STATUS_CODES.SUCCESS)
+                if (response.CommandStatus is not STATUS_CODES.STATUS_OK)
                 {
                     return -1;
                 }

@@ -230,7 +230,7 @@ public class ShuttleFileDownloadPageViewModel : BaseViewModel
     private void HandleCancelCommand(object obj)
     {
         CommandUtility.SafeFireAndForget(
-            ConfirmToCancelBulkDownloadProcess(), handleErrors: true);
+            ConfirmToCancelBulkDownloadProcess());
     }
 
     /// <summary>
@@ -361,7 +361,7 @@ public class ShuttleFileDownloadPageViewModel : BaseViewModel
 
                     // A non-OK status does not advance iPosImage, so the next iteration asks for
                     // the same offset again. The loop still counts it as a block, though.
-                    if (commandresponse.CommandStatus == STATUS_CODES.OK)
+                    if (commandresponse.CommandStatus == STATUS_CODES.STATUS_OK)
                     {
                         // process result
                         try
@@ -413,7 +413,7 @@ public class ShuttleFileDownloadPageViewModel : BaseViewModel
                         var response = await commandresponseTask;
                         // FirstOrDefault gives null if the bank is no longer in ShuttleFiles. The
                         // outer catch then logs that as a failed delete.
-                        if (response.CommandStatus == STATUS_CODES.OK)
+                        if (response.CommandStatus == STATUS_CODES.STATUS_OK)
                         {
                             //Mark the bank as offloaded.
                             shuttleDownloadFilesListVM.ShuttleFiles
@@ -501,7 +501,7 @@ public class ShuttleFileDownloadPageViewModel : BaseViewModel
             TelnotroDevice.ExecuteCommand(commandDeleteSelectedBank,
                 CancellationToken.None);
         var deleteBankResponse = await commandresponseTask;
-        return deleteBankResponse.CommandStatus == STATUS_CODES.OK;
+        return deleteBankResponse.CommandStatus == STATUS_CODES.STATUS_OK;
     }
 
     /// <summary>

@@ -23,6 +23,11 @@ public partial class SensorSelectorView
     private OnsetPulseLoader pulseLoader;
 
     /// <summary>
+    /// Builds one device entry of the list from the shared DeviceInfoTemplate.
+    /// </summary>
+    private object LoadDeviceItemTemplate() => DeviceInfoTemplate.CreateContent();
+
+    /// <summary>
     /// Each path is bound by AddHidingTriggers; a path that matches no view-model property never
     /// turns true, so that trigger never hides anything.
     /// </summary>

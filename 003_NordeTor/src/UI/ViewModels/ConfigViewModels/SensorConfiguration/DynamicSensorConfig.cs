@@ -241,7 +241,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
 
                     userRangeMin = _sensorRangeSpec.AlarmLow;
                     userRangeMax = _sensorRangeSpec.AlarmHigh;
-                    units = Preferences.Units == ConfigModels.UnitPref.US ? SelectedSensorSpec.Unit.USUnit : SelectedSensorSpec.Unit.SIUnit;
+                    units = Preferences.Units == UnitSystem.US ? SelectedSensorSpec.Unit.USUnit : SelectedSensorSpec.Unit.SIUnit;
                     SelectedSensorRangeDesc = FetchDescFromRange(SelectedSensorSpec, _sensorRangeSpec, channel.ScalingRange);
                 }
 
@@ -264,7 +264,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                     CustomUnit = units;
                     UserRealMin = realLow;
                     UserRealMax = realHigh;
-                    RawUnits = Preferences.Units == ConfigModels.UnitPref.US ? SelectedSensorSpec.Unit.USUnit : SelectedSensorSpec.Unit.SIUnit;
+                    RawUnits = Preferences.Units == UnitSystem.US ? SelectedSensorSpec.Unit.USUnit : SelectedSensorSpec.Unit.SIUnit;
                 }
             }
             catch (Exception ex)
@@ -305,7 +305,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
             // connected sensor allows custom scaling.
             EnableSensorSelection = AppUtilities.CheckIfDumbSensor(ConnectedSID) || sensorSpec.AllowsCustomScaling;
             SensorInfoGroups = GetSensorInfoGroup(Parent.ConnectedSID);
-            RawUnits = Preferences.Units == ConfigModels.UnitPref.US ? channel.Unit.USUnit : channel.Unit.SIUnit;
+            RawUnits = Preferences.Units == UnitSystem.US ? channel.Unit.USUnit : channel.Unit.SIUnit;
 
             HandleUpdateUI?.Invoke(this, null);
         }
@@ -585,7 +585,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                 _sensorRangeSpec = SelectedSensorSpec.SensorRanges[SelectedRangeIndex];
                 low = _sensorRangeSpec.AlarmLow;
                 high = _sensorRangeSpec.AlarmHigh;
-                unit = Preferences.Units == ConfigModels.UnitPref.US ? SelectedSensorSpec.Unit.USUnit : SelectedSensorSpec.Unit.SIUnit;
+                unit = Preferences.Units == UnitSystem.US ? SelectedSensorSpec.Unit.USUnit : SelectedSensorSpec.Unit.SIUnit;
             }
 
             // With no usable range and no custom scaling, the result is (0, 0, "").
@@ -615,7 +615,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
         private string FetchDescFromRange(ISensorSpec sensorSpec, ISensorRangeSpec range, int scalingRange)
         {
             var (channel, _) = AppUtilities.GetChannelAndSensorPortByOrdinal(_ordinal);
-            var units = Preferences.Units == ConfigModels.UnitPref.US ? sensorSpec.Unit.USUnit : sensorSpec.Unit.SIUnit;
+            var units = Preferences.Units == UnitSystem.US ? sensorSpec.Unit.USUnit : sensorSpec.Unit.SIUnit;
             var lowAlarm = AppUtilities.ConvertSensorValueToPreferenceUnit(channel, sensorSpec, range.AlarmLow, scalingRange);
             var highAlarm = AppUtilities.ConvertSensorValueToPreferenceUnit(channel, sensorSpec, range.AlarmHigh, scalingRange);
             return $"{DeviceSensors.FormatReading(lowAlarm, sensorSpec.Unit.DisplayPattern)} {units} - {DeviceSensors.FormatReading(highAlarm, sensorSpec.Unit.DisplayPattern)} {units}";
