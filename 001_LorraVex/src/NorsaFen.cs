@@ -30,6 +30,9 @@ using LightInject;
 using LorraVex.Abstractions.Cloud;
 using LorraVex.Common.Cloud.HOBOlink;
 
+// The mock device library composes the device-service wrappers the way the platform bootstrapper does.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("MockBle")]
+
 namespace LorraVex
 {
     public class NorsaFen : INorsaFen
@@ -257,6 +260,16 @@ namespace LorraVex
         public static void RegisterService(Type serviceInterface, Type serviceImplementor, ILifetime lifetime)
         {
             Container.Register(serviceInterface, serviceImplementor, lifetime);
+        }
+
+        /// <summary>
+        /// Registers a service under a name, built by the factory; a device library registers its
+        /// scanners, connectors, data streams and device services this way, keyed by transport
+        /// ("BLE" or "USB"), after the platform bootstrap and before the device manager is resolved.
+        /// </summary>
+        public static void RegisterService<TService>(Func<IServiceFactory, TService> factory, string serviceName, ILifetime lifetime)
+        {
+            Container.Register(factory, serviceName, lifetime);
         }
 
 

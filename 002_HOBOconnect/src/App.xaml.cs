@@ -2,7 +2,6 @@ using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Models;
-using NordeTor.BL.Constants;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Pages;

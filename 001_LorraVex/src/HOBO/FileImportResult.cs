@@ -1,12 +1,14 @@
 namespace LorraVex.HOBO
 {
     /// <summary>
-    /// Outcome of a file import. Success and Fail are distinct from InvalidFiles.
+    /// Outcome of a file import. Success and Fail are distinct from InvalidFiles; FilesNotSelected
+    /// means the user picked nothing.
     /// </summary>
     public enum FileImportResult
     {
         InvalidFiles,
         Success,
-        Fail
+        Fail,
+        FilesNotSelected
     }
 }

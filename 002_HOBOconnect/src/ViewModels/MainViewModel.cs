@@ -27,8 +27,8 @@ public class MainViewModel : BaseViewModel, ITabViewModel
     {
         // These two tables are dropped on every start, before CreateTables, so they are rebuilt
         // from an empty state on each launch.
-        await _appSqliteService.DropTable(nameof(NordeTor.BL.Models.Common.DataPlanModel));
-        await _appSqliteService.DropTable(nameof(NordeTor.BL.Models.Common.ConductivityCalibrationPointModel));
+        await _appSqliteService.DropTable(nameof(NordeTor.UI.Models.Database.DataPlanDetailModel));
+        await _appSqliteService.DropTable(nameof(NordeTor.UI.Models.Database.ConductivityCalibrationPointInfoModel));
         // CreateTables must run before SeedData, and migration runs last against the seeded
         // schema.
         await _appSqliteService.CreateTables();

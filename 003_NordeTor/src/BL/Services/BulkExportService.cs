@@ -50,7 +50,7 @@ namespace NordeTor.BL.Services
         void BulkOperationQueue_ExecutionCompleted(object sender, BulkOperationQueueStatus bulkOperationQueueStatus)
         {
             _logger.Information($"Bulk Export Data file Execution {bulkOperationQueueStatus}");
-            if (bulkOperationQueueStatus == BulkOperationQueueStatus.Completed)
+            if (bulkOperationQueueStatus == BulkOperationQueueStatus.RanToCompletion)
             {
                 RestartQueueExecution();
             
@@ -64,7 +64,7 @@ namespace NordeTor.BL.Services
                     _cancellationTokenSource = new CancellationTokenSource();
                     _bulkExportFilesQueue.ExecuteAsync(_cancellationTokenSource.Token);
                 }
-                else ExecutionCompleted?.Invoke(_bulkExportFilesQueue, BulkOperationQueueStatus.Completed);
+                else ExecutionCompleted?.Invoke(_bulkExportFilesQueue, BulkOperationQueueStatus.RanToCompletion);
             }
 
         private void WorkItem_WorkItemStatusChanged(object sender, WorkItemStatus e)

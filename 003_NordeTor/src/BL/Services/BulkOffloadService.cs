@@ -56,13 +56,13 @@ namespace NordeTor.BL.Services
                 _cancellationTokenSource = new CancellationTokenSource();
                 _bulkOperationQueue.ExecuteAsync(_cancellationTokenSource.Token);
             }
-            else ExecutionCompleted?.Invoke(_bulkOperationQueue, BulkOperationQueueStatus.Completed);
+            else ExecutionCompleted?.Invoke(_bulkOperationQueue, BulkOperationQueueStatus.RanToCompletion);
         }
 
         private void BulkOperationQueue_ExecutionCompleted(object sender, BulkOperationQueueStatus bulkOperationQueueStatus)
         {
             _logger.Information($"Bulk Offload Execution {bulkOperationQueueStatus}");
-            if (bulkOperationQueueStatus == BulkOperationQueueStatus.Completed)
+            if (bulkOperationQueueStatus == BulkOperationQueueStatus.RanToCompletion)
             {
                 RestartQueueExecution();
             }

@@ -48,7 +48,7 @@ namespace NordeTor.BL.Services
             INordeTorService appService = NorsaFen.Current.GetInstance<INordeTorService>();
 
             NorsaFen.Current.Init(appService.RequiredSdkMode, 
-                                      SDKUnits.Imperial, 
+                                      SDKUnits.US, 
                                       $"{appService.ApplicationName} v{appService.AppVersion} b{appVersion.GetBuild()}",
                                       null);
         }

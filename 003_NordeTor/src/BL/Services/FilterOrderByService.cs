@@ -216,7 +216,7 @@ public class FilterOrderByService : IFilterService
         IEnumerable<IDeviceInfo> alarmedDevices = devices.Where(d => d.IsAlarmed == true);
         IEnumerable<IDeviceInfo> lastSeenAndAwayDevices = devices.Where(d => d.PresenceState == PresenseState.Near || d.PresenceState == PresenseState.Away);
         IEnumerable<IDeviceInfo> inRangeDevices = devices.Where(d => d.PresenceState == PresenseState.InRange);
-        IEnumerable<IDeviceInfo> goneDevices = devices.Where(d => d.PresenceState == PresenseState.Gone);
+        IEnumerable<IDeviceInfo> goneDevices = devices.Where(d => d.PresenceState == PresenseState.GONE);
         if (token.IsCancellationRequested)
         {
             return new List<IDeviceInfo>();

@@ -96,7 +96,7 @@ public class ChartDataBuilder
                         // non-zero.
                         isYAxisVisible = !ordinals.Contains(parsedChannel.Ordinal) && advBitSize != 0;
                     }
-                    var isStaticData = !parsedChannel.DataCatagory.Equals(ChannelDataCategory.Logger) ||
+                    var isStaticData = !parsedChannel.DataCatagory.Equals(ChannelDataCategory.Normal) ||
                                        parsedChannel.IsDerived;
 
                     var groupId = _deviceType == DeviceType.Block ? parsedChannel.DataOrdinal : parsedChannel.Ordinal;
@@ -183,7 +183,7 @@ public class ChartDataBuilder
                         // the outer catch then turns the whole build into null.
                         eventChannel =
                             parsedFile.Channels.First(x =>
-                                x.Ordinal == channelOrdinal1 && x.DataCatagory == ChannelDataCategory.Logger);
+                                x.Ordinal == channelOrdinal1 && x.DataCatagory == ChannelDataCategory.Normal);
                         eventTag = hoboDataViewModel.ChartDataSource
                             .First(x => x.Ordinal == channelOrdinal1).ChannelType.ToString();
 

@@ -16,7 +16,7 @@ namespace NordeTor.UI.Interfaces
         bool IsBluetoothEnabled();
         Task EnableBluetooth();
         string GetRootDirectory();
-        string GetRootTelnotroDirectory();
+        string GetRootOnsetDirectory();
         /// <summary>
         /// Keeps the screen awake while set.
         /// </summary>
@@ -27,10 +27,6 @@ namespace NordeTor.UI.Interfaces
         /// Directory for the database file.
         /// </summary>
         string GetPathForStoringDatabase();
-        /// <summary>
-        /// The app's own folder under the user's documents, where exports and logs are saved.
-        /// </summary>
-        string GetRootOnsetDirectory();
         bool IsDeviceLocationServiceEnabled();
     }
 }

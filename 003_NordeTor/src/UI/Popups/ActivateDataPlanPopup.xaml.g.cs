@@ -84,7 +84,7 @@ namespace NordeTor.UI.Popups
             var planOptions = new SfRadioGroup();
             planOptions.SetValue(VisualElement.StyleProperty, GetStaticResource("EndToEndStackLayoutStyle"));
             planOptions.SetBinding(SfRadioGroup.SelectedValueProperty, "SelectedOption");
-            planOptions.SetValue(Layout.PaddingProperty, new Thickness(0d));
+            planOptions.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(0d));
             planOptions.Children.Add(CreatePlanOption("DataPlanMxSpeedText", "MX-Speed"));
             planOptions.Children.Add(CreatePlanOption("DataPlanMxDataText", "MX-Data"));
             planOptions.Children.Add(CreatePlanOption("EnterCodeText", "Coupon"));

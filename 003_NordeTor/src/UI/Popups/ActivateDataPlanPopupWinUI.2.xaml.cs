@@ -80,7 +80,7 @@ namespace NordeTor.UI.Popups
             var radioGroup = new SfRadioGroup { IsVisible = DeviceInfo.Platform != DevicePlatform.MacCatalyst };
             radioGroup.SetValue(VisualElement.StyleProperty, FindStaticResource("EndToEndStackLayoutStyle"));
             radioGroup.SetBinding(SfRadioGroup.SelectedValueProperty, new Binding("SelectedOption"));
-            radioGroup.SetValue(Layout.PaddingProperty, new Thickness(0d));
+            radioGroup.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, new Thickness(0d));
             radioGroup.Children.Add(CreatePlanOption("DataPlanMxSpeedText", "MX-Speed"));
             radioGroup.Children.Add(CreatePlanOption("DataPlanMxDataText", "MX-Data"));
             radioGroup.Children.Add(CreatePlanOption("EnterCodeText", "Coupon"));

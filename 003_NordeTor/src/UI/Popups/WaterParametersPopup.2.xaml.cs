@@ -305,6 +305,61 @@ public partial class WaterParametersPopup : ContentPage
         Content = scrollView;
     }
 
+    /// <summary>
+    /// Builds one row of the reference water level units from ReferenceLevelUnitTemplate.
+    /// </summary>
+    object LoadReferenceWaterLevelUnitTemplate() => ReferenceLevelUnitTemplate.CreateContent();
+
+    /// <summary>
+    /// Builds one row of the water density units from CreateWaterDensityUnitTemplate.
+    /// </summary>
+    object LoadWaterDensityUnitTemplate() => CreateWaterDensityUnitTemplate().CreateContent();
+
+    /// <summary>
+    /// Builds one row of the preset water densities: the option's text and a radio button that
+    /// shows IsCheckVisible; tapping the row selects that density.
+    /// </summary>
+    object LoadWaterDensityTemplate()
+    {
+        var tapGesture = new TapGestureRecognizer();
+        tapGesture.Tapped += OnWaterDensitiesTapped;
+
+        var optionLabel = new Label();
+        optionLabel.SetDynamicResource(Label.FontSizeProperty, "FontSizeLarge");
+        optionLabel.SetBinding(Label.TextProperty, "Option");
+        optionLabel.SetDynamicResource(Label.TextColorProperty, "PrimaryTextColor");
+
+        var radioButton = new SolneVio
+        {
+            HeightRequest = 25,
+            HorizontalOptions = LayoutOptions.EndAndExpand,
+            WidthRequest = 26
+        };
+        radioButton.SetBinding(Element.AutomationIdProperty, "Option");
+        radioButton.SetDynamicResource(SolneVio.CheckedColorProperty, "SwitchCheckedColor");
+        radioButton.SetBinding(SolneVio.IsCheckedProperty, "IsCheckVisible", BindingMode.TwoWay);
+        radioButton.SetDynamicResource(SolneVio.UnCheckedColorProperty, "SwitchUnCheckedColor");
+
+        var optionRow = new StackLayout
+        {
+            Padding = new Thickness(5),
+            HorizontalOptions = LayoutOptions.FillAndExpand,
+            Orientation = StackOrientation.Horizontal
+        };
+        optionRow.Children.Add(optionLabel);
+        optionRow.Children.Add(radioButton);
+
+        var separator = new BoxView { HeightRequest = 0.5 };
+        separator.Style = StaticResource("SeperatorStyle") as Style;
+
+        var itemLayout = new StackLayout { Spacing = 0 };
+        itemLayout.GestureRecognizers.Add(tapGesture);
+        itemLayout.Children.Add(optionRow);
+        itemLayout.Children.Add(separator);
+
+        return itemLayout;
+    }
+
     static BoxView CreateEntryUnderline(bool isWinUI)
     {
         var underline = new BoxView

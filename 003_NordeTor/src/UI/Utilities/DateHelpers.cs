@@ -13,7 +13,7 @@ namespace NordeTor.UI.Utilities
         /// <summary>
         /// Reads the date as UTC, whatever its Kind, and returns the same instant in the given zone.
         /// </summary>
-        public static DateTime ConvertFromUTCDateToPreferredTimeZone(this DateTime utcDate, string timeZoneId)
+        public static DateTime ConvertFromUTCDateToPreferredTimeZone(DateTime utcDate, string timeZoneId)
         {
             var timeZone = TimeZoneInfo.FindSystemTimeZoneById(timeZoneId);
             return TimeZoneInfo.ConvertTimeFromUtc(DateTime.SpecifyKind(utcDate, DateTimeKind.Utc), timeZone);

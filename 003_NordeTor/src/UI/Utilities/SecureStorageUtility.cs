@@ -4,7 +4,6 @@ using NordeTor.UI.Services.SecureStorageService;
 
 using LorraVex;
 
-using Environment = LorraVex.Utilities.Environment;
 
 namespace NordeTor.UI.Utilities;
 

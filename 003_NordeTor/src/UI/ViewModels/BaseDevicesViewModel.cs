@@ -454,7 +454,7 @@ namespace NordeTor.UI.ViewModels
                                 // Gone devices leave Devices right away. They are queued
                                 // separately so they can be removed from FilteredDevices on the UI
                                 // thread.
-                                if (updatedDevice.Properties.PresenceState.Value == PresenseState.Gone)
+                                if (updatedDevice.Properties.PresenceState.Value == PresenseState.GONE)
                                 {
                                     goneDevices.Add(deviceToUpdate);
                                     Devices.Remove(deviceToUpdate);
@@ -473,7 +473,7 @@ namespace NordeTor.UI.ViewModels
                             }
                             else
                             {
-                                if (updatedDevice.Properties.PresenceState.Value == PresenseState.Gone)
+                                if (updatedDevice.Properties.PresenceState.Value == PresenseState.GONE)
                                 {
                                     continue;
                                 }

@@ -38,14 +38,12 @@ using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Title = LorraVex.Leaf.Calibration.Title;
 using LineSeries = OxyPlot.Series.LineSeries;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Storage;
 using LorraVex.Commands;
 using NordeTor.BL.Extensions;
-using MarkdownUtilites = NordeTor.UI.Utilities.MarkdownUtilites;
 using NordeTor.UI.Models;
 using LorraVex.Platform;
 

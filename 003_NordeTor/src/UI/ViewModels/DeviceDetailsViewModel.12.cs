@@ -313,44 +313,44 @@ namespace NordeTor.UI.ViewModels
             bool isWiper = ConnectedDevice.Properties.ModelNumber.Value == 8193;
             switch (obj.Event)
             {
-                case LoggertStateChangedEvent.EVENT_ERROR:
-                case LoggertStateChangedEvent.CMD_PAUSE_ERROR:
-                case LoggertStateChangedEvent.CMD_RESTART_ERROR:
-                case LoggertStateChangedEvent.CMD_STOP_ERROR:
+                case LoggertStateChangedEvent.LoggingStartActionFailed:
+                case LoggertStateChangedEvent.LoggingPauseActionFailed:
+                case LoggertStateChangedEvent.LoggingRestartActionFailed:
+                case LoggertStateChangedEvent.LoggingStopActionFailed:
 
                     ShowStateMachineMessage(AppResources.TitleError, AppResources.MessageErrorPerformingOperation);
                     break;
-                case LoggertStateChangedEvent.LOGGING_STARTED:
+                case LoggertStateChangedEvent.LoggingStartedOnButtonPush:
                     // Status changes started from the device itself are shown only while a
                     // state-machine dialog flow is active.
                     if (isShowingStateMachineStatus)
                         ShowStateMachineMessage(AppResources.TitleLoggingStarted, AppResources.MessageLoggeStartedLoggingFromDevice);
                     break;
-                case LoggertStateChangedEvent.LOGGING_RESUMED:
+                case LoggertStateChangedEvent.LoggingRestartedOnButtonPush:
                     if (isShowingStateMachineStatus)
                         ShowStateMachineMessage(AppResources.TitleLoggingStarted, AppResources.MessageLoggerResumedLoggingFromDevice);
                     break;
-                case LoggertStateChangedEvent.LOGGING_PAUSED:
+                case LoggertStateChangedEvent.LoggingPausedOnButtonPush:
                     if (isShowingStateMachineStatus)
                         ShowStateMachineMessage(AppResources.TitleLoggingStopped, AppResources.MessageLoggePausedLoggingFromDevice);
                     break;
-                case LoggertStateChangedEvent.LOGGING_STOPPED:
+                case LoggertStateChangedEvent.LoggingStoppedOnButtonPush:
                     if (isShowingStateMachineStatus)
                         ShowStateMachineMessage(AppResources.TitleLoggingStopped, AppResources.MessageLoggerStoppedFromDevice);
                     break;
 
-                case LoggertStateChangedEvent.CMD_START_SUCCESS:
+                case LoggertStateChangedEvent.LoggingStartedOnUserAction:
                     ShowStateMachineMessage(AppResources.TitleSuccess, isWiper
                                         ? AppResources.MessageWiperStartedWiping
                                         : AppResources.MessageLoggerStartedLogging);
                     break;
-                case LoggertStateChangedEvent.CMD_RESTART_SUCCESS:
+                case LoggertStateChangedEvent.LoggingRestartedOnUserAction:
                     ShowStateMachineMessage(AppResources.TitleSuccess, AppResources.MessageLoggerResumedLogging);
                     break;
-                case LoggertStateChangedEvent.CMD_PAUSE_SUCCESS:
+                case LoggertStateChangedEvent.LoggingPausedOnUserAction:
                     ShowStateMachineMessage(AppResources.TitleSuccess, AppResources.MessageLoggerPausedLogging);
                     break;
-                case LoggertStateChangedEvent.CMD_STOP_SUCCESS:
+                case LoggertStateChangedEvent.LoggingStoppedOnUserAction:
                     // During a firmware update the stop is part of the update, so no success
                     // message is shown.
                     if (!IsFirmwareUpdating)//No need to show this message when firmware is updating
@@ -358,7 +358,7 @@ namespace NordeTor.UI.ViewModels
                                             ? AppResources.MessageWiperStoppedWiping
                                         : AppResources.MessageLoggerStoppedLogging);
                     break;
-                case LoggertStateChangedEvent.OPERATION_NOT_ALLOWED:
+                case LoggertStateChangedEvent.OperationNotAllowed:
                     ShowStateMachineMessage(AppResources.TitleError, AppResources.MessageOperationNotAllowed);
                     break;
 

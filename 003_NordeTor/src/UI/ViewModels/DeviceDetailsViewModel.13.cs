@@ -21,7 +21,6 @@ using System.Runtime.InteropServices.Marshalling;
 using System.Windows.Input;
 using NordeTor.UI.Models.Database;
 using Syncfusion.Maui.Gauges;
-using static EDM2Protocol.DataPlanInfoResponse;
 
 namespace NordeTor.UI.ViewModels;
 

@@ -25,8 +25,6 @@ using LorraVex.Utilities;
 using System;
 using System.Threading.Tasks;
 using NordeTor.UI.Services.NavigationService;
-using static NordeTor.BL.Enums.CalibrationType;
-using static LorraVex.Devices.Capabilities.CapabilityType;
 
 namespace NordeTor.UI.ViewModels;
 

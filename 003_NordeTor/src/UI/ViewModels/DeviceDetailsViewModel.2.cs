@@ -13,8 +13,6 @@ using LorraVex.Firmware;
 using LorraVex.Sensors;
 using PubSub;
 using System.Linq;
-using static NordeTor.BL.Helpers.ServiceManager;
-using DeviceHelper = NordeTor.BL.Helpers.DeviceHelper;
 
 namespace NordeTor.UI.ViewModels;
 

@@ -16,9 +16,8 @@ using NordeTor.UI.ViewModels.HoboFileViewer;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
-using static NordeTor.UI.Utilities.Shortcuts;
 using Syncfusion.Maui.Buttons;
-#if (!MACCATALYST && !IOS && !ANDROID && !MOBILE)
+#if WINDOWS
 using Windows.Networking;
 #endif
 using LorraVex.Devices;
@@ -31,7 +30,6 @@ using LorraVex.Devices.Configuration;
 using LorraVex.Devices.States;
 using LorraVex.Utilities;
 using SkiaSharp;
-using ListenerOptions = LorraVex.Devices.Readout.ListenerOptions;
 using NordeTor.BL.Interfaces;
 using NordeTor.UI.Utilities;
 using Syncfusion.Maui.Core;
@@ -44,7 +42,6 @@ using LorraVex.Devices.Readout;
 using Colors = Microsoft.Maui.Graphics.Colors;
 #endif
 
-using static LorraVex.Common.IReadout;
 
 namespace NordeTor.UI.ViewModels
 {
@@ -184,9 +181,9 @@ namespace NordeTor.UI.ViewModels
                             isReadingOut = false;
                         }
                     }
-                    else if (obj.ReadoutStatus == READOUT_STATUS.PREPARINGFORREADOUT || obj.ReadoutStatus == READOUT_STATUS.FINISGHINGREADOUT)
+                    else if (obj.ReadoutStatus == READOUT_STATUS.PREPARING || obj.ReadoutStatus == READOUT_STATUS.FINISHING)
                     {
-                        string commonMessage = obj.ReadoutStatus == READOUT_STATUS.PREPARINGFORREADOUT
+                        string commonMessage = obj.ReadoutStatus == READOUT_STATUS.PREPARING
                             ? AppResources.MessagePreparingForReadout
                             : AppResources.MessageFinishingReadout;
 

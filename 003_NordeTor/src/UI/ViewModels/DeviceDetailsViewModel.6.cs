@@ -29,7 +29,6 @@ using NordeTor.UI.ViewModels.Settings;
 using NordeTor.BL.Messages;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using Sentry;
-using Environment = NordeTor.BL.Constants.Messages.Environment;
 using NordeTor.BL.Models;
 using LorraVex.HOBO;
 using NordeTor.UI.Services.NavigationService;

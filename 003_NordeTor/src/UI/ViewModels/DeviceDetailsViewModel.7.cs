@@ -19,7 +19,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using static LorraVex.Commands.CommonCommands;
 using LorraVex.Utilities;
 using System.Diagnostics;
 using NordeTor.UI.Services.NavigationService;

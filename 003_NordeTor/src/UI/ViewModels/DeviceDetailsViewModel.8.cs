@@ -69,7 +69,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         {
             if (logOption.LoggingOptionType == Models.Database.Enums.LoggingOptionType.Start)
             {
-                if (logOption.StartTypeValue == StartType.ByDateTime)
+                if (logOption.StartTypeValue == StartType.OnDate)
                 {
                     if (logOption.OnDateTime.HasValue)
                     {
@@ -95,7 +95,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
 
             if (logOption.LoggingOptionType == Models.Database.Enums.LoggingOptionType.Stop)
             {
-                if (logOption.StopOnTimeValue == TimeStopType.AtTime)
+                if (logOption.StopOnTimeValue == TimeStopType.OnDate)
                 {
                     if (logOption.OnDateTime.HasValue)
                     {

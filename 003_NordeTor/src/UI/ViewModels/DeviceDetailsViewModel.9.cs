@@ -21,12 +21,9 @@ using LorraVex.Firmware;
 using LorraVex.Sensors;
 using LorraVex.Services.USBLoggerService;
 using LorraVex.Utilities;
-using static LorraVex.Serializers.SensorInfo.Serializers.Data.SensorInfoDataSerializer;
-using static LorraVex.Helpers.ChannelAlarmValueHelpers;
 using NordeTor.UI.Controls;
 using NordeTor.UI.Enums;
 using LorraVex.Devices.Properties;
-using ConfigurationMode = LorraVex.Devices.ConfigurationMode;
 using ApplicationLogger = NordeTor.BL.Helpers.ApplicationLogger;
 using PubSub;
 using Microsoft.Maui.Platform;
@@ -39,7 +36,6 @@ using System;
 using System.Net.Http;
 using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
 using NordeTor.UI.ViewModels.ConfigViewModels;
-using DeviceConfigurationException = LorraVex.Devices.Exceptions.DeviceBaseException;
 using LorraVex;
 using static NordeTor.UI.Utilities.Bootstrapper;
 using RXStationType = LorraVex.HoboTalk.RXStationType;
@@ -545,22 +541,22 @@ namespace NordeTor.UI.ViewModels
                 {
                     IsCheckVisible = false,
                     Option = "Radio V1",
-                    OptionKey = FirmwareType.Radio_V1.ToString(),
-                    Value = FirmwareType.Radio_V1.ToString()
+                    OptionKey = FirmwareType.RadioV1.ToString(),
+                    Value = FirmwareType.RadioV1.ToString()
                 });
                 AvailableFirmware.Add(new OptionItem()
                 {
                     IsCheckVisible = false,
                     Option = "Radio V2",
-                    OptionKey = FirmwareType.Radio_V2.ToString(),
-                    Value = FirmwareType.Radio_V2.ToString()
+                    OptionKey = FirmwareType.RadioV2.ToString(),
+                    Value = FirmwareType.RadioV2.ToString()
                 });
                 AvailableFirmware.Add(new OptionItem()
                 {
                     IsCheckVisible = false,
                     Option = "Radio Secure",
-                    OptionKey = FirmwareType.Radio_Secure.ToString(),
-                    Value = FirmwareType.Radio_Secure.ToString()
+                    OptionKey = FirmwareType.RadioSecure.ToString(),
+                    Value = FirmwareType.RadioSecure.ToString()
                 });
             });
         }

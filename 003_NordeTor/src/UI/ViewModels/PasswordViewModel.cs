@@ -96,7 +96,7 @@ namespace NordeTor.UI.ViewModels
             {
                 // Stored under the connected device's serial number, and only after the device
                 // confirms.
-                SecureStorageUtility.LoggerPassword[((_deviceService as Services.DeviceService)
+                SecureStorageUtility.LoggerPassword[((_deviceService as BL.Services.DeviceService)
                 .ConnectedDevice.Properties).SerialNumber.Value] = Password;
                 vm.IsLocked = true;
                 (GalraLio.Session.ConnectedDevice as ViewModels.Devices.DeviceInfoViewModel).Refresh(GalraLio.Session.ConnectedDevice.Device);
@@ -133,7 +133,7 @@ namespace NordeTor.UI.ViewModels
                 vm.IsLocked = false;
                 (GalraLio.Session.ConnectedDevice as ViewModels.Devices.DeviceInfoViewModel).Refresh(GalraLio.Session.ConnectedDevice.Device);
                     // The stored entry is set to null rather than removed.
-                    SecureStorageUtility.LoggerPassword[((_deviceService as Services.DeviceService).
+                    SecureStorageUtility.LoggerPassword[((_deviceService as BL.Services.DeviceService).
                     ConnectedDevice.Properties).SerialNumber.Value] = null;
                await DialogService.ShowMessage(Resources.AppResources.TitlePassword, Resources.AppResources.MessagePasswordReset, string.Empty, Resources.AppResources.ButtonOK);
                 RecordEvent("Logger_Passkey_Cleared");

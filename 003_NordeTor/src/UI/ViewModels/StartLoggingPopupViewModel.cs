@@ -283,7 +283,7 @@ public class StartLoggingPopupViewModel : ConfigViewCellViewModel
             if ((int)startType == int.Parse(value.ToString()))
             {
                 isOptionVisible = true;
-                if (startType == StartType.AtDateTimeDesignated)
+                if (startType == StartType.OnDate)
                 {
                     IsOnDateSelected = true;
                 }
@@ -443,7 +443,7 @@ public class StartLoggingPopupViewModel : ConfigViewCellViewModel
         var tzId = ConfigurationViewModel.SelectedTimeZone;
         
         // Handle the date/time designated and pending start types
-        if (device.Properties.StartType.Value == StartType.AtDateTimeDesignated
+        if (device.Properties.StartType.Value == StartType.OnDate
             || device.Properties.StartType.Value == StartType.Pending)
         {
             IsOnDateSelected = true;
@@ -582,7 +582,7 @@ public class StartLoggingPopupViewModel : ConfigViewCellViewModel
         if (device.Properties.StartType is not null &&
             (int)device.Properties.StartType.Value == int.Parse(selectedVal))
         {
-            if (device.Properties.StartType.Value == StartType.AtDateTimeDesignated)
+            if (device.Properties.StartType.Value == StartType.OnDate)
             {
                 if (device.Properties.StartOnDate is null)
                 {

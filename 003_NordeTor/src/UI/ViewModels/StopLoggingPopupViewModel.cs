@@ -270,11 +270,11 @@ namespace NordeTor.UI.ViewModels
                         // Memory-full stop is stored as an immediate time stop type together with
                         // the memory stop type.
                         device.Properties.StopOnTimeType.Value = TimeStopType.Immediately;
-                        device.Properties.StopOnMemoryType.Value = MemoryStopType.StopOnMemoryFull;
+                        device.Properties.StopOnMemoryType.Value = MemoryStopType.WhenMemoryFull;
                     }
                     else if (IsOnDateSelected)
                     {
-                        device.Properties.StopOnTimeType.Value = TimeStopType.OnDateAndTime;
+                        device.Properties.StopOnTimeType.Value = TimeStopType.OnDate;
                         string selTimeZone = ConfigurationViewModel.SelectedTimeZone;
                         DateTime selDateTimeInUTC = DateHelpers.ConvertFromPreferredTimeZoneToUTC(SelectedOnDate, selTimeZone);
                         if (device.Properties.StopOnTimeOnDate == null)
@@ -290,7 +290,7 @@ namespace NordeTor.UI.ViewModels
                     }
                     else if (IsAfterSelected)
                     {
-                        device.Properties.StopOnTimeType.Value = TimeStopType.After;
+                        device.Properties.StopOnTimeType.Value = TimeStopType.AfterDelay;
                         if (device.Properties.StopOnTimeAfterDelay == null)
                         {
                             // Same as for the date: the delay property is created when the device
@@ -308,7 +308,7 @@ namespace NordeTor.UI.ViewModels
                     else if (IsNeverSelected)//never
                     {
                         device.Properties.StopOnTimeType.Value = TimeStopType.Immediately;
-                        device.Properties.StopOnMemoryType.Value = MemoryStopType.ContinueWhenMemoryFull;
+                        device.Properties.StopOnMemoryType.Value = MemoryStopType.Never;
                     }
 
                     // The button-push value is written only when the option is shown, so a hidden
@@ -356,10 +356,10 @@ namespace NordeTor.UI.ViewModels
             {
                 switch (device.Properties.StopOnTimeType.Value)
                 {
-                    case TimeStopType.After:
+                    case TimeStopType.AfterDelay:
                         IsAfterSelected = true;
                         break;
-                    case TimeStopType.OnDateAndTime:
+                    case TimeStopType.OnDate:
                         IsOnDateSelected = true;
                         break;
                 }
@@ -370,10 +370,10 @@ namespace NordeTor.UI.ViewModels
             {
                 switch (device.Properties.StopOnMemoryType.Value)
                 {
-                    case MemoryStopType.StopOnMemoryFull:
+                    case MemoryStopType.WhenMemoryFull:
                         IsWhenMemoryFillsSelected = true;
                         break;
-                    case MemoryStopType.ContinueWhenMemoryFull:
+                    case MemoryStopType.Never:
                         IsNeverSelected = true;
                         break;
                 }
@@ -450,7 +450,7 @@ namespace NordeTor.UI.ViewModels
             {
                 IsWhenMemoryFillsSelected = true;
                 IsNeverSelected = false;
-                device.Properties.StopOnMemoryType.Value = MemoryStopType.StopOnMemoryFull;
+                device.Properties.StopOnMemoryType.Value = MemoryStopType.WhenMemoryFull;
 
                 return true;
             }
@@ -652,7 +652,7 @@ namespace NordeTor.UI.ViewModels
             if (IsWhenMemoryFillsSelected)
             {
                 isStopPropertiesChanged = device.Properties.StopOnTimeType.Value != TimeStopType.Immediately ||
-                device.Properties.StopOnMemoryType.Value != MemoryStopType.StopOnMemoryFull;
+                device.Properties.StopOnMemoryType.Value != MemoryStopType.WhenMemoryFull;
             }
             else
             {
@@ -668,7 +668,7 @@ namespace NordeTor.UI.ViewModels
                     {
                         string selTimeZone = ConfigurationViewModel.SelectedTimeZone;
                         DateTime selDateTimeInUTC = DateHelpers.ConvertFromPreferredTimeZoneToUTC(SelectedOnDate, selTimeZone);
-                        isStopPropertiesChanged = device.Properties.StopOnTimeType.Value != TimeStopType.OnDateAndTime ||
+                        isStopPropertiesChanged = device.Properties.StopOnTimeType.Value != TimeStopType.OnDate ||
                         !device.Properties.StopOnTimeOnDate.Value.Equals(selDateTimeInUTC);
                     }
                 }
@@ -680,14 +680,14 @@ namespace NordeTor.UI.ViewModels
                     }
                     else
                     {
-                        isStopPropertiesChanged = device.Properties.StopOnTimeType.Value != TimeStopType.After ||
+                        isStopPropertiesChanged = device.Properties.StopOnTimeType.Value != TimeStopType.AfterDelay ||
                         !device.Properties.StopOnTimeAfterDelay.Value.Equals(SelectedAfterTime);
                     }
                 }
                 else if (IsNeverSelected)
                 {
                     isStopPropertiesChanged = device.Properties.StopOnTimeType.Value != TimeStopType.Immediately ||
-                    (device.Properties.StopOnMemoryType.Value != MemoryStopType.ContinueWhenMemoryFull);
+                    (device.Properties.StopOnMemoryType.Value != MemoryStopType.Never);
                 }
             }
             // Button-push differences alone count as a change, even when the stop option itself is

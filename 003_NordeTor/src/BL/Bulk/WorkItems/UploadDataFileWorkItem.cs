@@ -423,7 +423,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                     _logger.Verbose($"Available : {availableRecords}, chunkSize(records): {chunkSize}, currentIndex : {currentIndex}, fromDate : {fromDateTime} - ToDate: {tillDateTime}");
 
                     // Notifying the Uploading of Currently Readout chunk.
-                    PublishStatus(ReadoutUploadStatus.INPROGRESS, availableRecords, availableRecords > newIndex ? currentIndex + chunkSize : availableRecords);
+                    PublishStatus(ReadoutUploadStatus.Uploading, availableRecords, availableRecords > newIndex ? currentIndex + chunkSize : availableRecords);
 
                     _logger.Verbose($"Upload From Date: {fromDateTime}, TillDate: {tillDateTime}");
 
@@ -723,7 +723,7 @@ namespace NordeTor.BL.Bulk.WorkItems
 
             if (_filterDuplicatePref)
             {
-                PublishStatus(ReadoutUploadStatus.FILTER, 0, 0);
+                PublishStatus(ReadoutUploadStatus.Filtering, 0, 0);
                 var result = await _httpUploadReadoutService.GetDateRangeForDataUpload(datetimeProperty.ToString().FormatToHOBOLinkDate(), serialNumber, _accountService);
                 if (result.Item2 != (int)System.Net.HttpStatusCode.OK)
                     return new Tuple<bool, int, HOBOParsedFile>(false, result.Item2, null);

@@ -54,7 +54,7 @@ namespace NordeTor.BL.Services
         void BulkOperationQueue_ExecutionCompleted(object sender, BulkOperationQueueStatus bulkOperationQueueStatus)
         {
             _logger.Information($"Bulk Configurations Execution {bulkOperationQueueStatus}");
-            if (bulkOperationQueueStatus == BulkOperationQueueStatus.Completed)
+            if (bulkOperationQueueStatus == BulkOperationQueueStatus.RanToCompletion)
             {
                 RestartQueueExecution();
             }
@@ -72,7 +72,7 @@ namespace NordeTor.BL.Services
                 _cancellationTokenSource = new CancellationTokenSource();
                 _bulkConfigurationQueue.ExecuteAsync(_cancellationTokenSource.Token);
             }
-            else ExecutionCompleted?.Invoke(_bulkConfigurationQueue, BulkOperationQueueStatus.Completed);
+            else ExecutionCompleted?.Invoke(_bulkConfigurationQueue, BulkOperationQueueStatus.RanToCompletion);
         }
 
         private void WorkItem_WorkItemStatusChanged(object sender, WorkItemStatus e)

@@ -26,7 +26,6 @@ using Syncfusion.Maui.ListView;
 using LorraVex.Logs;
 using Syncfusion.Maui.Inputs;
 using Syncfusion.Maui.Buttons;
-using DeviceFactory = LorraVex.DeviceFactory;
 using LorraVex.Devices.Properties;
 using LorraVex.Sensors;
 using LorraVex.Common.Sensors.Xfer.USBXfer;

@@ -48,21 +48,6 @@ public partial class OnsetOptionSelect : ContentView
         control.optionSelectlist.ItemsSource = items;
     }
 
-    // get the current selected item in list
-    public HorizontalOption SelectedItem
-    {
-        get => (HorizontalOption)GetValue(SelectedItemProperty);
-        set => SetValue(SelectedItemProperty, value);
-    }
-
-    public static readonly BindableProperty SelectedItemProperty =
-        BindableProperty.Create(
-            propertyName: nameof(SelectedItem),
-            returnType: typeof(HorizontalOption),
-            declaringType: typeof(OnsetOptionSelect),
-            defaultValue: default(HorizontalOption),
-            propertyChanged: OnSelectedItemChanged);
-
     /// <summary>
     /// Defaults to false for a new control.
     /// </summary>
@@ -126,70 +111,6 @@ public partial class OnsetOptionSelect : ContentView
             returnType: typeof(double),
             declaringType: typeof(OnsetOptionSelect),
             defaultValue: 30.0);
-
-    /// <summary>
-    /// Runs on every SelectedItem change. Being async void, any exception thrown after the await
-    /// would escape to the synchronization context, so the whole body sits inside the try and
-    /// failures are only logged.
-    /// </summary>
-    private static async void OnSelectedItemChanged(BindableObject bindable, object oldValue, object newValue)
-    {
-        try
-        {
-            var control = (OnsetOptionSelect)bindable;
-            List<HorizontalOption> horizontalOptions;
-
-            var trigger = (HorizontalOption)newValue;
-
-            // When the tapped option's parent has checked groups, those groups become the checked
-            // set and each one's option and description are passed to its parent. Otherwise every
-            // item in ItemsSource is unchecked. With an empty source, that loop does nothing.
-            if (trigger.Parent.CheckedGroups.Any())
-            {
-                horizontalOptions = trigger.Parent.CheckedGroups;
-
-                foreach (var horizontalOption in horizontalOptions)
-                {
-                    horizontalOption.Parent.CollectDescriptions(horizontalOption.Option, horizontalOption.Description);
-                    horizontalOption.IsChecked = true;
-                }
-            }
-            else
-            {
-                // Cast throws if ItemsSource holds anything other than HorizontalOption. The catch
-                // below then logs it.
-                horizontalOptions = control.ItemsSource.Cast<HorizontalOption>().ToList();
-                foreach (var horizontalOption in horizontalOptions)
-                {
-                    horizontalOption.IsChecked = false;
-                }
-            }
-
-            if (newValue != null)
-            {
-                // Waits 200 ms before raising ItemDeleted, so subscribers run after the
-                // check-state changes above have been applied.
-                await Task.Delay(200);
-                OnItemDeleted(control);
-            }
-        }
-        catch (Exception ex)
-        {
-            ex.LogError();
-        }
-    }
-
-    /// <summary>
-    /// Raises the ItemDeleted event.
-    /// </summary>
-    private static void OnItemDeleted(OnsetOptionSelect option)
-    {
-        // Raised only when at least one handler is attached.
-        if (option != null && option.ItemDeleted != null)
-        {
-            option.ItemDeleted(option, new EventArgs());
-        }
-    }
 
     /// <summary>
     /// Builds the row template of the option list.

@@ -20,6 +20,26 @@ public partial class ParseCSVFileForDataAssistantPopup : BasePopupPage
 
     private TelmeLix title;
     private SfComboBox TimezoneCombo;
+
+    /// <summary>
+    /// Row of the time zone list: the option's text, bold while selected.
+    /// </summary>
+    private sealed class TimezoneItemTemplate
+    {
+        internal ParseCSVFileForDataAssistantPopup root;
+
+        internal object LoadDataTemplate() => new OptionLabelTemplate().LoadDataTemplate();
+    }
+
+    /// <summary>
+    /// Row of the data column list: the option's text, bold while selected.
+    /// </summary>
+    private sealed class DataColumnItemTemplate
+    {
+        internal ParseCSVFileForDataAssistantPopup root;
+
+        internal object LoadDataTemplate() => new OptionLabelTemplate().LoadDataTemplate();
+    }
     
     #endregion
     

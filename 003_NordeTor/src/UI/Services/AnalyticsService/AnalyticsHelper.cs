@@ -159,21 +159,21 @@ namespace NordeTor.UI.Services.AnalyticsService
         {
             var startType = onsetDevice.Properties.StartType.Value;
             string name = string.Empty;
-            if (startType == LorraVex.Devices.Configuration.StartType.StartNow)
+            if (startType == LorraVex.Devices.Configuration.StartType.Now)
             {
                 name = "Start Now";
             }
             // Any start type not matched below keeps the previous value, so StartNow stays "Start
             // Now" and unknown types give an empty string.
-            if (startType == LorraVex.Devices.Configuration.StartType.StartOnInterval)
+            if (startType == LorraVex.Devices.Configuration.StartType.NextLoggingInterval)
             {
                 name = "Start On Interval";
             }
-            else if (startType == LorraVex.Devices.Configuration.StartType.StartOnButtonPush)
+            else if (startType == LorraVex.Devices.Configuration.StartType.OnButtonPush)
             {
                 name = "Start On Button Push";
             }
-            else if (startType == LorraVex.Devices.Configuration.StartType.StartOnDateTime || startType == LorraVex.Devices.Configuration.StartType.StartOnDateTimeDelay)
+            else if (startType == LorraVex.Devices.Configuration.StartType.OnDate || startType == LorraVex.Devices.Configuration.StartType.AfterDelay)
             {
                 name = "Start On Date";
             } 

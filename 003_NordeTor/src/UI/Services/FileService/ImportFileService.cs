@@ -34,7 +34,7 @@ public class ImportFileService : IImportFileService
             // Android filters by MIME type only, so any binary file can be picked there; the
             // extension checks below do the real filtering.
             var fileTypes = new FilePickerFileType(
-                new()
+                new Dictionary<DevicePlatform, IEnumerable<string>>()
                 {
                     { DevicePlatform.Android, new[] { "application/octet-stream" } },
                     { DevicePlatform.WinUI, new[] { ".hobo" } }

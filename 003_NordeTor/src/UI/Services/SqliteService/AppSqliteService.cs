@@ -365,7 +365,7 @@ namespace NordeTor.UI.Services.SqliteService
                     // Burst mode stores the burst interval. Fixed mode with statistics stores the
                     // sample interval and the statistic flags. Plain fixed mode resets the
                     // interval to 0 and clears all four flags.
-                    if (lm.ModeType == LoggingMode.BURST)
+                    if (lm.ModeType == LoggingMode.Burst)
                     {
                         lm.TimeInterval = device.Properties.BurstLoggingInterval.Value.TotalSeconds;
                     }
@@ -1169,7 +1169,7 @@ namespace NordeTor.UI.Services.SqliteService
             {
                 ProfileId = id,
                 LoggingOptionType = LoggingOptionType.Start,
-                StartTypeValue = StartType.Immediate
+                StartTypeValue = StartType.Now
             };
             await _loggingOptionsRepository.AddRecord(loggingOption);
 
@@ -1177,8 +1177,8 @@ namespace NordeTor.UI.Services.SqliteService
             {
                 ProfileId = id,
                 LoggingOptionType = LoggingOptionType.Stop,
-                StopOnMemoryValue = MemoryStopType.Off,
-                StopOnTimeValue = TimeStopType.Off
+                StopOnMemoryValue = MemoryStopType.Never,
+                StopOnTimeValue = TimeStopType.Never
             };
             await _loggingOptionsRepository.AddRecord(stopLoggingOption);
 
@@ -1200,7 +1200,7 @@ namespace NordeTor.UI.Services.SqliteService
             var loggingMode = new LoggingModeModel
             {
                 ProfileId = id,
-                ModeType = LoggingMode.FIXED,
+                ModeType = LoggingMode.Fixed,
             };
             await _loggingModeRepository.AddRecord(loggingMode);
         }

@@ -25,7 +25,7 @@ namespace NordeTor.UI.UWP.Services
         public double ChargeLevel => Battery.ChargeLevel;
 
         /// <inheritdoc/>
-        public DeviceBatteryState State => Battery.State;
+        public DeviceBatteryState State => (DeviceBatteryState)Battery.State;
 
         private void BatteryBatteryInfoChanged(object? sender, BatteryInfoChangedEventArgs e)
         {

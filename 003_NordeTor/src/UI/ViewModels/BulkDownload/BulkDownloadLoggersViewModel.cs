@@ -22,7 +22,6 @@ using LorraVex.HOBO;
 using LorraVex.Platform;
 using LorraVex.Services;
 using LorraVex.Utilities;
-using static NordeTor.UI.Utilities.UiUtilities;
 
 namespace NordeTor.UI.ViewModels.BulkDownload
 {
@@ -178,7 +177,7 @@ namespace NordeTor.UI.ViewModels.BulkDownload
                 // Connection lost
                 configProgressItem.Status = DownloadStatus.DownloadFailedConnectionLost;
             }
-            else if (obj.ReadoutStatus == READOUT_STATUS.Complete && obj.Status == STATUS_CODES.STATUS_OK)
+            else if (obj.ReadoutStatus == READOUT_STATUS.COMPLETED && obj.Status == STATUS_CODES.STATUS_OK)
             {
                 configProgressItem.Status = DownloadStatus.DownloadSucess;
                 configProgressItem.Progress = (int)100;

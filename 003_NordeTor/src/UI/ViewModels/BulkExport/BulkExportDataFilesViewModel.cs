@@ -25,7 +25,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
-using Point = OxyPlot.Point;
 
 namespace NordeTor.UI.ViewModels.BulkExport
 {
@@ -157,30 +156,30 @@ namespace NordeTor.UI.ViewModels.BulkExport
                 return;
             }
 
-            if (obj.ExportStatus == ExportStatus.Initializing)
+            if (obj.ExportStatus == ExportStatus.INITIALISING)
             {
-                fileProgressDetails.Status = ExportStatus.Initializing;
+                fileProgressDetails.Status = ExportStatus.INITIALISING;
                 fileProgressDetails.StatusDisplayValue = AppResources.MessageInitialisingExporter;
             }
-            else if (obj.ExportStatus == ExportStatus.FormatColumn)
+            else if (obj.ExportStatus == ExportStatus.FORMATING)
             {
-                fileProgressDetails.Status = ExportStatus.FormatColumn;
+                fileProgressDetails.Status = ExportStatus.FORMATING;
                 fileProgressDetails.StatusDisplayValue = $"{AppResources.MessageFormattingColumn} {obj.CurrentChannel}";
                 fileProgressDetails.Progress = (int)obj.Percentage;
             }
-            else if (obj.ExportStatus == ExportStatus.WriteColumn)
+            else if (obj.ExportStatus == ExportStatus.WRITING_COLUMN)
             {
-                fileProgressDetails.Status = ExportStatus.WriteColumn;
+                fileProgressDetails.Status = ExportStatus.WRITING_COLUMN;
                 fileProgressDetails.StatusDisplayValue = $"{AppResources.MessageWritingColumn} {obj.CurrentChannel}";
                 fileProgressDetails.Progress = (int)obj.Percentage;
             }
-            else if (obj.ExportStatus == ExportStatus.WriteRow)
+            else if (obj.ExportStatus == ExportStatus.WRITING_ROW)
             {
-                fileProgressDetails.Status = ExportStatus.WriteRow;
+                fileProgressDetails.Status = ExportStatus.WRITING_ROW;
                 fileProgressDetails.StatusDisplayValue = $"{AppResources.MessageWritingRow} {obj.CurrentChannel}";
                 fileProgressDetails.Progress = (int)obj.Percentage;
             }
-            else if (obj.ExportStatus == ExportStatus.SaveFile)
+            else if (obj.ExportStatus == ExportStatus.SAVING)
             {
                 fileProgressDetails.StatusDisplayValue = AppResources.MessageSavingFile;
             }
@@ -269,7 +268,7 @@ namespace NordeTor.UI.ViewModels.BulkExport
         private void BulkExport_ExecutionCompleted(object sender, BulkOperationQueueStatus bulkOperationQueueStatus)
         {
             ApplicationLogger._LogInfo(this, $"BulkExportDataFilesViewModel : Queue Execution Completed with status: {bulkOperationQueueStatus}", nameof(BulkExport_ExecutionCompleted));
-            if (bulkOperationQueueStatus == BulkOperationQueueStatus.Completed)
+            if (bulkOperationQueueStatus == BulkOperationQueueStatus.RanToCompletion)
             {
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
@@ -528,7 +527,7 @@ namespace NordeTor.UI.ViewModels.BulkExport
                         Id = workItem.Id.ToString(),
                         Name = workItem.Name,
                         Progress = 0,
-                        Status = ExportStatus.Initializing,
+                        Status = ExportStatus.INITIALISING,
                         StatusDisplayValue = AppResources.DownloadStatusWaiting,
                         WorkItem = workItem
                     });

@@ -237,7 +237,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
     {
         base.SetDefaultValues();
         var device = GalraLio.Session.ConnectedDevice.Device;
-        IsFixedMode = device.Properties.LoggingMode.Value == LoggingMode.FixedInterval;
+        IsFixedMode = device.Properties.LoggingMode.Value == LoggingMode.Fixed;
 
         // Options are matched to the device mode by their integer value.
         LoggingModeOptions.ForEach(option =>
@@ -402,7 +402,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         }
 
         var device = GalraLio.Session.ConnectedDevice.Device;
-        IsFixedMode = device.Properties.LoggingMode.Value == LoggingMode.FixedInterval;
+        IsFixedMode = device.Properties.LoggingMode.Value == LoggingMode.Fixed;
 
         foreach (var item in LoggingModeOptions)
         {
@@ -619,7 +619,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         SaveBurstConfiguration(obj);
         // Burst logging needs stop-when-full memory, so wrap is turned off on every valid alarm
         // edit.
-        device.Properties.StopOnMemoryType.Value = MemoryStopType.Full;
+        device.Properties.StopOnMemoryType.Value = MemoryStopType.WhenMemoryFull;
         SaveBurstLoggingInterval(device);
     }
 
@@ -675,7 +675,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
             // asked to confirm first. The confirmation is needed when alarms are active or memory
             // is set to wrap.
             if (device.Properties.LoggingModeAlarmMode.Value && isAlarmEnabled ||
-                    device.Properties.StopOnMemoryType.Value == MemoryStopType.FifoOrWrap)
+                    device.Properties.StopOnMemoryType.Value == MemoryStopType.Never)
             {
                 BaseViewModel.DialogService.ShowMessage(AppResources.TitleDiableAlarmsAndWrap, AppResources.MessageEnablingBurstLogging, "", AppResources.ButtonYes,
                         AppResources.ButtonNo, (result) =>
@@ -1175,9 +1175,9 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         }
 
         // The extra message lets other cells refresh alarm mode now that memory is stop-when-full.
-        if (device.Properties.StopOnMemoryType.Value != MemoryStopType.Full)
+        if (device.Properties.StopOnMemoryType.Value != MemoryStopType.WhenMemoryFull)
         {
-            device.Properties.StopOnMemoryType.Value = MemoryStopType.Full;
+            device.Properties.StopOnMemoryType.Value = MemoryStopType.WhenMemoryFull;
             GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("LoggingMode.AlarmMode", null));
         }
 
@@ -1264,7 +1264,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
     /// </summary>
     private void SaveFixedModeData(IDevice device)
     {
-        device.Properties.LoggingMode.Value = LoggingMode.FixedInterval;
+        device.Properties.LoggingMode.Value = LoggingMode.Fixed;
         SaveSamplingInterval(device);
 
         if (device.Properties.LogStatsMax == null)

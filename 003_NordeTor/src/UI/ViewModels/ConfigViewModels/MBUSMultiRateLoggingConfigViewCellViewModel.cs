@@ -164,7 +164,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
 					switch (newInterval.IntervalType)
 					{
-						case MBUSMultiRateLoggingType.LoggingInterval:
+						case MBUSMultiRateLoggingType.Logging:
 							newInterval.Interval = interval.LoggingInterval;
 							newInterval.SamplingInterval = interval.LoggingInterval;
 							// Points of zero tells the device this interval logs without a set
@@ -172,7 +172,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 							newInterval.Points = (interval.ShouldAddDuration ? interval.NoOfSamples : 0);
 							break;
 
-						case MBUSMultiRateLoggingType.PauseInterval:
+						case MBUSMultiRateLoggingType.Pause:
 							newInterval.Interval = interval.Duration;
 							break;
 					}
@@ -185,7 +185,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 				{
 					multiIntervalArray.Add(new MBUSMultiRateLoggingInterval()
 					{
-						IntervalType = MBUSMultiRateLoggingType.RepeatIntervals,
+						IntervalType = MBUSMultiRateLoggingType.Repeat,
 					});
 				}
 
@@ -203,7 +203,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 			{
 				interval.IsError = false;
 				interval.Error = string.Empty;
-				if (interval.MultiRateLoggingType == MBUSMultiRateLoggingType.LoggingInterval)
+				if (interval.MultiRateLoggingType == MBUSMultiRateLoggingType.Logging)
 				{
 					if (Preferences.UWPBypassLoggingIntervals == false)
 					{
@@ -232,7 +232,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 					continue;
 				}
 
-				if (interval.MultiRateLoggingType == MBUSMultiRateLoggingType.PauseInterval)
+				if (interval.MultiRateLoggingType == MBUSMultiRateLoggingType.Pause)
 				{
 					if (interval.Duration.TotalSeconds < 1)
 					{
@@ -342,7 +342,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
 		public void FixedIntervalLoggingTimeChanged(MultiRateIntervalData intervalData, TimeSpan loggingTime)
 		{
-			intervalData.MultiRateLoggingType = MBUSMultiRateLoggingType.LoggingInterval;
+			intervalData.MultiRateLoggingType = MBUSMultiRateLoggingType.Logging;
 			intervalData.LoggingInterval = loggingTime;
 			intervalData.MinimumDuration = loggingTime;
 			var selectedInterval = GetIntervalFromIndex(intervalData.Index);
@@ -363,7 +363,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
 		public void FixedIntervalDurationTimeChanged(MultiRateIntervalData intervalData, TimeSpan loggingDuration)
 		{
-			intervalData.MultiRateLoggingType = MBUSMultiRateLoggingType.LoggingInterval;
+			intervalData.MultiRateLoggingType = MBUSMultiRateLoggingType.Logging;
 			intervalData.Duration = loggingDuration;
 			var selectedInterval = GetIntervalFromIndex(intervalData.Index);
 			if (selectedInterval == null)
@@ -380,7 +380,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
 		public void PauseIntervalLoggingTimeChanged(MultiRateIntervalData intervalData, TimeSpan pauseDuration)
 		{
-			intervalData.MultiRateLoggingType = MBUSMultiRateLoggingType.PauseInterval;
+			intervalData.MultiRateLoggingType = MBUSMultiRateLoggingType.Pause;
 			intervalData.Duration = pauseDuration;
 			var selectedInterval = GetIntervalFromIndex(intervalData.Index);
 			if (selectedInterval == null)
@@ -408,7 +408,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 			}
 
 			// Logging intervals are capped at 23:59:59 and pauses at 161:59:59.
-			selectedInterval.MaxDuration = selectedInterval.LoggingType == (int) MBUSMultiRateLoggingType.LoggingInterval ? _maxDuration : _maxDateTime;
+			selectedInterval.MaxDuration = selectedInterval.LoggingType == (int) MBUSMultiRateLoggingType.Logging ? _maxDuration : _maxDateTime;
 			IsRepeatOptionEnable = ShouldEnableRepeatOption();
 			// Repeat can only remain on when more than one interval exists.
 			IsRepeatAllowed = TimeIntervals.Count > 1 && IsRepeatAllowed;
@@ -428,7 +428,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 			var lastInterval = TimeIntervals.Last();
 			// Repeating requires the last logging interval to end, so a duration is forced on
 			// before saving.
-			if (isTrue && lastInterval.MultiRateLoggingType == MBUSMultiRateLoggingType.LoggingInterval)
+			if (isTrue && lastInterval.MultiRateLoggingType == MBUSMultiRateLoggingType.Logging)
 			{
 				if (lastInterval.ShouldAddDuration == false)
 					lastInterval.ShouldAddDuration = true;
@@ -458,7 +458,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 					// The interval that was last must now end so the new one can start; a new
 					// interval is added without a duration, making it the indefinite tail, so
 					// repeat is reset.
-					if (previousInterval.MultiRateLoggingType == MBUSMultiRateLoggingType.LoggingInterval && previousInterval.ShouldAddDuration == false)
+					if (previousInterval.MultiRateLoggingType == MBUSMultiRateLoggingType.Logging && previousInterval.ShouldAddDuration == false)
 					{
 						previousInterval.ShouldAddDuration = true;
 					}
@@ -467,7 +467,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 					{
 						Index = previousInterval.Index + 1,
 						LoggingType = 1,
-						MultiRateLoggingType = MBUSMultiRateLoggingType.LoggingInterval,
+						MultiRateLoggingType = MBUSMultiRateLoggingType.Logging,
 						LoggingInterval = TimeSpan.FromMinutes(1),
 						SamplingInterval = TimeSpan.FromMinutes(1),
 						Duration = TimeSpan.FromHours(1),
@@ -543,8 +543,8 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 			var completionSource = new TaskCompletionSource<bool>();
 			// Wrapping memory with a log-duration stop and statistics are checked together first
 			// so the user sees a single combined prompt.
-			if (device.Properties.StopOnMemoryType.Value == MemoryStopType.WrapData &&
-					   device.Properties.StopOnTimeType.Value == TimeStopType.StopAfterLogDuration &&
+			if (device.Properties.StopOnMemoryType.Value == MemoryStopType.Never &&
+					   device.Properties.StopOnTimeType.Value == TimeStopType.AfterDelay &&
 					   device.Properties.IsStatsLoggingEnabled.Value)
 			{
 				await BaseViewModel.DialogService.ShowMessage(AppResources.TitleWarningDisableStatisticsAndWrap, AppResources.MessageMultipleLoggingIntervalWrapAndStatisticsEnabled,
@@ -560,8 +560,8 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 				   });
 				shouldAdd = await completionSource.Task;
 			}
-			else if (device.Properties.StopOnMemoryType.Value == MemoryStopType.WrapData &&
-					   device.Properties.StopOnTimeType.Value == TimeStopType.StopAfterLogDuration)
+			else if (device.Properties.StopOnMemoryType.Value == MemoryStopType.Never &&
+					   device.Properties.StopOnTimeType.Value == TimeStopType.AfterDelay)
 			{
 				await BaseViewModel.DialogService.ShowMessage(AppResources.TitleWarningDisableWrap, AppResources.MessageMultipleLoggingIntervalWrapEnabled,
 					   string.Empty, AppResources.ButtonNameYes, AppResources.ButtonNameNo, (result) =>
@@ -622,8 +622,8 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 			// The device list's last entry marks repeat; any mismatch between it and
 			// IsRepeatAllowed, or a count mismatch while repeating, counts as a change before the
 			// per-interval comparison runs.
-			if (IsRepeatAllowed == false && ((MBUSMultiRateLoggingInterval)deviceProps.Last()).IntervalType == MBUSMultiRateLoggingType.RepeatIntervals ||
-			   (IsRepeatAllowed == true && (((MBUSMultiRateLoggingInterval)deviceProps.Last()).IntervalType != MBUSMultiRateLoggingType.RepeatIntervals ||
+			if (IsRepeatAllowed == false && ((MBUSMultiRateLoggingInterval)deviceProps.Last()).IntervalType == MBUSMultiRateLoggingType.Repeat ||
+			   (IsRepeatAllowed == true && (((MBUSMultiRateLoggingInterval)deviceProps.Last()).IntervalType != MBUSMultiRateLoggingType.Repeat ||
 				  deviceProps.Count != TimeIntervals.Count)))
 			{
 				return true;
@@ -635,7 +635,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 			for (var i = 0; i < deviceProps.Count; i++)
 			{
 				var intervalProp = (MBUSMultiRateLoggingInterval)deviceProps[i];
-				if (intervalProp.IntervalType == MBUSMultiRateLoggingType.RepeatIntervals)
+				if (intervalProp.IntervalType == MBUSMultiRateLoggingType.Repeat)
 				{
 					continue;
 				}
@@ -653,14 +653,14 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 					break;
 				}
 
-				if (intervalProp.IntervalType == MBUSMultiRateLoggingType.LoggingInterval)
+				if (intervalProp.IntervalType == MBUSMultiRateLoggingType.Logging)
 				{
 					// The device holds one rate for both Interval and SamplingInterval, so both
 					// are checked against LoggingInterval; Points is zero when no duration is set.
 					isChanged = intervalProp.Interval != interval.LoggingInterval || intervalProp.SamplingInterval != interval.LoggingInterval ||
 						intervalProp.Points != (interval.ShouldAddDuration ? interval.NoOfSamples : 0);
 				}
-				else if (intervalProp.IntervalType == MBUSMultiRateLoggingType.PauseInterval)
+				else if (intervalProp.IntervalType == MBUSMultiRateLoggingType.Pause)
 				{
 					isChanged = intervalProp.Interval != interval.Duration;
 				}
@@ -686,7 +686,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 				{
 					Index = count,
 					LoggingType = 1,
-					MultiRateLoggingType = MBUSMultiRateLoggingType.LoggingInterval,
+					MultiRateLoggingType = MBUSMultiRateLoggingType.Logging,
 					LoggingInterval = TimeSpan.FromMinutes(1),
 					SamplingInterval = TimeSpan.FromMinutes(1),
 					ShouldAddDuration = false,
@@ -701,7 +701,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
 			foreach (MBUSMultiRateLoggingInterval interval in intervals)
 			{
-				if (interval.IntervalType == MBUSMultiRateLoggingType.RepeatIntervals)
+				if (interval.IntervalType == MBUSMultiRateLoggingType.Repeat)
 				{
 					break;
 				}
@@ -719,7 +719,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 				};
 				// Pause entries keep their length in Interval itself, so the computed duration is
 				// replaced and the longer pause limit applies.
-				if (intervalData.MultiRateLoggingType == MBUSMultiRateLoggingType.PauseInterval)
+				if (intervalData.MultiRateLoggingType == MBUSMultiRateLoggingType.Pause)
 				{
 					intervalData.Duration = interval.Interval;
 					intervalData.MaxDuration = _maxDateTime;
@@ -739,7 +739,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 			IsRepeatOptionEnable = ShouldEnableRepeatOption();
 			// The repeat marker, when present, is always the last device entry; the loop above
 			// stops at it so it never becomes a UI row.
-			IsRepeatAllowed = ((MBUSMultiRateLoggingInterval)intervals.Last()).IntervalType == MBUSMultiRateLoggingType.RepeatIntervals;
+			IsRepeatAllowed = ((MBUSMultiRateLoggingInterval)intervals.Last()).IntervalType == MBUSMultiRateLoggingType.Repeat;
 		}
 
 		private bool ShouldEnableRepeatOption()
@@ -747,7 +747,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 			// Repeat needs at least two intervals and a last one that ends, either a pause or a
 			// logging interval with a duration; a last interval that logs indefinitely would never
 			// reach the repeat.
-			return TimeIntervals.Count > 1 && (TimeIntervals.Last().MultiRateLoggingType == MBUSMultiRateLoggingType.PauseInterval ||
+			return TimeIntervals.Count > 1 && (TimeIntervals.Last().MultiRateLoggingType == MBUSMultiRateLoggingType.Pause ||
 											   TimeIntervals.Last().ShouldAddDuration == true);
 		}
 

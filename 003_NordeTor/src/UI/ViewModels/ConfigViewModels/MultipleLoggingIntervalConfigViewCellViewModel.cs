@@ -240,7 +240,7 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
         {
             // Wrap means memory-full with no time stop. This case is tested first because it also
             // covers statistics, so one prompt switches off both.
-            case MemoryStopType.Full when device.Properties.StopOnTimeType.Value == TimeStopType.Disabled
+            case MemoryStopType.WhenMemoryFull when device.Properties.StopOnTimeType.Value == TimeStopType.Never
                                           && device.Properties.IsStatsLoggingEnabled.Value:
 
                 DialogService.ShowMessage(AppResources.TitleWarningDisableStatisticsAndWrap,
@@ -268,7 +268,7 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
 
                 break;
 
-            case MemoryStopType.Full when device.Properties.StopOnTimeType.Value == TimeStopType.Disabled:
+            case MemoryStopType.WhenMemoryFull when device.Properties.StopOnTimeType.Value == TimeStopType.Never:
 
                 DialogService.ShowMessage(AppResources.TitleWarningDisableWrap,
                     AppResources.MessageMultipleLoggingIntervalWrapEnabled, string.Empty,

@@ -102,7 +102,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
         {
             // Water-level cells get their own help text; all other cells show the logging-interval
             // help, with wiping-capacity text for model 8193.
-            if ((string)Config[NordeTor.Resources.Constants.Type] == NordeTor.Resources.Constants.WaterLevel)
+            if ((string)Config[NordeTor.UI.Constants.JSONKeys.ConfigType] == NordeTor.UI.Constants.JSONKeys.TypeWaterLevel)
             {
                 await DialogService.ShowMessage(AppResources.HeaderLabel_WaterLevelInfo, AppResources.Message_WaterLevelInfo, string.Empty, AppResources.ButtonOK);
             }
@@ -132,12 +132,12 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                 return true;
             }
 
-            if (keyChanged.Equals(NordeTor.Resources.Constants.LoggingInterval)
-               || keyChanged.Equals(NordeTor.Resources.Constants.LoggingIntervals)
-               || keyChanged.Equals(NordeTor.Resources.Constants.LoggingMode)
+            if (keyChanged.Equals(NordeTor.UI.Constants.ConfigKeys.ConfigLoggingInterval)
+               || keyChanged.Equals(NordeTor.UI.Constants.ConfigKeys.ConfigLoggingIntervals)
+               || keyChanged.Equals(NordeTor.UI.Constants.ConfigKeys.ConfigLoggingMode)
                || keyChanged.Equals(".Sensor.Enabled")
-               || keyChanged.Equals(NordeTor.Resources.Constants.InternalLoggingType)
-               || keyChanged.Equals($"{NordeTor.Resources.Constants.WiperSettings}"))
+               || keyChanged.Equals(NordeTor.UI.Constants.ConfigKeys.ConfigInternalLoggingType)
+               || keyChanged.Equals($"{NordeTor.UI.Constants.ConfigKeys.ConfigWiperSettings}"))
             {
                 return true;
             }
@@ -148,7 +148,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
         private bool IsLoggingCapacityControl()
         {
             // Config must contain the Type key as a string, or the cast or lookup throws.
-            return (string)Config[NordeTor.Resources.Constants.Type] == NordeTor.Resources.Constants.LoggingCapacity;
+            return (string)Config[NordeTor.UI.Constants.JSONKeys.ConfigType] == NordeTor.UI.Constants.JSONKeys.TypeLoggingCapacity;
         }
     }
 }

@@ -39,7 +39,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                     // twice leaves the schedule untouched.
                     if (string.Compare(value, ConfigViewModel.SelectedTimeZone) != 0)
                     {
-                        if (device.Properties.StartType.Value == StartType.UserSelectedStart2)
+                        if (device.Properties.StartType.Value == StartType.OnDate)
                         {
                             // The stored UTC time is first shown in the old zone, then that local
                             // time is read as being in the new zone and turned back to UTC. For
@@ -51,7 +51,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                             device.Properties.StartOnDate.Value = value2;
                         }
 
-                        if (device.Properties.StopOnTimeType.Value == TimeStopType.UserSelectedStopOnTime2)
+                        if (device.Properties.StopOnTimeType.Value == TimeStopType.OnDate)
                         {
                             DateTime x2 = DateHelpers.ConvertFromUTCDateToPreferredTimeZone(
                                 device.Properties.StopOnTimeOnDate.Value, ConfigViewModel.SelectedTimeZone);

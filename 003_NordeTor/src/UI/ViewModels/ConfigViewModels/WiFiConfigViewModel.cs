@@ -17,7 +17,6 @@ using CommunityToolkit.Maui.Core;
 using NordeTor.UI.Models;
 using NordeTor.UI.Services.PermissionService;
 using NordeTor.UI.Resources;
-using TaskExtension = NordeTor.BL.Extensions.TaskExtension;
 using Microsoft.Maui.Devices;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels

@@ -410,7 +410,7 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
                 return;
             _latestStatus = status;
             CurrentCalibrationState = status.GetCalibrationState();
-            if (CurrentCalibrationState == CalibrationState.CalibrationFinished)
+            if (CurrentCalibrationState == CalibrationState.CAL_COMPLETE)
             {
                 ConductivityCalibrationValue = string.Empty;
                 TempCoefficient = string.Empty;
@@ -422,7 +422,7 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
                     await DialogService.ShowMessage(AppResources.TitleSuccess, AppResources.MessageCalibrationSuccess, string.Empty, AppResources.ButtonNameOk, (Action)null, Microsoft.Maui.TextAlignment.Center);
                 });
             }
-            else if (CurrentCalibrationState == CalibrationState.CalibrationFailed)
+            else if (CurrentCalibrationState == CalibrationState.CAL_ERROR)
             {
                 NavigationService.RemoveModalPageAsync().ContinueWith(async t =>
                 {
@@ -492,7 +492,7 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
                     switch (CurrentCalibrationState)
                     {
                         case CalibrationState.PointOne:
-                            CanStart = (calibrationPoint is not null) ? (calibrationPoint.Status == CalibrationPointStatus.NotCalibrated) : false;
+                            CanStart = (calibrationPoint is not null) ? (calibrationPoint.Status == CalibrationPointStatus.POINT_STATUS_PENDING) : false;
                             return;
 
                         default:
@@ -502,7 +502,7 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
                         case CalibrationState.PointThree:
                         case CalibrationState.PointFour:
                         case CalibrationState.PointFive:
-                            CanStart = calibrationPoint is not null ? (calibrationPoint.Status == CalibrationPointStatus.NotCalibrated) : false;
+                            CanStart = calibrationPoint is not null ? (calibrationPoint.Status == CalibrationPointStatus.POINT_STATUS_PENDING) : false;
                             return;
                     }
                 }

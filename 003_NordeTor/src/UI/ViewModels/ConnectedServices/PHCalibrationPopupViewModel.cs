@@ -198,30 +198,30 @@ public class PHCalibrationPopupViewModel : BaseViewModel
             new Calibration
             {
                 CalIndex = 0,
-                CalPointType = pHSolution.Solution_7,
+                CalPointType = pHSolution.pH7,
                 CanGoBack = false,
-                CalPointStatus = CalibrationPointStatus.NotCalibrated
+                CalPointStatus = CalibrationPointStatus.POINT_STATUS_PENDING
             },
             new Calibration
             {
                 CalIndex = 1,
-                CalPointType = pHSolution.Solution_10,
+                CalPointType = pHSolution.pH10,
                 CanGoBack = true,
-                CalPointStatus = CalibrationPointStatus.NotCalibrated
+                CalPointStatus = CalibrationPointStatus.POINT_STATUS_PENDING
             },
             new Calibration
             {
                 CalIndex = 2,
-                CalPointType = pHSolution.Solution_4,
+                CalPointType = pHSolution.pH4,
                 CanGoBack = true,
-                CalPointStatus = CalibrationPointStatus.NotCalibrated
+                CalPointStatus = CalibrationPointStatus.POINT_STATUS_PENDING
             }
         };
 
 
         // pH 7 is the first point the device calibrates, so the popup opens on it before any
         // status message arrives.
-        CurrentStepValue = CalibrationValues?.FirstOrDefault(x => x.CalPointType == pHSolution.Solution_7) ??
+        CurrentStepValue = CalibrationValues?.FirstOrDefault(x => x.CalPointType == pHSolution.pH7) ??
                            new Calibration();
         NorsaFen.Current.Subscribe<PHCalibrationDataMessage>(OnPHCalibrationStatusChanged);
         StartCalCommand = new AsyncCommand(StartTapped);
@@ -289,9 +289,9 @@ public class PHCalibrationPopupViewModel : BaseViewModel
     {
         // Pressing Next in the Completed or Failed state writes the calibration to the device. The
         // flag lets the status handler close the progress dialog and report the result.
-        if (latestStatus.GetCalibrationState() == CalibrationState.Completed ||
+        if (latestStatus.GetCalibrationState() == CalibrationState.CAL_COMPLETE ||
             latestStatus.GetCalibrationState() ==
-            CalibrationState.Failed)
+            CalibrationState.CAL_ERROR)
         {
             settingCalibration = true;
             await DialogService.ShowInderminate("", AppResources.MessageSettingCalibration, "");
@@ -318,9 +318,9 @@ public class PHCalibrationPopupViewModel : BaseViewModel
     /// </summary>
     private int GetCurrentStep(CalibrationState currentState)
     {
-        if (currentState == CalibrationState.Solution7 ||
-            currentState == CalibrationState.Solution10 ||
-            currentState == CalibrationState.Solution4)
+        if (currentState == CalibrationState.CAL_7 ||
+            currentState == CalibrationState.CAL_10 ||
+            currentState == CalibrationState.CAL_4)
         {
             return (int)currentState;
         }
@@ -375,7 +375,7 @@ public class PHCalibrationPopupViewModel : BaseViewModel
 
         // The Failed branch only reacts when a save was started from NextTapped. A Failed state
         // reached any other way only updates the buttons.
-        if (status.GetCalibrationState() == CalibrationState.Failed && settingCalibration)
+        if (status.GetCalibrationState() == CalibrationState.CAL_ERROR && settingCalibration)
         {
             await NavigationService.HideDialog();
             await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorSettingCalibration
@@ -427,7 +427,7 @@ public class PHCalibrationPopupViewModel : BaseViewModel
             .FirstOrDefault(c => c.Value.Ordinal == mVSensorOrdinal)
             .Value;
         CurrentStep = 0;
-        CurrentCalibrationState = CalibrationState.Solution7;
+        CurrentCalibrationState = CalibrationState.CAL_7;
         IsCalibrationRunning = false;
         CurrentCalibrationMessage = string.Format(AppResources.MessageRinseElectrode,
             _bufferToTileConverter.Convert(CurrentCalibrationState, null, null, null));
@@ -498,11 +498,11 @@ public class PHCalibrationPopupViewModel : BaseViewModel
                 {
                     // Each solution step enables Next only after the device reports its point as
                     // no longer NotCalibrated. Save stays off until the Completed or Failed state.
-                    case CalibrationState.Solution7:
+                    case CalibrationState.CAL_7:
                         if (latestStatus.GetCalibration().CalPoints
                                 .First(s =>
-                                    s.Type == pHSolution.Solution_7).Status ==
-                            CalibrationPointStatus.NotCalibrated)
+                                    s.Type == pHSolution.pH7).Status ==
+                            CalibrationPointStatus.POINT_STATUS_PENDING)
                         {
                             CanSave = false;
                             CanGoNext = false;
@@ -518,11 +518,11 @@ public class PHCalibrationPopupViewModel : BaseViewModel
                         break;
                     // The pH 10 point may be skipped while it is still uncalibrated, but the pH 7
                     // point never offers Skip.
-                    case CalibrationState.Solution10:
+                    case CalibrationState.CAL_10:
                         if (latestStatus.GetCalibration().CalPoints
                                 .First(s =>
-                                    s.Type == pHSolution.Solution_10).Status ==
-                            CalibrationPointStatus.NotCalibrated)
+                                    s.Type == pHSolution.pH10).Status ==
+                            CalibrationPointStatus.POINT_STATUS_PENDING)
                         {
                             CanSave = false;
                             CanGoNext = false;
@@ -536,11 +536,11 @@ public class PHCalibrationPopupViewModel : BaseViewModel
                         }
 
                         break;
-                    case CalibrationState.Solution4:
+                    case CalibrationState.CAL_4:
                         if (latestStatus.GetCalibration().CalPoints
                                 .First(s =>
-                                    s.Type == pHSolution.Solution_4).Status ==
-                            CalibrationPointStatus.NotCalibrated)
+                                    s.Type == pHSolution.pH4).Status ==
+                            CalibrationPointStatus.POINT_STATUS_PENDING)
                         {
                             CanSave = false;
                             CanGoNext = false;
@@ -548,9 +548,9 @@ public class PHCalibrationPopupViewModel : BaseViewModel
                             // well, so at most one of the two later points can be skipped.
                             var solution10 = latestStatus.GetCalibration().CalPoints
                                 .First(s =>
-                                    s.Type == pHSolution.Solution_10);
+                                    s.Type == pHSolution.pH10);
 
-                            CanSkip = solution10.Status != CalibrationPointStatus.Skipped;
+                            CanSkip = solution10.Status != CalibrationPointStatus.POINT_STATUS_SKIPPED;
                         }
                         else
                         {
@@ -562,8 +562,8 @@ public class PHCalibrationPopupViewModel : BaseViewModel
                         break;
                     // In the Completed and Failed states Save is the only action left on. The Save
                     // button runs NextCalCommand, which turns on settingCalibration.
-                    case CalibrationState.Completed:
-                    case CalibrationState.Failed:
+                    case CalibrationState.CAL_COMPLETE:
+                    case CalibrationState.CAL_ERROR:
                         IsCalibrationCompleted = true;
                         CanSkip = false;
                         CanStart = false;

@@ -434,23 +434,23 @@ namespace NordeTor.UI.ViewModels.DataAssistants
     {
       try
       {
-        var dates = BaseHOBOFile.Channels.First(x => x.DataCatagory == ChannelDataCategory.Data && x.Ordinal == SensorSelectionInfo.SelectedOrdinal).Readings;
+        var dates = BaseHOBOFile.Channels.First(x => x.DataCatagory == ChannelDataCategory.Normal && x.Ordinal == SensorSelectionInfo.SelectedOrdinal).Readings;
 
         // Adjusted DO is reused from the file only when both a DO data channel and a
         // conductivity-type device channel exist; otherwise it is computed per reading below and
         // collected into a new list.
-        var isPctSatChannelAvailable = BaseHOBOFile.Channels.Any(x => x.DataCatagory == ChannelDataCategory.Data && x.SensorType == SensorType.Dissolved_Oxygen)
+        var isPctSatChannelAvailable = BaseHOBOFile.Channels.Any(x => x.DataCatagory == ChannelDataCategory.Normal && x.SensorType == SensorType.Dissolved_Oxygen)
           && BaseHOBOFile.Device.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.Conductivity);
         // When a channel is reused, this is the live Readings list of that channel, and the lookup
         // at line 539 requires it to hold a reading at every DO timestamp or First throws and the
         // whole apply fails.
-        var pctSaturationTimestamps = isPctSatChannelAvailable ? BaseHOBOFile.Channels.First(x => x.DataCatagory == ChannelDataCategory.Data && x.SensorType == SensorType.Dissolved_Oxygen).Readings : new ObservableRangeCollection<IReading>();
+        var pctSaturationTimestamps = isPctSatChannelAvailable ? BaseHOBOFile.Channels.First(x => x.DataCatagory == ChannelDataCategory.Normal && x.SensorType == SensorType.Dissolved_Oxygen).Readings : new ObservableRangeCollection<IReading>();
 
         var temperatureReadings = BaseHOBOFile
           .Channels
           .FirstOrDefault(x =>
           x.SensorType == SensorType.Temperature &&
-          x.DataCatagory == ChannelDataCategory.Data)
+          x.DataCatagory == ChannelDataCategory.Normal)
           ?.Readings;
 
         IList<IReading> baroData = null;
@@ -464,7 +464,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
           .Channels
           .FirstOrDefault(x =>
           x.SensorType == SensorType.Conductivity &&
-          x.DataCatagory == ChannelDataCategory.Data)
+          x.DataCatagory == ChannelDataCategory.Normal)
           ?.Readings;
         }
         else if (!ShouldUseConstantSalinityValue)
@@ -787,7 +787,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
         DataOrdinal = dataOrdinal,
         BitSize = (int)functionalChannel.ChannelSpec.DataBitSize,
         ChannelName = SensorLabels.STRING[(int)sensorSpec.SensorType],
-        DataCatagory = ChannelDataCategory.Data,
+        DataCatagory = ChannelDataCategory.Normal,
         IsExternal = true,
         IsDerived = false
 

@@ -371,7 +371,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
             // Only logged channels count; a matching sensor type in another data category is
             // ignored.
             if (_parsedFile.Channels.Exists(x => x.SensorType == sensorType
-                    && x.DataCatagory == ChannelDataCategory.Logged))
+                    && x.DataCatagory == ChannelDataCategory.Normal))
             {
                 return GetTheValidReadings(_parsedFile, sensorType);
             }
@@ -379,7 +379,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
             {
 
                 var baroChannels = _parsedFile.Channels.Where(x => x.SensorType == SensorType.HOBOBaroLevelMillibars
-                    && x.DataCatagory == ChannelDataCategory.Logged);
+                    && x.DataCatagory == ChannelDataCategory.Normal);
                 if (baroChannels.Count() == 1)
                 {
                     return GetTheValidReadings(_parsedFile, SensorType.HOBOBaroLevelMillibars);
@@ -429,7 +429,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
             // both sides are converted to int before comparing; the placeholder option (Value 0)
             // never reaches here because of the early return above.
             var readings = _parsedFile.Channels.First(x => Convert.ToInt32(x.Ordinal) == Convert.ToInt32(SelectedChannel.Value)
-                                                            && x.DataCatagory == ChannelDataCategory.Logged)
+                                                            && x.DataCatagory == ChannelDataCategory.Normal)
                             .Readings;
 
             var (IsValid, dataToreturn) = GetTheValidReadings(_parsedFile, readings);
@@ -464,7 +464,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
     private Tuple<bool?, IList<IReading>> GetTheValidReadings(IHOBOParsedFile parsedata, SensorType sensorType)
     {
         var readings = parsedata.Channels.First(x => x.SensorType == sensorType
-                                                    && x.DataCatagory == ChannelDataCategory.Logged)
+                                                    && x.DataCatagory == ChannelDataCategory.Normal)
                                     .Readings;
         return GetTheValidReadings(parsedata, readings);
     }

@@ -19,7 +19,6 @@ using LorraVex.Sensors;
 using LorraVex.Utilities;
 using NordeTor.UI.Services.NavigationService;
 using static LorraVex.Utilities.Units;
-using SensorManager = NordeTor.BL.Drivers.SensorManager;
 using SensorPort = LorraVex.Devices.Properties.SensorPort;
 
 namespace NordeTor.UI.ViewModels.DataAssistants;

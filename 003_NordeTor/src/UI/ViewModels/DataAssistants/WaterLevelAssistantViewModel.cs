@@ -534,10 +534,10 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
         try
         {
             var pressureReadings = BaseHOBOFile.Channels.First(x =>
-                x.DataCatagory == ChannelDataCategory.Logger &&
+                x.DataCatagory == ChannelDataCategory.Normal &&
                 x.Ordinal == SensorSelectionInfo.SelectedOrdinal).Readings;
             var externalBaroReadings = BaseHOBOFile.Channels.FirstOrDefault(x =>
-                x.SensorType == SensorType.Temperature && x.DataCatagory == ChannelDataCategory.Logger)?.Readings;
+                x.SensorType == SensorType.Temperature && x.DataCatagory == ChannelDataCategory.Normal)?.Readings;
 
             IList<IReading> baroReadings = null;
             if (!ShouldUseConstantBaroValue)
@@ -849,7 +849,7 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
             DataOrdinal = dataOrdinal,
             BitSize = (int)wltpSensorChannel.ChannelSpec.DataBitSize,
             ChannelName = SensorLabels.STRING[(int)sensorSpec.SensorType],
-            DataCatagory = ChannelDataCategory.Logger,
+            DataCatagory = ChannelDataCategory.Normal,
             IsExternal = true,
             IsDerived = false
         };
@@ -965,7 +965,7 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
         ApplicationLogger._LogInfo(this, $"Picked File Dates => {dateRange2}",
             "Vm_PickedFileSelected");
         var pressureReadings = BaseHOBOFile.Channels
-            .First(x => x.DataCatagory == ChannelDataCategory.Logger && x.Ordinal == SensorSelectionInfo.SelectedOrdinal)
+            .First(x => x.DataCatagory == ChannelDataCategory.Normal && x.Ordinal == SensorSelectionInfo.SelectedOrdinal)
             .Readings.Where(x => x.Time >= intersectedDate.Start && x.Time <= intersectedDate.End);
 
 

@@ -1043,13 +1043,13 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
 
                 // Only one time-based stop condition is recorded. The memory conditions count only
                 // when the time stop type is Never. Button push is added on top of that.
-                if (stopTimeType == TimeStopType.Scheduled && device.Properties.StopOnTimeOnDate?.Value != null)
+                if (stopTimeType == TimeStopType.OnDate && device.Properties.StopOnTimeOnDate?.Value != null)
                 {
                     loggerStopConditions.Add("On Date/Time");
                     loggerStopTime = device.Properties.StopOnTimeOnDate.Value.ToString("ddd, MMM dd, yyyy h:mm tt") ?? string.Empty;
 
                 }
-                else if (stopTimeType == TimeStopType.Delay && device.Properties.StopOnTimeAfterDelay?.Value != null)
+                else if (stopTimeType == TimeStopType.AfterDelay && device.Properties.StopOnTimeAfterDelay?.Value != null)
                 {
                     loggerStopConditions.Add("After");
                     var delay = device.Properties.StopOnTimeAfterDelay?.Value;
@@ -1058,11 +1058,11 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                         loggerStopTime = $"{delay.Value.Days}d {delay.Value.Hours}h {delay.Value.Minutes}m {delay.Value.Seconds}s";
                     }
                 }
-                else if (stopTimeType == TimeStopType.Never && device.Properties.StopOnMemoryType?.Value == MemoryStopType.StopWhenFull)
+                else if (stopTimeType == TimeStopType.Never && device.Properties.StopOnMemoryType?.Value == MemoryStopType.WhenMemoryFull)
                 {
                     loggerStopConditions.Add("Stop When Memory Fills");
                 }
-                else if (stopTimeType == TimeStopType.Never && device.Properties.StopOnMemoryType?.Value == MemoryStopType.OverwriteOldest)
+                else if (stopTimeType == TimeStopType.Never && device.Properties.StopOnMemoryType?.Value == MemoryStopType.Never)
                 {
                     loggerStopConditions.Add("Never Stop (Overwrites Old Data)");
                 }
@@ -1078,16 +1078,16 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                 var startType = device.Properties.StartType?.Value;
                 switch (startType)
                 {
-                    case StartType.Immediately:
+                    case StartType.Now:
                         loggerStartTime = "On Save";
                         break;
-                    case StartType.OnInterval:
+                    case StartType.NextLoggingInterval:
                         loggerStartTime = "On Next Interval";
                         break;
                     case StartType.OnButtonPush:
                         loggerStartTime = "On Button Push";
                         break;
-                    case StartType.Scheduled:
+                    case StartType.OnDate:
                         loggerStartTime = "On Date/Time";
                         break;
                     default:
@@ -1350,7 +1350,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                     // compared as UTC values. A start time equal to now counts as not in the
                     // future.
                     DateTime now = DateTime.Now.ToUniversalTime();
-                    if (device.Properties.StartType != null && device.Properties.StartOnDate != null && device.Properties.StartType.Value == StartType.Scheduled && now >= device.Properties.StartOnDate.Value)
+                    if (device.Properties.StartType != null && device.Properties.StartOnDate != null && device.Properties.StartType.Value == StartType.OnDate && now >= device.Properties.StartOnDate.Value)
                     {
                         await DialogService.ShowMessage(AppResources.TitleInvalidConfiguration, AppResources.ErrorLoggingStartTimeMustBeInFuture, "", AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
                         return false;
@@ -1359,7 +1359,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
 
 
 
-                    if (device.Properties.StopOnTimeType != null && device.Properties.StopOnTimeOnDate != null && device.Properties.StopOnTimeType.Value == TimeStopType.Scheduled && now >= device.Properties.StopOnTimeOnDate.Value)
+                    if (device.Properties.StopOnTimeType != null && device.Properties.StopOnTimeOnDate != null && device.Properties.StopOnTimeType.Value == TimeStopType.OnDate && now >= device.Properties.StopOnTimeOnDate.Value)
                     {
                         await DialogService.ShowMessage(AppResources.TitleInvalidConfiguration, AppResources.ErrorLoggingStopTimeMustBeInFuture, "", AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
                         return false;
@@ -1367,7 +1367,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
 
                     // Applies only when both start and stop are scheduled. Equal start and stop
                     // times are rejected, as well as a start after the stop.
-                    if (device.Properties.StartType != null && device.Properties.StartOnDate != null && device.Properties.StartType.Value == StartType.Scheduled && device.Properties.StopOnTimeType != null && device.Properties.StopOnTimeOnDate != null && device.Properties.StopOnTimeType.Value == TimeStopType.Scheduled && device.Properties.StartOnDate.Value >= device.Properties.StopOnTimeOnDate.Value)
+                    if (device.Properties.StartType != null && device.Properties.StartOnDate != null && device.Properties.StartType.Value == StartType.OnDate && device.Properties.StopOnTimeType != null && device.Properties.StopOnTimeOnDate != null && device.Properties.StopOnTimeType.Value == TimeStopType.OnDate && device.Properties.StartOnDate.Value >= device.Properties.StopOnTimeOnDate.Value)
                     {
                         await DialogService.ShowMessage(AppResources.TitleInvalidConfiguration, AppResources.ErrorLoggingStartPrecedeStop, "", AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
                         return false;

@@ -862,7 +862,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
 
                 await NavigationService.NavigateBack();
             }
-            else if (obj.ReadoutStatus == READOUT_STATUS.READOUT_COMPLETE && obj.Status == STATUS_CODES.STATUS_OK)
+            else if (obj.ReadoutStatus == READOUT_STATUS.COMPLETED && obj.Status == STATUS_CODES.STATUS_OK)
             {
                 try
                 {

@@ -11,7 +11,6 @@ using NordeTor.UI.ViewModels.BulkConfiguration;
 using NordeTor.UI.Views.Devices;
 using PubSub;
 using NordeTor.UI.Services.NavigationService;
-using static NordeTor.UI.ViewModels.Sensors.SensorSetupViewModel;
 
 namespace NordeTor.UI.ViewModels.Devices
 {

@@ -32,7 +32,6 @@ using LorraVex.HOBO.Export;
 using DeviceInfo = Microsoft.Maui.Devices.DeviceInfo;
 using DevicePlatform = Microsoft.Maui.Devices.DevicePlatform;
 using TextAlignment = Microsoft.Maui.TextAlignment;
-using YAxis = NordeTor.UI.Models.Chart.YAxis;
 using ApplicationLogger = NordeTor.BL.Helpers.ApplicationLogger;
 using MainThread = Microsoft.Maui.ApplicationModel.MainThread;
 using NordeTor.UI.Interfaces;
@@ -811,13 +810,13 @@ public class BaseFileExportViewModel : BaseViewModel
         _exportDialog.ID = _exportDialogID;
         switch (obj.ExportStatus)
         {
-            case ExportStatus.Starting:
+            case ExportStatus.INITIALISING:
             {
                 _exportDialog.Description = AppResources.MessageInitialisingExporter + "\n" + AppResources.MessageTapToCancel;
                 _exportDialog.IsInderminate = true;
                 break;
             }
-            case ExportStatus.FormattingColumnValues:
+            case ExportStatus.FORMATING:
             {
                 _exportDialog.Description = $"{AppResources.MessageFormattingColumn} {obj.CurrentChannel}\n{AppResources.MessageTapToCancel}";
                 _exportDialog.IsInderminate = false;
@@ -831,14 +830,14 @@ public class BaseFileExportViewModel : BaseViewModel
                     _exportDialog.Percentage = obj.Percentage;
                     break;
                 }
-            case ExportStatus.WritingRowToStream:
+            case ExportStatus.WRITING_ROW:
             {
                 _exportDialog.Description = $"{AppResources.MessageWritingRow} {obj.CurrentChannel}\n{AppResources.MessageTapToCancel}";
                 _exportDialog.IsInderminate = false;
                 _exportDialog.Percentage = obj.Percentage;
                 break;
             }
-            case ExportStatus.Completed:
+            case ExportStatus.COMPLETED:
             {
                 _exportDialog.Description = AppResources.MessageSavingFile + "\n" + AppResources.MessageTapToCancel;
                 _exportDialog.IsInderminate = true;

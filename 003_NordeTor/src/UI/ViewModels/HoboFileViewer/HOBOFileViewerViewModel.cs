@@ -773,37 +773,37 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
             // parse stage.
             _readFileStatusDialog.Message = IsChartRefresing == true ? MessageUpdatingGraph : _readFileStatusDialog.Message;
             
-            if (obj.ReadFilestatus == ReadoutFileStatus.Initializing)
+            if (obj.ReadFilestatus == ReadoutFileStatus.INITIALIZING)
             {
                 _readFileStatusDialog.Description = MessageReadFileStatusInitializing;
                 _readFileStatusDialog.IsInderminate = false;
             }
-            else if (obj.ReadFilestatus == ReadoutFileStatus.ParsingEvents)
+            else if (obj.ReadFilestatus == ReadoutFileStatus.PARSINGEVENT)
             {
                 _readFileStatusDialog.Description = MessageReadFileStatusParsingEvent;
                 _readFileStatusDialog.IsInderminate = false;
             }
-            else if (obj.ReadFilestatus == ReadoutFileStatus.ParsingChannels)
+            else if (obj.ReadFilestatus == ReadoutFileStatus.PARSINGCHANNEL)
             {
                 _readFileStatusDialog.Description = MessageReadFileStatusParsingChannel;
                 _readFileStatusDialog.IsInderminate = false;
             }
-            else if (obj.ReadFilestatus == ReadoutFileStatus.BuildingChartDataEvents)
+            else if (obj.ReadFilestatus == ReadoutFileStatus.BUILDINGCHARTDATAFOREVENTS)
             {
                 _readFileStatusDialog.Description = MessageReadFileStatusBuildingChartDataForEvents;
                 _readFileStatusDialog.IsInderminate = false;
             }
-            else if (obj.ReadFilestatus == ReadoutFileStatus.BuildingChartDataChannels)
+            else if (obj.ReadFilestatus == ReadoutFileStatus.BUILDINGCHARTDATAFORCHANNEL)
             {
                 _readFileStatusDialog.Description = MessageReadFileStatusBuildingChartDataForChannels;
                 _readFileStatusDialog.IsInderminate = false;
             }
-            else if (obj.ReadFilestatus == ReadoutFileStatus.Finalising)
+            else if (obj.ReadFilestatus == ReadoutFileStatus.FINALISING)
             {
                 _readFileStatusDialog.Description = MessageReadFileStatusFinalising;
                 _readFileStatusDialog.IsInderminate = false;
             }
-            else if (obj.ReadFilestatus == ReadoutFileStatus.Completed)
+            else if (obj.ReadFilestatus == ReadoutFileStatus.COMPLETED)
             {
                 // Completed changes only the mode and leaves the last stage description in place.
                 _readFileStatusDialog.IsInderminate = false;

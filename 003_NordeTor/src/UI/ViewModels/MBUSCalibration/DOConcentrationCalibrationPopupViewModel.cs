@@ -611,7 +611,7 @@ public class DOConcentrationCalibrationPopupViewModel : BaseViewModel
         }
         #endregion Running state
 
-        if (message.ReadingStatus == ReadingStatus.Idle)
+        if (message.ReadingStatus == ReadingStatus.READING_IDLE)
         {
             IsCalibrationReadingIdle = true;
         }

@@ -639,7 +639,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
                 IsCalibrationReadingIdle = true;
             }
             // Confirm becomes available only once the reading is MeasuringPressure or Stable.
-            if (message.ReadingStatus.IsEqualsToAny(ReadingStatus.MeasuringPressure, ReadingStatus.Stable))
+            if (message.ReadingStatus.IsEqualsToAny(ReadingStatus.MeasuringPressure, ReadingStatus.READING_VALID))
             {
                 CanConfirm = true;
             }

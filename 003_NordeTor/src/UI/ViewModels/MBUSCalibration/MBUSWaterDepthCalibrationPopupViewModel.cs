@@ -146,7 +146,7 @@ namespace NordeTor.UI.ViewModels.MBUSCalibration
 
 		public MBUSWaterDepthCalibrationPopupViewModel()
 		{
-			_isSIUint = Units == UnitSystem.SI;
+			_isSIUint = Preferences.Units == UnitSystem.SI;
 			WaterDensities = new ObservableCollection<IOptionItem>();
 			// The first entry's density of 0 marks the temperature-adjusted option; its label
 			// carries no number.
@@ -189,7 +189,7 @@ namespace NordeTor.UI.ViewModels.MBUSCalibration
 		public void Init(ICalibrationProcess calibrationProcess)
 		{
 			WaterLevelError = WaterDensityError = string.Empty;
-			_isSIUint = Units == UnitSystem.SI;
+			_isSIUint = Preferences.Units == UnitSystem.SI;
 			WaterDensityValue = "";
 			_calibrationProcess = calibrationProcess;
 			((MBUSWaterDepthCalibrationProcess)_calibrationProcess).LockChannels();

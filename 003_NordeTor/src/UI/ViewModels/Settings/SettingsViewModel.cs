@@ -912,7 +912,7 @@ public class SettingsViewModel : BaseViewModel
             {
                 if (value == true)
                 {
-                    Preferences.CurrentEnvironment = (int)(CloudEnvironment.NGHL_DEV);
+                    Preferences.CurrentEnvironment = (int)(CloudEnvironment.NHGL_Dev);
                     CommandUtility.SafeFireAndForget(UpdateHobolinkEnvironment());
                 }
             }
@@ -929,7 +929,7 @@ public class SettingsViewModel : BaseViewModel
             {
                 if (value == true)
                 {
-                    Preferences.CurrentEnvironment = (int)CloudEnvironment.NGHL_STAGING;
+                    Preferences.CurrentEnvironment = (int)CloudEnvironment.NGHL_Staging;
                     CommandUtility.SafeFireAndForget(UpdateHobolinkEnvironment());
                 }
             }
@@ -946,7 +946,7 @@ public class SettingsViewModel : BaseViewModel
             {
                 if (value == true)
                 {
-                    Preferences.CurrentEnvironment = (int)CloudEnvironment.NGHL_PRODUCTION;
+                    Preferences.CurrentEnvironment = (int)CloudEnvironment.NGHL_Production;
                     CommandUtility.SafeFireAndForget(UpdateHobolinkEnvironment());
                 }
             }
@@ -1001,7 +1001,7 @@ public class SettingsViewModel : BaseViewModel
             {
                 if (value == true)
                 {
-                    Preferences.CurrentEnvironment = (int)CloudEnvironment.Production;
+                    Preferences.CurrentEnvironment = (int)CloudEnvironment.Prodcution;
                     CommandUtility.SafeFireAndForget(UpdateHobolinkEnvironment());
                 }
             }
@@ -1018,7 +1018,7 @@ public class SettingsViewModel : BaseViewModel
             {
                 if (value == true)
                 {
-                    Preferences.CurrentEnvironment = (int)CloudEnvironment.CustomUrl;
+                    Preferences.CurrentEnvironment = (int)CloudEnvironment.CustomURL;
                     CommandUtility.SafeFireAndForget(UpdateHobolinkEnvironment());
                 }
             }
@@ -1122,7 +1122,7 @@ public class SettingsViewModel : BaseViewModel
     /// </summary>
     private void SetDeveloperToolsState()
     {
-        if (Preferences.CurrentEnvironment == (int)CloudEnvironment.NGHL_PRODUCTION)
+        if (Preferences.CurrentEnvironment == (int)CloudEnvironment.NGHL_Production)
         {
             // Tools stay unlocked only while the stored expiry is still ahead and a scope has been
             // granted. An expired or None scope falls through to the reset.
@@ -1246,7 +1246,7 @@ public class SettingsViewModel : BaseViewModel
         // needed next time.
         if (_taps >= _requiredTapsForDeveloperMode)
         {
-            if (Preferences.CurrentEnvironment == (int)CloudEnvironment.NGHL_PRODUCTION)
+            if (Preferences.CurrentEnvironment == (int)CloudEnvironment.NGHL_Production)
             {
                 await BaseViewModel.NavigationService.NavigateToAsync("DeveloperToolPasswordPopup", DisplayType.Popup, null).ConfigureAwait(false);
             }
@@ -1432,10 +1432,10 @@ public class SettingsViewModel : BaseViewModel
         {
             switch ((CloudEnvironment)Preferences.CurrentEnvironment)
             {
-                case CloudEnvironment.NGHL_DEV:
+                case CloudEnvironment.NHGL_Dev:
                     url = "https://dev.quorvane.example/users/register";
                     break;
-                case CloudEnvironment.NGHL_STAGING:
+                case CloudEnvironment.NGHL_Staging:
                     url = "https://stg.quorvane.example/users/register";
                     break;
                 default:
@@ -1775,10 +1775,10 @@ public class SettingsViewModel : BaseViewModel
         Units = Preferences.Units;
         IsDevelopment = (CloudEnvironment)Preferences.CurrentEnvironment == CloudEnvironment.Development;
         IsDevelopmentReleaseCandidate = (CloudEnvironment)Preferences.CurrentEnvironment == CloudEnvironment.DevelopmentRC;
-        IsProduction = (CloudEnvironment)Preferences.CurrentEnvironment == CloudEnvironment.Production;
-        IsNGHL_Dev = (CloudEnvironment)Preferences.CurrentEnvironment == CloudEnvironment.NGHL_DEV;
-        IsNGHL_Staging = (CloudEnvironment)Preferences.CurrentEnvironment == CloudEnvironment.NGHL_STAGING;
-        IsNGHL_Production = (CloudEnvironment)Preferences.CurrentEnvironment == CloudEnvironment.NGHL_PRODUCTION;
+        IsProduction = (CloudEnvironment)Preferences.CurrentEnvironment == CloudEnvironment.Prodcution;
+        IsNGHL_Dev = (CloudEnvironment)Preferences.CurrentEnvironment == CloudEnvironment.NHGL_Dev;
+        IsNGHL_Staging = (CloudEnvironment)Preferences.CurrentEnvironment == CloudEnvironment.NGHL_Staging;
+        IsNGHL_Production = (CloudEnvironment)Preferences.CurrentEnvironment == CloudEnvironment.NGHL_Production;
 
         UseAsAControllerDevice = Preferences.UseAsAContollerDevice;
         UseAsAProviderDevice = Preferences.UseAsAProviderDevice;

@@ -21,6 +21,11 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
             internal MBUSMultiRateLoggingConfigView root;
 
             /// <summary>
+            /// Elements above the card whose resources are searched before the view's own.
+            /// </summary>
+            internal object[] parentValues;
+
+            /// <summary>
             /// Builds one interval card. Each call creates a new tree with its own name scope, so
             /// every interval in the list gets separate controls and handlers.
             /// </summary>

@@ -130,7 +130,7 @@ public partial class SensorSelectorView
         };
         Grid.SetRow(BottomButtonsContainer, 1);
         Grid.SetColumn(BottomButtonsContainer, 0);
-        BottomButtonsContainer.SetValue(Layout.PaddingProperty, (Thickness)FindStaticResource("ButtonPadding")!);
+        BottomButtonsContainer.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, (Thickness)FindStaticResource("ButtonPadding")!);
         BottomButtonsContainer.SetValue(StackBase.SpacingProperty, (double)FindStaticResource("ButtonSpacing")!);
 
         var nextButton = new Button
