@@ -1,4 +1,5 @@
-// Namespaces every part of the library resolves services with, and names that the implicit MAUI usings make ambiguous, each pointed at the type the code means.
+// The namespace every part of the library resolves its services with, and the names that the
+// implicit MAUI usings make ambiguous, each pointed at the type the code means.
 global using LightInject;
 global using Device = LorraVex.Devices.Device;
 global using Preferences = NordeTor.UI.Utilities.Preferences;

@@ -43,7 +43,15 @@ namespace MauiHost
         {
             ArgumentNullException.ThrowIfNull(action);
 
-            return _queue.TryAdd(action);
+            try
+            {
+                return _queue.TryAdd(action);
+            }
+            catch (InvalidOperationException)
+            {
+                // The queue no longer takes work after Shutdown.
+                return false;
+            }
         }
 
         public bool DispatchDelayed(TimeSpan delay, Action action)

@@ -1186,6 +1186,15 @@ namespace LorraVex.Devices
 
                     }
 
+                    // The model's definition and the header that the logger holds give the page
+                    // size, the memory layout, the channels and the launch settings that the steps
+                    // below read, so they are loaded before them.
+                    if (!this.IsGateway)
+                    {
+                        new DevicePropertiesOperation(_logger).PopulateDeviceWithPropertiesAndHeaderTags(this, token);
+                        await UpdateDevicePropsUsingDefinition();
+                    }
+
                     ushort pageSize = Properties.FLPSize.Value;
                     _logger.Debug("*********Flash Page Size before*************");
                     _logger.Debug("FileSize =" + pageSize);
@@ -1295,7 +1304,7 @@ namespace LorraVex.Devices
                     {
                         Properties.SetValue("MaxBytesToBeWritten", (ushort)GetDeviceMtu());
                         Properties.IsTunnelingCapable.Value = true;
-                        Properties.Property<IChannel[]>("Channels").Commit();
+                        Properties.Channels.ForEach(channel => channel.Commit());
                     }
 
                     ushort value = Properties.MaxBytesToBeWritten.Value;
@@ -1317,11 +1326,6 @@ namespace LorraVex.Devices
                     }
 
                     _logger.Debug($"Device Connection: Setting MaxBytesToBeWritten = {value}");
-
-                    if (!this.IsGateway)
-                    {
-                        await UpdateDevicePropsUsingDefinition();
-                    }
 
                     // The background GETPROP must finish before the connected message, so
                     // subscribers see its EEPROM data.

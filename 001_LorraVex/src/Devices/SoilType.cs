@@ -19,6 +19,11 @@ namespace LorraVex.Devices
         /// Implicitly 3, following Mineral = 1 and Soilless = 2. No member is 0, so the default
         /// value of this type names no soil.
         /// </summary>
-        ApparentDielectricPermittivity
+        ApparentDielectricPermittivity,
+
+        /// <summary>
+        /// Both mineral and soilless media. No file gives its value: the next one is assigned.
+        /// </summary>
+        MineralAndPeat
     }
 }

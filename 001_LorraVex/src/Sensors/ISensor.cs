@@ -140,6 +140,13 @@ public enum ReadingValueType
     Valid = 2,
     Invalid = 3,
     NaN = 4,
+
+    /// <summary>
+    /// A reading taken from an event or a measurement (RX loggers). No file gives these values:
+    /// the next free ones are assigned.
+    /// </summary>
+    Event = 5,
+    Measurement = 6,
 }
 
 /// <summary>

@@ -411,4 +411,10 @@ public enum SensorType : byte
     /// Leaf Wetness
     /// </summary>
     LeafWetness = 0x4B,
+
+    /// <summary>
+    /// Continuous d temp series of USB files (series type 0x2C). No file gives its value: the
+    /// next free one is assigned.
+    /// </summary>
+    DTemperature = 0x4C,
 }

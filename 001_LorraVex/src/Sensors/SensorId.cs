@@ -20,6 +20,21 @@ namespace LorraVex.Sensors
         public const byte WaterLevelDepth = Definitions.kSENSOR_WATER_DEPTH_SID;
         public const byte SENID_LIGHT_48 = Definitions.kSENSOR_AMBIENT_LIGHT_SID;
         public const byte SENID_MILLIVOLT_63 = Definitions.kSENSOR_MV_SID;
+
+        // No file gives the ids below: distinct values, free among the kSENSOR_*_SID constants,
+        // are assigned.
+
+        /// <summary>
+        /// The velocity channel (inches) of an MX2001, converted through Hold.
+        /// </summary>
+        public const byte VelocityInches = 240;
+
+        /// <summary>
+        /// The continuous soil water depth channel, derived from ConSoilWaterPress.
+        /// </summary>
+        public const byte ConSoilWaterDepth = 241;
+
+        public const byte ConSoilWaterPress = 242;
     }
 
     /// <summary>

@@ -332,6 +332,7 @@ namespace LorraVex.Utilities
                 case "float": propertyType = PropertyValueType.Float32; break;
                 case "byte": propertyType = PropertyValueType.Byte; break;
                 case "short": propertyType = PropertyValueType.Int16; break;
+                case "ushort": propertyType = PropertyValueType.UInt16; break;
                 case "integer": propertyType = PropertyValueType.Int32; break;
                 case "long": propertyType = PropertyValueType.Int64; break;
                 case "boolean": propertyType = PropertyValueType.Boolean; break;

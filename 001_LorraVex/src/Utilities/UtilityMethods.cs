@@ -921,11 +921,21 @@ namespace LorraVex.Utilities
         }
 
         /// <summary>
-        /// A new channel for the named sensor of the model, from the sensor table.
+        /// A new channel for the named sensor of the model, from the sensor table. A model whose
+        /// channels sit in fixed slots has no entry by sensor name: it gets a bare channel, which
+        /// the caller fills in from the slot.
         /// </summary>
         public static IChannel CreateChannel(string sensorName, short modelNumber)
         {
-            var (sensorSpec, channelSpec, xfer) = SensorTable.Instance[(modelNumber, sensorName)];
+            (ISensorSpec sensorSpec, IChannelSpec channelSpec, Sensors.Xfers.IXfer xfer) = (null, null, null);
+            try
+            {
+                (sensorSpec, channelSpec, xfer) = SensorTable.Instance[(modelNumber, sensorName)];
+            }
+            catch (KeyNotFoundException)
+            {
+                return new Channel();
+            }
             return new Channel
             {
                 SensorSpec = sensorSpec,

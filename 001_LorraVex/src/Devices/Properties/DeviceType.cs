@@ -33,5 +33,10 @@ public enum DeviceType
     /// <summary>
     /// X14 Device Type, read out with one block fewer before the EOF block.
     /// </summary>
-    X14
+    X14,
+
+    /// <summary>
+    /// X Logger Device Type, whose configurable channels are labelled per channel.
+    /// </summary>
+    XLogger
 }

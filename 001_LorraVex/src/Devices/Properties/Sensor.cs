@@ -16,6 +16,12 @@ namespace LorraVex.Devices.Properties
         /// </summary>
         public const short DERIVED_DATA_MT50_MT50 = 168;
 
+        /// <summary>
+        /// Configured sensor id of a UX90 Logout XY channel, whose unit the user gives. No file
+        /// gives its value: a free one is assigned.
+        /// </summary>
+        public const short LOGOUT_XY_CONFIG = 243;
+
         public short SensorID
         {
             get;

@@ -720,10 +720,10 @@ namespace LorraVex.HOBO.Export
                                 var SCChannel = (SpecficConductivityChannel)parsedData.AssociatedChannel;
                                 deviceInformation.Add((sensorName, channelParameters,
                                     _resourceService.GetResourceString($"{ZenreMex.TempCompensationMode}"),
-                                    SCChannel.TempCompensationMode == TempCompensationMode.NonLinear
+                                    SCChannel.TempCompensationMode == Devices.Configuration.TempCompensationMode.NonLinear
                                         ? _resourceService.GetResourceString($"{ZenreMex.LableNonLinear}")
                                         : _resourceService.GetResourceString($"{ZenreMex.LabelLinear}"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                if (SCChannel.TempCompensationMode == TempCompensationMode.Linear)
+                                if (SCChannel.TempCompensationMode == Devices.Configuration.TempCompensationMode.Linear)
                                 {
                                     deviceInformation.Add((sensorName, channelParameters,
                                     _resourceService.GetResourceString($"{ZenreMex.CompensationLinearValue}"),

@@ -115,11 +115,11 @@ namespace NordeTor.BL.FailurePolicies
                 // RunAsync must return Task<object>, otherwise the cast throws and counts as a
                 // failure.
                 await (Task<object>)workItem.RunAsync(args);
-                workItem.CurrentStatus = WorkItemStatus.Completed;
+                workItem.CurrentStatus = WorkItemStatus.RanToCompletion;
             }
             catch (System.OperationCanceledException e)
             {
-                workItem.CurrentStatus = WorkItemStatus.Cancelled;
+                workItem.CurrentStatus = WorkItemStatus.Canceled;
                 this._LogError("Retry Cancelled For : " + workItem.Name);
                 this._LogError(e.Message);
                 // Rethrows so ExecutePolicyAsync can decide whether to retry; cancellation lands
@@ -140,7 +140,7 @@ namespace NordeTor.BL.FailurePolicies
             }
             catch (System.Exception e)
             {
-                workItem.CurrentStatus = WorkItemStatus.Failed;
+                workItem.CurrentStatus = WorkItemStatus.Faulted;
                 this._LogError("Retry Failed For : " + workItem.Name);
                 this._LogError(e.Message);
                 throw e;

@@ -48,7 +48,7 @@ namespace NordeTor.BL.Interfaces
         /// <summary>
         /// Lets the user choose where the bytes are saved.
         /// </summary>
-        Task<FileData> PickSaveFile(byte[] data, string suggestedName, string folder);
+        Task<FileData> PickSaveFile(byte[] data, string suggestedName, string folder = "");
         /// <summary>
         /// Saves the lines as a text file at a location the user picks.
         /// </summary>

@@ -6,7 +6,7 @@ namespace NordeTor.BL.Interfaces
         /// <summary>
         /// Returns the devices that pass the selected filters; the token cancels the work.
         /// </summary>
-        Task<IList<IDeviceInfo>> ProcessFilters(IList<IDeviceInfo> devices, IList<SelectableData<Filter>> filters, CancellationToken token);
+        Task<IList<IDeviceInfo>> ProcessFilters(IList<IDeviceInfo> devices, IList<SelectableData<Filter>> filters, CancellationToken token = default);
         /// <summary>
         /// Sorts by the chosen order, applied to the pick-me devices only.
         /// </summary>
@@ -14,6 +14,6 @@ namespace NordeTor.BL.Interfaces
         /// <summary>
         /// Sorts the devices by the chosen order.
         /// </summary>
-        Task<IList<IDeviceInfo>> ProcessOrderBy(IList<IDeviceInfo> devices, OrderByMenuItem selectedOrderBy, CancellationToken token);
+        Task<IList<IDeviceInfo>> ProcessOrderBy(IList<IDeviceInfo> devices, OrderByMenuItem selectedOrderBy, CancellationToken token = default);
     }
 }

@@ -33,7 +33,7 @@ namespace NordeTor.BL.Services
             CurrentState = obj.State;
             // Listeners only get a bool, so every state other than On, such as a transitional
             // state, is reported as off.
-            GalraLio.AppMessenger.Publish<NordeTor.BL.Messages.BluetoothStateChangedMessage>(new NordeTor.BL.Messages.BluetoothStateChangedMessage(CurrentState == BLEState.On));
+            GalraLio.AppMessenger.Publish<NordeTor.BL.Messages.BluetoothStateChangedMessage>(new NordeTor.BL.Messages.BluetoothStateChangedMessage(CurrentState == BLEState.Active));
         }
     }
 }

@@ -110,7 +110,7 @@ public class UploadReadoutQueueService : IUploadReadoutQueueService
         if (workItem != null)
         {
             // Status is set before Abort so the item already reports Aborting while it stops.
-            workItem.CurrentStatus = WorkItemStatus.Aborting;
+            workItem.CurrentStatus = WorkItemStatus.WaitingForCancellation;
             workItem.Abort();
         }
 

@@ -15,7 +15,7 @@ namespace NordeTor.UI.Utilities
         /// <param name="eventIconType">The type of event icon to represent.</param>
         /// <param name="color">The custom color for the event icon.</param>
         /// <returns>A configured ScatterSeries with the specified event icon type and color.</returns>
-        public static ScatterSeries GetScatterSeriesFromIconType(EventIconType eventIconType, string color)
+        public static ScatterSeries GetScatterSeriesFromIconType(this EventIconType eventIconType, string color = null)
         {
             // Null or empty colour falls back to black. Any other text goes to OxyColor.Parse,
             // which throws on text it cannot parse, so the caller must pass a valid colour string

@@ -41,6 +41,18 @@ namespace NordeTor.UI.MarkupExtensions
             return translation ?? "";
         }
 
+        /// <summary>
+        /// Looks a key up the same way the extension does, for code that builds its UI itself: the
+        /// current UI culture's text, or the key when the resources have none.
+        /// </summary>
+        public static string GetValueFromDictionary(string key)
+        {
+            if (key == null)
+                return "";
+
+            return ResMgr.Value.GetString(key) ?? key;
+        }
+
         private static readonly Lazy<ResourceManager> ResMgr = new Lazy<ResourceManager>(() =>
             new ResourceManager(ResourceId, typeof(TranslateExtension).GetTypeInfo().Assembly)
         );

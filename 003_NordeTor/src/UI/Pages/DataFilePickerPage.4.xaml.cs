@@ -8,7 +8,6 @@ using NordeTor.UI.ViewModels;
 using PubSub;
 using Syncfusion.Maui.Inputs;
 using Syncfusion.Maui.ListView;
-using static NordeTor.UI.Utilities.Constants;
 
 namespace NordeTor.UI.Pages;
 

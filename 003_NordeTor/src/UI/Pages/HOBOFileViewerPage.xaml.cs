@@ -33,7 +33,7 @@ public partial class HOBOFileViewerPage : ContentPage, IBackButtonNavigationAwar
 
             InitializeComponent();
             interactionBlockerView.IsVisible = false;
-#if !WINDOWS
+#if ANDROID || IOS || MACCATALYST
             MessagingCenter.Subscribe<Microsoft.Maui.Controls.Application, bool>(this, Messages.IsModalPageClosed, (_, value) => HOBOFileViewerViewModel?.IsModalPageOpened = value);
 #endif
             if (DeviceInfo.Current.Platform == DevicePlatform.WinUI)

@@ -45,7 +45,7 @@ public partial class DynamicSensorsPopup : BasePopupPage
                     var sensorInfos = viewModel.SensorInfoGroups.SelectMany(s => s.ToList());
                     // FirstOrDefault gives the first ticked option across all groups, or null if
                     // none is ticked.
-                    SensorsListView.ScrollTo(sensorInfos.FirstOrDefault(s => s.IsCheckVisible), position: ScrollToPosition.Center, animate: false);
+                    SensorsListView.ScrollTo(sensorInfos.FirstOrDefault(s => s.IsCheckVisible), position: ScrollToPosition.Center, animated: false);
                 });
             });
         }
@@ -134,7 +134,7 @@ public partial class DynamicSensorsPopup : BasePopupPage
             // On iOS the scroll waits 200 ms after the binding context changes before it runs.
             await Task.Delay(200);
         }
-        SensorsListView.ScrollTo(sensorInfos.FirstOrDefault(s => s.IsCheckVisible), position: ScrollToPosition.Center, animate: false);
+        SensorsListView.ScrollTo(sensorInfos.FirstOrDefault(s => s.IsCheckVisible), position: ScrollToPosition.Center, animated: false);
     }
 
     private void SensorSelected(object sender, ItemTappedEventArgs e)

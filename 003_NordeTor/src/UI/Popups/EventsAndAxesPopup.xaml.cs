@@ -8,6 +8,7 @@ using NordeTor.UI.ViewModels.HoboFileViewer;
 using System.Linq;
 using LorraVex;
 using LorraVex.HOBO;
+using DialogService = NordeTor.UI.Services.DialogService;
 
 namespace NordeTor.UI.Popups;
 

@@ -17,7 +17,7 @@ public partial class ExportTypePopup : ContentPage
         {
             new ReportTypeListData()  { ExportType = ReportType.XLSX, Icon = "\uE015", Text = AppResources.ExportToXLSX, IsSelected = Utilities.Preferences.DefaultExportFormat == ReportType.XLSX },
             new ReportTypeListData()  { ExportType = ReportType.CSV, Icon = "\uE013", Text = AppResources.ExportToCSV, IsSelected = Utilities.Preferences.DefaultExportFormat == ReportType.CSV },
-            new ReportTypeListData()  { ExportType = ReportType.DatFile, Icon = "\uE01B", Text = AppResources.ExportToHOBOfile },
+            new ReportTypeListData()  { ExportType = ReportType.HOBO, Icon = "\uE01B", Text = AppResources.ExportToHOBOfile },
             new ReportTypeListData()  { ExportType = ReportType.PNG, Icon = "\uE014", Text = AppResources.ExportToPNG },
         };
 

@@ -81,15 +81,15 @@ namespace NordeTor.UI.Utilities
         {
             bool isWiper = device.Properties.ModelNumber.Value == (short)ModelNumbers.HOBO_MX4001;
             var startIconValue = ("\ue065", isWiper ? AppResources.StartWiperLabel : AppResources.StartLoggerLabel);
-            if (currentState == LoggerLoggingState.Running)
+            if (currentState == LoggerLoggingState.Logging)
             {
                 return ("\ue02d", isWiper ? AppResources.StopWiperLabel : AppResources.StopLoggerLabel);
             }
-            else if (currentState == LoggerLoggingState.DelayStarted)
+            else if (currentState == LoggerLoggingState.AwaitingDelayedStart)
             {
                 return ("\ue065", isWiper ? AppResources.StartWiperLabel : AppResources.StartLoggerLabel);
             }
-            else if (currentState == LoggerLoggingState.Stopped || currentState == LoggerLoggingState.Complete)
+            else if (currentState == LoggerLoggingState.Stopped || currentState == LoggerLoggingState.Stopped)
             {
                 return ("\ue065", isWiper ? AppResources.StartWiperLabel : AppResources.StartLoggerLabel);
             }
@@ -246,7 +246,7 @@ namespace NordeTor.UI.Utilities
             switch (sensorSpec.SID)
             {
                 case (int)SensorPID.HOBODOT_AC_CURRENT_4B:
-                    return SensorType.AcCurrent;
+                    return SensorType.ACCurrent;
                 case (int)SensorPID.HOBODOT_AC_VOLTAGE_4C:
                     return SensorType.AcVoltage;
                 case (int)SensorPID.POTENTIOMETER_HOBODOT_MICRO_4F:
@@ -548,7 +548,7 @@ namespace NordeTor.UI.Utilities
 
                 return theName;
             }
-            else if (key == nameof(ConfigurationName.ConfigurationLock))
+            else if (key == Constants.ZentaVia.DEVICE_CONFIG_SECTION_CONFIGURATION_LOCK)
             {
                 return AppResources.PasswordProtectConfigLabel;
             }

@@ -247,7 +247,7 @@ namespace NordeTor.UI.ViewModels
                 CalibrationType.DissolvedO2Percent => SensorType.DGAS_BUILTINDO,
                 CalibrationType.DO_200 => SensorType.DGAS_BUILTINDO,
                 CalibrationType.Depth => SensorType.WATERLEVELGAS_RADIOEKTRONIK_PRESSURE_10BARNGAS,
-                _ => SensorType.UNKNOWN
+                _ => SensorType.Unknown
             };
 
             var channelForCalibration = GalraLio.Session.ConnectedDevice.Device.Properties.Channels

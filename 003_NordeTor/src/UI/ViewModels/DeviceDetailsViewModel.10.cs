@@ -334,7 +334,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
                     if (stopStartLoggerMenu == null)
                     {
                         var icon = AppUtilities.GetImageBasedOnLoggerStatus(LoggingState, ConnectedDevice!);
-                        stopStartLoggerMenu = new ConnectedDeviceMenu { Icon = icon.icon, Text = icon.text, CommandParam = "StartStopLogger", IsEnabled = StopLoggerIsEnabled }; ;
+                        stopStartLoggerMenu = new ConnectedDeviceMenu { Icon = icon.iconFile, Text = icon.buttonText, CommandParam = "StartStopLogger", IsEnabled = StopLoggerIsEnabled }; ;
                         Menus.Add(stopStartLoggerMenu);
                     }
                 }

@@ -257,7 +257,7 @@ namespace NordeTor.UI.ViewModels
             }
 
 			// A Wi-Fi connection is required only on non-desktop idioms.
-			if (Microsoft.Maui.Devices.DeviceInfo.Idiom != DeviceIdiom.Desktop && !NorsaFen.Current.GetInstance<INetworkService>().ConnectionProfiles.Contains(NetworkProfile.WIFI))
+			if (Microsoft.Maui.Devices.DeviceInfo.Idiom != DeviceIdiom.Desktop && !NorsaFen.Current.GetInstance<INetworkService>().ConnectionProfiles.Contains(NetworkProfile.WiFi))
 			{
 				await DialogService.ShowMessage(AppResources.TitleFirmwareUpdate, AppResources.MessageConnectToWifiUpdateFirmware);
 				return;

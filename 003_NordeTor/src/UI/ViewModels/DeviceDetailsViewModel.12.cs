@@ -387,7 +387,7 @@ namespace NordeTor.UI.ViewModels
                     this.ShowStateMachineMessage(AppResources.TitleError, AppResources.MessageOperationNotAllowed);
                 }
             }
-            else if (state == LoggerLoggingState.Running)
+            else if (state == LoggerLoggingState.Logging)
             {
                 if (!StopLoggerIsEnabled)
                 {

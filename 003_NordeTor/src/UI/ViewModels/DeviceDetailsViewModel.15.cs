@@ -129,7 +129,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
                 return;
             }
 
-            _ = await NavigationService.NavigateToAsync(PageName.U26DOCalibrationPopup.ToString(), DisplayType.Popup, new U26DoCalibrationProcess((Device)DeviceInfo.Device, _logger));
+            await NavigationService.NavigateToAsync(Constants.PageKeys.U26DOCalibrationPopup, DisplayType.Popup, new U26DoCalibrationProcess((Device)DeviceInfo.Device, _logger));
         }
 
         _isMenuTapped = false;

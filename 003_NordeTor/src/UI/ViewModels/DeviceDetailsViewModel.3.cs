@@ -289,7 +289,7 @@ namespace NordeTor.UI.ViewModels{
                         _configurationDialogStateChanged.Description = string.Empty;
                         GalraLio.AppMessenger.Publish(_configurationDialogStateChanged);
                     }
-                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.FINALISING_CONFIGURATION)
+                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.FINAlISING_CONFIGURATION)
                     {
                         _configurationDialogStateChanged.Percentage = msg.ProgressPercentage;
                         _configurationDialogStateChanged.IsInderminate = false;

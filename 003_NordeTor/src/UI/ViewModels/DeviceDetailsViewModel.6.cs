@@ -375,6 +375,20 @@ namespace NordeTor.UI.ViewModels
             BaseViewModel.RecordMixpanelEvent(eventName, "Connected", BaseViewModel.GetDeviceAnalyticsProperties(DeviceInfo.Device));
         }
 
+        /// <summary>
+        /// A sensor plugged in or removed changes which calibrations the logger offers, so the
+        /// action menu is rebuilt. Messages that report no change are ignored.
+        /// </summary>
+        private void SensorStatusUpdated(SensorStatusUpdateMessage obj)
+        {
+            if (!obj.IsSensorStatusChanged)
+            {
+                return;
+            }
+
+            MainThread.BeginInvokeOnMainThread(ConstructActionMenus);
+        }
+
 
         private async Task MenuClicked(ConnectedDeviceMenu connectedDeviceMenu)
         {

@@ -233,7 +233,7 @@ namespace NordeTor.UI.ViewModels
 
                     switch (deviceProperty.PropertyValueType)
                     {
-                        case PropertyValueType.Sbyte:
+                        case PropertyValueType.SByte:
                             ((IDeviceProperty<sbyte>)deviceProperty).Value = sbyte.Parse(Options.First(s => s.IsCheckVisible).Value.ToString());
                             break;
                         case PropertyValueType.Byte:

@@ -300,8 +300,8 @@ namespace NordeTor.BL.Bulk.WorkItems
                 // the total number of event readings across all event channels, e.g. 120 sensor
                 // readings and 150 events give 150. First throws if the file has no non-event
                 // channel.
-                int availableRecords = parsedData.Channels.First(c => c.SensorType != SensorType.EVENT).Readings.Count();
-                int eventAvailableRecords = parsedData.Channels.Where(c => c.SensorType == SensorType.EVENT).SelectMany(x => x.Readings).Count();
+                int availableRecords = parsedData.Channels.First(c => c.SensorType != SensorType.Event).Readings.Count();
+                int eventAvailableRecords = parsedData.Channels.Where(c => c.SensorType == SensorType.Event).SelectMany(x => x.Readings).Count();
                 if (eventAvailableRecords > availableRecords)
                     availableRecords = eventAvailableRecords;
 
@@ -334,12 +334,12 @@ namespace NordeTor.BL.Bulk.WorkItems
                         // When the sensor channel is shorter than the event list, indexing past
                         // its end throws, and the start time is taken from the event list alone
                         // instead.
-                        fromDateTime = parsedData.Channels.First(c => c.SensorType != SensorType.EVENT).Readings[currentIndex].Time;
+                        fromDateTime = parsedData.Channels.First(c => c.SensorType != SensorType.Event).Readings[currentIndex].Time;
                     }
                     catch (ArgumentOutOfRangeException ex)
                     {
                         _logger.Verbose("Data readings are not there for this index");
-                        fromDateTime = parsedData.Channels.Where(c => c.SensorType == SensorType.EVENT).SelectMany(x => x.Readings).ElementAt(currentIndex).Time;
+                        fromDateTime = parsedData.Channels.Where(c => c.SensorType == SensorType.Event).SelectMany(x => x.Readings).ElementAt(currentIndex).Time;
                         eventReadingIsOutOfRange = true;
                     }
                     //check event readings
@@ -350,7 +350,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                             // The chunk starts at the earlier of the sensor and event times at
                             // this index, so neither kind of reading at the boundary falls outside
                             // the window.
-                            var compareTime = parsedData.Channels.Where(c => c.SensorType == SensorType.EVENT).SelectMany(x => x.Readings).ElementAt(currentIndex).Time;
+                            var compareTime = parsedData.Channels.Where(c => c.SensorType == SensorType.Event).SelectMany(x => x.Readings).ElementAt(currentIndex).Time;
                             if (fromDateTime > compareTime)
                             { //take earlier one
                                 fromDateTime = compareTime;
@@ -373,12 +373,12 @@ namespace NordeTor.BL.Bulk.WorkItems
                     {
                         try
                         {
-                            tillDateTime = parsedData.Channels.First(c => c.SensorType != SensorType.EVENT).Readings[newIndex].Time;
+                            tillDateTime = parsedData.Channels.First(c => c.SensorType != SensorType.Event).Readings[newIndex].Time;
                         }
                         catch (ArgumentOutOfRangeException ex)
                         {
                             _logger.Verbose("Data readings are not there for this index of TillDate");
-                            tillDateTime = parsedData.Channels.Where(c => c.SensorType == SensorType.EVENT).SelectMany(x => x.Readings).ElementAt(newIndex).Time;
+                            tillDateTime = parsedData.Channels.Where(c => c.SensorType == SensorType.Event).SelectMany(x => x.Readings).ElementAt(newIndex).Time;
                             channelReadingIsOutOfRange = true;
                         }
                         // if data time exist then check event till date time
@@ -386,7 +386,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                         {
                             try
                             {
-                                var compareTime = parsedData.Channels.Where(c => c.SensorType == SensorType.EVENT).SelectMany(x => x.Readings).ElementAt(newIndex).Time;
+                                var compareTime = parsedData.Channels.Where(c => c.SensorType == SensorType.Event).SelectMany(x => x.Readings).ElementAt(newIndex).Time;
                                 if (tillDateTime < compareTime) // take later one
                                 {
                                     tillDateTime = compareTime;
@@ -397,7 +397,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                                 _logger.Verbose("Events are not there for this index of TillDate");
                                 // With no event at this index the sensor time is read again; it
                                 // equals tillDateTime, so the window end stays the sensor time.
-                                var compareTime = parsedData.Channels.First(c => c.SensorType != SensorType.EVENT).Readings[newIndex].Time;
+                                var compareTime = parsedData.Channels.First(c => c.SensorType != SensorType.Event).Readings[newIndex].Time;
                                 if (tillDateTime < compareTime) // take later one
                                 {
                                     tillDateTime = compareTime;
@@ -407,12 +407,12 @@ namespace NordeTor.BL.Bulk.WorkItems
                     }
                     else
                     {
-                        ObservableRangeCollection<IReading> sensorReadings = parsedData.Channels.First(c => c.SensorType != SensorType.EVENT).Readings;
+                        ObservableRangeCollection<IReading> sensorReadings = parsedData.Channels.First(c => c.SensorType != SensorType.Event).Readings;
                         // An empty sequence yields DateTime.MinValue so the other sequence's last
                         // time always wins the comparison.
                         tillDateTime = sensorReadings.Any() ? sensorReadings.Last().Time : DateTime.MinValue;
 
-                        IEnumerable<IReading> allEventReadings = parsedData.Channels.Where(c => c.SensorType == SensorType.EVENT).SelectMany(x => x.Readings);
+                        IEnumerable<IReading> allEventReadings = parsedData.Channels.Where(c => c.SensorType == SensorType.Event).SelectMany(x => x.Readings);
                         var lastEReading = allEventReadings.Any() ? allEventReadings.Last().Time : DateTime.MinValue;
                         if (tillDateTime < lastEReading)
                         {
@@ -781,7 +781,7 @@ namespace NordeTor.BL.Bulk.WorkItems
             ITimeZoneService timeZoneService = NorsaFen.Current.GetInstance<ITimeZoneService>();
             TimeZoneInfo configTimeZoneInfo = timeZoneService.GetTimeZoneInfoById(deviceConfigTimeZoneId);
 
-            foreach (var sensor in channels.Where(x => x.SensorType != SensorType.EVENT))
+            foreach (var sensor in channels.Where(x => x.SensorType != SensorType.Event))
             {
                 // Check if channel is part of current configuration
                 var chan = parsedData.Device.Properties.ChannelBy((byte)sensor.Ordinal)?.Value;
@@ -878,7 +878,7 @@ namespace NordeTor.BL.Bulk.WorkItems
 
             foreach (var channel in channels)
             {
-                if (channel.SensorType == SensorType.EVENT)
+                if (channel.SensorType == SensorType.Event)
                 {
                     var eventPoints = channel.Readings;
                     var evCode = (short)channel.EventCode;
@@ -908,11 +908,11 @@ namespace NordeTor.BL.Bulk.WorkItems
                               {
                                   event_code = (int)a.point.Item1,
                                   //If Message event
-                                  event_message = a.eventValueOrMsg == EventDataType.MESSAGE || a.eventValueOrMsg == EventDataType.BOTH ? ((a.point.Item4 as IEventReading).StringValue) : null,
+                                  event_message = a.eventValueOrMsg == EventDataType.MESSAGE || a.eventValueOrMsg == EventDataType.Both ? ((a.point.Item4 as IEventReading).StringValue) : null,
                                   event_sub_code = (int)a.point.Item2,
                                   event_time = a.utcTime.ToString(),
                                   channel_number = a.point.Item2.IsEqualsToAny<short>(new short[] { 79, 80 }) ? (int?)(a.point.Item4 as IEventReading).ChannelNum : null,
-                                  event_value = (a.eventValueOrMsg == EventDataType.NUMBER || a.eventValueOrMsg == EventDataType.BOTH) ? (a.point.Item4 as IEventReading).Value : null
+                                  event_value = (a.eventValueOrMsg == EventDataType.NUMBER || a.eventValueOrMsg == EventDataType.Both) ? (a.point.Item4 as IEventReading).Value : null
                               }).ToList();
 
             // No event block is added when no supported events fall in the window, so the request

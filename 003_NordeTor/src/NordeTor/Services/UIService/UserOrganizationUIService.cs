@@ -118,7 +118,7 @@ namespace NordeTor.UI.Services.UIService
                 // relies on the configuration message above.
                 if (IsFromBulkConfig == true)
                 {
-                    GalraLio.AppMessenger.Publish(new DataPlanActivatedMessage(IsFromBulk: true, SerialNumber: serialNumber, savedDataPlanInfo));
+                    GalraLio.AppMessenger.Publish(new DataPlanActivatedMessage(true, serialNumber, savedDataPlanInfo));
                 }
 
                 // The loader is hidden before the success message, so the two never overlap.

@@ -323,7 +323,7 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
                 var uploadStatus = await _deviceDetailsViewModel.ProcessUploadConfiguration(configuredDevice, true);
                 if (uploadStatus != null)
                 {
-                    configProgressItem.Status = uploadStatus.IsUploadSuccess ? ConfigureLoggerStatus.UploadSuccessfull : ConfigureLoggerStatus.UploadFailed;
+                    configProgressItem.Status = uploadStatus.IsUploadSuccess ? ConfigureLoggerStatus.ConfigureandUploadSuccess : ConfigureLoggerStatus.UploadFailed;
                     configProgressItem.StatusDisplayValue = uploadStatus.ErrorMessage;
                     configProgressItem.ShouldShowProgress = false;
                 }
@@ -459,17 +459,17 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
                         case WorkItemStatus.Retrying:
                             progressItem.Status = ConfigureLoggerStatus.Retrying;
                             break;
-                        case WorkItemStatus.Completed:
+                        case WorkItemStatus.RanToCompletion:
                             progressItem.Status = ConfigureLoggerStatus.ConfiguredSuccessfully;
                             this.AddItemToSuccessfullConfigure(progressItem);
                             break;
-                        case WorkItemStatus.Aborted:
+                        case WorkItemStatus.Canceled:
                             progressItem.Status = ConfigureLoggerStatus.Canceled;
                             // Aborted items are removed from the queue and put in neither result
                             // list.
                             this.QueuedLoggers.Remove(progressItem);
                             break;
-                        case WorkItemStatus.Failed:
+                        case WorkItemStatus.Faulted:
                         case WorkItemStatus.Faulted:
                             progressItem.Status = ConfigureLoggerStatus.Faulted;
                             // The error text comes from the most recent configure run, because

@@ -350,7 +350,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
 
             var channel = UtilityMethods.CreateChannel(string.Empty, BaseHOBOFile.Device.Properties.ModelNumber.Value) as Channel;
 
-            channel.Xfer = new PhoenixAnalogXfer(TransferType.PULSE, BaseHOBOFile.Device.Properties.LoggingInterval.Value, null, null);
+            channel.Xfer = new PhoenixAnalogXfer(TransferType.Pulse, BaseHOBOFile.Device.Properties.LoggingInterval.Value, null, null);
 
 
             channel.SensorSpec = SensorSpec.BySensorName(sensorName);

@@ -829,7 +829,7 @@ public partial class SensorDataViewer : ContentView
                                 MajorGridlineStyle = (ChartDataSource?.FirstOrDefault(x => x.Visible)?.Title
                                     .Equals(channel.Title) ?? false)
                                     ? LineStyle.Solid
-                                    : LineStyle.Hidden,
+                                    : LineStyle.None,
                                 PositionTier = positionTier,
                                 AxislineStyle = LineStyle.Solid,
                             };
@@ -1007,8 +1007,8 @@ public partial class SensorDataViewer : ContentView
                         TextColor = OxyColors.Transparent,
                         TickStyle = TickStyle.Inside,
                         MajorGridlineColor = OxyColors.Transparent,
-                        MajorGridlineStyle = LineStyle.Hidden,
-                        AxislineStyle = LineStyle.Hidden,
+                        MajorGridlineStyle = LineStyle.None,
+                        AxislineStyle = LineStyle.None,
                         IsAxisVisible = false
                     });
                 }
@@ -1067,8 +1067,8 @@ public partial class SensorDataViewer : ContentView
                                 TextColor = OxyColors.Transparent,
                                 TickStyle = TickStyle.Inside,
                                 MajorGridlineColor = OxyColors.Transparent,
-                                MajorGridlineStyle = LineStyle.Hidden,
-                                AxislineStyle = LineStyle.Hidden,
+                                MajorGridlineStyle = LineStyle.None,
+                                AxislineStyle = LineStyle.None,
                                 IsAxisVisible = false
                             });
                         }

@@ -149,6 +149,11 @@ public partial class OnsetAlarmSlider : ContentView
 
     public bool IsSyncFusionSupported { get; set; }
 
+    /// <summary>
+    /// The unit of the alarm thresholds; set to OFF when a side is switched off for an empty field.
+    /// </summary>
+    public AlarmUnits Unit { get; set; }
+
     public OnsetAlarmSlider()
     {
         // Mac Catalyst is excluded from the Syncfusion-based layout.

@@ -6,7 +6,7 @@ using NordeTor.UI.Resources;
 using NordeTor.UI.Services.DialogService;
 using NordeTor.UI.Utilities;
 using LightInject;
-using Syncfusion.Maui.DataSource.Extensions;
+using NordeTor.UI.Converters;
 
 using Microsoft.Maui;
 using Microsoft.Maui.Controls.Xaml;

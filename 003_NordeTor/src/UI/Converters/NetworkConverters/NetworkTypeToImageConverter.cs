@@ -23,7 +23,7 @@ public class NetworkTypeToImageConverter : IValueConverter
         {
             convertedValue = "\ue011";
         }
-        else if (gatewayNetworkType == GatewayNetworkType.WiFi)
+        else if (gatewayNetworkType == GatewayNetworkType.WIFI)
         {
             convertedValue = "\ue031";
         }

@@ -57,7 +57,7 @@ public partial class OptionSelectView : ContentView
             // Only the first checked option is scrolled to.
             if (OptionsSelectViewModel.Options!.Any(s => s.IsCheckVisible))
                 optionSelectControl.ScrollTo(OptionsSelectViewModel.Options!.First(s => s.IsCheckVisible),
-                    shouldAnimate: true);
+                    animated: true);
         }
     }
 

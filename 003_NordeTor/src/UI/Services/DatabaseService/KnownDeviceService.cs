@@ -58,7 +58,7 @@ namespace NordeTor.UI.Services.DatabaseService
             {
                 await _knownDevicesRepository.ExecuteQuery("DELETE FROM KnownDevicesDBModel ");
                 // Listeners on the "ConnectedDevices" setting are told the device list changed.
-                GalraLio.AppMessenger.Publish(new ApplicationSettingsChangedMessage(settingName: "ConnectedDevices"));
+                GalraLio.AppMessenger.Publish(new ApplicationSettingsChangedMessage(changedProperty: "ConnectedDevices"));
                 return true;
             }
             catch (Exception e)
@@ -130,7 +130,7 @@ namespace NordeTor.UI.Services.DatabaseService
                 // If the lookup threw, existingRecord is still null here and is passed on as null.
                 await _knownDevicesRepository.AddOrUpdateRecordWithChildren(existingRecord);
                 // The change is announced only after the write succeeds.
-                GalraLio.AppMessenger.Publish(new ApplicationSettingsChangedMessage(settingName: "ConnectedDevices"));
+                GalraLio.AppMessenger.Publish(new ApplicationSettingsChangedMessage(changedProperty: "ConnectedDevices"));
                 return true;
             }
             catch (Exception e)

@@ -262,7 +262,7 @@ public class HobolinkLoginService : ObservableObject
                 // Stops any running countdown so no retry fires after a successful sign-in.
                 _timer?.Change(-1, -1);
             }
-            else if (AuthStatus == CloudConnectionStatus.Error || AuthStatus == CloudConnectionStatus.InvalidCredentials)
+            else if (AuthStatus == CloudConnectionStatus.Error || AuthStatus == CloudConnectionStatus.Invalid_Credentials)
             {
                 WarningMessage = Resources.AppResources.MessageInvalidCredentialsAppStart;
                 HasWarning = true;

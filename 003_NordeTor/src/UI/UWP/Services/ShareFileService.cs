@@ -121,7 +121,7 @@ public class ShareFileService :IShareFileService
                     break;
 
                 case ReportType.PDF:
-                case ReportType.Image:
+                case ReportType.PNG:
                     data = (byte[])info.reportData;
                     break;
             }

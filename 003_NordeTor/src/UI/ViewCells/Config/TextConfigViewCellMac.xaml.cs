@@ -1,7 +1,6 @@
 using NordeTor.UI.Utilities.DynamicUI;
 using NordeTor.UI.ViewModels;
 using Microsoft.Maui.Controls;
-using static NordeTor.UI.Utilities.Constants;
 using LorraVex.Devices.Properties;
 using Syncfusion.Maui.Expander;
 using Microsoft.Maui.ApplicationModel;

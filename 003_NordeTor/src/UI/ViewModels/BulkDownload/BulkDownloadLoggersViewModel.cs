@@ -368,11 +368,11 @@ namespace NordeTor.UI.ViewModels.BulkDownload
                         case WorkItemStatus.Retrying:
                             progressItem.Status = DownloadStatus.Retrying;
                             break;
-                        case WorkItemStatus.Completed:
+                        case WorkItemStatus.RanToCompletion:
                             progressItem.Status = DownloadStatus.DownloadSucess;
                             AddItemToSuccessfullDownloads(progressItem);
                             break;
-                        case WorkItemStatus.Aborted:
+                        case WorkItemStatus.Canceled:
                             progressItem.Status = DownloadStatus.Canceled;
                             var itemToRemove = QueuedDownloads?.FirstOrDefault(x => x.Id == progressItem.Id);
                             if (itemToRemove != null)
@@ -380,7 +380,7 @@ namespace NordeTor.UI.ViewModels.BulkDownload
                                 QueuedDownloads.Remove(itemToRemove);
                             }
                             break;
-                        case WorkItemStatus.Failed:
+                        case WorkItemStatus.Faulted:
                         case WorkItemStatus.Error:
                             AddItemToFailedDownloads(progressItem);
                             break;
@@ -534,7 +534,7 @@ namespace NordeTor.UI.ViewModels.BulkDownload
         /// that serial. Nothing is added when the service already holds work, and that case is
         /// reported as success with the "No Loggers Selected" message.
         /// </summary>
-        public (bool, string) BuildDownloadQueue(List<IDeviceInfo> devicesList)
+        public (bool hasValidOperation, string) BuildDownloadQueue(List<IDeviceInfo> devicesList)
         {
             _isBulkConfigureAborted = false;
 

@@ -235,7 +235,7 @@ namespace NordeTor.UI.ViewModels.BulkExport
                         // Must be modified on the main thread
                         switch (status)
                         {
-                            case WorkItemStatus.InProgress:
+                            case WorkItemStatus.Running:
                                 progressItem.Status = ExportStatus.ProcessingFile;
                                 progressItem.ShouldShowProgress = true;
                                 break;
@@ -246,8 +246,8 @@ namespace NordeTor.UI.ViewModels.BulkExport
                                 SuccessfulExports.Add(progressItem);
                                 QueuedExports.Remove(progressItem);
                                 break;
-                            case WorkItemStatus.Aborted:
-                            case WorkItemStatus.Failed:
+                            case WorkItemStatus.Canceled:
+                            case WorkItemStatus.Faulted:
                                 progressItem.ShouldShowProgress = false;
                                 progressItem.StatusDisplayValue = AppResources.BulkExportFailedStatusMessae;
                                 FailedExports.Add(progressItem);
@@ -597,7 +597,7 @@ namespace NordeTor.UI.ViewModels.BulkExport
             else
             {
                 string folderName;
-                if (_reportType == ReportType.Excel)
+                if (_reportType == ReportType.XLSX)
                 {
                     folderName = GetFolderName();
 
@@ -627,7 +627,7 @@ namespace NordeTor.UI.ViewModels.BulkExport
         private string GetFolderName()
         {
             // Any report type other than Excel maps to the CSV folder.
-            return _reportType == ReportType.Excel ? "XLSXs" :
+            return _reportType == ReportType.XLSX ? "XLSXs" :
                                                      "CSVs";
         }
 

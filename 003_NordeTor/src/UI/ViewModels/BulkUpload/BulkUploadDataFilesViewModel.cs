@@ -773,7 +773,7 @@ namespace NordeTor.UI.ViewModels.BulkUpload
                 {
                     switch (e)
                     {
-                        case WorkItemStatus.Started:
+                        case WorkItemStatus.Running:
                             CurrentUploadFileInProcess = progressItem;
                             CurrentUploadFileInProcess.Status = QueuedUploadReadoutFileStatus.Uploading;
                             break;
@@ -792,12 +792,12 @@ namespace NordeTor.UI.ViewModels.BulkUpload
                                 CurrentUploadFileInProcess.Status = QueuedUploadReadoutFileStatus.WaitingForActivation;
                             }
                             break;
-                        case WorkItemStatus.Aborted:
+                        case WorkItemStatus.Canceled:
                             if (CurrentUploadFileInProcess != null)
                                 CurrentUploadFileInProcess.Status = QueuedUploadReadoutFileStatus.Cancelled;
                             break;
-                        case WorkItemStatus.Completed:
-                        case WorkItemStatus.Failed:
+                        case WorkItemStatus.RanToCompletion:
+                        case WorkItemStatus.Faulted:
                         case WorkItemStatus.Timedout:
                             // After a final outcome the head of the list becomes current.
                             // WorkItemDequeued is what removes the finished entry.

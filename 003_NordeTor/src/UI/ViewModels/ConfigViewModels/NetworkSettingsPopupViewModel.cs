@@ -13,6 +13,8 @@ using System.Windows.Input;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
     /// <summary>
     /// Popup for a gateway's network setup: Ethernet with DHCP or static addressing, or Wi-Fi SSID
     /// and password. Values are read from the connected device and written back on save.
@@ -273,7 +275,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             // Summary line: Wi-Fi shows the SSID, Ethernet with DHCP shows only the DHCP label,
             // and static Ethernet shows the IP and router. The password never appears.
             var config = "";
-            if (NetworkType == GatewayNetworkType.WiFi)
+            if (NetworkType == GatewayNetworkType.WIFI)
                 config = $"{AppResources.LabelWiFi}\n{AppResources.LabelSSID}{device.Properties.SSID.Value}";
             else if (NetworkType == GatewayNetworkType.Ethernet)
             {
@@ -302,7 +304,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             }
             var device = GalraLio.Session.ConnectedDevice.Device;
             device.Properties.GatewayNetworkType.Value = NetworkType;
-            if (NetworkType == GatewayNetworkType.WiFi)
+            if (NetworkType == GatewayNetworkType.WIFI)
             {
                 device.Properties.SSID.Value = NetworkName;
                 device.Properties.WiFiPassword.Value = NetworkPassword;

@@ -431,7 +431,7 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
                     await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorSettingCalibration, string.Empty, AppResources.ButtonNameOk, (Action)null, Microsoft.Maui.TextAlignment.Center);
                 });
             }
-            else if (status.GetRunState() == RunState.Running && CurrentCalibration is not null)
+            else if (status.GetRunState() == RunState.RUN_RUNNING && CurrentCalibration is not null)
             {
                 _calibReading = status.GetReading();
                 CurrentCalibration.Temperature = GetDisplayValue(_tempChannel, _calibReading.TempC, shouldHaveDecimals: true);
@@ -455,8 +455,8 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
         {
             if (_latestStatus is not null)
             {
-                IsCalibrationRunning = _latestStatus.GetRunState() == RunState.Running;
-                if (_latestStatus.GetRunState() == RunState.Running)
+                IsCalibrationRunning = _latestStatus.GetRunState() == RunState.RUN_RUNNING;
+                if (_latestStatus.GetRunState() == RunState.RUN_RUNNING)
                 {
                     switch (_latestStatus.GetStatus())
                     {

@@ -396,7 +396,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
       // container and repeated clicks would otherwise subscribe more than once.
       vm.PickedFileSelected -= Vm_PickedFileSelected;
       vm.PickedFileSelected += Vm_PickedFileSelected;
-      await NavigationService.NavigateToAsync<PickDataFileForDataAssistantViewModel>(new PickFilePolicy(SensorSelectionInfo.BaseFileName, (DataAssistantType)(fileType == FileType.Baro ? DataAssistantType.Baro : DataAssistantType.Salinity), range), NordeTor.UI.Services.NavigationService.DisplayType.Popup);
+      await NavigationService.NavigateToAsync<PickDataFileForDataAssistantViewModel>(new PickFilePolicy(SensorSelectionInfo.BaseFileName, (DataAssistantType)(fileType == FileType.Baro ? DataAssistantType.DOPctSatAssistantForBaro : DataAssistantType.DOPctSatAssistantForSalinity), range), NordeTor.UI.Services.NavigationService.DisplayType.Popup);
     }
 
     void Vm_PickedFileSelected(object sender, PickedFileEventArgs e)
@@ -439,12 +439,12 @@ namespace NordeTor.UI.ViewModels.DataAssistants
         // Adjusted DO is reused from the file only when both a DO data channel and a
         // conductivity-type device channel exist; otherwise it is computed per reading below and
         // collected into a new list.
-        var isPctSatChannelAvailable = BaseHOBOFile.Channels.Any(x => x.DataCatagory == ChannelDataCategory.Normal && x.SensorType == SensorType.Dissolved_Oxygen)
+        var isPctSatChannelAvailable = BaseHOBOFile.Channels.Any(x => x.DataCatagory == ChannelDataCategory.Normal && x.SensorType == SensorType.DissolvedOxygen)
           && BaseHOBOFile.Device.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.Conductivity);
         // When a channel is reused, this is the live Readings list of that channel, and the lookup
         // at line 539 requires it to hold a reading at every DO timestamp or First throws and the
         // whole apply fails.
-        var pctSaturationTimestamps = isPctSatChannelAvailable ? BaseHOBOFile.Channels.First(x => x.DataCatagory == ChannelDataCategory.Normal && x.SensorType == SensorType.Dissolved_Oxygen).Readings : new ObservableRangeCollection<IReading>();
+        var pctSaturationTimestamps = isPctSatChannelAvailable ? BaseHOBOFile.Channels.First(x => x.DataCatagory == ChannelDataCategory.Normal && x.SensorType == SensorType.DissolvedOxygen).Readings : new ObservableRangeCollection<IReading>();
 
         var temperatureReadings = BaseHOBOFile
           .Channels
@@ -646,9 +646,9 @@ namespace NordeTor.UI.ViewModels.DataAssistants
 
         // Any earlier external adjusted-DO channel and its sensor port are removed first, so a
         // rerun does not leave a stale adjusted-DO series behind.
-        if (BaseHOBOFile.Channels.Any(x => x.SensorType == SensorType.Dissolved_Oxygen && x.IsExternal))
+        if (BaseHOBOFile.Channels.Any(x => x.SensorType == SensorType.DissolvedOxygen && x.IsExternal))
         {
-          BaseHOBOFile.Channels.Remove(BaseHOBOFile.Channels.First(x => x.SensorType == SensorType.Dissolved_Oxygen && x.IsExternal));
+          BaseHOBOFile.Channels.Remove(BaseHOBOFile.Channels.First(x => x.SensorType == SensorType.DissolvedOxygen && x.IsExternal));
           BaseHOBOFile.Device.Properties.Channels.RemoveAll(x => x.Value.SensorPort == "SensorPortExternalAdjustedDO");
           BaseHOBOFile.Device.Properties.Remove("SensorPortExternalAdjustedDO");
         }

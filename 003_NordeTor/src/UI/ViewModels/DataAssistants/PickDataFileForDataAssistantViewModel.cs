@@ -362,7 +362,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
 
         BL.Helpers.ApplicationLogger._LogInfo(this, "Started parsing the picked hobo file", "CheckIfValidFileSelected");
         var parser = HOBOParserFactory.CreateParser(dataArray, fileName);
-        _parsedFile = await Task.Run(() => parser.ParseData(dataArray, MeasurementSystem.Metric, null, fileName));
+        _parsedFile = await Task.Run(() => parser.ParseData(dataArray, MeasurementSystem.SI, null, fileName));
         BL.Helpers.ApplicationLogger._LogInfo(this, "Finished parsing the picked hobo file", "CheckIfValidFileSelected");
         SensorType sensorType = GetSensorType();
 

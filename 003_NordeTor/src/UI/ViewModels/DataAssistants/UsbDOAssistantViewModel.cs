@@ -776,7 +776,7 @@ public class UsbDOAssistantViewModel : DataAssistantViewModel
         if (type == FileType.Salinity)
         {
             dataType = SalinityInputType == (int)SalinityInputOption.SalinityValue
-                ? DataAssistantType.DOPctSatAssistantForSalinityVal
+                ? DataAssistantType.DOPctSatAssistantForSalinity
                 : DataAssistantType.DOPctSatAssistantForSpecificConductance;
         }
 

@@ -37,6 +37,8 @@ using CommunityToolkit.Mvvm.ComponentModel;
 
 namespace NordeTor.UI.ViewModels.DeviceDetails
 {
+    using Command = NordeTor.UI.Utilities.Command;
+
     #region PUBLIC_MEMBERS
     public class ConfigurationViewModel : BaseViewModel
     {
@@ -399,7 +401,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
 
                 // Logger-type devices get a Save button, shown only for cellular stations. All
                 // other devices get Start.
-                ExitButtonVisible = _device.Properties.RXStationType != null && _device.Properties.RXStationType.Value == RXStationType.Cellular;
+                ExitButtonVisible = _device.Properties.RXStationType != null && _device.Properties.RXStationType.Value == RXStationType.Cell;
                 ExitCommand = SaveCommand;
                 ConfigureLabel = AppResources.ConfigureConnectionLabel;
             }
@@ -503,7 +505,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
             // The progress dialog is started without being awaited, and the save forces the
             // station type to cellular.
             RaiseSaveConfigMessage();
-            Device.Properties.RXStationType.Value = RXStationType.Cellular;
+            Device.Properties.RXStationType.Value = RXStationType.Cell;
             bool success = await ((Device)Device).SetRXStationConfiguration();
             await NavigationService.HideDialog();
             await NavigationService.PopAllPopup();
@@ -552,9 +554,9 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
 
                 //Validate next views
                 var result = Bootstrapper.Container.GetInstance<UIUtilities>().IsViewValidationFailed();
-                if (result.IsViewsInvalid)
+                if (result.ValidationFailed)
                 {
-                    await DialogService.ShowMessage(AppResources.TitleInvalidConfiguration, string.Format(AppResources.StartValidationMessage, result.invalidFields), "", AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
+                    await DialogService.ShowMessage(AppResources.TitleInvalidConfiguration, string.Format(AppResources.StartValidationMessage, result.SectionHeaderText), "", AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
                     return;
                 }
 
@@ -702,22 +704,22 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                         var alarmResult = ((Device)device).UpdateWaterLevelAlarms(true, currentPsi, device.Properties.ReferenceWaterLevel.Value, device.Properties.WaterDensity.Value);
                         var currentUnit = NordeTor.UI.Utilities.Preferences.Units == 0 ? Units.WaterDepth.USUnit : Units.WaterDepth.SIUnit;
 
-                        if (alarmResult.highWaterAlarmLevel != null)
+                        if (alarmResult.HighAlarm != null)
                         {
                             var oldHighAlarmValue = differentialPressureChannel.HighAlarm ?? 0.0;
                             // Units preference 0 is US units, so stored alarm values are converted
                             // for display. Old and new values are shown with the channel's display
                             // pattern.
                             oldHighAlarmValue = NordeTor.UI.Utilities.Preferences.Units == 0 ? LorraVex.Utilities.Units.WaterDepth.ToUS(oldHighAlarmValue) : oldHighAlarmValue;
-                            var newHighAlarmValue = NordeTor.UI.Utilities.Preferences.Units == 0 ? LorraVex.Utilities.Units.WaterDepth.ToUS(alarmResult.highWaterAlarmLevel.Value) : alarmResult.highWaterAlarmLevel.Value;
+                            var newHighAlarmValue = NordeTor.UI.Utilities.Preferences.Units == 0 ? LorraVex.Utilities.Units.WaterDepth.ToUS(alarmResult.HighAlarm.Value) : alarmResult.HighAlarm.Value;
                             alertMessage += $"\n{AppResources.LabelHigh}{oldHighAlarmValue.ToString(differentialPressureChannel.Unit.DisplayPattern)}{currentUnit} -> {newHighAlarmValue.ToString(differentialPressureChannel.Unit.DisplayPattern)}{currentUnit}";
                         }
 
-                        if (alarmResult.lowWaterAlarmLevel != null)
+                        if (alarmResult.Lowlarm != null)
                         {
                             var oldlowAlarmValue = differentialPressureChannel.LowAlarm ?? 0.0;
                             oldlowAlarmValue = NordeTor.UI.Utilities.Preferences.Units == 0 ? LorraVex.Utilities.Units.WaterDepth.ToUS(oldlowAlarmValue) : oldlowAlarmValue;
-                            var newlowAlarmValue = NordeTor.UI.Utilities.Preferences.Units == 0 ? LorraVex.Utilities.Units.WaterDepth.ToUS(alarmResult.lowWaterAlarmLevel.Value) : alarmResult.lowWaterAlarmLevel.Value;
+                            var newlowAlarmValue = NordeTor.UI.Utilities.Preferences.Units == 0 ? LorraVex.Utilities.Units.WaterDepth.ToUS(alarmResult.Lowlarm.Value) : alarmResult.Lowlarm.Value;
                             alertMessage += $"\n{AppResources.LabelLow}{oldlowAlarmValue.ToString(differentialPressureChannel.Unit.DisplayPattern)}{currentUnit} -> {newlowAlarmValue.ToString(differentialPressureChannel.Unit.DisplayPattern)}{currentUnit}";
                         }
 
@@ -734,19 +736,19 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                                     ((Device)device).CalculateWaterLevel(currentPsi);
 
                                     //Update channel alarms with new values after sensor reference change
-                                    if (alarmResult.highWaterAlarmLevel != null)
+                                    if (alarmResult.HighAlarm != null)
                                     {
                                         var _diffChannel = (Channel)differentialPressureChannel.Clone();
-                                        _diffChannel.HighAlarm = alarmResult.highWaterAlarmLevel;
-                                        _diffChannel.HighAlarmDelta = LoggerUtilities.WaterLevelAlarmDeltaValue(alarmResult.highWaterAlarmLevel.Value, device.Properties.ReferenceWaterLevel.Value);
+                                        _diffChannel.HighAlarm = alarmResult.HighAlarm;
+                                        _diffChannel.HighAlarmDelta = LoggerUtilities.WaterLevelAlarmDeltaValue(alarmResult.HighAlarm.Value, device.Properties.ReferenceWaterLevel.Value);
                                         device.Properties.ChannelBy(_diffChannel.ChannelId).Value = _diffChannel;
                                     }
 
-                                    if (alarmResult.lowWaterAlarmLevel != null)
+                                    if (alarmResult.Lowlarm != null)
                                     {
                                         var _diffChannel = (Channel)differentialPressureChannel.Clone();
-                                        _diffChannel.LowAlarm = alarmResult.lowWaterAlarmLevel;
-                                        _diffChannel.LowAlarmDelta = LoggerUtilities.WaterLevelAlarmDeltaValue(alarmResult.lowWaterAlarmLevel.Value, device.Properties.ReferenceWaterLevel.Value);
+                                        _diffChannel.LowAlarm = alarmResult.Lowlarm;
+                                        _diffChannel.LowAlarmDelta = LoggerUtilities.WaterLevelAlarmDeltaValue(alarmResult.Lowlarm.Value, device.Properties.ReferenceWaterLevel.Value);
                                         device.Properties.ChannelBy(_diffChannel.ChannelId).Value = _diffChannel;
                                     }
                                     await ConfigureDevice();
@@ -1209,7 +1211,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                     {
                         SoilType.Mineral => "Mineral (e.g., common soils)",
                         SoilType.Soilless => "Soilless (e.g., potting soils)",
-                        SoilType.ADP => "Apparent Dielectric Permittivity",
+                        SoilType.ApparentDielectricPermittivity => "Apparent Dielectric Permittivity",
                         _ => string.Empty
                     };
                     if (!string.IsNullOrWhiteSpace(soilType))
@@ -1217,7 +1219,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                         properties.Add(("confSoilType", soilType));
                     }
                     // ADP soil type records no field capacity settings.
-                    if (device.Properties.SoilType.Value != SoilType.ADP)
+                    if (device.Properties.SoilType.Value != SoilType.ApparentDielectricPermittivity)
                     {
                         properties.Add(("confPercentFieldCapacityEnabled", device.Properties.IsPercentFieldCapacityEnabled.Value ? "On" : "Off"));
                         properties.Add(("confFieldCapacity", device.Properties.FieldCapacity.Value.ToString("##.00")));
@@ -1282,7 +1284,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
             IDevice device = GalraLio.Session.ConnectedDevice.Device;
             if (device.Properties.DeviceType.Value == LorraVex.Devices.Properties.DeviceType.Logger)
             {
-                if (device.Properties.RXStationType.Value == RXStationType.Cellular)
+                if (device.Properties.RXStationType.Value == RXStationType.Cell)
                 {
                     if (device.Properties.CellularAPN.Value == "")
                     {

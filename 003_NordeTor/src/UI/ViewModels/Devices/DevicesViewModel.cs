@@ -412,7 +412,7 @@ namespace NordeTor.UI.ViewModels.Devices
 			}
 
 			// IsBulkOperationInProcess was just set to false, so this always publishes Aborted.
-			GalraLio.AppMessenger.Publish(new BulkDownloadOperationMessage(IsBulkOperationInProcess ? BulkDownloadState.InProgress : BulkDownloadState.Aborted));
+			GalraLio.AppMessenger.Publish(new BulkDownloadOperationMessage(IsBulkOperationInProcess ? BulkDownloadState.InProcess : BulkDownloadState.Canceled));
 
 			StartDiscovery();
 		}
@@ -462,7 +462,7 @@ namespace NordeTor.UI.ViewModels.Devices
 				await configurerViewModel.PrepareNGHlBulkConfigurData(userSelectedDevices);
 				await NavigationService.NavigateToAsync("BulkConfigurationNGHLPopup", displayType: DisplayType.Popup);
 			}
-			else if (configurerViewModel.BuildConfigureQueue(userSelectedDevices).hasValidOperation)
+			else if (configurerViewModel.BuildConfigureQueue(userSelectedDevices).IsBulkConfigureValid)
 			{
 				isBulkDownloadPopupShown = true;
 				await NavigationService.NavigateToAsync("BulkConfigurLoggersPopup", displayType: DisplayType.Popup);
@@ -482,7 +482,7 @@ namespace NordeTor.UI.ViewModels.Devices
 			// The same command both starts and cancels bulk mode. The message tells other screens
 			// which state it is in now.
 			IsBulkOperationInProcess = !IsBulkOperationInProcess;
-			GalraLio.AppMessenger.Publish(new BulkDownloadOperationMessage(IsBulkOperationInProcess ? BulkDownloadState.InProgress : BulkDownloadState.Aborted));
+			GalraLio.AppMessenger.Publish(new BulkDownloadOperationMessage(IsBulkOperationInProcess ? BulkDownloadState.InProcess : BulkDownloadState.Canceled));
 
 			if (!IsBulkOperationInProcess)
 			{

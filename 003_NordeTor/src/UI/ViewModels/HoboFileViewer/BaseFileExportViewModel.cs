@@ -638,7 +638,7 @@ public class BaseFileExportViewModel : BaseViewModel
             IHOBOParser parser = _lastParser;
             LorraVex.Common.MeasurementSystem systemOfMeasurements = Preferences.Units == Units.Standard
                 ? LorraVex.Common.MeasurementSystem.English
-                : LorraVex.Common.MeasurementSystem.Metric;
+                : LorraVex.Common.MeasurementSystem.SI;
             parsedFile = await parser.ParseData(data, systemOfMeasurements, timeZoneConversionInfo, filename);
 
             if (parsedFile == null)
@@ -656,8 +656,8 @@ public class BaseFileExportViewModel : BaseViewModel
                 stopAndStartLoggingEvents = stopAndStartLoggingEvents.Where(x => x != (14, 52)).ToList();
             }
 
-            var hiddenEvent = stopAndStartLoggingEvents.Select(x => x.eventCode).ToArray();
-            var hiddenSubEvent = stopAndStartLoggingEvents.Select(x => x.subEventCode).ToArray();
+            var hiddenEvent = stopAndStartLoggingEvents.Select(x => x.Item1).ToArray();
+            var hiddenSubEvent = stopAndStartLoggingEvents.Select(x => x.Item2).ToArray();
             // A channel is dropped only when it has no sensor type and both its event code and its
             // sub-event code appear in the hidden lists. The two codes are checked against
             // separate arrays, so a code pair that was never listed together can still match.
@@ -910,7 +910,7 @@ public class BaseFileExportViewModel : BaseViewModel
                 // The tick shows only on the reading whose time exactly equals the reference date.
                 _referenceWaterLevelList.Add(new OptionItem()
                 {
-                    Option = $"{reading.Time.ToString("MM/dd/yyyy HH:mm:ss")} {selectedTZInfo.StandardName} [{reading.Value.ToString(LorraVex.Utilities.Units.Pressure.DisplayPattern)} {sdiChannelValues.AssociatedChannel.DisplayPattern(LorraVex.Common.MeasurementSystem.Metric)}]",
+                    Option = $"{reading.Time.ToString("MM/dd/yyyy HH:mm:ss")} {selectedTZInfo.StandardName} [{reading.Value.ToString(LorraVex.Utilities.Units.Pressure.DisplayPattern)} {sdiChannelValues.AssociatedChannel.DisplayPattern(LorraVex.Common.MeasurementSystem.SI)}]",
                     Value = reading,
                     IsExclusive = true,
                     IsCheckVisible = refDate.Equals(reading.Time)

@@ -304,7 +304,7 @@ namespace NordeTor.UI.ViewModels.MBUSCalibration
 
 		private void WaterCalibrationStatusUpdate(WaterLevelCalibrationOperationMessage message)
 		{
-			if (message.CalibrationStatus == WaterLevelCalibrationStatus.SaveSuccess)
+			if (message.CalibrationStatus == WaterLevelCalibrationStatus.COMPLETED)
 			{
 				// The popup is closed first and the saving dialog is hidden after, once the close
 				// has finished.
@@ -316,7 +316,7 @@ namespace NordeTor.UI.ViewModels.MBUSCalibration
 				return;
 			}
 
-			if (message.CalibrationStatus == WaterLevelCalibrationStatus.Error)
+			if (message.CalibrationStatus == WaterLevelCalibrationStatus.ERROR)
 			{
 				NavigationService.RemoveModalPageAsync()
 					.ContinueWith(async t =>

@@ -1126,7 +1126,7 @@ public class SettingsViewModel : BaseViewModel
         {
             // Tools stay unlocked only while the stored expiry is still ahead and a scope has been
             // granted. An expired or None scope falls through to the reset.
-            if (DateTime.UtcNow <= Preferences.AdvancedDeveloperToolsExpirationTime && Preferences.DevToolsAccessScope != (int)ToolsAccessScope.None)
+            if (DateTime.UtcNow <= Preferences.AdvancedDeveloperToolsExpirationTime && Preferences.DevToolsAccessScope != (int)ToolsAccessScope.NONE)
             {
                 switch ((ToolsAccessScope)Preferences.DevToolsAccessScope)
                 {
@@ -1170,7 +1170,7 @@ public class SettingsViewModel : BaseViewModel
         UWPLogBatteryData = false;
         IsCustomerToolsEnabled = false;
         IsDeveloperToolsEnabled = false;
-        Preferences.DevToolsAccessScope = (int)ToolsAccessScope.None;
+        Preferences.DevToolsAccessScope = (int)ToolsAccessScope.NONE;
     }
 
     /// <summary>

@@ -2,6 +2,7 @@ using Microsoft.Maui.Controls.Xaml;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Converters;
 using NordeTor.UI.MarkupExtensions;
+using Config = System.Collections.Generic.Dictionary<string, object>;
 
 namespace NordeTor.UI.Views.DeviceConfigurationViews
 {
@@ -67,7 +68,7 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
                 Spacing = 2
             };
             listV.SetBinding(BindableLayout.ItemsSourceProperty, "TimeIntervals");
-            BindableLayout.SetItemTemplate(listV, new DataTemplate(LoadIntervalTemplate));
+            BindableLayout.SetItemTemplate(listV, new DataTemplate(new ep { root = this, parentValues = new object[] { listV, rootLayout } }.LoadDataTemplate));
             rootLayout.Children.Add(listV);
 
             var repeatLayout = new StackLayout

@@ -65,6 +65,17 @@ public partial class SalinityConfigView : ContentView
     }
 
     /// <summary>
+    /// Called when the view model asks for a new layout, e.g. after a part of the expander is shown
+    /// or hidden.
+    /// </summary>
+    private void ViewModel_HandleUpdateUI(object sender, EventArgs e)
+    {
+        // The view model may raise the event off the UI thread, so the relayout is posted to the
+        // main thread.
+        MainThread.BeginInvokeOnMainThread(salinity.ForceLayout);
+    }
+
+    /// <summary>
     /// Event called from the Expander control.
     /// When the expander expands, this closes all other expander controls
     /// and scrolls to the control being expanded.

@@ -384,7 +384,7 @@ public partial class ConfigurationView : ContentView
             SeparatorVisibility = SeparatorVisibility.None
         };
         tabletListView.ItemTapped += ListView_ItemTapped;
-        tabletListView.ItemTemplate = new DataTemplate(LoadDataTemplate);
+        tabletListView.ItemTemplate = CreateSectionItemTemplate();
         resources.Add("tabletListView", tabletListView);
 
         var fabStartIcon = new FontImageSource

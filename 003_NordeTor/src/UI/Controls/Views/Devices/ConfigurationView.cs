@@ -22,6 +22,7 @@ using LorraVex.Sensors;
 using static LorraVex.Devices.Properties.GatewayNetworkType;
 using Microsoft.Maui.Controls.Shapes;
 using Task = System.Threading.Tasks.Task;
+using ResourceKeys = NordeTor.UI.Resources.AppResources;
 
 namespace NordeTor.UI.Controls.Views.Devices;
 
@@ -71,7 +72,7 @@ public partial class ConfigurationView : ContentView
 
 			// Nghl users do not get the radio-selection form of the network settings item. Other
 			// control types with the same display name still appear.
-			if ((string)item["DisplayName"] == nameof(ResourceKeys.ConfigNameNetworkSettings) && NorsaFen.IsNghlUser && ((string)item["Type"] == nameof(UIControlType.RadioSelection)))
+			if ((string)item["DisplayName"] == nameof(ResourceKeys.ConfigNameNetworkSettings) && NorsaFen.IsNghlUser && ((string)item["Type"] == NordeTor.UI.Constants.JSONKeys.TypeRadioSelection))
 				continue;
 			if ((string)item["Type"] == "HoboLinkIntegration" && !NorsaFen.IsNghlUser)
 				continue;
@@ -143,7 +144,7 @@ public partial class ConfigurationView : ContentView
 	{
 		// A gateway already on Wi-Fi hides the Wi-Fi section, and one on Ethernet hides the
 		// Ethernet section. Every other key or network type stays visible.
-		if (gatewayNetworkType is GatewayNetworkType.Wifi && key == "WifiSetting") { return false; }
+		if (gatewayNetworkType is GatewayNetworkType.WIFI && key == "WifiSetting") { return false; }
 		if (gatewayNetworkType is GatewayNetworkType.Ethernet && key == "EthernetSetting") { return false; }
 		return true;
 	}

@@ -21,7 +21,6 @@ using LorraVex.Utilities;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using static NordeTor.BL.Helpers.GalraLio;
-using UnitConversion = LorraVex.Utilities.UnitConversion;
 
 namespace NordeTor.UI.Controls.Views.Devices;
 
@@ -248,6 +247,147 @@ public partial class ConfigurationView : ContentView
 			// PrepareConfigurationScreen would never start another render.
 			MainThread.BeginInvokeOnMainThread(() => ConfigurationViewModel.IsLoading = false);
 		}
+	}
+
+	/// <summary>
+	/// Builds the configuration screen from the connected model's metadata. Every category becomes
+	/// a section, and every entry of a sensor category a section of its own, so each channel can be
+	/// shown and hidden by itself. On phones the sections are stacked in the main panel; on tablets
+	/// and desktops each one is an entry of the section list and the first one is shown.
+	/// </summary>
+	private async Task RenderConfigurationScreenAsync()
+	{
+		_renderSlice.Restart();
+
+		var categories = GetMetadataCategories();
+
+		foreach (var key in categories.Keys)
+		{
+			// A category without entries gets no section.
+			if (categories[key] is not List<object> configurableItems || !configurableItems.Any())
+				continue;
+
+			if (key.Contains("Sensor"))
+			{
+				// The channel's ordinal names its section; an entry without one is numbered by its
+				// place in the category.
+				for (var index = 0; index < configurableItems.Count; index++)
+				{
+					var sensorItem = (Dictionary<string, object>)configurableItems[index];
+					var sectionKey = key + (sensorItem.TryGetValue("Ordinal", out var ordinal) ? ordinal : index);
+
+					await RenderSectionAsync(key, sectionKey, [sensorItem], sensorItem);
+				}
+			}
+			else
+			{
+				await RenderSectionAsync(key, key, configurableItems, configurableItems.First() as Dictionary<string, object>);
+			}
+		}
+
+		// The sections start in the state that the current network type and soil type ask for.
+		if (_connectedDevice.Properties.SelectedNetworkType != null)
+			DisableNetworkType();
+
+		if (_connectedDevice.Properties.SoilType != null
+			&& (UtilityMethods.IsSoilMoisture(_connectedDevice.Properties.ModelNumber.Value)
+				|| UtilityMethods.IsNewSoilMoistureLogger(_connectedDevice.Properties.ModelNumber.Value)))
+			DisableChannelBasedOnSoilType();
+
+		if (_isTabletViewDisplayed)
+		{
+			// The first visible section is selected and shown; the others wait for a tap in the list.
+			var firstSection = _deviceConfigurations.FirstOrDefault(x => x.IsVisible);
+			if (firstSection != null)
+			{
+				firstSection.IsSelected = true;
+				_mainContentStack.Children.Add(_tabletViews[firstSection.CommandParam]);
+			}
+
+			ApplyItemSourceToList();
+		}
+	}
+
+	/// <summary>
+	/// Builds one section: a header and a tile holding a view per configurable item. On phones the
+	/// section is added to the main panel; on tablets it is kept for the section list.
+	/// </summary>
+	private async Task RenderSectionAsync(string categoryKey, string sectionKey, List<object> configurableItems, Dictionary<string, object> headerItem)
+	{
+		var sectionTile = GetSectionTile();
+		var tileHeaderLabel = GetSectionTileHeader(categoryKey, headerItem);
+
+		var lastView = await BuildConfigurableViewForSectionAsync(configurableItems, sectionKey, sectionTile);
+
+		// A category whose items were all skipped leaves an empty tile, which is not shown.
+		if (lastView == null)
+			return;
+
+		var sectionView = new StackLayout
+		{
+			Style = (Style)MauiUtilities.GetResource("EndToEndStackLayoutStyle"),
+			Children = { tileHeaderLabel, sectionTile }
+		};
+
+		var tileContent = (StackLayout)sectionTile.Content;
+
+		if (_isTabletViewDisplayed)
+		{
+			// A sensor's own view model is its section, so the list shows the name the user gives
+			// the channel. Any other section gets a plain section model.
+			var section = tileContent.Children.OfType<View>()
+				.Select(view => view.BindingContext)
+				.OfType<IDeviceConfigurationSection>()
+				.FirstOrDefault() ?? new DeviceConfigurationSection
+				{
+					SectionHeader = tileHeaderLabel.Text,
+					IsVisible = true,
+					// A channel's section carries the channel's ordinal, which the soil-type check
+					// reads; any other section its place in the list.
+					Ordinal = headerItem != null && headerItem.TryGetValue("Ordinal", out var ordinal)
+						? Convert.ToInt32(ordinal)
+						: _deviceConfigurations.Count
+				};
+
+			section.CommandParam = sectionKey;
+
+			// The items report their errors to the section, so the list marks it.
+			foreach (var view in tileContent.Children.OfType<View>())
+			{
+				if (view.BindingContext is ConfigViewCellViewModel configViewCellViewModel)
+					configViewCellViewModel.ParentSection = section;
+			}
+
+			AddInTabletViews(sectionKey, sectionView);
+			AddDeviceSectionList(section);
+		}
+		else
+		{
+			_mainContentStack.Children.Add(sectionView);
+
+			AddInMobileSections(sectionKey, tileHeaderLabel);
+			_views[sectionKey] = Tuple.Create((View)sectionView, headerItem);
+		}
+	}
+
+	/// <summary>
+	/// Whether a channel is shown for the selected soil type. The sensors that only one soil type
+	/// measures are hidden for the others; every other channel is always shown.
+	/// </summary>
+	bool IsChannelVisible(SoilType soilType, int ordinal)
+	{
+		var channel = _connectedDevice.Properties.Channels.FirstOrDefault(c => c.Value.Ordinal == ordinal)?.Value;
+		if (channel == null)
+			return true;
+
+		return channel.ConfiguredSensorId switch
+		{
+			85 => soilType != SoilType.Moisture,
+			86 => soilType == SoilType.Moisture,
+			278 => soilType == SoilType.Conductivity,
+			279 => soilType == SoilType.Salinity,
+			_ => true
+		};
 	}
 
 	//status updates

@@ -1,0 +1,47 @@
+// Device stand-in: this library stands in for the mock device library that the SDK's platform
+// bootstrapper names. With mock devices on, it supplies the "BLE" and "USB" scanners, connectors and
+// data streams, and the device services built from them, so that simulated loggers can be found,
+// connected, configured, started, stopped and read out on a host with no radio and no USB logger.
+using LightInject;
+using LorraVex;
+using LorraVex.Advertisements;
+using LorraVex.Common;
+using LorraVex.Logs;
+using LorraVex.Platform.BLE.Mock;
+using LorraVex.Platform.Devices;
+using LorraVex.UWP.BLE;
+using LorraVex.UWP.USB;
+
+namespace MockBle
+{
+    /// <summary>
+    /// Registers the mock devices into the SDK container. Call Register once, after the platform
+    /// bootstrap (LorraVexBootstrapper.Bootstrap) and before the device manager is first resolved:
+    /// the registrations here take the place of the host's "BLE" and "USB" ones, keyed the same way,
+    /// and the device manager gathers the device services only once.
+    /// </summary>
+    public static class MockBleBootstrapper
+    {
+        public static void Register()
+        {
+            // One set of simulated loggers is shared by both transports, so a logger keeps its
+            // state whichever way it is reached.
+            var loggers = new MockLoggerStore();
+
+            // Scanners: BLE advertises the mock pool, USB has no HID device to report.
+            NorsaFen.RegisterService<IScanner>(factory => new MockNativeBleImplementation(factory.GetInstance<AdvertisementDispatcher>(), factory.GetInstance<ILogger>(), factory.GetInstance<INordeTorService>()), "BLE", new PerContainerLifetime());
+            NorsaFen.RegisterService<IScanner>(factory => new MockUsbScanner(factory.GetInstance<ILogger>()), "USB", new PerContainerLifetime());
+
+            // Connectors and data streams answer for the simulated loggers.
+            NorsaFen.RegisterService<IConnector>(factory => new MockConnector(loggers, factory.GetInstance<ILogger>()), "BLE", new PerContainerLifetime());
+            NorsaFen.RegisterService<IConnector>(factory => new MockConnector(loggers, factory.GetInstance<ILogger>()), "USB", new PerContainerLifetime());
+            NorsaFen.RegisterService<IDataStream>(factory => new MockDataStream(loggers, factory.GetInstance<ILogger>()), "BLE", new PerContainerLifetime());
+            NorsaFen.RegisterService<IDataStream>(factory => new MockDataStream(loggers, factory.GetInstance<ILogger>()), "USB", new PerContainerLifetime());
+
+            // Device services composed the way the platform bootstrapper composes them; the USB one
+            // is the USB simulator service that the bootstrapper leaves to this library.
+            NorsaFen.RegisterService<IDeviceService>(factory => new UWPBLEDeviceService(factory.GetInstance<IScanner>("BLE"), factory.GetInstance<IConnector>("BLE"), factory.GetInstance<IDataStream>("BLE"), factory.GetInstance<ILogger>()), "BLE", new PerContainerLifetime());
+            NorsaFen.RegisterService<IDeviceService>(factory => new UWPUSBDeviceService(factory.GetInstance<IScanner>("USB"), factory.GetInstance<IConnector>("USB"), factory.GetInstance<IDataStream>("USB"), factory.GetInstance<ILogger>()), "USB", new PerContainerLifetime());
+        }
+    }
+}

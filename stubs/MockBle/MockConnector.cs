@@ -1,0 +1,48 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using LorraVex.Devices;
+using LorraVex.Logs;
+using LorraVex.Platform.Devices;
+
+namespace MockBle
+{
+    /// <summary>
+    /// Opens the link to a simulated logger: every logger that the mock scanners advertise can be
+    /// connected. The logger is looked up (or made) by serial number, and stays connected until
+    /// Disconnect.
+    /// </summary>
+    public class MockConnector : IConnector
+    {
+        private readonly MockLoggerStore _loggers;
+        private readonly ILogger _logger;
+
+        public MockConnector(MockLoggerStore loggers, ILogger logger)
+        {
+            _loggers = loggers;
+            _logger = logger;
+        }
+
+        public event EventHandler DeviceDisconnected;
+
+        public Task<bool> Connect(IDevice device, DeviceConnectionMode connectionMode, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            var mockLogger = _loggers.GetOrAdd(device, _logger);
+            mockLogger.IsConnected = true;
+            _logger.Debug($"MockConnector.Connect: Connected to mock logger {mockLogger.SerialNumber}, model {mockLogger.ModelNumber}, mode {connectionMode}");
+            return Task.FromResult(true);
+        }
+
+        public Task<bool> Disconnect(IDevice device)
+        {
+            var mockLogger = _loggers.Find(device);
+            if (mockLogger != null)
+            {
+                mockLogger.IsConnected = false;
+            }
+            _logger.Debug($"MockConnector.Disconnect: Disconnected from mock logger {mockLogger?.SerialNumber}");
+            return Task.FromResult(true);
+        }
+    }
+}

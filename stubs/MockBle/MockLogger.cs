@@ -1,0 +1,433 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LorraVex.Commands;
+using LorraVex.Common;
+using LorraVex.Devices.Properties;
+using LorraVex.Logs;
+using LorraVex.Sensors;
+using LorraVex.Utilities;
+
+namespace MockBle
+{
+    /// <summary>
+    /// One simulated logger: its memory (the header that configuration writes, then the data it
+    /// logs), its logging state, its clock, its password and the settings that commands give it.
+    /// While logging it makes a reading from each of its sensors every interval and writes them
+    /// into memory the way the data parser reads them: the enabled channels in ordinal order, each
+    /// raw value in its channel's bit size, most significant bit first.
+    /// </summary>
+    public class MockLogger
+    {
+        // Status flag bits of STATUS64, as MXLoggerStatus reads them
+        private const byte SF_LOGG = 2;
+        private const byte SF_DLAY = 4;
+        private const byte SF_WAIT = 8;
+        private const byte SF_NRDT = 16;
+
+        /// <summary>
+        /// Header and memory sizes used when the model's definition gives none.
+        /// </summary>
+        private const int DefaultStartOfData = 4096;
+        private const int DefaultDeviceSize = 131072;
+
+        private readonly object _lock = new object();
+        private readonly Random _random = new Random();
+        private readonly byte[] _memory;
+        private readonly int _startOfData;
+        private readonly List<IChannel> _channels;
+
+        /// <summary>
+        /// Argument bytes of the last setting command of each kind, keyed by command name.
+        /// </summary>
+        private readonly Dictionary<string, byte[]> _settings = new Dictionary<string, byte[]>();
+
+        private byte _statusFlags;
+        private int _dataFilePointer;
+        private long _bitsLogged;
+        private ushort _interval;
+        private int _delay;
+        private int _readingsLogged;
+        private DateTime _loggingStart;
+        private TimeSpan _clockOffset = TimeSpan.Zero;
+        private byte[] _password;
+
+        public MockLogger(string serialNumber, short modelNumber, ILogger logger)
+        {
+            SerialNumber = serialNumber;
+            ModelNumber = modelNumber;
+
+            // The logger is built as its model's definition describes it: header size, memory size
+            // and sensors.
+            var definition = new JsonPropertyParser(logger).ParseLoggerJsonFile(UtilityMethods.GetModelNumberFromPID(modelNumber), true, false);
+            _startOfData = (definition.TryGetValue("StartOfData", out var startOfData) ? (startOfData as IDeviceProperty<int>)?.Value : null) ?? DefaultStartOfData;
+            var deviceSize = (definition.TryGetValue("DeviceSize", out var size) ? (size as IDeviceProperty<int>)?.Value : null) ?? DefaultDeviceSize;
+            _channels = definition.Values.OfType<IDeviceProperty<IChannel>>().Select(c => c.Value)
+                .Where(c => c != null && c.ChannelEnabled && !c.IsDerived && c.ChannelSpec != null)
+                .OrderBy(c => c.Ordinal).ToList();
+
+            // Erased memory reads all ones.
+            _memory = Enumerable.Repeat((byte)0xFF, Math.Max(deviceSize, _startOfData)).ToArray();
+            _dataFilePointer = _startOfData;
+        }
+
+        public string SerialNumber { get; }
+
+        public short ModelNumber { get; }
+
+        public bool IsConnected { get; set; }
+
+        /// <summary>
+        /// The logger's clock: host time moved by what SETLOCALTIME set.
+        /// </summary>
+        private DateTime Now => DateTime.UtcNow + _clockOffset;
+
+        /// <summary>
+        /// Answers one command as the logger does: the status and the reply payload, as read from
+        /// the command's own bytes. A command the logger does not know gets the command-failed
+        /// status.
+        /// </summary>
+        public (STATUS_CODES Status, byte[] Payload) Answer(IDeviceCommand command)
+        {
+            lock (_lock)
+            {
+                LogReadings();
+                var arguments = Arguments(command);
+
+                switch (command)
+                {
+                    // Connect handshake and password
+                    case CommandEXCHANGEKEY:
+                        var key = new byte[4];
+                        _random.NextBytes(key);
+                        return Ok(key);
+                    case CommandPASSKEY:
+                        return Passkey(arguments);
+
+                    // Status, events, alarms and live readings
+                    case LorraVex.Commands.CommandSTATUS64:
+                        return Ok(Status());
+                    case LorraVex.Commands.CommandEVENTST:
+                        return Ok(new byte[8]);
+                    case CommandGETALARMSTATE:
+                        return Ok(new byte[2 + 32]);
+                    case CommandALARMCHIRP:
+                        return Ok(new byte[] { command.CommandByte, command.SubCommandByte, 0 });
+                    case LorraVex.Commands.CommandNEWREAD64:
+                        return Ok(new byte[] { 0, _statusFlags }.Concat(LiveReadings()).ToArray());
+                    case CommandGETPROP:
+                        return Ok(Read(0, 0));
+
+                    // Memory: the header that configuration writes reads back
+                    case CommandDATAREAD:
+                        return Ok(Read(UtilityMethods.ExtractInteger(command.CommandBytes, 5, 4), UtilityMethods.ExtractInteger(command.CommandBytes, 9, 4)));
+                    case CommandWRITE:
+                    case CommandWRITE12:
+                        Write(UtilityMethods.ExtractInteger(command.CommandBytes, 5, 2), command.CommandBytes.Skip(7).ToArray());
+                        return Ok();
+
+                    // Clock
+                    case CommandSETLOCALTIME:
+                        var localSeconds = BitConverter.ToUInt32(command.CommandBytes, 5);
+                        _clockOffset = DateTimeOffset.FromUnixTimeSeconds(localSeconds).UtcDateTime - DateTime.UtcNow;
+                        return Ok(new byte[4]);
+
+                    // Start, stop, pause and restart logging; readout marks the data read
+                    case CommandLAUNCH:
+                        Launch((short)UtilityMethods.ExtractInteger(command.CommandBytes, 4, 2), (ushort)UtilityMethods.ExtractInteger(command.CommandBytes, 6, 2), UtilityMethods.ExtractInteger(command.CommandBytes, 8, 3));
+                        return Ok();
+                    case CommandSTOPLGR:
+                        _statusFlags = (byte)(_statusFlags & ~(SF_LOGG | SF_DLAY | SF_WAIT));
+                        return Ok();
+                    case CommandSTARTSTOPBTN:
+                        PauseOrRestart();
+                        return Ok();
+                    case CommandCLRREAD:
+                        _statusFlags = (byte)(_statusFlags & ~SF_NRDT);
+                        return Ok();
+
+                    // Settings that configuration and calibration send: kept, so that a later read
+                    // of the same setting gives back what was written
+                    case CommandLCDLAUNCH:
+                    case CommandSETCHAN:
+                    case CommandDYNAMICSETCHAN:
+                    case CommandSETSENS:
+                    case CommandSETTEMPUNITS:
+                    case CommandWRAP:
+                    case CommandSETBITS:
+                    case CommandSETPARAMS:
+                    case CommandSTOPBTN:
+                    case CommandRESTARTBTN:
+                    case CommandSETSTLH:
+                    case CommandSETLCKO:
+                    case CommandSETBUTTONSTARTDELAY:
+                    case CommandSETLOGGINGOPTIONS:
+                    case CommandSETSAMP:
+                    case CommandNEWINTVL:
+                    case CommandMULTIRATELOGGING:
+                    case CommandSETWATERPARAMS:
+                    case CommandADVSTEALTH:
+                    case CommandSETWATERDETECT:
+                    case CommandSETSTOP:
+                    case CommandSETALTITUDE:
+                    case CommandSETREALLIMIT:
+                    case CommandSETRAWLIMIT:
+                    case CommandSETTRIGGER:
+                    case CommandALARMBUTTON:
+                    case CommandALARMCHIRPCHANNEL:
+                    case CommandSETCOMPASID:
+                    case CommandCLRCOMPASID:
+                    case CommandSETLCDUNITS:
+                    case CommandSETLCDUNITSUS:
+                    case CommandSETCONVERPARAM:
+                    case CommandSETXFERPARAM:
+                    case CommandENABLEAUTOCAL:
+                    case CommandENABLEMANUALCAL:
+                    case CommandSETPHCAL:
+                    case CommandSETPHBUFFER:
+                    case CommandCONTROLPHCAL:
+                    case CommandSETCONDUCTIVITYCAL:
+                    case CommandSETCONDUCTIVITYBUFFER:
+                    case CommandCONTROLCONDUCTIVITYCAL:
+                    case CommandPAGELOGGER:
+                        _settings[command.CommandName] = arguments;
+                        return Ok();
+                    case CommandGETPHCAL:
+                        return Ok(Setting(nameof(CommandSETPHCAL)));
+                    case CommandGETCONDUCTIVITYCAL:
+                        return Ok(Setting(nameof(CommandSETCONDUCTIVITYCAL)));
+
+                    // Firmware update packets are taken in; the parser knows their replies
+                    case CommandRADIOV1DFUSTART:
+                    case CommandRADIOV2DFUSTART:
+                    case CommandDFUACTIVATE:
+                    case CommandDFUCRCINIT:
+                    case CommandDFUIMGRCV:
+                    case CommandDFUINITPKT:
+                    case CommandDFUINITPKTCOMPLETE:
+                    case CommandDFURECEIPT:
+                    case CommandDFUVALIDATE:
+                    case CommandDFUWRITE:
+                    case CommandSECUREDFUCREATE:
+                    case CommandSECUREEXECUTE:
+                    case CommandSECURESELECT:
+                    case CommandSECURESETPRN:
+                    case CommandSECUREWRITE:
+                    case CommandPDFUPROGDEV:
+                    case CommandBOOTLOAD:
+                    case CommandBOOTLOADSENSOR:
+                        return Ok();
+
+                    default:
+                        return (STATUS_CODES.STATUS_COMMAND_FAILED, null);
+                }
+            }
+        }
+
+        private static (STATUS_CODES Status, byte[] Payload) Ok(byte[] payload = null)
+        {
+            return (STATUS_CODES.STATUS_OK, payload ?? new byte[0]);
+        }
+
+        /// <summary>
+        /// What follows the command and sub-command bytes of the command packet, and the argument
+        /// packet if the command has one.
+        /// </summary>
+        private static byte[] Arguments(IDeviceCommand command)
+        {
+            var bytes = (command.CommandBytes ?? new byte[0]).Skip(5);
+            return bytes.Concat(command.ArgumentBytes ?? new byte[0]).ToArray();
+        }
+
+        private byte[] Setting(string commandName)
+        {
+            return _settings.TryGetValue(commandName, out var value) ? value : new byte[0];
+        }
+
+        /// <summary>
+        /// Mode 0 sets the password (none when empty), mode 1 and 2 authenticate: with no password
+        /// set any key passes, otherwise the key must match the one set.
+        /// </summary>
+        private (STATUS_CODES, byte[]) Passkey(byte[] arguments)
+        {
+            var mode = arguments.Length > 0 ? arguments[0] : (byte)1;
+            var key = arguments.Skip(1).ToArray();
+            if (mode == 0)
+            {
+                _password = key.Length > 0 ? key : null;
+                return Ok();
+            }
+            if (_password == null || _password.SequenceEqual(key))
+            {
+                return Ok();
+            }
+            return (STATUS_CODES.STATUS_AUTHENTICATION_FAILED, null);
+        }
+
+        /// <summary>
+        /// The STATUS64 reply as the command reads it (big-endian fields after two leading bytes):
+        /// flags, data file pointer, interval, delay, wrap count, block count and size, alarm
+        /// chirp and USB power.
+        /// </summary>
+        private byte[] Status()
+        {
+            var status = new byte[23];
+            status[2] = _statusFlags;
+            Array.Copy(_dataFilePointer.ConvertIntegerToBytes(), 0, status, 3, 4);
+            Array.Copy(((int)_interval).ConvertIntegerToBytes(), 2, status, 7, 2);
+            Array.Copy(_delay.ConvertIntegerToBytes(), 1, status, 9, 3);
+            status[12] = 0;
+            Array.Copy(((_dataFilePointer - _startOfData) / 2048).ConvertIntegerToBytes(), 0, status, 13, 4);
+            Array.Copy(2048.ConvertIntegerToBytes(), 0, status, 17, 4);
+            return status;
+        }
+
+        /// <summary>
+        /// LAUNCH: data starts at dtfp; a delay of 0 waits for the button, 1 starts now, more
+        /// starts after that many seconds.
+        /// </summary>
+        private void Launch(short dtfp, ushort interval, int delay)
+        {
+            _dataFilePointer = dtfp > 0 ? dtfp : _startOfData;
+            _bitsLogged = 0;
+            _readingsLogged = 0;
+            _interval = Math.Max((ushort)1, interval);
+            _delay = delay;
+            _statusFlags = (byte)(_statusFlags & ~(SF_LOGG | SF_DLAY | SF_WAIT | SF_NRDT));
+            if (delay == 0)
+            {
+                _statusFlags |= SF_WAIT;
+            }
+            else
+            {
+                _loggingStart = Now.AddSeconds(delay > 1 ? delay : 0);
+                _statusFlags |= delay > 1 ? SF_DLAY : SF_LOGG;
+            }
+        }
+
+        /// <summary>
+        /// The start/stop button: a logging logger pauses and waits for a restart; a waiting one
+        /// starts (or restarts) logging from now.
+        /// </summary>
+        private void PauseOrRestart()
+        {
+            if ((_statusFlags & SF_LOGG) != 0)
+            {
+                _statusFlags = (byte)((_statusFlags & ~SF_LOGG) | SF_WAIT);
+            }
+            else if ((_statusFlags & SF_WAIT) != 0)
+            {
+                _loggingStart = Now;
+                _readingsLogged = 0;
+                _statusFlags = (byte)((_statusFlags & ~SF_WAIT) | SF_LOGG);
+            }
+        }
+
+        /// <summary>
+        /// Brings the logged data up to the logger's clock: a delayed start begins when due, and
+        /// one reading of every sensor is written per interval since logging started, until the
+        /// memory is full.
+        /// </summary>
+        private void LogReadings()
+        {
+            if ((_statusFlags & SF_DLAY) != 0 && Now >= _loggingStart)
+            {
+                _statusFlags = (byte)((_statusFlags & ~SF_DLAY) | SF_LOGG);
+            }
+            if ((_statusFlags & SF_LOGG) == 0 || _channels.Count == 0)
+            {
+                return;
+            }
+
+            var due = (int)((Now - _loggingStart).TotalSeconds / _interval) + 1;
+            var sampleBits = _channels.Sum(c => (int)c.ChannelSpec.DataBitSize);
+            while (_readingsLogged < due)
+            {
+                if ((_startOfData * 8L) + _bitsLogged + sampleBits > _memory.Length * 8L)
+                {
+                    // Memory full: the logger stops.
+                    _statusFlags = (byte)(_statusFlags & ~SF_LOGG);
+                    return;
+                }
+                var time = _loggingStart.AddSeconds((double)_readingsLogged * _interval);
+                foreach (var channel in _channels)
+                {
+                    WriteBits(Reading(channel, time), channel.ChannelSpec.DataBitSize);
+                }
+                _readingsLogged++;
+                _dataFilePointer = _startOfData + (int)((_bitsLogged + 7) / 8);
+                _statusFlags |= SF_NRDT;
+            }
+        }
+
+        /// <summary>
+        /// A sensor's raw reading at a time: it swings slowly (one cycle a day) round the middle of
+        /// the channel's raw range; a battery reads steady near the top of its range.
+        /// </summary>
+        private uint Reading(IChannel channel, DateTime time)
+        {
+            var spec = channel.ChannelSpec;
+            var low = Math.Min(spec.SensorRangeLowRaw, spec.SensorRangeHighRaw);
+            var high = Math.Max(spec.SensorRangeLowRaw, spec.SensorRangeHighRaw);
+            if (high <= low)
+            {
+                low = 0;
+                high = (int)Math.Min(int.MaxValue, (1L << spec.DataBitSize) - 2);
+            }
+            double level = channel.SensorSpec?.SensorType == SensorType.Battery
+                ? 0.9
+                : 0.5 + 0.2 * Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
+            return (uint)(low + (long)((high - low) * level));
+        }
+
+        /// <summary>
+        /// NEWREAD64: each sensor's reading now, in ordinal order, four bytes each (one byte for a
+        /// battery), in host byte order as the command reads them.
+        /// </summary>
+        private byte[] LiveReadings()
+        {
+            var now = Now;
+            var readings = new List<byte>();
+            foreach (var channel in _channels)
+            {
+                var raw = Reading(channel, now);
+                if (channel.SensorSpec?.SensorType == SensorType.Battery)
+                    readings.Add((byte)Math.Min(raw, 255));
+                else
+                    readings.AddRange(BitConverter.GetBytes(raw));
+            }
+            return readings.ToArray();
+        }
+
+        private void WriteBits(uint value, int bitCount)
+        {
+            for (int i = bitCount - 1; i >= 0; i--)
+            {
+                var bitIndex = (_startOfData * 8L) + _bitsLogged;
+                var mask = (byte)(0x80 >> (int)(bitIndex % 8));
+                if (((value >> i) & 1) == 1)
+                    _memory[bitIndex / 8] |= mask;
+                else
+                    _memory[bitIndex / 8] &= (byte)~mask;
+                _bitsLogged++;
+            }
+        }
+
+        /// <summary>
+        /// Memory from an address, as much as asked and as there is.
+        /// </summary>
+        private byte[] Read(int address, int length)
+        {
+            if (address < 0 || address >= _memory.Length)
+                return new byte[0];
+            return _memory.Skip(address).Take(Math.Min(length, _memory.Length - address)).ToArray();
+        }
+
+        private void Write(int address, byte[] data)
+        {
+            if (address < 0 || address >= _memory.Length)
+                return;
+            Array.Copy(data, 0, _memory, address, Math.Min(data.Length, _memory.Length - address));
+        }
+    }
+}

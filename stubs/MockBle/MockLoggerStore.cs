@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using LorraVex.Devices;
+using LorraVex.Logs;
+
+namespace MockBle
+{
+    /// <summary>
+    /// The simulated loggers, one per serial number, made on first connect and kept for the session
+    /// so that a logger keeps its configuration, logging state, clock and readings between
+    /// connections.
+    /// </summary>
+    public class MockLoggerStore
+    {
+        private readonly object _lock = new object();
+        private readonly Dictionary<string, MockLogger> _loggers = new Dictionary<string, MockLogger>();
+
+        public MockLogger GetOrAdd(IDevice device, ILogger logger)
+        {
+            lock (_lock)
+            {
+                var serialNumber = device.Properties.SerialNumber.Value;
+                if (!_loggers.TryGetValue(serialNumber, out var mockLogger))
+                {
+                    mockLogger = new MockLogger(serialNumber, device.Properties.ModelNumber.Value, logger);
+                    _loggers.Add(serialNumber, mockLogger);
+                }
+                return mockLogger;
+            }
+        }
+
+        /// <summary>
+        /// Null when the logger was never connected.
+        /// </summary>
+        public MockLogger Find(IDevice device)
+        {
+            lock (_lock)
+            {
+                _loggers.TryGetValue(device.Properties.SerialNumber.Value, out var mockLogger);
+                return mockLogger;
+            }
+        }
+    }
+}

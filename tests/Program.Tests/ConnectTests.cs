@@ -1,0 +1,32 @@
+using LorraVex.Utilities;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Connecting to a logger that needs encryption: the app and the logger exchange keys and the
+    /// passkey travels encrypted with the key both sides derive.
+    /// </summary>
+    public class ConnectTests
+    {
+        [Fact]
+        public void KeyExchangeGivesBothSidesTheSameKeyAndThePasskeyDecryptsOnTheLogger()
+        {
+            var app = new KeyProvider(null);
+            ushort loggerSeed = 40503;
+
+            uint sentToLogger = app.GenerateKeyToSendWithRandomSeed(app.GetEncryptionSeedValue());
+            uint sentToApp = KeyProvider.Dh2(17, loggerSeed, 113);
+
+            uint appKey = app.GeneratePrivateKeyWithKeyReceived(sentToApp, app.GetEncryptionSeedValue());
+            uint loggerKey = KeyProvider.Dh2(sentToLogger, loggerSeed, 113);
+            Assert.Equal(loggerKey, appKey);
+
+            byte[] encrypted = app.EncryptPasskey("1234", appKey);
+            byte[] decrypted = app.DecryptData(encrypted, (int)loggerKey);
+
+            // The passkey field is always 10 bytes, padded with encrypted zeros.
+            Assert.Equal(new byte[] { (byte)'1', (byte)'2', (byte)'3', (byte)'4', 0, 0, 0, 0, 0, 0 }, decrypted);
+        }
+    }
+}
