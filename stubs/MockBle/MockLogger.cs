@@ -66,9 +66,36 @@ namespace MockBle
                 .Where(c => c != null && c.ChannelEnabled && !c.IsDerived && c.ChannelSpec != null)
                 .OrderBy(c => c.Ordinal).ToList();
 
-            // Erased memory reads all ones.
+            // Erased memory reads all ones; the header is the one the logger left the factory with.
             _memory = Enumerable.Repeat((byte)0xFF, Math.Max(deviceSize, _startOfData)).ToArray();
+            var header = FactoryHeader();
+            Array.Copy(header, _memory, Math.Min(header.Length, _startOfData));
             _dataFilePointer = _startOfData;
+        }
+
+        /// <summary>
+        /// The header of a logger that has not been launched yet: the 'HOBO' mark and the tags that
+        /// say what the logger is (tag number high byte first, a one-byte length, the value), in
+        /// the layout that the header tag parser reads.
+        /// </summary>
+        private byte[] FactoryHeader()
+        {
+            var header = new List<byte> { (byte)'H', (byte)'O', (byte)'B', (byte)'O' };
+            void AddTag(ushort tagNumber, byte[] value)
+            {
+                header.Add((byte)(tagNumber >> 8));
+                header.Add((byte)tagNumber);
+                header.Add((byte)value.Length);
+                header.AddRange(value);
+            }
+            AddTag(34829, _startOfData.ConvertIntegerToBytes());                                     // start of data
+            AddTag(34818, ModelNumber.ConvertShortToBytes());                                         // model number
+            AddTag(34822, System.Text.Encoding.ASCII.GetBytes(SerialNumber));                         // serial number
+            AddTag(34834, 0.ConvertIntegerToBytes());                                                 // time zone offset
+            AddTag(34835, new byte[] { 0 });                                                          // daylight saving
+            AddTag(34836, System.Text.Encoding.ASCII.GetBytes(TimeZoneInfo.Utc.Id));                  // time zone
+            AddTag(34845, _startOfData.ConvertIntegerToBytes());                                     // end of header
+            return header.ToArray();
         }
 
         public string SerialNumber { get; }
@@ -381,8 +408,9 @@ namespace MockBle
         }
 
         /// <summary>
-        /// NEWREAD64: each sensor's reading now, in ordinal order, four bytes each (one byte for a
-        /// battery), in host byte order as the command reads them.
+        /// NEWREAD64: each sensor's reading now, in ordinal order, four bytes each in host byte
+        /// order as the command reads them. A battery reads one byte; the water-detect models put
+        /// the (dry) water-detect state in four bytes before it, and model 9222 pads it to two.
         /// </summary>
         private byte[] LiveReadings()
         {
@@ -392,9 +420,17 @@ namespace MockBle
             {
                 var raw = Reading(channel, now);
                 if (channel.SensorSpec?.SensorType == SensorType.Battery)
+                {
+                    if (ModelNumber == 8707 || ModelNumber == 8708 || ModelNumber == 9472)
+                        readings.AddRange(BitConverter.GetBytes(0u));
                     readings.Add((byte)Math.Min(raw, 255));
+                    if (ModelNumber == 9222)
+                        readings.Add(0);
+                }
                 else
+                {
                     readings.AddRange(BitConverter.GetBytes(raw));
+                }
             }
             return readings.ToArray();
         }

@@ -32,7 +32,7 @@ public class ChartDataBuilder
     private bool _skipUnitConversion;
 
     public Chart BuildChartData(string chartName, IHOBOParsedFile parsedFile,
-        bool showAllChannels = true, int channelOrdinal = 1, DeviceType deviceType = DeviceType.Logger,
+        bool showAllChannels = true, int channelOrdinal = 1, DeviceType deviceType = DeviceType.MX,
         bool skipUnitConversion = false)
     {
         try

@@ -29,7 +29,7 @@ public partial class DataFilePickerPage : ContentPage, IBackButtonNavigationAwar
             var deleteLabel = new Label
             {
                 Margin = new Thickness(5),
-                FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label)),
+                FontSize = Microsoft.Maui.Controls.Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                 HorizontalTextAlignment = TextAlignment.Center,
                 Style = (iconStyle ?? Application.Current?.Resources["FontAwesomeIconFontStyle"]) as Style,
                 Text = "\uf1f8",

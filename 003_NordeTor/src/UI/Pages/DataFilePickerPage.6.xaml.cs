@@ -309,7 +309,7 @@ namespace NordeTor.UI.Pages
             {
                 Margin = new Thickness(0, 5, 5, 0),
                 BackgroundColor = Colors.Transparent,
-                FontSize = Device.GetNamedSize(
+                FontSize = Microsoft.Maui.Controls.Device.GetNamedSize(
                     DeviceInfo.Platform == DevicePlatform.MacCatalyst ? NamedSize.Medium : NamedSize.Small,
                     typeof(Label)),
                 HorizontalOptions = LayoutOptions.End,

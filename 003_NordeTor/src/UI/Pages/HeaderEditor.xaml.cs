@@ -305,7 +305,7 @@ public partial class HeaderEditor : ContentPage
                     string stringForDebugging = "Tag selected: " + tagList[countRows].GetTagName();
                     // Position countRows is the clicked tag, so the new tag takes its place and
                     // the clicked tag moves down one.
-                    tagList.Insert(countRows, new HOBOHeaderTag("UNSPECIFIED", 0xEEEEu, 0u, PropertyValueType.ByteArray, null));
+                    tagList.Insert(countRows, new HOBOHeaderTag("UNSPECIFIED", 0xEEEEu, 0u, PropertyValueType.ByteStream, null));
                     RefreshTagList();
                 }
                 countRows++;

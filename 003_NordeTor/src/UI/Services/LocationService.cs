@@ -22,7 +22,7 @@ namespace NordeTor.UI.Services
         private System.Threading.Timer locationTimer = null;
 
         // List of subscribers to the location update event
-        public event System.EventHandler<(LocationState locationState, double? Latitude, double? Longitude)>? LocationUpdated;
+        public event System.EventHandler<(LocationState, double?, double?)>? LocationUpdated;
 
         // Location Details
         private double? Latitude = null;
@@ -52,14 +52,14 @@ namespace NordeTor.UI.Services
                     ApplicationLogger._LogInfo(this, $"Longitude: {location.Longitude}", nameof(UpdateLocation));
                     // The state is set before the coordinates, so a concurrent reader may briefly
                     // see Enabled with the previous values.
-                    CurrentLocationState = LocationState.Enabled;
+                    CurrentLocationState = LocationState.NewLocation;
                     Latitude = location.Latitude;
                     Longitude = location.Longitude;
                 }
                 catch (Microsoft.Maui.ApplicationModel.FeatureNotSupportedException featureNotSupportedException)
                 {
                     // Feature not supported on device
-                    CurrentLocationState = LocationState.NotSupported;
+                    CurrentLocationState = LocationState.LocationUnavailable;
                     // Every failure clears both coordinates, so listeners never receive a stale
                     // position alongside an error state.
                     Latitude = null;
@@ -70,7 +70,7 @@ namespace NordeTor.UI.Services
                 {
                     // A disabled location service is reported as NotSupported, the same as a
                     // missing feature.
-                    CurrentLocationState = LocationState.NotSupported;
+                    CurrentLocationState = LocationState.LocationUnavailable;
                     Latitude = null;
                     Longitude = null;
 
@@ -78,7 +78,7 @@ namespace NordeTor.UI.Services
                 }
                 catch (Microsoft.Maui.ApplicationModel.PermissionException permissionException)
                 {
-                    CurrentLocationState = LocationState.PermissionNotGranted;
+                    CurrentLocationState = LocationState.PermissionsDenied;
                     Latitude = null;
                     Longitude = null;
 
@@ -87,7 +87,7 @@ namespace NordeTor.UI.Services
                 catch (Exception ex)
                 {
                     // Unable to get location or some other unknown issue
-                    CurrentLocationState = LocationState.NotSupported;
+                    CurrentLocationState = LocationState.LocationUnavailable;
                     Latitude = null;
                     Longitude = null;
                     ApplicationLogger._LogError(this, $"Exception occured while getting current location:" + ex.Message, "", nameof(UpdateLocation));
@@ -104,7 +104,7 @@ namespace NordeTor.UI.Services
         }
 
         // Method to get the current location
-        public (LocationState locationState, double? Latitude, double? Longitude) GetCurrentLocation()
+        public (LocationState, double?, double?) GetCurrentLocation()
         {
             return (CurrentLocationState, Latitude, Longitude);
         }
@@ -120,7 +120,7 @@ namespace NordeTor.UI.Services
 
                 if (location != null)
                 {
-                    CurrentLocationState = LocationState.Enabled;
+                    CurrentLocationState = LocationState.NewLocation;
                     Latitude = location.Latitude;
                     Longitude = location.Longitude;
                     // This task and the first timer fetch run concurrently, so their events can

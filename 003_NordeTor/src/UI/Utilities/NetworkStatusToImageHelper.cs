@@ -18,7 +18,7 @@ public class NetworkStatusToImageHelper
         NetworkStatusDictionary.Add(GatewayNetworkStatus.NoReceptionNoData, "\ue00d");
     }
 
-    public object this[GatewayNetworkStatus status]
+    public string this[GatewayNetworkStatus status]
     {
         get {
             string value = "\ue00d";

@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Mvvm.ComponentModel;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;

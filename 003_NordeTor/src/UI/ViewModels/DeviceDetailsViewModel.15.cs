@@ -129,7 +129,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
                 return;
             }
 
-            await NavigationService.NavigateToAsync(Constants.PageKeys.U26DOCalibrationPopup, DisplayType.Popup, new U26DoCalibrationProcess((Device)DeviceInfo.Device, _logger));
+            _ = await NavigationService.NavigateToAsync(Constants.PageKeys.U26DOCalibrationPopup, DisplayType.Popup, new U26DoCalibrationProcess((Device)DeviceInfo.Device, _logger));
         }
 
         _isMenuTapped = false;

@@ -533,9 +533,9 @@ namespace NordeTor.UI.ViewModels
                     case "StartLoggerWithDefaultProfile":
                         SetMixpanelEvent("HC_Start_With_Saved_Configuration");
                         // This differs from Configure: the analytics event is recorded before the
-                        // password check. The check is also asked to return to the previous page
-                        // if it stops the flow.
-                        if (await IsConfigPasswordRequired(isGoBackToPreviousPage: true))
+                        // password check. The check is told this is the saved-configuration path,
+                        // so a correct password resumes it.
+                        if (await IsConfigPasswordRequired(isDefaultProfileConfiguration: true))
                             break;
                         await ConfigureLoggerWithDefaultProfileAsync(false);
                         break;

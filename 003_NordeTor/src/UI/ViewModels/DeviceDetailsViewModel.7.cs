@@ -90,7 +90,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
             await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorErrorReadingOutLogger, "", AppResources.ButtonOK);
         }
     }
-    private async Task<bool> IsConfigPasswordRequired(bool isDefaultProfileConfiguration)
+    private async Task<bool> IsConfigPasswordRequired(bool isDefaultProfileConfiguration = false)
     {
         // The choice is stored so that, after a correct password, validation resumes the same
         // configuration path.

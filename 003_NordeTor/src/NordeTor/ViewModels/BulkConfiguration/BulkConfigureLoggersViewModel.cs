@@ -469,7 +469,7 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
                             // list.
                             this.QueuedLoggers.Remove(progressItem);
                             break;
-                        case WorkItemStatus.Faulted:
+                        case WorkItemStatus.Failed:
                         case WorkItemStatus.Faulted:
                             progressItem.Status = ConfigureLoggerStatus.Faulted;
                             // The error text comes from the most recent configure run, because

@@ -91,11 +91,11 @@ public class DialogService : IDialogService
     }
 
     /// <summary>
-    /// A plain message whose one button says OK.
+    /// A plain message with one button; without an accept text the button says OK.
     /// </summary>
-    public Task<Guid> ShowMessage(string title, string message)
+    public Task<Guid> ShowMessage(string title, string message, string accept = null)
     {
-        return ShowMessage(title, message, string.Empty, AppResources.ButtonOK, null);
+        return ShowMessage(title, message, string.Empty, accept ?? AppResources.ButtonOK, null);
     }
 
     /// <summary>

@@ -18,9 +18,9 @@ public interface IDialogService
     Task PopAllPopup();
 
     /// <summary>
-    /// A message with one button and the accept text on it.
+    /// A message with one button; without an accept text the button says OK.
     /// </summary>
-    Task<Guid> ShowMessage(string title, string message);
+    Task<Guid> ShowMessage(string title, string message, string accept = null);
 
     Task<Guid> ShowMessage(string title, string message, string details, string accept, Action firstButtonAction = null,
         TextAlignment textAlignment = TextAlignment.Center, bool isHyperlink = false);

@@ -32,11 +32,20 @@ namespace NordeTor.UI.Services.NavigationService
         /// </summary>
         void JumpToSection(int index);
 
-        Task NavigateToAsync<TViewModel>(DisplayType displayType);
+        /// <summary>
+        /// Completes with false when the page could not be built or shown.
+        /// </summary>
+        Task<bool> NavigateToAsync<TViewModel>(DisplayType displayType);
 
-        Task NavigateToAsync<TViewModel>(object navigationData, DisplayType displayType = DisplayType.Page);
+        /// <summary>
+        /// Completes with false when the page could not be built or shown.
+        /// </summary>
+        Task<bool> NavigateToAsync<TViewModel>(object navigationData, DisplayType displayType = DisplayType.Page);
 
-        Task NavigateToAsync(string key, DisplayType displayType = DisplayType.Page, object navigationData = null);
+        /// <summary>
+        /// Completes with false when the page could not be built or shown.
+        /// </summary>
+        Task<bool> NavigateToAsync(string key, DisplayType displayType = DisplayType.Page, object navigationData = null);
 
         Task NavigateBack();
 

@@ -7,6 +7,7 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Mopups.Pages;
 using Mopups.Services;
+using NordeTor.BL.Helpers;
 using NordeTor.UI.Behaviors;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
@@ -16,7 +17,8 @@ namespace NordeTor.UI.Services.NavigationService
     /// <summary>
     /// Base of the platform navigation services. Resolves pages from the configured mappings,
     /// creates their view models through the container, and pushes pages on the main page's
-    /// navigation stack and popups on the popup stack. Subclasses build the main page.
+    /// navigation stack and popups on the popup stack. A page that fails to build or show is
+    /// logged and reported as not navigated. Subclasses build the main page.
     /// </summary>
     public abstract class NavigationService : INavigationService
     {
@@ -62,7 +64,7 @@ namespace NordeTor.UI.Services.NavigationService
 
         public Page GetMainPage() => MainPage;
 
-        public Task NavigateToAsync<TViewModel>(DisplayType displayType)
+        public Task<bool> NavigateToAsync<TViewModel>(DisplayType displayType)
         {
             return NavigateToAsync<TViewModel>(null, displayType);
         }
@@ -71,19 +73,28 @@ namespace NordeTor.UI.Services.NavigationService
         /// The navigation data goes to the page's constructor; the view model from the container
         /// becomes the page's binding context.
         /// </summary>
-        public Task NavigateToAsync<TViewModel>(object navigationData, DisplayType displayType = DisplayType.Page)
+        public Task<bool> NavigateToAsync<TViewModel>(object navigationData, DisplayType displayType = DisplayType.Page)
         {
-            if (!_viewModelMappings.TryGetValue(typeof(TViewModel), out var pageType))
-            {
-                throw new KeyNotFoundException($"No page is mapped to {typeof(TViewModel).Name}");
-            }
-
             return MainThread.InvokeOnMainThreadAsync(async () =>
             {
-                var page = CreatePage(pageType, navigationData);
-                page.BindingContext = GetViewModelInstance(typeof(TViewModel));
-                page.Behaviors.Add(new PageLifeCycleAwareBehavior());
-                await ShowPage(page, displayType);
+                try
+                {
+                    if (!_viewModelMappings.TryGetValue(typeof(TViewModel), out var pageType))
+                    {
+                        throw new KeyNotFoundException($"No page is mapped to {typeof(TViewModel).Name}");
+                    }
+
+                    var page = CreatePage(pageType, navigationData);
+                    page.BindingContext = GetViewModelInstance(typeof(TViewModel));
+                    page.Behaviors.Add(new PageLifeCycleAwareBehavior());
+                    await ShowPage(page, displayType);
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    ApplicationLogger._LogError(this, ex.Message, ex.StackTrace);
+                    return false;
+                }
             });
         }
 
@@ -91,17 +102,26 @@ namespace NordeTor.UI.Services.NavigationService
         /// The navigation data goes to the page's constructor; the page brings its own binding
         /// context.
         /// </summary>
-        public Task NavigateToAsync(string key, DisplayType displayType = DisplayType.Page, object navigationData = null)
+        public Task<bool> NavigateToAsync(string key, DisplayType displayType = DisplayType.Page, object navigationData = null)
         {
-            if (!_keyMappings.TryGetValue(key, out var pageType))
-            {
-                throw new KeyNotFoundException($"No page is mapped to the key {key}");
-            }
-
             return MainThread.InvokeOnMainThreadAsync(async () =>
             {
-                var page = CreatePage(pageType, navigationData);
-                await ShowPage(page, displayType);
+                try
+                {
+                    if (!_keyMappings.TryGetValue(key, out var pageType))
+                    {
+                        throw new KeyNotFoundException($"No page is mapped to the key {key}");
+                    }
+
+                    var page = CreatePage(pageType, navigationData);
+                    await ShowPage(page, displayType);
+                    return true;
+                }
+                catch (Exception ex)
+                {
+                    ApplicationLogger._LogError(this, ex.Message, ex.StackTrace);
+                    return false;
+                }
             });
         }
 

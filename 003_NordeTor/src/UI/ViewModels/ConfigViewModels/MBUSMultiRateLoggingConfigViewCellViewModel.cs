@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.ApplicationModel;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.Maui.ApplicationModel;
 using NordeTor.BL.Helpers;

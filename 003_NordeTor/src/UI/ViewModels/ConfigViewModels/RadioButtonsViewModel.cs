@@ -105,7 +105,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                     IAccountService cloudService = null;
                     // Only loggers get a cloud service. For other device types it stays null,
                     // which hides the option from non-NGHL users.
-                    if (GalraLio.Session.ConnectedDevice.Device.Properties.DeviceType.Value == DeviceType.Logger)
+                    if (GalraLio.Session.ConnectedDevice.Device.Properties.DeviceType.Value == DeviceType.MX)
                         cloudService = LorraVex.NorsaFen.Current.CloudManager.HOBOlink;
                     // Non-NGHL users need a signed-in account and the upload preference on. NGHL
                     // users always see the option.

@@ -12,7 +12,6 @@ using LorraVex.Platform;
 using NordeTor.UI.Utilities;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Helpers;
-using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Core;
 using NordeTor.UI.Models;
 using NordeTor.UI.Services.PermissionService;

@@ -20,7 +20,6 @@ using LorraVex.Sensors;
 using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
 
-using Syncfusion.Maui.DataSource;
 
 namespace NordeTor.UI.ViewModels.DataAssistants
 {

@@ -394,7 +394,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
             // Assumes a non-null device, unlike the null-safe check in IsViewMode.
             IsReadoutEnabled = IsViewMode && !(_device.Properties.IsGateway.Value);
             IsUSBControlled = device.Properties.IsUSBControlled.Value;
-            if (device.Properties.DeviceType?.Value == LorraVex.Devices.Properties.DeviceType.Logger)
+            if (device.Properties.DeviceType?.Value == LorraVex.Devices.Properties.DeviceType.MX)
             {
                 ExitButtonText = AppResources.ButtonNameSave;
                 ExitButtonIcon = "\uE00E";
@@ -1282,7 +1282,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
         private async Task<bool> ValidateFields()
         {
             IDevice device = GalraLio.Session.ConnectedDevice.Device;
-            if (device.Properties.DeviceType.Value == LorraVex.Devices.Properties.DeviceType.Logger)
+            if (device.Properties.DeviceType.Value == LorraVex.Devices.Properties.DeviceType.MX)
             {
                 if (device.Properties.RXStationType.Value == RXStationType.Cell)
                 {

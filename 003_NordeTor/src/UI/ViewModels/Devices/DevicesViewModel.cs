@@ -29,8 +29,6 @@ using LorraVex.Devices.Properties;
 using LorraVex.Devices.States;
 using LorraVex.Platform;
 using LorraVex.Utilities;
-using Syncfusion.Maui.DataSource.Extensions;
-using Syncfusion.Maui.DataSource.Internals;
 using System.Collections.ObjectModel;
 using System.Text;
 using System.Windows.Input;

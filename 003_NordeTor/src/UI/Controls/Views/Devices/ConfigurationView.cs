@@ -19,6 +19,7 @@ using LorraVex.Devices;
 using LorraVex.Devices.Properties;
 
 using LorraVex.Sensors;
+using LorraVex.Utilities;
 using static LorraVex.Devices.Properties.GatewayNetworkType;
 using Microsoft.Maui.Controls.Shapes;
 using Task = System.Threading.Tasks.Task;

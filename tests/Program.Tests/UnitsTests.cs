@@ -1,0 +1,24 @@
+using LorraVex.Utilities;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// US/SI units: readings shown, exported and configured in US units convert and round to the
+    /// unit's display pattern; the missing-value marker is never converted.
+    /// </summary>
+    public class UnitsTests
+    {
+        [Fact]
+        public void ReadingsConvertBothWaysRoundedAndTheMissingMarkerPassesThrough()
+        {
+            Assert.Equal(70.22, Units.Temperature.ToUS(21.234));
+            Assert.Equal(21.23, Units.Temperature.ToSI(70.22));
+            Assert.Equal(14.6959, Units.Pressure.ToUS(101.325));
+            Assert.Equal(3.048, Units.WaterDepth.ToSI(10));
+            Assert.Equal(21.234 * 1.8 + 32, Units.Temperature.ToUS(21.234, false), 9);
+            Assert.Equal(-888.888, Units.Temperature.ToUS(-888.888));
+            Assert.Equal(-888.888, Units.WaterDepth.ToSI(-888.888));
+        }
+    }
+}
