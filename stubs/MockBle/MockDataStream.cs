@@ -119,6 +119,33 @@ namespace MockBle
         {
             payload ??= new byte[0];
             var commandByte = command.CommandByte;
+            var succeeded = status == STATUS_CODES.STATUS_OK;
+
+            // Bootloader replies are read by their first bytes: the secure bootloader answers
+            // [0x60, request, result] (result 1 is success), the checksum with its offset and CRC
+            // after that; the program bootloader answers with the number of the step it did.
+            switch (command)
+            {
+                case CommandSECURECALCCHECKSUM:
+                    yield return new byte[] { 0x60, 3, (byte)(succeeded ? 1 : 0) }.Concat(payload).ToArray();
+                    yield break;
+                case CommandSECUREDFUCREATE:
+                case CommandSECUREEXECUTE:
+                case CommandSECURESELECT:
+                case CommandSECURESETPRN:
+                case CommandSECUREWRITE:
+                    yield return new byte[] { 0x60, commandByte, (byte)(succeeded ? 1 : 0) }.Concat(payload).ToArray();
+                    yield break;
+                case CommandPDFUQUERYDEVICE:
+                    yield return new byte[] { (byte)(succeeded ? 2 : 0) }.Concat(payload).ToArray();
+                    yield break;
+                case CommandPDFUPROGCOMPLETE:
+                    yield return new byte[] { (byte)(succeeded ? 6 : 0) };
+                    yield break;
+                case CommandPDFUVERIFYPROGRAM:
+                    yield return new byte[] { (byte)(succeeded ? 7 : 0) };
+                    yield break;
+            }
 
             if (payload.Length <= PacketSize - 6)
             {

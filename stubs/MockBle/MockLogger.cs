@@ -35,7 +35,17 @@ namespace MockBle
         private readonly Random _random = new Random();
         private readonly byte[] _memory;
         private readonly int _startOfData;
+        /// <summary>
+        /// The model's channels in ordinal order, derived ones included, as the channel mask of
+        /// SETCHAN counts them.
+        /// </summary>
         private readonly List<IChannel> _channels;
+
+        /// <summary>
+        /// The channels to log, by position in _channels, as SETCHAN last set them; null logs every
+        /// enabled channel of the definition.
+        /// </summary>
+        private ushort? _channelMask;
 
         /// <summary>
         /// Argument bytes of the last setting command of each kind, keyed by command name.
@@ -51,6 +61,8 @@ namespace MockBle
         private DateTime _loggingStart;
         private TimeSpan _clockOffset = TimeSpan.Zero;
         private byte[] _password;
+        private byte _firmwareObjectType;
+        private readonly Dictionary<byte, List<byte>> _firmwareObjects = new Dictionary<byte, List<byte>>();
 
         public MockLogger(string serialNumber, short modelNumber, ILogger logger)
         {
@@ -63,8 +75,7 @@ namespace MockBle
             _startOfData = (definition.TryGetValue("StartOfData", out var startOfData) ? (startOfData as IDeviceProperty<int>)?.Value : null) ?? DefaultStartOfData;
             var deviceSize = (definition.TryGetValue("DeviceSize", out var size) ? (size as IDeviceProperty<int>)?.Value : null) ?? DefaultDeviceSize;
             _channels = definition.Values.OfType<IDeviceProperty<IChannel>>().Select(c => c.Value)
-                .Where(c => c != null && c.ChannelEnabled && !c.IsDerived && c.ChannelSpec != null)
-                .OrderBy(c => c.Ordinal).ToList();
+                .Where(c => c != null).OrderBy(c => c.Ordinal).ToList();
 
             // Erased memory reads all ones; the header is the one the logger left the factory with.
             _memory = Enumerable.Repeat((byte)0xFF, Math.Max(deviceSize, _startOfData)).ToArray();
@@ -143,7 +154,8 @@ namespace MockBle
                     case LorraVex.Commands.CommandNEWREAD64:
                         return Ok(new byte[] { 0, _statusFlags }.Concat(LiveReadings()).ToArray());
                     case CommandGETPROP:
-                        return Ok(Read(0, 0));
+                        // No calibration block to report
+                        return Ok();
 
                     // Memory: the header that configuration writes reads back
                     case CommandDATAREAD:
@@ -174,9 +186,13 @@ namespace MockBle
                         return Ok();
 
                     // Settings that configuration and calibration send: kept, so that a later read
-                    // of the same setting gives back what was written
-                    case CommandLCDLAUNCH:
+                    // of the same setting gives back what was written; the channel mask also says
+                    // which sensors are logged
                     case CommandSETCHAN:
+                        _channelMask = (ushort)UtilityMethods.ExtractInteger(command.CommandBytes, 5, 2);
+                        _settings[command.CommandName] = arguments;
+                        return Ok();
+                    case CommandLCDLAUNCH:
                     case CommandDYNAMICSETCHAN:
                     case CommandSETSENS:
                     case CommandSETTEMPUNITS:
@@ -224,7 +240,24 @@ namespace MockBle
                     case CommandGETCONDUCTIVITYCAL:
                         return Ok(Setting(nameof(CommandSETCONDUCTIVITYCAL)));
 
-                    // Firmware update packets are taken in; the parser knows their replies
+                    // Firmware update: the secure bootloader keeps the init packet (object type 1)
+                    // and the image (type 2) that it is sent, and checks them by offset and CRC
+                    case CommandSECURESELECT:
+                        _firmwareObjectType = command.SubCommandByte;
+                        return Ok();
+                    case CommandSECUREDFUCREATE:
+                        _firmwareObjectType = command.SubCommandByte;
+                        if (_firmwareObjectType == 1)
+                            _firmwareObjects.Clear();
+                        return Ok();
+                    case CommandSECUREWRITE:
+                        FirmwareObject().AddRange(arguments);
+                        return Ok();
+                    case CommandSECURECALCCHECKSUM:
+                        var written = FirmwareObject();
+                        return Ok(BitConverter.GetBytes((uint)written.Count).Concat(BitConverter.GetBytes(Crc32(written))).ToArray());
+
+                    // Other firmware update packets are taken in
                     case CommandRADIOV1DFUSTART:
                     case CommandRADIOV2DFUSTART:
                     case CommandDFUACTIVATE:
@@ -235,12 +268,13 @@ namespace MockBle
                     case CommandDFURECEIPT:
                     case CommandDFUVALIDATE:
                     case CommandDFUWRITE:
-                    case CommandSECUREDFUCREATE:
                     case CommandSECUREEXECUTE:
-                    case CommandSECURESELECT:
                     case CommandSECURESETPRN:
-                    case CommandSECUREWRITE:
+                    case CommandPDFUQUERYDEVICE:
                     case CommandPDFUPROGDEV:
+                    case CommandPDFUVERIFYPROGRAM:
+                    case CommandPDFUPROGCOMPLETE:
+                    case CommandPDFURESETDEVICE:
                     case CommandBOOTLOAD:
                     case CommandBOOTLOADSENSOR:
                         return Ok();
@@ -271,6 +305,33 @@ namespace MockBle
             return _settings.TryGetValue(commandName, out var value) ? value : new byte[0];
         }
 
+        private List<byte> FirmwareObject()
+        {
+            if (!_firmwareObjects.TryGetValue(_firmwareObjectType, out var bytes))
+            {
+                bytes = new List<byte>();
+                _firmwareObjects.Add(_firmwareObjectType, bytes);
+            }
+            return bytes;
+        }
+
+        /// <summary>
+        /// CRC-32 (IEEE), as the firmware update checks it.
+        /// </summary>
+        private static uint Crc32(IEnumerable<byte> data)
+        {
+            uint value = 0xFFFFFFFF;
+            foreach (var b in data)
+            {
+                value ^= b;
+                for (int bit = 0; bit < 8; bit++)
+                {
+                    value = (value & 1) != 0 ? (value >> 1) ^ 0xEDB88320 : value >> 1;
+                }
+            }
+            return ~value;
+        }
+
         /// <summary>
         /// Mode 0 sets the password (none when empty), mode 1 and 2 authenticate: with no password
         /// set any key passes, otherwise the key must match the one set.
@@ -278,7 +339,10 @@ namespace MockBle
         private (STATUS_CODES, byte[]) Passkey(byte[] arguments)
         {
             var mode = arguments.Length > 0 ? arguments[0] : (byte)1;
+            // The key is sent with a closing zero byte.
             var key = arguments.Skip(1).ToArray();
+            if (key.Length > 0 && key[^1] == 0)
+                key = key[..^1];
             if (mode == 0)
             {
                 _password = key.Length > 0 ? key : null;
@@ -310,11 +374,13 @@ namespace MockBle
         }
 
         /// <summary>
-        /// LAUNCH: data starts at dtfp; a delay of 0 waits for the button, 1 starts now, more
-        /// starts after that many seconds.
+        /// LAUNCH: data starts at dtfp (the start of data); a delay of 0 waits for the button, 1
+        /// starts now, more starts after that many seconds.
         /// </summary>
         private void Launch(short dtfp, ushort interval, int delay)
         {
+            // The data of the last launch is erased.
+            Array.Fill(_memory, (byte)0xFF, _startOfData, _memory.Length - _startOfData);
             _dataFilePointer = dtfp > 0 ? dtfp : _startOfData;
             _bitsLogged = 0;
             _readingsLogged = 0;
@@ -361,13 +427,14 @@ namespace MockBle
             {
                 _statusFlags = (byte)((_statusFlags & ~SF_DLAY) | SF_LOGG);
             }
-            if ((_statusFlags & SF_LOGG) == 0 || _channels.Count == 0)
+            var loggedChannels = LoggedChannels();
+            if ((_statusFlags & SF_LOGG) == 0 || loggedChannels.Count == 0)
             {
                 return;
             }
 
             var due = (int)((Now - _loggingStart).TotalSeconds / _interval) + 1;
-            var sampleBits = _channels.Sum(c => (int)c.ChannelSpec.DataBitSize);
+            var sampleBits = loggedChannels.Sum(c => (int)c.ChannelSpec.DataBitSize);
             while (_readingsLogged < due)
             {
                 if ((_startOfData * 8L) + _bitsLogged + sampleBits > _memory.Length * 8L)
@@ -377,7 +444,7 @@ namespace MockBle
                     return;
                 }
                 var time = _loggingStart.AddSeconds((double)_readingsLogged * _interval);
-                foreach (var channel in _channels)
+                foreach (var channel in loggedChannels)
                 {
                     WriteBits(Reading(channel, time), channel.ChannelSpec.DataBitSize);
                 }
@@ -388,10 +455,45 @@ namespace MockBle
         }
 
         /// <summary>
-        /// A sensor's raw reading at a time: it swings slowly (one cycle a day) round the middle of
-        /// the channel's raw range; a battery reads steady near the top of its range.
+        /// The channels that a reading is logged for, in ordinal order: those that SETCHAN
+        /// enabled, or the definition's enabled ones; derived channels are worked out from the
+        /// others when the data is read, and a channel with no sensor has nothing to log.
+        /// </summary>
+        private List<IChannel> LoggedChannels()
+        {
+            return _channels.Where((channel, position) => !channel.IsDerived && channel.ChannelSpec != null && channel.SensorSpec != null
+                    && (_channelMask.HasValue ? (_channelMask.Value & (1 << position)) != 0 : channel.ChannelEnabled && channel.IsLoggingEnabled))
+                .ToList();
+        }
+
+        /// <summary>
+        /// A sensor's raw reading at a time: temperature swings slowly (one cycle a day) round
+        /// 22 °C and humidity round 45 %, each turned into its raw count by the channel's own
+        /// converter; a battery reads steady near the top of its range; any other sensor swings
+        /// round the middle of its raw range.
         /// </summary>
         private uint Reading(IChannel channel, DateTime time)
+        {
+            var (low, high) = RawRange(channel);
+            var swing = Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
+            switch (channel.SensorSpec?.SensorType)
+            {
+                case SensorType.Battery:
+                    return (uint)(low + (long)((high - low) * 0.9));
+                case SensorType.Temperature:
+                    return RawFor(channel, low, high, 22 + 3 * swing);
+                case SensorType.Humidity:
+                    return RawFor(channel, low, high, 45 + 10 * swing);
+                default:
+                    return (uint)(low + (long)((high - low) * (0.5 + 0.2 * swing)));
+            }
+        }
+
+        /// <summary>
+        /// The channel's raw range, lowest count first; a channel without one takes what its bit
+        /// size holds, short of all ones (which marks an event).
+        /// </summary>
+        private static (int Low, int High) RawRange(IChannel channel)
         {
             var spec = channel.ChannelSpec;
             var low = Math.Min(spec.SensorRangeLowRaw, spec.SensorRangeHighRaw);
@@ -401,10 +503,25 @@ namespace MockBle
                 low = 0;
                 high = (int)Math.Min(int.MaxValue, (1L << spec.DataBitSize) - 2);
             }
-            double level = channel.SensorSpec?.SensorType == SensorType.Battery
-                ? 0.9
-                : 0.5 + 0.2 * Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
-            return (uint)(low + (long)((high - low) * level));
+            return (low, high);
+        }
+
+        /// <summary>
+        /// The raw count for the value, from the channel's own converter; where the converter
+        /// gives no count within the channel's range, the middle of the range.
+        /// </summary>
+        private static uint RawFor(IChannel channel, int low, int high, double value)
+        {
+            try
+            {
+                var raw = channel.Xfer.DataRealToRaw(value);
+                if (raw >= low && raw <= high)
+                    return (uint)raw;
+            }
+            catch (Exception)
+            {
+            }
+            return (uint)(low + (high - low) / 2);
         }
 
         /// <summary>
@@ -416,8 +533,14 @@ namespace MockBle
         {
             var now = Now;
             var readings = new List<byte>();
-            foreach (var channel in _channels)
+            foreach (var channel in _channels.Where(c => !c.IsDerived))
             {
+                if (channel.Xfer == null || channel.ChannelSpec == null)
+                {
+                    // No sensor on this channel: the command skips its four bytes.
+                    readings.AddRange(new byte[4]);
+                    continue;
+                }
                 var raw = Reading(channel, now);
                 if (channel.SensorSpec?.SensorType == SensorType.Battery)
                 {

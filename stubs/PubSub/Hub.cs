@@ -1,6 +1,7 @@
 // Stand-in for the PubSub library's Hub (not served by any registry here), written from its callers:
 // LorraVex.Common.Messenger and NordeTor.BL.Helpers.GalraLio derive from / hold a Hub, and the code
-// calls Publish<T>, Subscribe<T> (with or without a subscriber object), Unsubscribe<T> and Exists<T>.
+// calls Publish<T>, Subscribe<T> (with or without a subscriber object, or with an asynchronous
+// handler), Unsubscribe<T> and Exists<T>.
 namespace PubSub
 {
     /// <summary>
@@ -72,6 +73,23 @@ namespace PubSub
             lock (_locker)
             {
                 _handlers.Add(new Handler(subscriber, typeof(T), handler));
+            }
+        }
+
+        /// <summary>
+        /// Subscribes an asynchronous handler to messages of type T; Publish starts it and does
+        /// not wait for it.
+        /// </summary>
+        public void Subscribe<T>(Func<T, Task> handler)
+        {
+            if (handler == null)
+            {
+                return;
+            }
+
+            lock (_locker)
+            {
+                _handlers.Add(new Handler(this, typeof(T), handler));
             }
         }
 

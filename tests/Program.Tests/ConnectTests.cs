@@ -1,3 +1,4 @@
+using System.Numerics;
 using LorraVex.Utilities;
 using Xunit;
 
@@ -21,6 +22,8 @@ namespace Program.Tests
             uint appKey = app.GeneratePrivateKeyWithKeyReceived(sentToApp, app.GetEncryptionSeedValue());
             uint loggerKey = KeyProvider.Dh2(sentToLogger, loggerSeed, 113);
             Assert.Equal(loggerKey, appKey);
+            // The logger computes g^seed mod 113 exactly, so the app must too.
+            Assert.Equal((uint)BigInteger.ModPow(17, loggerSeed, 113), sentToApp);
 
             byte[] encrypted = app.EncryptPasskey("1234", appKey);
             byte[] decrypted = app.DecryptData(encrypted, (int)loggerKey);

@@ -2,6 +2,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 
+// The app, its containers, the hub, the mock loggers and the command parser's current command are
+// one per process, so the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Program.Tests
 {
     /// <summary>

@@ -20,7 +20,12 @@ namespace LorraVex.Bulk
         Running = 3,
         WaitingForActivation = 1,
         WaitingForChildrenToComplete = 4,
-        WaitingToRun = 2
+        WaitingToRun = 2,
+        /// <summary>
+        /// The queue was held off until later. TaskStatus has no such value and no file gives
+        /// one: the next free value is assigned.
+        /// </summary>
+        HoldOffed = 8
     }
 
     /// <summary>

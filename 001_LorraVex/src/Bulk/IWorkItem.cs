@@ -31,7 +31,18 @@ namespace LorraVex.Bulk
         Configuring = 18,
         Preparing = 19,
         ConfigurationComplete = 20,
-        ConfigureandUploadProcessComplete = 21
+        ConfigureandUploadProcessComplete = 21,
+        // Statuses the bulk views and failure policies set or show. No file gives their values:
+        // the next free ones are assigned.
+        Error = 22,
+        Failed = 23,
+        Timedout = 24,
+        Postponed = 25,
+        Downloaded = 26,
+        EmptyConfigurationFailed = 27,
+        Connecting = 28,
+        Dequeued = 29,
+        Syncing = 30
     }
 
     /// <summary>

@@ -47,5 +47,21 @@ namespace LorraVex.Cloud
         ActivationCodeRequested,
         Cancelled, // Used for cacelling nuvo Cloud Download
         CompatibleAppNotFound, // User does not have HOBOconnect
+        // Results the login, upload and OAuth code reports. No file gives their values: the next
+        // ones are assigned.
+        LoggingIn,
+        Error,
+        Failure,
+        Disconnected,
+        OperationFailure,
+        PassWordExpiry,
+        EmailConfirmation,
+        Reason_NoInternet_NoData,
+        HoboFileCorrupted,
+        ServerBusy,
+        ServerdownWhileRefreshtokenLogin,
+        UnexpectedWhileRefreshtokenLogin,
+        WrongServicesURL,
+        WrongServicesCredentials,
     }
 }

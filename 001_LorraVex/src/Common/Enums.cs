@@ -53,5 +53,6 @@ namespace LorraVex.Common
 		STATUS_EMPTY,		            // The requested data or resource is empty
 		STATUS_PRESENT,		            // The requested data or resource is present
 		STATUS_INVALID_STATE,		    // The operation is not permitted in the current state
+		InterferenceDetected,		    // Something blocked the wiper. No file gives the value: the next one is assigned.
 	}
 }

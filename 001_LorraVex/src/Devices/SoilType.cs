@@ -24,6 +24,19 @@ namespace LorraVex.Devices
         /// <summary>
         /// Both mineral and soilless media. No file gives its value: the next one is assigned.
         /// </summary>
-        MineralAndPeat
+        MineralAndPeat,
+
+        /// <summary>
+        /// The soil-sensor settings the UI shows or hides channels by (measurement, total water,
+        /// plot and media choices). No file gives their values: the next ones are assigned.
+        /// </summary>
+        Moisture,
+        Conductivity,
+        Salinity,
+        Temperature,
+        STSMTotalWater,
+        Vwc,
+        No,
+        NoPlot
     }
 }

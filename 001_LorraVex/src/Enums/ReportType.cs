@@ -8,4 +8,7 @@ public enum ReportType
     CSV,
     HOBO,
     PNG,
+    // Exported data and PDF reports. No file gives their values: the next ones are assigned.
+    ExportData,
+    PDF,
 }

@@ -44,6 +44,13 @@ public enum FIRMWARE_UPDATE_STATUS
     SENSOR_FW_UPLOADING_IMAGE,
     SENSOR_FW_BOOTLOADING_IMAGE,
     SENSOR_FW_IMAGE_UPLOAD_FAILED,
-    SENSOR_FW_BOOTLOAD_FAILED
+    SENSOR_FW_BOOTLOAD_FAILED,
+    // Radio finalising, recovery of a radio update, an update in progress and a finished sensor
+    // firmware transfer, as the update views show them. No file gives their values: the next
+    // ones are assigned.
+    FIRMWARE_STATUS_RADIO_FINIALISING,
+    FW_UPDATE_RECOVERY_INITIATING_RADIO_FIRMWARE_UPDATE,
+    FW_UPDATE_IN_PROGRESS_STATUS,
+    FW_UPDATE_SENSOR_FIRMWARE_TRANSFER_COMPLETE
     #pragma warning restore SA1602 // Enumeration items should be documented
 }

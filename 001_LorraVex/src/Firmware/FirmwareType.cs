@@ -7,7 +7,10 @@ public enum FirmwareType
 { PIC = 0,
   RadioV1,
   RadioV2,
-  RadioSecure
+  RadioSecure,
+  // Firmware option of the device details menu. No file gives its value: the next one is
+  // assigned.
+  ND
 }
 
 #pragma warning restore SA1602 // Enumeration items should be documented

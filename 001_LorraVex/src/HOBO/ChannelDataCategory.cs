@@ -10,5 +10,12 @@ public enum ChannelDataCategory
     Max,
     Avg,
     StdDev,
+    /// <summary>
+    /// Event, external and specific (derived) channels. No file gives their values: the next
+    /// ones are assigned.
+    /// </summary>
+    Event,
+    External,
+    Specific,
 }
 #pragma warning restore SA1602 // Enumeration items should be documented

@@ -16,6 +16,8 @@ namespace LorraVex.HOBO
         WRITING_PAGE,
         SAVING,
         COMPLETED,
-        COMPILING_DATA
+        COMPILING_DATA,
+        // The export failed. No file gives its value: the next one is assigned.
+        Failed
     }
 }

@@ -9,6 +9,8 @@ namespace LorraVex.HOBO
         InvalidFiles,
         Success,
         Fail,
-        FilesNotSelected
+        FilesNotSelected,
+        // Nothing was left to migrate. No file gives its value: the next one is assigned.
+        NoFilesToMigrate
     }
 }

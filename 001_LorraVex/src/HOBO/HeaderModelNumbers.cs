@@ -11,6 +11,16 @@ namespace LorraVex.HOBO
         /// organization options.
         /// </summary>
         S_TMC_M003 = 0x0F01,
+
+        /// <summary>
+        /// Models the supported-devices list leaves out (HX family) or marks as limited to a
+        /// basic configuration (boxes). Assigned as the entry above.
+        /// </summary>
+        HX = 0x0F03,
+        HX_DA = 0x0F04,
+        HX_DA_LR = 0x0F05,
+        BOX_HOBO = 0x0F06,
+        BOX_ENERCO = 0x0F07,
     }
 
     /// <summary>

@@ -111,6 +111,9 @@ namespace LorraVex.HoboTalk
         Cell,
         Ethernet,
         Wifi,
+        // Station type whose receiver dongle can be configured. No file gives its value: the
+        // next one is assigned.
+        FiveModePlus,
     }
 
     /// <summary>

@@ -127,7 +127,10 @@ public enum MeasurementType
     [Description("Wind Speed")]
     WindSpeed,
     [Description("Wind Direction")]
-    WindDirection
+    WindDirection,
+    // Motion sensors. No file gives its value: the next one is assigned.
+    [Description("Motion")]
+    Motion
 }
 
 /// <summary>

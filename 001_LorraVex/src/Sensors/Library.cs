@@ -27,7 +27,14 @@ public enum SensorPortType
     /// <summary>
     /// External
     /// </summary>
-    External = 255
+    External = 255,
+
+    /// <summary>
+    /// SDI-12 and Bluetooth sensor ports. No file gives their values: the next free ones are
+    /// assigned.
+    /// </summary>
+    Sdi = 3,
+    BluetoothSensor = 4
 }
 
 /// <summary>
@@ -417,4 +424,38 @@ public enum SensorType : byte
     /// next free one is assigned.
     /// </summary>
     DTemperature = 0x4C,
+
+    /// <summary>
+    /// Sensor types the UI compares channels against. No file gives their values: the next free
+    /// ones are assigned.
+    /// </summary>
+    Acceleration = 0x4D,
+    AngularVelocity = 0x4E,
+    Stress = 0x4F,
+    Strain = 0x50,
+    Alarm = 0x51,
+    AmbientTemperature = 0x52,
+    WaterTemperature = 0x53,
+    Bacnet = 0x54,
+    BulkElectricalConductivity = 0x55,
+    VWC_EC_Temp = 0x56,
+    CTDCalibration = 0x57,
+    CalculatedDry = 0x58,
+    CalculatedWet = 0x59,
+    ConductivityIon = 0x5A,
+    Date = 0x5B,
+    FOURTH_TEMP = 0x5C,
+    MX2321PSC = 0x5D,
+    MX_ACCELERATION = 0x5E,
+    MX_CONNECTED = 0x5F,
+    MX_INTEGER = 0x60,
+    MX_OTHER_STATUS_FLAGS = 0x61,
+    MX_STATUS_FLAGS = 0x62,
+    Potentiometer = 0x63,
+    PotentiometerU33 = 0x64,
+    Rotator = 0x65,
+    SoilMoistureRes3 = 0x66,
+    Tilt2 = 0x67,
+    dctype = 0x68,
+    ms10 = 0x69,
 }

@@ -12,6 +12,18 @@ namespace LorraVex.Sensors
     public class SensorSpec : ISensorSpec
     {
         /// <summary>
+        /// Codes of the external pulse-input entries in the list below: raw pulse (Count, 168),
+        /// pulse (State at 1 Hz, 169), TMinol130 water flow (170), real energy (171), reactive
+        /// energy (172) and amp hours (173).
+        /// </summary>
+        public const short aRAW_PULSE = 168;
+        public const short aPULSE = 169;
+        public const short aTMINOL130 = 170;
+        public const short aREAL_ENERGY = 171;
+        public const short aREACTIVE_ENERGY = 172;
+        public const short aAMP_HOURS = 173;
+
+        /// <summary>
         /// Sensor code. It is not unique: several entries share a code (33-bit/32-bit, analog and
         /// smart-sensor variants). Entries that never set it keep the default 0, as does
         /// ConductivitySalinitySensor. Codes such as 0x7700 and 30583 are still within short range.

@@ -5,7 +5,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 
-namespace LorraVex.Utilities
+namespace LorraVex.Devices.Properties
 {
     /// <summary>
     /// Fills an object from a device: every property tagged with PropertyDictName takes the value

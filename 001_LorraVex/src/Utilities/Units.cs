@@ -1188,6 +1188,14 @@ namespace LorraVex.Utilities
   public static class Units
   {
     /// <summary>
+    /// Values of the app's unit preference, numbered as MeasurementSystem and SDKUnits (US 0,
+    /// SI 1). Standard is the US system.
+    /// </summary>
+    public const int US = (int)LorraVex.Common.MeasurementSystem.US;
+    public const int SI = (int)LorraVex.Common.MeasurementSystem.SI;
+    public const int Standard = US;
+
+    /// <summary>
     /// Every field reads a Shared property when the Units type is initialised, so all listed units
     /// are created together on first access to any member. Each field holds the same object that
     /// the unit's own Shared returns.

@@ -107,6 +107,26 @@ namespace LorraVex.Utilities
         /// </summary>
         private static readonly short[] MBusModels = { MX801, MX802, MX2308, MX2309, MX2310, MX2311, MX2502, MX2307A };
         private static readonly short[] AnalogModels = { MX1104, MX1105 };
+
+        /// <summary>
+        /// Models that have a default configuration profile, the ones the app seeds a profile for
+        /// (the MX2301A and MX2302A use the MX2301 and MX2302 profiles).
+        /// </summary>
+        private static readonly short[] DefaultProfileModels =
+        {
+            MX100, MX1101, MX1102, MX1104, MX1105, MX2001_01, MX2201, MX2202, MX2203, MX2204, MX2205,
+            MX2301, MX2302, MX2303, MX2304, MX2305, MX2301A, MX2302A, MX2306, MX2307, MX2501,
+            MX2308, MX2309, MX2502, MX2307A, MX2310, MX2311
+        };
+
+        /// <summary>
+        /// The models that a bulk configuration can hold, the ones its logger picker offers.
+        /// </summary>
+        private static readonly short[] BulkConfigModels =
+        {
+            MX100, MX1101, MX1102, MX2001_01, MX2201, MX2202, MX2203, MX2204, MX2501,
+            MX2301, MX2302, MX2303, MX2304, MX2305, MX2301A, MX2302A, MX1104, MX1105
+        };
         private static readonly short[] RxManagerModels = { RX3000, RX2100 };
         private static readonly short[] UberModels = { HOBOWiper, MX801, MX802 };
         private static readonly short[] SerialModels = { MXCTD, MXTD, MXCT, MXDO };
@@ -172,7 +192,7 @@ namespace LorraVex.Utilities
 
         public static bool IsWaterProofShuttle(this short modelNumber) => modelNumber == WaterproofShuttleModelNumber;
 
-        public static bool IsMBusLogger(short modelNumber) => MBusModels.Contains(modelNumber);
+        public static bool IsMBusLogger(this short modelNumber) => MBusModels.Contains(modelNumber);
 
         public static bool IsMBusLogger(this IDevice device) => IsMBusLogger(device.Properties.ModelNumber.Value);
 
@@ -203,7 +223,7 @@ namespace LorraVex.Utilities
 
         public static bool IsLightAndOccupancyLogger(short modelNumber) => modelNumber == UX90_004 || modelNumber == UX90_004M || modelNumber == UX90_006 || modelNumber == UX90_006M;
 
-        public static bool IsDevelopmentDevice(short modelNumber) => modelNumber == DevelopmentModelNumber;
+        public static bool IsDevelopmentDevice(int modelNumber) => modelNumber == DevelopmentModelNumber;
 
         /// <summary>
         /// The current BLE generation (the loggers that take MULTIRATELOGGING and the dynamic
@@ -212,6 +232,19 @@ namespace LorraVex.Utilities
         public static bool IsNewLogger(this IDevice device) => HasDynamicChannels(device.Properties.ModelNumber.Value) || IsUberLogger(device.Properties.ModelNumber.Value);
 
         public static bool IsMXGateway(this IDevice device) => device.Properties.ModelNumber.Value == MXGateway;
+
+        public static bool IsBulkConfigSupported(this IDevice device) => BulkConfigModels.Contains(device.Properties.ModelNumber.Value);
+
+        public static bool IsDefaultProfileFeatureAvailable(this short modelNumber) => DefaultProfileModels.Contains(modelNumber);
+
+        /// <summary>
+        /// An MX2001 whose remote sensor reports model, serial number, firmware version and
+        /// calibration date all zero, the case the keep-alive loop flags as
+        /// RealtimeDataMessage.IsInvalidLoggerStateForMX2001: its logger state must be restored.
+        /// </summary>
+        public static bool IsInvalidLoggerStateForMX2001(this IDevice device) =>
+            device.Properties.RemoteSensorPID?.Value == 0 && device.Properties.RemoteSensorSerialNumber?.Value == 0 &&
+            device.Properties.RemoteSensorFirmwareVersion?.Value == 0 && device.Properties.RemoteSensorCalibrationDateInterval?.Value == 0;
 
         public static bool IsGateway(short modelNumber) => modelNumber == MXGateway;
 
@@ -271,7 +304,7 @@ namespace LorraVex.Utilities
 
         public static bool IsLaunchedFromShuttle(this IDevice device) => device.Properties.ShuttleInfo?.Value != null && device.Properties.ShuttleInfo.Value.Length > ShuttleInfoOffsetInterval;
 
-        public static bool SupportedModelNumber(short modelNumber) => BleModels.Contains(modelNumber);
+        public static bool SupportedModelNumber(int modelNumber) => BleModels.Any(m => m == modelNumber);
 
         public static bool SupportedUSBDevice(short modelNumber) => IsUSBLogger(modelNumber) || IsWaterProofShuttle(modelNumber) || IsRxManagerDevice(modelNumber);
 
@@ -342,6 +375,11 @@ namespace LorraVex.Utilities
         /// A model number compared with integer literals.
         /// </summary>
         public static bool IsEqualsToAny(this short value, params int[] values) => values != null && values.Contains(value);
+
+        /// <summary>
+        /// A byte read from a device compared with integer literals.
+        /// </summary>
+        public static bool IsEqualsToAny(this byte value, params int[] values) => values != null && values.Contains(value);
 
         /// <summary>
         /// Null and empty strings count as equal.
@@ -862,20 +900,25 @@ namespace LorraVex.Utilities
 
         /// <summary>
         /// Gain of a DO percent-saturation calibration: the expected saturation at the
-        /// calibration pressure (100 % at 101.325 kPa) over the span of the measured values.
+        /// calibration pressure (100 % at 101.325 kPa) over the span of the measured values. A low
+        /// value of -1 marks a one-point calibration, as in the U26 calibration: the stored offset
+        /// is kept and added to the measured value instead.
         /// </summary>
         public static double CalculateGain(double temperature, double measured100, double measuredLow, double barometricPressure, double previousOffset)
         {
+            var expected100 = barometricPressure > 0 ? 100.0 * barometricPressure / 101.325 : 100.0;
+            if (measuredLow == -1)
+                return expected100 / (measured100 + previousOffset);
             if (measured100 == measuredLow)
                 return 0;
-            var expected100 = barometricPressure > 0 ? 100.0 * barometricPressure / 101.325 : 100.0;
-            return expected100 / (measured100 - measuredLow + previousOffset);
+            return expected100 / (measured100 - measuredLow);
         }
 
         /// <summary>
-        /// Offset that maps the low calibration point to zero with the given gain.
+        /// Offset that maps the low calibration point to zero with the given gain; a one-point
+        /// calibration (low value -1) keeps the stored offset.
         /// </summary>
-        public static double CalculateOffset(double gain, double previousOffset, double measuredLow) => previousOffset - gain * measuredLow;
+        public static double CalculateOffset(double gain, double previousOffset, double measuredLow) => measuredLow == -1 ? previousOffset : -1.0 * gain * measuredLow;
 
         #endregion
 
@@ -1039,9 +1082,9 @@ namespace LorraVex.Utilities
         /// </summary>
         public static int[] CompatibleSensorList(short sensorId) => SensorSpec.SupportedSensors.TryGetValue(sensorId, out var sensorIds) ? sensorIds : new[] { (int)sensorId };
 
-        public static (string, string) GetSensorMeasurementTypeAndProductTypeBySID(short sid, ISensorSpec sensorSpec = null)
+        public static (string, string) GetSensorMeasurementTypeAndProductTypeBySID(int sid, ISensorSpec sensorSpec = null)
         {
-            var spec = sensorSpec ?? SensorSpec.BySID(sid);
+            var spec = sensorSpec ?? SensorSpec.BySID((short)sid);
             return (spec?.MeasurementType.ToString() ?? string.Empty, spec?.ProductCode ?? string.Empty);
         }
 

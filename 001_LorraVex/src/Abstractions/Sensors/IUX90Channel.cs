@@ -74,6 +74,18 @@ namespace LorraVex.Abstractions.Sensors
         State = 5,
         Event = 6,
         Runtime = 7,
-        Unknown = 8
+        Unknown = 8,
+        /// <summary>
+        /// State inputs by their labels, and the other channel kinds the UI tells apart. No file
+        /// gives their values: the next free ones are assigned.
+        /// </summary>
+        OffOn = 9,
+        OpenClosed = 10,
+        LowHigh = 11,
+        AnalogCurrentHoboUA001Closed = 12,
+        Concentration = 13,
+        Cyclots = 14,
+        DIIN = 15,
+        SWITCH = 16
     }
 }

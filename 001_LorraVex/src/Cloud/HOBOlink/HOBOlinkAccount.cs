@@ -94,17 +94,18 @@ public class HOBOlinkAccount : IAccount
     /// CloudAccount Constructor
     /// </summary>
     public HOBOlinkAccount(Guid uuid, string firstName, string lastName, string selectedOrg, string authToken, Guid orgUuid, bool isTechSupportUser,
-        CloudType cloudType, CloudConnectionStatus status)
+        CloudType type = CloudType.NGHLHOBOlink, CloudConnectionStatus status = CloudConnectionStatus.LoggedIn)
     {
         // Identity by Uuid; UserId, PassKey, Password and UserMigrationStatus keep their defaults,
-        // and Username is taken from the first name.
+        // and Username is taken from the first name. Without type and status it is a logged-in
+        // NGHL account.
         Uuid = uuid;
         Username = firstName;
         FirstName = firstName;
         LastName = lastName;
         SelectedOrg = selectedOrg;
         AuthToken = authToken;
-        CloudType = cloudType;
+        CloudType = type;
         Status = status;
         OrgUuid = orgUuid;
         IsTechSupportUser = isTechSupportUser;

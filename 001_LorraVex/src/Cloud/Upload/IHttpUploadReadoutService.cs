@@ -15,7 +15,9 @@ namespace LorraVex.Cloud.Upload
         Zipping,
         GeneratingRequest,
         Uploading,
-        RefreshingToken
+        RefreshingToken,
+        // Every chunk has been uploaded. No file gives its value: the next one is assigned.
+        Completed
     }
 
     public interface IHttpUploadReadoutService

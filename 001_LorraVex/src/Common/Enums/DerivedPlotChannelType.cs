@@ -15,6 +15,10 @@ namespace LorraVex.Common.Enums
         LightsOnOccupied,
         LightsOnUnoccupied,
         LightsOffOccupied,
-        LightsOffUnoccupied
+        LightsOffUnoccupied,
+        // Plots drawn on the second and third axis. No file gives their values: the next ones
+        // are assigned.
+        Secondary,
+        Tertiary
     }
 }

@@ -23,6 +23,11 @@ namespace LorraVex.Common.Enums
         Plus,
         Star,
         Square,
-        SquareFill
+        SquareFill,
+        // Red up arrow, sleep point and received text message markers of the event plot. No file
+        // gives their values: the next ones are assigned.
+        UpArrow,
+        PointSleep,
+        RecievedTextMessage
     }
 }

@@ -10,6 +10,13 @@ namespace LorraVex.Common.Enums
         /// </summary>
         None,
         WaterLevel,
-        DissolvedOxygen
+        DissolvedOxygen,
+        /// <summary>
+        /// PSC, analog and digital TTL sensors of the data assistants. No file gives their values:
+        /// the next ones are assigned.
+        /// </summary>
+        PSC,
+        Analog,
+        DigitalTTL
     }
 }

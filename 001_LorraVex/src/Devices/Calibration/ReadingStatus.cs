@@ -18,6 +18,13 @@ namespace LorraVex.Devices.Calibration
 		/// <summary>
 		/// Declared after READING_VALID_UNSTABLE, so its value is 5.
 		/// </summary>
-		READING_CALIBRATING
+		READING_CALIBRATING,
+
+		/// <summary>
+		/// Reading above or below the range the calibration point accepts. No file gives their
+		/// values: the next ones are assigned.
+		/// </summary>
+		High,
+		Low
 	}
 }

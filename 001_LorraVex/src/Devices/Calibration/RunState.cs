@@ -6,6 +6,11 @@ namespace LorraVex.Devices.Calibration
 		/// RUN_STOPPED is 0, the default value of this type.
 		/// </summary>
 		RUN_STOPPED,
-		RUN_RUNNING
+		RUN_RUNNING,
+		/// <summary>
+		/// The run has stopped with its calibration points recorded. No file gives its value: the
+		/// next one is assigned.
+		/// </summary>
+		CalPointsRecorded
 	}
 }

@@ -108,7 +108,13 @@ namespace LorraVex.Devices.Configuration
             /// Wi-Fi bits are set. To test for either link, compare (status &amp;
             /// NETWORK_CONNECTED) with zero.
             /// </summary>
-            NETWORK_CONNECTED = ETHERNET_CONNECTED | WIFI_CONNECTED
+            NETWORK_CONNECTED = ETHERNET_CONNECTED | WIFI_CONNECTED,
+            /// <summary>
+            /// Changing the gateway's operating state, and its failure. No file gives their
+            /// values: the next free bits are assigned.
+            /// </summary>
+            CHANGING_OPESTATE = 0x1000,
+            CHANGING_OPESTATE_FAILED = 0x2000
         }
         public enum PROGRESS_ERROR
         {

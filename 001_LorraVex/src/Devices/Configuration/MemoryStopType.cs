@@ -9,5 +9,9 @@ public enum MemoryStopType
     /// WhenMemoryFull is 0 and therefore the default value for an unset field.
     /// </summary>
     WhenMemoryFull,
-    Never
+    Never,
+    /// <summary>
+    /// Stops once the data has been offloaded. No file gives its value: the next one is assigned.
+    /// </summary>
+    Offloaded
 }

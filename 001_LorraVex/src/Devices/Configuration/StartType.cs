@@ -15,5 +15,9 @@ public enum StartType
     AfterDelay,
     OnDate,
     OnButtonPushDelay,
-    StartNowOverride
+    StartNowOverride,
+    /// <summary>
+    /// A start that is set but still pending. No file gives its value: the next one is assigned.
+    /// </summary>
+    Pending
 }

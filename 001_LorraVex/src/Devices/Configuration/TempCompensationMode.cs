@@ -18,5 +18,9 @@ public enum TempCompensationMode
     /// <summary>
     /// Non-linear temperature compensation.
     /// </summary>
-    NonLinear
+    NonLinear,
+    /// <summary>
+    /// No mode chosen. No file gives its value: the next one is assigned.
+    /// </summary>
+    Unknown
 }

@@ -10,5 +10,11 @@ public enum TimeStopType
     /// </summary>
     Never,
     AfterDelay,
-    OnDate
+    OnDate,
+    /// <summary>
+    /// Stop at once, or when the memory is full. No file gives their values: the next ones are
+    /// assigned.
+    /// </summary>
+    Immediately,
+    OnMemoryFull
 }

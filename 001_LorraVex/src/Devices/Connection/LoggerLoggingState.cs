@@ -11,6 +11,17 @@ public enum LoggerLoggingState
     AwaitingButtonRestart,
     AwaitingDelayedStart,
     Logging,
-    Stopped
+    Stopped,
+    /// <summary>
+    /// States of USB loggers that the device views show. No file gives their values: the next
+    /// ones are assigned.
+    /// </summary>
+    Ready,
+    NotConfigured,
+    Paused,
+    WaitingForStop,
+    NotLogging,
+    OffUSB,
+    Sleep
 }
 #pragma warning restore SA1602 // Enumeration items should be documented

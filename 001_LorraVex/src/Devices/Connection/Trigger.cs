@@ -14,6 +14,11 @@ public enum Trigger
     LoggerRestartEv,
     UserRestartAction,
     LoggerStopEv,
-    UserStopAction
+    UserStopAction,
+    // Clock synchronised, and logging stopped while collecting or in record (USB loggers). No
+    // file gives their values: the next ones are assigned.
+    RTCSynchronized,
+    StoppedCollecting,
+    StoppedInRecord
 }
 #pragma warning restore SA1602 // Enumeration items should be documented

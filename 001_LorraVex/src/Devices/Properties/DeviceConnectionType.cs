@@ -24,5 +24,9 @@ public enum DeviceConnectionType
     /// <summary>
     /// No native device, so no connection type.
     /// </summary>
-    NONE
+    NONE,
+    /// <summary>
+    /// USB HID connection. No file gives its value: the next one is assigned.
+    /// </summary>
+    HID
 }

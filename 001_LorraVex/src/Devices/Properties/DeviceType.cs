@@ -38,5 +38,12 @@ public enum DeviceType
     /// <summary>
     /// X Logger Device Type, whose configurable channels are labelled per channel.
     /// </summary>
-    XLogger
+    XLogger,
+    /// <summary>
+    /// Block, cellular modem and base device types the UI tells apart. No file gives their
+    /// values: the next ones are assigned.
+    /// </summary>
+    Block,
+    CellModem,
+    Base
 }

@@ -18,5 +18,11 @@ public enum GatewayNetworkType
     /// <summary>
     /// Unkknown.
     /// </summary>
-    Unknown
+    Unknown,
+    /// <summary>
+    /// Ethernet with an address from DHCP, and a cellular modem. No file gives their values: the
+    /// next ones are assigned.
+    /// </summary>
+    DHCP,
+    Modem
 }

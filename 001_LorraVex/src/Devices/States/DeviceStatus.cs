@@ -26,5 +26,29 @@ public enum DeviceStatus
     /// </summary>
     NONE,
     AWAITING_COUPLER_START,
-    WIPING
+    WIPING,
+    /// <summary>
+    /// States the UI shows for USB loggers and for model 8193 (its PV states, the running-disabled
+    /// states and the missing FTD2xx driver). No file gives their values: the next ones are
+    /// assigned.
+    /// </summary>
+    TimeNotSet,
+    Paused,
+    LoggingOutOfMemory,
+    LoggingStopped,
+    Stopping,
+    Offloading,
+    Offloaded,
+    STOPPED_PV_ENABLED,
+    IN_PV_WAITING,
+    RunningDisabled,
+    MFGRunningDisabled,
+    FTD2xxNotInstalled,
+    /// <summary>
+    /// States the UI shows for a deployed shuttle and for the pulse logger (a concluding run,
+    /// shown as paused by the user). No file gives their values: the next ones are assigned.
+    /// </summary>
+    Deployed,
+    Concluding,
+    PausedByUser
 }

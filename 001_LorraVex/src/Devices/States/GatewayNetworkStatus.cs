@@ -23,5 +23,15 @@ public enum GatewayNetworkStatus
     /// <summary>
     /// Invalid authentication
     /// </summary>
-    InvalidAuth
+    InvalidAuth,
+
+    /// <summary>
+    /// No network interface, and the cellular reception/data states the status icons show. No
+    /// file gives their values: the next ones are assigned.
+    /// </summary>
+    NotExist,
+    FullReceptionData,
+    FullReceptionNoData,
+    PartReceptionData,
+    NoReceptionNoData
 }

@@ -9,5 +9,19 @@ public enum HeaderState
     MFG,
     Partial,
     FWUpdate,
-    Corrupt
+    Corrupt,
+    /// <summary>
+    /// Header and logging states that the device views and bulk download check. No file gives
+    /// their values: the next ones are assigned.
+    /// </summary>
+    InvalidData,
+    NoHeader,
+    NewHeader,
+    Started,
+    Stopped,
+    Terminated,
+    ErrorCheckingStartMarker,
+    LoggerRestarted,
+    DeviceSuspectRTC,
+    OffloadActive
 }

@@ -19,5 +19,9 @@ public enum LoggerState
     /// <summary>
     /// Recovery state (will be cleared on device reboot).
     /// </summary>
-    RECOVERY
+    RECOVERY,
+    /// <summary>
+    /// Alarm armed but not tripped. No file gives its value: the next one is assigned.
+    /// </summary>
+    Armed
 }

@@ -36,4 +36,15 @@ public enum PresenseState
     /// device is outdated it will reported .
     /// </summary>
     BUTTON_PUSHED,
+
+    /// <summary>
+    /// Presence states of the device list (present, near, in range, deployed, disconnected,
+    /// offline). No file gives their values: the next ones are assigned.
+    /// </summary>
+    Present,
+    Near,
+    InRange,
+    Deployed,
+    Disconnected,
+    Offline,
 }

@@ -59,7 +59,7 @@ namespace NordeTor.BL.Services
         /// </summary>
         private void DeviceConnectionStateChanged_Handler(DeviceConnectionStateChangedMessege obj)
         {
-            if (obj.Status == STATUS_CODES.INFO)
+            if (obj.Status == STATUS_CODES.STATUS_OK)
             {
                 if (obj.SubStatus == STATUS_CODES.STATUS_DEVICE_CONNECTION_CONNNECTED)
                     ConnectedDevice = obj.Device as Device;
@@ -92,7 +92,7 @@ namespace NordeTor.BL.Services
 
         public Task<bool> Disconnect(IDevice device)
         {
-            return ((Device)device).Disconnect(STATUS_CODES.INFO, "");
+            return ((Device)device).Disconnect(STATUS_CODES.STATUS_OK, "");
         }
 
         /// <summary>

@@ -124,7 +124,7 @@ public class FilterOrderByService : IFilterService
         List<IDeviceInfo> finalResult = new List<IDeviceInfo>();
 
         // Pick me devices are always on top
-        var pad = devices.Where(d => d.PresenceState == PresenseState.Missing);
+        var pad = devices.Where(d => d.PresenceState == PresenseState.GONE);
         if (token.IsCancellationRequested)
         {
             return new List<IDeviceInfo>();
@@ -211,10 +211,10 @@ public class FilterOrderByService : IFilterService
         List<IDeviceInfo> finalResult = new List<IDeviceInfo>();
 
         // Split by category
-        IEnumerable<IDeviceInfo> missingDevices = devices.Where(d => d.PresenceState == PresenseState.Missing);
+        IEnumerable<IDeviceInfo> missingDevices = devices.Where(d => d.PresenceState == PresenseState.GONE);
         IEnumerable<IDeviceInfo> recoveryDevices = devices.Where(d => d.IsInRecoveryMode == true);
         IEnumerable<IDeviceInfo> alarmedDevices = devices.Where(d => d.IsAlarmed == true);
-        IEnumerable<IDeviceInfo> lastSeenAndAwayDevices = devices.Where(d => d.PresenceState == PresenseState.Near || d.PresenceState == PresenseState.Away);
+        IEnumerable<IDeviceInfo> lastSeenAndAwayDevices = devices.Where(d => d.PresenceState == PresenseState.Near || d.PresenceState == PresenseState.STALE);
         IEnumerable<IDeviceInfo> inRangeDevices = devices.Where(d => d.PresenceState == PresenseState.InRange);
         IEnumerable<IDeviceInfo> goneDevices = devices.Where(d => d.PresenceState == PresenseState.GONE);
         if (token.IsCancellationRequested)

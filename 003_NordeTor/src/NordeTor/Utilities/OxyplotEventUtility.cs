@@ -36,7 +36,7 @@ namespace NordeTor.UI.Utilities
                         MarkerOutline = new[] { new ScreenPoint(-1, 1), new ScreenPoint(1, 1), new ScreenPoint(0, -1) },
                         MarkerStroke = OxyColors.Red
                     };
-                case EventIconType.TransparentUpArrow:
+                case EventIconType.UpTriangle:
                     return new ScatterSeries
                     {
                         MarkerType = MarkerType.Custom,
@@ -44,7 +44,7 @@ namespace NordeTor.UI.Utilities
                         MarkerOutline = new[] { new ScreenPoint(-1, 1), new ScreenPoint(1, 1), new ScreenPoint(0, -1) },
                         MarkerStroke = eventColor
                     };
-                case EventIconType.SolidUpArrow:
+                case EventIconType.UpTriangleFill:
                     return new ScatterSeries
                     {
                         MarkerType = MarkerType.Custom,
@@ -54,14 +54,14 @@ namespace NordeTor.UI.Utilities
                     };
                 // The outline is the up arrow flipped on Y: apex at (0,1), which is below the
                 // point on screen, so it points down.
-                case EventIconType.SolidDownArrow:
+                case EventIconType.DownTriangleFill:
                     return new ScatterSeries
                     {
                         MarkerType = MarkerType.Custom, MarkerFill = eventColor,
                         MarkerOutline = new[] { new ScreenPoint(-1, -1), new ScreenPoint(1, -1), new ScreenPoint(0, 1) },
                         MarkerStroke = eventColor
                     };
-                case EventIconType.TransparentDownArrow:
+                case EventIconType.DownTriangle:
                     return new ScatterSeries
                     {
                         MarkerType = MarkerType.Custom,
@@ -80,7 +80,7 @@ namespace NordeTor.UI.Utilities
                         MarkerStroke = eventColor
                     };
                 // Mirror of the Diamond outline on X, giving a triangle that points left.
-                case EventIconType.LeftDiamond:
+                case EventIconType.LeftTriangle:
                     return new ScatterSeries
                     {
                         MarkerType = MarkerType.Custom,
@@ -90,9 +90,9 @@ namespace NordeTor.UI.Utilities
                     };
                 // MarkerSize 3 makes this circle smaller than the library default size that
                 // TransparentCircle keeps.
-                case EventIconType.SolidCircle:
+                case EventIconType.SmallCircleFill:
                     return new ScatterSeries { MarkerType = MarkerType.Circle, MarkerFill = eventColor, MarkerSize = 3, MarkerStroke = eventColor };
-                case EventIconType.TransparentCircle:
+                case EventIconType.LargeCircle:
                     return new ScatterSeries { MarkerType = MarkerType.Circle, MarkerFill = OxyColors.Transparent, MarkerStroke = eventColor };
                 // Cross is drawn as a filled circle, not as a cross marker. PointSleep below is
                 // the kind that uses MarkerType.Cross.
@@ -100,22 +100,22 @@ namespace NordeTor.UI.Utilities
                     return new ScatterSeries { MarkerType = MarkerType.Circle, MarkerFill = eventColor, MarkerStroke = eventColor };
                 case EventIconType.Star:
                     return new ScatterSeries { MarkerType = MarkerType.Star, MarkerFill = OxyColors.Transparent, MarkerStroke = eventColor };
-                case EventIconType.TransparentPlus:
+                case EventIconType.Plus:
                     return new ScatterSeries { MarkerType = MarkerType.Plus, MarkerFill = OxyColors.Transparent, MarkerStroke = eventColor };
-                case EventIconType.TransparentSwirl:
+                case EventIconType.Square:
                     return new ScatterSeries { MarkerType = MarkerType.Square, MarkerFill = OxyColors.Transparent, MarkerStroke = eventColor };
                 // Swirl kinds use square markers. The filled one is shrunk to size 3, while the
                 // transparent one keeps the default size.
-                case EventIconType.Swirl:
+                case EventIconType.SquareFill:
                     return new ScatterSeries { MarkerType = MarkerType.Square, MarkerFill = eventColor, MarkerSize = 3, MarkerStroke = eventColor };
-                case EventIconType.TriangleBolt:
+                case EventIconType.Triangle:
                     return new ScatterSeries { MarkerType = MarkerType.Triangle, MarkerFill = OxyColors.Transparent, MarkerStroke = eventColor };
                 // The cross marker is only stroked, so no fill is set.
                 case EventIconType.PointSleep:
                     return new ScatterSeries { MarkerType = MarkerType.Cross, MarkerStroke = eventColor };
                 case EventIconType.RecievedTextMessage:
                     return new ScatterSeries { MarkerType = MarkerType.Diamond, MarkerFill = OxyColors.Transparent, MarkerStroke = eventColor };
-                case EventIconType.SentTextMessage:
+                case EventIconType.DiamondFill:
                     return new ScatterSeries { MarkerType = MarkerType.Diamond, MarkerFill = eventColor, MarkerStroke = eventColor };
                 // Unknown kinds get a grey circle with no outline colour set, so the colour
                 // argument has no effect on them.

@@ -11,11 +11,11 @@ namespace NordeTor.UI.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var color = Colors.White;
-            // The value must be a LoggerState. Only Active and Armed are tinted, and every other
+            // The value must be a LoggerState. Only ALARMED and Armed are tinted, and every other
             // state shows white.
             switch ((LoggerState)value)
             {
-                case LoggerState.Active:
+                case LoggerState.ALARMED:
                     // The 4D alpha prefix is 77 of 255, about 30% opacity, so the row content
                     // stays readable.
                     color = Color.FromArgb("4Da9323f");

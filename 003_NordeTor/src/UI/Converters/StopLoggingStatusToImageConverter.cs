@@ -20,7 +20,7 @@ namespace NordeTor.UI.Converters
             {
                 convertedValue = "\ue02d";
             }
-            else if (state == LoggerLoggingState.Done)
+            else if (state == LoggerLoggingState.Stopped)
             {
                 convertedValue = "\ue065";
             }

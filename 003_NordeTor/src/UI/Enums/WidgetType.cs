@@ -8,6 +8,8 @@ namespace NordeTor.UI.Enums
         Graph,
         Odometer,
         Edit,
-        None
+        None,
+        // Gauge widget. No file gives its value: the next one is assigned.
+        Gauge
     }
 }

@@ -133,7 +133,7 @@ public class ChartDataBuilder
                         isYAxisVisible = addChannelsToDisplay <= 2;
                     }
 
-                    var ux90ChannelType = UX90ChannelType.NotAvailable;
+                    var ux90ChannelType = UX90ChannelType.Unknown;
 
                     if (parsedChannel.AssociatedChannel is UX90Channel uxChannel)
                         ux90ChannelType = uxChannel.UX90ChannelType;
@@ -239,7 +239,7 @@ public class ChartDataBuilder
                     // Event channels report the Persisting status and other channels report
                     // Parsing, but both advance the same percentage.
                     HOBOParser.CurrentPercentage += progress;
-                    HOBOParser.PublishReadFileStatusMessage(ReadoutFileStatus.Persisting,
+                    HOBOParser.PublishReadFileStatusMessage(ReadoutFileStatus.BUILDINGCHARTDATAFOREVENTS,
                         HOBOParser.CurrentPercentage);
                 }
                 else
@@ -290,15 +290,15 @@ public class ChartDataBuilder
                     // ordinal do not start visible.
                     ordinals.Add(_deviceType == DeviceType.Block ? channel.DataOrdinal : channel.Ordinal);
                     HOBOParser.CurrentPercentage += progress;
-                    HOBOParser.PublishReadFileStatusMessage(ReadoutFileStatus.Parsing, HOBOParser.CurrentPercentage);
+                    HOBOParser.PublishReadFileStatusMessage(ReadoutFileStatus.BUILDINGCHARTDATAFORCHANNEL, HOBOParser.CurrentPercentage);
                 }
             }
             HOBOParser.CurrentPercentage = 100;
-            HOBOParser.PublishReadFileStatusMessage(ReadoutFileStatus.ParsingComplete, HOBOParser.CurrentPercentage);
+            HOBOParser.PublishReadFileStatusMessage(ReadoutFileStatus.FINALISING, HOBOParser.CurrentPercentage);
             // Legend rows are published only after all channels and events are built, and replace
             // anything already listed.
             GenerateChannelDataSource(hoboDataViewModel, eventsAndChannels);
-            HOBOParser.PublishReadFileStatusMessage(ReadoutFileStatus.BuildingChart, HOBOParser.CurrentPercentage);
+            HOBOParser.PublishReadFileStatusMessage(ReadoutFileStatus.COMPLETED, HOBOParser.CurrentPercentage);
             return hoboDataViewModel;
 
         }

@@ -9,10 +9,10 @@ namespace NordeTor.UI.Helpers
         public NetworkStatusToColorHelper()
         {
             NetworkStatusDictionary = new Dictionary<GatewayNetworkStatus, Color>();
-            NetworkStatusDictionary.Add(GatewayNetworkStatus.NotConnected, Colors.Red);
-            NetworkStatusDictionary.Add(GatewayNetworkStatus.Connected, Colors.Green);
+            NetworkStatusDictionary.Add(GatewayNetworkStatus.NoInternet, Colors.Red);
+            NetworkStatusDictionary.Add(GatewayNetworkStatus.Stable, Colors.Green);
             NetworkStatusDictionary.Add(GatewayNetworkStatus.NotExist, Colors.Red);
-            NetworkStatusDictionary.Add(GatewayNetworkStatus.NotOperational, Colors.Orange);
+            NetworkStatusDictionary.Add(GatewayNetworkStatus.Unstable, Colors.Orange);
         }
         public Dictionary<GatewayNetworkStatus, Color> NetworkStatusDictionary;
         public object this[GatewayNetworkStatus status]

@@ -248,7 +248,7 @@ namespace NordeTor.UI.Utilities
                 case (int)SensorPID.HOBODOT_AC_CURRENT_4B:
                     return SensorType.ACCurrent;
                 case (int)SensorPID.HOBODOT_AC_VOLTAGE_4C:
-                    return SensorType.AcVoltage;
+                    return SensorType.RMSVoltage;
                 case (int)SensorPID.POTENTIOMETER_HOBODOT_MICRO_4F:
                     return SensorType.Potentiometer;
                 case (int)SensorPID.POTENTIOMETER_HOBODOTPRO_U33_4E:
@@ -566,7 +566,7 @@ namespace NordeTor.UI.Utilities
         /// is converted only when its unit differs from the preference. scalingRange must be a
         /// valid index when ranges exist.
         /// </summary>
-        public static double ConvertSensorValueToPreferenceUnit(IChannel channel, ISensorSpec sensorSpec, double value, int scalingRange)
+        public static double ConvertSensorValueToPreferenceUnit(this IChannel channel, ISensorSpec sensorSpec, double value, int scalingRange)
         {
             double convertedValue;
 

@@ -135,6 +135,74 @@ public class Preferences
         set { AppSettings.Set<bool>(nameof(EnableAnalytics), value); }
     }
 
+    public static bool AppTiltDisplay
+    {
+        get { return AppSettings.Get<bool>(nameof(AppTiltDisplay), false); }
+        set { AppSettings.Set<bool>(nameof(AppTiltDisplay), value); }
+    }
+
+    public static bool DisableVisualWarnings
+    {
+        get { return AppSettings.Get<bool>(nameof(DisableVisualWarnings), false); }
+        set { AppSettings.Set<bool>(nameof(DisableVisualWarnings), value); }
+    }
+
+    public static bool SoundWarnings
+    {
+        get { return AppSettings.Get<bool>(nameof(SoundWarnings), false); }
+        set { AppSettings.Set<bool>(nameof(SoundWarnings), value); }
+    }
+
+    public static bool ShareLogsWith
+    {
+        get { return AppSettings.Get<bool>(nameof(ShareLogsWith), false); }
+        set { AppSettings.Set<bool>(nameof(ShareLogsWith), value); }
+    }
+
+    public static bool ShareLogsWithModem
+    {
+        get { return AppSettings.Get<bool>(nameof(ShareLogsWithModem), false); }
+        set { AppSettings.Set<bool>(nameof(ShareLogsWithModem), value); }
+    }
+
+    public static bool ShareLogsWithReferrer
+    {
+        get { return AppSettings.Get<bool>(nameof(ShareLogsWithReferrer), false); }
+        set { AppSettings.Set<bool>(nameof(ShareLogsWithReferrer), value); }
+    }
+
+    public static bool AllowEmailLogs
+    {
+        get { return AppSettings.Get<bool>(nameof(AllowEmailLogs), false); }
+        set { AppSettings.Set<bool>(nameof(AllowEmailLogs), value); }
+    }
+
+    public static bool AutoDeleteOldLogs
+    {
+        get { return AppSettings.Get<bool>(nameof(AutoDeleteOldLogs), false); }
+        set { AppSettings.Set<bool>(nameof(AutoDeleteOldLogs), value); }
+    }
+
+    /// <summary>
+    /// The orientations the app follows, stored as the int value of OrientationMode (All when
+    /// unset).
+    /// </summary>
+    public static int OrientationMode
+    {
+        get { return AppSettings.Get<int>(nameof(OrientationMode), 0); }
+        set { AppSettings.Set<int>(nameof(OrientationMode), value); }
+    }
+
+    /// <summary>
+    /// The orientation a locked page is shown in, stored as the int value of PageOrientationType
+    /// (Portrait when unset).
+    /// </summary>
+    public static int PageOrientation
+    {
+        get { return AppSettings.Get<int>(nameof(PageOrientation), 0); }
+        set { AppSettings.Set<int>(nameof(PageOrientation), value); }
+    }
+
     public static int UploadMixpanelDataBatchSize
     {
         get { return AppSettings.Get<int>(nameof(UploadMixpanelDataBatchSize), 50); }

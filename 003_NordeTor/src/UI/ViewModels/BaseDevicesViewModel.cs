@@ -312,19 +312,19 @@ namespace NordeTor.UI.ViewModels
                 }
                 else if (SelectedFiltersInText == AppResources.LabelGateways)
                 {
-                    LoadingMessage = AppResources.MessageScanningForTelnotroGateway;
+                    LoadingMessage = AppResources.MessageScanningForOnsetGateway;
                 }
                 else if (SelectedFiltersInText == AppResources.LabelLoggers)
                 {
-                    LoadingMessage = AppResources.MessageScanningForTelnotroLogger;
+                    LoadingMessage = AppResources.MessageScanningForOnsetLogger;
                 }
                 else if (!SelectedFiltersInText.Contains(AppResources.LabelGateways) && !SelectedFiltersInText.Contains(AppResources.LabelAll))
                 {
-                    LoadingMessage = AppResources.MessageScanningForTelnotroLogger;
+                    LoadingMessage = AppResources.MessageScanningForOnsetLogger;
                 }
                 else
                 {
-                    LoadingMessage = AppResources.MessageScanningForTelnotroGatewayAndLogger;
+                    LoadingMessage = AppResources.MessageScanningForOnsetGatewayAndLogger;
                 }
                 UpdateCurrentFilters(obj);
                 // Clears the busy flag that OnFilterTapped set. This lets the filter and sort
@@ -350,7 +350,7 @@ namespace NordeTor.UI.ViewModels
             }
             else
             {
-                LoadingMessage = AppResources.MessageScanningForTelnotroGatewayAndLogger;
+                LoadingMessage = AppResources.MessageScanningForOnsetGatewayAndLogger;
             }
             PlaceHolderText = AppResources.MessageSearch;
         }
@@ -543,7 +543,7 @@ namespace NordeTor.UI.ViewModels
                                     // filtered devices are added.
                                     if (_platformInfo.CurrentPlatform != LorraVex.Platform.Platform.UWP
                                         || _platformService.IsBluetoothEnabled()
-                                        || deviceInfo.Device.Properties.DeviceType.Value != LorraVex.Devices.Properties.DeviceType.usbLogger)
+                                        || deviceInfo.Device.Properties.DeviceType.Value != LorraVex.Devices.Properties.DeviceType.USB)
                                     {
                                         // The serial check keeps a device that was already listed
                                         // from appearing twice in the view.
@@ -844,7 +844,7 @@ namespace NordeTor.UI.ViewModels
 
             if (updatedDevice.Properties.PresenceState.Value != deviceInfo.PresenceState)
             {
-                if (deviceInfo.PresenceState != PresenseState.Present || updatedDevice.Properties.PresenceState.Value != PresenseState.Away)
+                if (deviceInfo.PresenceState != PresenseState.Present || updatedDevice.Properties.PresenceState.Value != PresenseState.STALE)
                 {
                     return true;
                 }

@@ -243,10 +243,10 @@ namespace NordeTor.UI.ViewModels
             // DO types share one sensor type. Any other type maps to UNKNOWN.
             var sensorType = type switch
             {
-                CalibrationType.Conductivity => SensorType.CONDUCTIVITYBASICNGAS,
-                CalibrationType.DissolvedO2Percent => SensorType.DGAS_BUILTINDO,
-                CalibrationType.DO_200 => SensorType.DGAS_BUILTINDO,
-                CalibrationType.Depth => SensorType.WATERLEVELGAS_RADIOEKTRONIK_PRESSURE_10BARNGAS,
+                CalibrationType.ConductivityCalibration => SensorType.Conductivity,
+                CalibrationType.DOPercentSaturationCalibration => SensorType.DissolvedOxygen,
+                CalibrationType.DOConcentrationCalibration => SensorType.DissolvedOxygen,
+                CalibrationType.RefWaterLevelCalibration => SensorType.WaterDepth,
                 _ => SensorType.Unknown
             };
 
@@ -263,7 +263,7 @@ namespace NordeTor.UI.ViewModels
 
                 // Each branch casts the calibration process to the type that matches its popup;
                 // the popup receives the process with its sensor port already set.
-                if (type == CalibrationType.Conductivity)
+                if (type == CalibrationType.ConductivityCalibration)
                 {
                     //Set the sensor port corresponding to conductivity calibration
                     (calibrationProcess as ConductivityCalibrationProcess).SensorPortName = channelForCalibration.First().SensorPort;
@@ -271,7 +271,7 @@ namespace NordeTor.UI.ViewModels
                     await NavigationService.NavigateToAsync("ConductivityCalibrationPopup", DisplayType.Popup, calibrationProcess);
 
                 }
-                else if (type == CalibrationType.Depth)
+                else if (type == CalibrationType.RefWaterLevelCalibration)
                 {
                     //we can see water depth calibration view applicable only for IO family devices, and we used waterdepth ctor which is not telling the sensortype
                     //hence we used mbus waterdepth ctor which takes the sensortype and set it inside mbus waterdepthcalibration process
@@ -280,13 +280,13 @@ namespace NordeTor.UI.ViewModels
                     await NavigationService.NavigateToAsync("MBUSWaterDepthCalibrationPopup", DisplayType.Popup, calibrationProcess);
 
                 }
-                else if (type == CalibrationType.DissolvedO2Percent)
+                else if (type == CalibrationType.DOPercentSaturationCalibration)
                 {
                     (calibrationProcess as DOPercentSaturationCalibrationProcess).SensorPortName = channelForCalibration.First().SensorPort;
 
                     await NavigationService.NavigateToAsync("DOPercentSaturationCalibrationPopup", DisplayType.Popup, calibrationProcess);
                 }
-                else if (type == CalibrationType.DO_200)
+                else if (type == CalibrationType.DOConcentrationCalibration)
                 {
                     (calibrationProcess as DOConcentrationCalibrationProcess).SensorPortName = channelForCalibration.First().SensorPort;
 

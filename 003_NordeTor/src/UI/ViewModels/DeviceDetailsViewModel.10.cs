@@ -117,7 +117,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
     {
         // An invalid ID or header marks the header corrupt, which still permits a forced readout.
         // Invalid data disables readout entirely, and so does NoHeader.
-        IsHeaderCurrupt = newState == HeaderState.InvalidId || newState == HeaderState.InvalidHeader;
+        IsHeaderCurrupt = newState == HeaderState.Corrupt;
         IsDataCurrupt = newState == HeaderState.InvalidData;
         IsReadOutEnabled = newState != HeaderState.NoHeader && !IsDataCurrupt;
         ApplicationLogger._LogInfo(this, $"IsReadOutEnabled: {IsReadOutEnabled}", nameof(UpdateHeaderAndDataState));
@@ -329,7 +329,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
             // whether it is enabled.
             if (((IProperties)ConnectedDevice!.Properties).ModelNumber.Value.IsUSBPhoenixLogger())
             {
-                if (!LoggingState.IsEqualsToAny(LoggerLoggingState.Collecting, LoggerLoggingState.InRecord))
+                if (!LoggingState.IsEqualsToAny(LoggerLoggingState.Logging, LoggerLoggingState.Logging))
                 {
                     if (stopStartLoggerMenu == null)
                     {
@@ -364,7 +364,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         var currentValidStateTransitions = (ConnectedDevice as LorraVex.Devices.Device)!.GetValidTransitionsForCurrentState();
         // Start/stop is enabled only if a valid transition from the current state uses one of
         // these triggers.
-        return currentValidStateTransitions.Any() && currentValidStateTransitions.Exists(t => t.Item1 is Trigger.RTCSynchronized or Trigger.LoggingStopped or Trigger.StoppedCollecting or Trigger.StoppedInRecord or Trigger.LoggingStarted);
+        return currentValidStateTransitions.Any() && currentValidStateTransitions.Exists(t => t.Item1 is Trigger.RTCSynchronized or Trigger.LoggerStopEv or Trigger.StoppedCollecting or Trigger.StoppedInRecord or Trigger.LoggerStartEv);
     }
 
     private void ProcessAlarms()

@@ -361,7 +361,7 @@ namespace NordeTor.UI.ViewModels
             }
         }
 
-        public async Task UpdateSensorFirmware(ISensorPort obj, bool isPickFileOptionSelected)
+        public async Task UpdateSensorFirmware(ISensorPort obj, bool isPickFileOptionSelected = false)
         {
             // Returns at once while another firmware update is running.
             if (IsFirmwareUpdating)

@@ -198,7 +198,7 @@ namespace NordeTor.UI.ViewModels
             // passed at the end of the call.
             if (DeviceInfo.Device.Properties.ModelNumber.Value == 0)
             {
-                await this.BaseViewModel.DialogService.ShowMessage(AppResources.TitleFirmwareUpdate, AppResources.MessageCouldntExtractTheModelNumber, "", async (result) =>
+                await BaseViewModel.DialogService.ShowMessage(AppResources.TitleFirmwareUpdate, AppResources.MessageCouldntExtractTheModelNumber, "", async (result) =>
                 {
                     // The dialog ID is kept in the field so the progress dialog can be found again
                     // while the update runs.

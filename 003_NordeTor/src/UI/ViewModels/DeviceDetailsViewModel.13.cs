@@ -372,7 +372,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
     /// </summary>
     private void AddConductivityCalibrationMenu()
     {
-        if (ConnectedDevice.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.MXCTDConductivity))
+        if (ConnectedDevice.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.Conductivity))
         {
             if (!Menus.Any(x => x.CommandParam == "MBUSConductivityCalibration"))
             {
@@ -417,7 +417,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
     /// </summary>
     private void AddDOCalibrationMenu()
     {
-        if (ConnectedDevice.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.MXDODOPercentSaturation))
+        if (ConnectedDevice.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.PercentSaturation))
         {
             if (!Menus.Any(x => x.CommandParam == "DOPercentSaturationCalibration"))
             {

@@ -96,7 +96,7 @@ namespace NordeTor.UI.ViewModels
         {
             // True only when the status is LoggingReady or LoggingInProgress; every other status
             // disables the calibration entries.
-            return UtilityMethods.IsEqualsToAny(ConnectedDevice.Status, DeviceStatus.LoggerStatusLoggingReady, DeviceStatus.LoggerStatusLoggingInProgress);
+            return UtilityMethods.IsEqualsToAny(ConnectedDevice.Status, DeviceStatus.CONFIGURED, DeviceStatus.LOGGING);
         }
 
         private async Task ExecuteShuttleStartAsync()

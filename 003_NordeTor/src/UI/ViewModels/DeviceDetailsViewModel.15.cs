@@ -40,7 +40,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         // null-conditional check lets this branch fail quietly when no device is connected.
         if (DeviceInfo.Device?.Properties.ModelNumber.Value == 9472)
         {
-            await NavigationService.NavigateToAsync<PHCalibrationPopupViewModel>(DeviceInfo.Device.GetCalibration(LorraVex.Devices.Calibration.CalibrationType.H2SCalibration), DisplayType.Popup);
+            await NavigationService.NavigateToAsync<PHCalibrationPopupViewModel>(DeviceInfo.Device.GetCalibration(LorraVex.Devices.Calibration.CalibrationType.PHCalibration), DisplayType.Popup);
         }
         else if (LorraVex.Utilities.UtilityMethods.IsMX2001(DeviceInfo.Device.Properties.ModelNumber.Value))
         {

@@ -30,7 +30,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
             // A lost connection counts as a disconnect whether the SDK reports it through
             // SubStatus or as a communication-error update status. Both close the connection once
             // the user confirms.
-            if (obj.SubStatus == LorraVex.Common.STATUS_CODES.INVALID_CONNECTION || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FW_UPDATE_DEVICE_COMMUNICATION_ERROR_EVENT)
+            if (obj.SubStatus == LorraVex.Common.STATUS_CODES.STATUS_DEVICE_CONNECTION_LOST || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DEVICE_DISCONNETED)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorDeviceDisconnectedWhileFirmwareUpdate, "", AppResources.ButtonNameOk, async () =>
@@ -247,7 +247,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
             {
                 ApplicationLogger._LogInfo(this, $"Job State: {sensorOperationStatus.JobInfo.JobState}", nameof(DisplaySenorFirmwareUpdateProgressAsync));
 
-                if (sensorOperationStatus.JobInfo.JobState == LorraVex.Devices.States.JobState.Running)
+                if (sensorOperationStatus.JobInfo.JobState == LorraVex.Devices.States.JobState.InProcess)
                 {
                     if (sensorOperationStatus.JobInfo.JobType == LorraVex.Devices.States.JobType.Bootload)
                     {
@@ -269,13 +269,13 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                         _readoutDialogStateChangedMessage.Message = AppResources.MessageSensorBootloading;
                     }
                 }
-                else if (sensorOperationStatus != null && sensorOperationStatus.JobInfo?.JobState == LorraVex.Devices.States.JobState.Completed && _isSensorBootloading && sensorOperationStatus.JobInfo.JobType == LorraVex.Devices.States.JobType.Bootload)
+                else if (sensorOperationStatus != null && sensorOperationStatus.JobInfo?.JobState == LorraVex.Devices.States.JobState.Complete && _isSensorBootloading && sensorOperationStatus.JobInfo.JobType == LorraVex.Devices.States.JobType.Bootload)
                 {
                     // The flag is cleared before the awaits below. A status message arriving while
                     // the dialog is still open will then not report the same completion a second
                     // time.
                     _isSensorBootloading = false;
-                    if (sensorOperationStatus.JobInfo.ToJobStatus() == LorraVex.Devices.States.JobStatus.STATUS_OK)
+                    if (sensorOperationStatus.JobInfo.ToJobStatus() == LorraVex.Devices.States.JobStatus.Success)
                     {
                         await NavigationService.HideDialog();
                         await DialogService.ShowMessage(AppResources.TitleFirmwareUptoDate, AppResources.MessageSensorFWUpdateComplete, "", AppResources.ButtonNameOk, () =>
@@ -290,19 +290,19 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                         string message = string.Empty;
                         switch (sensorOperationStatus.JobInfo.ToJobStatus())
                         {
-                            case LorraVex.Devices.States.JobStatus.STATUS_SENSOR_FWIMAGE_UPLOAD_FAILED:
+                            case LorraVex.Devices.States.JobStatus.WriteFailed:
                                 message = AppResources.ErrorSensorBootloadFailed;
                                 break;
-                            case LorraVex.Devices.States.JobStatus.STATUS_TIMEOUT:
+                            case LorraVex.Devices.States.JobStatus.Timeout:
                                 message = AppResources.ErrorBootloadOperationTimedout;
                                 break;
-                            case LorraVex.Devices.States.JobStatus.STATUS_SENSOR_IMAGEUPLOAD_FAILED:
+                            case LorraVex.Devices.States.JobStatus.TransferFailed:
                                 message = AppResources.ErrorSensorImageUploadFailed;
                                 break;
-                            case LorraVex.Devices.States.JobStatus.STATUS_SENSOR_ERASE_FAILED:
+                            case LorraVex.Devices.States.JobStatus.CRCFailed:
                                 message = AppResources.ErrorSensorFwCRCFailed;
                                 break;
-                            case LorraVex.Devices.States.JobStatus.STATUS_SENSOR_FWIMAGE_UPLOAD_TEST_COMMAND_FAILED:
+                            case LorraVex.Devices.States.JobStatus.Error:
                                 message = AppResources.ErrorSensorBootloadFailed;
                                 break;
                             default:
@@ -342,7 +342,7 @@ public partial class DeviceDetailsViewModel : HoboFileViewer.BaseFileExportViewM
                 await CloseConnection();
             }, TextAlignment.Center);
         }
-        else if (obj.Status == LorraVex.Common.STATUS_CODES.INVALID_CONNECTION)
+        else if (obj.Status == LorraVex.Common.STATUS_CODES.STATUS_DEVICE_CONNECTION_LOST)
         {
             BaseViewModel.DialogService.ShowMessage("", AppResources.MessageConnectionClosed, "", null, async () =>
             {

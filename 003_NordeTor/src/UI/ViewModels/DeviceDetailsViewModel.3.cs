@@ -46,7 +46,7 @@ namespace NordeTor.UI.ViewModels{
             _configurationDialogStateChanged.ID = ConfigurationViewModel.ConfigurationPopupId;
             _configurationDialogStateChanged.IsInderminate = true;
 
-            if (msg.ProgressState == ConfigurationProgressStatus.PROGRESS_STATE.STATE_FINISH)
+            if (msg.ProgressState == ConfigurationProgressStatus.PROGRESS_STATE.FINISHED)
             {
                 _logger.Debug("Configuration Progress is Finished.");
                 // The dialog and all popups are closed before any result message is shown, so the
@@ -70,7 +70,7 @@ namespace NordeTor.UI.ViewModels{
                         // back to an empty string when the property is absent.
                         DeploymentDate = GalraLio.Session.ConnectedDevice.Device.Properties.StartTimeWithTimeZoneConsidered?.Value ?? "";
                         DeploymentNumber = GalraLio.Session.ConnectedDevice.Device.Properties.LaunchCount?.Value.ToString() ?? "";
-                        await base.ProcessUploadConfiguration(DeviceInfo.Device as Device, false);
+                        await this.ProcessUploadConfiguration(DeviceInfo.Device as Device, false);
                     }
                     else if (DeviceInfo.IsGateway == false)
                     {
@@ -100,22 +100,22 @@ namespace NordeTor.UI.ViewModels{
                             // bit wins over every Wi-Fi failure bit, and only the first matching
                             // bit picks the text. With no match, the plain gateway success text
                             // stays.
-                            if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONFIGURED) != 0)
+                            if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONNECTED) != 0)
                             {
                                 msgToShowOnAlert = AppResources.MessageGatewayConfiguredViaWifiAndEthernetFailed;
                             }
 
-                            else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_CONNECTION_INVALID_PASSWORD) != 0)
+                            else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_INVALID_PASSWORD) != 0)
                             {
                                 msgToShowOnAlert = AppResources.MessageGatewayConfiguredWifiInvalidPassword;
                             }
 
-                            else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_CONNECTION_AUTHENTICATION_FAIL) != 0)
+                            else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_INVALID_CREDENTIALS) != 0)
                             {
                                 msgToShowOnAlert = AppResources.MessageGatewayConfiguredWifiInvalidCreds;
                             }
 
-                            else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_IP_ADDRESS_NOT_ASSIGNED) != 0)
+                            else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_IP_ADDRESS_NOT_OBTAINED) != 0)
                             {
                                 msgToShowOnAlert = AppResources.MessageGatewayConfiguredWifiErrorObtainingIPAddress;
                             }
@@ -139,8 +139,8 @@ namespace NordeTor.UI.ViewModels{
                 UpdatePreferencesMyDevices();
             }
 
-            else if (msg.ProgressState == ConfigurationProgressStatus.PROGRESS_STATE.STATE_ERROR ||
-               msg.ProgressState == ConfigurationProgressStatus.PROGRESS_STATE.STATE_EXCEPTION_ERROR)
+            else if (msg.ProgressState == ConfigurationProgressStatus.PROGRESS_STATE.ERROR ||
+               msg.ProgressState == ConfigurationProgressStatus.PROGRESS_STATE.ERROR)
             {
                 _logger.Debug($"Configuration Progress is {msg.ProgressState}. Configure status {msg.ConfigureState}. Progress state {msg.ProgressError}. Command Name {msg.CommandName}. Exception msg {msg.ExceptionMessage}");
                 await NavigationService.HideDialog();
@@ -158,27 +158,27 @@ namespace NordeTor.UI.ViewModels{
                         // Each Ethernet case needs both the Ethernet-configured bit and a second
                         // bit, so a lone Wi-Fi failure bit without Ethernet configured falls
                         // through to the command-error checks.
-                        if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONFIGURED) != 0
-                            && (msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_CONNECTION_INVALID_PASSWORD) != 0)
+                        if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONNECTED) != 0
+                            && (msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_INVALID_PASSWORD) != 0)
                         {
                             await DialogService.ShowMessage(AppResources.TitleError, AppResources.MessageNetworkNotConnectedViaEthernetAndWiFiPassInvalid, "", AppResources.ButtonOK, ResetConfigurationProcessFlag());
                         }
-                        else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONFIGURED) != 0
-                            && (msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_CONNECTION_AUTHENTICATION_FAIL) != 0)
+                        else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONNECTED) != 0
+                            && (msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_INVALID_CREDENTIALS) != 0)
                         {
                             await DialogService.ShowMessage(AppResources.TitleError, AppResources.MessageNetworkNotConnectedViaEthernetAndWiFiCredsInvalid, "", AppResources.ButtonOK, ResetConfigurationProcessFlag());
                         }
-                        else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONFIGURED) != 0
-                            && (msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_IP_ADDRESS_NOT_ASSIGNED) != 0)
+                        else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONNECTED) != 0
+                            && (msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_IP_ADDRESS_NOT_OBTAINED) != 0)
                         {
                             await DialogService.ShowMessage(AppResources.TitleError, AppResources.MessageNetworkNotConnectedViaEthernetAndWiFiIPAddressNotAssigned, "", AppResources.ButtonOK, ResetConfigurationProcessFlag());
                         }
-                        else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONFIGURED) != 0
+                        else if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONNECTED) != 0
                             && (msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONNECTED) != 0)
                         {
                             await DialogService.ShowMessage(AppResources.TitleError, AppResources.MessageNetworkNotConnectedViaEthernetAndWiFi, "", AppResources.ButtonOK, ResetConfigurationProcessFlag());
                         }
-                        else if (msg.GatewayNetworkStatus.HasFlag(ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ERROR_SENDING_COMMAND)
+                        else if (msg.GatewayNetworkStatus.HasFlag(ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.CONFIGURATION_FAILED)
                             && msg.GatewayNetworkStatus.HasFlag(ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.CHANGING_OPESTATE))
                         {
 
@@ -189,13 +189,13 @@ namespace NordeTor.UI.ViewModels{
                             await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorGatewayConfigurationFailed, "", AppResources.ButtonOK, ResetConfigurationProcessFlag());
 
                         }
-                        else if (msg.GatewayNetworkStatus.HasFlag(ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ERROR_SENDING_COMMAND))
+                        else if (msg.GatewayNetworkStatus.HasFlag(ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.CONFIGURATION_FAILED))
                         {
 
                             await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorGatewayConfigurationFailed, "", AppResources.ButtonOK, ResetConfigurationProcessFlag());
                         }
                     }
-                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.VELRAVIK_CLOUD_ACCOUNT_NOT_SETUP)
+                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.HOBOLINK_ACCOUNT_NOT_CONFIGIRED_ERROR)
                     {
                         await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorVELRAVIKCloudAccountNotSetup, "", AppResources.ButtonOK, ResetConfigurationProcessFlag());
                     }
@@ -212,7 +212,7 @@ namespace NordeTor.UI.ViewModels{
                 _applicationIdleObserverService.Start();
             }
 
-            else if (msg.ProgressState == ConfigurationProgressStatus.PROGRESS_STATE.STATE_STARTED)
+            else if (msg.ProgressState == ConfigurationProgressStatus.PROGRESS_STATE.STARTED)
             {
                 // The started state puts a real percentage in place of the indeterminate default.
                 _configurationDialogStateChanged.Percentage = msg.ProgressPercentage;
@@ -221,7 +221,7 @@ namespace NordeTor.UI.ViewModels{
                 GalraLio.AppMessenger.Publish(_configurationDialogStateChanged);
             }
 
-            else if (msg.ProgressState == ConfigurationProgressStatus.PROGRESS_STATE.STATE_PROCESSING)
+            else if (msg.ProgressState == ConfigurationProgressStatus.PROGRESS_STATE.DETERMINISTIC)
             {
                 _logger.Debug($"Configuration Status : {msg.ConfigureState}");
                 // The description is cleared for every processing report, so text from an earlier
@@ -233,14 +233,14 @@ namespace NordeTor.UI.ViewModels{
                 {
                     // Only the listed gateway states publish. Any other state publishes nothing,
                     // so the dialog keeps its last published values.
-                    if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.IP_ADDRESS)
+                    if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.CONFIGURING_IPADDRESS)
                     {
                         _configurationDialogStateChanged.Percentage = msg.ProgressPercentage;
                         _configurationDialogStateChanged.IsInderminate = false;
                         _configurationDialogStateChanged.Description = AppResources.MessageObtainingIPAddress;
                         GalraLio.AppMessenger.Publish(_configurationDialogStateChanged);
                     }
-                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.WIFI_INTERNET_CONNECT)
+                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.CONNECTING_TO_WIFI)
                     {
                         _configurationDialogStateChanged.Percentage = msg.ProgressPercentage;
                         _configurationDialogStateChanged.IsInderminate = false;
@@ -248,7 +248,7 @@ namespace NordeTor.UI.ViewModels{
                         GalraLio.AppMessenger.Publish(_configurationDialogStateChanged);
                     }
 
-                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.GETTING_WIFI_STATUS)
+                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.CHECK_WIFICONNECTION)
                     {
                         _configurationDialogStateChanged.Percentage = msg.ProgressPercentage;
                         _configurationDialogStateChanged.IsInderminate = false;
@@ -256,7 +256,7 @@ namespace NordeTor.UI.ViewModels{
                         GalraLio.AppMessenger.Publish(_configurationDialogStateChanged);
                     }
 
-                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.WIFINETWORK)
+                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.CONFIGURING_WIFI)
                     {
                         _configurationDialogStateChanged.Percentage = msg.ProgressPercentage;
                         _configurationDialogStateChanged.IsInderminate = false;
@@ -266,14 +266,14 @@ namespace NordeTor.UI.ViewModels{
                         _configurationDialogStateChanged.Description = AppResources.MessageConfiguringWIFIcredentials;
                         GalraLio.AppMessenger.Publish(_configurationDialogStateChanged);
                     }
-                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.ETHERNET)
+                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.CONFIGURING_ETHERNET)
                     {
                         _configurationDialogStateChanged.Percentage = msg.ProgressPercentage;
                         _configurationDialogStateChanged.IsInderminate = false;
                         _configurationDialogStateChanged.Message = AppResources.MessageConfiguringEthernet;
                         GalraLio.AppMessenger.Publish(_configurationDialogStateChanged);
                     }
-                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.GATEWAY_NAME)
+                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.CONFIGURING_NAME)
                     {
                         _configurationDialogStateChanged.Percentage = msg.ProgressPercentage;
                         _configurationDialogStateChanged.IsInderminate = false;
@@ -281,7 +281,7 @@ namespace NordeTor.UI.ViewModels{
                         _configurationDialogStateChanged.Description = string.Empty;
                         GalraLio.AppMessenger.Publish(_configurationDialogStateChanged);
                     }
-                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.VELRAVIK_CLOUD_ACCOUNT_CONFIGURED)
+                    else if (msg.ConfigureState == ConfigurationProgressStatus.CONFIGURE_STATUS.CONFIGURING_HOBOLINK_ACCOUNT)
                     {
                         _configurationDialogStateChanged.Percentage = msg.ProgressPercentage;
                         _configurationDialogStateChanged.IsInderminate = false;

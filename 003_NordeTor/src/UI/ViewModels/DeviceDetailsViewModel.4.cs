@@ -71,13 +71,13 @@ namespace NordeTor.UI.ViewModels
                 }
                 else
                 {
-                    if (obj.ReadoutStatus == READOUT_STATUS.DOWNLOADDEVICEDATA && obj.Status == STATUS_CODES.STATUS_OK)
+                    if (obj.ReadoutStatus == READOUT_STATUS.READING && obj.Status == STATUS_CODES.STATUS_OK)
                     {
                         try
                         {
-                            var deviceData = DeviceInfo.Device.DeviceMemory.GetHeaderAndDeviceData(UtilityMethods.IsUSeriesLogger(DeviceInfo.Device.Properties.ModelNumber.Value) ? DeviceInfo.Device.Properties.StartOfData.Value : 0);
+                            var deviceData = (DeviceInfo.Device as Device).DeviceMemory.GetHeaderAndDeviceData(UtilityMethods.IsUSeriesLogger(DeviceInfo.Device.Properties.ModelNumber.Value) ? DeviceInfo.Device.Properties.StartOfData.Value : 0);
 
-                            if (DeviceInfo.Device.DeviceMemory.IsHeaderAvailable && !DeviceInfo.Device.DeviceMemory.IsDataAvailable)
+                            if ((DeviceInfo.Device as Device).DeviceMemory.IsHeaderAvailable && !(DeviceInfo.Device as Device).DeviceMemory.IsDataAvailable)
                             {
                                 await NavigationService.HideDialog();
                                 await DialogService.ShowMessage(AppResources.TitleReadout, AppResources.WarningNoDataAvailable, "", AppResources.ButtonOK);

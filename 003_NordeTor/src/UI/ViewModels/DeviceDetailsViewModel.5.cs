@@ -73,7 +73,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
             if (dev.Properties.SensorPorts.Count == 1 && dev.Properties.ModelNumber.Value == 10240)
             {
                 //get temp channel
-                var temp = (SensorReading)readings.FirstOrDefault(x => x.SensorSpec.SensorType == SensorType.TEMP && ((SensorReading)x).IsLoggingEnabled);
+                var temp = (SensorReading)readings.FirstOrDefault(x => x.SensorSpec.SensorType == SensorType.Temperature && ((SensorReading)x).IsLoggingEnabled);
 
                 if (temp != null)
                 {
@@ -96,7 +96,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
                     }
                     if (sT == SensorType.FOURTH_TEMP && dev.Properties.SensorPorts.Count == 2)
                     {
-                        if (dev.Properties.SensorPorts.Any(x => x.Value.PortType == SensorPortType.LOW_BANDWIDTH_INPUT && x.Value.ConnectedSensor.ModelNumber == 12292))
+                        if (dev.Properties.SensorPorts.Any(x => x.Value.PortType == SensorPortType.MXAnalog && x.Value.ConnectedSensor.ModelNumber == 12292))
                         {
                             // We don't have a 4th channel name in the properties frame, use the AUX 3rd temp channel name instead
                             continue;

@@ -125,7 +125,7 @@ namespace NordeTor.UI.ViewModels
             IsGateway = device.Properties.IsGateway.Value;
             IsWiperObstructed = false;
             IsUSBControlled = device.Properties.IsUSBControlled.Value;
-            IsRxStation = device.Properties.DeviceType.Value == DeviceType.RxStation;
+            IsRxStation = device.Properties.DeviceType.Value == DeviceType.RX;
             IsNewVersionAvailable = device.IsNewVersionAvailable;
             IsInRecoveryMode = deviceInfo.IsInRecoveryMode;
             NRssi = device.Properties.Rssi.Value;
@@ -465,16 +465,16 @@ namespace NordeTor.UI.ViewModels
                         break;
 
                     case "MBUSConductivityCalibration":
-                        BaseViewModel.RecordMixpanelEvent("HC_MBUS_Conductivity_Calibration", "Connected", BaseViewModel.GetDeviceAnalyticsProperties(DeviceInfo.Device, ("calibrationType", LorraVex.Devices.Calibration.CalibrationType.Conductivity.ToString())));
-                        await NavigateToCalibrationScreen(LorraVex.Devices.Calibration.CalibrationType.Conductivity);
+                        BaseViewModel.RecordMixpanelEvent("HC_MBUS_Conductivity_Calibration", "Connected", BaseViewModel.GetDeviceAnalyticsProperties(DeviceInfo.Device, ("calibrationType", LorraVex.Devices.Calibration.CalibrationType.ConductivityCalibration.ToString())));
+                        await NavigateToCalibrationScreen(LorraVex.Devices.Calibration.CalibrationType.ConductivityCalibration);
                         break;
                     case "MBUSWaterLevelCalibration":
-                        BaseViewModel.RecordMixpanelEvent("HC_MBUS_Waterlevel_Calibration", "Connected", BaseViewModel.GetDeviceAnalyticsProperties(DeviceInfo.Device, ("calibrationType", LorraVex.Devices.Calibration.CalibrationType.WaterLevel.ToString())));
-                        await NavigateToCalibrationScreen(LorraVex.Devices.Calibration.CalibrationType.WaterLevel);
+                        BaseViewModel.RecordMixpanelEvent("HC_MBUS_Waterlevel_Calibration", "Connected", BaseViewModel.GetDeviceAnalyticsProperties(DeviceInfo.Device, ("calibrationType", LorraVex.Devices.Calibration.CalibrationType.RefWaterLevelCalibration.ToString())));
+                        await NavigateToCalibrationScreen(LorraVex.Devices.Calibration.CalibrationType.RefWaterLevelCalibration);
                         break;
                     case "DOPercentSaturationCalibration":
-                        BaseViewModel.RecordMixpanelEvent("HC_DO_Percent_Saturation_Calibration", "Connected", BaseViewModel.GetDeviceAnalyticsProperties(DeviceInfo.Device, ("calibrationType", LorraVex.Devices.Calibration.CalibrationType.DO_PercentSaturation.ToString())));
-                        await NavigateToCalibrationScreen(LorraVex.Devices.Calibration.CalibrationType.DO_PercentSaturation);
+                        BaseViewModel.RecordMixpanelEvent("HC_DO_Percent_Saturation_Calibration", "Connected", BaseViewModel.GetDeviceAnalyticsProperties(DeviceInfo.Device, ("calibrationType", LorraVex.Devices.Calibration.CalibrationType.DOPercentSaturationCalibration.ToString())));
+                        await NavigateToCalibrationScreen(LorraVex.Devices.Calibration.CalibrationType.DOPercentSaturationCalibration);
                         break;
                     case "PARUserFactorCalibration":
                         SetMixpanelEvent("HC_PAR_User_Factor_Calibration");
@@ -485,8 +485,8 @@ namespace NordeTor.UI.ViewModels
                         await BaseViewModel.NavigationService.NavigateToAsync("VelravikCalibrationConstantPopup", DisplayType.Popup);
                         break;
                     case "DOConcentrationCalibration":
-                        BaseViewModel.RecordMixpanelEvent("HC_DO_Concentration_Calibration", "Connected", BaseViewModel.GetDeviceAnalyticsProperties(DeviceInfo.Device, ("calibrationType", LorraVex.Devices.Calibration.CalibrationType.DO_Concentration.ToString())));
-                        await NavigateToCalibrationScreen(LorraVex.Devices.Calibration.CalibrationType.DO_Concentration);
+                        BaseViewModel.RecordMixpanelEvent("HC_DO_Concentration_Calibration", "Connected", BaseViewModel.GetDeviceAnalyticsProperties(DeviceInfo.Device, ("calibrationType", LorraVex.Devices.Calibration.CalibrationType.DOConcentrationCalibration.ToString())));
+                        await NavigateToCalibrationScreen(LorraVex.Devices.Calibration.CalibrationType.DOConcentrationCalibration);
                         break;
                     // For the developer commands, the command runs first and the analytics event
                     // is recorded afterwards.

@@ -141,7 +141,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
     {
         await DialogService.ShowInderminate(string.Empty, AppResources.ResetConductivityCalibrationMessage);
 
-        var electricalOrdinals = ConnectedDevice.Properties.Channels.Where(x => x.Value.SensorSpec.SensorType == SensorType.ElectricalConductivity_37_1).Select(x => x.Value);
+        var electricalOrdinals = ConnectedDevice.Properties.Channels.Where(x => x.Value.SensorSpec.SensorType == SensorType.Conductivity).Select(x => x.Value);
         foreach (var ordinal in electricalOrdinals)
         {
             // Channel ordinals are one-based while the reset command takes a zero-based index, so
@@ -215,7 +215,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         {
             // A derived specific conductance channel counts only when logging is enabled; every
             // other derived channel always counts.
-            if (channel.SensorSpec.SensorType == SensorType.SpecificConductance)
+            if (channel.SensorSpec.SensorType == SensorType.SpecificConductivity)
             {
                 if (channel.IsLoggingEnabled)
                     channelCount++;

@@ -308,7 +308,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
                         }
 
                         //CO2CalibrationUsed
-                        if (newChannelInfo.SensorSpec.SensorType == SensorType.CO2Sensor)
+                        if (newChannelInfo.SensorSpec.SensorType == SensorType.CO2)
                         {
                             // A CO2 sensor spec is assumed to come with a CO2Channel instance. The
                             // casts below rely on that.
@@ -325,7 +325,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
                             (newChannelInfo as CO2Channel).AltitudeUnitsInMetric = channelDetail.CO2Calibration.AltitudeUnitsInMetric;
                             // ManualAuto turns on both calibrations and Auto turns on only
                             // automatic. Any other type falls through to manual only.
-                            if (channelDetail.CO2Calibration.CalibrationType == Models.Database.Enums.CalibrationType.ManualAuto)
+                            if (channelDetail.CO2Calibration.CalibrationType == Models.Database.Enums.CalibrationType.All)
                             {
                                 (newChannelInfo as CO2Channel).UseManualCalibration = true;
                                 (newChannelInfo as CO2Channel).UseAutoCalibration = true;
@@ -512,7 +512,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
                     {
                         Interval = TimeSpan.FromSeconds(loggingInterval.LoggingInterval),
                         Points = loggingInterval.NumberOfSamples,
-                        IntervalType = loggingInterval.MultiRateLoggingType ?? MBUSMultiRateLoggingType.Fixed,
+                        IntervalType = loggingInterval.MultiRateLoggingType ?? MBUSMultiRateLoggingType.Default,
                         SamplingInterval = TimeSpan.FromSeconds(loggingInterval.LoggingInterval),
                     });
                 }

@@ -156,7 +156,7 @@ namespace NordeTor.UI.ViewModels
                 return false;
             var connectedDevice = GalraLio.Session.ConnectedDevice.Device;
             // A receiver dongle can be configured only when its station type is FiveModePlus.
-            if (connectedDevice.Properties.DeviceType.Value == DeviceType.Dongle && connectedDevice.Properties.RXStationType.Value != RXStationType.FiveModePlus)
+            if (connectedDevice.Properties.DeviceType.Value == DeviceType.RX && connectedDevice.Properties.RXStationType.Value != RXStationType.FiveModePlus)
             {
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.RXUnsupportedModelMessage, "", ((x) =>
                 {
@@ -259,7 +259,7 @@ namespace NordeTor.UI.ViewModels
             // electrical-conductivity channel.
             if (AppSession.Current.ConnectedDevice.Device.Properties.ModelNumber.Value == 9472 ||
                                     (UtilityMethods.IsMBusLogger((AppSession.Current.ConnectedDevice.Device)) &&
-                                    AppSession.Current.ConnectedDevice.Device.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.ElectricalConductivity)))
+                                    AppSession.Current.ConnectedDevice.Device.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.Conductivity)))
             {
                 string oldCalibrationMessage = null;
                 bool isCalibrationOld;
@@ -680,7 +680,7 @@ namespace NordeTor.UI.ViewModels
 
                 // The update runs while the progress dialog is shown. Its ID is kept in
                 // _firmwareUpdateProcessDialogueID.
-                await _firmwareManager.UpdateFirmWare(ConnectedDevice, fileData, selectedFirmwareType);
+                await _firmwareManager.UpdateFirmWare(ConnectedDevice, fileData, selectedFirmwareType, CancellationToken.None);
 
                 await DialogService.Hide();
                 // TrySetResult is used so that completing the result again is ignored instead of

@@ -110,7 +110,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
     private readonly Dictionary<short, List<SensorType>> _shouldShowMeasurements = new()
 							  {
 							      {10241, new() {SensorType.Temperature, SensorType.Tilt, SensorType.Acceleration, SensorType.AngularVelocity, SensorType.Stress, SensorType.Strain}},
-							      {10240, new() {SensorType.Temperature, SensorType.Light, SensorType.Tilt, SensorType.AngularVelocity, SensorType.Stress, SensorType.Strain, SensorType.OnOffEvent, SensorType.Voltage}},
+							      {10240, new() {SensorType.Temperature, SensorType.Light, SensorType.Tilt, SensorType.AngularVelocity, SensorType.Stress, SensorType.Strain, SensorType.Event, SensorType.Voltage}},
 							  };
     public bool IsGoBackOnDefaultConfigure = true;
     private readonly ILogger _logger;

@@ -239,7 +239,7 @@ namespace NordeTor.UI.ViewModels
                         case PropertyValueType.Byte:
                             ((IDeviceProperty<byte>)deviceProperty).Value = byte.Parse(Options.First(s => s.IsCheckVisible).Value.ToString());
                             break;
-                        case PropertyValueType.Int:
+                        case PropertyValueType.Int32:
                             ((IDeviceProperty<int>)deviceProperty).Value = int.Parse(Options.First(s => s.IsCheckVisible).Value.ToString());
                             break;
                         case PropertyValueType.Enum:
@@ -419,7 +419,7 @@ namespace NordeTor.UI.ViewModels
             // A soil type of No is replaced with Standard on the device before the options are
             // built, so one option starts out checked.
             if (_propertyName == "SoilType" && device.Properties.SoilType.Value == SoilType.No)
-                device.Properties.SoilType.Value = SoilType.Standard; 
+                device.Properties.SoilType.Value = SoilType.Mineral; 
 
             if (_propertyName == "GroupName")
             {
@@ -556,7 +556,7 @@ namespace NordeTor.UI.ViewModels
                     var resInput1 = device.Properties.Channels
                         .First(x =>
                             (int)x.Value.SensorSpec.SensorType ==
-                            (soilType == SoilType.Standard 
+                            (soilType == SoilType.Mineral 
                                 ? 62
                                 : 63)
                         ).Value;

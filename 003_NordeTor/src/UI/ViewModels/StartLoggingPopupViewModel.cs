@@ -568,7 +568,7 @@ public class StartLoggingPopupViewModel : ConfigViewCellViewModel
         if (device.Properties.StartOnDate is null)
         {
             device["StartType.DateTime"] =
-                DevicePropertyBuilder.Build("StartType.DateTime", startOnDate, PropertyType.ReadWrite);
+                DevicePropertyBuilder.Build("StartType.DateTime", startOnDate, PropertyType.Configurable);
         }
         else
         {

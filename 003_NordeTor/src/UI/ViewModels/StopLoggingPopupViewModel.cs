@@ -281,7 +281,7 @@ namespace NordeTor.UI.ViewModels
                         {
                             // The date property may not exist on the device yet, so it is created
                             // as a cached value instead of being assigned.
-                            device["StopType.TimeOption.DateTime"] = DevicePropertyBuilder.Build("StopType.TimeOption.DateTime", selDateTimeInUTC, PropertyType.CachedValue);
+                            device["StopType.TimeOption.DateTime"] = DevicePropertyBuilder.Build("StopType.TimeOption.DateTime", selDateTimeInUTC, PropertyType.Configurable);
                         }
                         else
                         {
@@ -298,7 +298,7 @@ namespace NordeTor.UI.ViewModels
                             device["StopType.TimeOption.After"] = DevicePropertyBuilder.Build(
                                                                      "StopType.TimeOption.After",
                                                                      _selectedAfterTime,
-                                                                     PropertyType.CachedValue);
+                                                                     PropertyType.Configurable);
                         }
                         else
                         {
@@ -573,7 +573,7 @@ namespace NordeTor.UI.ViewModels
 
             else if (IsOnDateSelected)
             {
-                if (device.Properties.StartType.Value == StartType.Logger)
+                if (device.Properties.StartType.Value == StartType.OnButtonPush)
                 {
                     IsError = true;
                     Error = AppResources.ErrorDateOptionCannotBeSelectedWhenlogger;

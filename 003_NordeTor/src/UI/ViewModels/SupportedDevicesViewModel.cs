@@ -30,7 +30,7 @@ namespace NordeTor.UI.ViewModels
             SupportedDevices = new ObservableCollection<SupportedDeviceModel>();
             // Model numbers are compared as strings of the short enum values, because
             // GetSupportedDevices yields strings; Except also removes duplicates from the result.
-            var notAvailableAllDevicesModelNumbers = new List<String>() { ((short)Device.HX).ToString(), ((short)Device.HX_DA).ToString(), ((short)Device.HX_DA_LR).ToString() };
+            var notAvailableAllDevicesModelNumbers = new List<String>() { ((short)LorraVex.HOBO.DeviceModels.HX).ToString(), ((short)LorraVex.HOBO.DeviceModels.HX_DA).ToString(), ((short)LorraVex.HOBO.DeviceModels.HX_DA_LR).ToString() };
 
             // Every remaining entry must parse as a short, or short.Parse throws and the
             // constructor fails.
@@ -40,7 +40,7 @@ namespace NordeTor.UI.ViewModels
                 {
                     ModelNumber = device.ToString(),
                     ModelName = UtilityMethods.ModelNameFromNumber(short.Parse(device)),
-                    IsLimitedConfigurationDevice = device == ((short)Device.BOX_HOBO).ToString() || device == ((short)Device.BOX_ENERCO).ToString()
+                    IsLimitedConfigurationDevice = device == ((short)LorraVex.HOBO.DeviceModels.BOX_HOBO).ToString() || device == ((short)LorraVex.HOBO.DeviceModels.BOX_ENERCO).ToString()
                 });
             }
             // The command parameter is the model number string, not the model object.

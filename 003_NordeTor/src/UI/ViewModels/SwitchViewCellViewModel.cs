@@ -149,7 +149,7 @@ public class SwitchViewCellViewModel : ConfigViewCellViewModel
                     device.Properties.IsPercentFieldCapacityEnabled.Value = false;
                 }
 
-                device.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.PercentageFieldCapacity).Value.IsLoggingEnabled =
+                ((LorraVex.Sensors.Channel)device.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.PercentFieldCapacity).Value).IsLoggingEnabled =
                   device.Properties.IsPercentFieldCapacityEnabled.Value;
                 GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("PercentFieldCapacityEnabled"));
             }
@@ -353,7 +353,7 @@ public class SwitchViewCellViewModel : ConfigViewCellViewModel
             }
             device.Properties.SetValue("PercentFieldCapacityEnabled", IsOn);
 
-            device.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.PercentageFieldCapacity).Value.IsLoggingEnabled =
+            ((LorraVex.Sensors.Channel)device.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.PercentFieldCapacity).Value).IsLoggingEnabled =
                   device.Properties.IsPercentFieldCapacityEnabled.Value;
             GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("PercentFieldCapacityEnabled"));
 
@@ -378,7 +378,7 @@ public class SwitchViewCellViewModel : ConfigViewCellViewModel
             {
                 device.Properties.IsPercentFieldCapacityEnabled.Value = IsOn;
             }
-            device.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.PercentageFieldCapacity).Value.IsLoggingEnabled =
+            ((LorraVex.Sensors.Channel)device.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == SensorType.PercentFieldCapacity).Value).IsLoggingEnabled =
                   device.Properties.IsPercentFieldCapacityEnabled.Value;
             IsEnabled = soilType != SoilType.STSMTotalWater && !IsDependantLoggerDisabled();
             GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("PercentFieldCapacityEnabled"));
@@ -457,7 +457,7 @@ public class SwitchViewCellViewModel : ConfigViewCellViewModel
     private bool IsDependantLoggerDisabled()
     {
         var channels = GalraLio.Session.ConnectedDevice.Device.Properties.Channels;
-        var filteredProperty = channels.First(x => x.Value.SensorSpec.SensorType == SensorType.PercentageFieldCapacity);
+        var filteredProperty = channels.First(x => x.Value.SensorSpec.SensorType == SensorType.PercentFieldCapacity);
         var dependantOns = filteredProperty?.Value.DependentOn.ToList();
         return channels.Where(z => dependantOns.Contains((int)z.Value.Ordinal)).Any(x => !x.Value.IsLoggingEnabled);
     }

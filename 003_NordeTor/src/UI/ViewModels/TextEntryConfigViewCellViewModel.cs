@@ -175,7 +175,7 @@ public class TextEntryConfigViewCellViewModel : ConfigViewCellViewModel
         if (_propertyName == "FieldCapacity" && !obj.IsViewMode)
         {
             IDevice device = GalraLio.Session.ConnectedDevice.Device;
-            IsEnabled = device.Properties.SoilType.Value != SoilType.Organic && device.Properties.IsPercentFieldCapacityEnabled.Value;
+            IsEnabled = device.Properties.SoilType.Value != SoilType.Soilless && device.Properties.IsPercentFieldCapacityEnabled.Value;
         }
     }
 
@@ -192,7 +192,7 @@ public class TextEntryConfigViewCellViewModel : ConfigViewCellViewModel
         if (keyChanged == "SoilType" && _propertyName == "FieldCapacity")
         {
             IDevice device = GalraLio.Session.ConnectedDevice.Device;
-            IsEnabled = device.Properties.SoilType.Value != SoilType.Organic && device.Properties.IsPercentFieldCapacityEnabled.Value;
+            IsEnabled = device.Properties.SoilType.Value != SoilType.Soilless && device.Properties.IsPercentFieldCapacityEnabled.Value;
             return true;
         }
         if (keyChanged == "PercentFieldCapacityEnabled" && _propertyName == "FieldCapacity")
@@ -205,7 +205,7 @@ public class TextEntryConfigViewCellViewModel : ConfigViewCellViewModel
             var channels = GalraLio.Session.ConnectedDevice.Device.Properties.Channels;
             // First throws if no channel has a soil moisture sensor. Field capacity stays disabled
             // while any channel that this sensor depends on is not logging.
-            var soilTemp = channels.First(x => x.Value.SensorSpec.SensorType == SensorType.SoilMoisture);
+            var soilTemp = channels.First(x => x.Value.SensorSpec.SensorType == SensorType.VolumetricWaterContent);
             var dependantOns = soilTemp?.Value.DependentOn.ToList();
             var disabled = channels.Where(z => dependantOns.Contains(z.Value.Ordinal)).Any(x => !x.Value.IsLoggingEnabled);
 
@@ -242,10 +242,10 @@ public class TextEntryConfigViewCellViewModel : ConfigViewCellViewModel
         }
         switch (deviceProperty.PropertyValueType)
         {
-            case PropertyValueType.Float:
+            case PropertyValueType.Float32:
                 ((LorraVex.Devices.Properties.IDeviceProperty<float>)deviceProperty).Value = float.Parse(newTextValue);
                 break;
-            case PropertyValueType.Integer:
+            case PropertyValueType.Int32:
                 {
                     if (string.IsNullOrWhiteSpace(newTextValue))
                     {

@@ -23,6 +23,12 @@ namespace LorraVex.Devices.Calibration.DO
         /// <summary>
         /// Indication that the sensor has calibrated
         /// </summary>
-        Run_Calibrated
+        Run_Calibrated,
+
+        /// <summary>
+        /// The run ended before all readings were taken. No file gives its value: the next one is
+        /// assigned.
+        /// </summary>
+        EndEarly
     }
 }

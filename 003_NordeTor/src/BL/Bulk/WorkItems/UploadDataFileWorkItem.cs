@@ -140,7 +140,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                 try
                 {
                     // Notifying start of processing of Readout
-                    PublishStatus(ReadoutUploadStatus.START, 0, 0);
+                    PublishStatus(ReadoutUploadStatus.Parsing, 0, 0);
                     // Readings are parsed in the US measurement system, so uploaded values are in
                     // those units.
                     parsedData = await HOBOParserFactory.CreateParser(data, file)
@@ -179,7 +179,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                 {
                     // Outside the Nghl environment a sign-in is made for every file; only an
                     // Unauthorized result stops the run, other results continue to the upload.
-                    if ((await _accountService.Login(_userName, _password)).Result == CloudConnectionStatus.Unauthorized)
+                    if ((await _accountService.Login(_userName, _password)).Result == CloudConnectionStatus.Invalid_Credentials)
                     {
                         if (dbHoboInfoFile != null)
                         {
@@ -266,7 +266,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                 cancellationToken.ThrowIfCancellationRequested();
 
                 // Notifying the completition of Readout.
-                PublishStatus(ReadoutUploadStatus.COMPLETED, 0, 0);
+                PublishStatus(ReadoutUploadStatus.Completed, 0, 0);
                 // The device configuration is uploaded before any readings, on every run, whether
                 // or not any readings remain after filtering.
                 await UploadConfiguration(device as Device);
@@ -434,7 +434,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                     cancellationToken.ThrowIfCancellationRequested();
 
                     // Notifying the Uploading of Currently Readout chunk. - Preparing to POST
-                    PublishStatus(ReadoutUploadStatus.PREPARE, availableRecords, availableRecords > newIndex ? currentIndex + chunkSize : availableRecords);
+                    PublishStatus(ReadoutUploadStatus.Uploading, availableRecords, availableRecords > newIndex ? currentIndex + chunkSize : availableRecords);
 
                     Tuple<bool, int> result = await _httpUploadReadoutService.Upload(req, _accountService, false);
 
@@ -450,7 +450,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                         if (result.Item2 == 401)
                         {
                             // Notifying the Uploading of Currently Readout chunk. - Retrying
-                            PublishStatus(ReadoutUploadStatus.RETRY, availableRecords, availableRecords > newIndex ? currentIndex + chunkSize : availableRecords);
+                            PublishStatus(ReadoutUploadStatus.RefreshingToken, availableRecords, availableRecords > newIndex ? currentIndex + chunkSize : availableRecords);
 
                             var refreshTokenResult = await _accountService.RefreshToken();
 
@@ -465,7 +465,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                                 }
                                 throw new WebServiceUnavailableException("Web service is unavailable");
                             }
-                            if (refreshTokenResult.Result == CloudConnectionStatus.Unauthorized)
+                            if (refreshTokenResult.Result == CloudConnectionStatus.Invalid_Credentials)
                             {
                                 if (dbHoboInfoFile != null)
                                 {
@@ -908,11 +908,11 @@ namespace NordeTor.BL.Bulk.WorkItems
                               {
                                   event_code = (int)a.point.Item1,
                                   //If Message event
-                                  event_message = a.eventValueOrMsg == EventDataType.MESSAGE || a.eventValueOrMsg == EventDataType.Both ? ((a.point.Item4 as IEventReading).StringValue) : null,
+                                  event_message = a.eventValueOrMsg == EventDataType.EventMessage || a.eventValueOrMsg == EventDataType.Both ? ((a.point.Item4 as IEventReading).StringValue) : null,
                                   event_sub_code = (int)a.point.Item2,
                                   event_time = a.utcTime.ToString(),
                                   channel_number = a.point.Item2.IsEqualsToAny<short>(new short[] { 79, 80 }) ? (int?)(a.point.Item4 as IEventReading).ChannelNum : null,
-                                  event_value = (a.eventValueOrMsg == EventDataType.NUMBER || a.eventValueOrMsg == EventDataType.Both) ? (a.point.Item4 as IEventReading).Value : null
+                                  event_value = (a.eventValueOrMsg == EventDataType.EventValue || a.eventValueOrMsg == EventDataType.Both) ? (a.point.Item4 as IEventReading).Value : null
                               }).ToList();
 
             // No event block is added when no supported events fall in the window, so the request

@@ -165,7 +165,7 @@ namespace NordeTor.BL.Bulk.WorkItems
                 // post-upload callback.
                 switch (uploadResponse.Result)
                 {
-                    case CloudConnectionStatus.Success:
+                    case CloudConnectionStatus.LoggedIn:
                         if (_postUploadBlock != null)
                         {
                             await _postUploadBlock(this, hoboData, uploadResponse, _uploadWorkitemId, _uploadType);

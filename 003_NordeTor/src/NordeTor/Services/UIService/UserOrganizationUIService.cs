@@ -140,7 +140,7 @@ namespace NordeTor.UI.Services.UIService
 
             // On success the loader is closed by the save step; every failure branch below closes
             // it itself, on Android before and on all platforms after the message.
-            if (activationResult.Result == CloudConnectionStatus.Success)
+            if (activationResult.Result == CloudConnectionStatus.LoggedIn)
             {
                 ApplicationLogger._LogInfo(this, "Data Plan activated successfully. Saving Data Plan in DB. " + activationResult);
 
@@ -149,7 +149,7 @@ namespace NordeTor.UI.Services.UIService
             else
             {
                 // Handling error scenarios where the Data Plan activation failed
-                if (activationResult.Result == CloudConnectionStatus.RequestFailure && activationResult.ParsedObject is ServiceError serviceError)
+                if (activationResult.Result == CloudConnectionStatus.BadRequest && activationResult.ParsedObject is ServiceError serviceError)
                 {
                     ApplicationLogger._LogInfo(this, "Handling Server errors");
 
@@ -186,7 +186,7 @@ namespace NordeTor.UI.Services.UIService
 
                     ApplicationLogger._LogInfo(this, $"Device registration response {deviceRegisterResult.Result}");
 
-                    if (deviceRegisterResult.Result == CloudConnectionStatus.Success)
+                    if (deviceRegisterResult.Result == CloudConnectionStatus.LoggedIn)
                     {
                         ApplicationLogger._LogInfo(this, "Again calling method to activate data plan");
 
@@ -199,7 +199,7 @@ namespace NordeTor.UI.Services.UIService
                     {
                         // Only a registration failure that names another organisation gets its own
                         // message; every other failure shows the generic activation error.
-                        if (deviceRegisterResult.Result == CloudConnectionStatus.RequestFailure && deviceRegisterResult.ParsedObject is ServiceError reRegisterServeeError
+                        if (deviceRegisterResult.Result == CloudConnectionStatus.BadRequest && deviceRegisterResult.ParsedObject is ServiceError reRegisterServeeError
                             && reRegisterServeeError.Error == "VAL-034" 
                             && reRegisterServeeError.Message.Contains("Device is already part of another organisation"))
                         {
@@ -345,7 +345,7 @@ namespace NordeTor.UI.Services.UIService
                 CloudResult switchOrgResult = await _organizationService.SwitchOrganisation(Guid.Parse(Preferences.LastOnlineNGHLOrgUUID), Guid.Parse(newOrg));
 
                 // Check whether operation was successful
-                if (switchOrgResult.Result == CloudConnectionStatus.Success && switchOrgResult.ParsedObject is Dictionary<string, string> toke)
+                if (switchOrgResult.Result == CloudConnectionStatus.LoggedIn && switchOrgResult.ParsedObject is Dictionary<string, string> toke)
                 {
                     // Update new token received from Switch organization API.
                     HOBOlinkAccount account = new HOBOlinkAccount(Guid.Parse(SecureStorageUtility.NghlUuid), SecureStorageUtility.NghlFirstName, SecureStorageUtility.NghlLastName, SecureStorageUtility.NghlCurrentOrg, toke["token"], Guid.Empty, false);
@@ -431,7 +431,7 @@ namespace NordeTor.UI.Services.UIService
 
             var userPermissionsResult = await _organizationService.GetUserPermissions();
 
-            if (userPermissionsResult.Result == CloudConnectionStatus.Success)
+            if (userPermissionsResult.Result == CloudConnectionStatus.LoggedIn)
             {
                 ApplicationLogger._LogInfo(this, "Permission found");
 

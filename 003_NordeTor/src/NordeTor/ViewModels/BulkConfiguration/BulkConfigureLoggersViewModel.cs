@@ -276,11 +276,11 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
                 return;
             // A disconnect marks the row as failed, but the progress update below still runs when
             // no progress error is reported.
-            if (obj.SubStatus == STATUS_CODES.CFG_PROGRESS_DISCONNECT)
+            if (obj.SubStatus == STATUS_CODES.STATUS_DEVICE_DISCONNECTED)
             {
                 progressItem.Status = ConfigureLoggerStatus.ConfigureFailedConnectionLost;
             }
-            if (((ConfigurationProgressStatus)obj).ProgressError == ConfigurationProgressStatus.PROGRESS_ERROR.PROGRESS_NO_ERROR)
+            if (((ConfigurationProgressStatus)obj).ProgressError == ConfigurationProgressStatus.PROGRESS_ERROR.NONE)
             {
                 progressItem.ShouldShowProgress = true;
                 progressItem.Progress = (int)((ConfigurationProgressStatus)obj).ProgressPercentage;
@@ -450,7 +450,7 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
                 {
                     switch (status)
                     {
-                        case WorkItemStatus.Queued:
+                        case WorkItemStatus.WaitingToRun:
                             progressItem.Status = ConfigureLoggerStatus.Waiting;
                             break;
                         case WorkItemStatus.Connecting:
@@ -492,23 +492,23 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
                         case WorkItemStatus.Downloaded:
                             progressItem.Status = ConfigureLoggerStatus.Preparing;
                             break;
-                        case WorkItemStatus.EmptyAuthenticationFailed:
+                        case WorkItemStatus.AuthenticationFailed:
                             progressItem.Status = ConfigureLoggerStatus.AuthenticationFailed;
                             this.AddItemToFailedLoggers(progressItem);
                             break;
-                        case WorkItemStatus.EmptyNoData:
+                        case WorkItemStatus.EmptyLogger:
                             progressItem.Status = ConfigureLoggerStatus.EmptyLogger;
                             this.AddItemToFailedLoggers(progressItem);
                             break;
-                        case WorkItemStatus.EmptyNoCalibration:
+                        case WorkItemStatus.CalibrationNotFound:
                             progressItem.Status = ConfigureLoggerStatus.CalibrationNotFound;
                             this.AddItemToFailedLoggers(progressItem);
                             break;
-                        case WorkItemStatus.CommandNotSupported:
+                        case WorkItemStatus.DeviceNotSupported:
                             progressItem.Status = ConfigureLoggerStatus.DeviceNotSupported;
                             this.AddItemToFailedLoggers(progressItem);
                             break;
-                        case WorkItemStatus.UploadCompleted:
+                        case WorkItemStatus.ConfigureandUploadProcessComplete:
                             // The status is not changed here. HandleConfigurationCompleted has
                             // already set UploadSuccessfull or UploadFailed on the row.
                             this.AddItemToSuccessfullConfigure(progressItem);

@@ -536,7 +536,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             // Date and temperature channels are never offered as conductivity series.
             foreach (var parsedChannel in parsedChannels.Where(channel => channel.SensorType != SensorType.Date && channel.SensorType != SensorType.Temperature))
             {
-                if (parsedChannel.SensorType == SensorType.ConductivityLow)
+                if (parsedChannel.SensorType == SensorType.LowRangeConductivity)
                 {
                     if (parsedChannel.ChannelName.Equals(AppResources.MeasurementTypeLowRange))
                     {
@@ -547,7 +547,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                         ConductivitySeriesOptions.Add(AppResources.ConductivityLowRange + " : " + parsedChannel.ChannelName);
                     }
                 }
-                if (parsedChannel.SensorType == SensorType.ConductivityHigh)
+                if (parsedChannel.SensorType == SensorType.HighRangeConductivity)
                 {
                     if (parsedChannel.ChannelName.Equals(AppResources.MeasurementTypeHighRange))
                     {
@@ -606,17 +606,17 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                         // The channel is chosen by whether the label contains the low range text.
                         // Labels are built that way in Init, with an optional channel name suffix.
                         readings = ConductivitySeries.Contains(AppResources.ConductivityLowRange) ?
-                        BaseHOBOFile.Channels.FirstOrDefault(x => x.SensorType == SensorType.ConductivityLow)?.Readings :
-                        BaseHOBOFile.Channels.First(x => x.SensorType == SensorType.ConductivityHigh)?.Readings;
+                        BaseHOBOFile.Channels.FirstOrDefault(x => x.SensorType == SensorType.LowRangeConductivity)?.Readings :
+                        BaseHOBOFile.Channels.First(x => x.SensorType == SensorType.HighRangeConductivity)?.Readings;
                     }
                     else
                     {
                         // When the user's unit preference is not SI, readings are converted so
                         // that all calculations work in SI units.
                         readings = ConductivitySeries.Contains(AppResources.ConductivityLowRange) ?
-                       BaseHOBOFile.Channels.FirstOrDefault(x => x.SensorType == SensorType.ConductivityLow)?.Readings.Select(x =>
+                       BaseHOBOFile.Channels.FirstOrDefault(x => x.SensorType == SensorType.LowRangeConductivity)?.Readings.Select(x =>
                        new Reading(x.Time, GetSIUnitMeasurement(LorraVex.Utilities.Units.Conductivity, x.Value))) :
-                       BaseHOBOFile.Channels.FirstOrDefault(x => x.SensorType == SensorType.ConductivityHigh)?.Readings.Select(x =>
+                       BaseHOBOFile.Channels.FirstOrDefault(x => x.SensorType == SensorType.HighRangeConductivity)?.Readings.Select(x =>
                        new Reading(x.Time, GetSIUnitMeasurement(LorraVex.Utilities.Units.Conductivity, x.Value)));
                     }
                     CreateCalibrationReadingsList(readings, temperatureReadings);
@@ -843,7 +843,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             parsedSpecChannel.Readings = specificConductance.ToObservableRangeCollection();
             BaseHOBOFile.Channels.Add(parsedSpecChannel);
 
-            var externalChannel = DevicePropertyBuilder.Build($"Channel{parsedSpecChannel.AssociatedChannel.ChannelId}", parsedSpecChannel.AssociatedChannel, PropertyType.System);
+            var externalChannel = DevicePropertyBuilder.Build($"Channel{parsedSpecChannel.AssociatedChannel.ChannelId}", parsedSpecChannel.AssociatedChannel, PropertyType.Sensor);
             BaseHOBOFile.Device.AddToProperties(externalChannel);
 
             //Salinity calculation - It's optional
@@ -855,7 +855,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                 parsedSalChannel.Readings = salinity.ToObservableRangeCollection();
                 BaseHOBOFile.Channels.Add(parsedSalChannel);
 
-                var externalChannelSal = DevicePropertyBuilder.Build($"Channel{parsedSalChannel.AssociatedChannel.ChannelId}", parsedSalChannel.AssociatedChannel, PropertyType.System);
+                var externalChannelSal = DevicePropertyBuilder.Build($"Channel{parsedSalChannel.AssociatedChannel.ChannelId}", parsedSalChannel.AssociatedChannel, PropertyType.Sensor);
                 BaseHOBOFile.Device.AddToProperties(externalChannelSal);
             }
             return true;

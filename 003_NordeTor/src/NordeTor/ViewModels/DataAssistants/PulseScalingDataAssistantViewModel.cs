@@ -305,7 +305,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             // without data.
             BaseHOBOFile.Channels.Add(parsedChannel);
 
-            var channelDeviceProperty = DevicePropertyBuilder.Build<IChannel>($"Channel{parsedChannel.AssociatedChannel.ChannelId}", parsedChannel.AssociatedChannel, PropertyType.Required);
+            var channelDeviceProperty = DevicePropertyBuilder.Build<IChannel>($"Channel{parsedChannel.AssociatedChannel.ChannelId}", parsedChannel.AssociatedChannel, PropertyType.Sensor);
             BaseHOBOFile.Device.AddToProperties(channelDeviceProperty);
         }
 
@@ -336,11 +336,11 @@ namespace NordeTor.UI.ViewModels.DataAssistants
 
             var sensorPort = new SensorPort
             {
-                PortType = SensorPortType.UNKNOWN,// 255
+                PortType = SensorPortType.External,// 255
                 Source = source
             };
 
-            var portDeviceProperty = DevicePropertyBuilder.Build<ISensorPort>(ordinal.ToString(), sensorPort, PropertyType.Required, false, false);
+            var portDeviceProperty = DevicePropertyBuilder.Build<ISensorPort>(ordinal.ToString(), sensorPort, PropertyType.Sensor, false, false);
 
             // The channel spec and configured sensor id are copied from the channel configured
             // with sensor id 168, so the derived channel matches its raw source.
@@ -378,7 +378,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                 ChannelName = Model.DA_SERIESNAME,
                 Readings = pulseScalingReadings?.ToObservableRangeCollection(),
 
-                DataCatagory = ChannelDataCategory.Sensor,
+                DataCatagory = ChannelDataCategory.Normal,
                 IsExternal = true,
                 IsDerived = false
             };

@@ -15,9 +15,9 @@ namespace NordeTor.UI.Converters.CalibrationConverters
 
             // Buffer7 and Buffer4 have their own colours; every other solution falls through to
             // the Buffer10 colour.
-            if (buffer == pHSolution.Buffer7)
+            if (buffer == pHSolution.pH7)
                 return Application.Current.Resources["Buffer7Color"];
-            else if (buffer == pHSolution.Buffer4)
+            else if (buffer == pHSolution.pH4)
                 return Application.Current.Resources["Buffer4Color"];
 
             // Keys must exist in the application resources, or the lookup throws.

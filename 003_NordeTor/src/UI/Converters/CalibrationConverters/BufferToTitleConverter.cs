@@ -16,9 +16,9 @@ namespace NordeTor.UI.Converters.CalibrationConverters
 
             // Buffer7 and Buffer4 have their own titles; every other solution gets the Buffer10
             // title.
-            if (buffer == pHSolution.Buffer7)
+            if (buffer == pHSolution.pH7)
                 return AppResources.TitleBuffer7;
-            else if (buffer == pHSolution.Buffer4)
+            else if (buffer == pHSolution.pH4)
                 return AppResources.TitleBuffer4;
 
             return AppResources.TitleBuffer10;

@@ -14,13 +14,13 @@ namespace NordeTor.UI.Converters.CalibrationConverters
             var pointStatus = (CalibrationPointStatus)value;
 
             // Green means the point has a stable reading.
-            if (pointStatus == CalibrationPointStatus.ReadingStable)
+            if (pointStatus == CalibrationPointStatus.POINT_STATUS_STABLE)
             {
                 return Colors.Green;
             }
-            else if (pointStatus == CalibrationPointStatus.ReadingUnstable ||
-                     pointStatus == CalibrationPointStatus.None ||
-                     pointStatus == CalibrationPointStatus.Skipped)
+            else if (pointStatus == CalibrationPointStatus.POINT_STATUS_UNSTABLE ||
+                     pointStatus == CalibrationPointStatus.POINT_STATUS_PENDING ||
+                     pointStatus == CalibrationPointStatus.POINT_STATUS_SKIPPED)
             {
                 return Colors.Orange;
             }

@@ -14,15 +14,15 @@ namespace NordeTor.UI.Converters.CalibrationConverters
             var pointStatus = (CalibrationPointStatus)value;
 
             // Each known point status has its own message.
-            if (pointStatus == CalibrationPointStatus.ReadingStable)
+            if (pointStatus == CalibrationPointStatus.POINT_STATUS_STABLE)
             {
                 return AppResources.MessageReadingStableStatus;
             }
-            else if (pointStatus == CalibrationPointStatus.ReadingUnstable)
+            else if (pointStatus == CalibrationPointStatus.POINT_STATUS_UNSTABLE)
             {
                 return AppResources.MessageReadingUnstableStatus;
             }
-            else if (pointStatus == CalibrationPointStatus.None)
+            else if (pointStatus == CalibrationPointStatus.POINT_STATUS_PENDING)
             {
                 return AppResources.MessageReadingPendingStatus;
             }

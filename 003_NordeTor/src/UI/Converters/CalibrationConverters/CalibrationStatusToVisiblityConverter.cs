@@ -14,8 +14,8 @@ namespace NordeTor.UI.Converters.CalibrationConverters
 
             // The stable/unstable icon only makes sense once a reading exists, so pending and
             // skipped points hide it.
-            if (pointStatus == CalibrationPointStatus.ReadingStable
-                || pointStatus == CalibrationPointStatus.ReadingUnstable)
+            if (pointStatus == CalibrationPointStatus.POINT_STATUS_STABLE
+                || pointStatus == CalibrationPointStatus.POINT_STATUS_UNSTABLE)
             {
                 return true;
             }

@@ -14,7 +14,7 @@ namespace NordeTor.UI.Converters.CalibrationConverters
             var pointStatus = (CalibrationPointStatus)value;
             // Skipped points get a distinct background; all other statuses share the normal buffer
             // background.
-            if (pointStatus == CalibrationPointStatus.Skipped)
+            if (pointStatus == CalibrationPointStatus.POINT_STATUS_SKIPPED)
             {
                 return Application.Current.Resources["BufferSkippedBackgroundColor"];
             }

@@ -16,13 +16,13 @@ namespace NordeTor.UI.Converters.CalibrationConverters
             // Each of the four known statuses maps to its own resource colour key.
             switch(pointStatus)
             {
-                case CalibrationPointStatus.None:
+                case CalibrationPointStatus.POINT_STATUS_PENDING:
                     return Application.Current.Resources["BufferPendingBorderColor"];
-                case CalibrationPointStatus.ReadingStable:
+                case CalibrationPointStatus.POINT_STATUS_STABLE:
                     return Application.Current.Resources["BufferStableBorderColor"];
-                case CalibrationPointStatus.ReadingUnstable:
+                case CalibrationPointStatus.POINT_STATUS_UNSTABLE:
                     return Application.Current.Resources["BufferUnstableBorderColor"];
-                case CalibrationPointStatus.Skipped: 
+                case CalibrationPointStatus.POINT_STATUS_SKIPPED: 
                     return Application.Current.Resources["BufferSkippedBorderColor"];
             }
 

@@ -14,8 +14,8 @@ namespace NordeTor.UI.Converters.CalibrationConverters
 
             // Points with a reading, stable or not, get a thicker border than pending or skipped
             // ones.
-            if (pointStatus == CalibrationPointStatus.ReadingStable ||
-                pointStatus == CalibrationPointStatus.ReadingUnstable)
+            if (pointStatus == CalibrationPointStatus.POINT_STATUS_STABLE ||
+                pointStatus == CalibrationPointStatus.POINT_STATUS_UNSTABLE)
             {
                 // Widths are 3 with a reading and 2 without.
                 return 3;

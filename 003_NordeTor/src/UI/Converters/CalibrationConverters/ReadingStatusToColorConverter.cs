@@ -16,16 +16,16 @@ namespace NordeTor.UI.Converters.CalibrationConverters
             // Stabilizing uses the app's action colour instead of a fixed colour.
             switch (readingStatus)
             {
-                case ReadingStatus.Stabilizing:
+                case ReadingStatus.READING_STABILIZING:
                     return Application.Current.Resources["ActionBGColor"];
-                case ReadingStatus.Invalid:
+                case ReadingStatus.READING_INVALID:
                     return Colors.Red;
                 // Calibrating shares green with Stable.
-                case ReadingStatus.Stable:
-                case ReadingStatus.Calibrating:
+                case ReadingStatus.READING_VALID:
+                case ReadingStatus.READING_CALIBRATING:
                     return Colors.Green;
                 // Unstable and any status not listed are shown in orange.
-                case ReadingStatus.Unstable:
+                case ReadingStatus.READING_VALID_UNSTABLE:
                 default:
                     return Colors.Orange;
             }

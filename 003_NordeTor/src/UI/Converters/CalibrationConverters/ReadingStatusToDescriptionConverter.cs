@@ -18,22 +18,22 @@ namespace NordeTor.UI.Converters.CalibrationConverters
 
             switch (readingStatus)
             {
-                case ReadingStatus.Stabilizing:
+                case ReadingStatus.READING_STABILIZING:
                     return AppResources.DescCaibrationStablising;
                 // Invalid and Unstable have two wordings each, chosen by the parameter; the other
                 // states ignore it.
-                case ReadingStatus.Invalid:
+                case ReadingStatus.READING_INVALID:
                     if (!isOther)
                         return AppResources.DescCaibrationInvalid;
                     else
                         return AppResources.DescCalibrationInvalidNew;
-                case ReadingStatus.Stable:
+                case ReadingStatus.READING_VALID:
                     return AppResources.DescCaibrationValid;
-                case ReadingStatus.Unstable:
+                case ReadingStatus.READING_VALID_UNSTABLE:
                     if (!isOther)
                         return AppResources.DescCaibrationUnstable;
                     else return AppResources.DescCalibrationUnstableNew;
-                case ReadingStatus.Calibrating:
+                case ReadingStatus.READING_CALIBRATING:
                     return AppResources.DescCalibrationCalibrating;
                 // Statuses not listed show no description.
                 default:

@@ -17,16 +17,16 @@ namespace NordeTor.UI.Converters.CalibrationConverters
             // string.
             switch (readingStatus)
             {
-                case ReadingStatus.Stabilizing:
+                case ReadingStatus.READING_STABILIZING:
                     return AppResources.MessageReadingStablizingStatus;
-                case ReadingStatus.Invalid:
+                case ReadingStatus.READING_INVALID:
                     return AppResources.MessageReadingInvalidStatus;
-                case ReadingStatus.Stable:
+                case ReadingStatus.READING_VALID:
                     return AppResources.MessageReadingStableStatus;
-                case ReadingStatus.Unstable:
+                case ReadingStatus.READING_VALID_UNSTABLE:
                     return AppResources.MessageReadingUnstableStatus;
                 // Calibrating shows the same message as Stable.
-                case ReadingStatus.Calibrating:
+                case ReadingStatus.READING_CALIBRATING:
                     return AppResources.MessageReadingStableStatus;
                 default:
                     return "";

@@ -17,18 +17,18 @@ namespace NordeTor.UI.Converters.DeviceStatusConverters
             // Each status group maps to one image; a status outside all three groups leaves the
             // name empty.
             if (status == DeviceStatus.TimeNotSet ||
-                status == DeviceStatus.None ||
+                status == DeviceStatus.NONE ||
                 status == DeviceStatus.Paused)
             {
                 imageName = "waiting_3x.png";
             }
-            else if (status == DeviceStatus.Logging ||
+            else if (status == DeviceStatus.LOGGING ||
                 status == DeviceStatus.LoggingOutOfMemory ||
                 status == DeviceStatus.LoggingStopped)
             {
                 imageName = "logging_v1.png";
             }
-            else if (status == DeviceStatus.Stopped || status == DeviceStatus.Stopping || status == DeviceStatus.Offloading || status == DeviceStatus.Offloaded)
+            else if (status == DeviceStatus.STOPPED || status == DeviceStatus.Stopping || status == DeviceStatus.Offloading || status == DeviceStatus.Offloaded)
             {
                 imageName = "stopped_3x.png";
             }

@@ -23,9 +23,9 @@ public class NetworkStatusToColorConverter : IValueConverter
         NetworkStatusDictionary = new Dictionary<GatewayNetworkStatus, Color>()
         {
             {GatewayNetworkStatus.NoInternet, Colors.Red },
-            {GatewayNetworkStatus.InternetStable, Colors.Green },
-            {GatewayNetworkStatus.InvalidCredentials, Colors.Red },
-            {GatewayNetworkStatus.InternetUnstable, Colors.Orange }
+            {GatewayNetworkStatus.Stable, Colors.Green },
+            {GatewayNetworkStatus.InvalidAuth, Colors.Red },
+            {GatewayNetworkStatus.Unstable, Colors.Orange }
         };
     }
 

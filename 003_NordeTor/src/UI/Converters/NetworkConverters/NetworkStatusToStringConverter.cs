@@ -18,16 +18,16 @@ public class NetworkStatusToStringConverter : IValueConverter
         string convertedValue = string.Empty;
         switch (gatewayNetworkStatus)
         {
-            case GatewayNetworkStatus.InternetStable:
+            case GatewayNetworkStatus.Stable:
                 convertedValue = AppResources.LabelStatusInternetStable;
                 break;
-            case GatewayNetworkStatus.InternetUnstable:
+            case GatewayNetworkStatus.Unstable:
                 convertedValue = AppResources.LabelStatusInternetUnstable;
                 break;
             case GatewayNetworkStatus.NoInternet:
                 convertedValue = AppResources.LabelStatusNoInternet;
                 break;
-            case GatewayNetworkStatus.InvalidCredentials:
+            case GatewayNetworkStatus.InvalidAuth:
                 convertedValue = AppResources.LabelStatusInvalidCredentials;
                 break;
         }

@@ -107,7 +107,7 @@ public class HobolinkLoginService : ObservableObject
         set
         {
             _authStatus = value;
-            HasLoggedIn = AuthStatus == CloudConnectionStatus.Success;
+            HasLoggedIn = AuthStatus == CloudConnectionStatus.LoggedIn;
             OnPropertyChanged(nameof(AuthStatus));
         }
     }
@@ -187,7 +187,7 @@ public class HobolinkLoginService : ObservableObject
                 WarningMessage = Resources.AppResources.MessageNoWifiOrCellularDataConnected;
                 HasWarning = true;
                 IsLoginInProcess = false;
-                return CloudConnectionStatus.NoInternet;
+                return CloudConnectionStatus.NetworkError;
             }
             var isReachable = await _networkService.IsReachable();
             if (!isReachable)
@@ -196,7 +196,7 @@ public class HobolinkLoginService : ObservableObject
                 WarningMessage = Resources.AppResources.MessageHoboAccountNoInternet;
                 HasWarning = true;
                 IsLoginInProcess = false;
-                return CloudConnectionStatus.NoInternet;
+                return CloudConnectionStatus.NetworkError;
             }
 
             WarningMessage = string.Empty;
@@ -236,7 +236,7 @@ public class HobolinkLoginService : ObservableObject
             IsValidating = false;
             ApplicationLogger._LogInfo(this,
                 $"Login Done : Environment => {Preferences.CurrentEnvironment}, Status : {AuthStatus}");
-            if (AuthStatus == CloudConnectionStatus.Success)
+            if (AuthStatus == CloudConnectionStatus.LoggedIn)
             {
                 WarningMessage = string.Empty;
                 HasWarning = false;
@@ -323,14 +323,14 @@ public class HobolinkLoginService : ObservableObject
                     ? Guid.Parse(SecureStorageUtility.NghlCurrentOrgUuid)
                     : Guid.Empty,
                 Preferences.IsTechSupportUser,
-                type: CloudType.Nghl,
-                status: CloudConnectionStatus.Success);
+                type: CloudType.NGHLHOBOlink,
+                status: CloudConnectionStatus.LoggedIn);
         _accountService.SetAccountDetails(loginDetails);
         // Must stay false for these users so data is not uploaded to the standard server right
         // after sign-in.
         Preferences.UploadData =
             false; // Setting this false to avoid nhgl user uploading data to normal hobo server directly after login
-        AuthStatus = CloudConnectionStatus.Success;
+        AuthStatus = CloudConnectionStatus.LoggedIn;
         WarningMessage = string.Empty;
         HasWarning = false;
         CurrentAccountStatus = loginDetails.FirstName + " " + loginDetails.LastName;
@@ -354,7 +354,7 @@ public class HobolinkLoginService : ObservableObject
             var orgChangeResult = await _organizationService.SwitchOrganisation(
                 Guid.Parse(Preferences.LastOnlineNGHLOrgUUID),
                 NorsaFen.NghlCurrentOrgUuid);
-            if (orgChangeResult != null && orgChangeResult.Result == CloudConnectionStatus.Success)
+            if (orgChangeResult != null && orgChangeResult.Result == CloudConnectionStatus.LoggedIn)
             {
                 if (orgChangeResult.ParsedObject is Dictionary<string, string> dictResult)
                 {
@@ -390,7 +390,7 @@ public class HobolinkLoginService : ObservableObject
             {
               result = await _organizationService.GetUserOrganisations();
             }
-            if (result.Result == CloudConnectionStatus.Success)
+            if (result.Result == CloudConnectionStatus.LoggedIn)
             {
               object deserializedJson = result.ParsedObject;
               if (deserializedJson is List<UserOrganizationsResponseModel> userOrganizations)

@@ -259,7 +259,7 @@ namespace NordeTor.UI.Services.SqliteService
                                 }
                             }
 
-                            if (deviceChannel.SensorSpec.SensorType == SensorType.CO2Channel)
+                            if (deviceChannel.SensorSpec.SensorType == SensorType.CO2)
                             {
                                 // This reads channelDetail.CO2Calibration.ID without a null check,
                                 // so a CO2 channel is expected to already have a calibration row.
@@ -646,7 +646,7 @@ namespace NordeTor.UI.Services.SqliteService
                 piModel.ModelNumber = type;
                 if (UtilityMethods.IsSoilMoisture(type) || UtilityMethods.IsNewSoilMoistureLogger(type))
                 {
-                    piModel.SoilType = SoilType.Sand;
+                    piModel.SoilType = SoilType.Mineral;
                 }
 
                 // The profile is inserted first so that its generated ID is available for the

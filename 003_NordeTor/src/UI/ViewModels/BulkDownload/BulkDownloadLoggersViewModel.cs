@@ -243,7 +243,7 @@ namespace NordeTor.UI.ViewModels.BulkDownload
                     configProgressItem.Status = DownloadStatus.DownloadFailed;
                 }
             }
-            else if (obj.ReadoutStatus == READOUT_STATUS.None || obj.ReadoutStatus == READOUT_STATUS.FastPoll)
+            else if (obj.ReadoutStatus == READOUT_STATUS.PREPARING || obj.ReadoutStatus == READOUT_STATUS.READING)
             {
                 configProgressItem.Status = DownloadStatus.Downloading;
             }
@@ -281,7 +281,7 @@ namespace NordeTor.UI.ViewModels.BulkDownload
                 await _uploadReadoutService.AddReadoutDataToQueue(readOutData,
                     connectedDevice.Properties.SerialNumber.Value,
                     fileName,
-                    storeFile: shouldStoreFile);
+                    shouldStoreFileToUpload: shouldStoreFile);
             }
             catch (ParseFailedException e)
             {
@@ -359,7 +359,7 @@ namespace NordeTor.UI.ViewModels.BulkDownload
                 {
                     switch (status)
                     {
-                        case WorkItemStatus.Waiting:
+                        case WorkItemStatus.WaitingToRun:
                             progressItem.Status = DownloadStatus.Waiting;
                             break;
                         case WorkItemStatus.Syncing:
@@ -384,7 +384,7 @@ namespace NordeTor.UI.ViewModels.BulkDownload
                         case WorkItemStatus.Error:
                             AddItemToFailedDownloads(progressItem);
                             break;
-                        case WorkItemStatus.ConnectionLost:
+                        case WorkItemStatus.ConnectionFailed:
                             progressItem.Status = DownloadStatus.DownloadConnectionLost;
                             AddItemToFailedDownloads(progressItem);
                             break;
@@ -396,7 +396,7 @@ namespace NordeTor.UI.ViewModels.BulkDownload
                             progressItem.Status = DownloadStatus.EmptyLogger;
                             AddItemToFailedDownloads(progressItem);
                             break;
-                        case WorkItemStatus.Uploading:
+                        case WorkItemStatus.UploadingDeployment:
                             progressItem.Status = DownloadStatus.UploadingDeployment;
                             break;
                     }

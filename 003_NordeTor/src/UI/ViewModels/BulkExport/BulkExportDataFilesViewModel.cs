@@ -236,13 +236,13 @@ namespace NordeTor.UI.ViewModels.BulkExport
                         switch (status)
                         {
                             case WorkItemStatus.Running:
-                                progressItem.Status = ExportStatus.ProcessingFile;
+                                progressItem.Status = ExportStatus.INITIALISING;
                                 progressItem.ShouldShowProgress = true;
                                 break;
-                            case WorkItemStatus.Success:
+                            case WorkItemStatus.RanToCompletion:
                                 progressItem.ShouldShowProgress = false;
                                 progressItem.StatusDisplayValue = AppResources.BulkExportCompletedStatusMessae;
-                                progressItem.Status = ExportStatus.BuildingFile;
+                                progressItem.Status = ExportStatus.COMPILING_DATA;
                                 SuccessfulExports.Add(progressItem);
                                 QueuedExports.Remove(progressItem);
                                 break;
@@ -433,7 +433,7 @@ namespace NordeTor.UI.ViewModels.BulkExport
                             await HideDialog();
                             if (result)
                             {
-                                RecordMixpanelEvent("HC_Share_Export");
+                                RecordMixpanelEvent("HC_Share_Export", "Data Files");
                                 if (isMultipleFiles)
                                 {
                                     await _shareFileService.ShareFilesAsync(_exportedFilePaths.Values.Select(c => c.sharePath).ToArray());

@@ -820,7 +820,7 @@ namespace NordeTor.UI.ViewModels.BulkUpload
         {
             ApplicationLogger._LogInfo(this, $"BulkUploadService_ExecutionCompleted : QueueStatus : {e}", nameof(BulkUploadService_ExecutionCompleted));
 
-            if (e == BulkOperationQueueStatus.Stopped)
+            if (e == BulkOperationQueueStatus.Canceled)
             {
                 ApplicationLogger._LogInfo(this, "Bulk Upload Service execution completed.", nameof(BulkUploadService_ExecutionCompleted));
                 IsUploadInProgress = false;

@@ -525,7 +525,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
             // Under US units the default is converted from SI. Under SI it must parse as an
             // integer.
-            if (Preferences.Units == (int)LorraVex.Utilities.Units.System.US)
+            if (Preferences.Units == (int)LorraVex.Utilities.Units.US)
             {
                 LowAlarmValue = HighAlarmValue = channel.Unit.ToUS(double.Parse(Config["Default"].ToString()), true);
             }
@@ -633,7 +633,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             // system instead of Units.
             if (SID == 42 && UtilityMethods.IsMX2001(NordeTor.BL.Helpers.GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value))
             {
-                var preference = Preferences.Units == (int)LorraVex.Utilities.Units.System.SI;
+                var preference = Preferences.Units == (int)LorraVex.Utilities.Units.SI;
                 var unit = LorraVex.Utilities.Units.WaterDepth;
                 var des = preference ? unit.SIUnit : unit.USUnit;
 
@@ -791,7 +791,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                 units = LorraVex.Utilities.Units.WaterDepth.SIUnit;
                 UpdateDiffPressureDescription(alarmLowValue, alarmHighValue, device);
 
-                if (Preferences.Units == (int)LorraVex.Utilities.Units.System.US)
+                if (Preferences.Units == (int)LorraVex.Utilities.Units.US)
                 {
                     // Converted values are narrowed to float, then widened back to double.
                     minAlarmVal = (float)LorraVex.Utilities.Units.WaterDepth.ToUS(minAlarmVal, true);
@@ -803,7 +803,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             }
             else
             {
-                units = Preferences.Units == (int)LorraVex.Utilities.Units.System.US ? spec.Unit.USUnit : spec.Unit.SIUnit;
+                units = Preferences.Units == (int)LorraVex.Utilities.Units.US ? spec.Unit.USUnit : spec.Unit.SIUnit;
 
                 if ((spec.SensorRanges != null) && spec.SensorRanges.Any())
                 {
@@ -971,7 +971,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
             // Values on screen are in the preferred units, but the channel stores SI. Under US
             // units they are converted back before saving; under SI they are stored as shown.
-            if (Preferences.Units == (int)LorraVex.Utilities.Units.System.US)
+            if (Preferences.Units == (int)LorraVex.Utilities.Units.US)
             {
                 if (SID == 42 && UtilityMethods.IsMX2001(device.Properties.ModelNumber.Value))
                 {
@@ -998,7 +998,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             savedValues.AlarmRaiseAfterTime = new TimeSpan(SelectedTime.Hours, SelectedTime.Minutes, 0);
             // With no options list, the trigger is ConsecutiveSamples. Otherwise the checked
             // option's Value gives the trigger, and First throws if no option is checked.
-            savedValues.AlarmTrigger = (Options == null) ? AlarmTriggerType.ConsecutiveSamples : (AlarmTriggerType)int.Parse(Options.First(s => s.IsCheckVisible).Value.ToString());
+            savedValues.AlarmTrigger = (Options == null) ? AlarmTriggerType.Consecutive : (AlarmTriggerType)int.Parse(Options.First(s => s.IsCheckVisible).Value.ToString());
 
             // Check if device is MX2001 and set the alarm deltas
             if (SID == 42 && UtilityMethods.IsMX2001(device.Properties.ModelNumber.Value))
@@ -1101,7 +1101,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
         public void UpdateDiffPressureDescription(double low, double high, IDevice device)
         {
             IUnit unit = LorraVex.Utilities.Units.WaterDepth;
-            bool pref = Preferences.Units == (int)LorraVex.Utilities.Units.System.SI;
+            bool pref = Preferences.Units == (int)LorraVex.Utilities.Units.SI;
             // The pressure figures are worked out from SI depths, so US input is converted back
             // first.
             low = pref ? low : unit.ToSI(low, true);
@@ -1161,14 +1161,14 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
             if (SID == 42 && UtilityMethods.IsMX2001(NordeTor.BL.Helpers.GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value))
             {
-                bool preference = Preferences.Units == (int)LorraVex.Utilities.Units.System.SI;
+                bool preference = Preferences.Units == (int)LorraVex.Utilities.Units.SI;
                 units = preference ? LorraVex.Utilities.Units.WaterDepth.SIUnit : LorraVex.Utilities.Units.WaterDepth.USUnit;
                 // Stored values are SI. On this model they are shown as water depth in the
                 // preferred system.
                 low = preference ? low : LorraVex.Utilities.Units.WaterDepth.ToUS(low, true);
                 high = preference ? high : LorraVex.Utilities.Units.WaterDepth.ToUS(high, true);
             }
-            else if (Preferences.Units == (int)LorraVex.Utilities.Units.System.US)
+            else if (Preferences.Units == (int)LorraVex.Utilities.Units.US)
             {
                 low = (float)channel.Unit.ToUS(low, true);
                 high = (float)channel.Unit.ToUS(high, true);

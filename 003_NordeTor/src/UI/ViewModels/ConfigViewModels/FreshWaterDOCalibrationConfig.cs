@@ -77,7 +77,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
             // An empty ConfigValue is used as the "calibrated" flag, so the block below only runs
             // when the channel carries some calibration type.
-            ConfigValue = channel.RDOCalType == ParameterInfo.CalibrationType.NotCalibrated
+            ConfigValue = channel.RDOCalType == ParameterInfo.CalibrationType.NONE
                 ? AppResources.MessageLoggerNotCalibrated
                 : "";
             IsEnabled = false;
@@ -89,7 +89,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                 var cal = new System.Text.StringBuilder();
                 switch (channel.RDOCalType)
                 {
-                    case ParameterInfo.CalibrationType.GainOffset:
+                    case ParameterInfo.CalibrationType.ONE_POINT_DO_PCT_SATURATION:
                         cal.Append(Build100PctString(channel));
                         cal.Append("\n"); // extra line break after first series
                         cal.Append(BuildGainOffsetString(channel));
@@ -97,7 +97,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                     // Standard calibration is two points. The 100% point shows temperature,
                     // pressure and reading; the 0% point shows only its measured value, taken from
                     // the second measured slot.
-                    case ParameterInfo.CalibrationType.Standard:
+                    case ParameterInfo.CalibrationType.TWO_POINT_DO_PCT_SATURATION:
                         cal.Append($"{Build100PctString(channel)}\n");
                         cal.Append("\n"); // extra line break after first series
                         cal.Append($"{AppResources._0PctSatTitle}:\n");
@@ -108,7 +108,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                         break;
                     // One-point concentration calibration shows only point 1, followed by the
                     // slope to three decimals and the offset to two.
-                    case ParameterInfo.CalibrationType.Concentration1RefPt:
+                    case ParameterInfo.CalibrationType.ONE_POINT_DO_CONCENTRATION:
                         cal.Append(BuildConcentrationPointString(1, channel));
                         cal.Append("\n"); // extra line break after first series
                         cal.Append($"{AppResources.TextSlope}: {channel.ConcentrationSlope.ToString("0.000")}\n");
@@ -117,7 +117,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                         break;
                     // Point 2 reads the second reference, measured and temperature slots, and is
                     // titled as the zero point.
-                    case ParameterInfo.CalibrationType.Concentration2RefPt:
+                    case ParameterInfo.CalibrationType.TWO_POINT_DO_CONCENTRATION:
                         cal.Append(BuildConcentrationPointString(1, channel));
                         cal.Append("\n"); // extra line break after first series
                         cal.Append(BuildConcentrationPointString(2, channel));
@@ -164,8 +164,8 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
         /// </summary>
         private string GetDisplayValue(IUnit unit, double value)
         {
-            value = NordeTor.UI.Utilities.Preferences.Units == Unit.US ? unit.ToUS(value, true) : value;
-            string units = NordeTor.UI.Utilities.Preferences.Units == Unit.US ? unit.USUnit : unit.SIUnit;
+            value = NordeTor.UI.Utilities.Preferences.Units == Units.US ? unit.ToUS(value, true) : value;
+            string units = NordeTor.UI.Utilities.Preferences.Units == Units.US ? unit.USUnit : unit.SIUnit;
             return LorraVex.Sensors.DeviceSensors.FormatReading(value, unit.DisplayPattern) + " " + units;
         }
         public void Takedown()

@@ -13,10 +13,13 @@ using LorraVex.Devices.Configuration;
 using LorraVex.Devices.Properties;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
+using static LorraVex.Utilities.Units;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 
 namespace NordeTor.UI.ViewModels.ConfigViewModels;
+
+using Command = NordeTor.UI.Utilities.Command;
 
 public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
 {
@@ -759,7 +762,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
                 if (channel.SensorSpec.SID == (short)KnownSensors.SoilDielectricPermittivity)
                 {
                     var soilSensorChannel = (LorraVex.Sensors.Channel)channel.Clone();
-                    soilSensorChannel.IsLoggingEnabled = (device.Properties.SoilType.Value == SoilType.Universal) ? true : false;
+                    soilSensorChannel.IsLoggingEnabled = (device.Properties.SoilType.Value == SoilType.MineralAndPeat) ? true : false;
                     device.Properties.ChannelBy(soilSensorChannel.ChannelId).Value = soilSensorChannel;
                 }
                 else if (channel.SensorSpec.SID == (short)KnownSensors.SoilTemperature)
@@ -767,7 +770,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
                     var soilSensorChannel = (LorraVex.Sensors.Channel)channel.Clone();
 
                     soilSensorChannel.IsLoggingEnabled =
-                        !(device.Properties.SoilType.Value == SoilType.Universal) ? true : false;
+                        !(device.Properties.SoilType.Value == SoilType.MineralAndPeat) ? true : false;
                     device.Properties.ChannelBy(soilSensorChannel.ChannelId).Value = soilSensorChannel;
                 }
             }
@@ -899,11 +902,11 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
                 {
                     // For soil moisture, temperature alarms apply to mineral and permittivity
                     // soil, and permittivity alarms apply only to universal soil.
-                    value = GalraLio.Session.ConnectedDevice.Device.Properties.SoilType.Value.IsEqualsToAny(new SoilType[] { SoilType.Mineral, SoilType.Permittivity });
+                    value = GalraLio.Session.ConnectedDevice.Device.Properties.SoilType.Value.IsEqualsToAny(new SoilType[] { SoilType.Mineral, SoilType.ApparentDielectricPermittivity });
                 }
                 else if (channel.SensorSpec.SID == (int)KnownSensors.SoilDielectricPermittivity)
                 {
-                    value = GalraLio.Session.ConnectedDevice.Device.Properties.SoilType.Value == SoilType.Universal;
+                    value = GalraLio.Session.ConnectedDevice.Device.Properties.SoilType.Value == SoilType.MineralAndPeat;
                 }
             }
             else
@@ -1244,7 +1247,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         if (device.Properties.BurstLoggingInterval == null)
         {
             device["BurstLoggingInterval"] = DevicePropertyBuilder.Build("BurstLoggingInterval",
-                BurstLoggingSpan, microDat: false, hidden: false);
+                BurstLoggingSpan);
             GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("LoggingMode", null));
         }
         else
@@ -1271,7 +1274,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         {
             device["LoggingMode.FixedInterval.Statistics.Maximum"] = DevicePropertyBuilder.Build(
                 "LoggingMode.FixedInterval.Statistics.Maximum",
-                StatisticsOptions[0].IsCheckVisible, microDat: false, hidden: false);
+                StatisticsOptions[0].IsCheckVisible);
         }
         else
         {
@@ -1282,7 +1285,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         {
             device["LoggingMode.FixedInterval.Statistics.Minimum"] = DevicePropertyBuilder.Build(
                 "LoggingMode.FixedInterval.Statistics.Minimum",
-                StatisticsOptions[1].IsCheckVisible, microDat: false, hidden: false);
+                StatisticsOptions[1].IsCheckVisible);
         }
         else
         {
@@ -1293,7 +1296,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         {
             device["LoggingMode.FixedInterval.Statistics.Average"] = DevicePropertyBuilder.Build(
                 "LoggingMode.FixedInterval.Statistics.Average",
-                StatisticsOptions[2].IsCheckVisible, microDat: false, hidden: false);
+                StatisticsOptions[2].IsCheckVisible);
         }
         else
         {
@@ -1304,7 +1307,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         {
             device["LoggingMode.FixedInterval.Statistics.StandardDev"] = DevicePropertyBuilder.Build(
                 "LoggingMode.FixedInterval.Statistics.StandardDev",
-                StatisticsOptions[3].IsCheckVisible, microDat: false, hidden: false);
+                StatisticsOptions[3].IsCheckVisible);
         }
         else
         {
@@ -1333,8 +1336,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
                 {
                     device["LoggingMode.FixedInterval.Statistics.SampleInterval"] = DevicePropertyBuilder.Build(
                     "LoggingMode.FixedInterval.Statistics.SampleInterval",
-                    (TimeSpan)SelectedSamplingInterval.Value,
-                    microDat: false, hidden: false);
+                    (TimeSpan)SelectedSamplingInterval.Value);
                 }
                 else
                 {
@@ -1386,7 +1388,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         {
             device["LoggingMode.FixedInterval.Statistics.Maximum"] = DevicePropertyBuilder.Build(
                 "LoggingMode.FixedInterval.Statistics.Maximum",
-                false, microDat: false, hidden: false);
+                false);
         }
         else
         {
@@ -1397,7 +1399,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         {
             device["LoggingMode.FixedInterval.Statistics.Minimum"] = DevicePropertyBuilder.Build(
                 "LoggingMode.FixedInterval.Statistics.Minimum",
-                false, microDat: false, hidden: false);
+                false);
         }
         else
         {
@@ -1408,7 +1410,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         {
             device["LoggingMode.FixedInterval.Statistics.Average"] = DevicePropertyBuilder.Build(
                 "LoggingMode.FixedInterval.Statistics.Average",
-                false, microDat: false, hidden: false);
+                false);
         }
         else
         {
@@ -1419,7 +1421,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         {
             device["LoggingMode.FixedInterval.Statistics.StandardDev"] = DevicePropertyBuilder.Build(
                 "LoggingMode.FixedInterval.Statistics.StandardDev",
-                false, microDat: false, hidden: false);
+                false);
         }
         else
         {

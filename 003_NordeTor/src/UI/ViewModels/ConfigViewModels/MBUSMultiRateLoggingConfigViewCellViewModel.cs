@@ -551,7 +551,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 				   {
 					   if (result == true)
 					   {
-						   GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("StopType.MemoryOption", MemoryStopType.StopAndRetainData));
+						   GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("StopType.MemoryOption", MemoryStopType.WhenMemoryFull));
 						   GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("LoggingMode.Statistics.Enabled", false));
 					   }
 
@@ -567,7 +567,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 					   {
 						   if (result == true)
 						   {
-							   GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("StopType.MemoryOption", MemoryStopType.StopAndRetainData));
+							   GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("StopType.MemoryOption", MemoryStopType.WhenMemoryFull));
 						   }
 
 						   completionSource.SetResult(result);
@@ -595,7 +595,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 					   {
 						   if (result == true)
 						   {
-							   GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("LoggingMode", LoggingMode.NormalLogging));
+							   GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("LoggingMode", LoggingMode.Fixed));
 						   }
 	
 						   completionSource.SetResult(result);

@@ -75,7 +75,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                 SetProperty(ref _loggingInterval, value);
                 CalculateNoOfSamples();
                 // In SamplingIntervals mode the shortest allowed duration is one logging interval.
-                if (MultiRateLoggingType == MBUSMultiRateLoggingType.SamplingIntervals)
+                if (MultiRateLoggingType == MBUSMultiRateLoggingType.Logging)
                     MinimumDuration = value;
             }
         }
@@ -238,7 +238,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
         /// </summary>
         private void CalculateNoOfSamples()
         {
-            if (MultiRateLoggingType == MBUSMultiRateLoggingType.SamplingIntervals)
+            if (MultiRateLoggingType == MBUSMultiRateLoggingType.Logging)
             {
                 // Whole samples only. For example, 3600 s at 420 s gives 8 samples covering 3360
                 // s. The 240 s remainder triggers the warning, which shows the 3360 s span

@@ -421,7 +421,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                 // Every interval is cast to MBUSMultiRateLoggingInterval, so this branch requires
                 // all multi-rate intervals on non-MX2001 devices to be of that type, or the cast
                 // throws.
-                return device.Properties.MultiRateLoggingIntervals.Value.Any(x => ((MBUSMultiRateLoggingInterval)x).IntervalType == MBUSMultiRateLoggingType.SetMBUSLoggingIntervals &&
+                return device.Properties.MultiRateLoggingIntervals.Value.Any(x => ((MBUSMultiRateLoggingInterval)x).IntervalType == MBUSMultiRateLoggingType.Logging &&
                                                                                                                                          x.Interval.TotalSeconds < allowedValueInSeconds);
             }
             else
@@ -444,7 +444,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                     allowedValueInSeconds = device.Properties.MultiRateLoggingIntervals.Value.Min(x => x.Interval.TotalMinutes);
                 else
                     allowedValueInSeconds = device.Properties.MultiRateLoggingIntervals.Value.
-                            Where(x => ((MBUSMultiRateLoggingInterval)x).IntervalType == MBUSMultiRateLoggingType.SetMBUSLoggingIntervals).
+                            Where(x => ((MBUSMultiRateLoggingInterval)x).IntervalType == MBUSMultiRateLoggingType.Logging).
                             Min(x => x.Interval.TotalMinutes);
             }
             else
@@ -469,7 +469,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                           Count(x => x != null
                                      && !x.Value.IsDerived
                                      && x.Value.IsLoggingEnabled
-                                     && x.Value.SensorSpec.SensorType != SensorType.NONE);
+                                     && x.Value.SensorSpec.SensorType != SensorType.Unknown);
 
             // Stats only add columns when the master stats switch is on; with it off, the
             // individual Min/Max/Avg/StdDev flags are ignored.
@@ -533,7 +533,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                     // Dew point, and any channel on a logger with dynamic ordinals, counts only
                     // while logging is enabled; every other derived channel counts whether or not
                     // it logs.
-                    if (ch.SensorSpec.SensorType == SensorType.DERIVED_DEW || UtilityMethods.IsLoggerHasDynamicOrdinals(properties.ModelNumber.Value))
+                    if (ch.SensorSpec.SensorType == SensorType.DewPoint || UtilityMethods.IsLoggerHasDynamicOrdinals(properties.ModelNumber.Value))
                     {
                         // Dew point and loggers with dynamic ordinals count only when logging is enabled.
                         if (ch.IsLoggingEnabled)

@@ -882,11 +882,11 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                             var highAlarm = differentialPressureChannel.Value.HighAlarm.GetValueOrDefault();
                             if (Preferences.Units == (int)UnitSystem.US)
                             {
-                                highAlarm = Units.WaterDepth.ToUS(highAlarm, isLowerValueRank: true);
+                                highAlarm = Units.WaterDepth.ToUS(highAlarm);
                             }
 
                             var highAlarmDelta = (Preferences.Units == (int)UnitSystem.US)
-                                ? Units.WaterDepth.ToUS(alarmResult.maxBound.Value, isLowerValueRank: true) : alarmResult.maxBound;
+                                ? Units.WaterDepth.ToUS(alarmResult.maxBound.Value) : alarmResult.maxBound;
 
                             alarmsUpdated += $"\n{AppResources.LabelHigh}{highAlarm.ToString(Units.WaterDepth.DisplayPattern)}{pressureUnit} -> {highAlarmDelta.Value.ToString(Units.WaterDepth.DisplayPattern)}{pressureUnit}";
                         }
@@ -895,10 +895,10 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                         {
                             var lowAlarm = differentialPressureChannel.Value.LowAlarm.GetValueOrDefault();
                             lowAlarm = (Preferences.Units == (int)UnitSystem.US)
-                                ? Units.WaterDepth.ToUS(lowAlarm, isLowerValueRank: true) : lowAlarm;
+                                ? Units.WaterDepth.ToUS(lowAlarm) : lowAlarm;
 
                             var lowAlarmDelta = Preferences.Units == (int)UnitSystem.US
-                                ? Units.WaterDepth.ToUS(alarmResult.minBound.Value, isLowerValueRank: true) : alarmResult.minBound;
+                                ? Units.WaterDepth.ToUS(alarmResult.minBound.Value) : alarmResult.minBound;
 
                             alarmsUpdated += $"\n{AppResources.LabelLow}{lowAlarm.ToString(Units.WaterDepth.DisplayPattern)}{pressureUnit} -> {lowAlarmDelta.Value.ToString(Units.WaterDepth.DisplayPattern)}{pressureUnit}";
                         }
@@ -926,7 +926,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                                     // Subscribe before starting calibration so that no status
                                     // message sent during Start is missed.
                                     LorraVex.NorsaFen.Current.Subscribe<WaterLevelCalibrationOperationMessage>(CalibrationStatusHandler);
-                                    await device.GetCalibration(CalibrationType.WATER_LEVEL).Start();
+                                    await device.GetCalibration(CalibrationType.RefWaterLevelCalibration).Start();
                                 }
                                 else
                                 {
@@ -957,7 +957,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                     {
                         await DialogService.ShowInderminate("", AppResources.MessageCalibratingRefWaterLevel);
                         LorraVex.NorsaFen.Current.Subscribe<WaterLevelCalibrationOperationMessage>(CalibrationStatusHandler);
-                        await DeviceService.ConnectedDevice.GetCalibration(CalibrationType.WATER_LEVEL).Start();
+                        await DeviceService.ConnectedDevice.GetCalibration(CalibrationType.RefWaterLevelCalibration).Start();
                     }
                     else
                     {

@@ -283,7 +283,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
         {
             IsError = false;
             // Checks only apply when the device uses Wi-Fi LAN; other network types always pass.
-            if (GalraLio.Session.ConnectedDevice.Device.Properties.SelectedNetworkType.Value == GatewayNetworkType.WifiLAN)
+            if (GalraLio.Session.ConnectedDevice.Device.Properties.SelectedNetworkType.Value == GatewayNetworkType.WIFI)
             {
                 if (string.IsNullOrWhiteSpace(NetworkName))
                 {

@@ -192,19 +192,19 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
                     }, TextAlignment.Center);
                 }
-                else if (commandTestWipe.CommandStatus == (USeriesCommandStatusCode.DeviceBufferFull))
+                else if (commandTestWipe.CommandStatus == (USeriesCommandStatusCode.STATUS_FULL))
                 {
 
                     await dialogService.ShowMessage(AppResources.TestWipeFailedTitle, AppResources.WiperBusyMessage, String.Empty, AppResources.ButtonNameOk, null, TextAlignment.Center, false);
                 }
-                else if (commandTestWipe.CommandStatus == (USeriesCommandStatusCode.IncorrectNoOfParameters))
+                else if (commandTestWipe.CommandStatus == (USeriesCommandStatusCode.STATUS_INVALID_PARAMETER))
                 {
                     await dialogService.ShowMessage(AppResources.TestWipeFailedTitle, AppResources.WiperIncorrectParameterMessage, AppResources.WiperIncorrectParameterDescription, AppResources.ButtonNameOk, null, TextAlignment.Center, false);
                 }
 
                 // Returns true only on Success. Statuses without a dedicated dialog above also
                 // yield false, with no message shown.
-                return commandTestWipe.CommandStatus == (USeriesCommandStatusCode.Success);
+                return commandTestWipe.CommandStatus == (USeriesCommandStatusCode.STATUS_OK);
             }
             else
             {

@@ -304,7 +304,7 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
                                     Title = string.Format(AppResources.TitleCalibrationPoint, pointInfo.Index),
                                     Index = pointInfo.Index,
                                     IsInstructionVisible = false,
-                                    CurrentReadingStatus = ReadingStatus.Good,
+                                    CurrentReadingStatus = ReadingStatus.READING_VALID,
                                     Temperature = GetDisplayValue(_tempChannel, pointInfo.Temperature, shouldHaveDecimals: true),
                                     ScCalibratedValue = GetDisplayValue(_conductivityChannel, pointInfo.ScCalibrationValue, shouldHaveDecimals: true),
                                     ScReferenceValue = Math.Round(pointInfo.ScSolutionValue, 2),
@@ -344,7 +344,7 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
                 _calibrationModel = null;
             _calibrations.Clear();
             CalibrationSummary = new ObservableCollection<ConductivityCalibrationInfo>();
-            CurrentCalibrationState = CalibrationState.PointOne;
+            CurrentCalibrationState = CalibrationState.CAL_0;
             IsCalibrationRunning = false;
             InitializeNewCalibrationPoint();
             _conductivityCalibration.AddNewCalibrationPoint();
@@ -467,14 +467,14 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
                             CanCancel = true;
                             IsCalibrationReadingIdle = false;
                             return;
-                        case ReadingStatus.Unknown:
+                        case ReadingStatus.READING_IDLE:
                             CanStart = false;
                             CanConfirm = false;
                             CanCancel = true;
                             IsCalibrationReadingIdle = true;
                             return;
-                        case ReadingStatus.Good:
-                        case ReadingStatus.Average:
+                        case ReadingStatus.READING_VALID:
+                        case ReadingStatus.READING_VALID_UNSTABLE:
                             CanStart = false;
                             CanCancel = true;
                             CanConfirm = true;
@@ -491,17 +491,17 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
                     ICalibrationPoint calibrationPoint = _latestStatus.GetCalibration().CalPoints.FirstOrDefault(cal => (int)cal.Type == (int)CurrentCalibrationState);
                     switch (CurrentCalibrationState)
                     {
-                        case CalibrationState.PointOne:
+                        case CalibrationState.CAL_0:
                             CanStart = (calibrationPoint is not null) ? (calibrationPoint.Status == CalibrationPointStatus.POINT_STATUS_PENDING) : false;
                             return;
 
                         default:
                             return;
 
-                        case CalibrationState.PointTwo:
-                        case CalibrationState.PointThree:
-                        case CalibrationState.PointFour:
-                        case CalibrationState.PointFive:
+                        case CalibrationState.CAL_1:
+                        case CalibrationState.CAL_2:
+                        case CalibrationState.CAL_3:
+                        case CalibrationState.CAL_4:
                             CanStart = calibrationPoint is not null ? (calibrationPoint.Status == CalibrationPointStatus.POINT_STATUS_PENDING) : false;
                             return;
                     }
@@ -772,7 +772,7 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
             {
                 IsInitializationCompleted = false;
                 IsCalibrationRunning = false;
-                CurrentCalibrationState = CalibrationState.PointOne;
+                CurrentCalibrationState = CalibrationState.CAL_0;
                 _calibrations.Clear();
                 CalibrationSummary?.Clear();
                 _latestStatus = null;

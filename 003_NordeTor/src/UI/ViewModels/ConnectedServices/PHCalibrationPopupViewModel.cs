@@ -231,7 +231,7 @@ public class PHCalibrationPopupViewModel : BaseViewModel
         SkipCalCommand = new AsyncCommand(SkipTapped);
         NextCalCommand = new AsyncCommand(NextTapped);
         BackCommand = new AsyncCommand(BackTapped);
-        CurrentReadingStatus = ReadingStatus.Unknown;
+        CurrentReadingStatus = ReadingStatus.READING_IDLE;
     }
 
     private async Task BackTapped()
@@ -244,9 +244,9 @@ public class PHCalibrationPopupViewModel : BaseViewModel
         // Asks first only when work would be lost: a point has already been confirmed, or a
         // reading is running. Otherwise it cancels right away.
         if (CalibrationValues.Any(c =>
-                c.CalPointStatus == CalibrationPointStatus.Confirmed ||
-                c.CalPointStatus == CalibrationPointStatus.ConfirmedWithIssue) ||
-            latestStatus?.GetRunState() == RunState.Reading)
+                c.CalPointStatus == CalibrationPointStatus.POINT_STATUS_STABLE ||
+                c.CalPointStatus == CalibrationPointStatus.POINT_STATUS_UNSTABLE) ||
+            latestStatus?.GetRunState() == RunState.RUN_RUNNING)
         {
             await DialogService.ShowMessage(AppResources.TitleCancelCalibration, AppResources.MessageCancelCalibration
                 , "", AppResources.ButtonYes, AppResources.ButtonNo, async choice =>
@@ -343,7 +343,7 @@ public class PHCalibrationPopupViewModel : BaseViewModel
         CurrentStep = GetCurrentStep(status.GetCalibrationState());
         CurrentCalibrationState = status.GetCalibrationState();
         CurrentStepValue = CalibrationValues?.FirstOrDefault(x => x.CalIndex == CurrentStep) ?? new Calibration();
-        if (status.GetRunState() == RunState.Reading)
+        if (status.GetRunState() == RunState.RUN_RUNNING)
         {
             CurrentTempC = GetDisplayValue(_tempSensor, status.GetReading().TempC);
             CurrentMV = GetDisplayValue(_mvSensor, status.GetReading().Mv);
@@ -382,7 +382,7 @@ public class PHCalibrationPopupViewModel : BaseViewModel
                 , AppResources.ButtonOK, "");
             settingCalibration = false;
         }
-        else if (status.GetCalibrationState() == CalibrationState.Success)
+        else if (status.GetCalibrationState() == CalibrationState.CAL_COMPLETE)
         {
             IsCalibrationCompleted = true;
             // Sends a message so other views can reload the device configuration after a
@@ -447,7 +447,7 @@ public class PHCalibrationPopupViewModel : BaseViewModel
     {
         if (latestStatus != null)
         {
-            if (latestStatus.GetRunState() == RunState.Reading)
+            if (latestStatus.GetRunState() == RunState.RUN_RUNNING)
             {
                 IsCalibrationRunning = true;
                 CanGoNext = false;
@@ -462,15 +462,15 @@ public class PHCalibrationPopupViewModel : BaseViewModel
                 // Status values not listed here leave the buttons as they were.
                 switch (latestStatus.GetStatus())
                 {
-                    case ReadingStatus.SensorNotReady:
-                    case ReadingStatus.NeedStabalization:
-                    case ReadingStatus.Unknown:
+                    case ReadingStatus.READING_INVALID:
+                    case ReadingStatus.READING_STABILIZING:
+                    case ReadingStatus.READING_IDLE:
                         CanStart = false;
                         CanConfirm = false;
                         CanStop = true;
                         break;
-                    case ReadingStatus.ReadyToRecord:
-                    case ReadingStatus.ReadyToConfirm:
+                    case ReadingStatus.READING_VALID:
+                    case ReadingStatus.READING_VALID_UNSTABLE:
                         CanStart = false;
                         CanStop = true;
                         CanConfirm = true;

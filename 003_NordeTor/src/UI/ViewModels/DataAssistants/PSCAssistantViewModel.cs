@@ -19,6 +19,7 @@ using LorraVex.HOBO;
 using LorraVex.Sensors;
 using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
+using static LorraVex.Utilities.Units;
 
 
 namespace NordeTor.UI.ViewModels.DataAssistants
@@ -231,7 +232,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
 
       // Salinity input is hidden when the file already has an internal conductivity-backed
       // channel, because that data supplies salinity.
-      IsSalinityVisible = !BaseHOBOFile.Channels.Any(x => x.SensorType != SensorType.Specific_Conductance && x.AssociatedChannel.SensorSpec.SensorType == SensorType.Conductivity && !x.IsExternal);
+      IsSalinityVisible = !BaseHOBOFile.Channels.Any(x => x.SensorType != SensorType.SpecificConductivity && x.AssociatedChannel.SensorSpec.SensorType == SensorType.Conductivity && !x.IsExternal);
 
       ApplicationLogger._LogInfo(this, "Percent Saturation data assistant. Base file name " + SensorSelectionInfo.BaseFileName);
       RecordMixpanelEvent("HC_Percent_Saturation_Data_Assistance", "Data File Viewer");
@@ -606,7 +607,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
         {
           var numChannel = (ParsedChannel)BaseHOBOFile.Channels.First(x => x.SensorType == SensorType.Pressure && x.IsExternal);
           numChannel.Readings = baroDO2Readings.ToObservableRangeCollection();
-          var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.PHOBE);
+          var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.Sensor);
           UtilityMethods.AddToProperties(BaseHOBOFile.Device, _sensorChannelProp);
         }
         else
@@ -617,7 +618,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             .Last().Ordinal + 1), BaseHOBOFile.Channels.Count + 1);
           numChannel.Readings = baroDO2Readings.ToObservableRangeCollection();
           BaseHOBOFile.Channels.Add(numChannel);
-          var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.PHOBE);
+          var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.Sensor);
           UtilityMethods.AddToProperties(BaseHOBOFile.Device, _sensorChannelProp);
         }
 
@@ -629,7 +630,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
           {
             var numChannel = (ParsedChannel)BaseHOBOFile.Channels.First(x => x.SensorType == SensorType.Conductivity && x.IsExternal);
             numChannel.Readings = salinityReadings.ToObservableRangeCollection();
-            var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.PHOBE);
+            var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.Sensor);
             UtilityMethods.AddToProperties(BaseHOBOFile.Device, _sensorChannelProp);
           }
           else
@@ -638,7 +639,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
               .Last().Ordinal + 1), BaseHOBOFile.Channels.Count + 1);
             numChannel.Readings = salinityReadings.ToObservableRangeCollection();
             BaseHOBOFile.Channels.Add(numChannel);
-            var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.PHOBE);
+            var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.Sensor);
             UtilityMethods.AddToProperties(BaseHOBOFile.Device, _sensorChannelProp);
           }
         }
@@ -659,7 +660,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             .Last().Ordinal + 1), BaseHOBOFile.Channels.Count + 1);
           channel.Readings = pctSaturationTimestamps.ToObservableRangeCollection();
           BaseHOBOFile.Channels.Add(channel);
-          var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{channel.AssociatedChannel.ChannelId}", channel.AssociatedChannel, PropertyType.PHOBE);
+          var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{channel.AssociatedChannel.ChannelId}", channel.AssociatedChannel, PropertyType.Sensor);
           UtilityMethods.AddToProperties(BaseHOBOFile.Device, _sensorChannelProp);
         }
 
@@ -667,7 +668,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
         {
           var numChannel = (ParsedChannel)BaseHOBOFile.Channels.First(x => x.SensorType == SensorType.PercentSaturation && x.IsExternal);
           numChannel.Readings = percentSaturationReadings.ToObservableRangeCollection();
-          var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.PHOBE);
+          var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.Sensor);
           UtilityMethods.AddToProperties(BaseHOBOFile.Device, _sensorChannelProp);
         }
         else
@@ -676,7 +677,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             .Last().Ordinal + 1), BaseHOBOFile.Channels.Count + 1);
           numChannel.Readings = percentSaturationReadings.ToObservableRangeCollection();
           BaseHOBOFile.Channels.Add(numChannel);
-          var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.PHOBE);
+          var _sensorChannelProp = DevicePropertyBuilder.Build($"Channel{numChannel.AssociatedChannel.ChannelId}", numChannel.AssociatedChannel, PropertyType.Sensor);
           UtilityMethods.AddToProperties(BaseHOBOFile.Device, _sensorChannelProp);
         }
 
@@ -726,11 +727,11 @@ namespace NordeTor.UI.ViewModels.DataAssistants
       {
         var sensorPort = new SensorPort
         {
-          PortType = SensorPortType.PHOBE,
+          PortType = SensorPortType.External,
           Source = source,
           SecondaryName = SensorSelectionInfo.SelectedOption
         };
-        sensorPortProp = DevicePropertyBuilder.Build<ISensorPort>(portName, sensorPort, PropertyType.PHOBE);
+        sensorPortProp = DevicePropertyBuilder.Build<ISensorPort>(portName, sensorPort, PropertyType.Sensor);
       }
       else
       {

@@ -361,7 +361,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                         // Unit option 0 is the US unit. Only those values are converted to SI, and
                         // round is set to false so no precision is lost before display.
                         if (selectedUnitIndex == 0)
-                            val = unit.ToSI(val, round: false);
+                            val = unit.ToSI(val, false);
                         readings1.Add(new Reading(date, val));
                     }
                     ApplicationLogger._LogInfo(this, "CSV parsing loop finished", nameof(DoneClickedAsync));

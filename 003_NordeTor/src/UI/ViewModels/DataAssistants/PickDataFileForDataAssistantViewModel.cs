@@ -375,14 +375,14 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
             {
                 return GetTheValidReadings(_parsedFile, sensorType);
             }
-            else if (sensorType == SensorType.HOBOWaterTemp)
+            else if (sensorType == SensorType.Temperature)
             {
 
-                var baroChannels = _parsedFile.Channels.Where(x => x.SensorType == SensorType.HOBOBaroLevelMillibars
+                var baroChannels = _parsedFile.Channels.Where(x => x.SensorType == SensorType.BarometricPressure
                     && x.DataCatagory == ChannelDataCategory.Normal);
                 if (baroChannels.Count() == 1)
                 {
-                    return GetTheValidReadings(_parsedFile, SensorType.HOBOBaroLevelMillibars);
+                    return GetTheValidReadings(_parsedFile, SensorType.BarometricPressure);
                 }
                 else if (baroChannels.Count() > 1)
                 {
@@ -509,11 +509,11 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
     /// </summary>
     private SensorType GetSensorType() => _pickFilePolicy.AssistantType switch
     {
-        DataAssistantType.WaterLevelAssistant => SensorType.HOBOWaterTemp,
-        DataAssistantType.DOPctSatAssistantForBaro => SensorType.HOBOWaterTemp,
-        DataAssistantType.DOPctSatAssistantForSalinity => SensorType.HOBOSalinity,
-        DataAssistantType.DOPctSatAssistantForSpecificConductance => SensorType.HOBOSpecificConductance,
-        _ => SensorType.HOBOTemp,
+        DataAssistantType.WaterLevelAssistant => SensorType.Temperature,
+        DataAssistantType.DOPctSatAssistantForBaro => SensorType.Temperature,
+        DataAssistantType.DOPctSatAssistantForSalinity => SensorType.Salinity,
+        DataAssistantType.DOPctSatAssistantForSpecificConductance => SensorType.SpecificConductivity,
+        _ => SensorType.Temperature,
     };
 
     #endregion

@@ -1049,13 +1049,13 @@ public class UsbDOAssistantViewModel : DataAssistantViewModel
             // Despite its name, this is the selected DO channel. Its indexes match
             // CalibrationReadings values and the startingCalibrationFactor array.
             var temperatureData = BaseHOBOFile.Channels
-                .First(x => x.Ordinal == SensorSelectionInfo.SelectedOrdinal && x.DataCatagory == ChannelDataCategory.OnBoard)
+                .First(x => x.Ordinal == SensorSelectionInfo.SelectedOrdinal && x.DataCatagory == ChannelDataCategory.Normal)
                 .Readings;
 
             // Takes the first onboard temperature channel and indexes it in step with the DO
             // readings. This assumes both channels have the same count and order.
             var temperatureChannelData = BaseHOBOFile.Channels
-                .First(x => x.SensorType == SensorType.Temperature && x.DataCatagory == ChannelDataCategory.OnBoard)
+                .First(x => x.SensorType == SensorType.Temperature && x.DataCatagory == ChannelDataCategory.Normal)
                 .Readings;
 
             // Clones the readings so the original DO channel is not changed when the adjusted
@@ -1815,7 +1815,7 @@ public class UsbDOAssistantViewModel : DataAssistantViewModel
             DataOrdinal = dataOrdinal,
             BitSize = channel.ChannelSpec.DataBitSize,
             ChannelName = SensorLabels.STRING[(int)sensorSpec.SensorType],
-            DataCatagory = ChannelDataCategory.OnBoard,
+            DataCatagory = ChannelDataCategory.Normal,
             IsExternal = true,
             IsDerived = false
         };

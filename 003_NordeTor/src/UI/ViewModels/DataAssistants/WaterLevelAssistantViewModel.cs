@@ -744,11 +744,11 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
             // level and the set flag are stored on it in SI units; a density of 0 is stored when
             // the temperature preset was used.
             if (BaseHOBOFile.Channels.Any(x =>
-                    x.SensorType == SensorType.WaterLevel && x.IsExternal))
+                    x.SensorType == SensorType.WaterDepth && x.IsExternal))
             {
                 var externalWaterLevel =
                     (ParsedChannel)BaseHOBOFile.Channels.First(x =>
-                        x.SensorType == SensorType.WaterLevel && x.IsExternal);
+                        x.SensorType == SensorType.WaterDepth && x.IsExternal);
                 var wltpSensorChannelWaterLevel =
                     externalWaterLevel.AssociatedChannel as WaterLevelChannel;
 
@@ -800,7 +800,7 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
             {
                 var tempSensorPort = new SensorPort
                 {
-                    PortType = SensorPortType.Undefined,
+                    PortType = SensorPortType.External,
                     Source = deviceSource,
                     SecondaryName = SensorSelectionInfo.SelectedOption
                 };

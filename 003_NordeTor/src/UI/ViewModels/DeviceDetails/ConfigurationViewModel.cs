@@ -487,7 +487,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
 
             // Saving stops when the fields or the views fail validation. No dialog is shown for a
             // view failure here.
-            if (!await ValidateFields() || Bootstrapper.Container.GetInstance<UIUtilities>().IsViewValidationFailed().IsViewsInvalid)
+            if (!await ValidateFields() || Bootstrapper.Container.GetInstance<UIUtilities>().IsViewValidationFailed().ValidationFailed)
                 return;
 
             // Keep-alive is paused while the station setup is written and resumed afterwards. It
@@ -598,7 +598,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
 
                 if (UtilityMethods.HasDynamicChannels(device))
                 {
-                    foreach (var c in device.Properties.Channels.Where(x => x.Value.SensorSpec.SensorType == SensorType.VoltageExternalLi).Select(x => x.Value))
+                    foreach (var c in device.Properties.Channels.Where(x => x.Value.SensorSpec.SensorType == SensorType.Battery).Select(x => x.Value))
                     {
                         ((Channel)c).ChannelEnabled = ((Channel)c).IsLoggingEnabled = (device.Properties.ModelNumber.Value == 8193 || Utilities.Preferences.UWPLogBatteryData);
                     }
@@ -874,7 +874,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
 
         private async Task<bool> CheckIfSensorRefWaterLevelSet()
         {
-            var waterLevels = GalraLio.Session.ConnectedDevice.Device.Properties.Channels.Where(x => x.Value.SensorSpec.SensorType == SensorType.WaterLevel).Select(x => x.Value).ToList();
+            var waterLevels = GalraLio.Session.ConnectedDevice.Device.Properties.Channels.Where(x => x.Value.SensorSpec.SensorType == SensorType.WaterDepth).Select(x => x.Value).ToList();
             // The prompt is shown only if at least one water level channel has no reference set.
             // Channels are walked in order, and the loop stops at the first unset one, so at most
             // one unset channel is prompted.
@@ -938,7 +938,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                         if (result)
                         {
                             IsModalOpened = true;
-                            await NavigateToCalibrationScreen(LorraVex.Devices.Calibration.CalibrationType.SensorReference);
+                            await NavigateToCalibrationScreen(LorraVex.Devices.Calibration.CalibrationType.RefWaterLevelCalibration);
                             // Choosing Update opens calibration and returns false, so
                             // configuration does not start. Choosing Don't Update returns true and
                             // configuration goes on.

@@ -157,7 +157,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
         #endregion
         private void HandleSensorReadingChanged(DevicePropertyChangedMessage<ISensorReadingArray> obj = null)
         {
-            UX90ChannelType _channelType = UX90ChannelType.None;
+            UX90ChannelType _channelType = UX90ChannelType.Unknown;
             // Uses the readings carried in the change message when present, otherwise the device's
             // stored readings.
             var csvs = obj?.Property?.Value ?? DeviceInfo.Device.Properties.SensorReadings.Value;
@@ -202,7 +202,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                 // Skips SID 254, ordinal 0 or below, and readings with no chart sensor type.
                 if (reading.SensorSpec.SID != 254 &&
                     ((channelOrdinalToCreate - 1) >= 0) &&
-                    launchType != SensorType.None)
+                    launchType != SensorType.Unknown)
                 {
                     bool visibilityToUpadte = false;
 

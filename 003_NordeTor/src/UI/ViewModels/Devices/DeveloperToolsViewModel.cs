@@ -376,7 +376,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
             // cancelled.
             _applicationIdleObserverService.Stop();
             _firmwareUpdateProcessDialogueID = await DialogService.ShowInderminate(string.Empty, AppResources.MessageStartingFirmwareUpdate, string.Empty, null, TextAlignment.Center);
-            await _firmwareManager.UpdateFirmWare(ConnectedDevice, fileData, selectedFirmwareType);
+            await _firmwareManager.UpdateFirmWare(ConnectedDevice, fileData, selectedFirmwareType, CancellationToken.None);
             await NavigationService.HideDialog();
         }
         catch (Exception ex)
@@ -399,30 +399,30 @@ public partial class DeveloperToolsViewModel : BaseViewModel
             AvailableFirmware.Add(new OptionItem()
             {
                 IsCheckVisible = false,
-                Option = FirmwareType.LOGGER.ToString(),
-                OptionKey = FirmwareType.LOGGER.ToString(),
-                Value = FirmwareType.LOGGER.ToString()
+                Option = FirmwareType.PIC.ToString(),
+                OptionKey = FirmwareType.PIC.ToString(),
+                Value = FirmwareType.PIC.ToString()
             });
             AvailableFirmware.Add(new OptionItem()
             {
                 IsCheckVisible = false,
                 Option = "Radio V1",
-                OptionKey = FirmwareType.RADIO_UBLOX.ToString(),
-                Value = FirmwareType.RADIO_UBLOX.ToString()
+                OptionKey = FirmwareType.RadioV1.ToString(),
+                Value = FirmwareType.RadioV1.ToString()
             });
             AvailableFirmware.Add(new OptionItem()
             {
                 IsCheckVisible = false,
                 Option = "Radio V2",
-                OptionKey = FirmwareType.RADIO_MURATA.ToString(),
-                Value = FirmwareType.RADIO_MURATA.ToString()
+                OptionKey = FirmwareType.RadioV2.ToString(),
+                Value = FirmwareType.RadioV2.ToString()
             });
             AvailableFirmware.Add(new OptionItem()
             {
                 IsCheckVisible = false,
                 Option = "Radio Secure",
-                OptionKey = FirmwareType.RADIO_MURATA_B.ToString(),
-                Value = FirmwareType.RADIO_MURATA_B.ToString()
+                OptionKey = FirmwareType.RadioSecure.ToString(),
+                Value = FirmwareType.RadioSecure.ToString()
             });
         }
             ));
@@ -477,8 +477,8 @@ public partial class DeveloperToolsViewModel : BaseViewModel
         var device = ConnectedDevice as Device;
         // The entered sizes are written onto the device as config properties, because the offload
         // reads them from the device rather than from this view model.
-        device["DeviceSize"] = DevicePropertyBuilder.Build("DeviceSize", DeviceSize, LorraVex.Devices.Properties.PropertyType.Config);
-        device["StartOfData"] = DevicePropertyBuilder.Build("StartOfData", StartOfData, LorraVex.Devices.Properties.PropertyType.Config);
+        device["DeviceSize"] = DevicePropertyBuilder.Build("DeviceSize", DeviceSize, LorraVex.Devices.Properties.PropertyType.Configurable);
+        device["StartOfData"] = DevicePropertyBuilder.Build("StartOfData", StartOfData, LorraVex.Devices.Properties.PropertyType.Configurable);
 
         var readoutCancellationTokenSource = new CancellationTokenSource();
         // Tapping the dialog first switches it to an indeterminate "cancelling" state and then
@@ -712,6 +712,20 @@ public partial class DeveloperToolsViewModel : BaseViewModel
         await NavigationService.PopAllPopup();
     }
 
+    /// <summary>
+    /// Reloads the firmware of the connected logger for its own model number. IsFirmwareUpdating
+    /// is set first and the idle observer stopped, so the update is not cut short; the firmware
+    /// status handler resets both when the update ends.
+    /// </summary>
+    private async void RecoverLoggerTapped()
+    {
+        IsFirmwareUpdating = true;
+        _applicationIdleObserverService.Stop();
+        _firmwareUpdateProcessDialogueID = await DialogService.ShowInderminate(AppResources.TitleFirmwareUpdate, AppResources.MessageUpdatingFirmwareMayTakeFewMinutes);
+        await ConnectedDevice.UpdateFirmware(ConnectedDevice.Properties.ModelNumber.Value, CancellationToken.None);
+        await NavigationService.HideDialog();
+    }
+
     protected void FirmwareUpdateStatus_Handler(FirmwareUpdateStatusMessage obj)
     {
         // The handler itself is synchronous, so the dialog work is started without being awaited.
@@ -733,12 +747,12 @@ public partial class DeveloperToolsViewModel : BaseViewModel
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorDeviceDisconnectedWhileFirmwareUpdate, string.Empty, AppResources.ButtonNameOk, async () => { IsFirmwareUpdating = false; await CloseConnection(); }, Microsoft.Maui.TextAlignment.Center);
             }
-            else if (obj.SubStatus == STATUS_CODES.STOPPED)
+            else if (obj.SubStatus == STATUS_CODES.STATUS_CANCELLED)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorFirmwareUpdateCancelled, string.Empty, AppResources.ButtonNameOk, async () => { IsFirmwareUpdating = false; await CloseConnection(); }, Microsoft.Maui.TextAlignment.Center);
             }
-            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_STORE_NOT_AVAILABLE)
+            else if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.INTERNET_NOT_AVAILABLE)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.MessageNoInternetTitle, AppResources.ErrorInternetNotAvailable, string.Empty, AppResources.ButtonNameOk, () => { IsFirmwareUpdating = false; }, Microsoft.Maui.TextAlignment.Center);
@@ -787,8 +801,8 @@ public partial class DeveloperToolsViewModel : BaseViewModel
                 if (obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOADING_PIC
                     || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOADING_RADIO
                     || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.STARTED
-                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_PREPARING_FOR_UPDATE
-                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_PREPARING_RADIO_FOR_UPDATE
+                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.INITIATING_PIC_UPDATE
+                    || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.INITIATING_RADIO_UPDATE
                     || obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_RADIO_FINIALISING)
                 {
                     _readoutDialogStateChangedMessage.IsInderminate = true;
@@ -814,20 +828,20 @@ public partial class DeveloperToolsViewModel : BaseViewModel
                             obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOADING_PIC ? "pic" : "radio");
                         break;
                     case FIRMWARE_UPDATE_STATUS.STARTED:
-                    case FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_PREPARING_FOR_UPDATE:
+                    case FIRMWARE_UPDATE_STATUS.INITIATING_PIC_UPDATE:
                         _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageInitiatingFirmwareUpdate,
                             obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.STARTED ? "pic" : "radio");
                         break;
-                    case FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_PREPARING_RADIO_FOR_UPDATE:
+                    case FIRMWARE_UPDATE_STATUS.INITIATING_RADIO_UPDATE:
                         _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageInitiatingFirmwareUpdate, "radio");
                         break;
                     case FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_RADIO_FINIALISING:
                         _readoutDialogStateChangedMessage.Message = AppResources.MessageFinalisingFirmwareUpdate;
                         break;
-                    case FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_LOGGER_COMMUNICATING:
-                    case FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_RADIO_COMMUNICATING:
+                    case FIRMWARE_UPDATE_STATUS.UPDATING_PIC:
+                    case FIRMWARE_UPDATE_STATUS.UPDATING_RADIO:
                         _readoutDialogStateChangedMessage.Message = string.Format(AppResources.MessageUpdatingFirmware,
-                            obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.FIRMWARE_STATUS_LOGGER_COMMUNICATING ? "pic" : "radio");
+                            obj.FirmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.UPDATING_PIC ? "pic" : "radio");
                         break;
                     default:
                         _readoutDialogStateChangedMessage.Message = AppResources.MessageUpdatingFirmware;
@@ -918,10 +932,10 @@ public partial class DeveloperToolsViewModel : BaseViewModel
                     await DialogService.ShowMessage(AppResources.TitleReadout, AppResources.ErrorErrorReadingOutLogger, string.Empty, AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
                 }
             }
-            else if (obj.ReadoutStatus == READOUT_STATUS.READOUT_CONTINUE_STATUS || obj.ReadoutStatus == READOUT_STATUS.READOUT_COMPLETE_STATUS)
+            else if (obj.ReadoutStatus == READOUT_STATUS.PREPARING || obj.ReadoutStatus == READOUT_STATUS.FINISHING)
             {
                 // Update state of the progress message
-                var description = (obj.ReadoutStatus == READOUT_STATUS.READOUT_CONTINUE_STATUS) ? AppResources.MessagePreparingForReadout : AppResources.MessageFinishingReadout;
+                var description = (obj.ReadoutStatus == READOUT_STATUS.PREPARING) ? AppResources.MessagePreparingForReadout : AppResources.MessageFinishingReadout;
                 _readoutDialogStateChangedMessage.Message = description;
                 // While a firmware update is running, the cancel hint is left out of the progress
                 // text.
@@ -931,7 +945,7 @@ public partial class DeveloperToolsViewModel : BaseViewModel
 
                 GalraLio.AppMessenger.Publish(_readoutDialogStateChangedMessage);
             }
-            else if (obj.SubStatus == STATUS_CODES.STOPPED)
+            else if (obj.SubStatus == STATUS_CODES.STATUS_CANCELLED)
             {
                 await NavigationService.HideDialog();
                 await DialogService.ShowMessage(AppResources.TitleReadoutCancelled, AppResources.MessageReadoutCancelled, string.Empty, AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);

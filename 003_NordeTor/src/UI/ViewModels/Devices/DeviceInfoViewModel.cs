@@ -782,7 +782,7 @@ namespace NordeTor.UI.ViewModels.Devices
                 device.Properties.ShuttleClockDelta.Subscribe(HandleShuttleDeltaUpdated);
             }
 
-            if (device.Properties.DeviceType?.Value == DeviceType.Pendant)
+            if (device.Properties.DeviceType?.Value == DeviceType.USB)
             {
                 device.Properties.IsLogging.Subscribe(HandleIsLoggingUpdated);
             }
@@ -831,7 +831,7 @@ namespace NordeTor.UI.ViewModels.Devices
         {
             // The same PulseLogger status rule as in Refresh is applied when the logging flag
             // changes.
-            if (Device.Properties.ModelNumber.Value == ModelNumbers.PulseLogger && UtilityMethods.IsEqualsToAny(Device.Status, DeviceStatus.Concluding, DeviceStatus.Stopped))
+            if (Device.Properties.ModelNumber.Value == ModelNumbers.PulseLogger && UtilityMethods.IsEqualsToAny(Device.Status, DeviceStatus.Concluding, DeviceStatus.STOPPED))
             {
                 Status = DeviceStatusToDisplayValueConverter.Convert(DeviceStatus.PausedByUser);
             }
@@ -1059,7 +1059,7 @@ namespace NordeTor.UI.ViewModels.Devices
 
             // A PulseLogger that is Concluding or Stopped is shown as paused by the user. Every
             // other model and state shows its own status.
-            if (device.Properties.ModelNumber.Value == ModelNumbers.PulseLogger && UtilityMethods.IsEqualsToAny(device.Status, DeviceStatus.Concluding, DeviceStatus.Stopped))
+            if (device.Properties.ModelNumber.Value == ModelNumbers.PulseLogger && UtilityMethods.IsEqualsToAny(device.Status, DeviceStatus.Concluding, DeviceStatus.STOPPED))
             {
                 Status = DeviceStatusToDisplayValueConverter.Convert(DeviceStatus.PausedByUser);
             }
@@ -1148,9 +1148,9 @@ namespace NordeTor.UI.ViewModels.Devices
                         var strData = "";
                         // With any unit setting other than US customary or metric, strData stays
                         // empty and the reading is dropped at the check below.
-                        if (Preferences.Units == MeasurementSystem.US_CUSTOMARY)
+                        if (Preferences.Units == Units.US)
                             strData = info.ToStringUS("{0} {1}");
-                        else if (Preferences.Units == MeasurementSystem.METRIC)
+                        else if (Preferences.Units == Units.SI)
                             strData = info.ToStringSI("{0} {1}");
 
                         string sensorType = null;
@@ -1223,7 +1223,7 @@ namespace NordeTor.UI.ViewModels.Devices
                     //Error: Web Services Down
                     await DialogService.ShowMessage(AppResources.TitleVELRAVIKCloud, AppResources.ErrorWebServicesDown, "", AppResources.ButtonOK);
                 }
-                else if (_accountService.Account.Status == CloudConnectionStatus.WrongLoginCredentials)
+                else if (_accountService.Account.Status == CloudConnectionStatus.Invalid_Credentials)
                 {
                     //Error: Wrong Credentials
                     await DialogService.ShowMessage(AppResources.TitleVELRAVIKCloud, AppResources.ErrorInvalidCredentials, "", AppResources.ButtonOK,

@@ -646,7 +646,7 @@ namespace NordeTor.UI.ViewModels.Devices
 				// are removed. Other platforms clear the whole list.
 				if (_platformInfo.CurrentPlatform == Platform.Mac)
 				{
-					var bleDevices = Devices.Where(c => ((LorraVex.Devices.Properties.IProperties)c.Device.Properties).DeviceType.Value == DeviceType.BLE).ToList();
+					var bleDevices = Devices.Where(c => ((LorraVex.Devices.Properties.IProperties)c.Device.Properties).DeviceType.Value == DeviceType.MX).ToList();
 
 					foreach (var d in bleDevices)
 					{
@@ -709,7 +709,7 @@ namespace NordeTor.UI.ViewModels.Devices
 			// Only the first device in the message decides the UMP USB banner state.
 			var device = obj?.DiscoveredDevices?.FirstOrDefault();
 
-			if (device?.Properties?.DeviceType?.Value == DeviceType.UMP_USB && device?.Properties?.PresenceState?.Value == PresenseState.InRange)
+			if (device?.Properties?.DeviceType?.Value == DeviceType.USB && device?.Properties?.PresenceState?.Value == PresenseState.InRange)
 			{
 				if (IsBluetoothDisabled)
 				{
@@ -1201,7 +1201,7 @@ namespace NordeTor.UI.ViewModels.Devices
 						deviceInfo.StopConnectionTimer();
 					}
 				}
-				else if (obj.Status == STATUS_CODES.STATUS_OPERATION_INPROGRESS)
+				else if (obj.Status == STATUS_CODES.STATUS_DEVICE_BUSY)
 				{
 					IsConnectingToDevice = false;
 					ShouldShowScanningAnimation();

@@ -452,7 +452,7 @@ public class BaseFileExportViewModel : BaseViewModel
 
     public async Task<(string exportedFilePath, object rawData)> ExportXlsxDataFile(object obj, CancellationToken cancellationToken)
     {
-        var xlsxFormatter = new XlsxFileFormatter(HOBODataViewModel.ParsedFile.Device, XlsFileFormat.XLSX);
+        var xlsxFormatter = new XlsxFileFormatter(HOBODataViewModel.ParsedFile.Device, XlsFileFormat.MX);
         object data = await ExportDataFile(obj, xlsxFormatter, cancellationToken);
         if (data != null)
         {
@@ -631,13 +631,13 @@ public class BaseFileExportViewModel : BaseViewModel
     {
         try
         {
-            HOBOParser.PublishReadFileStatusMessage(ReadoutFileStatus.Starting);
+            HOBOParser.PublishReadFileStatusMessage(ReadoutFileStatus.INITIALIZING, 0);
             // The parser is kept in a field so that a later export can reach Rx deployment
             // snapshots.
             _lastParser = HOBOParserFactory.CreateParser(data,filename);
             IHOBOParser parser = _lastParser;
             LorraVex.Common.MeasurementSystem systemOfMeasurements = Preferences.Units == Units.Standard
-                ? LorraVex.Common.MeasurementSystem.English
+                ? LorraVex.Common.MeasurementSystem.US
                 : LorraVex.Common.MeasurementSystem.SI;
             parsedFile = await parser.ParseData(data, systemOfMeasurements, timeZoneConversionInfo, filename);
 
@@ -662,7 +662,7 @@ public class BaseFileExportViewModel : BaseViewModel
             // sub-event code appear in the hidden lists. The two codes are checked against
             // separate arrays, so a code pair that was never listed together can still match.
             parsedFile.Channels.RemoveAll(x =>
-                x.SensorType == SensorType.Undefined
+                x.SensorType == SensorType.Unknown
                 && x.EventCode.IsEqualsToAny(hiddenEvent)
                 && x.SubEventCode.IsEqualsToAny(hiddenSubEvent));
 
@@ -823,7 +823,7 @@ public class BaseFileExportViewModel : BaseViewModel
                 _exportDialog.Percentage = obj.Percentage;
                 break;
             }
-            case ExportStatus.WritingHeader:
+            case ExportStatus.WRITING_COLUMN:
                 {
                     _exportDialog.Description = $"{AppResources.MessageWritingColumn} {obj.CurrentChannel}\n{AppResources.MessageTapToCancel}";
                     _exportDialog.IsInderminate = false;
@@ -870,7 +870,7 @@ public class BaseFileExportViewModel : BaseViewModel
 
         // A file with no readings on any sensor channel still counts as opened and stays viewable.
         // Only the success message is suppressed.
-        if (!exportedChannels.Any(c => c.SensorType != SensorType.Undefined && c.Readings.Count() > 0))
+        if (!exportedChannels.Any(c => c.SensorType != SensorType.Unknown && c.Readings.Count() > 0))
         {
             await NavigationService.HideDialog();
             await DialogService.ShowMessage(AppResources.TitleEmptyHOBOFile, AppResources.MessageEmptyHOBOFile, "", AppResources.ButtonOK, firstButtonAction: null, TextAlignment.Center);

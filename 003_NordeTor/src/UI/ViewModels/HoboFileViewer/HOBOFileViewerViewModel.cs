@@ -294,7 +294,7 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
             viewModel.OnDataAssistantApplied -= DataAssistantVM_OnDataAssistantApplied;
             viewModel.OnDataAssistantApplied += DataAssistantVM_OnDataAssistantApplied;
             IsModalPageOpened = true;
-            await NavigateToNextPage(SensorType.WaterLevel);
+            await NavigateToNextPage(SensorType.WaterDepth);
             _isDataAssistantClicked = false;
         }
 
@@ -305,7 +305,7 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
             viewModel.OnDataAssistantApplied -= DataAssistantVM_OnDataAssistantApplied;
             viewModel.OnDataAssistantApplied += DataAssistantVM_OnDataAssistantApplied;
             IsModalPageOpened = true;
-            await NavigateToNextPage(SensorType.SpecificConductivity, SensorType.ElectricalConductivity);
+            await NavigateToNextPage(SensorType.SpecificConductivity, SensorType.Conductivity);
             _isDataAssistantClicked = false;
         }
 
@@ -366,7 +366,7 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
             // sensorType1.
             if (parsedFile.Channels.Count(x => 
                     (x.SensorType == sensorType1 || x.SensorType == sensorType2) 
-                    && x.DataCatagory == ChannelDataCategory.Sensor) >= 1)
+                    && x.DataCatagory == ChannelDataCategory.Normal) >= 1)
             {
                 var channel = parsedFile.Device.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == sensorType1);
                 sensorSelectionInfo.MultipleSensorType = MultipleSensorType.None;
@@ -379,7 +379,7 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
             {
                 // With no matching channel, the user picks a sensor first. PSC selection is used
                 // only for the MX2321PSC type.
-                sensorSelectionInfo.MultipleSensorType = sensorType1==SensorType.MX2321PSC ? MultipleSensorType.PSC : MultipleSensorType.Additional;
+                sensorSelectionInfo.MultipleSensorType = sensorType1==SensorType.MX2321PSC ? MultipleSensorType.PSC : MultipleSensorType.WaterLevel;
                 await BaseViewModel.NavigationService.NavigateToAsync<SensorSelectionPopupViewModel>(sensorSelectionInfo, Services.NavigationService.DisplayType.Popup);
             }            
         }
@@ -391,7 +391,7 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
             
             // Only exactly one matching sensor channel opens the assistant directly. Zero or
             // several go through the sensor selection popup.
-            if (parsedFile.Channels.Count(x => x.SensorType == sensorType && x.DataCatagory == ChannelDataCategory.Sensor) == 1)
+            if (parsedFile.Channels.Count(x => x.SensorType == sensorType && x.DataCatagory == ChannelDataCategory.Normal) == 1)
             {
                 var channel = parsedFile.Device.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == sensorType);
                 sensorSelectionInfo.MultipleSensorType = MultipleSensorType.None;
@@ -411,7 +411,7 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
             }
             else
             {
-                sensorSelectionInfo.MultipleSensorType = sensorType == SensorType.MX2321PSC ? MultipleSensorType.PSC : MultipleSensorType.Additional;
+                sensorSelectionInfo.MultipleSensorType = sensorType == SensorType.MX2321PSC ? MultipleSensorType.PSC : MultipleSensorType.WaterLevel;
                 await BaseViewModel.NavigationService.NavigateToAsync<SensorSelectionPopupViewModel>(sensorSelectionInfo, Services.NavigationService.DisplayType.Popup);
             }
         }
@@ -503,10 +503,8 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
                 IsChartRefresing = true;
                 var builder = new ChartDataBuilder();
                 // The chart is rebuilt from parsedFile, which the assistant has already changed.
-                // forceChartUpdate makes the builder redraw even if nothing else marks the data as
-                // changed.
                 HOBODataViewModel = builder.BuildChartData(_currentParsedFileName, parsedFile, true, 1,
-                    DeviceType.HOBO, forceChartUpdate: true);
+                    DeviceType.MX);
                 IsChartRefresing = false;
 
                 await BaseViewModel.DialogService.Hide();
@@ -967,6 +965,16 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
                 }
             });
             return await taskCompletion.Task;
+        }
+
+        /// <summary>
+        /// Hands the callback to the file picker popup, which calls it with the file the user
+        /// picks, and opens the popup.
+        /// </summary>
+        private async void RegisterFilePicker(Action<FileData> fileSelected)
+        {
+            Bootstrapper.Container.GetInstance<FilePickerPopupViewModel>().FileSelected = fileSelected;
+            await BaseViewModel.NavigationService.NavigateToAsync<FilePickerPopupViewModel>(Services.NavigationService.DisplayType.Popup);
         }
 
         private void OpenFile(FileData selectedFile)

@@ -152,25 +152,25 @@ namespace NordeTor.UI.ViewModels.MBUSCalibration
             var device = _device;
             var calibrationProcess = device.GetCalibration(_calibrationType);
 
-            if (_calibrationType == CalibrationType.Conductivity)
+            if (_calibrationType == CalibrationType.ConductivityCalibration)
             {
                 await BaseViewModel.DialogService.HideAll();
                 ((calibrationProcess as ConductivityCalibrationProcess)!).SensorPortName = device.Properties.ChannelBy(ordinal).Value.SensorPort;
                 await BaseViewModel.NavigationService.NavigateToAsync("ConductivityCalibrationPopup", Services.NavigationService.DisplayType.Popup, calibrationProcess);
             }
-            else if (_calibrationType == CalibrationType.MBUSPressureTransducer)
+            else if (_calibrationType == CalibrationType.RefWaterLevelCalibration)
             {
                 await BaseViewModel.DialogService.HideAll();
                 ((calibrationProcess as MBUSWaterDepthCalibrationProcess)!).SensorPortName = device.Properties.ChannelBy(ordinal).Value.SensorPort;
                 await BaseViewModel.NavigationService.NavigateToAsync("MBUSWaterDepthCalibrationPopup", Services.NavigationService.DisplayType.Popup, calibrationProcess);
             }
-            else if (_calibrationType == CalibrationType.DOPercentSaturation)
+            else if (_calibrationType == CalibrationType.DOPercentSaturationCalibration)
             {
                 await BaseViewModel.DialogService.HideAll();
                 ((calibrationProcess as DOPercentSaturationCalibrationProcess)!).SensorPortName = device.Properties.ChannelBy(ordinal).Value.SensorPort;
                 await BaseViewModel.NavigationService.NavigateToAsync("DOPercentSaturationCalibrationPopup", Services.NavigationService.DisplayType.Popup, calibrationProcess);
             }
-            else if (_calibrationType == CalibrationType.DOConcentration)
+            else if (_calibrationType == CalibrationType.DOConcentrationCalibration)
             {
                 await BaseViewModel.DialogService.HideAll();
                 ((calibrationProcess as DOConcentrationCalibrationProcess)!).SensorPortName = device.Properties.ChannelBy(ordinal).Value.SensorPort;
@@ -185,16 +185,16 @@ namespace NordeTor.UI.ViewModels.MBUSCalibration
 
         /// <summary>
         /// Maps the calibration to the sensor type used to filter channels. Both DO calibrations
-        /// share SensorType.DO, and any other type falls back to WaterLevel.
+        /// share SensorType.DissolvedOxygen, and any other type falls back to WaterLevel.
         /// </summary>
         private SensorType GetSensorType()
         {
             return _calibrationType switch
             {
-                CalibrationType.MBUSPressureTransducer => SensorType.Pressure,
-                CalibrationType.Conductivity => SensorType.ElectricalConductivity,
-                CalibrationType.DOPercentSaturation or CalibrationType.DOConcentration => SensorType.DO,
-                _ => SensorType.WaterLevel
+                CalibrationType.RefWaterLevelCalibration => SensorType.Pressure,
+                CalibrationType.ConductivityCalibration => SensorType.Conductivity,
+                CalibrationType.DOPercentSaturationCalibration or CalibrationType.DOConcentrationCalibration => SensorType.DissolvedOxygen,
+                _ => SensorType.WaterDepth
             };
         }
 
@@ -207,7 +207,7 @@ namespace NordeTor.UI.ViewModels.MBUSCalibration
             StringBuilder description = new StringBuilder();
             switch (_calibrationType)
             {
-                case CalibrationType.MBUSPressureTransducer:
+                case CalibrationType.RefWaterLevelCalibration:
 
                     // These casts assume the sensor-type filter only yields channels of the
                     // matching class; any other channel type throws here.
@@ -231,7 +231,7 @@ namespace NordeTor.UI.ViewModels.MBUSCalibration
 
                     break;
 
-                case CalibrationType.Conductivity:
+                case CalibrationType.ConductivityCalibration:
                     var conductivityChannel = (ElectricalConductivityChannel)channel;
 
                     if (conductivityChannel.ConductivityCalbration == null

@@ -516,7 +516,7 @@ public class DOConcentrationCalibrationPopupViewModel : BaseViewModel
             Temperature = $"0 ",
             MeasuredDO = $"0 ",
             IsInstructionVisible = false,
-            CurrentReadingStatus = ReadingStatus.None,
+            CurrentReadingStatus = ReadingStatus.READING_IDLE,
             IsEditing = true,
             IsCalibrationSummary = false,
             IsDeleteVisible = false
@@ -538,7 +538,7 @@ public class DOConcentrationCalibrationPopupViewModel : BaseViewModel
         // Ok and BadCal arrive after SetCalibration. Both close the instructions popup, hide the
         // saving dialog started in FinishCalTapped, and restart the idle observer before showing
         // the result.
-        if (message.CalibrationState == DOCalibrationState.Ok)
+        if (message.CalibrationState == DOCalibrationState.Cal_Complete)
         {
             RefDO = string.Empty;
             Salinity = string.Empty;
@@ -553,7 +553,7 @@ public class DOConcentrationCalibrationPopupViewModel : BaseViewModel
                 });
             return;
         }
-        if (message.CalibrationState == DOCalibrationState.BadCal)
+        if (message.CalibrationState == DOCalibrationState.Cal_Error)
         {
             //HACK: Close the process instructions popup.
             NavigationService.RemoveModalPageAsync()
@@ -587,7 +587,7 @@ public class DOConcentrationCalibrationPopupViewModel : BaseViewModel
         #region Process not started yet
         // NotStarted returns before the "started" flags below, so the Start/Confirm buttons keep
         // the state set by the last command.
-        if (message.CurrentRunState == DORunState.NotStarted)
+        if (message.CurrentRunState == DORunState.Run_Stopped)
         {
             CurrentCalibration.IsEditing = true;
             IsCalibrationRunning = false;
@@ -605,7 +605,7 @@ public class DOConcentrationCalibrationPopupViewModel : BaseViewModel
 
         #region Running state
         // In the R run state, cancelling is not allowed, even though it was enabled just above.
-        if (message.CurrentRunState == DORunState.R)
+        if (message.CurrentRunState == DORunState.Run_Calibrating)
         {
             CanCancel = false;
         }
@@ -617,13 +617,13 @@ public class DOConcentrationCalibrationPopupViewModel : BaseViewModel
         }
 
         // Confirm becomes available once the process reports More or Enough readings.
-        if (message.ReadingStatus.IsEqualsToAny(new[] { ReadingStatus.More, ReadingStatus.Enough }))
+        if (message.ReadingStatus.IsEqualsToAny(new[] { ReadingStatus.READING_VALID_UNSTABLE, ReadingStatus.READING_VALID }))
         {
             CanConfirm = true;
         }
 
         #region Finished Collecting Measurement Data
-        if (message.CurrentRunState == DORunState.Calculated)
+        if (message.CurrentRunState == DORunState.Run_Calibrated)
         {
             if(_currentPointNumber == 2)
             {

@@ -374,7 +374,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
 
     public DOPercentSaturationCalibrationPopupViewModel()
     {
-        _isSIUnits = Preferences.Units == Unit.SI;
+        _isSIUnits = Preferences.Units == Units.SI;
         CancelCalCommand = new AsyncCommand(CancelTapped);
         // The can-execute check blocks a second Finish while one is still running.
         FinishCalCommand = new AsyncRelayCommand(FinishCalTapped, () => !FinishCalCommand.IsRunning);
@@ -446,7 +446,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
     public void Init(IDOPercentSaturationCalibrationProcess calibrationProcess)
     {
         PressureValue = string.Empty;
-        _isSIUnits = Preferences.Units == Unit.SI;
+        _isSIUnits = Preferences.Units == Units.SI;
         countDownTimer = TimeSpan.FromMinutes(15);
         // 900 seconds matches the 15-minute countdown. The count reaching zero stops the timer.
         countDownValue = 900;
@@ -514,7 +514,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
             Index = CalibrationSummary.Count + 1,
             Title = title,
             IsInstructionVisible = false,
-            CurrentReadingStatus = ReadingStatus.Starting,
+            CurrentReadingStatus = ReadingStatus.READING_IDLE,
             IsEditing = true,
             IsCalibrationSummary = false,
             Temperature = "0",
@@ -556,7 +556,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
         // SetCompleted means the device accepted the calibration. Gain and offset are then copied
         // into the DO channel property and committed, so the cached channel matches what was
         // written. After that the popup closes.
-        if (message.CalibrationState == DOCalibrationState.SetCompleted)
+        if (message.CalibrationState == DOCalibrationState.Cal_Complete)
         {
             PressureValue = string.Empty;
             //update the gain setting to Channel D-Property
@@ -582,7 +582,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
             });
             return;
         }
-        else if (message.CalibrationState == DOCalibrationState.SetCompletedFailed)
+        else if (message.CalibrationState == DOCalibrationState.Cal_Error)
         {
             NavigationService.RemoveModalPageAsync().ContinueWith(async t =>
             {
@@ -617,7 +617,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
         CurrentCalibration.CurrentReadingStatus = message.ReadingStatus;
 
         // An Idle run state puts the point back into editing, so Start can be used again.
-        if (message.CurrentRunState == DORunState.Idle)
+        if (message.CurrentRunState == DORunState.Run_Stopped)
         {
             CurrentCalibration.IsEditing = true;
             IsCalibrationRunning = false;
@@ -634,18 +634,18 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
                 // At EndEarly the run can no longer be cancelled.
                 CanCancel = false;
             }
-            if (message.ReadingStatus == ReadingStatus.Starting)
+            if (message.ReadingStatus == ReadingStatus.READING_IDLE)
             {
                 IsCalibrationReadingIdle = true;
             }
             // Confirm becomes available only once the reading is MeasuringPressure or Stable.
-            if (message.ReadingStatus.IsEqualsToAny(ReadingStatus.MeasuringPressure, ReadingStatus.READING_VALID))
+            if (message.ReadingStatus.IsEqualsToAny(ReadingStatus.READING_VALID_UNSTABLE, ReadingStatus.READING_VALID))
             {
                 CanConfirm = true;
             }
             // End finalises the point. ShowCalibrationSummary then clears CurrentCalibration, so
             // later messages for this point are dropped.
-            if (message.CurrentRunState == DORunState.End)
+            if (message.CurrentRunState == DORunState.Run_Calibrated)
             {
                 CurrentCalibration.IsCalibrated = true;
                 CurrentCalibration.IsInstructionVisible = false;
@@ -749,7 +749,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
             calPoint.RDOCalPct0DO2Reg = CalibrationSummary.Count() > 1 ? (float.Parse(CalibrationSummary[1].MeasuredDO, NumberFormatInfo.CurrentInfo)) : 0;
             calPoint.RDOCalPct100SalinityReg = 0;
             // Two points select the non-linear type, and one point selects the linear type.
-            calPoint.CalType = CalibrationSummary.Count() > 1 ? ParameterInfo.CalibrationType.OnePointNonLinear : ParameterInfo.CalibrationType.OnePointLinear;
+            calPoint.CalType = CalibrationSummary.Count() > 1 ? ParameterInfo.CalibrationType.TWO_POINT_DO_PCT_SATURATION : ParameterInfo.CalibrationType.ONE_POINT_DO_PCT_SATURATION;
             RecordMixpanelEvent("HC_DO_Percent_Sat_Calibration_Finish", "Do Percent Saturation Calibration", null);
             // The outcome arrives later as a SetCompleted or SetCompletedFailed message, which
             // UpdateReadings handles.
@@ -804,7 +804,7 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
         RecordMixpanelEvent("HC_Do_Percent_Sat_Calibration_Start", "Do Percent Saturation Calibration", null);
         // "--" stands for no reading and is sent as 0. The point number tells the process which
         // point is being measured.
-        await _calibrationProcess.Start(CurrentCalibration.MeasuredDO == "--" ? 0 : Convert.ToDouble(CurrentCalibration.MeasuredDO), index: _currentPointNumber);
+        await _calibrationProcess.Start(CurrentCalibration.MeasuredDO == "--" ? 0 : Convert.ToDouble(CurrentCalibration.MeasuredDO), currentPoint: _currentPointNumber);
     }
 
     /// <summary>
@@ -871,12 +871,11 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
         // value currently stored on the device.
         var doOffset = ((GalraLio.Session.ConnectedDevice.Device.Properties.ChannelBy(_calibrationProcess.KSENSOR_ORD_F_DO).Value) as DOChannel).OffsetAdjustment;
 
-        return UtilityMethods.CalculateGain(currentTemp: temperature,
-                                            temperature1: temperature1,
-                                            temperature2: temperature2,
-                                            baro: pressure,
-                                            doa1: doOffset,
-                                            sa: 1f);
+        return UtilityMethods.CalculateGain(temperature: temperature,
+                                            measured100: temperature1,
+                                            measuredLow: temperature2,
+                                            barometricPressure: pressure,
+                                            previousOffset: doOffset);
     }
 
     private double CalculateOffset(double gain)

@@ -289,7 +289,7 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 				});
 				return;
 			}
-			await new SensorInfoOperation(device, NorsaFen.Current.Logger).AddDefaultFactoryVelravikConstantValues();
+			await new SensorInfoOperation(device, NorsaFen.Current.Logger, false).AddDefaultFactoryVelravikConstantValues();
 
 			await HideVelravikCalibrationPopup();
 			await DialogService.ShowMessage(AppResources.VelravikCalibrationconstant, AppResources.MessageResetCalibrationSuccess, string.Empty, AppResources.ButtonNameOk, async () =>

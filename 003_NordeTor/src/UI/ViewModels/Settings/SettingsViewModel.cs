@@ -459,7 +459,7 @@ public class SettingsViewModel : BaseViewModel
 
                 // Only Ok, WebServicesDown, UnknownError and NoInternet are handled. Any other
                 // status returns silently with the form already closed.
-                if (result == CloudConnectionStatus.Ok)
+                if (result == CloudConnectionStatus.LoggedIn)
                 {
                     // Setters are guarded by isInitalising, so this only takes effect after
                     // UpdateValues has run.
@@ -505,7 +505,7 @@ public class SettingsViewModel : BaseViewModel
                         }
                     }
                 }
-                else if (result == CloudConnectionStatus.WebServicesDown || result == CloudConnectionStatus.UnknownError || result == CloudConnectionStatus.NoInternet)
+                else if (result == CloudConnectionStatus.WebServiceUnavailable || result == CloudConnectionStatus.Unknown || result == CloudConnectionStatus.NetworkError)
                 {
                     await BaseViewModel.DialogService.ShowMessage(AppResources.TitleHoboAccountVerificationFailed, AppResources.ErrorWebServicesDown, string.Empty, AppResources.ButtonOK).ConfigureAwait(true);
                 }
@@ -562,7 +562,7 @@ public class SettingsViewModel : BaseViewModel
         ApplicationLogger._LogInfo(this, "Getting Organization aftr Login in SettingsViewModel", nameof(GetUserOrganizationsInfo));
         // A null cloudResult would throw here. Both service calls are expected to return an
         // instance.
-        if (cloudResult.Result == CloudConnectionStatus.Ok)
+        if (cloudResult.Result == CloudConnectionStatus.LoggedIn)
         {
             if (cloudResult.ParsedObject is List<UserOrganizationsResponseModel> userOrganizations)
             {
@@ -695,12 +695,52 @@ public class SettingsViewModel : BaseViewModel
     }
 
     /// <summary>
+    /// The switches of the settings page store their value through the matching property first;
+    /// each of these records the new state, as ChangeEnableLogging does.
+    /// </summary>
+    public void ChangeAppTiltDisplay() => RecordEvent(AppTiltDisplay ? "AppTiltDisplay_On" : "AppTiltDisplay_Off");
+
+    public void ChangeDisableVisualWarnings() => RecordEvent(DisableVisualWarnings ? "DisableVisualWarnings_On" : "DisableVisualWarnings_Off");
+
+    public void ChangeSoundWarnings() => RecordEvent(SoundWarnings ? "SoundWarnings_On" : "SoundWarnings_Off");
+
+    public void ChangeShareLogsWith() => RecordEvent(ShareLogsWith ? "ShareLogsWith_On" : "ShareLogsWith_Off");
+
+    public void ChangeShareLogsWithModem() => RecordEvent(ShareLogsWithModem ? "ShareLogsWithModem_On" : "ShareLogsWithModem_Off");
+
+    public void ChangeShareLogsWithReferrer() => RecordEvent(ShareLogsWithReferrer ? "ShareLogsWithReferrer_On" : "ShareLogsWithReferrer_Off");
+
+    public void ChangeEnableAnalytics() => RecordEvent(EnableAnalytics ? "Analytics_On" : "Analytics_Off");
+
+    public void ChangeAllowEmailLogs() => RecordEvent(AllowEmailLogs ? "AllowEmailLogs_On" : "AllowEmailLogs_Off");
+
+    public void ChangeAutoDeleteOldLogs() => RecordEvent(AutoDeleteOldLogs ? "AutoDeleteOldLogs_On" : "AutoDeleteOldLogs_Off");
+
+    /// <summary>
+    /// Stores which orientations the app follows, an OrientationMode value.
+    /// </summary>
+    public void ChangeOrientationMode(int orientationMode)
+    {
+        Preferences.OrientationMode = orientationMode;
+        RecordEvent($"OrientationMode_{(NordeTor.UI.Controls.Components.OrientationMode)orientationMode}");
+    }
+
+    /// <summary>
+    /// Stores the orientation a locked page is shown in, a PageOrientationType value.
+    /// </summary>
+    public void ChangePageOrientation(int pageOrientation)
+    {
+        Preferences.PageOrientation = pageOrientation;
+        RecordEvent($"PageOrientation_{(NordeTor.UI.Themes.PageOrientationType)pageOrientation}");
+    }
+
+    /// <summary>
     /// The getter reads the live account status, not _isUserAuthenticated. The setter only raises
     /// change notification.
     /// </summary>
     public bool IsUserAuthenticated
     {
-        get => NorsaFen.Current.CloudManager.HOBOlink.Account.Status == CloudConnectionStatus.Ok;
+        get => NorsaFen.Current.CloudManager.HOBOlink.Account.Status == CloudConnectionStatus.LoggedIn;
         set => SetProperty(ref _isUserAuthenticated, value);
     }
 
@@ -1264,7 +1304,7 @@ public class SettingsViewModel : BaseViewModel
     private void AuthenticationChanged(CloudConnectionStatusChangeMessage message)
     {
         AuthenticationStatus = message.AuthResult;
-        IsUserAuthenticated = message.AuthResult.Result == CloudConnectionStatus.Ok;
+        IsUserAuthenticated = message.AuthResult.Result == CloudConnectionStatus.LoggedIn;
     }
 
     private string _webserviceEndpointURL;
@@ -1363,6 +1403,86 @@ public class SettingsViewModel : BaseViewModel
         {
             Preferences.EnableAnalytics = value;
             OnPropertyChanged(nameof(EnableAnalytics));
+        }
+    }
+
+    public bool AppTiltDisplay
+    {
+        get => Preferences.AppTiltDisplay;
+        set
+        {
+            Preferences.AppTiltDisplay = value;
+            OnPropertyChanged(nameof(AppTiltDisplay));
+        }
+    }
+
+    public bool DisableVisualWarnings
+    {
+        get => Preferences.DisableVisualWarnings;
+        set
+        {
+            Preferences.DisableVisualWarnings = value;
+            OnPropertyChanged(nameof(DisableVisualWarnings));
+        }
+    }
+
+    public bool SoundWarnings
+    {
+        get => Preferences.SoundWarnings;
+        set
+        {
+            Preferences.SoundWarnings = value;
+            OnPropertyChanged(nameof(SoundWarnings));
+        }
+    }
+
+    public bool ShareLogsWith
+    {
+        get => Preferences.ShareLogsWith;
+        set
+        {
+            Preferences.ShareLogsWith = value;
+            OnPropertyChanged(nameof(ShareLogsWith));
+        }
+    }
+
+    public bool ShareLogsWithModem
+    {
+        get => Preferences.ShareLogsWithModem;
+        set
+        {
+            Preferences.ShareLogsWithModem = value;
+            OnPropertyChanged(nameof(ShareLogsWithModem));
+        }
+    }
+
+    public bool ShareLogsWithReferrer
+    {
+        get => Preferences.ShareLogsWithReferrer;
+        set
+        {
+            Preferences.ShareLogsWithReferrer = value;
+            OnPropertyChanged(nameof(ShareLogsWithReferrer));
+        }
+    }
+
+    public bool AllowEmailLogs
+    {
+        get => Preferences.AllowEmailLogs;
+        set
+        {
+            Preferences.AllowEmailLogs = value;
+            OnPropertyChanged(nameof(AllowEmailLogs));
+        }
+    }
+
+    public bool AutoDeleteOldLogs
+    {
+        get => Preferences.AutoDeleteOldLogs;
+        set
+        {
+            Preferences.AutoDeleteOldLogs = value;
+            OnPropertyChanged(nameof(AutoDeleteOldLogs));
         }
     }
 
@@ -1588,7 +1708,7 @@ public class SettingsViewModel : BaseViewModel
         // Set the NorsaFen Current Environment
         var cloudEnvironment = (CloudEnvironment)Preferences.CurrentEnvironment;
 
-        NorsaFen.Current.ChangeOnsetEnvironmentAsync(cloudEnvironment, WebserviceEndpointURL);
+        NorsaFen.Current.ChangeTelnotroEnvironmentAsync(cloudEnvironment, WebserviceEndpointURL);
 
         // Avoid the Rapid Login when url is changed      
         if (loginService.IsValidating || _accountService.Account == null)

@@ -494,7 +494,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
                         // cursor passes the end of what is loaded.
                         while (true)
                         {
-                            iTagNumber = m_byLoggerData.ExtractInteger(iDtfp, 2);
+                            iTagNumber = UtilityMethods.ExtractInteger(m_byLoggerData, iDtfp, 2);
 
                             // if not a known tag, try to reconstruct the header
                             if (HOBOHeaderTag.m_knownTagList.GetValueOrDefault(iTagNumber) == null)
@@ -524,7 +524,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
                             // bytes; that bit is a flag and is masked off below. For example 0x81
                             // 0x20 gives 0x8120 & 0x7fff = 0x120, a 288-byte field.
                             int tagFieldWidth = (m_byLoggerData[iDtfp] & 0x80) > 0 ? 2 : 1;
-                            int iFieldWidth = m_byLoggerData.ExtractInteger(iDtfp, tagFieldWidth);
+                            int iFieldWidth = UtilityMethods.ExtractInteger(m_byLoggerData, iDtfp, tagFieldWidth);
 
                             // remove the extended bit
                             if (tagFieldWidth == 2)
@@ -536,7 +536,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
                             {
                                 // data log header found
                                 bDataLogHeaderTagFound = true;
-                                offset = m_byLoggerData.ExtractInteger(iDtfp + tagFieldWidth, iFieldWidth);
+                                offset = UtilityMethods.ExtractInteger(m_byLoggerData, iDtfp + tagFieldWidth, iFieldWidth);
 
                                 // reset end of data to correct position
                                 if (offset < _iEndOfData)
@@ -558,7 +558,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
                             }
                             else if (iTagNumber == 0x88A0)
                             {
-                                m_byLoggerData.ExtractInteger(iDtfp + tagFieldWidth, iFieldWidth);
+                                UtilityMethods.ExtractInteger(m_byLoggerData, iDtfp + tagFieldWidth, iFieldWidth);
                             }
                             else if (iTagNumber == 0xffff) // TAG_INVALID
                             {

@@ -15,6 +15,8 @@ namespace LorraVex.Common.Sensors.Xfer.USBXfer
 		AverageEnergy,
 		Cost,
 		PulseScaling,
-		Unknown
+		Unknown,
+		// Analog input scaled to energy. No file gives its value: the next one is assigned.
+		Analog
 	}
 }

@@ -200,7 +200,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                     device.Properties.ChannelBy(ux90Channel.ChannelId).Value = ux90Channel;
                     // True when any enabled, non-precipitation channel is a UX90Channel of type
                     // OpenClosed or LowHigh. Channels of other classes are ignored here.
-                    bool isAnyChannelAutomatic = GalraLio.Session.ConnectedDevice.Device.Properties.Channels.Where(s => s.Value.SensorSpec.SensorType != SensorSpec.Precipitation && s.Value.IsLoggingEnabled).Any(ch => ch.Value is UX90Channel uX90Channel && UtilityMethods.IsEqualsToAny(uX90Channel.UX90ChannelType, UX90ChannelType.OpenClosed, UX90ChannelType.LowHigh));
+                    bool isAnyChannelAutomatic = GalraLio.Session.ConnectedDevice.Device.Properties.Channels.Where(s => s.Value.SensorSpec.SensorType != SensorType.RainGauge && s.Value.IsLoggingEnabled).Any(ch => ch.Value is UX90Channel uX90Channel && UtilityMethods.IsEqualsToAny(uX90Channel.UX90ChannelType, UX90ChannelType.OpenClosed, UX90ChannelType.LowHigh));
                     Messenger.Current.Publish(new UpdateStateEventStatus(isAnyChannelAutomatic));
 
                     if (!_suppressPublish)
@@ -218,7 +218,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                     // The cast assumes every enabled non-precipitation channel is a UX90Channel.
                     // Any other channel class throws here. Status is true only when all of them
                     // are OpenClosed, and also when none is enabled.
-                    if (GalraLio.Session.ConnectedDevice.Device.Properties.Channels.Where(s => s.Value.SensorSpec.SensorType != SensorSpec.Precipitation && s.Value.IsLoggingEnabled)
+                    if (GalraLio.Session.ConnectedDevice.Device.Properties.Channels.Where(s => s.Value.SensorSpec.SensorType != SensorType.RainGauge && s.Value.IsLoggingEnabled)
                     .All(ch => ((UX90Channel)ch.Value).UX90ChannelType == UX90ChannelType.OpenClosed))
                     {
                         Messenger.Current.Publish(new UpdateStateEventStatus(true));
@@ -1781,7 +1781,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                                 // A stored 300 shows as 3, and Validate multiplies back by 100.
                                 EventAdvancedStepperValue = ux90Channel.LockOutTime / 100;
                             }
-                            else if (ux90Channel.UX90ChannelType == UX90ChannelType.RawPulse)
+                            else if (ux90Channel.UX90ChannelType == UX90ChannelType.Pulse)
                             {
                                 // The stepper is set before the enable flag because enabling reads
                                 // RawPulseStepperValue to compute the pulse ceiling.
@@ -2570,7 +2570,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                 uX90Channel.UX90ChannelType = (UX90ChannelType)InternalExternalLoggingOptions.FirstOrDefault(x => x.IsCheckVisible).Value;
                 switch (uX90Channel.UX90ChannelType)
                 {
-                    case UX90ChannelType.RawPulse:
+                    case UX90ChannelType.Pulse:
                         // Sensor index to sensor id: 1 amp hours, 2 raw pulse, 3 reactive energy,
                         // 4 real energy, 5 TMinol130. Index 0 or anything else falls back to raw
                         // pulse.
@@ -2656,7 +2656,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                         if (UtilityMethods.IsEqualsToAny(GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value, (short)ExternalLoggersTypes.MX2102, (short)ExternalLoggersTypes.MX2104))
                         {
                             //change the state event screen status to door sensor
-                            var isAnyChannelAutomatic = GalraLio.Session.ConnectedDevice.Device.Properties.Channels.Where(s => s.Value.SensorSpec.SensorType != SensorSpec.Precipitation && s.Value.IsLoggingEnabled).All(ch => ((UX90Channel)ch.Value).UX90ChannelType == UX90ChannelType.OpenClosed);
+                            var isAnyChannelAutomatic = GalraLio.Session.ConnectedDevice.Device.Properties.Channels.Where(s => s.Value.SensorSpec.SensorType != SensorType.RainGauge && s.Value.IsLoggingEnabled).All(ch => ((UX90Channel)ch.Value).UX90ChannelType == UX90ChannelType.OpenClosed);
                             if (isAnyChannelAutomatic)
                             {
                                 Messenger.Current.Publish(new UpdateStateEventStatus(true));
@@ -2994,7 +2994,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
 
                 switch (channelClone.UX90ChannelType)
                 {
-                    case UX90ChannelType.RawPulse:
+                    case UX90ChannelType.Pulse:
                         channelClone.ConfiguredSensorId = configuredSensorId;
                         break;
                     default:
@@ -3053,7 +3053,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                     {
                         channelClone.LockOutTime = (short)0;
                     }
-                    if (channelClone.UX90ChannelType.Equals(UX90ChannelType.RawPulse))
+                    if (channelClone.UX90ChannelType.Equals(UX90ChannelType.Pulse))
                     {
                         channelClone.LCDUnit = LCDRawPulseSensorUnits.ToUpperInvariant();
                     }
@@ -3087,7 +3087,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
 
                 // LockoutMap stores the ordinal of the one channel that owns the lockout.
                 // Otherwise it is 2 for sensor index 5 and 0 for all others.
-                if (((channelClone.UX90ChannelType.Equals(UX90ChannelType.LowHigh) && IsLockOutTimeEnabled) || (channelClone.UX90ChannelType.Equals(UX90ChannelType.RawPulse) && IsRawPulseLockOutTimeEnabled)) && IsLoggingEnabled)
+                if (((channelClone.UX90ChannelType.Equals(UX90ChannelType.LowHigh) && IsLockOutTimeEnabled) || (channelClone.UX90ChannelType.Equals(UX90ChannelType.Pulse) && IsRawPulseLockOutTimeEnabled)) && IsLoggingEnabled)
                 {
                     GalraLio.Session.ConnectedDevice.Device.Properties.SetValue("LockoutMap", (short)Ordinal);
                 }

@@ -172,7 +172,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
         {
             // The not-applicable and error IDs both show as a sensor error. Not-connected shows as
             // disconnected, and any other ID as connected.
-            if (this.ConnectedSID == AppUtilities.NotApplicableSensorSID || ConnectedSID == (int)DumbSensorIds.SensorError)
+            if (this.ConnectedSID == (int)DumbSensorIds.NN || ConnectedSID == (int)DumbSensorIds.SensorError)
             {
                 ConnectedStatus = ConnectedStatusType.SensorError;
                 return;
@@ -710,7 +710,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                     newChannel.UserScaledLow = null;
                     newChannel.CustomUnit = string.Empty;
                     newChannel.SeriesName = string.Empty;
-                    newChannel.Xfer = new AnalogSensorXFer(newChannel.ConfiguredSensorId, SelectedRangeIndex);
+                    newChannel.Xfer = new AnalogSensorXFer(newChannel.ConfiguredSensorId, SelectedRangeIndex, (CustomScalingParam)null);
                 }
 
                 newChannel.SensorSpec = SelectedSensorSpec;
@@ -740,7 +740,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
 
             // The not-applicable, not-connected and error IDs are placeholders. They get the plain
             // branch below, with no scaling and range 0.
-            if (SelectedSID != AppUtilities.NotApplicableSensorSID &&
+            if (SelectedSID != (int)DumbSensorIds.NN &&
                 SelectedSID != (int)DumbSensorIds.NotConnected &&
                 SelectedSID != (int)DumbSensorIds.SensorError)
             {
@@ -773,7 +773,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                     newChannel.UserScaledLow = null;
                     newChannel.CustomUnit = string.Empty;
                     newChannel.SeriesName = string.Empty;
-                    newChannel.Xfer = new AnalogSensorXFer(newChannel.ConfiguredSensorId, SelectedRangeIndex);
+                    newChannel.Xfer = new AnalogSensorXFer(newChannel.ConfiguredSensorId, SelectedRangeIndex, (CustomScalingParam)null);
                 }
 
                 newChannel.SensorSpec = SelectedSensorSpec;
@@ -790,7 +790,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                 newChannel.UserScaledLow = null;
                 newChannel.CustomUnit = string.Empty;
                 newChannel.SeriesName = string.Empty;
-                newChannel.Xfer = new AnalogSensorXFer(newChannel.ConfiguredSensorId, SelectedRangeIndex);
+                newChannel.Xfer = new AnalogSensorXFer(newChannel.ConfiguredSensorId, SelectedRangeIndex, (CustomScalingParam)null);
                 newChannel.ScalingRange = 0;
             }
 

@@ -88,7 +88,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
 
                     StatusMessage = connectedSID == selectedSID
                                         ? AppResources.LabelSensorConnected
-                                        : AppResources.LabelSensorIdMismatch;
+                                        : AppResources.LabelSensorMismatch;
                 }
                 else if(inspector.AllowsCustomScaling && externalSensorSpecs.Any(s=>s.SID == selectedSID))
                 {

@@ -1,0 +1,43 @@
+using LorraVex.Commands;
+using LorraVex.Common;
+using LorraVex.Logs;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Readout: the logger's replies arrive in BLE packets and are put back together before a
+    /// command reads them.
+    /// </summary>
+    public class ReadoutTests
+    {
+        [Fact]
+        public void ReplySplitOverPacketsIsJoinedInOrderAndAFailedStatusIsKept()
+        {
+            var logger = NullLogger.Create<ILogger>();
+            CommandResponse.CurrentCommand = new CommandPAGELOGGER(logger);
+            byte[] payload = Enumerable.Range(1, 40).Select(i => (byte)i).ToArray();
+
+            // first: [1, packet count, 0, command, status, data…], middle: [sequence, data…],
+            // last: [count, length, data…]
+            var response = new CommandResponse(payload.Length);
+            var first = new byte[] { 1, 3, 0, 9, 0 }.Concat(payload.Take(15)).ToArray();
+            var middle = new byte[] { 2 }.Concat(payload.Skip(15).Take(19)).ToArray();
+            var last = new byte[] { 3, 6 }.Concat(payload.Skip(34)).ToArray();
+
+            Assert.False(response.ProcessPacket(first, logger).IsResponseProcessingCompleted);
+            Assert.False(response.ProcessPacket(middle, logger).IsResponseProcessingCompleted);
+            var done = response.ProcessPacket(last, logger);
+
+            Assert.True(done.IsResponseProcessingCompleted);
+            Assert.Equal(STATUS_CODES.STATUS_OK, done.CommandStatus);
+            Assert.Equal(payload, response.ResponseData.Take(response.ResponseLength));
+
+            // A single packet: [1, 1, length, command, sub-command, status, data…]
+            var refused = new CommandResponse(1);
+            var single = refused.ProcessPacket(new byte[] { 1, 1, 1, 9, 2, (byte)STATUS_CODES.STATUS_AUTHENTICATION_FAILED, 0 }, logger);
+            Assert.True(single.IsResponseProcessingCompleted);
+            Assert.Equal(STATUS_CODES.STATUS_AUTHENTICATION_FAILED, single.CommandStatus);
+        }
+    }
+}
