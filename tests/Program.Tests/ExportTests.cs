@@ -1,3 +1,5 @@
+using System.Globalization;
+using LorraVex.HOBO.Export;
 using LorraVex.Logs;
 using LorraVex.UWP.Utilities;
 using Xunit;
@@ -9,6 +11,25 @@ namespace Program.Tests
     /// </summary>
     public class ExportTests
     {
+        [Fact]
+        public void CsvRowsKeepOneColumnPerCellUnderADecimalCommaCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var csv = new CsvFileFormatter().Init();
+                csv.SetTextCell("#").ColumnRight().SetTextCell("Temp (°C)").ColumnRight().SetTextCell("Time open").RowDownColumnReset();
+                csv.SetTextCell("1").ColumnRight().SetNumberCell(21.456, "0.00").ColumnRight().SetTimeCell(3661).RowDownColumnReset();
+
+                Assert.Equal(new List<string> { "#,Temp (°C),Time open", "1,21.46,01:01:01" }, csv.Close());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void DateColumnNamesBothTimeZoneAbbreviationsWhenTheDataSpansAChange()
         {

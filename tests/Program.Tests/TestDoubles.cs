@@ -9,6 +9,25 @@ using System.Reflection;
 namespace Program.Tests
 {
     /// <summary>
+    /// The host the start installs first (stubs/MauiHost), with its data folder (preferences,
+    /// database, files) in a folder of this test run rather than the user's.
+    /// </summary>
+    internal static class TestHost
+    {
+        static TestHost()
+        {
+            Environment.SetEnvironmentVariable(MauiHost.HostPlatform.DataFolderVariable,
+                Path.Combine(Path.GetTempPath(), "program-tests-" + Environment.ProcessId));
+        }
+
+        public static string Install()
+        {
+            MauiHost.HostPlatform.Install();
+            return MauiHost.HostPlatform.DataFolder;
+        }
+    }
+
+    /// <summary>
     /// A logger that drops everything, for classes built outside the SDK container.
     /// </summary>
     public class NullLogger : DispatchProxy

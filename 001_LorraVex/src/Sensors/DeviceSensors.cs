@@ -318,7 +318,7 @@ namespace LorraVex.Sensors
             return (inputValue - 32.0) * (5.0 / 9.0);
         }
 
-        protected static double TempC(double raw, double fullRaw, double RB, double RM)
+        protected internal static double TempC(double raw, double fullRaw, double RB, double RM)
         {
             // The 0.5 shift keeps raw above zero, so R stays positive and Log10 is defined. Raw
             // must stay below fullRaw - 0.5, or the divider formula divides by zero or gives a

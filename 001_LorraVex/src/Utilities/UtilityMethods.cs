@@ -885,18 +885,10 @@ namespace LorraVex.Utilities
         }
 
         /// <summary>
-        /// Temperature in °C of a thermistor reading: raw of fullRaw counts of a divider with the
-        /// given reference resistance, through the Steinhart-Hart beta equation with the given
-        /// beta.
+        /// Temperature in °C of a thermistor reading of fullRaw counts, with bias resistor RB and
+        /// network resistor RM: the sensors' own conversion.
         /// </summary>
-        public static double TempC(double raw, double fullRaw, double beta, double referenceResistance)
-        {
-            if (raw <= 0 || raw >= fullRaw)
-                return double.NaN;
-            var resistance = referenceResistance * raw / (fullRaw - raw);
-            var inverseT = 1.0 / 298.15 + Math.Log(resistance / referenceResistance) / beta;
-            return 1.0 / inverseT - 273.15;
-        }
+        public static double TempC(double raw, double fullRaw, double RB, double RM) => Sensors.DeviceSensors.TempC(raw, fullRaw, RB, RM);
 
         /// <summary>
         /// Gain of a DO percent-saturation calibration: the expected saturation at the

@@ -282,9 +282,11 @@ namespace HOBOconnect.Helpers
         /// </summary>
         private static void RegisterCommonServices(IServiceContainer container)
         {
-            // This service is registered with the LorraVex session rather than this container, so
-            // it is resolved through the SDK and not through the container passed to Init.
+            // These services are registered with the LorraVex session rather than this container, so
+            // they are resolved through the SDK and not through the container passed to Init.
             LorraVex.NorsaFen.RegisterService(typeof(INordeTorService), typeof(NordeTorService),new PerContainerLifetime());
+            // The SDK reads its labels and messages through this service.
+            LorraVex.NorsaFen.RegisterService(typeof(LorraVex.Common.IResourceService), typeof(NordeTor.UI.Services.ResourceService), new PerContainerLifetime());
             
             // Per-container lifetimes make these services singletons for the app. All repositories
             // and services built on top share one connection provider and therefore one database
