@@ -238,6 +238,24 @@ namespace LorraVex.Utilities
         public static bool IsDefaultProfileFeatureAvailable(this short modelNumber) => DefaultProfileModels.Contains(modelNumber);
 
         /// <summary>
+        /// A USB logger's battery is field-replaceable on the UX loggers only (the rule the USB
+        /// launch header writes); every model outside the USB families is taken as replaceable.
+        /// </summary>
+        public static bool IsBatteryReplaceable(this short modelNumber) => !IsUSBLogger(modelNumber) || IsUSBPhoenixLogger(modelNumber);
+
+        /// <summary>
+        /// Models reached over BLE: their alarm state is read per channel ordinal (GETALARMSTATE
+        /// in the keep-alive loop), so each alarmed flag names one sensor.
+        /// </summary>
+        public static bool LoggerSupportsDetailedAlarmStatus(this short modelNumber) => BleModels.Contains(modelNumber);
+
+        /// <summary>
+        /// Models launched with the BLE tag header, the one that writes the location and the
+        /// HOBOlink user and organization tags; USB models get the USB header, which writes none.
+        /// </summary>
+        public static bool IsNGHLUploadSupported(short modelNumber) => !SupportedUSBDevice(modelNumber) && !IsUSBLogger(modelNumber);
+
+        /// <summary>
         /// An MX2001 whose remote sensor reports model, serial number, firmware version and
         /// calibration date all zero, the case the keep-alive loop flags as
         /// RealtimeDataMessage.IsInvalidLoggerStateForMX2001: its logger state must be restored.
@@ -858,6 +876,22 @@ namespace LorraVex.Utilities
             }
         }
 
+        /// <summary>
+        /// A sampling interval in seconds as its non-zero hours, minutes and seconds parts, for
+        /// example 90 gives "1 Minutes 30 Seconds", the form the data file's configuration
+        /// information uses.
+        /// </summary>
+        public static string FormatSamplingInterval(long seconds)
+        {
+            var resourceService = NorsaFen.Current.GetInstance<IResourceService>();
+            var ts = TimeSpan.FromSeconds(seconds);
+            var sb = new StringBuilder();
+            if (ts.Hours > 0) sb.Append(ts.Hours + " " + resourceService.GetResourceString(ZenreMex.LabelHour.ToString()) + " ");
+            if (ts.Minutes > 0) sb.Append(ts.Minutes + " " + resourceService.GetResourceString(ZenreMex.LabelMinutes.ToString()) + " ");
+            if (ts.Seconds > 0) sb.Append(ts.Seconds + " " + resourceService.GetResourceString(ZenreMex.LabelSeconds.ToString()) + " ");
+            return sb.ToString().Trim();
+        }
+
         #endregion
 
         #region Calculations
@@ -911,6 +945,48 @@ namespace LorraVex.Utilities
         /// calibration (low value -1) keeps the stored offset.
         /// </summary>
         public static double CalculateOffset(double gain, double previousOffset, double measuredLow) => measuredLow == -1 ? previousOffset : -1.0 * gain * measuredLow;
+
+        /// <summary>
+        /// Bits a UX90 pulse or state channel needs for one logging interval: enough to hold the
+        /// most counts the interval can see. Raw pulse counts at the maximum pulse frequency the
+        /// user sets; the other sensors at the frequency of their sensor table entry. A state
+        /// sensor (frequency 0) logs its state alone, in one bit. For example, 60 s of raw pulse
+        /// at 50 Hz is up to 3000 counts, 12 bits.
+        /// </summary>
+        public static int CalculateBitSize(double loggingIntervalSeconds, short sensorId, double maximumPulseFrequency)
+        {
+            var frequency = sensorId == SensorSpec.aRAW_PULSE ? maximumPulseFrequency : SensorSpec.BySID(sensorId)?.Frequency ?? 0;
+            var maxCount = (long)Math.Ceiling(loggingIntervalSeconds * frequency);
+            var bitSize = 1;
+            while ((maxCount >> bitSize) > 0)
+                bitSize++;
+            return bitSize;
+        }
+
+        /// <summary>
+        /// How long a USB logger logs before its memory is full: the device size minus 1000 bytes,
+        /// in bits, over the bits per sample of the enabled channels (the capacity the data file
+        /// information reports), times the logging interval. When the logger wraps, the flash page
+        /// that is erased to make room is lost, so the shortest span is one page less.
+        /// </summary>
+        public static (TimeSpan min, TimeSpan max) CalculateLoggingDuration(IDevice device)
+        {
+            var bitSize = 0;
+            foreach (var channel in device.Properties.Channels.Select(c => c.Value))
+            {
+                if (channel.IsConfigurable && channel.IsLoggingEnabled)
+                    bitSize += channel is Common.Sensors.UX90Channel ux90Channel ? ux90Channel.ChannelBitSize : channel.ChannelSpec.DataBitSize;
+            }
+            bitSize = bitSize == 0 ? 1 : bitSize;
+            var memoryBits = (long)(device.Properties.DeviceSize.Value - 1000) * 8;
+            var interval = device.Properties.LoggingInterval.Value;
+            var max = TimeSpan.FromSeconds(memoryBits / bitSize * interval.TotalSeconds);
+            if (device.Properties.LoggingMode?.Value != Devices.Configuration.LoggingMode.WrapWhenFull)
+                return (max, max);
+            var pageBits = (device.Properties.FLPSize?.Value ?? 0) * 8;
+            var min = TimeSpan.FromSeconds((memoryBits - pageBits) / bitSize * interval.TotalSeconds);
+            return (min, max);
+        }
 
         #endregion
 
@@ -1079,6 +1155,46 @@ namespace LorraVex.Utilities
             var spec = sensorSpec ?? SensorSpec.BySID((short)sid);
             return (spec?.MeasurementType.ToString() ?? string.Empty, spec?.ProductCode ?? string.Empty);
         }
+
+        /// <summary>
+        /// The device model's own variant of a sensor spec: of the entries equal to spec (same SID,
+        /// sensor type and measurement type, e.g. TempSensor22 and TempSensor22_32bit), the one the
+        /// sensor table lists for the model. A model with no such entry keeps spec.
+        /// </summary>
+        public static ISensorSpec GetSensorSpec(this IDevice device, ISensorSpec spec)
+        {
+            foreach (var variant in SensorSpec.SensorSpecs.Where(s => s.Equals(spec)))
+            {
+                try
+                {
+                    return SensorTable.Instance[(device.Properties.ModelNumber.Value, variant.SensorName)].SensorSpec;
+                }
+                catch (KeyNotFoundException)
+                {
+                }
+            }
+            return spec;
+        }
+
+        /// <summary>
+        /// Data source text of a kWh assistant channel: the series it was made from, then the
+        /// parameter lines the assistant shows (transducer, CT size, scaling factor and, with usage
+        /// cost on, the cost).
+        /// </summary>
+        public static string GenerateKwhChannelSource(KwhScalingAssistantModel model, string sensorName)
+        {
+            var lines = new List<string> { sensorName, model.EnergyTransducerParameter, model.CTSizeParameter, model.ScalingFactorParameter };
+            if (model.IsUsageCostEnabled)
+                lines.Add(model.UsageCostParameter);
+            return string.Join("\n", lines.Where(l => !string.IsNullOrEmpty(l)));
+        }
+
+        /// <summary>
+        /// Data source text of a pulse scaling assistant channel: the raw series it scales and the
+        /// scaling, e.g. "1 count = 0.5 L".
+        /// </summary>
+        public static string GeneratePulseChannelSource(PulseScalingAssistantModel model) =>
+            string.Join("\n", new[] { model.SelectedRawSeries, model.PulseScalingParameterValue }.Where(l => !string.IsNullOrEmpty(l)));
 
         #endregion
 

@@ -570,7 +570,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                     var wattNodeIndex = Model.WattNodeOptions.IndexOf(Model.SelectedWattNode);
                     // The Wh/pulse factor is the part's factor times the CT size. For example, a
                     // factor of 0.01 with a 250 A CT gives 2.5 Wh/pulse.
-                    Model.WattNodeScalingFactor = KwhScalingAssistantModel.WATTNODE_FACTORS[wattNodeIndex] * double.Parse(CTSize, CultureInfo.InvariantCulture);
+                    Model.WattNodeScalingFactor = ScalingAssistantModel.WATTNODE_FACTORS[wattNodeIndex] * double.Parse(CTSize, CultureInfo.InvariantCulture);
                     // Params is a pipe-separated record whose first field is the transducer kind:
                     // 0 WattNode, 1 Veris, 2 Other. The stepper, cost and currency fields are
                     // appended only when usage cost is enabled, so the field order must stay
@@ -624,9 +624,9 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                         Model.LcdScale = (float)double.Parse(OtherTextRounded, CultureInfo.InvariantCulture);
                         Model.OtherScalingFactor = double.Parse(OtherTextRounded, CultureInfo.InvariantCulture)*1000;
                     }
-                    Model.Params = Model.IsUsageCostEnabled ? $"2|{Model.OtherScalingFactor}|{OtherTextRounded}|{KwhScalingAssistantModel.OTHER_FACTORS_UNIT[otherValueIndex]}|{CTSize}|{Model.IsEnergyInkWhEnabled}|{Model.IsAveragePowerEnabled}|{Model.IsUsageCostEnabled}|{Model.UsageCostStepperValue}|{UsageCost}|{Currency}" :
+                    Model.Params = Model.IsUsageCostEnabled ? $"2|{Model.OtherScalingFactor}|{OtherTextRounded}|{ScalingAssistantModel.OTHER_FACTORS_UNIT[otherValueIndex]}|{CTSize}|{Model.IsEnergyInkWhEnabled}|{Model.IsAveragePowerEnabled}|{Model.IsUsageCostEnabled}|{Model.UsageCostStepperValue}|{UsageCost}|{Currency}" :
 
-                        $"2|{Model.OtherScalingFactor}|{OtherTextRounded}|{KwhScalingAssistantModel.OTHER_FACTORS_UNIT[otherValueIndex]}|{CTSize}|{Model.IsEnergyInkWhEnabled}|{Model.IsAveragePowerEnabled}|{Model.IsUsageCostEnabled}";
+                        $"2|{Model.OtherScalingFactor}|{OtherTextRounded}|{ScalingAssistantModel.OTHER_FACTORS_UNIT[otherValueIndex]}|{CTSize}|{Model.IsEnergyInkWhEnabled}|{Model.IsAveragePowerEnabled}|{Model.IsUsageCostEnabled}";
                     Model.EnergyTransducerParameter = $"{AppResources.EnergyTransducer} : {AppResources.ConfigOptioncustom}";
                     Model.ScalingFactorParameter = $"{AppResources.ScalingFactor} : {OtherTextRounded} {Model.SelectedOtherOptions}";
                     isValidInputs = true;
@@ -954,19 +954,19 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             {
                 Model = new KwhScalingAssistantModel();
                 // Set up Veris
-                Model.SelectedVeris = SelectedVeris = KwhScalingAssistantModel.VERIS_PARTS.FirstOrDefault();
+                Model.SelectedVeris = SelectedVeris = ScalingAssistantModel.VERIS_PARTS.FirstOrDefault();
                 // A new assistant starts with Veris selected and usage cost enabled.
                 IsVerisChecked = Model.IsVerisChecked = Model.IsUsageCostEnabled = true;
                 // Set up Counts
                 Model.PulseSeriesOptions = new ObservableCollection<string> { AppResources.Counts };
                 Model.SelectedPulseSeries = Model.PulseSeriesOptions.FirstOrDefault();
                 // Set up WattNode
-                Model.WattNodeOptions = new ObservableCollection<string>(KwhScalingAssistantModel.WATTNODE_PARTS);
+                Model.WattNodeOptions = new ObservableCollection<string>(ScalingAssistantModel.WATTNODE_PARTS);
                 // Set up Veris
-                Model.VerisOptions = new ObservableCollection<string>(KwhScalingAssistantModel.VERIS_PARTS);
-                Model.KWhPulseOptions = new ObservableCollection<double>(KwhScalingAssistantModel.VERIS_FACTORS);
+                Model.VerisOptions = new ObservableCollection<string>(ScalingAssistantModel.VERIS_PARTS);
+                Model.KWhPulseOptions = new ObservableCollection<double>(ScalingAssistantModel.VERIS_FACTORS);
                 // Set up Other
-                Model.OtherOptions = new ObservableCollection<string>(KwhScalingAssistantModel.OTHER_PARTS);
+                Model.OtherOptions = new ObservableCollection<string>(ScalingAssistantModel.OTHER_PARTS);
 
                 Model.SelectedKWhPulse = Model.KWhPulseOptions.FirstOrDefault();
                 Model.SelectedOtherOptions = Model.OtherOptions.FirstOrDefault();
@@ -990,7 +990,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
 
                 // A missing selection falls back to the first option in both models, so indexing
                 // in Save never sees null.
-                if (Model.SelectedVeris == null) Model.SelectedVeris = EditedModel.SelectedVeris = KwhScalingAssistantModel.VERIS_PARTS.FirstOrDefault();
+                if (Model.SelectedVeris == null) Model.SelectedVeris = EditedModel.SelectedVeris = ScalingAssistantModel.VERIS_PARTS.FirstOrDefault();
                 if (Model.SelectedPulseSeries == null) Model.SelectedPulseSeries = EditedModel.SelectedPulseSeries = Model.PulseSeriesOptions.FirstOrDefault();
                 if (Model.SelectedKWhPulse == 0) Model.SelectedKWhPulse = EditedModel.SelectedKWhPulse = Model.KWhPulseOptions.FirstOrDefault();
                 if (Model.SelectedOtherOptions == null) Model.SelectedOtherOptions = EditedModel.SelectedOtherOptions = Model.OtherOptions.FirstOrDefault();
@@ -1047,8 +1047,8 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                     // keeps the typed CT size.
                     CTSize = selectedVerisValue switch
                     {
-                        _ when selectedVerisValue == KwhScalingAssistantModel.VERIS_PARTS[0] => "300",
-                        _ when selectedVerisValue == KwhScalingAssistantModel.VERIS_PARTS[1] => "800",
+                        _ when selectedVerisValue == ScalingAssistantModel.VERIS_PARTS[0] => "300",
+                        _ when selectedVerisValue == ScalingAssistantModel.VERIS_PARTS[1] => "800",
                         _ => CTSize
                     };
                 }

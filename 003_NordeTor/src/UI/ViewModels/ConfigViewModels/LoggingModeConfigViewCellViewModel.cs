@@ -884,6 +884,12 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         return alarmConfig;
     }
 
+    /// <summary>
+    /// Whether a channel's burst thresholds are shown. A battery channel has none to set, on any
+    /// model; every other sensor shows them (rotators are left out before this is asked).
+    /// </summary>
+    private static bool AreBurstConfigVisible(short modelNumber, SensorType sensorType) => sensorType != SensorType.Battery;
+
     private bool GetConfigurationItemVisibility(IChannel channel)
     {
         var value = AreBurstConfigVisible(GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value, channel.SensorSpec.SensorType);
