@@ -1,3 +1,4 @@
+using LightInject;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
@@ -159,19 +160,19 @@ namespace HOBOconnect
         {
             var loginService = Bootstrapper.Container.GetInstance<HobolinkLoginService>();
             NorsaFen.Current.ChangeTelnotroEnvironmentAsync((LorraVex.Cloud.CloudEnvironment)Preferences.CurrentEnvironment);
-            CloudConnectionStatus result = CloudConnectionStatus.ErrorInvalidUrl;//default value
+            CloudConnectionStatus result = CloudConnectionStatus.WrongServicesURL;//default value
             if (Preferences.IsNGHLMigrationComplete || LorraVex.NorsaFen.Current.IsNghlEnvironment())
             {
                 ApplicationLogger._LogInfo(this, "HL system Migration completed");
                 if (!LorraVex.NorsaFen.Current.IsNghlEnvironment())
                 {
                     ApplicationLogger._LogInfo(this, "Changing environment to NGHL");
-                    Preferences.CurrentEnvironment = Preferences.AllowNghlLogin ? (int)LorraVex.Cloud.CloudEnvironment.Development : (int)LorraVex.Cloud.CloudEnvironment.Nghl;
+                    Preferences.CurrentEnvironment = Preferences.AllowNghlLogin ? (int)LorraVex.Cloud.CloudEnvironment.Development : (int)LorraVex.Cloud.CloudEnvironment.NGHL_Production;
                     LorraVex.NorsaFen.Current.ChangeTelnotroEnvironmentAsync((LorraVex.Cloud.CloudEnvironment)Preferences.CurrentEnvironment);
                 }
                 if (!string.IsNullOrEmpty(SecureStorageUtility.NghlAccessToken))
                 {
-                    result = await loginService.TryLoginToHobolinkAsync(string.Empty, string.Empty, nghlLoginRequired: true);
+                    result = await loginService.TryLoginToHobolinkAsync(string.Empty, string.Empty, isAppStart: true);
                 }
             }
             else
@@ -181,11 +182,11 @@ namespace HOBOconnect
                     return;
                 }
                 result = await loginService.TryLoginToHobolinkAsync(SecureStorageUtility.Username, SecureStorageUtility.Password);
-                if (result == CloudConnectionStatus.AuthenticationFailed)
+                if (result == CloudConnectionStatus.Invalid_Credentials)
                 {
                     _ = await BaseViewModel.DialogService.ShowMessage(AppResources.MessageTitleInvalidCredentialsAppStart, AppResources.MessageInvalidCredentialsAppStart, string.Empty, AppResources.ButtonOK);
                 }
-                else if (result == CloudConnectionStatus.ErrorInvalidCertificate)
+                else if (result == CloudConnectionStatus.NetworkError)
                 {
                     _ = await BaseViewModel.DialogService.ShowMessage(AppResources.MessageNoInternetTitle, loginService.WarningMessage, string.Empty, AppResources.ButtonOK);
                 }

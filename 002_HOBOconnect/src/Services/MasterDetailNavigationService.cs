@@ -14,6 +14,7 @@ using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.Dashboard;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using LorraVex;
+using Command = Microsoft.Maui.Controls.Command;
 
 namespace HOBOconnect.Services;
 

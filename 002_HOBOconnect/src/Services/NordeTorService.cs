@@ -45,7 +45,7 @@ public class NordeTorService : INordeTorService
         ApplicationName = "HOBOconnect";
         RootFolderName = GetRootFolderName();
         LogFolderName = ".Logs";
-        RequiredSdkMode = SDKMode.HOBOconnect;
+        RequiredSdkMode = SDKMode.All;
         AppVersion = currentAppVersion.GetVersion();
         // Read once at construction, so a later change to the preference takes effect only after a
         // new instance is created.

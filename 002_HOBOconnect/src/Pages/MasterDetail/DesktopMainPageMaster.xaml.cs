@@ -1,3 +1,4 @@
+using LightInject;
 using Microsoft.Maui.Controls;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
