@@ -140,7 +140,7 @@ namespace HOBOconnect
         private void OnDesktopMainPageLaunched(DesktopMainPageLaunchedMessage obj)
         {
             CommandUtility.SafeFireAndForget(Bootstrapper.Container.GetInstance<IPermissionService>()
-                .RequestPermissionsAsync(AppPermission.LocationWhenInUse, AppPermission.LocationAlways));
+                .RequestPermissionsAsync(AppPermission.Location));
 
             CommandUtility.SafeFireAndForget(ConnectNghlAccount());
             GalraLio.AppMessenger.Subscribe<BluetoothStateChangedMessage>(OnBluetoothStateChanged);

@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 using HOBOconnect.UWP.Helpers;
 using LorraVex;
 using MauiHost;
-using MockBle;
 using Microsoft.Maui.Dispatching;
 using NordeTor.BL.Helpers;
 
@@ -66,10 +65,6 @@ namespace HOBOconnect
 
             // SDK container, then the app container
             UwpBootstrapper.Init();
-
-            // The mock library registers its own scanners, connectors, data streams and device
-            // services, before anything resolves the device manager.
-            MockBleBootstrapper.Register();
 
             var mauiApp = MauiProgram.CreateMauiApp();
 

@@ -1,4 +1,7 @@
 using System.Net;
+using LorraVex;
+using LorraVex.Cloud;
+using LorraVex.Cloud.Upload;
 using LorraVex.Logs;
 using LorraVex.Platform.Network;
 using Xunit;
@@ -17,18 +20,25 @@ namespace Program.Tests
         }
 
         [Fact]
-        public async Task PostSendsBodyAndTokenAndReadsTheReply()
+        public async Task SignedInAccountUploadsAReadoutWithItsToken()
         {
-            using var cloud = new FakeCloud((request, body) => (200, "{\"Id\":7}"));
-            var web = new WebService(NullLogger.Create<ILogger>());
+            await AppStart.MainPageAsync();
+            using var cloud = new FakeCloud((request, body) => request.Url.AbsolutePath.EndsWith("oauth/token")
+                ? (200, "{\"access_token\":\"token-1\",\"user_id\":5,\"passkey\":1234}")
+                : (201, "{}"));
+            NorsaFen.Current.ChangeTelnotroEnvironmentAsync(CloudEnvironment.CustomURL, cloud.Url);
+            var account = NorsaFen.Current.CloudManager.HOBOlink;
 
-            var response = await web.Receive<Accepted>(cloud.Url + "upload", RequestMethod.POST, "application/json", "{\"sn\":\"123\"}",
-                new Dictionary<string, string> { { "Bearer", "token-1" } });
+            var login = await account.Login("user@example.org", "secret");
+            Assert.Equal(CloudConnectionStatus.LoggedIn, login.Result);
 
-            Assert.Equal(HttpStatusCode.OK, response.Status);
-            Assert.Equal(7, response.ParsedObject.Id);
-            var request = Assert.Single(cloud.Requests);
-            Assert.Equal(("POST", "/upload", "Bearer token-1", "{\"sn\":\"123\"}"), request);
+            var upload = await NorsaFen.Current.GetInstance<IHttpUploadReadoutService>().Upload(
+                new ReadoutUploadPostRequest { LoggerId = "21000123", channels = new(), events = new() }, account, false);
+
+            Assert.True(upload.Item1);
+            var posted = Assert.Single(cloud.Requests, r => r.Path.Contains("21000123"));
+            Assert.Equal(("POST", "Bearer token-1"), (posted.Method, posted.Authorization));
+            Assert.Contains("\"data_source_name\":\"HOBOconnect\"", posted.Body);
         }
 
         [Fact]

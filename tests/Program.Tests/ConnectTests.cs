@@ -31,5 +31,24 @@ namespace Program.Tests
             // The passkey field is always 10 bytes, padded with encrypted zeros.
             Assert.Equal(new byte[] { (byte)'1', (byte)'2', (byte)'3', (byte)'4', 0, 0, 0, 0, 0, 0 }, decrypted);
         }
+
+        [Fact(Skip = "Open: the app-level device jobs do not finish yet on the mock loggers (connect through the app start).")]
+        public async Task MockLoggerConnectsAndReportsItsDetails()
+        {
+            var device = await AppStart.MockDeviceAsync();
+
+            var connected = await device.Connect("", CancellationToken.None);
+            try
+            {
+                Assert.NotNull(connected);
+                Assert.True(connected.IsConnected);
+                Assert.Equal(device.Properties.SerialNumber.Value, connected.Properties.SerialNumber.Value);
+                Assert.False(string.IsNullOrEmpty(connected.Properties.DeviceName.Value));
+            }
+            finally
+            {
+                await device.Disconnect();
+            }
+        }
     }
 }

@@ -1,4 +1,4 @@
-using LorraVex.Common;
+using LorraVex;
 using LorraVex.Firmware;
 using Xunit;
 
@@ -11,18 +11,19 @@ namespace Program.Tests
     public class MessengerTests
     {
         [Fact]
-        public void PublishedMessageReachesSubscriberUntilItUnsubscribes()
+        public async Task PublishedMessageReachesSubscriberUntilItUnsubscribes()
         {
+            await AppStart.MainPageAsync();
             var received = new List<FirmwareUpdateStatusMessage>();
             Action<FirmwareUpdateStatusMessage> handler = received.Add;
             var message = new FirmwareUpdateStatusMessage { FirmwareType = "Logger", Percentage = 42 };
 
-            Messenger.Current.Subscribe(handler);
-            Assert.True(Messenger.Current.Exists<FirmwareUpdateStatusMessage>());
-            Messenger.Current.Publish(message);
+            NorsaFen.Current.Subscribe(handler);
+            Assert.True(NorsaFen.Current.Exists<FirmwareUpdateStatusMessage>());
+            NorsaFen.Current.Publish(message);
 
-            Messenger.Current.Unsubscribe(handler);
-            Messenger.Current.Publish(new FirmwareUpdateStatusMessage());
+            NorsaFen.Current.Unsubscribe(handler);
+            NorsaFen.Current.Publish(new FirmwareUpdateStatusMessage());
 
             Assert.Same(message, Assert.Single(received));
         }

@@ -1,4 +1,6 @@
 using LorraVex.Commands;
+using LorraVex.Common.HOBO;
+using LorraVex.Sensors;
 using LorraVex.Common;
 using LorraVex.Logs;
 using Xunit;
@@ -6,8 +8,8 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Readout: the logger's replies arrive in BLE packets and are put back together before a
-    /// command reads them.
+    /// Readout: reading a logger out gives a data file that the app's parser reads back; the
+    /// logger's replies arrive in BLE packets and are put back together before a command reads them.
     /// </summary>
     public class ReadoutTests
     {
@@ -38,6 +40,17 @@ namespace Program.Tests
             var single = refused.ProcessPacket(new byte[] { 1, 1, 1, 9, 2, (byte)STATUS_CODES.STATUS_AUTHENTICATION_FAILED, 0 }, logger);
             Assert.True(single.IsResponseProcessingCompleted);
             Assert.Equal(STATUS_CODES.STATUS_AUTHENTICATION_FAILED, single.CommandStatus);
+        }
+
+        [Fact(Skip = "Open: the app-level device jobs do not finish yet on the mock loggers (connect through the app start).")]
+        public async Task ReadoutGivesADataFileTheParserReadsBack()
+        {
+            var (serial, file) = await AppStart.ReadoutAsync();
+
+            var parsed = await HOBOParserFactory.CreateParser(file, serial + ".hobo").ParseData(file, fileName: serial + ".hobo");
+
+            Assert.Equal(serial, parsed.Device.Properties.SerialNumber.Value);
+            Assert.Contains(parsed.Channels, c => c.SensorType != SensorType.Event && c.Readings.Count > 0);
         }
     }
 }

@@ -1,3 +1,4 @@
+using LorraVex;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
 using Xunit;
@@ -6,30 +7,31 @@ using Preferences = NordeTor.UI.Utilities.Preferences;
 namespace Program.Tests
 {
     /// <summary>
-    /// Settings: a changed preference is stored on disk and announced to the app.
+    /// Settings: a changed preference is stored on disk, announced to the app and handed to the SDK.
     /// </summary>
     public class SettingsTests
     {
         [Fact]
-        public void ChangedSettingIsStoredAndAnnounced()
+        public async Task UnitsSettingIsStoredAnnouncedAndReachesTheSdk()
         {
-            string dataFolder = TestHost.Install();
+            await AppStart.MainPageAsync();
             var changed = new List<string>();
             Action<ApplicationSettingsChangedMessage> handler = m => changed.Add(m.ChangedProperty);
             GalraLio.AppMessenger.Subscribe(handler);
             try
             {
-                Preferences.UploadData = false;
+                Preferences.Units = (int)SDKUnits.US;
 
-                Assert.False(Preferences.UploadData);
-                Assert.Contains(nameof(Preferences.UploadData), changed);
-                Assert.Contains(Directory.GetFiles(dataFolder, "*", SearchOption.AllDirectories),
-                    f => File.ReadAllText(f).Contains("\"UploadData\""));
+                Assert.Equal((int)SDKUnits.US, Preferences.Units);
+                Assert.Equal(SDKUnits.US, NorsaFen.Current.AppUnits);
+                Assert.Contains(nameof(Preferences.Units), changed);
+                Assert.Contains(Directory.GetFiles(TestHost.Install(), "*", SearchOption.AllDirectories),
+                    f => File.ReadAllText(f).Contains("\"Units\""));
             }
             finally
             {
                 GalraLio.AppMessenger.Unsubscribe(handler);
-                Preferences.UploadData = true;
+                Preferences.Units = (int)SDKUnits.SI;
             }
         }
     }

@@ -300,6 +300,19 @@ namespace HOBOconnect.Helpers
             container.Register<IKnownDevicesService, KnownDeviceService>(new PerContainerLifetime());
             container.Register<IDeviceGroupsService, DeviceGroupsService>(new PerContainerLifetime());
             container.Register<IOrderByService, OrderByService>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IFilterService, NordeTor.BL.Services.FilterOrderByService>(new PerContainerLifetime());
+            container.Register<LorraVex.Utilities.ILocationService, NordeTor.UI.Services.LocationService>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IAppSettings, NordeTor.UI.Services.AppSettingsService>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IWorkItemFactory, NordeTor.BL.Services.WorkItemFactory>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IWorkItemSerialization, NordeTor.BL.Services.WorkItemSerialization>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IBLEService, NordeTor.BL.Services.BLEService>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IBulkDownloadService, NordeTor.BL.Services.BulkDownloadService>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IBulkExportService, NordeTor.BL.Services.BulkExportService>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IBulkOffloadService, NordeTor.BL.Services.BulkOffloadService>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IBulkUploadService, NordeTor.BL.Services.BulkUploadService>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.ILogService, NordeTor.BL.Services.LogService>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IUploadReadoutQueueService, NordeTor.BL.Services.UploadReadoutQueueService>(new PerContainerLifetime());
+            container.Register<NordeTor.UI.Services.AnalyticsService.IAnalyticsService, NordeTor.UI.Services.AnalyticsService.SentryService>(new PerContainerLifetime());
             container.Register<IFilterByService, FilterByService>(new PerContainerLifetime());
             container.Register<IDashboardService, DashboardService>(new PerContainerLifetime());
             // One shared instance serves every consumer of secure storage, so any state it caches

@@ -30,6 +30,15 @@ namespace HOBOconnect.UWP.Helpers
             // Bootstrap the LorraVex
             LorraVexBootstrapper.Bootstrap();
 
+#if !WINDOWS
+            // With mock devices on, the mock library registers its own scanners, connectors, data
+            // streams and device services, before the app container resolves the device manager.
+            if (LorraVex.NorsaFen.UseMockBleImplementation)
+            {
+                MockBle.MockBleBootstrapper.Register();
+            }
+#endif
+
             Bootstrapper.Init(container =>
             {
 

@@ -60,6 +60,7 @@ namespace NordeTor.UI.Utilities
             container.Register<HobolinkLoginService>(new PerContainerLifetime());
             container.Register<IConfigUploadDBService, ConfigUploadDBService>(new PerContainerLifetime());
             container.Register<ConfigurationUploadQueue>(new PerContainerLifetime());
+            container.Register<NordeTor.BL.Interfaces.IBulkConfigureService, NordeTor.BL.Services.BulkConfigureService>(new PerContainerLifetime());
         }
 
         #endregion

@@ -6,8 +6,6 @@ namespace NordeTor.UI.Services.PermissionService;
 public enum AppPermission
 {
     Location,
-    LocationWhenInUse,
-    LocationAlways,
     Storage,
     Bluetooth
 }

@@ -1,0 +1,78 @@
+using HOBOconnect.Pages.MasterDetail;
+using LorraVex;
+using LorraVex.Devices;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The app as the start runs it (002_HOBOconnect/src/Program.cs), once per test run; jobs that
+    /// need the app's containers wait for it here.
+    /// </summary>
+    internal static class AppStart
+    {
+        /// <summary>
+        /// Starts the app and waits until the splash has handed over to DesktopMainPage.
+        /// </summary>
+        public static async Task<DesktopMainPage> MainPageAsync()
+        {
+            TestHost.Install();
+            var window = await HOBOconnect.Program.StartAsync();
+            DesktopMainPage main = null;
+            await WaitUntil(() => (main = (window.Page as NavigationPage)?.RootPage as DesktopMainPage) != null, 20, "DesktopMainPage shown");
+            return main;
+        }
+
+        /// <summary>
+        /// A logger the mock scanner advertises, once the device manager lists one that fits.
+        /// </summary>
+        public static async Task<IDevice> MockDeviceAsync(Func<IDevice, bool> fits = null)
+        {
+            await MainPageAsync();
+            IDevice device = null;
+            await WaitUntil(() => (device = NorsaFen.Current.DeviceManager.Find(d => fits == null || fits(d)).FirstOrDefault()) != null, 30, "A fitting mock logger advertised");
+            return device;
+        }
+
+        private static Task<(string Serial, byte[] File)> _readout;
+
+        /// <summary>
+        /// A data file read out of a mock logger, made once per run for the jobs that open it.
+        /// </summary>
+        public static Task<(string Serial, byte[] File)> ReadoutAsync() => _readout ??= ReadOutAsync();
+
+        private static async Task<(string Serial, byte[] File)> ReadOutAsync()
+        {
+            var device = await MockDeviceAsync();
+            string serial = device.Properties.SerialNumber.Value;
+
+            // A new logger holds no data: launch it at a 1 s interval and let it log a few readings.
+            var connected = await device.Connect("", CancellationToken.None)
+                ?? throw new InvalidOperationException("The mock logger " + serial + " did not connect");
+            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            await connected.ConfigureDevice();
+            await connected.Disconnect();
+            await Task.Delay(TimeSpan.FromSeconds(5));
+
+            var readout = new LorraVex.Bulk.WorkItems.OffloadWorkItem(serial, "");
+            await readout.RunAsync(null);
+            return (serial, (byte[])readout.Result);
+        }
+
+        /// <summary>
+        /// Polls the condition until it holds; fails the test when it does not within the time.
+        /// </summary>
+        public static async Task WaitUntil(Func<bool> condition, int seconds, string what = "Condition")
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition())
+            {
+                if (DateTime.UtcNow > end)
+                {
+                    throw new TimeoutException(what + " not met within " + seconds + " s");
+                }
+
+                await Task.Delay(100);
+            }
+        }
+    }
+}

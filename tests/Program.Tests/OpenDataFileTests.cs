@@ -1,0 +1,35 @@
+using LightInject;
+using NordeTor.BL.Interfaces;
+using NordeTor.UI.Models;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels.HoboFileViewer;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Open a data file: a file in the app's data folder is listed in the HOBO File Viewer and
+    /// opens with its series.
+    /// </summary>
+    public class OpenDataFileTests
+    {
+        [Fact(Skip = "Open: the app-level device jobs do not finish yet on the mock loggers (connect through the app start).")]
+        public async Task StoredFileIsListedAndOpensWithItsSeries()
+        {
+            await AppStart.MainPageAsync();
+            var (serial, file) = await AppStart.ReadoutAsync();
+            string name = serial + "_open.hobo";
+            Bootstrapper.Container.GetInstance<IFileService>().CreateFile(file, name, "");
+
+            var picker = Bootstrapper.Container.GetInstance<DataFilePickerViewModel>();
+            await picker.GetHOBOFiles();
+            FilesModel listed = null;
+            await AppStart.WaitUntil(() => (listed = picker.Files.OfType<FilesModel>().FirstOrDefault(f => f.Option == name)) != null, 10);
+
+            await picker.FilePickerItemTappedHandler(listed);
+            var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
+            await AppStart.WaitUntil(() => viewer.HOBODataViewModel?.ParsedFile?.Channels?.Count > 0, 30);
+            Assert.Equal(serial, viewer.HOBODataViewModel.ParsedFile.Device.Properties.SerialNumber.Value);
+        }
+    }
+}
