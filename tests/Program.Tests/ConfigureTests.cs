@@ -7,7 +7,7 @@ namespace Program.Tests
     /// </summary>
     public class ConfigureTests
     {
-        [Fact(Skip = "Open: the app-level device jobs do not finish yet on the mock loggers (connect through the app start).")]
+        [Fact(Skip = "Open: ConfigureDevice on a mock logger reports failure.")]
         public async Task WrittenNameAndIntervalReadBackAfterReconnect()
         {
             var device = await AppStart.MockDeviceAsync();

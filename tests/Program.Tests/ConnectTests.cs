@@ -32,7 +32,7 @@ namespace Program.Tests
             Assert.Equal(new byte[] { (byte)'1', (byte)'2', (byte)'3', (byte)'4', 0, 0, 0, 0, 0, 0 }, decrypted);
         }
 
-        [Fact(Skip = "Open: the app-level device jobs do not finish yet on the mock loggers (connect through the app start).")]
+        [Fact]
         public async Task MockLoggerConnectsAndReportsItsDetails()
         {
             var device = await AppStart.MockDeviceAsync();

@@ -34,7 +34,7 @@ namespace Program.Tests
             return exported;
         }
 
-        [Fact(Skip = "Open: the app-level device jobs do not finish yet on the mock loggers (connect through the app start).")]
+        [Fact(Skip = "Open: the readout of a mock logger ends in a NullReferenceException, so there is no file to export.")]
         public async Task CsvAndXlsxHoldTheSameNumberedRowsUnderTheHeader()
         {
             // A decimal comma must not split a value into two columns.

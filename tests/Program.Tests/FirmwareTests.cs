@@ -11,7 +11,7 @@ namespace Program.Tests
     /// </summary>
     public class FirmwareTests
     {
-        [Fact(Skip = "Open: the app-level device jobs do not finish yet on the mock loggers (connect through the app start).")]
+        [Fact(Skip = "Open: the radio update on a mock logger does not complete (it hangs).")]
         public async Task RadioImageIsWrittenToTheLoggerUntilCompleted()
         {
             var device = await AppStart.MockDeviceAsync();

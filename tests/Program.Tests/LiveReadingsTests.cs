@@ -10,7 +10,7 @@ namespace Program.Tests
     /// </summary>
     public class LiveReadingsTests
     {
-        [Fact(Skip = "Open: the app-level device jobs do not finish yet on the mock loggers (connect through the app start).")]
+        [Fact]
         public async Task ConnectedLoggerSendsItsCurrentReadings()
         {
             var device = await AppStart.MockDeviceAsync();

@@ -13,7 +13,7 @@ namespace Program.Tests
     /// </summary>
     public class OpenDataFileTests
     {
-        [Fact(Skip = "Open: the app-level device jobs do not finish yet on the mock loggers (connect through the app start).")]
+        [Fact(Skip = "Open: the readout of a mock logger does not give a stored file yet.")]
         public async Task StoredFileIsListedAndOpensWithItsSeries()
         {
             await AppStart.MainPageAsync();

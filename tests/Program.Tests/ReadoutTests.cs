@@ -42,7 +42,7 @@ namespace Program.Tests
             Assert.Equal(STATUS_CODES.STATUS_AUTHENTICATION_FAILED, single.CommandStatus);
         }
 
-        [Fact(Skip = "Open: the app-level device jobs do not finish yet on the mock loggers (connect through the app start).")]
+        [Fact(Skip = "Open: the readout of a mock logger ends in a NullReferenceException.")]
         public async Task ReadoutGivesADataFileTheParserReadsBack()
         {
             var (serial, file) = await AppStart.ReadoutAsync();
