@@ -14,7 +14,7 @@ namespace Program.Tests
     /// </summary>
     public class StartTests
     {
-        [Fact(Skip = "Open: the Devices list stays empty while the device manager lists the mock loggers.")]
+        [Fact]
         public async Task AppShowsDesktopMainPageWithFourTabsAndListsMockDevices()
         {
             var main = await AppStart.MainPageAsync();

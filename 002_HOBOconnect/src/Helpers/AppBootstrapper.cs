@@ -301,6 +301,8 @@ namespace HOBOconnect.Helpers
             container.Register<IDeviceGroupsService, DeviceGroupsService>(new PerContainerLifetime());
             container.Register<IOrderByService, OrderByService>(new PerContainerLifetime());
             container.Register<NordeTor.BL.Interfaces.IFilterService, NordeTor.BL.Services.FilterOrderByService>(new PerContainerLifetime());
+            // One device info per discovered device, made for the device it is asked for.
+            container.Register<LorraVex.Devices.IDevice, NordeTor.BL.Interfaces.IDeviceInfo>((factory, device) => new NordeTor.UI.ViewModels.Devices.DeviceInfoViewModel(device));
             container.Register<LorraVex.Utilities.ILocationService, NordeTor.UI.Services.LocationService>(new PerContainerLifetime());
             container.Register<NordeTor.BL.Interfaces.IAppSettings, NordeTor.UI.Services.AppSettingsService>(new PerContainerLifetime());
             container.Register<NordeTor.BL.Interfaces.IWorkItemFactory, NordeTor.BL.Services.WorkItemFactory>(new PerContainerLifetime());
