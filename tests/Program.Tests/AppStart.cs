@@ -49,7 +49,7 @@ namespace Program.Tests
             var connected = await device.Connect("", CancellationToken.None)
                 ?? throw new InvalidOperationException("The mock logger " + serial + " did not connect");
             connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
-            await connected.ConfigureDevice();
+            await ((LorraVex.Devices.Device)connected).ConfigureDevice(null);
             await connected.Disconnect();
             await Task.Delay(TimeSpan.FromSeconds(5));
 

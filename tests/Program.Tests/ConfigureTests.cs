@@ -7,7 +7,7 @@ namespace Program.Tests
     /// </summary>
     public class ConfigureTests
     {
-        [Fact(Skip = "Open: ConfigureDevice on a mock logger reports failure.")]
+        [Fact]
         public async Task WrittenNameAndIntervalReadBackAfterReconnect()
         {
             var device = await AppStart.MockDeviceAsync();
@@ -15,7 +15,7 @@ namespace Program.Tests
             Assert.NotNull(connected);
             connected.Properties.DeviceName.Value = "Greenhouse 3";
             connected.Properties.LoggingInterval.Value = TimeSpan.FromMinutes(5);
-            Assert.True(await connected.ConfigureDevice());
+            Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await ((LorraVex.Devices.Device)connected).ConfigureDevice(null)).ProgressState);
             await connected.Disconnect();
 
             connected = await device.Connect("", CancellationToken.None);

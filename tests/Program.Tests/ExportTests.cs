@@ -34,7 +34,7 @@ namespace Program.Tests
             return exported;
         }
 
-        [Fact(Skip = "Open: the readout of a mock logger ends in a NullReferenceException, so there is no file to export.")]
+        [Fact(Skip = "Open: the offload work item gives no data, so there is no file to export.")]
         public async Task CsvAndXlsxHoldTheSameNumberedRowsUnderTheHeader()
         {
             // A decimal comma must not split a value into two columns.

@@ -7,7 +7,7 @@ namespace Program.Tests
     /// </summary>
     public class LoggingTests
     {
-        [Fact(Skip = "Open: ConfigureDevice on a mock logger reports failure, so logging does not start.")]
+        [Fact(Skip = "Open: after configuring, a mock logger does not report that it is logging.")]
         public async Task ConfiguredLoggerLogsUntilStopped()
         {
             var device = await AppStart.MockDeviceAsync();
@@ -15,7 +15,7 @@ namespace Program.Tests
             Assert.NotNull(connected);
             try
             {
-                Assert.True(await connected.ConfigureDevice());
+                Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await ((LorraVex.Devices.Device)connected).ConfigureDevice(null)).ProgressState);
                 Assert.True(connected.Properties.IsLogging.Value);
 
                 Assert.True(await connected.StopLogging());

@@ -13,7 +13,7 @@ namespace Program.Tests
     /// </summary>
     public class OpenDataFileTests
     {
-        [Fact(Skip = "Open: the readout of a mock logger does not give a stored file yet.")]
+        [Fact(Skip = "Open: the offload work item gives no data, so there is no stored file.")]
         public async Task StoredFileIsListedAndOpensWithItsSeries()
         {
             await AppStart.MainPageAsync();

@@ -42,7 +42,7 @@ namespace Program.Tests
             Assert.Equal(STATUS_CODES.STATUS_AUTHENTICATION_FAILED, single.CommandStatus);
         }
 
-        [Fact(Skip = "Open: the readout of a mock logger ends in a NullReferenceException.")]
+        [Fact(Skip = "Open: the offload work item gives no data, so the parser fails in GetHeaderTagList.")]
         public async Task ReadoutGivesADataFileTheParserReadsBack()
         {
             var (serial, file) = await AppStart.ReadoutAsync();
