@@ -62,11 +62,7 @@ namespace HOBOconnect.UWP.Helpers
 				AppBootstrapper.Init(container);
 
                 // Localize Service registration
-#if WINDOWS
                 container.Register<ILocalize, Localize>(new PerContainerLifetime());
-#else
-                container.Register<ILocalize, HostLocalize>(new PerContainerLifetime());
-#endif
 
                 // Register the UWP specific hardware first start services instance 
                 container.Register<NordeTor.BL.Interfaces.IAppVersion, AppVersion>(new PerContainerLifetime());

@@ -1,7 +1,9 @@
 using System.Globalization;
 using System.Threading;
+#if WINDOWS
 using Windows.Globalization;
 using Windows.System.UserProfile;
+#endif
 using NordeTor.UI.Interfaces;
 using NordeTor.BL.Helpers;
 
@@ -17,7 +19,12 @@ namespace NordeTor.UI.UWP.Services
         {           
             // Only the first preferred language is used; later preferences are never consulted as
             // fallbacks.
+#if WINDOWS
             var netLanguage = GlobalizationPreferences.Languages[0];
+#else
+            // Other hosts have no Windows language preferences: the process culture is read.
+            var netLanguage = CultureInfo.CurrentUICulture.Name;
+#endif
 
             ApplicationLogger._LogInfo(this, "Language Code got =>" + netLanguage, "GetCurrentCultureInfo");
             if (string.IsNullOrEmpty(netLanguage))
@@ -34,11 +41,21 @@ namespace NordeTor.UI.UWP.Services
                 // "zh-CN".
                 case "zh-Hans-CN":
                 case "zh-Hans-SG":
+#if !WINDOWS
+                // The process culture names Chinese without the script.
+                case "zh-CN":
+                case "zh-SG":
+#endif
                     netLanguage = "zh-CN";
                     break;
                 case "zh-Hant-HK":
                 case "zh-Hant-MO":
                 case "zh-Hant-TW":
+#if !WINDOWS
+                case "zh-HK":
+                case "zh-MO":
+                case "zh-TW":
+#endif
                     netLanguage = "zh-Hant";
                     break;
                 // Bare language codes get a region so the culture matches "ko-KR" or "ja-JP" the
