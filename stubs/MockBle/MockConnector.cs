@@ -1,6 +1,8 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using LorraVex;
+using LorraVex.Common;
 using LorraVex.Devices;
 using LorraVex.Logs;
 using LorraVex.Platform.Devices;
@@ -30,6 +32,7 @@ namespace MockBle
             cancellationToken.ThrowIfCancellationRequested();
             var mockLogger = _loggers.GetOrAdd(device, _logger);
             mockLogger.IsConnected = true;
+            mockLogger.LinkDropped = () => LinkDropped(device, mockLogger);
             _logger.Debug($"MockConnector.Connect: Connected to mock logger {mockLogger.SerialNumber}, model {mockLogger.ModelNumber}, mode {connectionMode}");
             return Task.FromResult(true);
         }
@@ -43,6 +46,29 @@ namespace MockBle
             }
             _logger.Debug($"MockConnector.Disconnect: Disconnected from mock logger {mockLogger?.SerialNumber}");
             return Task.FromResult(true);
+        }
+
+        /// <summary>
+        /// The logger dropped the link by restarting, as a native connector sees it: during a
+        /// reboot the link is closed and listeners are told, so that a new connection can be made;
+        /// otherwise the device is told that the connection was lost.
+        /// </summary>
+        private async void LinkDropped(IDevice device, MockLogger mockLogger)
+        {
+            if (!mockLogger.IsConnected)
+            {
+                return;
+            }
+            _logger.Debug($"MockConnector.LinkDropped: Mock logger {mockLogger.SerialNumber} restarted, rebooting {NorsaFen.Current.IsRebooting}");
+            if (NorsaFen.Current.IsRebooting)
+            {
+                await Disconnect(device);
+                DeviceDisconnected?.Invoke(this, null);
+            }
+            else
+            {
+                await ((LorraVex.Devices.Device)device).Disconnect(STATUS_CODES.STATUS_DEVICE_CONNECTION_LOST, "Mock logger restarted");
+            }
         }
     }
 }

@@ -123,9 +123,19 @@ namespace MockBle
 
             // Bootloader replies are read by their first bytes: the secure bootloader answers
             // [0x60, request, result] (result 1 is success), the checksum with its offset and CRC
-            // after that; the program bootloader answers with the number of the step it did.
+            // after that; the radio bootloader answers [0x10, request, result] (result 1 is
+            // success, 6 failed) and acknowledges image packets with the number of bytes received
+            // [0x11, count…]; the program bootloader answers with the number of the step it did.
             switch (command)
             {
+                case CommandRADIOV2DFUSTART:
+                case CommandDFUINITPKTCOMPLETE:
+                case CommandDFUVALIDATE:
+                    yield return new byte[] { 0x10, commandByte, (byte)(succeeded ? 1 : 6) };
+                    yield break;
+                case CommandDFUWRITE:
+                    yield return new byte[] { 0x11 }.Concat(payload).ToArray();
+                    yield break;
                 case CommandSECURECALCCHECKSUM:
                     yield return new byte[] { 0x60, 3, (byte)(succeeded ? 1 : 0) }.Concat(payload).ToArray();
                     yield break;

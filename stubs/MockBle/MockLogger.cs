@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using LorraVex.Commands;
 using LorraVex.Common;
+using LorraVex.Devices.Mock;
 using LorraVex.Devices.Properties;
 using LorraVex.Logs;
 using LorraVex.Sensors;
@@ -15,7 +18,8 @@ namespace MockBle
     /// logs), its logging state, its clock, its password and the settings that commands give it.
     /// While logging it makes a reading from each of its sensors every interval and writes them
     /// into memory the way the data parser reads them: the enabled channels in ordinal order, each
-    /// raw value in its channel's bit size, most significant bit first.
+    /// raw value in its channel's bit size, most significant bit first. A logger that the mock
+    /// scanner advertises puts its state into that advertisement.
     /// </summary>
     public class MockLogger
     {
@@ -64,7 +68,25 @@ namespace MockBle
         private byte _firmwareObjectType;
         private readonly Dictionary<byte, List<byte>> _firmwareObjects = new Dictionary<byte, List<byte>>();
 
-        public MockLogger(string serialNumber, short modelNumber, ILogger logger)
+        /// <summary>
+        /// The radio bootloader's state: whether the logger runs it, the image size that DFU start
+        /// announced, the image CRC of the init packet and the image bytes received.
+        /// </summary>
+        private bool _isInBootloader;
+        private int _radioImageSize;
+        private ushort _radioImageCrc;
+        private readonly List<byte> _radioImage = new List<byte>();
+
+        /// <summary>
+        /// The device the mock scanner advertises for this logger, the advertisement it sent when
+        /// the logger was first connected, and the clock that keeps the advertised state current
+        /// while no command comes.
+        /// </summary>
+        private readonly MockNativeBleDevice _advertiser;
+        private readonly byte[] _advertisement;
+        private readonly Timer _advertisingTimer;
+
+        public MockLogger(string serialNumber, short modelNumber, ILogger logger, MockNativeBleDevice advertiser = null)
         {
             SerialNumber = serialNumber;
             ModelNumber = modelNumber;
@@ -82,12 +104,26 @@ namespace MockBle
             var header = FactoryHeader();
             Array.Copy(header, _memory, Math.Min(header.Length, _startOfData));
             _dataFilePointer = _startOfData;
+
+            _advertiser = advertiser;
+            _advertisement = advertiser?.AdvertisementData?.ToArray();
+            if (_advertisement != null)
+            {
+                _advertisingTimer = new Timer(_ =>
+                {
+                    lock (_lock)
+                    {
+                        LogReadings();
+                        Advertise();
+                    }
+                }, null, 0, 1000);
+            }
         }
 
         /// <summary>
         /// The header of a logger that has not been launched yet: the 'HOBO' mark and the tags that
-        /// say what the logger is (tag number high byte first, a one-byte length, the value), in
-        /// the layout that the header tag parser reads.
+        /// say what the logger is and how the factory set it (tag number high byte first, a
+        /// one-byte length, the value), in the layout that the header tag parser reads.
         /// </summary>
         private byte[] FactoryHeader()
         {
@@ -106,6 +142,8 @@ namespace MockBle
             AddTag(34835, new byte[] { 0 });                                                          // daylight saving
             AddTag(34836, System.Text.Encoding.ASCII.GetBytes(TimeZoneInfo.Utc.Id));                  // time zone
             AddTag(34845, _startOfData.ConvertIntegerToBytes());                                     // end of header
+            AddTag(34996, new byte[] { 0 });                                                          // logging mode: fixed interval
+            AddTag(35057, new byte[] { 0 });                                                          // upload data enabled
             return header.ToArray();
         }
 
@@ -116,16 +154,31 @@ namespace MockBle
         public bool IsConnected { get; set; }
 
         /// <summary>
+        /// Called when the logger drops the link by restarting; the connector sets it on connect.
+        /// </summary>
+        public Action LinkDropped { get; set; }
+
+        /// <summary>
         /// The logger's clock: host time moved by what SETLOCALTIME set.
         /// </summary>
         private DateTime Now => DateTime.UtcNow + _clockOffset;
 
         /// <summary>
         /// Answers one command as the logger does: the status and the reply payload, as read from
-        /// the command's own bytes. A command the logger does not know gets the command-failed
-        /// status.
+        /// the command's own bytes; what the command changed is advertised. A command the logger
+        /// does not know gets the command-failed status.
         /// </summary>
         public (STATUS_CODES Status, byte[] Payload) Answer(IDeviceCommand command)
+        {
+            lock (_lock)
+            {
+                var answer = AnswerCommand(command);
+                Advertise();
+                return answer;
+            }
+        }
+
+        private (STATUS_CODES Status, byte[] Payload) AnswerCommand(IDeviceCommand command)
         {
             lock (_lock)
             {
@@ -257,17 +310,35 @@ namespace MockBle
                         var written = FirmwareObject();
                         return Ok(BitConverter.GetBytes((uint)written.Count).Concat(BitConverter.GetBytes(Crc32(written))).ToArray());
 
+                    // Radio update: BOOTLOAD restarts the logger into its bootloader, which takes
+                    // the image size, the init packet's CRC and the image, acknowledges the bytes
+                    // received, checks the image against the CRC, and on activate restarts into
+                    // the application if the image checks out (else into the bootloader again)
+                    case CommandBOOTLOAD:
+                        Restart(true);
+                        return Ok();
+                    case CommandRADIOV2DFUSTART:
+                        _radioImageSize = BitConverter.ToInt32(command.ArgumentBytes, 8);
+                        _radioImage.Clear();
+                        return Ok();
+                    case CommandDFUINITPKT:
+                        _radioImageCrc = BitConverter.ToUInt16(command.ArgumentBytes, 12);
+                        return Ok();
+                    case CommandDFUWRITE:
+                        _radioImage.AddRange(command.ArgumentBytes);
+                        return Ok(BitConverter.GetBytes((uint)_radioImage.Count));
+                    case CommandDFUVALIDATE:
+                        return IsRadioImageValid() ? Ok() : (STATUS_CODES.STATUS_COMMAND_FAILED, null);
+                    case CommandDFUACTIVATE:
+                        Restart(!IsRadioImageValid());
+                        return Ok();
+
                     // Other firmware update packets are taken in
                     case CommandRADIOV1DFUSTART:
-                    case CommandRADIOV2DFUSTART:
-                    case CommandDFUACTIVATE:
                     case CommandDFUCRCINIT:
                     case CommandDFUIMGRCV:
-                    case CommandDFUINITPKT:
                     case CommandDFUINITPKTCOMPLETE:
                     case CommandDFURECEIPT:
-                    case CommandDFUVALIDATE:
-                    case CommandDFUWRITE:
                     case CommandSECUREEXECUTE:
                     case CommandSECURESETPRN:
                     case CommandPDFUQUERYDEVICE:
@@ -275,13 +346,75 @@ namespace MockBle
                     case CommandPDFUVERIFYPROGRAM:
                     case CommandPDFUPROGCOMPLETE:
                     case CommandPDFURESETDEVICE:
-                    case CommandBOOTLOAD:
                     case CommandBOOTLOADSENSOR:
                         return Ok();
 
                     default:
                         return (STATUS_CODES.STATUS_COMMAND_FAILED, null);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The radio image received is as long as DFU start announced and has the init packet's
+        /// CRC.
+        /// </summary>
+        private bool IsRadioImageValid()
+        {
+            return _radioImage.Count == _radioImageSize
+                && UtilityMethods.ComputeCRC16(_radioImage.ToArray(), null) == _radioImageCrc;
+        }
+
+        /// <summary>
+        /// The logger restarts, into its bootloader or into the application, once its answer is
+        /// sent: the link drops.
+        /// </summary>
+        private void Restart(bool intoBootloader)
+        {
+            _isInBootloader = intoBootloader;
+            var linkDropped = LinkDropped;
+            Task.Run(async () =>
+            {
+                await Task.Delay(100);
+                linkDropped?.Invoke();
+            });
+        }
+
+        /// <summary>
+        /// Puts the logger's state into its advertisement where the advertisement parser reads it:
+        /// the password lock in bit 0 of the flags byte (offset 7), the status flags (as STATUS64
+        /// gives them) in the status byte, which is at offset 9 in the revision 11 and later and
+        /// the analog layouts and at offset 12 in the others; an analog packet closes with its
+        /// CRC, made anew. The bootloader advertises only the revision, serial and model bytes,
+        /// which the parser reads as a recovery packet.
+        /// </summary>
+        private void Advertise()
+        {
+            if (_advertisement == null)
+            {
+                return;
+            }
+            var data = _advertisement.ToArray();
+            if (_isInBootloader)
+            {
+                data = data.Take(7).ToArray();
+            }
+            else
+            {
+                var isAnalog = UtilityMethods.IsAnalogLogger(ModelNumber) || UtilityMethods.IsSoilMoisture(ModelNumber);
+                var statusOffset = isAnalog || data[0] > 10 ? 9 : 12;
+                data[7] = (byte)((data[7] & ~1) | (_password != null ? 1 : 0));
+                data[statusOffset] = (byte)((data[statusOffset] & 0xE0) | _statusFlags);
+                if (isAnalog)
+                {
+                    var crc = UtilityMethods.ComputeCRC16(data.Take(data.Length - 2).ToArray(), null);
+                    data[^2] = (byte)(crc >> 8);
+                    data[^1] = (byte)crc;
+                }
+            }
+            if (!data.SequenceEqual(_advertiser.AdvertisementData ?? new byte[0]))
+            {
+                _advertiser.AdvertisementData = data;
             }
         }
 
@@ -296,7 +429,8 @@ namespace MockBle
         /// </summary>
         private static byte[] Arguments(IDeviceCommand command)
         {
-            var bytes = (command.CommandBytes ?? new byte[0]).Skip(5);
+            // Short command packets (the radio bootloader's) have no bytes after those five.
+            var bytes = command.CommandBytes?.Length > 5 ? command.CommandBytes[5..] : new byte[0];
             return bytes.Concat(command.ArgumentBytes ?? new byte[0]).ToArray();
         }
 
@@ -399,8 +533,8 @@ namespace MockBle
         }
 
         /// <summary>
-        /// The start/stop button: a logging logger pauses and waits for a restart; a waiting one
-        /// starts (or restarts) logging from now.
+        /// The start/stop button: a logging logger pauses and waits for a restart; a waiting or
+        /// delayed one starts (or restarts) logging from now.
         /// </summary>
         private void PauseOrRestart()
         {
@@ -408,11 +542,11 @@ namespace MockBle
             {
                 _statusFlags = (byte)((_statusFlags & ~SF_LOGG) | SF_WAIT);
             }
-            else if ((_statusFlags & SF_WAIT) != 0)
+            else if ((_statusFlags & (SF_WAIT | SF_DLAY)) != 0)
             {
                 _loggingStart = Now;
                 _readingsLogged = 0;
-                _statusFlags = (byte)((_statusFlags & ~SF_WAIT) | SF_LOGG);
+                _statusFlags = (byte)((_statusFlags & ~(SF_WAIT | SF_DLAY)) | SF_LOGG);
             }
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using LorraVex.Devices;
+using LorraVex.Devices.Mock;
 using LorraVex.Logs;
 
 namespace MockBle
@@ -21,7 +22,8 @@ namespace MockBle
                 var serialNumber = device.Properties.SerialNumber.Value;
                 if (!_loggers.TryGetValue(serialNumber, out var mockLogger))
                 {
-                    mockLogger = new MockLogger(serialNumber, device.Properties.ModelNumber.Value, logger);
+                    // A logger the mock scanner advertises advertises its own state from now on.
+                    mockLogger = new MockLogger(serialNumber, device.Properties.ModelNumber.Value, logger, device.NativeDevice?.Ref as MockNativeBleDevice);
                     _loggers.Add(serialNumber, mockLogger);
                 }
                 return mockLogger;

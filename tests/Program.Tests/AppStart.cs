@@ -33,29 +33,50 @@ namespace Program.Tests
             return device;
         }
 
-        private static Task<(string Serial, byte[] File)> _readout;
+        private static Task<(string Serial, byte[] File, TimeSpan Logged)> _readout;
 
         /// <summary>
-        /// A data file read out of a mock logger, made once per run for the jobs that open it.
+        /// A data file read out of a mock logger, made once per run for the jobs that open it, with
+        /// the time from its launch to its readout.
         /// </summary>
-        public static Task<(string Serial, byte[] File)> ReadoutAsync() => _readout ??= ReadOutAsync();
+        public static Task<(string Serial, byte[] File, TimeSpan Logged)> ReadoutAsync() => _readout ??= ReadOutAsync();
 
-        private static async Task<(string Serial, byte[] File)> ReadOutAsync()
+        private static async Task<(string Serial, byte[] File, TimeSpan Logged)> ReadOutAsync()
         {
             var device = await MockDeviceAsync();
             string serial = device.Properties.SerialNumber.Value;
 
-            // A new logger holds no data: launch it at a 1 s interval and let it log a few readings.
+            // A new logger holds no data: launch it at a 1 s interval (configuring ends by
+            // disconnecting) and let it log a few readings.
             var connected = await device.Connect("", CancellationToken.None)
                 ?? throw new InvalidOperationException("The mock logger " + serial + " did not connect");
             connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
-            await ((LorraVex.Devices.Device)connected).ConfigureDevice(null);
-            await connected.Disconnect();
-            await Task.Delay(TimeSpan.FromSeconds(5));
+            var launched = DateTime.UtcNow;
+            var configured = await ((LorraVex.Devices.Device)connected).ConfigureDevice(null);
+            if (configured.ProgressState != LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED)
+            {
+                throw new InvalidOperationException("The mock logger " + serial + " was not configured: " + configured.ProgressState);
+            }
 
-            var readout = new LorraVex.Bulk.WorkItems.OffloadWorkItem(serial, "");
-            await readout.RunAsync(null);
-            return (serial, (byte[])readout.Result);
+            await Task.Delay(TimeSpan.FromSeconds(6));
+
+            // Read out as the device details do: offload, then take the memory before
+            // disconnecting (disconnecting empties it).
+            connected = await device.Connect("", CancellationToken.None)
+                ?? throw new InvalidOperationException("The mock logger " + serial + " did not reconnect");
+            try
+            {
+                if (!await ((LorraVex.Devices.Device)connected).OffloadDeviceMemory(CancellationToken.None))
+                {
+                    throw new InvalidOperationException("The mock logger " + serial + " was not read out");
+                }
+
+                return (serial, ((LorraVex.Devices.Device)connected).DeviceMemory.GetHeaderAndDeviceData(), DateTime.UtcNow - launched);
+            }
+            finally
+            {
+                await connected.Disconnect();
+            }
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ namespace Program.Tests
 
         private static async Task<object> ExportAsync(ReportType type)
         {
-            var (serial, file) = await AppStart.ReadoutAsync();
+            var (serial, file, _) = await AppStart.ReadoutAsync();
             object exported = null;
             var export = new ExportDataFileWorkItem(serial + ".hobo", file, DateTime.Now, type, false, false, "1.0",
                 new CancellationTokenSource(), (item, result, path, device, created) => { exported = result; return Task.CompletedTask; })
@@ -34,7 +34,7 @@ namespace Program.Tests
             return exported;
         }
 
-        [Fact(Skip = "Open: the offload work item gives no data, so there is no file to export.")]
+        [Fact]
         public async Task CsvAndXlsxHoldTheSameNumberedRowsUnderTheHeader()
         {
             // A decimal comma must not split a value into two columns.

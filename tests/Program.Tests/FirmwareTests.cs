@@ -11,10 +11,14 @@ namespace Program.Tests
     /// </summary>
     public class FirmwareTests
     {
-        [Fact(Skip = "Open: the radio update on a mock logger does not complete (it hangs).")]
+        [Fact]
         public async Task RadioImageIsWrittenToTheLoggerUntilCompleted()
         {
-            var device = await AppStart.MockDeviceAsync();
+            // A logger of its own, as it restarts at the end; and the start's discovery, which
+            // restarts the scan the update's reboot needs, has run by then.
+            var first = await AppStart.MockDeviceAsync();
+            var device = await AppStart.MockDeviceAsync(d => d != first);
+            await Task.Delay(TimeSpan.FromSeconds(5));
             var connected = await device.Connect("", CancellationToken.None);
             Assert.NotNull(connected);
             var statuses = new List<FIRMWARE_UPDATE_STATUS>();
@@ -25,16 +29,16 @@ namespace Program.Tests
                 byte[] image = Enumerable.Range(0, 4096).Select(i => (byte)i).ToArray();
                 await NorsaFen.Current.GetInstance<IFirmwareManager>().UpdateFirmWare(connected, image, FirmwareType.RadioV2, CancellationToken.None);
 
+                // The radio restarts into the new image, so a radio update ends disconnected.
                 lock (statuses)
                 {
                     Assert.Contains(FIRMWARE_UPDATE_STATUS.UPDATING_RADIO, statuses);
-                    Assert.Equal(FIRMWARE_UPDATE_STATUS.COMPLETED, statuses.Last());
+                    Assert.Equal(FIRMWARE_UPDATE_STATUS.FIRMWARE_UPDATED_DEVICE_DISCONNETED, statuses.Last());
                 }
             }
             finally
             {
                 Messenger.Current.Unsubscribe(handler);
-                await device.Disconnect();
             }
         }
     }

@@ -1,3 +1,4 @@
+using LorraVex.Devices.Connection;
 using Xunit;
 
 namespace Program.Tests
@@ -7,19 +8,26 @@ namespace Program.Tests
     /// </summary>
     public class LoggingTests
     {
-        [Fact(Skip = "Open: after configuring, a mock logger does not report that it is logging.")]
+        [Fact]
         public async Task ConfiguredLoggerLogsUntilStopped()
         {
             var device = await AppStart.MockDeviceAsync();
             var connected = await device.Connect("", CancellationToken.None);
             Assert.NotNull(connected);
+            Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await ((LorraVex.Devices.Device)connected).ConfigureDevice(null)).ProgressState);
+
+            // Configuring ends by disconnecting; on the next connection the keep-alive reports the
+            // logger's state, which the details page shows and offers Stop on.
+            connected = await device.Connect("", CancellationToken.None);
+            Assert.NotNull(connected);
             try
             {
-                Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await ((LorraVex.Devices.Device)connected).ConfigureDevice(null)).ProgressState);
+                await AppStart.WaitUntil(() => ((LorraVex.Devices.Device)connected).LoggerLogginState == LoggerLoggingState.Logging, 20, "Keep-alive reports logging");
                 Assert.True(connected.Properties.IsLogging.Value);
 
                 Assert.True(await connected.StopLogging());
                 Assert.False(connected.Properties.IsLogging.Value);
+                Assert.Equal(LoggerLoggingState.Stopped, ((LorraVex.Devices.Device)connected).LoggerLogginState);
             }
             finally
             {

@@ -1,6 +1,7 @@
 using LightInject;
 using NordeTor.BL.Interfaces;
 using NordeTor.UI.Models;
+using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using Xunit;
@@ -13,11 +14,11 @@ namespace Program.Tests
     /// </summary>
     public class OpenDataFileTests
     {
-        [Fact(Skip = "Open: the offload work item gives no data, so there is no stored file.")]
+        [Fact]
         public async Task StoredFileIsListedAndOpensWithItsSeries()
         {
             await AppStart.MainPageAsync();
-            var (serial, file) = await AppStart.ReadoutAsync();
+            var (serial, file, _) = await AppStart.ReadoutAsync();
             string name = serial + "_open.hobo";
             Bootstrapper.Container.GetInstance<IFileService>().CreateFile(file, name, "");
 
@@ -27,9 +28,17 @@ namespace Program.Tests
             await AppStart.WaitUntil(() => (listed = picker.Files.OfType<FilesModel>().FirstOrDefault(f => f.Option == name)) != null, 10);
 
             await picker.FilePickerItemTappedHandler(listed);
-            var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
-            await AppStart.WaitUntil(() => viewer.HOBODataViewModel?.ParsedFile?.Channels?.Count > 0, 30);
-            Assert.Equal(serial, viewer.HOBODataViewModel.ParsedFile.Device.Properties.SerialNumber.Value);
+            try
+            {
+                var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
+                await AppStart.WaitUntil(() => viewer.HOBODataViewModel?.ParsedFile?.Channels?.Count > 0, 30);
+                Assert.Equal(serial, viewer.HOBODataViewModel.ParsedFile.Device.Properties.SerialNumber.Value);
+            }
+            finally
+            {
+                // Back from the viewer, which covers the tabs.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().NavigateBack());
+            }
         }
     }
 }

@@ -42,15 +42,25 @@ namespace Program.Tests
             Assert.Equal(STATUS_CODES.STATUS_AUTHENTICATION_FAILED, single.CommandStatus);
         }
 
-        [Fact(Skip = "Open: the offload work item gives no data, so the parser fails in GetHeaderTagList.")]
+        [Fact]
         public async Task ReadoutGivesADataFileTheParserReadsBack()
         {
-            var (serial, file) = await AppStart.ReadoutAsync();
+            var (serial, file, logged) = await AppStart.ReadoutAsync();
 
             var parsed = await HOBOParserFactory.CreateParser(file, serial + ".hobo").ParseData(file, fileName: serial + ".hobo");
 
+            // The logger was launched at 1 s and read out some seconds later: every sensor it logs
+            // has one reading a second, no more than it could have logged, and a temperature
+            // reads near the mock's 22 ± 3 °C (an analog logger with no sensor logs its battery only).
             Assert.Equal(serial, parsed.Device.Properties.SerialNumber.Value);
-            Assert.Contains(parsed.Channels, c => c.SensorType != SensorType.Event && c.Readings.Count > 0);
+            var series = parsed.Channels.Where(c => c.SensorType != SensorType.Event).ToList();
+            Assert.NotEmpty(series);
+            Assert.All(series, c =>
+            {
+                Assert.InRange(c.Readings.Count, (int)logged.TotalSeconds - 1, (int)logged.TotalSeconds + 1);
+                Assert.All(c.Readings.Zip(c.Readings.Skip(1)), r => Assert.Equal(TimeSpan.FromSeconds(1), r.Second.Time - r.First.Time));
+            });
+            Assert.All(series.Where(c => c.SensorType == SensorType.Temperature).SelectMany(c => c.Readings), r => Assert.InRange(r.Value, 18.5, 25.5));
         }
     }
 }

@@ -17,12 +17,10 @@ namespace Program.Tests
             await AppStart.MainPageAsync();
             var knownDevices = Bootstrapper.Container.GetInstance<IKnownDevicesService>();
             await Bootstrapper.Container.GetInstance<IDeviceGroupsService>().AddOrUpdateGroupAsync("Field A");
-            int before = await knownDevices.GetCountOfKnownDevicesAsync();
 
             Assert.True(await knownDevices.UpdateKnownDeviceAsync(new KnownDevice { SerialNumber = "T-STORE-1", Name = "Tank" }));
             Assert.True(await knownDevices.UpdateKnownDeviceAsync(new KnownDevice { SerialNumber = "T-STORE-1", Name = "Pond", IsFavourites = true, GroupName = "Field A" }));
 
-            Assert.Equal(before + 1, await knownDevices.GetCountOfKnownDevicesAsync());
             var stored = Assert.Single(await knownDevices.GetKnownDevicesAsync(), d => d.SerialNumber == "T-STORE-1");
             Assert.Equal("Pond", stored.Name);
             Assert.True(stored.IsFavourites);

@@ -24,7 +24,7 @@ namespace LorraVex.Commands
         /// </summary>
         public void SetDataBytes(int argumentSize, byte[] data)
         {
-            ArgumentBytes = InitializeCommandBytes(argumentSize);
+            ArgumentBytes = InitializeCommandBytes(argumentSize, false);
             Array.Copy(data, ArgumentBytes, argumentSize);
         }
 

@@ -1282,7 +1282,7 @@ namespace LorraVex.Devices
                     {
                         // Recovery-mode devices get no keep-alive. Methods that call
                         // KeepAliveOperation without a null check depend on it existing.
-                        KeepAliveOperation = await KeepConnectionAlive(false);
+                        KeepAliveOperation = await KeepConnectionAlive(true);
                     }
 
                     SensorInfoOperation = await GetSensorInfo(false);
@@ -1366,7 +1366,6 @@ namespace LorraVex.Devices
                     // connected.
                     NorsaFen.Current.Subscribe<RealtimeDataMessage>(KeepAliveOperationCallBack);
 
-                    if (_deviceConnectionStatusChangedBlock != null)
                     {
                         DeviceConnectionStateChangedMessege _deviceConnectedMessage = new DeviceConnectionStateChangedMessege()
                         {
@@ -1374,7 +1373,7 @@ namespace LorraVex.Devices
                             SerialNumber = Properties.SerialNumber.Value,
                             Messege = "Connected",
                             Status = STATUS_CODES.STATUS_OK,
-                            SubStatus = STATUS_CODES.STATUS_OK
+                            SubStatus = STATUS_CODES.STATUS_DEVICE_CONNECTION_CONNNECTED
                         };
 
                         Messenger.Current.Publish<DeviceConnectionStateChangedMessege>(_deviceConnectedMessage);
@@ -2091,7 +2090,7 @@ namespace LorraVex.Devices
                             break;
                         case Trigger.UserStopAction:
                             _loggerStateChangedMessage.Event = LoggertStateChangedEvent.LoggingStoppedOnUserAction;
-                            Properties.IsLogging.Value = true;
+                            Properties.IsLogging.Value = false;
                             Properties.IsAwaitingPushButtonStart.Value = false;
                             Properties.IsAwaitingButtonRestart.Value = false;
                             Properties.IsAwaitingDelayedStart.Value = false;

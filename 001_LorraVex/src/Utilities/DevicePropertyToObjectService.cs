@@ -28,11 +28,31 @@ namespace LorraVex.Devices.Properties
         public T Convert(Device device)
         {
             var result = new T();
-            foreach (var propertyInfo in typeof(T).GetProperties().Where(p => p.CanWrite))
+            Fill(result, device);
+            return result;
+        }
+
+        /// <summary>
+        /// An untagged property whose class has tagged properties of its own (the settings groups
+        /// of a configuration) gets a new instance of that class, filled the same way.
+        /// </summary>
+        private void Fill(object target, Device device)
+        {
+            foreach (var propertyInfo in target.GetType().GetProperties().Where(p => p.CanWrite))
             {
                 var attribute = propertyInfo.GetCustomAttribute<PropertyDictNameAttribute>();
                 if (attribute == null)
+                {
+                    var groupType = propertyInfo.PropertyType;
+                    if (groupType.IsClass && groupType.GetConstructor(Type.EmptyTypes) != null
+                        && groupType.GetProperties().Any(p => p.GetCustomAttribute<PropertyDictNameAttribute>() != null))
+                    {
+                        var group = Activator.CreateInstance(groupType);
+                        Fill(group, device);
+                        propertyInfo.SetValue(target, group);
+                    }
                     continue;
+                }
 
                 try
                 {
@@ -43,14 +63,13 @@ namespace LorraVex.Devices.Properties
                         continue;
 
                     var targetType = Nullable.GetUnderlyingType(propertyInfo.PropertyType) ?? propertyInfo.PropertyType;
-                    propertyInfo.SetValue(result, targetType.IsInstanceOfType(value) ? value : System.Convert.ChangeType(value, targetType));
+                    propertyInfo.SetValue(target, targetType.IsInstanceOfType(value) ? value : System.Convert.ChangeType(value, targetType));
                 }
                 catch (Exception ex)
                 {
                     _logger?.Debug($"DevicePropertyToObjectService.Convert: {propertyInfo.Name} not set, {ex.Message}");
                 }
             }
-            return result;
         }
 
         private static object GetDevicePropertyValue(Device device, string propertyName)

@@ -216,6 +216,7 @@ namespace HOBOconnect.Helpers
             // default transient behaviour, each request creates a new ReleaseNotesViewModel.
             container.Register<ReleaseNotesViewModel>();
             container.Register<DeviceDetailsViewModel>(new PerContainerLifetime());
+            container.Register<ConfigurationViewModel>(new PerContainerLifetime());
             container.Register<SupportedDevicesViewModel>(new PerContainerLifetime());
             container.Register<GroupConfigurationSetupViewModel>(new PerContainerLifetime());
             container.Register<LiveDataViewModel>(new PerContainerLifetime());
@@ -287,6 +288,8 @@ namespace HOBOconnect.Helpers
             LorraVex.NorsaFen.RegisterService(typeof(INordeTorService), typeof(NordeTorService),new PerContainerLifetime());
             // The SDK reads its labels and messages through this service.
             LorraVex.NorsaFen.RegisterService(typeof(LorraVex.Common.IResourceService), typeof(NordeTor.UI.Services.ResourceService), new PerContainerLifetime());
+            // The device pages read the location service through the SDK.
+            LorraVex.NorsaFen.RegisterService(typeof(LorraVex.Utilities.ILocationService), typeof(NordeTor.UI.Services.LocationService), new PerContainerLifetime());
             
             // Per-container lifetimes make these services singletons for the app. All repositories
             // and services built on top share one connection provider and therefore one database

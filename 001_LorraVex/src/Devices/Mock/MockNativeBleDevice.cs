@@ -24,11 +24,20 @@ namespace LorraVex.Devices.Mock
         public static MockNativeBleDevice CreateRandomDevice()
         {
             var advertisments = _sampleAdvertisements;
-            // Picks a random sample advertisement; the pid field is not used here.
-            var _advertismentData = UtilityMethods.HexStringToByteArray(advertisments.ElementAt(_random.Next(advertisments.Count)).advertisements);
+            // Picks a random sample advertisement.
+            var sample = advertisments.ElementAt(_random.Next(advertisments.Count));
+            var _advertismentData = UtilityMethods.HexStringToByteArray(sample.advertisements);
             var serialBytes = UtilityMethods.ConvertIntegerToBytes(currentSerialNumber).Reverse().ToArray();
             // The reversed serial bytes are inserted after the first advertisement byte.
             _advertismentData = _advertismentData.Take(1).Concat(serialBytes).Concat(_advertismentData.Skip(1)).ToArray();
+            // An analog packet closes with a CRC over the bytes before it (high byte first), so it
+            // is made anew over the inserted serial.
+            if (UtilityMethods.IsAnalogLogger((short)sample.pid) || UtilityMethods.IsSoilMoisture((short)sample.pid))
+            {
+                var crc = UtilityMethods.ComputeCRC16(_advertismentData.Take(_advertismentData.Length - 2).ToArray(), null);
+                _advertismentData[^2] = (byte)(crc >> 8);
+                _advertismentData[^1] = (byte)crc;
+            }
             return new MockNativeBleDevice()
             {
                 SerialNumber = currentSerialNumber++,

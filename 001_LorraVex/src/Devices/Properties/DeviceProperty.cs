@@ -53,10 +53,12 @@ public abstract class DeviceProperty : IDeviceProperty
 
     /// <summary>
     /// Converts a value read from a header, an advertisement or a metadata file to the given type.
+    /// An empty string stands for no value (a property made before its tag's value is read) and
+    /// gives the type's default, as null does.
     /// </summary>
     internal static object ConvertValue(object value, Type type)
     {
-        if (value == null)
+        if (value == null || (value is string text && text.Length == 0 && type != typeof(string)))
         {
             return type.IsValueType ? Activator.CreateInstance(type) : null;
         }

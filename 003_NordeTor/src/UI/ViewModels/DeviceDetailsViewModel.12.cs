@@ -367,13 +367,13 @@ namespace NordeTor.UI.ViewModels
         }
 
         /// <summary>
-        /// Acts as a toggle: Ready or Stopped starts logging, Running offers pause or stop,
+        /// Acts as a toggle: AwaitingButtonStart or Stopped starts logging, Running offers pause or stop,
         /// NotConfigured offers configuration, and Paused is refused.
         /// </summary>
         private async Task StopLoggerTappedAsync()
         {
             var state = (this.DeviceInfo.Device as Device).LoggerLogginState;
-            if ((state == LoggerLoggingState.Ready || state == LoggerLoggingState.Stopped))
+            if ((state == LoggerLoggingState.AwaitingButtonStart || state == LoggerLoggingState.Stopped))
             {
                 // The same enable flag guards both starting and stopping.
                 if (StopLoggerIsEnabled)

@@ -71,7 +71,7 @@ namespace NordeTor.UI.ViewModels
                 }
                 else
                 {
-                    if (obj.ReadoutStatus == READOUT_STATUS.READING && obj.Status == STATUS_CODES.STATUS_OK)
+                    if (obj.ReadoutStatus == READOUT_STATUS.COMPLETED && obj.Status == STATUS_CODES.STATUS_OK)
                     {
                         try
                         {

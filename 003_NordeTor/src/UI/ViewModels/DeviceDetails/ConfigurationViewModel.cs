@@ -1282,7 +1282,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
         private async Task<bool> ValidateFields()
         {
             IDevice device = GalraLio.Session.ConnectedDevice.Device;
-            if (device.Properties.DeviceType.Value == LorraVex.Devices.Properties.DeviceType.MX)
+            if (device.Properties.DeviceType.Value == LorraVex.Devices.Properties.DeviceType.RX)
             {
                 if (device.Properties.RXStationType.Value == RXStationType.Cell)
                 {
@@ -1314,7 +1314,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
             else
             {
                 // Casting a null IsGateway to bool throws here. This branch is only reached for
-                // devices that are not of Logger type.
+                // devices that are not RX stations.
                 if (!(bool)device.Properties.IsGateway?.Value)
                 {
                     if (device.Properties.ModelNumber.Value != (ModelNumbers.HOBOware_8193))

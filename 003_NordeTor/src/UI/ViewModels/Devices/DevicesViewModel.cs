@@ -1156,7 +1156,7 @@ namespace NordeTor.UI.ViewModels.Devices
 						}
 						else
 						{
-							SecureStorageUtility.LoggerPassword[deviceInfo.SerialNumber] = null;
+							SecureStorageUtility.LoggerPassword[deviceInfo.SerialNumber] = string.Empty;
 						}
 
 						// The password is kept in secure storage keyed by serial number above, so

@@ -1,0 +1,65 @@
+using HOBOconnect.Services;
+using LightInject;
+using LorraVex.Common.HOBO;
+using LorraVex.Sensors;
+using Mopups.Services;
+using NordeTor.BL.Interfaces;
+using NordeTor.UI.Pages.DeviceDetails;
+using NordeTor.UI.Resources;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.Devices;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The Devices tab: a logger tapped in the list opens its details page, and a readout from there
+    /// stores a data file that the app's parser reads back.
+    /// </summary>
+    public class DevicesTabTests
+    {
+        [Fact]
+        public async Task TappedLoggerShowsItsDetailsAndItsReadoutIsStored()
+        {
+            var main = await AppStart.MainPageAsync();
+            // A logger that holds readings: the one read out through the SDK.
+            var (serial, _, _) = await AppStart.ReadoutAsync();
+
+            // Open the Devices tab anew (from another tab): the list heard the connections that
+            // other jobs made through the SDK and listens again only when it is shown.
+            var navigation = (MasterDetailNavigationService)Bootstrapper.Container.GetInstance<INavigationService>();
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.NavigationItemTappedCommand.Execute(navigation.NavigationPages[1]));
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.NavigationItemTappedCommand.Execute(navigation.NavigationPages[0]));
+            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
+            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
+            DeviceInfoViewModel item = null;
+            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 30, "Logger listed");
+            // A tap within 500 ms of the list item's making is dropped.
+            await Task.Delay(600);
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
+            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
+                && details.ConnectedDevice.Properties.SerialNumber.Value == serial && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
+
+            try
+            {
+                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+                var before = Directory.GetFiles(folder, "*.hobo");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
+                string stored = null;
+                await AppStart.WaitUntil(() => MopupService.Instance.PopupStack.Any(p => p.GetVisualTreeDescendants().OfType<Label>().Any(l => l.Text == AppResources.MessageReadoutCompleted))
+                    && (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null, 60, "Readout stored");
+
+                byte[] file = File.ReadAllBytes(stored);
+                var parsed = await HOBOParserFactory.CreateParser(file, stored).ParseData(file, fileName: Path.GetFileName(stored));
+                Assert.Equal(serial, parsed.Device.Properties.SerialNumber.Value);
+                Assert.Contains(parsed.Channels, c => c.SensorType != SensorType.Event && c.Readings.Count > 0);
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+        }
+    }
+}
