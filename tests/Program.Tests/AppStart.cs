@@ -1,6 +1,10 @@
 using HOBOconnect.Pages.MasterDetail;
+using HOBOconnect.Services;
+using LightInject;
 using LorraVex;
 using LorraVex.Devices;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.Utilities;
 
 namespace Program.Tests
 {
@@ -31,6 +35,15 @@ namespace Program.Tests
             IDevice device = null;
             await WaitUntil(() => (device = NorsaFen.Current.DeviceManager.Find(d => fits == null || fits(d)).FirstOrDefault()) != null, 30, "A fitting mock logger advertised");
             return device;
+        }
+
+        /// <summary>
+        /// Taps an entry of the main page's menu: 0 Devices, 1 data files, 2 dashboards, 3 settings.
+        /// </summary>
+        public static Task ShowTabAsync(int index)
+        {
+            var navigation = (MasterDetailNavigationService)Bootstrapper.Container.GetInstance<INavigationService>();
+            return MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.NavigationItemTappedCommand.Execute(navigation.NavigationPages[index]));
         }
 
         private static Task<(string Serial, byte[] File, TimeSpan Logged)> _readout;

@@ -1,11 +1,8 @@
-using HOBOconnect.Services;
 using LightInject;
 using LorraVex.Common.HOBO;
 using LorraVex.Sensors;
-using Mopups.Services;
 using NordeTor.BL.Interfaces;
 using NordeTor.UI.Pages.DeviceDetails;
-using NordeTor.UI.Resources;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
@@ -27,11 +24,12 @@ namespace Program.Tests
             // A logger that holds readings: the one read out through the SDK.
             var (serial, _, _) = await AppStart.ReadoutAsync();
 
-            // Open the Devices tab anew (from another tab): the list heard the connections that
-            // other jobs made through the SDK and listens again only when it is shown.
-            var navigation = (MasterDetailNavigationService)Bootstrapper.Container.GetInstance<INavigationService>();
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.NavigationItemTappedCommand.Execute(navigation.NavigationPages[1]));
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.NavigationItemTappedCommand.Execute(navigation.NavigationPages[0]));
+            // Back to the main page and the Devices tab shown anew (from another tab): the list
+            // heard the connections that other jobs made through the SDK, opened their details
+            // over itself, and listens again only when it is shown.
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
+            await AppStart.ShowTabAsync(1);
+            await AppStart.ShowTabAsync(0);
             var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
             var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
             DeviceInfoViewModel item = null;
@@ -47,9 +45,21 @@ namespace Program.Tests
                 string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
                 var before = Directory.GetFiles(folder, "*.hobo");
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
+                // Stored once the app has written and closed the new file (what follows, a dialog
+                // or an upload, depends on the account).
                 string stored = null;
-                await AppStart.WaitUntil(() => MopupService.Instance.PopupStack.Any(p => p.GetVisualTreeDescendants().OfType<Label>().Any(l => l.Text == AppResources.MessageReadoutCompleted))
-                    && (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null, 60, "Readout stored");
+                bool Closed(string path)
+                {
+                    try
+                    {
+                        using (File.Open(path, FileMode.Open, FileAccess.Read, FileShare.None)) return true;
+                    }
+                    catch (IOException)
+                    {
+                        return false;
+                    }
+                }
+                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null && Closed(stored), 60, "Readout stored");
 
                 byte[] file = File.ReadAllBytes(stored);
                 var parsed = await HOBOParserFactory.CreateParser(file, stored).ParseData(file, fileName: Path.GetFileName(stored));

@@ -19,15 +19,19 @@ namespace Program.Tests
             var first = await AppStart.MockDeviceAsync();
             var device = await AppStart.MockDeviceAsync(d => d != first);
             await Task.Delay(TimeSpan.FromSeconds(5));
-            var connected = await device.Connect("", CancellationToken.None);
-            Assert.NotNull(connected);
+            // Away from the Devices list, which would open details for the update's connections
+            // as for its own taps.
+            await AppStart.ShowTabAsync(1);
             var statuses = new List<FIRMWARE_UPDATE_STATUS>();
             Action<FirmwareUpdateStatusMessage> handler = m => { lock (statuses) statuses.Add(m.FirmwareUpdateStatus); };
             Messenger.Current.Subscribe(handler);
             try
             {
+                var connected = await device.Connect("", CancellationToken.None);
+                Assert.NotNull(connected);
                 byte[] image = Enumerable.Range(0, 4096).Select(i => (byte)i).ToArray();
-                await NorsaFen.Current.GetInstance<IFirmwareManager>().UpdateFirmWare(connected, image, FirmwareType.RadioV2, CancellationToken.None);
+                await NorsaFen.Current.GetInstance<IFirmwareManager>().UpdateFirmWare(connected, image, FirmwareType.RadioV2, CancellationToken.None)
+                    .WaitAsync(TimeSpan.FromMinutes(2));
 
                 // The radio restarts into the new image, so a radio update ends disconnected.
                 lock (statuses)
@@ -39,6 +43,7 @@ namespace Program.Tests
             finally
             {
                 Messenger.Current.Unsubscribe(handler);
+                await AppStart.ShowTabAsync(0);
             }
         }
     }

@@ -1,3 +1,4 @@
+using LorraVex.Common;
 using LorraVex.Devices.Connection;
 using Xunit;
 
@@ -28,6 +29,14 @@ namespace Program.Tests
                 Assert.True(await connected.StopLogging());
                 Assert.False(connected.Properties.IsLogging.Value);
                 Assert.Equal(LoggerLoggingState.Stopped, ((LorraVex.Devices.Device)connected).LoggerLogginState);
+
+                // The logger itself stopped: the next keep-alive reads its status as not logging.
+                int reports = 0;
+                Action<RealtimeDataMessage> counted = m => reports++;
+                Messenger.Current.Subscribe(counted);
+                await AppStart.WaitUntil(() => reports > 0, 15, "Next keep-alive");
+                Messenger.Current.Unsubscribe(counted);
+                Assert.False(connected.Properties.IsLogging.Value);
             }
             finally
             {

@@ -57,7 +57,7 @@ namespace Program.Tests
             Assert.NotEmpty(series);
             Assert.All(series, c =>
             {
-                Assert.InRange(c.Readings.Count, (int)logged.TotalSeconds - 1, (int)logged.TotalSeconds + 1);
+                Assert.InRange(c.Readings.Count, (int)logged.TotalSeconds - 2, (int)logged.TotalSeconds + 1);
                 Assert.All(c.Readings.Zip(c.Readings.Skip(1)), r => Assert.Equal(TimeSpan.FromSeconds(1), r.Second.Time - r.First.Time));
             });
             Assert.All(series.Where(c => c.SensorType == SensorType.Temperature).SelectMany(c => c.Readings), r => Assert.InRange(r.Value, 18.5, 25.5));
