@@ -1,3 +1,4 @@
+// Device stand-in (MockBle): opens and closes the link to a simulated logger.
 using System;
 using System.Threading;
 using System.Threading.Tasks;

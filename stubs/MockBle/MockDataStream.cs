@@ -1,3 +1,4 @@
+// Device stand-in (MockBle): carries commands to a simulated logger and its replies back.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+// Device stand-in (MockBle): one simulated logger, answering the app's commands from its own state.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+// Device stand-in (MockBle): the simulated loggers of this session, one per serial number.
 using System.Collections.Generic;
 using LorraVex.Devices;
 using LorraVex.Devices.Mock;

@@ -1,3 +1,4 @@
+// Device stand-in (MockBle): the USB scanner, which finds no simulated USB logger.
 using LorraVex.Logs;
 using LorraVex.Platform.Devices;
 

@@ -16,7 +16,6 @@ public enum LoggerLoggingState
     /// States of USB loggers that the device views show. No file gives their values: the next
     /// ones are assigned.
     /// </summary>
-    Ready,
     NotConfigured,
     Paused,
     WaitingForStop,
