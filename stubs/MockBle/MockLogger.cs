@@ -408,9 +408,7 @@ namespace MockBle
                 data[statusOffset] = (byte)((data[statusOffset] & 0xE0) | _statusFlags);
                 if (isAnalog)
                 {
-                    var crc = UtilityMethods.ComputeCRC16(data.Take(data.Length - 2).ToArray(), null);
-                    data[^2] = (byte)(crc >> 8);
-                    data[^1] = (byte)crc;
+                    MockNativeBleDevice.UpdateAnalogCrc(data);
                 }
             }
             if (!data.SequenceEqual(_advertiser.AdvertisementData ?? new byte[0]))

@@ -30,13 +30,10 @@ namespace LorraVex.Devices.Mock
             var serialBytes = UtilityMethods.ConvertIntegerToBytes(currentSerialNumber).Reverse().ToArray();
             // The reversed serial bytes are inserted after the first advertisement byte.
             _advertismentData = _advertismentData.Take(1).Concat(serialBytes).Concat(_advertismentData.Skip(1)).ToArray();
-            // An analog packet closes with a CRC over the bytes before it (high byte first), so it
-            // is made anew over the inserted serial.
+            // An analog packet's CRC is made anew over the inserted serial.
             if (UtilityMethods.IsAnalogLogger((short)sample.pid) || UtilityMethods.IsSoilMoisture((short)sample.pid))
             {
-                var crc = UtilityMethods.ComputeCRC16(_advertismentData.Take(_advertismentData.Length - 2).ToArray(), null);
-                _advertismentData[^2] = (byte)(crc >> 8);
-                _advertismentData[^1] = (byte)crc;
+                UpdateAnalogCrc(_advertismentData);
             }
             return new MockNativeBleDevice()
             {
@@ -44,6 +41,16 @@ namespace LorraVex.Devices.Mock
                 DeviceAddress = Guid.NewGuid().ToString(),
                 AdvertisementData = _advertismentData
             };
+        }
+
+        /// <summary>
+        /// An analog packet closes with a CRC over the bytes before it, high byte first.
+        /// </summary>
+        public static void UpdateAnalogCrc(byte[] advertisementData)
+        {
+            var crc = UtilityMethods.ComputeCRC16(advertisementData.Take(advertisementData.Length - 2).ToArray(), null);
+            advertisementData[^2] = (byte)(crc >> 8);
+            advertisementData[^1] = (byte)crc;
         }
 
         static List<(int pid, string advertisements)> _sampleAdvertisements = new List<(int pid, string advertisements)>
