@@ -133,7 +133,10 @@ namespace SQLiteNetExtensions.Extensions
                 SetKey(ownKey, element, target == null ? null : PrimaryKey(connection, target));
             }
 
-            if (replace)
+            // A new element under an auto-increment key (still 0) is inserted, so that it gets its
+            // own key rather than replacing the row with key 0.
+            var pk = connection.GetMapping(originType).PK;
+            if (replace && !(pk != null && pk.IsAutoInc && Convert.ToInt64(pk.GetValue(element)) == 0))
             {
                 connection.InsertOrReplace(element);
             }

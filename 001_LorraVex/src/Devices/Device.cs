@@ -1180,7 +1180,8 @@ namespace LorraVex.Devices
                             _logger.Error("Device.Connect: loggerAuthentication failed, " + string.Join(", ", errorInfo.Select(e => $"{e.Key}: {e.Value}")));
                             // A failed authentication closes the transport before returning null,
                             // so the device is not left half-connected.
-                            await Disconnect("Device.Connect: loggerAuthetication failed");
+                            await Disconnect(authenticateLoggerStatus == LOGGER_AUTHENTICATION_STATUS.AUTHENTICATION_FAILED ? STATUS_CODES.STATUS_AUTHENTICATION_FAILED : STATUS_CODES.STATUS_DEVICE_CONNECTION_CLOSED,
+                                "Device.Connect: loggerAuthetication failed");
                             return null;
                         }
 

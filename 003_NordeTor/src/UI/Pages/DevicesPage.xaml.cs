@@ -51,6 +51,13 @@ namespace NordeTor.UI.Pages
                 _devicesCollection = this.Resources["iosDeviceListView"] as View;
             }
 
+            // The desktop list shows the organisation and the bulk download / configure entries
+            // above the loggers.
+            if (_devicesCollection is SfListView listView)
+            {
+                listView.HeaderTemplate = CreateDevicesHeaderTemplate();
+            }
+
             DeviceContentContainer.Content = _devicesCollection;
         }
 

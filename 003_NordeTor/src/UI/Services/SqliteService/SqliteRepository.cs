@@ -48,11 +48,11 @@ public class SqliteRepository<T> : ISqliteRepository<T> where T : new()
     }
 
     /// <summary>
-    /// Returns the first match, or null.
+    /// Returns the first match; throws InvalidOperationException when no record matches.
     /// </summary>
     public Task<T> GetRecord(Expression<Func<T, bool>> predicate)
     {
-        return Connection.Table<T>().FirstOrDefaultAsync(predicate);
+        return Connection.Table<T>().Where(predicate).FirstAsync();
     }
 
     public Task<T> GetRecordWithChildren(long pk, bool recursive = false)

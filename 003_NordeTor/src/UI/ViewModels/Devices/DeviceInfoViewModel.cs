@@ -982,6 +982,7 @@ namespace NordeTor.UI.ViewModels.Devices
             switch (message.State)
             {
                 case BulkDownloadState.Start:
+                case BulkDownloadState.InProcess:
                     IsBulkOperationInProcess = true;
                     break;
                 // Cancelling a bulk operation also clears this item's selection. Other states
@@ -1191,6 +1192,7 @@ namespace NordeTor.UI.ViewModels.Devices
         private async Task ConnectTapped() 
         {
             // The Connect button uses the password typed into the popup.
+            Bootstrapper.Container.GetInstance<DevicesViewModel>().IsConnectingToDevice = true;
             await OpenDevice(Password);            
         }
 

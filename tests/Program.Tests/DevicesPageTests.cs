@@ -1,0 +1,179 @@
+using LightInject;
+using LorraVex;
+using Device = LorraVex.Devices.Device;
+using Microsoft.Maui.Controls;
+using Mopups.Services;
+using NordeTor.BL.Interfaces;
+using IDeviceInfo = NordeTor.BL.Interfaces.IDeviceInfo;
+using NordeTor.BL.Models;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Services.DatabaseService;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.Resources;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.Devices;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The Devices tab's own entries: search, sort, a locked logger's password, bulk download and
+    /// bulk configure.
+    /// </summary>
+    public class DevicesPageTests
+    {
+        [Fact]
+        public async Task SortChoiceIsStoredAndSearchListsTheMatch()
+        {
+            var devices = await DevicesTabAsync(2);
+            try
+            {
+                // Sort by serial number, then by name, through the sort popup and its OK.
+                foreach (var property in new[] { "SerialNumber", "DeviceName" })
+                {
+                    await Tap(devices.OrderByTappedCommand);
+                    var popup = await PopupAsync<OrderbyPopup>();
+                    await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                    {
+                        var item = devices.OrderbyItems.First(o => o.Data.PropertyName == property);
+                        item.IsSelected = true;
+                        popup.ViewModel.OnOrderBySelected(item);
+                        ((IButtonController)FindButton(popup, "OkButton")).SendClicked();
+                    });
+                    // The choice is stored (the sort row is made on its first save).
+                    var orderBy = Bootstrapper.Container.GetInstance<IOrderByService>();
+                    List<SelectableData<OrderByMenuItem>> stored = null;
+                    await AppStart.WaitUntil(() => (stored = orderBy.GetAllOderByItemsAsync().Result)?.Any(o => o.IsSelected && o.Data.PropertyName == property) == true, 20, "Sort by " + property + " stored");
+                    Assert.Equal(property, devices.SelectedOrderByItem.Data.PropertyName);
+                }
+
+                // Search: only the logger whose serial is typed stays listed.
+                string serial = devices.FilteredDevices.Last().SerialNumber;
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => devices.SearchText = serial);
+                devices.SearchTextChanged(serial);
+                await AppStart.WaitUntil(() => devices.FilteredDevices.Count > 0 && devices.FilteredDevices.All(d => d.SerialNumber.Contains(serial)), 20, "Search");
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => devices.SearchText = "");
+                devices.SearchTextChanged("");
+            }
+        }
+
+        [Fact]
+        public async Task WrongPasswordIsRefusedAndTheRightOneConnects()
+        {
+            // A logger locked with a password (as the details page's lock sets it), whose stored
+            // password is cleared.
+            var device = (Device)await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith("99"));
+            string serial = device.Properties.SerialNumber.Value;
+            var connected = (Device)await device.Connect("", CancellationToken.None);
+            Assert.True(await Task.Run(() => connected.SetPasskey("1234")));
+            await connected.Disconnect();
+            SecureStorageUtility.LoggerPassword[serial] = "";
+
+            var devices = await DevicesTabAsync(1);
+            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
+            DeviceInfoViewModel item = null;
+            await AppStart.WaitUntil(() => (item = devices.FilteredDevices.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null
+                && item.Device.Properties.IsPasswordLocked.Value, 30, "Locked logger listed");
+            // A tap within 500 ms of the list item's making is dropped.
+            await Task.Delay(600);
+            try
+            {
+                // The tap asks for the password; a wrong one is refused with the app's message.
+                await Tap(item.ItemTappedCommand);
+                await AppStart.WaitUntil(() => PasswordPopup() != null, 20, "Password asked");
+                var asked = PasswordPopup();
+                await TypeAsync(asked, "9999");
+                await Tap(item.ConnectCommand);
+                var refusal = await DialogAsync(AppResources.ErrorAuthenticateDevice, 60);
+                Assert.False(devices.IsConnectingToDevice);
+
+                // Its Close asks again; the right password connects and opens the details.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)FindButton(refusal, "buttonOk")).SendClicked());
+                await AppStart.WaitUntil(() => PasswordPopup() is { } again && again != asked, 20, "Password asked again");
+                await TypeAsync(PasswordPopup(), "1234");
+                await Tap(item.ConnectCommand);
+                await AppStart.WaitUntil(() => details.ConnectedDevice?.IsConnected == true && details.ConnectedDevice.Properties.SerialNumber.Value == serial, 60, "Connected with the right password");
+            }
+            finally
+            {
+                // Unlocked again for the other jobs.
+                if (details.ConnectedDevice?.IsConnected == true && details.ConnectedDevice.Properties.SerialNumber.Value == serial)
+                {
+                    await Task.Run(() => ((Device)details.ConnectedDevice).SetPasskey(""));
+                    await details.CloseConnection();
+                }
+                SecureStorageUtility.LoggerPassword[serial] = "";
+            }
+        }
+
+        /// <summary>
+        /// Types into the page's entry one key at a time (its behaviour drops pasted text).
+        /// </summary>
+        private static Task TypeAsync(Page page, string text) => MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+        {
+            var entry = page.GetVisualTreeDescendants().OfType<Entry>().First();
+            foreach (char key in text)
+            {
+                entry.Text += key;
+            }
+        });
+
+        private static DevicePasswordPopup PasswordPopup()
+        {
+            var main = Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage();
+            return main?.Navigation.ModalStack.LastOrDefault() as DevicePasswordPopup;
+        }
+
+        /// <summary>
+        /// The Devices tab shown, once it lists at least the given number of loggers.
+        /// </summary>
+        internal static async Task<DevicesViewModel> DevicesTabAsync(int count)
+        {
+            await AppStart.MainPageAsync();
+            // Back to the main page (other jobs open pages over it), and the tab shown anew.
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
+            await AppStart.ShowTabAsync(1);
+            await AppStart.ShowTabAsync(0);
+            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
+            await AppStart.WaitUntil(() => devices.FilteredDevices?.Count >= count, 30, count + " loggers listed");
+            return devices;
+        }
+
+        internal static Task Tap(System.Windows.Input.ICommand command, object parameter = null) =>
+            MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => command.Execute(parameter));
+
+        /// <summary>
+        /// The popup of that type, once it is in front.
+        /// </summary>
+        internal static async Task<T> PopupAsync<T>() where T : class
+        {
+            T popup = null;
+            await AppStart.WaitUntil(() => (popup = MopupService.Instance.PopupStack.LastOrDefault() as T) != null, 20, typeof(T).Name + " shown");
+            return popup;
+        }
+
+        /// <summary>
+        /// The app's dialog that shows the message, once it is shown.
+        /// </summary>
+        internal static async Task<DialogPage> DialogAsync(string message, int seconds)
+        {
+            DialogPage dialog = null;
+            try
+            {
+                await AppStart.WaitUntil(() => (dialog = MopupService.Instance.PopupStack.OfType<DialogPage>().LastOrDefault(d => d.FindByName<Label>("labelMsg")?.Text == message)) != null, seconds, "Dialog " + message);
+            }
+            catch (TimeoutException e)
+            {
+                throw new TimeoutException(e.Message + "; shown: " + string.Join(" | ", MopupService.Instance.PopupStack.Select(p => p.GetType().Name + ":" + (p as DialogPage)?.FindByName<Label>("labelMsg")?.Text)), e);
+            }
+            return dialog;
+        }
+
+        internal static Button FindButton(Element root, string automationId) =>
+            root.GetVisualTreeDescendants().OfType<Button>().First(b => b.AutomationId == automationId);
+    }
+}
