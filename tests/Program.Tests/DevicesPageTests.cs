@@ -12,6 +12,8 @@ using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.BulkDownload;
+using LorraVex.Common.HOBO;
 using NordeTor.UI.ViewModels.Devices;
 using Xunit;
 
@@ -108,6 +110,77 @@ namespace Program.Tests
                 }
                 SecureStorageUtility.LoggerPassword[serial] = "";
             }
+        }
+
+        [Fact]
+        public async Task BulkDownloadOfTwoLoggersStoresAFileForEach()
+        {
+            // Two loggers that hold readings.
+            await LaunchAsync("91");
+            await LaunchAsync("92");
+            await Task.Delay(TimeSpan.FromSeconds(4));
+            var devices = await DevicesTabAsync(2);
+            var loggers = await SelectForBulkAsync(devices, "False", "91", "92");
+            string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+            var before = Directory.GetFiles(folder, "*.hobo");
+            var download = Bootstrapper.Container.GetInstance<BulkDownloadLoggersViewModel>();
+            try
+            {
+                await Tap(devices.ProcessBulkDownloadCommand);
+                await AppStart.WaitUntil(() => download.IsBulkDownloadComplete, 120, "Bulk download done");
+                Assert.Equal(2, download.SuccessfulDownloads.Count);
+
+                // A file for each logger (named after its description, which a new logger
+                // lacks), that the app's parser reads.
+                await Task.Delay(1000);
+                var serials = new List<string>();
+                foreach (var stored in Directory.GetFiles(folder, "*.hobo").Except(before))
+                {
+                    byte[] file = File.ReadAllBytes(stored);
+                    var parsed = await HOBOParserFactory.CreateParser(file, stored).ParseData(file, fileName: Path.GetFileName(stored));
+                    serials.Add(parsed.Device.Properties.SerialNumber.Value);
+                }
+                Assert.Equal(loggers.OrderBy(l => l), serials.OrderBy(l => l));
+            }
+            finally
+            {
+                // Leaving the summary ends the bulk mode.
+                await Tap(download.CancelCommand);
+                await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
+            }
+        }
+
+        /// <summary>
+        /// Launches the logger whose serial ends so at a 1 s interval, through the SDK
+        /// (configuring ends by disconnecting).
+        /// </summary>
+        private static async Task LaunchAsync(string ending)
+        {
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith(ending));
+            var connected = (Device)await device.Connect("", CancellationToken.None);
+            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            await connected.ConfigureDevice(null);
+        }
+
+        /// <summary>
+        /// Starts the bulk mode as the list header's button does ("True" configure, "False"
+        /// download) and taps the loggers whose serials end so; returns their serials once the
+        /// footer counts them.
+        /// </summary>
+        private static async Task<List<string>> SelectForBulkAsync(DevicesViewModel devices, string configure, params string[] endings)
+        {
+            await Tap(devices.BulkOperationCommand, configure);
+            var items = new List<DeviceInfoViewModel>();
+            foreach (var ending in endings)
+            {
+                DeviceInfoViewModel item = null;
+                await AppStart.WaitUntil(() => (item = devices.FilteredDevices.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber.EndsWith(ending))) != null
+                    && item.IsBulkOperationInProcess, 30, "Logger " + ending + " listed for the bulk job");
+                await Tap(item.ItemTappedCommand);
+                items.Add(item);
+            }
+            await AppStart.WaitUntil(() => devices.IsFooterVisible && devices.SelectedDevices == endings.Length, 20, "Loggers selected");
+            return items.Select(i => i.SerialNumber).ToList();
         }
 
         /// <summary>
