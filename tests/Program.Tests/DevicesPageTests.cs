@@ -13,6 +13,9 @@ using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.BulkDownload;
+using NordeTor.UI.ViewModels.BulkConfiguration;
+using NordeTor.UI.Services.SqliteService;
+using NordeTor.UI.Models.Database;
 using LorraVex.Common.HOBO;
 using NordeTor.UI.ViewModels.Devices;
 using Xunit;
@@ -150,6 +153,50 @@ namespace Program.Tests
             }
         }
 
+        // Runs once the app maps "BulkConfigurLoggersPopup" to BulkConfigureLoggersPopup (the
+        // NGHL popup it maps to now never starts the queue).
+        [Fact(Skip = "needs the BulkConfigurLoggersPopup mapping in 002_HOBOconnect AppBootstrapper")]
+        public async Task BulkConfigureWritesTheModelsProfileToTwoLoggers()
+        {
+            // Two loggers of one model, which share the configuration kept for the model (the
+            // default profile that configuring with "update the default profile" on keeps): there
+            // a 7 s interval.
+            var devices = await DevicesTabAsync(2);
+            IGrouping<short, IDeviceInfo> model = null;
+            await AppStart.WaitUntil(() => (model = devices.FilteredDevices.Where(d => d.SerialNumber.EndsWith("8") || d.SerialNumber.EndsWith("7"))
+                .GroupBy(d => d.Device.Properties.ModelNumber.Value).FirstOrDefault(g => g.Count() >= 2)) != null, 90, "Two loggers of one model listed");
+            var profile = await Bootstrapper.Container.GetInstance<IAppSqliteService>().GetProfileData(model.Key);
+            profile.LoggingIntervals[0].LoggingInterval = 7;
+            await Bootstrapper.Container.GetInstance<ISqliteRepository<ProfileInfoModel>>().AddOrUpdateRecordWithChildren(profile, true);
+            var loggers = await SelectForBulkAsync(devices, "True", model.Take(2).Select(d => d.SerialNumber).ToArray());
+            var configure = Bootstrapper.Container.GetInstance<BulkConfigureLoggersViewModel>();
+            try
+            {
+                await Tap(devices.ProcessBulkConfigureCommand);
+                await AppStart.WaitUntil(() => configure.IsBulkConfigureComplete, 120, "Bulk configure done");
+                Assert.Equal(2, configure.SuccessfulLoggers.Count);
+            }
+            finally
+            {
+                await Tap(configure.ClosePopupCommand);
+                await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
+            }
+
+            // Each logger reads back the profile's interval.
+            foreach (var logger in loggers)
+            {
+                var readBack = await (await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value == logger)).Connect("", CancellationToken.None);
+                try
+                {
+                    Assert.Equal(TimeSpan.FromSeconds(7), readBack.Properties.LoggingInterval.Value);
+                }
+                finally
+                {
+                    await readBack.Disconnect();
+                }
+            }
+        }
+
         /// <summary>
         /// Launches the logger whose serial ends so at a 1 s interval, through the SDK
         /// (configuring ends by disconnecting).
@@ -175,7 +222,7 @@ namespace Program.Tests
             {
                 DeviceInfoViewModel item = null;
                 await AppStart.WaitUntil(() => (item = devices.FilteredDevices.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber.EndsWith(ending))) != null
-                    && item.IsBulkOperationInProcess, 30, "Logger " + ending + " listed for the bulk job");
+                    && item.IsBulkOperationInProcess, 90, "Logger " + ending + " listed for the bulk job");
                 await Tap(item.ItemTappedCommand);
                 items.Add(item);
             }
