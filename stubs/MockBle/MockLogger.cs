@@ -31,6 +31,13 @@ namespace MockBle
         private const byte SF_NRDT = 16;
 
         /// <summary>
+        /// The firmware a logger leaves the factory with: its radio version and its interface
+        /// (PIC) version, which the header reports in TAG_USB_VERSION and TAG_INTERFACE_FW_VERSION.
+        /// </summary>
+        private const short FactoryRadioVersion = 2;
+        private const short FactoryInterfaceVersion = 10;
+
+        /// <summary>
         /// Header and memory sizes used when the model's definition gives none.
         /// </summary>
         private const int DefaultStartOfData = 4096;
@@ -65,6 +72,8 @@ namespace MockBle
         private int _readingsLogged;
         private DateTime _loggingStart;
         private TimeSpan _clockOffset = TimeSpan.Zero;
+        private short _radioVersion = FactoryRadioVersion;
+        private short _interfaceVersion = FactoryInterfaceVersion;
         private byte[] _password;
         private byte _firmwareObjectType;
         private readonly Dictionary<byte, List<byte>> _firmwareObjects = new Dictionary<byte, List<byte>>();
@@ -110,6 +119,12 @@ namespace MockBle
             _advertisement = advertiser?.AdvertisementData?.ToArray();
             if (_advertisement != null)
             {
+                // The logger is in the state it advertised: a logger seen logging has been
+                // logging at its model's interval since it was found.
+                _statusFlags = (byte)(_advertisement[StatusOffset(_advertisement)] & (SF_LOGG | SF_DLAY | SF_WAIT | SF_NRDT));
+                var loggingInterval = (definition.TryGetValue("LoggingInterval", out var interval) ? (interval as IDeviceProperty<TimeSpan>)?.Value : null) ?? TimeSpan.FromMinutes(1);
+                _interval = (ushort)Math.Max(1, loggingInterval.TotalSeconds);
+                _loggingStart = Now;
                 _advertisingTimer = new Timer(_ =>
                 {
                     lock (_lock)
@@ -138,6 +153,8 @@ namespace MockBle
             }
             AddTag(34829, _startOfData.ConvertIntegerToBytes());                                     // start of data
             AddTag(34818, ModelNumber.ConvertShortToBytes());                                         // model number
+            AddTag(34819, _radioVersion.ConvertShortToBytes());                                       // radio firmware version
+            AddTag(35005, _interfaceVersion.ConvertShortToBytes());                                   // interface firmware version
             AddTag(34822, System.Text.Encoding.ASCII.GetBytes(SerialNumber));                         // serial number
             AddTag(34834, 0.ConvertIntegerToBytes());                                                 // time zone offset
             AddTag(34835, new byte[] { 0 });                                                          // daylight saving
@@ -402,11 +419,10 @@ namespace MockBle
             }
             else
             {
-                var isAnalog = UtilityMethods.IsAnalogLogger(ModelNumber) || UtilityMethods.IsSoilMoisture(ModelNumber);
-                var statusOffset = isAnalog || data[0] > 10 ? 9 : 12;
+                var statusOffset = StatusOffset(data);
                 data[7] = (byte)((data[7] & ~1) | (_password != null ? 1 : 0));
                 data[statusOffset] = (byte)((data[statusOffset] & 0xE0) | _statusFlags);
-                if (isAnalog)
+                if (IsAnalog)
                 {
                     MockNativeBleDevice.UpdateAnalogCrc(data);
                 }
@@ -415,6 +431,13 @@ namespace MockBle
             {
                 _advertiser.AdvertisementData = data;
             }
+        }
+
+        private bool IsAnalog => UtilityMethods.IsAnalogLogger(ModelNumber) || UtilityMethods.IsSoilMoisture(ModelNumber);
+
+        private int StatusOffset(byte[] advertisement)
+        {
+            return IsAnalog || advertisement[0] > 10 ? 9 : 12;
         }
 
         private static (STATUS_CODES Status, byte[] Payload) Ok(byte[] payload = null)
