@@ -1,8 +1,9 @@
 // Stand-in for SkiaSharp.Views.Maui.Controls (not served by any registry here), written from its
 // callers: OnsetCheckBox, OnsetRangeSlider and SolneVio derive from SKCanvasView and override
 // OnPaintSurface / OnTouch, read CanvasSize and call InvalidateSurface; OnsetPulseLoader and
-// SlantedDashedView handle PaintSurface in XAML. Each paint goes onto a real SkiaSharp raster
-// surface of the view's size.
+// SlantedDashedView handle PaintSurface in XAML; the Syncfusion.Maui.Core stand-in captures the
+// chart's PlotView through Snapshot. Each paint goes onto a real SkiaSharp raster surface of the
+// view's size.
 using SkiaSharp.Views.Maui;
 
 namespace SkiaSharp.Views.Maui.Controls
@@ -46,21 +47,43 @@ namespace SkiaSharp.Views.Maui.Controls
         public void InvalidateSurface()
         {
             var size = CanvasSize;
-            var info = new SKImageInfo((int)Math.Ceiling(size.Width), (int)Math.Ceiling(size.Height));
+            using (PaintNewSurface(new SKImageInfo((int)Math.Ceiling(size.Width), (int)Math.Ceiling(size.Height))))
+            {
+            }
+        }
+
+        /// <summary>
+        /// Paints the view onto a new raster surface of the given size and returns what was
+        /// painted, as the platform's view would show it; null for an empty size. A capture of the
+        /// view (the Syncfusion.Maui.Core stand-in's GetStreamAsync) takes its image from here.
+        /// </summary>
+        public SKImage Snapshot(SKSizeI size)
+        {
+            using (var surface = PaintNewSurface(new SKImageInfo(size.Width, size.Height)))
+            {
+                return surface?.Snapshot();
+            }
+        }
+
+        /// <summary>
+        /// A raster surface of the given size that OnPaintSurface has painted; null when there is
+        /// nothing to paint on.
+        /// </summary>
+        private SKSurface PaintNewSurface(SKImageInfo info)
+        {
             if (info.Width <= 0 || info.Height <= 0)
             {
-                return;
+                return null;
             }
 
-            using (var surface = SKSurface.Create(info))
+            var surface = SKSurface.Create(info);
+            if (surface == null)
             {
-                if (surface == null)
-                {
-                    return;
-                }
-                OnPaintSurface(new SKPaintSurfaceEventArgs(surface, info));
-                surface.Canvas.Flush();
+                return null;
             }
+            OnPaintSurface(new SKPaintSurfaceEventArgs(surface, info));
+            surface.Canvas.Flush();
+            return surface;
         }
 
         /// <summary>

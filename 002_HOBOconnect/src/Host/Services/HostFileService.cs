@@ -119,11 +119,60 @@ namespace HOBOconnect.Host.Services
         }
 
         /// <summary>
+        /// The data files (.hobo, .dtf, .rxhobo) in root/folder, and in each subfolder of the
+        /// folder there named folderToInclude (the shuttle's readouts go into
+        /// "ShuttleReadout/ShuttleReadout{date}"), as the Windows file service lists them.
+        /// </summary>
+        public override async Task<List<FileData>> GetAllFilesInformation(string folder = null, string folderToInclude = null)
+        {
+            var fileDataList = new List<FileData>();
+
+            try
+            {
+                string folderPath = string.IsNullOrEmpty(folder) ? GetRootFolderPath() : Path.Combine(GetRootFolderPath(), folder);
+                var folders = new List<DirectoryInfo> { Directory.CreateDirectory(folderPath) };
+
+                foreach (var dir in Directory.EnumerateDirectories(folderPath))
+                {
+                    // A null folderToInclude never matches, so only the top folder is listed.
+                    if (Path.GetFileName(dir).Equals(folderToInclude, StringComparison.OrdinalIgnoreCase))
+                    {
+                        folders.AddRange(new DirectoryInfo(dir).EnumerateDirectories());
+                    }
+                }
+
+                await Task.Run(() =>
+                {
+                    foreach (var onsetFile in folders.SelectMany(f => f.EnumerateFiles()))
+                    {
+                        if (onsetFile.Name.EndsWith(".hobo") || onsetFile.Name.EndsWith(".dtf") || onsetFile.Name.EndsWith(".rxhobo"))
+                        {
+                            fileDataList.Add(new FileData()
+                            {
+                                FileName = onsetFile.Name,
+                                FilePath = onsetFile.FullName,
+                                CreationTimeUTC = onsetFile.CreationTimeUtc,
+                                FileSize = onsetFile.Length
+                            });
+                        }
+                    }
+                });
+            }
+            catch (Exception exp)
+            {
+                ApplicationLogger._LogError(exp.ToString(), "", "GetAllFilesInformation");
+            }
+
+            return fileDataList;
+        }
+
+        /// <summary>
         /// root/folder/name, created as needed; a taken name becomes "name (2).ext", "name (3).ext"…
         /// </summary>
         private string GetUniqueFilePath(string folder, string name)
         {
-            var folderPath = Directory.CreateDirectory(Path.Combine(GetRootFolderPath(), folder ?? string.Empty)).FullName;
+            // Folders may be named with Windows separators ("ShuttleReadout\ShuttleReadout{date}").
+            var folderPath = Directory.CreateDirectory(Path.Combine(GetRootFolderPath(), (folder ?? string.Empty).Replace('\\', Path.DirectorySeparatorChar))).FullName;
             var filePath = Path.Combine(folderPath, name);
 
             for (var number = 2; File.Exists(filePath); number++)
