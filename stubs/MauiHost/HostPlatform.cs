@@ -2,6 +2,8 @@
 // renderer: it sets up the UI thread and installs the Essentials implementations in one place.
 using System.Reflection;
 using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Networking;
@@ -10,8 +12,8 @@ using Microsoft.Maui.Storage;
 namespace MauiHost
 {
     /// <summary>
-    /// Installs this host once per process: the UI-thread dispatcher and the Essentials
-    /// implementations. Essentials offers only internal install points, so they are set here by
+    /// Installs this host once per process: the UI-thread dispatcher, the Essentials
+    /// implementations and the platform's named font sizes. Essentials offers only internal install points, so they are set here by
     /// reflection and nowhere else.
     /// </summary>
     public static class HostPlatform
@@ -71,6 +73,9 @@ namespace MauiHost
                 SetInternal(typeof(Connectivity), "SetCurrent", new HostConnectivity());
                 SetInternal(typeof(DeviceDisplay), "SetCurrent", new HostDeviceDisplay());
                 SetInternal(typeof(Battery), "SetDefault", new HostBattery());
+
+                // Named font sizes come from MAUI's dependency service, which takes them publicly.
+                DependencyService.RegisterSingleton<IFontNamedSizeService>(new HostFontNamedSizeService());
 
                 typeof(MainThread)
                     .GetMethod("SetCustomImplementation", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
