@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
 using LorraVex.Commands;
@@ -11,6 +12,7 @@ using LorraVex.Devices.Properties;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
+using Google.Protobuf;
 
 namespace MockBle
 {
@@ -77,6 +79,12 @@ namespace MockBle
         private byte[] _password;
         private byte _firmwareObjectType;
         private readonly Dictionary<byte, List<byte>> _firmwareObjects = new Dictionary<byte, List<byte>>();
+
+        /// <summary>
+        /// What the init packet of a secure update, once executed, says of its image: the firmware
+        /// version it carries, its size and its SHA-256 hash; null until one is executed.
+        /// </summary>
+        private (uint Version, int Size, byte[] Hash)? _initCommand;
 
         /// <summary>
         /// The radio bootloader's state: whether the logger runs it, the image size that DFU start
@@ -327,6 +335,8 @@ namespace MockBle
                     case CommandSECURECALCCHECKSUM:
                         var written = FirmwareObject();
                         return Ok(BitConverter.GetBytes((uint)written.Count).Concat(BitConverter.GetBytes(Crc32(written))).ToArray());
+                    case CommandSECUREEXECUTE:
+                        return SecureExecute();
 
                     // Radio update: BOOTLOAD restarts the logger into its bootloader, which takes
                     // the image size, the init packet's CRC and the image, acknowledges the bytes
@@ -357,7 +367,6 @@ namespace MockBle
                     case CommandDFUIMGRCV:
                     case CommandDFUINITPKTCOMPLETE:
                     case CommandDFURECEIPT:
-                    case CommandSECUREEXECUTE:
                     case CommandSECURESETPRN:
                     case CommandPDFUQUERYDEVICE:
                     case CommandPDFUPROGDEV:
@@ -370,6 +379,120 @@ namespace MockBle
                     default:
                         return (STATUS_CODES.STATUS_COMMAND_FAILED, null);
                 }
+            }
+        }
+
+        /// <summary>
+        /// EXECUTE of the secure bootloader: an init packet (object type 1) is taken when it reads
+        /// as an init command; the image (type 2) is executed chunk by chunk, and once it is
+        /// whole it is checked against the init command's size and hash. An image that checks
+        /// out becomes the logger's application, with the firmware version of its init command;
+        /// one that fails is refused and the logger restarts into the application it had.
+        /// </summary>
+        private (STATUS_CODES, byte[]) SecureExecute()
+        {
+            if (_firmwareObjectType == 1)
+            {
+                _initCommand = InitCommand(FirmwareObject().ToArray());
+                return _initCommand.HasValue ? Ok() : (STATUS_CODES.STATUS_COMMAND_FAILED, null);
+            }
+            var image = FirmwareObject();
+            if (_initCommand == null || image.Count < _initCommand.Value.Size)
+            {
+                return _initCommand == null ? (STATUS_CODES.STATUS_COMMAND_FAILED, null) : Ok();
+            }
+            var hash = _initCommand.Value.Hash;
+            var isValid = image.Count == _initCommand.Value.Size
+                && (hash == null || SHA256.HashData(image.ToArray()).Reverse().SequenceEqual(hash));
+            if (isValid)
+            {
+                _interfaceVersion = (short)_initCommand.Value.Version;
+                SetHeaderTag(35005, _interfaceVersion.ConvertShortToBytes());
+            }
+            _initCommand = null;
+            Restart(false);
+            return isValid ? Ok() : (STATUS_CODES.STATUS_COMMAND_FAILED, null);
+        }
+
+        /// <summary>
+        /// The init command of a secure update's init packet (the protocol buffers message of the
+        /// radio's secure bootloader: a packet holding a command, plain or signed, whose init
+        /// command gives the firmware version in field 1, the application size in field 7 and
+        /// the hash in field 8, the hash bytes least significant first). Null when the packet
+        /// does not read as one.
+        /// </summary>
+        private static (uint Version, int Size, byte[] Hash)? InitCommand(byte[] initPacket)
+        {
+            try
+            {
+                var packet = MessageFields(initPacket);
+                var command = packet.TryGetValue(1, out var plain) ? plain as byte[]
+                    : packet.TryGetValue(2, out var signed) ? MessageFields(signed as byte[]).GetValueOrDefault(1) as byte[] : null;
+                if (command == null || !(MessageFields(command).GetValueOrDefault(2) is byte[] init))
+                {
+                    return null;
+                }
+                var fields = MessageFields(init);
+                if (!(fields.GetValueOrDefault(1) is ulong version) || !(fields.GetValueOrDefault(7) is ulong size))
+                {
+                    return null;
+                }
+                var hash = fields.GetValueOrDefault(8) is byte[] hashMessage ? MessageFields(hashMessage).GetValueOrDefault(2) as byte[] : null;
+                return ((uint)version, (int)size, hash);
+            }
+            catch (InvalidProtocolBufferException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The varint and length-delimited fields of a protocol buffers message, by field number.
+        /// </summary>
+        private static Dictionary<int, object> MessageFields(byte[] message)
+        {
+            var fields = new Dictionary<int, object>();
+            var input = new CodedInputStream(message ?? new byte[0]);
+            uint tag;
+            while ((tag = input.ReadTag()) != 0)
+            {
+                switch (WireFormat.GetTagWireType(tag))
+                {
+                    case WireFormat.WireType.Varint:
+                        fields[WireFormat.GetTagFieldNumber(tag)] = input.ReadUInt64();
+                        break;
+                    case WireFormat.WireType.LengthDelimited:
+                        fields[WireFormat.GetTagFieldNumber(tag)] = input.ReadBytes().ToByteArray();
+                        break;
+                    default:
+                        input.SkipLastField();
+                        break;
+                }
+            }
+            return fields;
+        }
+
+        /// <summary>
+        /// Gives a tag of the header in memory a new value of the same length, where the header
+        /// holds it.
+        /// </summary>
+        private void SetHeaderTag(ushort tagNumber, byte[] value)
+        {
+            var position = 4;
+            while (position + 3 <= _startOfData)
+            {
+                var number = (ushort)((_memory[position] << 8) | _memory[position + 1]);
+                var length = _memory[position + 2];
+                if (number == 0xFFFF)
+                {
+                    return;
+                }
+                if (number == tagNumber && length == value.Length)
+                {
+                    Array.Copy(value, 0, _memory, position + 3, length);
+                    return;
+                }
+                position += 3 + length;
             }
         }
 
