@@ -87,6 +87,16 @@ namespace MockBle
         private (uint Version, int Size, byte[] Hash)? _initCommand;
 
         /// <summary>
+        /// The pH probe's calibration as SETPHCAL and SETPHBUFFER last set it: slope (x 10000),
+        /// offset (x -1000) and date, and the buffer readings (mV, temperature, pH) by buffer
+        /// (pH 4, 7, 10); a logger that left the factory has slope 1, no offset and date 0.
+        /// </summary>
+        private ushort _phSlope = 10000;
+        private short _phOffset;
+        private uint _phDate;
+        private readonly byte[][] _phBuffers = { new byte[12], new byte[12], new byte[12] };
+
+        /// <summary>
         /// The radio bootloader's state: whether the logger runs it, the image size that DFU start
         /// announced, the image CRC of the init packet and the image bytes received.
         /// </summary>
@@ -178,6 +188,12 @@ namespace MockBle
         public short ModelNumber { get; }
 
         public bool IsConnected { get; set; }
+
+        /// <summary>
+        /// The pH of the solution that the logger's pH probe is in (a pH 7 buffer unless it is
+        /// put into another): its millivolt channel reads the probe's response to it.
+        /// </summary>
+        public double ProbeSolutionPH { get; set; } = 7.0;
 
         /// <summary>
         /// Called when the logger drops the link by restarting; the connector sets it on connect.
@@ -305,8 +321,6 @@ namespace MockBle
                     case CommandSETXFERPARAM:
                     case CommandENABLEAUTOCAL:
                     case CommandENABLEMANUALCAL:
-                    case CommandSETPHCAL:
-                    case CommandSETPHBUFFER:
                     case CommandCONTROLPHCAL:
                     case CommandSETCONDUCTIVITYCAL:
                     case CommandSETCONDUCTIVITYBUFFER:
@@ -314,8 +328,21 @@ namespace MockBle
                     case CommandPAGELOGGER:
                         _settings[command.CommandName] = arguments;
                         return Ok();
+                    case CommandSETPHCAL:
+                        _phSlope = (ushort)((command.CommandBytes[5] << 8) | command.CommandBytes[6]);
+                        _phOffset = (short)((command.CommandBytes[7] << 8) | command.CommandBytes[8]);
+                        _phDate = (uint)UtilityMethods.ExtractInteger(command.CommandBytes, 9, 4);
+                        return Ok();
+                    case CommandSETPHBUFFER:
+                        if (command.CommandBytes[5] > 2)
+                            return (STATUS_CODES.STATUS_COMMAND_FAILED, null);
+                        _phBuffers[command.CommandBytes[5]] = command.CommandBytes.Skip(6).Take(12).ToArray();
+                        return Ok();
                     case CommandGETPHCAL:
-                        return Ok(Setting(nameof(CommandSETPHCAL)));
+                        // Slope, offset and date in the byte order GETPHCAL reads them, then the
+                        // three buffers as they were set
+                        return Ok(new byte[2].Concat(BitConverter.GetBytes(_phSlope)).Concat(BitConverter.GetBytes(_phOffset))
+                            .Concat(BitConverter.GetBytes(_phDate)).Concat(_phBuffers.SelectMany(b => b)).ToArray());
                     case CommandGETCONDUCTIVITYCAL:
                         return Ok(Setting(nameof(CommandSETCONDUCTIVITYCAL)));
 
@@ -749,7 +776,8 @@ namespace MockBle
         /// A sensor's raw reading at a time: temperature swings slowly (one cycle a day) round
         /// 22 °C and humidity round 45 %, each turned into its raw count by the channel's own
         /// converter; a battery reads steady near the top of its range; any other sensor swings
-        /// round the middle of its raw range.
+        /// round the middle of its raw range; a pH probe gives the millivolts of its solution at
+        /// that temperature.
         /// </summary>
         private uint Reading(IChannel channel, DateTime time)
         {
@@ -757,6 +785,9 @@ namespace MockBle
             var swing = Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
             switch (channel.SensorSpec?.SensorType)
             {
+                case SensorType.Millivolt:
+                    // The probe's Nernst response: 59.16 mV per pH unit at 25 °C, 0 mV at pH 7
+                    return RawFor(channel, low, high, (7 - ProbeSolutionPH) * 0.19841 * (22 + 3 * swing + 273.15));
                 case SensorType.Battery:
                     return (uint)(low + (long)((high - low) * 0.9));
                 case SensorType.Temperature:

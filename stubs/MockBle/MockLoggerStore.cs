@@ -16,6 +16,17 @@ namespace MockBle
         private readonly object _lock = new object();
         private readonly Dictionary<string, MockLogger> _loggers = new Dictionary<string, MockLogger>();
 
+        public MockLoggerStore()
+        {
+            Current = this;
+        }
+
+        /// <summary>
+        /// The loggers of this session, for what is done to a logger by hand rather than through
+        /// the app (a probe put into a solution).
+        /// </summary>
+        public static MockLoggerStore Current { get; private set; }
+
         public MockLogger GetOrAdd(IDevice device, ILogger logger)
         {
             lock (_lock)
@@ -36,9 +47,14 @@ namespace MockBle
         /// </summary>
         public MockLogger Find(IDevice device)
         {
+            return Find(device.Properties.SerialNumber.Value);
+        }
+
+        public MockLogger Find(string serialNumber)
+        {
             lock (_lock)
             {
-                _loggers.TryGetValue(device.Properties.SerialNumber.Value, out var mockLogger);
+                _loggers.TryGetValue(serialNumber, out var mockLogger);
                 return mockLogger;
             }
         }
