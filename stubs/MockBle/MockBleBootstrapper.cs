@@ -11,6 +11,7 @@ using LorraVex.Platform.BLE.Mock;
 using LorraVex.Platform.Devices;
 using LorraVex.UWP.BLE;
 using LorraVex.UWP.USB;
+using LorraVex.Utilities;
 
 namespace MockBle
 {
@@ -24,24 +25,30 @@ namespace MockBle
     {
         public static void Register()
         {
-            // One set of simulated loggers is shared by both transports, so a logger keeps its
-            // state whichever way it is reached.
+            // One set of simulated BLE loggers, so a logger keeps its state between connections.
             var loggers = new MockLoggerStore();
 
-            // Scanners: BLE advertises the mock pool, USB has no HID device to report.
+            // Scanners: BLE advertises the mock pool, USB reports the simulated USB loggers plugged
+            // in (they answer over USB only, so they keep their state apart).
             NorsaFen.RegisterService<IScanner>(factory => new MockNativeBleImplementation(factory.GetInstance<AdvertisementDispatcher>(), factory.GetInstance<ILogger>(), factory.GetInstance<INordeTorService>()), "BLE", new PerContainerLifetime());
-            NorsaFen.RegisterService<IScanner>(factory => new MockUsbScanner(factory.GetInstance<ILogger>()), "USB", new PerContainerLifetime());
+            NorsaFen.RegisterService<MockUsbScanner>(factory => new MockUsbScanner(factory.GetInstance<USBAdvertisementDispatcher>(), factory.GetInstance<ILogger>()), string.Empty, new PerContainerLifetime());
+            NorsaFen.RegisterService<IScanner>(factory => factory.GetInstance<MockUsbScanner>(), "USB", new PerContainerLifetime());
 
-            // Connectors and data streams answer for the simulated loggers.
+            // Connectors and data streams answer for the simulated loggers of each transport.
             NorsaFen.RegisterService<IConnector>(factory => new MockConnector(loggers, factory.GetInstance<ILogger>()), "BLE", new PerContainerLifetime());
-            NorsaFen.RegisterService<IConnector>(factory => new MockConnector(loggers, factory.GetInstance<ILogger>()), "USB", new PerContainerLifetime());
+            NorsaFen.RegisterService<IConnector>(factory => new MockUsbConnector(factory.GetInstance<MockUsbScanner>(), factory.GetInstance<ILogger>()), "USB", new PerContainerLifetime());
             NorsaFen.RegisterService<IDataStream>(factory => new MockDataStream(loggers, factory.GetInstance<ILogger>()), "BLE", new PerContainerLifetime());
-            NorsaFen.RegisterService<IDataStream>(factory => new MockDataStream(loggers, factory.GetInstance<ILogger>()), "USB", new PerContainerLifetime());
+            NorsaFen.RegisterService<MockUsbDataStream>(factory => new MockUsbDataStream(factory.GetInstance<MockUsbScanner>(), factory.GetInstance<ILogger>()), string.Empty, new PerContainerLifetime());
+            NorsaFen.RegisterService<IDataStream>(factory => factory.GetInstance<MockUsbDataStream>(), "USB", new PerContainerLifetime());
 
             // Device services composed the way the platform bootstrapper composes them; the USB one
             // is the USB simulator service that the bootstrapper leaves to this library.
             NorsaFen.RegisterService<IDeviceService>(factory => new UWPBLEDeviceService(factory.GetInstance<IScanner>("BLE"), factory.GetInstance<IConnector>("BLE"), factory.GetInstance<IDataStream>("BLE"), factory.GetInstance<ILogger>()), "BLE", new PerContainerLifetime());
             NorsaFen.RegisterService<IDeviceService>(factory => new UWPUSBDeviceService(factory.GetInstance<IScanner>("USB"), factory.GetInstance<IConnector>("USB"), factory.GetInstance<IDataStream>("USB"), factory.GetInstance<ILogger>()), "USB", new PerContainerLifetime());
+
+            // The basic information of a USB logger that the dispatcher reads when it is plugged
+            // in, over the same USB data stream, as the platform bootstrapper shares it.
+            NorsaFen.RegisterService<IUsbDeviceBasicInfoService>(factory => new MockUsbDeviceBasicInfoService(factory.GetInstance<MockUsbScanner>(), factory.GetInstance<MockUsbDataStream>(), factory.GetInstance<ILogger>()), string.Empty, new PerContainerLifetime());
         }
     }
 }

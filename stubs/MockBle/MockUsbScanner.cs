@@ -1,35 +1,67 @@
-// Device stand-in (MockBle): the USB scanner, which finds no simulated USB logger.
+// Device stand-in (MockBle): the USB scanner, which finds the simulated USB loggers plugged in.
+using System.Collections.Generic;
+using System.Linq;
+using LorraVex.Advertisements;
 using LorraVex.Logs;
 using LorraVex.Platform.Devices;
+using LorraVex.Utilities;
 
 namespace MockBle
 {
     /// <summary>
-    /// Simulated USB scanner. A USB logger is announced through the USB advertisement dispatcher
-    /// with the HID device it was found on, whose serial number becomes the device address; a mock
-    /// logger has no HID device, so a scan starts and stops and reports no logger. Mock loggers are
-    /// reached over the mock BLE scanner.
+    /// Simulated USB scanner. Its loggers are plugged in for the session: a U26-001 dissolved
+    /// oxygen logger and a UX90-001 (which offers beep). A scan announces each of them through the
+    /// USB advertisement dispatcher with its HID device, as the USB scanner does when the device
+    /// watcher adds a device; the dispatcher reads the logger's basic information, and the serial
+    /// number becomes the device address.
     /// </summary>
     public class MockUsbScanner : IScanner
     {
+        private readonly USBAdvertisementDispatcher _dispatcher;
         private readonly ILogger _logger;
+        private readonly List<(MockUsbLogger Logger, MockUsbHidDevice HidDevice)> _pluggedIn;
 
-        public MockUsbScanner(ILogger logger)
+        public MockUsbScanner(USBAdvertisementDispatcher dispatcher, ILogger logger)
         {
+            _dispatcher = dispatcher;
             _logger = logger;
+            _pluggedIn = new List<(MockUsbLogger, MockUsbHidDevice)>();
+            foreach (var (serialNumber, modelNumber) in new (string, short)[] { ("20912345", 2345), ("21104359", 4359) })
+            {
+                _pluggedIn.Add((new MockUsbLogger(serialNumber, modelNumber, logger), new MockUsbHidDevice(serialNumber, modelNumber)));
+            }
         }
 
         public bool IsScanning { get; private set; }
 
+        /// <summary>
+        /// A second call while scanning does nothing, as a device watcher that already runs.
+        /// </summary>
         public void StartScanning(string filter)
         {
-            _logger.Debug("MockUsbScanner: Scanning started, no mock USB logger to report");
+            if (IsScanning)
+            {
+                return;
+            }
             IsScanning = true;
+            _logger.Debug("MockUsbScanner: Scanning started");
+            foreach (var (mockLogger, hidDevice) in _pluggedIn)
+            {
+                _dispatcher.RegisterUSBConnection(hidDevice, hidDevice.DevicePath, System.Text.Encoding.ASCII.GetBytes(UtilityMethods.ModelNameFromNumber(mockLogger.ModelNumber)), hidDevice);
+            }
         }
 
         public void StopScanning()
         {
             IsScanning = false;
+        }
+
+        /// <summary>
+        /// The plugged-in logger with this serial number (or HID device path), or null.
+        /// </summary>
+        public MockUsbLogger Find(string serialNumberOrPath)
+        {
+            return _pluggedIn.FirstOrDefault(p => p.Logger.SerialNumber == serialNumberOrPath || p.HidDevice.DevicePath == serialNumberOrPath).Logger;
         }
     }
 }

@@ -87,7 +87,7 @@ public class CommandResponse : ICommandResponse
             {
                 logger.Verbose($"Command is {CurrentCommand.CommandName} | Response is {byData.ByteArrayToHexString()}");
 
-                if (CurrentCommand is CommandSTOPLGR or CommandCLRREAD or CommandBLINK or CommandCONNECT)
+                if (CurrentCommand is USBCommands.CommandSTOPLGR or USBCommands.CommandCLRREAD or CommandBLINK or CommandCONNECT)
                 {
                     // These commands acknowledge with a first byte of 1; any other value leaves
                     // the status unchanged.
@@ -118,7 +118,7 @@ public class CommandResponse : ICommandResponse
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandSETBITS:
+                        case USBCommands.CommandSETBITS:
                             {
                                 if (byData[1] != 5 || byData[2] != 10) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
@@ -130,37 +130,37 @@ public class CommandResponse : ICommandResponse
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandLCDLAUNCH:
+                        case USBCommands.CommandLCDLAUNCH:
                             {
                                 if (byData[1] != 3 || byData[2] != 16) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandWRITE or CommandEEWRITE or CommandNEWINTVL:
+                        case USBCommands.CommandWRITE or CommandEEWRITE or USBCommands.CommandNEWINTVL:
                             {
                                 if (byData[1] != 5) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandWRITEPAGE or CommandSETCHAN or CommandSELECTBANK:
+                        case CommandWRITEPAGE or USBCommands.CommandSETCHAN or CommandSELECTBANK:
                             {
                                 if (byData[1] != 3) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandLAUNCH:
+                        case USBCommands.CommandLAUNCH:
                             {
                                 if (byData[1] != 6) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandSETSENS:
+                        case USBCommands.CommandSETSENS:
                             {
                                 if (byData[1] != 7) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandSTATUS64:
+                        case USBCommands.CommandSTATUS64:
                             {
                                 if (byData[1] != 4 || byData[2] != 5) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
@@ -172,7 +172,7 @@ public class CommandResponse : ICommandResponse
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandNEWREAD64:
+                        case USBCommands.CommandNEWREAD64:
                             {
                                 if (byData[1] != 4 || byData[2] != 4) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
@@ -184,7 +184,7 @@ public class CommandResponse : ICommandResponse
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandSETLCDUNITS:
+                        case USBCommands.CommandSETLCDUNITS:
                             {
                                 if (byData[1] != 5 || byData[2] != 15) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
@@ -196,19 +196,19 @@ public class CommandResponse : ICommandResponse
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandSETLCKO:
+                        case USBCommands.CommandSETLCKO:
                             {
                                 if (byData[1] != 5 || byData[2] != 11) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandSETSTLH:
+                        case USBCommands.CommandSETSTLH:
                             {
                                 if (byData[1] != 3 || byData[2] != 8) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandSETSTOP:
+                        case USBCommands.CommandSETSTOP:
                             {
                                 if (byData[1] != 5 || byData[2] != 9) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
@@ -220,13 +220,13 @@ public class CommandResponse : ICommandResponse
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandSTOPBTN:
+                        case USBCommands.CommandSTOPBTN:
                             {
                                 if (byData[1] != 3 || byData[2] != 9) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandWRAP:
+                        case USBCommands.CommandWRAP:
                             {
                                 if (byData[1] != 3 || byData[2] != 7) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
@@ -244,13 +244,13 @@ public class CommandResponse : ICommandResponse
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandSETTEMPUNITS:
+                        case USBCommands.CommandSETTEMPUNITS:
                             {
                                 if (byData[1] != 3 || byData[2] != 14) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;
                             }
-                        case CommandSETLOGGINGOPTIONS:
+                        case USBCommands.CommandSETLOGGINGOPTIONS:
                             {
                                 if (byData[1] != 5 || byData[2] != 22) break;
                                 CommandStatus = STATUS_CODES.STATUS_OK;
@@ -272,7 +272,7 @@ public class CommandResponse : ICommandResponse
                         case CommandREAD:
                         case CommandREAD512:
                         case CommandGETSENS:
-                        case CommandEVENTST:
+                        case USBCommands.CommandEVENTST:
                             {
                                 CommandStatus = STATUS_CODES.STATUS_OK;
                                 break;

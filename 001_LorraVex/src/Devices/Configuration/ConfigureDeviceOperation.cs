@@ -1629,10 +1629,10 @@ namespace LorraVex.Devices.Configuration
             try {
                 CommandResponse commandResponse;
                 byte[] readByteArray = new byte[newHeader.Length+64];
-                // One read is made per block index. Each response is copied in at offset i, and
+                // One read is made at each byte address i, and each response is copied in there;
                 // the buffer is 64 bytes longer than the header so a full last block still fits.
                 for (int i = 0, j = 0; i < newHeader.Length; i = i + 63, j++) {
-                    var commandRead = new USBCommands.CommandREAD(_logger, j);
+                    var commandRead = new USBCommands.CommandREAD(_logger, i);
                     commandResponse = onsetDevice.ExecuteCommand(commandRead, System.Threading.CancellationToken.None).Result;
                     if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                         break;

@@ -300,7 +300,7 @@ private async System.Threading.Tasks.Task<Tuple<double, double>> GetMeasurementA
     if (newReadResponse.CommandStatus == STATUS_CODES.STATUS_OK)
     {
         return new Tuple<double, double>(
-            (double)data.ParameterDetails[SensorType.DissolvedOxygen],
+            (double)data.ParameterDetails[SensorType.DOFreshwater],
             (double)data.ParameterDetails[SensorType.Temperature]);
     }
 
