@@ -63,5 +63,27 @@ namespace Program.Tests
                 await connected.Disconnect();
             }
         }
+
+        [Fact]
+        public async Task U26DoCalibrationIsWrittenAndHeldAndAGainOutOfRangeRefused()
+        {
+            var device = await UsbLoggerAsync(2345);
+            var connected = await device.Connect("", CancellationToken.None);
+            Assert.NotNull(connected);
+            try
+            {
+                var process = new LorraVex.Devices.Calibration.DO.U26DoCalibrationProcess((Device)connected, LorraVex.NorsaFen.Current.GetInstance<LorraVex.Logs.ILogger>());
+                Assert.True(await process.Perform100SaturationDOCalibration(101.325f, 0f));
+                Assert.False(await process.WriteCalibrationAsync(2.0f, 0f));
+                Assert.True(await process.WriteCalibrationAsync(process.Gain, process.Offset));
+
+                var mockLogger = LorraVex.NorsaFen.Current.GetInstance<MockBle.MockUsbScanner>().Find(device.Properties.SerialNumber.Value);
+                Assert.Equal(LorraVex.Utilities.UtilityMethods.ConvertFloatToBytes(process.Gain), mockLogger.ReadEeprom(20, 4));
+            }
+            finally
+            {
+                await connected.Disconnect();
+            }
+        }
     }
 }
