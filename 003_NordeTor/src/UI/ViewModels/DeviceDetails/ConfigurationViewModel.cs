@@ -394,13 +394,13 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
             // Assumes a non-null device, unlike the null-safe check in IsViewMode.
             IsReadoutEnabled = IsViewMode && !(_device.Properties.IsGateway.Value);
             IsUSBControlled = device.Properties.IsUSBControlled.Value;
-            if (device.Properties.DeviceType?.Value == LorraVex.Devices.Properties.DeviceType.MX)
+            if (device.Properties.DeviceType?.Value == LorraVex.Devices.Properties.DeviceType.RX)
             {
                 ExitButtonText = AppResources.ButtonNameSave;
                 ExitButtonIcon = "\uE00E";
 
-                // Logger-type devices get a Save button, shown only for cellular stations. All
-                // other devices get Start.
+                // RX stations get a Save button, shown only for cellular stations. All other
+                // devices get Start.
                 ExitButtonVisible = _device.Properties.RXStationType != null && _device.Properties.RXStationType.Value == RXStationType.Cell;
                 ExitCommand = SaveCommand;
                 ConfigureLabel = AppResources.ConfigureConnectionLabel;

@@ -1,0 +1,178 @@
+using LightInject;
+using LorraVex.Devices;
+using Mopups.Services;
+using NordeTor.UI.Pages.DeviceDetails;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.Devices;
+using LorraVex.Devices.Configuration;
+using NordeTor.BL.Helpers;
+using NordeTor.UI.Controls.Components;
+using NordeTor.UI.Models;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Resources;
+using NordeTor.UI.ViewModels.DeviceDetails;
+using NordeTor.UI.ViewCells.Config;
+using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
+using NordeTor.UI.Views.DeviceConfigurationViews;
+using Syncfusion.Maui.Inputs;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The configuration page: each model's settings list, and values set through its cells.
+    /// </summary>
+    public class ConfigurationPageTests
+    {
+        [Fact]
+        public async Task SettingsSetThroughTheCellsAreWrittenByStartAndReadBack()
+        {
+            var main = await AppStart.MainPageAsync();
+            // A fresh MX2205 (two temperature channels) that no other job uses.
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8709);
+            var serial = device.Properties.SerialNumber.Value;
+            var page = await OpenConfigurationAsync(main, serial);
+            var sections = await SectionsAsync(page);
+            Assert.Equal(new[] { "LoggingSetup", "Sensor1", "Sensor2" }, sections.ItemsSource.Cast<IDeviceConfigurationSection>().Select(s => s.CommandParam));
+            var connected = GalraLio.Session.ConnectedDevice.Device;
+            string name = connected.Properties.DeviceName.Value;
+
+            // An empty name is not taken; a typed one is.
+            var entry = Descendants(page).OfType<EntryConfigView>().Single().FindByName<Entry>("entryValue");
+            await Ui(() => entry.Text = "");
+            Assert.Equal(name, connected.Properties.DeviceName.Value);
+            await Ui(() => entry.Text = "Cold room 2");
+
+            // The interval: 0 s picked in the custom time is refused, 2 min taken.
+            var interval = Descendants(page).OfType<SingleIntervalConfigView>().Single();
+            var options = Descendants(interval).OfType<IxdaRio>().Single();
+            await Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
+            var time = Descendants(interval).OfType<SollaVex>().Single();
+            foreach (var column in new[] { "Hrs", "Mins", "Secs" })
+                await Ui(() => time.FindByName<SfComboBox>(column).SelectedIndex = 0);
+            Assert.True(((ConfigViewCellViewModel)interval.BindingContext).IsError);
+            Assert.NotEqual(TimeSpan.Zero, connected.Properties.LoggingInterval.Value);
+            await Ui(() => time.FindByName<SfComboBox>("Mins").SelectedIndex = 2);
+
+            // Start on button push; stop when the memory fills.
+            var start = Descendants(Descendants(page).OfType<StartLoggingConfigView>().Single()).OfType<IxdaRio>().Single();
+            await Ui(() => start.Clicked.Execute(start.Options.Single(o => (int)o.Value == 2)));
+            var stop = Descendants(page).OfType<StopLoggingConfigView>().Single();
+            await Ui(() => Tap(stop, ((StopLoggingPopupViewModel)stop.BindingContext).MemoryOptionSelectedCommand));
+
+            // The second channel's logging off, in its own section.
+            await Ui(() => sections.NotifyRowTapped(0, 2, null));
+            OnsetSwitch logging = null;
+            await AppStart.WaitUntil(() => (logging = Descendants(page).OfType<SensorConfigViewCell>().Where(c => ((SensorConfigViewCellViewModel)c.BindingContext).Ordinal == 2)
+                .SelectMany(c => Descendants(c).OfType<OnsetSwitch>()).FirstOrDefault()) != null, 10, "Sensor 2 shown");
+            await Ui(() => logging.IsToggled = false);
+
+            Assert.Equal("Cold room 2", connected.Properties.DeviceName.Value);
+            Assert.Equal(TimeSpan.FromMinutes(2), connected.Properties.LoggingInterval.Value);
+
+            // Start, as the start tile of the section list.
+            await Ui(() => ((IButtonController)Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
+            // Configured: the success message, or, with an account signed in (this machine reaches
+            // no outside address), the no-internet one of the configuration's upload.
+            await AnswerOneOfAsync(AppResources.MessageLoggerConfiguredSuccessfully, AppResources.MessageNoInternet);
+
+            var back = await device.Connect("", CancellationToken.None);
+            Assert.NotNull(back);
+            try
+            {
+                Assert.Equal("Cold room 2", back.Properties.DeviceName.Value);
+                Assert.Equal(TimeSpan.FromMinutes(2), back.Properties.LoggingInterval.Value);
+                Assert.Equal(StartType.OnButtonPush, back.Properties.StartType.Value);
+                Assert.Equal(MemoryStopType.WhenMemoryFull, back.Properties.StopOnMemoryType.Value);
+                Assert.True(back.Properties.ChannelBy(1).Value.IsLoggingEnabled);
+                Assert.False(back.Properties.ChannelBy(2).Value.IsLoggingEnabled);
+            }
+            finally
+            {
+                await back.Disconnect();
+            }
+        }
+
+        /// <summary>
+        /// Answers OK to the dialog that shows one of the messages.
+        /// </summary>
+        internal static async Task AnswerOneOfAsync(params string[] messages)
+        {
+            string answered = null;
+            await AppStart.WaitUntil(() =>
+            {
+                answered = MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    var dialog = MopupService.Instance.PopupStack.OfType<DialogPage>().LastOrDefault(d => Descendants(d).OfType<Label>().Any(l => messages.Contains(l.Text)));
+                    if (dialog == null)
+                        return null;
+                    ((IButtonController)Descendants(dialog).OfType<Button>().First(b => b.StyleId == "buttonOk")).SendClicked();
+                    return Descendants(dialog).OfType<Label>().First(l => messages.Contains(l.Text)).Text;
+                }).Result;
+                return answered != null;
+            }, 60, messages[0] + " answered");
+        }
+
+        private static Task Ui(Action action) => MauiHost.HostPlatform.Dispatcher.DispatchAsync(action);
+
+        /// <summary>
+        /// Runs the command of the tap gesture in the view that binds it.
+        /// </summary>
+        private static void Tap(Element view, System.Windows.Input.ICommand command) =>
+            Descendants(view).OfType<View>().SelectMany(v => v.GestureRecognizers.OfType<TapGestureRecognizer>()).First(t => t.Command == command).Command.Execute(null);
+
+        internal static async Task<ListView> SectionsAsync(ConfigurationPage page)
+        {
+            ListView sections = null;
+            await AppStart.WaitUntil(() => (sections = Descendants(page).OfType<ListView>().FirstOrDefault(l => l.ItemsSource?.Cast<object>().Any() == true)) != null, 30, "Sections listed");
+            return sections;
+        }
+
+        /// <summary>
+        /// Opens the logger's details from the Devices tab and taps Configure; answers the
+        /// "logger contains data" question with Yes.
+        /// </summary>
+        internal static async Task<ConfigurationPage> OpenConfigurationAsync(Page main, string serial)
+        {
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
+            await AppStart.ShowTabAsync(1);
+            await AppStart.ShowTabAsync(0);
+            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
+            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
+            DeviceInfoViewModel item = null;
+            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 30, "Logger listed");
+            await Task.Delay(600);
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
+            await AppStart.WaitUntil(() => details.ConnectedDevice?.IsConnected == true && details.ConnectedDevice.Properties.SerialNumber.Value == serial
+                && details.Menus?.Any(m => m.CommandParam == "Configure") == true, 30, "Details shown");
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Configure")));
+            ConfigurationPage page = null;
+            await AppStart.WaitUntil(() => (page = main.Navigation.NavigationStack.LastOrDefault() as ConfigurationPage) != null
+                || MopupService.Instance.PopupStack.Any(), 30, "Configuration page or a question");
+            if (page == null)
+            {
+                await AnswerAsync("buttonOk");
+                await AppStart.WaitUntil(() => (page = main.Navigation.NavigationStack.LastOrDefault() as ConfigurationPage) != null, 30, "Configuration page");
+            }
+            return page;
+        }
+
+        /// <summary>
+        /// Taps the named button of the dialog on top.
+        /// </summary>
+        internal static Task AnswerAsync(string button) => MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+            ((IButtonController)Descendants(MopupService.Instance.PopupStack.Last()).OfType<Button>().First(b => b.StyleId == button)).SendClicked());
+
+        internal static IEnumerable<Element> Descendants(Element root)
+        {
+            foreach (var child in ((IVisualTreeElement)root).GetVisualChildren().OfType<Element>())
+            {
+                yield return child;
+                foreach (var d in Descendants(child))
+                    yield return d;
+            }
+        }
+    }
+}
