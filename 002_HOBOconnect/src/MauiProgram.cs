@@ -101,6 +101,10 @@ namespace HOBOconnect
                 });
 #endif
             });
+#if !WINDOWS
+            // The host's WebView handler (stubs/MauiHost) in place of the platform's
+            builder.ConfigureMauiHandlers(handlers => handlers.AddHandler<WebView, MauiHost.HostWebViewHandler>());
+#endif
             SearchBarHandler.Mapper.AppendToMapping(nameof(SearchBar.BackgroundColor), (h, v) =>
             {
 #if WINDOWS

@@ -70,7 +70,9 @@ namespace HOBOconnect
 
             // Resolving the application runs the App constructor, which sets the splash page.
             var application = mauiApp.Services.GetRequiredService<IApplication>();
-            var window = (Window)application.CreateWindow(new ActivationState(new MauiContext(mauiApp.Services)));
+            var mauiContext = new MauiContext(mauiApp.Services);
+            var window = (Window)application.CreateWindow(new ActivationState(mauiContext));
+            HostPlatform.Show(window, mauiContext);
 
             ((IWindow)window).Created();
             ((IWindow)window).Activated();

@@ -1,12 +1,15 @@
 // Stands in for the Windows platform under a MAUI app on a machine without the MAUI workload or a
-// renderer: it sets up the UI thread and installs the Essentials implementations in one place.
+// renderer: it sets up the UI thread, installs the Essentials implementations in one place, and
+// gives the views it can show (a WebView) their handlers.
 using System.Reflection;
+using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Networking;
+using Microsoft.Maui.Platform;
 using Microsoft.Maui.Storage;
 
 namespace MauiHost
@@ -87,6 +90,30 @@ namespace MauiHost
 
                 Dispatcher = dispatcher;
             }
+        }
+
+        /// <summary>
+        /// Shows the app's window on this host. There is no renderer, so views get no handlers
+        /// but those of this host that the app registered (the WebView's): each view of such a
+        /// type gets its handler when it comes into the window (a page or popup shown) and lets it
+        /// go when it leaves, as a platform does for the views it shows.
+        /// </summary>
+        public static void Show(Window window, IMauiContext mauiContext)
+        {
+            window.DescendantAdded += (sender, e) =>
+            {
+                if (e.Element is WebView webView && webView.Handler == null)
+                {
+                    webView.ToHandler(mauiContext);
+                }
+            };
+            window.DescendantRemoved += (sender, e) =>
+            {
+                if (e.Element is WebView webView)
+                {
+                    webView.DisconnectHandlers();
+                }
+            };
         }
 
         /// <summary>

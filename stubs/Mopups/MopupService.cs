@@ -39,11 +39,12 @@ namespace Mopups.Services
                 throw new InvalidOperationException("This popup is shown already.");
             }
 
-            // The popup is shown over the app's window: it takes its resources from there, and
-            // appears only once it is in a window of the app.
+            // The popup is shown over the app's window as one of its elements: it takes its
+            // resources from there, its views get what the window gives its views, and it appears
+            // only once it is in a window of the app.
             if (page.Parent == null && Application.Current != null)
             {
-                page.Parent = (Element)Application.Current.Windows.FirstOrDefault() ?? Application.Current;
+                ((Element)Application.Current.Windows.FirstOrDefault() ?? Application.Current).AddLogicalChild(page);
             }
             _popupStack.Add(page);
             page.SendAppearing();
@@ -79,7 +80,7 @@ namespace Mopups.Services
             page.SendDisappearing();
             if (page.Parent is Window || page.Parent is Application)
             {
-                page.Parent = null;
+                page.Parent.RemoveLogicalChild(page);
             }
             return Task.CompletedTask;
         }
