@@ -19,7 +19,11 @@ namespace NordeTor.UI.ViewModels.Dashboard
     /// </summary>
     public class WidgetRepository
     {
-        object commitLock = new object();
+        /// <summary>
+        /// Shared by every repository (each widget has its own), so that a save completes before
+        /// another save or a read of the dashboards starts.
+        /// </summary>
+        private static readonly SemaphoreSlim commitLock = new SemaphoreSlim(1, 1);
         /// <summary>
         /// Guards against re-entry while a save is in progress; a call made during that time
         /// returns without saving anything.
@@ -30,44 +34,51 @@ namespace NordeTor.UI.ViewModels.Dashboard
             if (!isCodeExecuting)
             {
 				isCodeExecuting = true;
-
-				// Convert widget object to a WidgetDTO
-				var widget = GetWidgetDTOByWidgetViewModel(widgetViewModel);
-                // Any exception before the flag is reset leaves it set, and every later
-                // AddOrUpdateWidget call on this instance then does nothing.
-                var dashboardService = Bootstrapper.Container.GetInstance<IDashboardService>();
-                // Get all dashboards
-                var directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
-
-                // Look for dashboard
-                var dashboardDTO = directoryDashboards.FirstOrDefault(d => d.Id.Equals(widget.DashboardId));
-
-                // Dashboard not found, add and add to local list
-                if (dashboardDTO == null)
+                await commitLock.WaitAsync();
+                try
                 {
-                    // When no dashboard with this ID exists yet, one is created and named after
-                    // the widget.
-                    dashboardDTO = new DashboardDTO();
-                    dashboardDTO.Id = widgetViewModel.DashboardId;
-                    dashboardDTO.DashboardName = widgetViewModel.WidgetName;
-                    dashboardDTO.Widgets = new List<WidgetDTO>();
-                    directoryDashboards.Add(dashboardDTO);
-                }
+                    // Convert widget object to a WidgetDTO
+                    var widget = GetWidgetDTOByWidgetViewModel(widgetViewModel);
+                    // Any exception before the flag is reset leaves it set, and every later
+                    // AddOrUpdateWidget call on this instance then does nothing.
+                    var dashboardService = Bootstrapper.Container.GetInstance<IDashboardService>();
+                    // Get all dashboards
+                    var directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
 
-                // A widget with the same ID replaces the stored one in its position, so the order
-                // of widgets on the dashboard is kept.
-                if (dashboardDTO.Widgets.Any(d => d.WidgetId.Equals(widget.WidgetId)))
-                {
-                    var oldWidget = dashboardDTO.Widgets.First(d => d.WidgetId.Equals(widget.WidgetId));
-                    var widgetIndex = dashboardDTO.Widgets.IndexOf(oldWidget);
-                    dashboardDTO.Widgets[widgetIndex] = widget;
-                }
-                else
-                {
-                    dashboardDTO.Widgets.Add(widget);
-                }
+                    // Look for dashboard
+                    var dashboardDTO = directoryDashboards.FirstOrDefault(d => d.Id.Equals(widget.DashboardId));
 
-                Commit(directoryDashboards);
+                    // Dashboard not found, add and add to local list
+                    if (dashboardDTO == null)
+                    {
+                        // When no dashboard with this ID exists yet, one is created and named after
+                        // the widget.
+                        dashboardDTO = new DashboardDTO();
+                        dashboardDTO.Id = widgetViewModel.DashboardId;
+                        dashboardDTO.DashboardName = widgetViewModel.WidgetName;
+                        dashboardDTO.Widgets = new List<WidgetDTO>();
+                        directoryDashboards.Add(dashboardDTO);
+                    }
+
+                    // A widget with the same ID replaces the stored one in its position, so the order
+                    // of widgets on the dashboard is kept.
+                    if (dashboardDTO.Widgets.Any(d => d.WidgetId.Equals(widget.WidgetId)))
+                    {
+                        var oldWidget = dashboardDTO.Widgets.First(d => d.WidgetId.Equals(widget.WidgetId));
+                        var widgetIndex = dashboardDTO.Widgets.IndexOf(oldWidget);
+                        dashboardDTO.Widgets[widgetIndex] = widget;
+                    }
+                    else
+                    {
+                        dashboardDTO.Widgets.Add(widget);
+                    }
+
+                    await Commit(directoryDashboards);
+                }
+                finally
+                {
+                    commitLock.Release();
+                }
                 isCodeExecuting = false;
 			}
            
@@ -77,7 +88,16 @@ namespace NordeTor.UI.ViewModels.Dashboard
         {
             var dashboardService = Bootstrapper.Container.GetInstance<IDashboardService>();
 
-            var directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
+            List<DashboardDTO> directoryDashboards;
+            await commitLock.WaitAsync();
+            try
+            {
+                directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
+            }
+            finally
+            {
+                commitLock.Release();
+            }
 
             var widgetsDtos = directoryDashboards.FirstOrDefault(d => d.Id.Equals(dashboardId))?.Widgets;
 
@@ -124,32 +144,39 @@ namespace NordeTor.UI.ViewModels.Dashboard
             // Convert widget object to a WidgetDTO
             var widgetDTO = GetWidgetDTOByWidgetViewModel(widgetViewModel);
             var dashboardService = Bootstrapper.Container.GetInstance<IDashboardService>();
-            // Get all dashboards
-            var directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
+            await commitLock.WaitAsync();
+            try
+            {
+                // Get all dashboards
+                var directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
 
-            // Look for dashboard and widgets
-            var dashboardDTO = directoryDashboards.FirstOrDefault(d => d.Id.Equals(widgetDTO.DashboardId));
+                // Look for dashboard and widgets
+                var dashboardDTO = directoryDashboards.FirstOrDefault(d => d.Id.Equals(widgetDTO.DashboardId));
 
-            // This Remove call relies on WidgetDTO equality to find the stored entry, because the
-            // DTO passed in is a new object built from the view model.
-            dashboardDTO.Widgets.Remove(widgetDTO);
+                // This Remove call relies on WidgetDTO equality to find the stored entry, because the
+                // DTO passed in is a new object built from the view model.
+                dashboardDTO.Widgets.Remove(widgetDTO);
 
-            Commit(directoryDashboards);
+                await Commit(directoryDashboards);
+            }
+            finally
+            {
+                commitLock.Release();
+            }
 
-            // Subscribers learn of the deletion only after Commit has been started.
+            // Subscribers learn of the deletion once Commit has finished.
             GalraLio.AppMessenger.Publish(new WidgetDeletedMessage(widgetViewModel));
         }
 
-        private void Commit(List<DashboardDTO> dashboards)
+        /// <summary>
+        /// Runs under commitLock: the delete finishes before the write, and both before the lock
+        /// is released.
+        /// </summary>
+        private async Task Commit(List<DashboardDTO> dashboards)
         {
-            // The lock only covers starting the two async calls; their results are not awaited, so
-            // the delete and the write are not guaranteed to finish inside it or in that order.
-            lock (commitLock)
-            {
-                var databaseService = Bootstrapper.Container.GetInstance<IDashboardService>();
-                databaseService.DeleteDashboardsAsync();
-                databaseService.AddOrUpdateDashboardItemsAsync(dashboards); ;
-            }
+            var databaseService = Bootstrapper.Container.GetInstance<IDashboardService>();
+            await databaseService.DeleteDashboardsAsync();
+            await databaseService.AddOrUpdateDashboardItemsAsync(dashboards);
         }
 
         private WidgetDTO GetWidgetDTOByWidgetViewModel(WidgetViewModel widgetViewModel)
