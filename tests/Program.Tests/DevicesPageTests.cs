@@ -134,15 +134,9 @@ namespace Program.Tests
                 Assert.Equal(2, download.SuccessfulDownloads.Count);
 
                 // A file for each logger (named after its description, which a new logger
-                // lacks), that the app's parser reads.
-                await Task.Delay(1000);
+                // lacks), that the app's parser reads, once the app has written it.
                 var serials = new List<string>();
-                foreach (var stored in Directory.GetFiles(folder, "*.hobo").Except(before))
-                {
-                    byte[] file = File.ReadAllBytes(stored);
-                    var parsed = await HOBOParserFactory.CreateParser(file, stored).ParseData(file, fileName: Path.GetFileName(stored));
-                    serials.Add(parsed.Device.Properties.SerialNumber.Value);
-                }
+                await AppStart.WaitUntil(() => (serials = ParsedSerials(Directory.GetFiles(folder, "*.hobo").Except(before))).Count >= loggers.Count, 30, "Files stored");
                 Assert.Equal(loggers.OrderBy(l => l), serials.OrderBy(l => l));
             }
             finally
@@ -198,6 +192,31 @@ namespace Program.Tests
         }
 
         /// <summary>
+        /// The serials of the files that the app's parser reads.
+        /// </summary>
+        private static List<string> ParsedSerials(IEnumerable<string> paths)
+        {
+            var serials = new List<string>();
+            foreach (var path in paths)
+            {
+                try
+                {
+                    byte[] file = File.ReadAllBytes(path);
+                    var parsed = HOBOParserFactory.CreateParser(file, path).ParseData(file, fileName: Path.GetFileName(path)).Result;
+                    if (parsed?.Device != null)
+                    {
+                        serials.Add(parsed.Device.Properties.SerialNumber.Value);
+                    }
+                }
+                catch (IOException)
+                {
+                    // Still being written.
+                }
+            }
+            return serials;
+        }
+
+        /// <summary>
         /// Launches the logger whose serial ends so at a 1 s interval, through the SDK
         /// (configuring ends by disconnecting).
         /// </summary>
@@ -225,8 +244,9 @@ namespace Program.Tests
                     && item.IsBulkOperationInProcess, 90, "Logger " + ending + " listed for the bulk job");
                 await Tap(item.ItemTappedCommand);
                 items.Add(item);
+                // The next tap once the footer counts this one (a tap while it counts is undone).
+                await AppStart.WaitUntil(() => devices.IsFooterVisible && devices.SelectedDevices == items.Count, 20, "Logger " + ending + " selected");
             }
-            await AppStart.WaitUntil(() => devices.IsFooterVisible && devices.SelectedDevices == endings.Length, 20, "Loggers selected");
             return items.Select(i => i.SerialNumber).ToList();
         }
 
@@ -272,7 +292,7 @@ namespace Program.Tests
         internal static async Task<T> PopupAsync<T>() where T : class
         {
             T popup = null;
-            await AppStart.WaitUntil(() => (popup = MopupService.Instance.PopupStack.LastOrDefault() as T) != null, 20, typeof(T).Name + " shown");
+            await AppStart.WaitUntil(() => (popup = MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => MopupService.Instance.PopupStack.LastOrDefault() as T).Result) != null, 20, typeof(T).Name + " shown");
             return popup;
         }
 
@@ -284,7 +304,8 @@ namespace Program.Tests
             DialogPage dialog = null;
             try
             {
-                await AppStart.WaitUntil(() => (dialog = MopupService.Instance.PopupStack.OfType<DialogPage>().LastOrDefault(d => d.FindByName<Label>("labelMsg")?.Text == message)) != null, seconds, "Dialog " + message);
+                await AppStart.WaitUntil(() => (dialog = MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                    MopupService.Instance.PopupStack.OfType<DialogPage>().LastOrDefault(d => d.FindByName<Label>("labelMsg")?.Text == message)).Result) != null, seconds, "Dialog " + message);
             }
             catch (TimeoutException e)
             {
