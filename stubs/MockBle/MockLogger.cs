@@ -97,6 +97,17 @@ namespace MockBle
         private readonly byte[][] _phBuffers = { new byte[12], new byte[12], new byte[12] };
 
         /// <summary>
+        /// Alarms: the low and high limits that configuration set per channel (by ordinal - 1),
+        /// each a real value or a raw count; the alarm raised per sensor ordinal; whether the
+        /// alarm sounds (audible alarms on) and whether it is sounding now.
+        /// </summary>
+        private readonly Dictionary<int, (double Limit, bool IsReal)> _lowAlarmLimits = new Dictionary<int, (double, bool)>();
+        private readonly Dictionary<int, (double Limit, bool IsReal)> _highAlarmLimits = new Dictionary<int, (double, bool)>();
+        private readonly byte[] _alarms = new byte[32];
+        private bool _isAudibleAlarmOn;
+        private bool _isAlarmChirping;
+
+        /// <summary>
         /// The radio bootloader's state: whether the logger runs it, the image size that DFU start
         /// announced, the image CRC of the init packet and the image bytes received.
         /// </summary>
@@ -243,9 +254,24 @@ namespace MockBle
                     case LorraVex.Commands.CommandEVENTST:
                         return Ok(new byte[8]);
                     case CommandGETALARMSTATE:
-                        return Ok(new byte[2 + 32]);
+                        return Ok(new byte[2].Concat(_alarms).ToArray());
+                    case CommandCLEARALARM:
+                        Array.Clear(_alarms);
+                        return Ok();
                     case CommandALARMCHIRP:
-                        return Ok(new byte[] { command.CommandByte, command.SubCommandByte, 0 });
+                        // 1 turns audible alarms on, 3 stops a sounding alarm; the reply says
+                        // whether it sounds
+                        if (command.CommandBytes[5] == 1)
+                            _isAudibleAlarmOn = true;
+                        else if (command.CommandBytes[5] == 3)
+                            _isAlarmChirping = false;
+                        return Ok(new byte[] { command.CommandByte, command.SubCommandByte, (byte)(_isAlarmChirping ? 1 : 0) });
+                    case CommandSETRAWLIMIT:
+                        (command.SubCommandByte == 23 ? _lowAlarmLimits : _highAlarmLimits)[command.CommandBytes[5]] = (UtilityMethods.ExtractInteger(command.CommandBytes, 6, 4), false);
+                        return Ok();
+                    case CommandSETREALLIMIT:
+                        (command.SubCommandByte == 26 ? _lowAlarmLimits : _highAlarmLimits)[command.CommandBytes[5]] = (BitConverter.ToSingle(command.CommandBytes.Skip(6).Take(4).Reverse().ToArray(), 0), true);
+                        return Ok();
                     case LorraVex.Commands.CommandNEWREAD64:
                         return Ok(new byte[] { 0, _statusFlags }.Concat(LiveReadings()).ToArray());
                     case CommandGETPROP:
@@ -284,6 +310,10 @@ namespace MockBle
                     // of the same setting gives back what was written; the channel mask also says
                     // which sensors are logged
                     case CommandSETCHAN:
+                        // A new configuration starts: its alarm settings follow
+                        _lowAlarmLimits.Clear();
+                        _highAlarmLimits.Clear();
+                        _isAudibleAlarmOn = false;
                         _channelMask = (ushort)UtilityMethods.ExtractInteger(command.CommandBytes, 5, 2);
                         _settings[command.CommandName] = arguments;
                         return Ok();
@@ -308,8 +338,6 @@ namespace MockBle
                     case CommandSETWATERDETECT:
                     case CommandSETSTOP:
                     case CommandSETALTITUDE:
-                    case CommandSETREALLIMIT:
-                    case CommandSETRAWLIMIT:
                     case CommandSETTRIGGER:
                     case CommandALARMBUTTON:
                     case CommandALARMCHIRPCHANNEL:
@@ -692,6 +720,8 @@ namespace MockBle
             _readingsLogged = 0;
             _interval = Math.Max((ushort)1, interval);
             _delay = delay;
+            Array.Clear(_alarms);
+            _isAlarmChirping = false;
             _statusFlags = (byte)(_statusFlags & ~(SF_LOGG | SF_DLAY | SF_WAIT | SF_NRDT));
             if (delay == 0)
             {
@@ -752,11 +782,35 @@ namespace MockBle
                 var time = _loggingStart.AddSeconds((double)_readingsLogged * _interval);
                 foreach (var channel in loggedChannels)
                 {
-                    WriteBits(Reading(channel, time), channel.ChannelSpec.DataBitSize);
+                    var raw = Reading(channel, time);
+                    WriteBits(raw, channel.ChannelSpec.DataBitSize);
+                    RaiseAlarm(channel, raw);
                 }
                 _readingsLogged++;
                 _dataFilePointer = _startOfData + (int)((_bitsLogged + 7) / 8);
                 _statusFlags |= SF_NRDT;
+            }
+        }
+
+        /// <summary>
+        /// A reading beyond a limit that configuration set for its channel raises the sensor's
+        /// alarm, which sounds where audible alarms are on; the alarm stays until cleared, and
+        /// sounds again only when raised again.
+        /// </summary>
+        private void RaiseAlarm(IChannel channel, uint raw)
+        {
+            var index = channel.Ordinal - 1;
+            bool Beyond(Dictionary<int, (double Limit, bool IsReal)> limits, int sign)
+            {
+                if (!limits.TryGetValue(index, out var limit))
+                    return false;
+                var value = limit.IsReal ? channel.Xfer.DataRawToReal((int)raw) : raw;
+                return sign * (value - limit.Limit) > 0;
+            }
+            if (_alarms[channel.Ordinal] == 0 && (Beyond(_lowAlarmLimits, -1) || Beyond(_highAlarmLimits, 1)))
+            {
+                _alarms[channel.Ordinal] = 1;
+                _isAlarmChirping |= _isAudibleAlarmOn;
             }
         }
 
