@@ -62,6 +62,10 @@ namespace MockBle
         private readonly Dictionary<string, byte[]> _settings = new Dictionary<string, byte[]>();
 
         private byte _statusFlags;
+        /// <summary>
+        /// Where LAUNCH said the data starts (the header that configuring writes sets its length).
+        /// </summary>
+        private int _dataStart;
         private int _dataFilePointer;
         private long _bitsLogged;
         private ushort _interval;
@@ -90,7 +94,7 @@ namespace MockBle
 
             var header = FactoryHeader();
             Array.Copy(header, _memory, Math.Min(header.Length, _startOfData));
-            _dataFilePointer = _startOfData;
+            _dataStart = _dataFilePointer = _startOfData;
 
             // The factory calibration: each channel's coefficient group is gain 1, offset 0; on
             // the U26 the DO calibration block (written at 12: time, gain, offset) says the same.
@@ -359,13 +363,13 @@ namespace MockBle
         }
 
         /// <summary>
-        /// LAUNCH: data starts at dtfp (the start of data); a delay of 0 waits for the coupler,
+        /// LAUNCH: data starts at dtfp (the start of data that the new header gives); a delay of 0 waits for the coupler,
         /// 1 starts now, more starts after that many seconds.
         /// </summary>
         private void Launch(short dtfp, ushort interval, int delay)
         {
-            Array.Fill(_memory, (byte)0xFF, _startOfData, _memory.Length - _startOfData);
-            _dataFilePointer = dtfp > 0 ? dtfp : _startOfData;
+            _dataStart = _dataFilePointer = dtfp > 0 ? dtfp : _startOfData;
+            Array.Fill(_memory, (byte)0xFF, _dataStart, _memory.Length - _dataStart);
             _bitsLogged = 0;
             _readingsLogged = 0;
             _interval = Math.Max((ushort)1, interval);
@@ -403,7 +407,7 @@ namespace MockBle
             var sampleBits = loggedChannels.Sum(c => (int)c.ChannelSpec.DataBitSize);
             while (_readingsLogged < due)
             {
-                if ((_startOfData * 8L) + _bitsLogged + sampleBits > _memory.Length * 8L)
+                if ((_dataStart * 8L) + _bitsLogged + sampleBits > _memory.Length * 8L)
                 {
                     // Memory full: the logger stops.
                     _statusFlags = (byte)(_statusFlags & ~SF_LOGG);
@@ -415,7 +419,7 @@ namespace MockBle
                     WriteBits(Reading(channel, time), channel.ChannelSpec.DataBitSize);
                 }
                 _readingsLogged++;
-                _dataFilePointer = _startOfData + (int)((_bitsLogged + 7) / 8);
+                _dataFilePointer = _dataStart + (int)((_bitsLogged + 7) / 8);
                 _statusFlags |= SF_NRDT;
             }
         }
@@ -476,7 +480,7 @@ namespace MockBle
 
         private void WriteBits(uint value, int bitCount)
         {
-            PutBits(_memory, (_startOfData * 8L) + _bitsLogged, value, bitCount);
+            PutBits(_memory, (_dataStart * 8L) + _bitsLogged, value, bitCount);
             _bitsLogged += bitCount;
         }
 

@@ -1,4 +1,6 @@
+using LorraVex.Common.HOBO;
 using LorraVex.Devices;
+using LorraVex.Sensors;
 using Xunit;
 using Device = LorraVex.Devices.Device;
 
@@ -20,6 +22,9 @@ namespace Program.Tests
 
             var connected = await device.Connect("", CancellationToken.None);
             Assert.NotNull(connected);
+            // The details keep the connection alive, which reads the logger's calibration
+            // (EEPROM) that the header it is launched with carries.
+            await AppStart.WaitUntil(() => connected.Properties.EEPROMData?.Value != null, 10, "Calibration read");
             connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
             var configured = await ((Device)connected).ConfigureDevice(null);
             Assert.True(configured.ProgressState == LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, $"{configured.ConfigureState} {configured.CommandName} {configured.ExceptionMessage}");
@@ -32,17 +37,20 @@ namespace Program.Tests
             {
                 Assert.Equal(TimeSpan.FromSeconds(1), connected.Properties.LoggingInterval.Value);
                 Assert.True(await ((Device)connected).OffloadDeviceMemory(CancellationToken.None));
-                file = ((Device)connected).DeviceMemory.GetHeaderAndDeviceData();
+                // As the details page takes a U-series readout: the header as long as its start of data.
+                file = ((Device)connected).DeviceMemory.GetHeaderAndDeviceData(connected.Properties.StartOfData.Value);
             }
             finally
             {
                 await connected.Disconnect();
             }
 
-            // The file holds the 512-byte header that configuring wrote and the data memory after
-            // it; the parser does not read it yet: that header has no TAG_USB_PID (see the report).
-            Assert.Equal(new byte[] { (byte)'H', (byte)'O', (byte)'B', (byte)'O' }, file.Take(4));
-            Assert.True(file.Length > 512);
+            // A reading a second since the launch, the dissolved oxygen near the mock's 9 mg/L.
+            var parsed = await HOBOParserFactory.CreateParser(file, serial + ".hobo").ParseData(file, fileName: serial + ".hobo");
+            Assert.Equal(serial, parsed.Device.Properties.SerialNumber.Value);
+            var dissolvedOxygen = parsed.Channels.Single(c => c.SensorType == SensorType.DOFreshwater);
+            Assert.InRange(dissolvedOxygen.Readings.Count, 4, 7);
+            Assert.All(dissolvedOxygen.Readings, r => Assert.InRange(r.Value, 8.5, 9.5));
         }
 
         [Fact]
