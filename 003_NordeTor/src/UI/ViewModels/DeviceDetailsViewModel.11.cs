@@ -196,7 +196,7 @@ namespace NordeTor.UI.ViewModels
             }
 
             await DialogService.Hide();
-            await ShowCalibrationPopupForMX2001();
+            await HandleTapOnMX2001();
         }
 
         private bool IsMX2001CalibrationEnabled()
