@@ -153,9 +153,7 @@ namespace Program.Tests
             }
         }
 
-        // Runs once the app maps "BulkConfigurLoggersPopup" to BulkConfigureLoggersPopup (the
-        // NGHL popup it maps to now never starts the queue).
-        [Fact(Skip = "needs the BulkConfigurLoggersPopup mapping in 002_HOBOconnect AppBootstrapper")]
+        [Fact]
         public async Task BulkConfigureWritesTheModelsProfileToTwoLoggers()
         {
             // Two loggers of one model, which share the configuration kept for the model (the

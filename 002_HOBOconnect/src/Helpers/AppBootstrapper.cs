@@ -185,7 +185,7 @@ namespace HOBOconnect.Helpers
             .ConfigureMapping(nameof(PulseScalingAssistantPopUp), typeof(PulseScalingAssistantPopUp))
             .ConfigureMapping(nameof(KwhScalingAssistantPopUp), typeof(KwhScalingAssistantPopUp))
 
-            .ConfigureMapping("BulkConfigurLoggersPopup", typeof(BulkConfigurationNGHLPopup))
+            .ConfigureMapping("BulkConfigurLoggersPopup", typeof(BulkConfigureLoggersPopup))
             .ConfigureMapping(nameof(BulkDownloadLoggersPopup), typeof(BulkDownloadLoggersPopup))
 
             .ConfigureMapping("ReleaseNotesPageMac", typeof(ReleaseNotesPageMac))
