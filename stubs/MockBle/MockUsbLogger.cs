@@ -8,6 +8,7 @@ using LorraVex.Common;
 using LorraVex.Devices.Properties;
 using LorraVex.Logs;
 using LorraVex.Sensors;
+using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
 
 namespace MockBle
@@ -438,7 +439,7 @@ namespace MockBle
         /// <summary>
         /// A sensor's raw reading at a time: temperature swings slowly (one cycle a day) round
         /// 20 °C (its converter's scale and offset given); dissolved oxygen stays near 9 mg/L (raw hundredths above 5, as the DO converter
-        /// reads them, before calibration); a battery reads steady near the top of its range; a
+        /// reads them, before calibration); a battery reads steady near 90 %; a
         /// state channel counts none; any other sensor sits in the middle of its raw range.
         /// </summary>
         private uint Reading(IChannel channel, DateTime time)
@@ -455,12 +456,24 @@ namespace MockBle
                     // Counts of 0.02 °C from -5 °C, the converter's scale and offset
                     return (uint)channel.Xfer.DataRealToRaw(20 + 2 * swing, 0.02, -5.0);
                 case SensorType.Battery:
-                    return (uint)(low + (long)((high - low) * 0.9));
+                    return BatteryRaw(channel, low, high);
                 case SensorType.State:
                     return 0;
                 default:
                     return (uint)(low + (high - low) / 2);
             }
+        }
+
+        /// <summary>
+        /// The battery's raw count for a charge near 90 %, by the channel's own converter (some
+        /// count up with the voltage, some down).
+        /// </summary>
+        private static uint BatteryRaw(IChannel channel, int low, int high)
+        {
+            var xfer = (IBatteryXfer)channel.Xfer;
+            return (uint)Enumerable.Range(low, high - low + 1)
+                .OrderBy(raw => Math.Abs(xfer.GetRealValueAsPercentage(xfer.DataRawToReal(raw)) - 90))
+                .First();
         }
 
         /// <summary>

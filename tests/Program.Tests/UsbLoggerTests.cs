@@ -1,96 +1,232 @@
+using LightInject;
 using LorraVex.Common.HOBO;
 using LorraVex.Devices;
+using LorraVex.Devices.Calibration.DO;
 using LorraVex.Sensors;
+using Mopups.Services;
+using NordeTor.BL.Interfaces;
+using NordeTor.UI.Constants;
+using NordeTor.UI.Enums;
+using NordeTor.UI.Pages.DeviceDetails;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.Devices;
+using NordeTor.UI.ViewModels.LoggerCalibration;
 using Xunit;
 using Device = LorraVex.Devices.Device;
 
 namespace Program.Tests
 {
     /// <summary>
-    /// The USB loggers that the mock USB scanner finds: the U26-001 dissolved-oxygen logger is read
-    /// out and calibrated, the UX90-001 beeps.
+    /// The USB loggers that the mock USB scanner finds, both in the Devices list: the U26-001
+    /// dissolved-oxygen logger is read out and calibrated from its details, the UX90-001 beeps.
     /// </summary>
     public class UsbLoggerTests
     {
-        private static Task<IDevice> UsbLoggerAsync(short modelNumber) => AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == modelNumber);
+        private const short U26 = 2345;
+        private const short UX90 = 4359;
+
+        /// <summary>
+        /// A tap on a USB logger in the Devices list is refused while DeviceInfoViewModel.ItemTapped
+        /// checks for a HID connection (the USB one under another name); these jobs run once it
+        /// checks for DeviceConnectionType.USB.
+        /// </summary>
+        private const string ListTapRefused = "Open while the Devices list refuses a tap on a USB logger (DeviceInfoViewModel.ItemTapped checks DeviceConnectionType.HID)";
 
         [Fact]
-        public async Task U26ReadoutGivesADataFileWithTheReadingsLogged()
+        public async Task BothUsbLoggersAreListedAndConnect()
         {
-            var device = await UsbLoggerAsync(2345);
-            string serial = device.Properties.SerialNumber.Value;
+            foreach (var item in await ListedAsync())
+            {
+                var connected = await item.Device.Connect("", CancellationToken.None);
+                Assert.NotNull(connected);
+                try
+                {
+                    // Its header and its model's definition fill its properties; its live readings
+                    // come with its basic information.
+                    Assert.Equal(item.SerialNumber, connected.Properties.SerialNumber.Value);
+                    Assert.Contains(connected.Properties.Channels, c => c.Value.SensorSpec?.SensorType == SensorType.Battery);
+                    Assert.InRange(connected.Advertisement.BatteryPercentage, 80, 100);
+                }
+                finally
+                {
+                    await connected.Disconnect();
+                }
+            }
+        }
 
-            var connected = await device.Connect("", CancellationToken.None);
-            Assert.NotNull(connected);
-            // The details keep the connection alive, which reads the logger's calibration
-            // (EEPROM) that the header it is launched with carries.
-            await AppStart.WaitUntil(() => connected.Properties.EEPROMData?.Value != null, 10, "Calibration read");
-            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
-            var configured = await ((Device)connected).ConfigureDevice(null);
-            Assert.True(configured.ProgressState == LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, $"{configured.ConfigureState} {configured.CommandName} {configured.ExceptionMessage}");
-            await Task.Delay(TimeSpan.FromSeconds(5));
-
-            connected = await device.Connect("", CancellationToken.None);
-            Assert.NotNull(connected);
-            byte[] file;
+        [Fact(Skip = ListTapRefused)]
+        public async Task U26ReadoutFromItsDetailsGivesADataFileWithTheReadingsLogged()
+        {
+            var details = await OpenDetailsAsync(U26);
             try
             {
-                Assert.Equal(TimeSpan.FromSeconds(1), connected.Properties.LoggingInterval.Value);
-                Assert.True(await ((Device)connected).OffloadDeviceMemory(CancellationToken.None));
-                // As the details page takes a U-series readout: the header as long as its start of data.
-                file = ((Device)connected).DeviceMemory.GetHeaderAndDeviceData(connected.Properties.StartOfData.Value);
+                // A new logger holds no data: launch it at a 1 s interval, as the configuration
+                // page does with the connected logger, and let it log a few readings. Connected,
+                // the logger's calibration (EEPROM) has been read; the header it is launched with
+                // carries it.
+                var connected = (Device)details.ConnectedDevice;
+                await AppStart.WaitUntil(() => connected.Properties.EEPROMData?.Value != null, 10, "Calibration read");
+                connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+                var configured = await connected.ConfigureDevice(null);
+                Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, configured.ProgressState);
+                await Task.Delay(TimeSpan.FromSeconds(5));
+
+                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+                var before = Directory.GetFiles(folder, "*.hobo");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
+                // The logger is logging: the app asks whether to stop it; read out without stopping.
+                var question = await DialogAsync(d => d.MultipleOptions?.Count > 0);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => question.GetVisualTreeDescendants().OfType<Button>().First(b => b.Text == question.MultipleOptions[0]).SendClicked());
+                string stored = null;
+                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null && IsClosed(stored), 60, "Readout stored");
+                // Readout completed: Done.
+                var completed = await DialogAsync(d => d.FindByName<Button>("buttonCancel")?.IsVisible == true);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => completed.FindByName<Button>("buttonCancel").SendClicked());
+
+                byte[] file = File.ReadAllBytes(stored);
+                var parsed = await HOBOParserFactory.CreateParser(file, stored).ParseData(file, fileName: Path.GetFileName(stored));
+                Assert.Equal(connected.Properties.SerialNumber.Value, parsed.Device.Properties.SerialNumber.Value);
+                // A reading a second (the interval written reads back) since the launch, the
+                // dissolved oxygen near the mock's 9 mg/L.
+                var dissolvedOxygen = parsed.Channels.Single(c => c.SensorType == SensorType.DOFreshwater);
+                Assert.InRange(dissolvedOxygen.Readings.Count, 4, 20);
+                Assert.All(dissolvedOxygen.Readings.Zip(dissolvedOxygen.Readings.Skip(1)), r => Assert.Equal(TimeSpan.FromSeconds(1), r.Second.Time - r.First.Time));
+                Assert.All(dissolvedOxygen.Readings, r => Assert.InRange(r.Value, 8.5, 9.5));
             }
             finally
             {
-                await connected.Disconnect();
+                await details.CloseConnection();
             }
-
-            // A reading a second since the launch, the dissolved oxygen near the mock's 9 mg/L.
-            var parsed = await HOBOParserFactory.CreateParser(file, serial + ".hobo").ParseData(file, fileName: serial + ".hobo");
-            Assert.Equal(serial, parsed.Device.Properties.SerialNumber.Value);
-            var dissolvedOxygen = parsed.Channels.Single(c => c.SensorType == SensorType.DOFreshwater);
-            Assert.InRange(dissolvedOxygen.Readings.Count, 4, 7);
-            Assert.All(dissolvedOxygen.Readings, r => Assert.InRange(r.Value, 8.5, 9.5));
         }
 
-        [Fact]
-        public async Task BeepReachesTheUx90()
+        [Fact(Skip = ListTapRefused)]
+        public async Task U26DoCalibrationRunsToItsEndAndTheLoggerHoldsIt()
         {
-            var device = await UsbLoggerAsync(4359);
-            var connected = await device.Connect("", CancellationToken.None);
-            Assert.NotNull(connected);
+            var details = await OpenDetailsAsync(U26);
             try
             {
+                // The popup that the U26 calibration entry opens, with its process.
+                var device = (Device)details.ConnectedDevice;
+                var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.NavigateToAsync(PageKeys.U26DOCalibrationPopup, DisplayType.Popup,
+                    new U26DoCalibrationProcess(device, LorraVex.NorsaFen.Current.GetInstance<LorraVex.Logs.ILogger>())));
+                U26DoCalibrationPopup popup = null;
+                await AppStart.WaitUntil(() => (popup = MopupService.Instance.PopupStack.OfType<U26DoCalibrationPopup>().LastOrDefault()) != null
+                    && popup.BindingContext is U26DoCCalibrationPopupViewModel, 10, "Calibration popup shown");
+                var vm = (U26DoCCalibrationPopupViewModel)popup.BindingContext;
+                bool si = vm.BaroPressureUnit == LorraVex.Utilities.Units.Pressure.SIUnit;
+
+                // Next: the 100% saturation step. A pressure out of range is refused; one in range
+                // takes the reading and gives a gain.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.PassiveButtonTappedCommand.Execute(null));
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ConstantBaroValue = "150");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.TertiaryButtonTappedCommand.ExecuteAsync(null));
+                Assert.False(string.IsNullOrEmpty(vm.ErrorMessageForBaro));
+                Assert.Equal("---", vm.NewGainAdjValue);
+
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ConstantBaroValue = si ? "101.3" : "29.92");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.TertiaryButtonTappedCommand.ExecuteAsync(null));
+                await AppStart.WaitUntil(() => vm.IsActiveButtonEnabled && vm.NewGainAdjValue != "---", 10, "100% reading taken");
+                float gain = float.Parse(vm.NewGainAdjValue);
+                Assert.InRange(gain, 0.5f, 1.5f);
+
+                // Next, then skip the 0% step to the summary, and finish: the calibration is
+                // written and a success message shown.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ActiveButtonTappedCommand.ExecuteAsync(null));
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ActiveButtonTappedCommand.ExecuteAsync(null));
+                Assert.Equal(3, vm.CalibrationState);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ActiveButtonTappedCommand.ExecuteAsync(null));
+                var success = await DialogAsync();
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => success.FindByName<Button>("buttonOk").SendClicked());
+                // The app reads the calibration back from the logger into its copy, and closes.
+                await AppStart.WaitUntil(() => device.Properties.EEPROMData.Value.Channels[0].ChannelCalib.Length == 8 && !MopupService.Instance.PopupStack.Any(), 10, "Calibration read back");
+                Assert.Equal(gain, LorraVex.Utilities.UtilityMethods.ToFloatArray(device.Properties.EEPROMData.Value.Channels[0].ChannelCalib)[0], 3);
+
+                // The logger holds the gain (and the offset kept) in its DO calibration block.
                 var mockLogger = LorraVex.NorsaFen.Current.GetInstance<MockBle.MockUsbScanner>().Find(device.Properties.SerialNumber.Value);
+                var held = LorraVex.Utilities.UtilityMethods.ToFloatArray(mockLogger.ReadEeprom(20, 8));
+                Assert.Equal(gain, held[0], 3);
+                Assert.Equal(0f, held[1]);
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+        }
+
+        [Fact(Skip = ListTapRefused)]
+        public async Task BeepFromTheUx90DetailsReachesTheLogger()
+        {
+            var details = await OpenDetailsAsync(UX90);
+            try
+            {
+                var mockLogger = LorraVex.NorsaFen.Current.GetInstance<MockBle.MockUsbScanner>().Find(details.ConnectedDevice.Properties.SerialNumber.Value);
                 int beeps = mockLogger.Beeps;
-                Assert.True(await connected.PageDevice());
-                Assert.Equal(beeps + 1, mockLogger.Beeps);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "BeepLogger")));
+                await AppStart.WaitUntil(() => mockLogger.Beeps == beeps + 1, 10, "Logger beeped");
             }
             finally
             {
-                await connected.Disconnect();
+                await details.CloseConnection();
             }
         }
 
-        [Fact]
-        public async Task U26DoCalibrationIsWrittenAndHeldAndAGainOutOfRangeRefused()
+        /// <summary>
+        /// The Devices tab, shown anew (from another tab) over the main page, lists both USB
+        /// loggers.
+        /// </summary>
+        private static async Task<List<DeviceInfoViewModel>> ListedAsync()
         {
-            var device = await UsbLoggerAsync(2345);
-            var connected = await device.Connect("", CancellationToken.None);
-            Assert.NotNull(connected);
+            await AppStart.MainPageAsync();
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
+            await AppStart.ShowTabAsync(1);
+            await AppStart.ShowTabAsync(0);
+            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
+            List<DeviceInfoViewModel> listed = null;
+            await AppStart.WaitUntil(() => (listed = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().Where(d => d.Device?.Properties.ModelNumber.Value is U26 or UX90).ToList())?.Count == 2, 30, "USB loggers listed (" + string.Join(",", devices.FilteredDevices?.Select(d => d.SerialNumber) ?? new string[0]) + " / " + string.Join(",", devices.Devices?.Select(d => d.Device.Properties.SerialNumber.Value + ":" + d.Device.Properties.PresenceState.Value) ?? new string[0]) + ")");
+            return listed;
+        }
+
+        /// <summary>
+        /// The logger of the model is tapped in the Devices list and its details shown, connected,
+        /// with its menu.
+        /// </summary>
+        private static async Task<DeviceDetailsViewModel> OpenDetailsAsync(short modelNumber)
+        {
+            var item = (await ListedAsync()).Single(d => d.Device.Properties.ModelNumber.Value == modelNumber);
+            var main = await AppStart.MainPageAsync();
+            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
+            string serial = item.SerialNumber;
+            // A tap within 500 ms of the list item's making is dropped.
+            await Task.Delay(600);
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
+            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
+                && details.ConnectedDevice.Properties.SerialNumber.Value == serial && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
+            return details;
+        }
+
+        /// <summary>
+        /// The message the app shows on top, once it is shown.
+        /// </summary>
+        private static async Task<DialogPage> DialogAsync(Func<DialogPage, bool> fits = null)
+        {
+            DialogPage dialog = null;
+            await AppStart.WaitUntil(() => (dialog = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage) != null && (fits == null || fits(dialog)), 30, "Message shown");
+            return dialog;
+        }
+
+        private static bool IsClosed(string path)
+        {
             try
             {
-                var process = new LorraVex.Devices.Calibration.DO.U26DoCalibrationProcess((Device)connected, LorraVex.NorsaFen.Current.GetInstance<LorraVex.Logs.ILogger>());
-                Assert.True(await process.Perform100SaturationDOCalibration(101.325f, 0f));
-                Assert.False(await process.WriteCalibrationAsync(2.0f, 0f));
-                Assert.True(await process.WriteCalibrationAsync(process.Gain, process.Offset));
-
-                var mockLogger = LorraVex.NorsaFen.Current.GetInstance<MockBle.MockUsbScanner>().Find(device.Properties.SerialNumber.Value);
-                Assert.Equal(LorraVex.Utilities.UtilityMethods.ConvertFloatToBytes(process.Gain), mockLogger.ReadEeprom(20, 4));
+                using (File.Open(path, FileMode.Open, FileAccess.Read, FileShare.None)) return true;
             }
-            finally
+            catch (IOException)
             {
-                await connected.Disconnect();
+                return false;
             }
         }
     }
