@@ -42,13 +42,12 @@ namespace MockBle
         private const int InitializeCap = 0xFF28;
 
         /// <summary>
-        /// Bytes a HID report of the U-series carries; the UX loggers read 512 bytes a command.
+        /// Bytes of a full HID report; READ512 takes 512 bytes a command.
         /// </summary>
         private const int ReportSize = 64;
         private const int EepromSize = 256;
 
         private readonly object _lock = new object();
-        private readonly Random _random = new Random();
         private readonly byte[] _memory;
         private readonly byte[] _eeprom = Enumerable.Repeat((byte)0xFF, EepromSize).ToArray();
         private readonly int _startOfData;
