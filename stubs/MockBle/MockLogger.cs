@@ -104,6 +104,16 @@ namespace MockBle
         private readonly Dictionary<int, (double Limit, bool IsReal)> _lowAlarmLimits = new Dictionary<int, (double, bool)>();
         private readonly Dictionary<int, (double Limit, bool IsReal)> _highAlarmLimits = new Dictionary<int, (double, bool)>();
         private readonly byte[] _alarms = new byte[32];
+
+        /// <summary>
+        /// A water-level logger's water parameters as SETWATERPARAMS last set them (reference
+        /// water level and water density, each a float as sent), and the calibration of its
+        /// pressure sensor: the coefficients by which a raw count becomes psi (offset, temperature,
+        /// raw, temperature², raw², temperature x raw), one psi per 1000 counts.
+        /// </summary>
+        private byte[] _referenceWaterLevel = UtilityMethods.ConvertFloatToBytes(0);
+        private byte[] _waterDensity = UtilityMethods.ConvertFloatToBytes(1000);
+        private static readonly float[] PressureCoefficients = { 0, 0, 0.001f, 0, 0, 0 };
         private bool _isAudibleAlarmOn;
         private bool _isAlarmChirping;
 
@@ -333,7 +343,6 @@ namespace MockBle
                     case CommandSETSAMP:
                     case CommandNEWINTVL:
                     case CommandMULTIRATELOGGING:
-                    case CommandSETWATERPARAMS:
                     case CommandADVSTEALTH:
                     case CommandSETWATERDETECT:
                     case CommandSETSTOP:
@@ -373,6 +382,20 @@ namespace MockBle
                             .Concat(BitConverter.GetBytes(_phDate)).Concat(_phBuffers.SelectMany(b => b)).ToArray());
                     case CommandGETCONDUCTIVITYCAL:
                         return Ok(Setting(nameof(CommandSETCONDUCTIVITYCAL)));
+
+                    // Water level: the water parameters and the pressure sensor's calibration
+                    case CommandSETWATERPARAMS:
+                        _referenceWaterLevel = command.CommandBytes.Skip(6).Take(4).ToArray();
+                        _waterDensity = command.CommandBytes.Skip(11).Take(4).ToArray();
+                        return Ok();
+                    case CommandGETWATERPARAMS:
+                        return Ok(new byte[2].Concat(_referenceWaterLevel).Concat(_waterDensity).ToArray());
+                    case CommandGETREMSENS:
+                        // The pressure sensor: its model, firmware, serial number, calibration
+                        // coefficients and calibration date, after the reply's five leading bytes
+                        return Ok(new byte[5].Concat(BitConverter.GetBytes((ushort)ModelNumber)).Concat(BitConverter.GetBytes((ushort)1))
+                            .Concat(BitConverter.GetBytes(uint.Parse(SerialNumber))).Concat(PressureCoefficients.SelectMany(UtilityMethods.ConvertFloatToBytes))
+                            .Concat(BitConverter.GetBytes((uint)UtilityMethods.secondsSinceIOSReference(new DateTime(2024, 1, 1)))).ToArray());
 
                     // Firmware update: the secure bootloader keeps the init packet (object type 1)
                     // and the image (type 2) that it is sent, and checks them by offset and CRC
@@ -462,7 +485,6 @@ namespace MockBle
             if (isValid)
             {
                 _interfaceVersion = (short)_initCommand.Value.Version;
-                SetHeaderTag(35005, _interfaceVersion.ConvertShortToBytes());
             }
             _initCommand = null;
             Restart(false);
@@ -528,27 +550,38 @@ namespace MockBle
         }
 
         /// <summary>
-        /// Gives a tag of the header in memory a new value of the same length, where the header
-        /// holds it.
+        /// Gives a tag of the header a new value of the same length, where the header holds it.
         /// </summary>
-        private void SetHeaderTag(ushort tagNumber, byte[] value)
+        private void SetHeaderTag(byte[] memory, ushort tagNumber, byte[] value)
         {
             var position = 4;
             while (position + 3 <= _startOfData)
             {
-                var number = (ushort)((_memory[position] << 8) | _memory[position + 1]);
-                var length = _memory[position + 2];
+                var number = (ushort)((memory[position] << 8) | memory[position + 1]);
+                var length = memory[position + 2];
                 if (number == 0xFFFF)
                 {
                     return;
                 }
                 if (number == tagNumber && length == value.Length)
                 {
-                    Array.Copy(value, 0, _memory, position + 3, length);
+                    Array.Copy(value, 0, memory, position + 3, length);
                     return;
                 }
                 position += 3 + length;
             }
+        }
+
+        /// <summary>
+        /// The memory as the logger reports it: its header carries the firmware versions it runs,
+        /// whatever header configuration wrote.
+        /// </summary>
+        private byte[] MemoryWithOwnHeaderTags()
+        {
+            var memory = (byte[])_memory.Clone();
+            SetHeaderTag(memory, 34819, _radioVersion.ConvertShortToBytes());
+            SetHeaderTag(memory, 35005, _interfaceVersion.ConvertShortToBytes());
+            return memory;
         }
 
         /// <summary>
@@ -839,6 +872,10 @@ namespace MockBle
             var swing = Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
             switch (channel.SensorSpec?.SensorType)
             {
+                case SensorType.AbsolutePressure:
+                    // The air above and about a metre of water over the pressure sensor, in its
+                    // counts
+                    return (uint)((14.7 + 1.42 + 0.05 * swing) / PressureCoefficients[2]);
                 case SensorType.Millivolt:
                     // The probe's Nernst response: 59.16 mV per pH unit at 25 °C, 0 mV at pH 7
                     return RawFor(channel, low, high, (7 - ProbeSolutionPH) * 0.19841 * (22 + 3 * swing + 273.15));
@@ -937,13 +974,15 @@ namespace MockBle
         }
 
         /// <summary>
-        /// Memory from an address, as much as asked and as there is.
+        /// Memory from an address, as much as asked and as there is; the header as the logger
+        /// reports it.
         /// </summary>
         private byte[] Read(int address, int length)
         {
             if (address < 0 || address >= _memory.Length)
                 return new byte[0];
-            return _memory.Skip(address).Take(Math.Min(length, _memory.Length - address)).ToArray();
+            var memory = address < _startOfData ? MemoryWithOwnHeaderTags() : _memory;
+            return memory.Skip(address).Take(Math.Min(length, _memory.Length - address)).ToArray();
         }
 
         private void Write(int address, byte[] data)

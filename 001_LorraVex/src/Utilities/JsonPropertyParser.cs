@@ -359,6 +359,22 @@ namespace LorraVex.Utilities
 
         IDeviceProperty BuildProperty(string propertyName, object valueNode, PropertyValueType dataType, PropertyType propertyType, bool isRealTime = false, bool isMinimal = false)
         {
+            // A pH calibration list is given as a list of calibrations, each with its slope,
+            // offset and date.
+            if (dataType == PropertyValueType.PHCalibration && valueNode is List<object> calibrations)
+            {
+                var calibrationArray = new PHCalibrationArray();
+                foreach (Dictionary<string, object> calibration in calibrations)
+                {
+                    calibrationArray.Add(new PHCalibration
+                    {
+                        Slope = Convert.ToDouble(calibration["Slope"], CultureInfo.InvariantCulture),
+                        Offset = Convert.ToDouble(calibration["Offset"], CultureInfo.InvariantCulture),
+                        Date = Convert.ToInt32(calibration["Date"], CultureInfo.InvariantCulture)
+                    });
+                }
+                valueNode = calibrationArray;
+            }
             return DevicePropertyBuilder.Build(propertyName, valueNode, dataType, propertyType, isRealTime, isMinimal);
         }
 
