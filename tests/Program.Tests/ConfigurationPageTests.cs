@@ -115,7 +115,7 @@ namespace Program.Tests
             }, 60, messages[0] + " answered");
         }
 
-        private static Task Ui(Action action) => MauiHost.HostPlatform.Dispatcher.DispatchAsync(action);
+        internal static Task Ui(Action action) => MauiHost.HostPlatform.Dispatcher.DispatchAsync(action);
 
         /// <summary>
         /// Runs the command of the tap gesture in the view that binds it.
@@ -136,18 +136,8 @@ namespace Program.Tests
         /// </summary>
         internal static async Task<ConfigurationPage> OpenConfigurationAsync(Page main, string serial)
         {
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
-            await AppStart.ShowTabAsync(1);
-            await AppStart.ShowTabAsync(0);
-            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
-            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
-            DeviceInfoViewModel item = null;
-            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 30, "Logger listed");
-            await Task.Delay(600);
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
-            await AppStart.WaitUntil(() => details.ConnectedDevice?.IsConnected == true && details.ConnectedDevice.Properties.SerialNumber.Value == serial
-                && details.Menus?.Any(m => m.CommandParam == "Configure") == true, 30, "Details shown");
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Configure")));
+            var details = await OpenDetailsAsync(serial, "Configure");
+            await Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Configure")));
             ConfigurationPage page = null;
             await AppStart.WaitUntil(() => (page = main.Navigation.NavigationStack.LastOrDefault() as ConfigurationPage) != null
                 || MopupService.Instance.PopupStack.Any(), 30, "Configuration page or a question");
@@ -157,6 +147,27 @@ namespace Program.Tests
                 await AppStart.WaitUntil(() => (page = main.Navigation.NavigationStack.LastOrDefault() as ConfigurationPage) != null, 30, "Configuration page");
             }
             return page;
+        }
+
+        /// <summary>
+        /// Opens the logger's details from the Devices tab, once they offer the menu entry.
+        /// </summary>
+        internal static async Task<DeviceDetailsViewModel> OpenDetailsAsync(string serial, string menu)
+        {
+            await Ui(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
+            await AppStart.ShowTabAsync(1);
+            await AppStart.ShowTabAsync(0);
+            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
+            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
+            DeviceInfoViewModel item = null;
+            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 30, "Logger listed");
+            // A tap within 500 ms of the list item's making, or while the list connects, is dropped.
+            await Task.Delay(600);
+            await AppStart.WaitUntil(() => !devices.IsConnectingToDevice, 30, "Devices list idle");
+            await Ui(() => item.ItemTappedCommand.Execute(null));
+            await AppStart.WaitUntil(() => details.ConnectedDevice?.IsConnected == true && details.ConnectedDevice.Properties.SerialNumber.Value == serial
+                && details.Menus?.Any(m => m.CommandParam == menu) == true, 30, "Details shown");
+            return details;
         }
 
         /// <summary>

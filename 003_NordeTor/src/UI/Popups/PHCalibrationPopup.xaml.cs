@@ -24,6 +24,24 @@ namespace NordeTor.UI.Popups
             BindableLayout.SetItemTemplate(calibrationPoints, CreateCalibrationPointTemplate());
         }
 
+        private readonly LorraVex.Devices.Calibration.ICalibrationProcess _calibration;
+
+        /// <summary>
+        /// Opened with the logger's pH calibration process, which the view model runs once it is
+        /// the page's binding context.
+        /// </summary>
+        public PHCalibrationPopup(LorraVex.Devices.Calibration.ICalibrationProcess calibration) : this()
+        {
+            _calibration = calibration;
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            if (_calibration != null && BindingContext is NordeTor.UI.ViewModels.ConnectedServices.PHCalibrationPopupViewModel viewModel)
+                viewModel.Init(_calibration);
+        }
+
         /// <summary>
         /// Looks up the page's own resources first, then the application's, so a key defined on the
         /// page overrides the app-wide one. Returns null when neither holds the key.
