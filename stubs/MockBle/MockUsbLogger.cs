@@ -8,6 +8,7 @@ using LorraVex.Common;
 using LorraVex.Devices.Properties;
 using LorraVex.Logs;
 using LorraVex.Sensors;
+using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
 
 namespace MockBle
@@ -41,13 +42,12 @@ namespace MockBle
         private const int InitializeCap = 0xFF28;
 
         /// <summary>
-        /// Bytes a HID report of the U-series carries; the UX loggers read 512 bytes a command.
+        /// Bytes of a full HID report; READ512 takes 512 bytes a command.
         /// </summary>
         private const int ReportSize = 64;
         private const int EepromSize = 256;
 
         private readonly object _lock = new object();
-        private readonly Random _random = new Random();
         private readonly byte[] _memory;
         private readonly byte[] _eeprom = Enumerable.Repeat((byte)0xFF, EepromSize).ToArray();
         private readonly int _startOfData;
@@ -62,6 +62,10 @@ namespace MockBle
         private readonly Dictionary<string, byte[]> _settings = new Dictionary<string, byte[]>();
 
         private byte _statusFlags;
+        /// <summary>
+        /// Where LAUNCH said the data starts (the header that configuring writes sets its length).
+        /// </summary>
+        private int _dataStart;
         private int _dataFilePointer;
         private long _bitsLogged;
         private ushort _interval;
@@ -90,7 +94,7 @@ namespace MockBle
 
             var header = FactoryHeader();
             Array.Copy(header, _memory, Math.Min(header.Length, _startOfData));
-            _dataFilePointer = _startOfData;
+            _dataStart = _dataFilePointer = _startOfData;
 
             // The factory calibration: each channel's coefficient group is gain 1, offset 0; on
             // the U26 the DO calibration block (written at 12: time, gain, offset) says the same.
@@ -359,13 +363,13 @@ namespace MockBle
         }
 
         /// <summary>
-        /// LAUNCH: data starts at dtfp (the start of data); a delay of 0 waits for the coupler,
+        /// LAUNCH: data starts at dtfp (the start of data that the new header gives); a delay of 0 waits for the coupler,
         /// 1 starts now, more starts after that many seconds.
         /// </summary>
         private void Launch(short dtfp, ushort interval, int delay)
         {
-            Array.Fill(_memory, (byte)0xFF, _startOfData, _memory.Length - _startOfData);
-            _dataFilePointer = dtfp > 0 ? dtfp : _startOfData;
+            _dataStart = _dataFilePointer = dtfp > 0 ? dtfp : _startOfData;
+            Array.Fill(_memory, (byte)0xFF, _dataStart, _memory.Length - _dataStart);
             _bitsLogged = 0;
             _readingsLogged = 0;
             _interval = Math.Max((ushort)1, interval);
@@ -403,7 +407,7 @@ namespace MockBle
             var sampleBits = loggedChannels.Sum(c => (int)c.ChannelSpec.DataBitSize);
             while (_readingsLogged < due)
             {
-                if ((_startOfData * 8L) + _bitsLogged + sampleBits > _memory.Length * 8L)
+                if ((_dataStart * 8L) + _bitsLogged + sampleBits > _memory.Length * 8L)
                 {
                     // Memory full: the logger stops.
                     _statusFlags = (byte)(_statusFlags & ~SF_LOGG);
@@ -415,7 +419,7 @@ namespace MockBle
                     WriteBits(Reading(channel, time), channel.ChannelSpec.DataBitSize);
                 }
                 _readingsLogged++;
-                _dataFilePointer = _startOfData + (int)((_bitsLogged + 7) / 8);
+                _dataFilePointer = _dataStart + (int)((_bitsLogged + 7) / 8);
                 _statusFlags |= SF_NRDT;
             }
         }
@@ -434,7 +438,7 @@ namespace MockBle
         /// <summary>
         /// A sensor's raw reading at a time: temperature swings slowly (one cycle a day) round
         /// 20 °C (its converter's scale and offset given); dissolved oxygen stays near 9 mg/L (raw hundredths above 5, as the DO converter
-        /// reads them, before calibration); a battery reads steady near the top of its range; a
+        /// reads them, before calibration); a battery reads steady near 90 %; a
         /// state channel counts none; any other sensor sits in the middle of its raw range.
         /// </summary>
         private uint Reading(IChannel channel, DateTime time)
@@ -451,12 +455,24 @@ namespace MockBle
                     // Counts of 0.02 °C from -5 °C, the converter's scale and offset
                     return (uint)channel.Xfer.DataRealToRaw(20 + 2 * swing, 0.02, -5.0);
                 case SensorType.Battery:
-                    return (uint)(low + (long)((high - low) * 0.9));
+                    return BatteryRaw(channel, low, high);
                 case SensorType.State:
                     return 0;
                 default:
                     return (uint)(low + (high - low) / 2);
             }
+        }
+
+        /// <summary>
+        /// The battery's raw count for a charge near 90 %, by the channel's own converter (some
+        /// count up with the voltage, some down).
+        /// </summary>
+        private static uint BatteryRaw(IChannel channel, int low, int high)
+        {
+            var xfer = (IBatteryXfer)channel.Xfer;
+            return (uint)Enumerable.Range(low, high - low + 1)
+                .OrderBy(raw => Math.Abs(xfer.GetRealValueAsPercentage(xfer.DataRawToReal(raw)) - 90))
+                .First();
         }
 
         /// <summary>
@@ -476,7 +492,7 @@ namespace MockBle
 
         private void WriteBits(uint value, int bitCount)
         {
-            PutBits(_memory, (_startOfData * 8L) + _bitsLogged, value, bitCount);
+            PutBits(_memory, (_dataStart * 8L) + _bitsLogged, value, bitCount);
             _bitsLogged += bitCount;
         }
 

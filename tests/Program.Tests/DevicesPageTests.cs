@@ -12,6 +12,11 @@ using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.BulkDownload;
+using NordeTor.UI.ViewModels.BulkConfiguration;
+using NordeTor.UI.Services.SqliteService;
+using NordeTor.UI.Models.Database;
+using LorraVex.Common.HOBO;
 using NordeTor.UI.ViewModels.Devices;
 using Xunit;
 
@@ -108,6 +113,119 @@ namespace Program.Tests
                 }
                 SecureStorageUtility.LoggerPassword[serial] = "";
             }
+        }
+
+        [Fact]
+        public async Task BulkDownloadOfTwoLoggersStoresAFileForEach()
+        {
+            // Two loggers that hold readings.
+            await LaunchAsync("91");
+            await LaunchAsync("92");
+            await Task.Delay(TimeSpan.FromSeconds(4));
+            var devices = await DevicesTabAsync(2);
+            var loggers = await SelectForBulkAsync(devices, "False", "91", "92");
+            string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+            var before = Directory.GetFiles(folder, "*.hobo");
+            var download = Bootstrapper.Container.GetInstance<BulkDownloadLoggersViewModel>();
+            try
+            {
+                await Tap(devices.ProcessBulkDownloadCommand);
+                await AppStart.WaitUntil(() => download.IsBulkDownloadComplete, 120, "Bulk download done");
+                Assert.Equal(2, download.SuccessfulDownloads.Count);
+
+                // A file for each logger (named after its description, which a new logger
+                // lacks), that the app's parser reads.
+                await Task.Delay(1000);
+                var serials = new List<string>();
+                foreach (var stored in Directory.GetFiles(folder, "*.hobo").Except(before))
+                {
+                    byte[] file = File.ReadAllBytes(stored);
+                    var parsed = await HOBOParserFactory.CreateParser(file, stored).ParseData(file, fileName: Path.GetFileName(stored));
+                    serials.Add(parsed.Device.Properties.SerialNumber.Value);
+                }
+                Assert.Equal(loggers.OrderBy(l => l), serials.OrderBy(l => l));
+            }
+            finally
+            {
+                // Leaving the summary ends the bulk mode.
+                await Tap(download.CancelCommand);
+                await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
+            }
+        }
+
+        [Fact]
+        public async Task BulkConfigureWritesTheModelsProfileToTwoLoggers()
+        {
+            // Two loggers of one model, which share the configuration kept for the model (the
+            // default profile that configuring with "update the default profile" on keeps): there
+            // a 7 s interval.
+            var devices = await DevicesTabAsync(2);
+            IGrouping<short, IDeviceInfo> model = null;
+            await AppStart.WaitUntil(() => (model = devices.FilteredDevices.Where(d => d.SerialNumber.EndsWith("8") || d.SerialNumber.EndsWith("7"))
+                .GroupBy(d => d.Device.Properties.ModelNumber.Value).FirstOrDefault(g => g.Count() >= 2)) != null, 90, "Two loggers of one model listed");
+            var profile = await Bootstrapper.Container.GetInstance<IAppSqliteService>().GetProfileData(model.Key);
+            profile.LoggingIntervals[0].LoggingInterval = 7;
+            await Bootstrapper.Container.GetInstance<ISqliteRepository<ProfileInfoModel>>().AddOrUpdateRecordWithChildren(profile, true);
+            var loggers = await SelectForBulkAsync(devices, "True", model.Take(2).Select(d => d.SerialNumber).ToArray());
+            var configure = Bootstrapper.Container.GetInstance<BulkConfigureLoggersViewModel>();
+            try
+            {
+                await Tap(devices.ProcessBulkConfigureCommand);
+                await AppStart.WaitUntil(() => configure.IsBulkConfigureComplete, 120, "Bulk configure done");
+                Assert.Equal(2, configure.SuccessfulLoggers.Count);
+            }
+            finally
+            {
+                await Tap(configure.ClosePopupCommand);
+                await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
+            }
+
+            // Each logger reads back the profile's interval.
+            foreach (var logger in loggers)
+            {
+                var readBack = await (await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value == logger)).Connect("", CancellationToken.None);
+                try
+                {
+                    Assert.Equal(TimeSpan.FromSeconds(7), readBack.Properties.LoggingInterval.Value);
+                }
+                finally
+                {
+                    await readBack.Disconnect();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Launches the logger whose serial ends so at a 1 s interval, through the SDK
+        /// (configuring ends by disconnecting).
+        /// </summary>
+        private static async Task LaunchAsync(string ending)
+        {
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith(ending));
+            var connected = (Device)await device.Connect("", CancellationToken.None);
+            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            await connected.ConfigureDevice(null);
+        }
+
+        /// <summary>
+        /// Starts the bulk mode as the list header's button does ("True" configure, "False"
+        /// download) and taps the loggers whose serials end so; returns their serials once the
+        /// footer counts them.
+        /// </summary>
+        private static async Task<List<string>> SelectForBulkAsync(DevicesViewModel devices, string configure, params string[] endings)
+        {
+            await Tap(devices.BulkOperationCommand, configure);
+            var items = new List<DeviceInfoViewModel>();
+            foreach (var ending in endings)
+            {
+                DeviceInfoViewModel item = null;
+                await AppStart.WaitUntil(() => (item = devices.FilteredDevices.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber.EndsWith(ending))) != null
+                    && item.IsBulkOperationInProcess, 90, "Logger " + ending + " listed for the bulk job");
+                await Tap(item.ItemTappedCommand);
+                items.Add(item);
+            }
+            await AppStart.WaitUntil(() => devices.IsFooterVisible && devices.SelectedDevices == endings.Length, 20, "Loggers selected");
+            return items.Select(i => i.SerialNumber).ToList();
         }
 
         /// <summary>
