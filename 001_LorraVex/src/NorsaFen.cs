@@ -366,6 +366,7 @@ namespace LorraVex
             if (setUrlsAndCallFirmware)
             {
                 CloudManager.HOBOlink.ChangeEnvironment(newEnvironment, customURL);
+                _firmwareManager?.FetchFirmwareInformation(CloudManager.HOBOlink);
             }
         }
         public void UpdateAppUnits(SDKUnits appUnits)

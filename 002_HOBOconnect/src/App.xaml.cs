@@ -159,16 +159,16 @@ namespace HOBOconnect
         private async Task ConnectNghlAccount()
         {
             var loginService = Bootstrapper.Container.GetInstance<HobolinkLoginService>();
-            NorsaFen.Current.ChangeTelnotroEnvironmentAsync((LorraVex.Cloud.CloudEnvironment)Preferences.CurrentEnvironment);
+            NorsaFen.Current.ChangeTelnotroEnvironmentAsync((LorraVex.Cloud.CloudEnvironment)Preferences.CurrentEnvironment, Preferences.WebserviceEndpointURL);
             CloudConnectionStatus result = CloudConnectionStatus.WrongServicesURL;//default value
-            if (Preferences.IsNGHLMigrationComplete || LorraVex.NorsaFen.Current.IsNghlEnvironment())
+            if ((Preferences.IsNGHLMigrationComplete && Preferences.CurrentEnvironment != (int)LorraVex.Cloud.CloudEnvironment.CustomURL) || LorraVex.NorsaFen.Current.IsNghlEnvironment())
             {
                 ApplicationLogger._LogInfo(this, "HL system Migration completed");
                 if (!LorraVex.NorsaFen.Current.IsNghlEnvironment())
                 {
                     ApplicationLogger._LogInfo(this, "Changing environment to NGHL");
                     Preferences.CurrentEnvironment = Preferences.AllowNghlLogin ? (int)LorraVex.Cloud.CloudEnvironment.Development : (int)LorraVex.Cloud.CloudEnvironment.NGHL_Production;
-                    LorraVex.NorsaFen.Current.ChangeTelnotroEnvironmentAsync((LorraVex.Cloud.CloudEnvironment)Preferences.CurrentEnvironment);
+                    LorraVex.NorsaFen.Current.ChangeTelnotroEnvironmentAsync((LorraVex.Cloud.CloudEnvironment)Preferences.CurrentEnvironment, Preferences.WebserviceEndpointURL);
                 }
                 if (!string.IsNullOrEmpty(SecureStorageUtility.NghlAccessToken))
                 {

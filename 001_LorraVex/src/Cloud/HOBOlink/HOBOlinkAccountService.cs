@@ -241,7 +241,8 @@ public class HOBOlinkAccountService : IAccountService
 
     /// <summary>
     /// Points the service at the environment's server: WebServiceUrl, the NGHL paths of
-    /// HOBOlinkConstants and every entry of Urls. customURL is used only for CustomURL.
+    /// HOBOlinkConstants and every entry of Urls. customURL is the HOBOlink server for CustomURL; a
+    /// custom address other than the default one serves the NGHL paths too.
     /// </summary>
     public void ChangeEnvironment(CloudEnvironment newEnvironment, string customURL = "")
     {
@@ -277,9 +278,10 @@ public class HOBOlinkAccountService : IAccountService
                 break;
         }
 
-        HOBOlinkConstants.NGHL_SERVER_PATH = "https://api." + nghlHost;
-        HOBOlinkConstants.NGHL_LOGIN_API = "https://" + nghlHost + "hc/";
-        HOBOlinkConstants.NGHL_DATAPLAN_RENEW_SERVER_PATH = "https://" + nghlHost + "dataplans/renew/";
+        var isCustomNghl = !string.IsNullOrEmpty(customURL) && customURL != HOBOlinkConstants.SERVER_PATH;
+        HOBOlinkConstants.NGHL_SERVER_PATH = isCustomNghl ? customURL : "https://api." + nghlHost;
+        HOBOlinkConstants.NGHL_LOGIN_API = (isCustomNghl ? customURL : "https://" + nghlHost) + "hc/";
+        HOBOlinkConstants.NGHL_DATAPLAN_RENEW_SERVER_PATH = (isCustomNghl ? customURL : "https://" + nghlHost) + "dataplans/renew/";
 
         // NGHL environments keep their whole API on the NGHL server.
         if (newEnvironment == CloudEnvironment.NHGL_Dev || newEnvironment == CloudEnvironment.NGHL_Staging || newEnvironment == CloudEnvironment.NGHL_Production)

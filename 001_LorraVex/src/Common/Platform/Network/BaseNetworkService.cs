@@ -48,12 +48,17 @@ namespace LorraVex.Common.Platform.Network
 
 		/// <summary>
 		/// Returns false on any exception. No timeout is applied to the client, so msTimeout has no
-		/// effect.
+		/// effect. The internet is probed at the account's own server, the one the cloud calls go to.
 		/// </summary>
 		public async Task<bool> IsReachable(string url = "https://www.google.com", int msTimeout = 5000)
 		{
 			try
 			{
+				if (url == "https://www.google.com")
+				{
+					url = NorsaFen.Current.CloudManager.HOBOlink.WebServiceUrl;
+				}
+
 				// First check basic connectivity
 				if (Microsoft.Maui.Networking.Connectivity.Current.NetworkAccess != NetworkAccess.Internet)
 				{
