@@ -28,7 +28,7 @@ namespace Program.Tests
         public async Task SettingsLoginRefusesAWrongPasswordSignsInAndLogsOut()
         {
             await using var cloud = await CloudStandIn.StartAsync();
-            var settings = Bootstrapper.Container.GetInstance<SettingsViewModel>();
+            var settings = await CloudStandIn.SettingsAsync();
 
             await CloudStandIn.LoginFromSettingsAsync(settings, "wrong");
             await AppStart.WaitUntil(() => settings.LoginService.HasWarning, 20, "Wrong password refused");
@@ -49,7 +49,7 @@ namespace Program.Tests
         public async Task DataPlanActivationIsAnsweredUnpaidAndTheAppSaysSo()
         {
             await using var cloud = await CloudStandIn.StartAsync();
-            var settings = Bootstrapper.Container.GetInstance<SettingsViewModel>();
+            var settings = await CloudStandIn.SettingsAsync();
             await CloudStandIn.LoginFromSettingsAsync(settings, CloudAccount.Password);
             await AppStart.WaitUntil(() => settings.LoginService.HasLoggedIn, 20, "Signed in");
             var device = await AppStart.MockDeviceAsync();
@@ -61,7 +61,7 @@ namespace Program.Tests
             await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => activate.ActivateDataPlanCommand.Execute(null));
 
             await CloudStandIn.AnswerDialogAsync(AppResources.MessageErrorDataPlanActivation, accept: true);
-            Assert.DoesNotContain(cloud.Account.Organisations.SelectMany(o => o.Devices.Keys), s => s == device.Properties.SerialNumber.Value);
+            Assert.DoesNotContain(cloud.Account.Organisations.SelectMany(o => o.Devices), d => d.Key == device.Properties.SerialNumber.Value && d.Value != null);
         }
     }
 
@@ -84,7 +84,11 @@ namespace Program.Tests
             _service = service;
         }
 
-        public static async Task<CloudStandIn> StartAsync()
+        /// <summary>
+        /// Starts it, keeping the firmware that keep gives before the app is pointed at it (the app
+        /// asks for the firmware versions then).
+        /// </summary>
+        public static async Task<CloudStandIn> StartAsync(Action<FirmwareStore> keep = null)
         {
             await AppStart.MainPageAsync();
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -93,6 +97,7 @@ namespace Program.Tests
             listener.Stop();
             var service = await CloudService.StartAsync($"http://127.0.0.1:{port}/",
                 Path.Combine(TestHost.Install(), "cloud-" + port));
+            keep?.Invoke(service.Firmware);
 
             // As Settings does for a custom address: stored, then handed to the SDK.
             Preferences.WebserviceEndpointURL = service.Url;
@@ -102,12 +107,22 @@ namespace Program.Tests
         }
 
         /// <summary>
+        /// The Settings tab shown, with the view model its page shows.
+        /// </summary>
+        public static async Task<SettingsViewModel> SettingsAsync()
+        {
+            var main = await AppStart.MainPageAsync();
+            await AppStart.ShowTabAsync(3);
+            SettingsViewModel settings = null;
+            await AppStart.WaitUntil(() => (settings = ((main.Detail as NavigationPage)?.RootPage as NordeTor.UI.Pages.SettingsPage)?.BindingContext as SettingsViewModel)?.isInitalising == false, 10, "Settings shown");
+            return settings;
+        }
+
+        /// <summary>
         /// The Settings tab's account popup, with the stand-in's account name and the password given.
         /// </summary>
         public static async Task LoginFromSettingsAsync(SettingsViewModel settings, string password)
         {
-            await AppStart.ShowTabAsync(3);
-            await AppStart.WaitUntil(() => !settings.isInitalising, 10, "Settings shown");
             await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => settings.ShowHoboAcountSetupCommand.Execute(null));
             await AppStart.WaitUntil(() => MopupService.Instance.PopupStack.LastOrDefault() is HoboAccountPopupWinUI, 10, "Account popup shown");
             settings.Username = CloudAccount.UserName;

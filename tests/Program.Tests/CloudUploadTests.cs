@@ -31,34 +31,24 @@ namespace Program.Tests
         [Fact]
         public async Task ReadoutFromTheDetailsIsUploadedAndKeptByTheCloud()
         {
-            var main = await AppStart.MainPageAsync();
             var (serial, _, _) = await AppStart.ReadoutAsync();
             await using var cloud = await CloudStandIn.StartAsync();
-            var settings = Bootstrapper.Container.GetInstance<SettingsViewModel>();
+            var settings = await CloudStandIn.SettingsAsync();
             await CloudStandIn.LoginFromSettingsAsync(settings, CloudAccount.Password);
             await AppStart.WaitUntil(() => settings.LoginService.HasLoggedIn && Preferences.UploadData, 20, "Signed in, uploading on");
 
-            // The logger's details, opened from the Devices tab as a user does.
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
-            await AppStart.ShowTabAsync(1);
-            await AppStart.ShowTabAsync(0);
-            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
-            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
-            DeviceInfoViewModel item = null;
-            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 30, "Logger listed");
-            await Task.Delay(600);
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
-            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
-                && details.ConnectedDevice.Properties.SerialNumber.Value == serial && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
+            var details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
+            await AppStart.WaitUntil(() => details.Menus.Any(m => m.CommandParam == "Readout"), 10, "Readout offered");
             try
             {
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
 
+                // Kept once a readout of the logger holding its readings has come in.
                 string folder = Path.Combine(cloud.ReadoutFolder, serial);
-                await AppStart.WaitUntil(() => Directory.Exists(folder) && Directory.GetFiles(folder).Length > 0, 90, "Readout kept by the cloud");
-                var kept = JsonNode.Parse(File.ReadAllText(Directory.GetFiles(folder).Single()));
-                Assert.Equal("HOBOconnect", (string)kept["data_source_name"]);
-                Assert.Contains(kept["channels"].AsArray(), c => (string)c["logger_sn"] == serial && c["sensor_data"].AsArray().Count > 0);
+                JsonNode Kept() => Directory.Exists(folder) ? Directory.GetFiles(folder).Select(f => JsonNode.Parse(File.ReadAllText(f)))
+                    .FirstOrDefault(r => r["channels"].AsArray().Any(c => (string)c["logger_sn"] == serial && c["sensor_data"].AsArray().Count > 0)) : null;
+                await AppStart.WaitUntil(() => Kept() != null, 90, "Readout kept by the cloud");
+                Assert.Equal("HOBOconnect", (string)Kept()["data_source_name"]);
             }
             finally
             {

@@ -146,10 +146,14 @@ namespace NordeTor.BL.Services
             _logger.Information($"Bulk Upload Execution {bulkOperationQueueStatus}");
 
             // A held-off run is restarted right away, so any items still queued carry on without a
-            // caller having to start them.
+            // caller having to start them; any other end of a run is handed on to subscribers.
             if (bulkOperationQueueStatus == BulkOperationQueueStatus.HoldOffed)
             {
                 RestartQueueExecution();
+            }
+            else
+            {
+                ExecutionCompleted?.Invoke(sender, bulkOperationQueueStatus);
             }
         }
 

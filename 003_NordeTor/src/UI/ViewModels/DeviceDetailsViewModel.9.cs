@@ -654,10 +654,10 @@ namespace NordeTor.UI.ViewModels
                 // then completes the pick-file result with false.
                 FirmwareType selectedFirmwareType = (FirmwareType)(Enum.Parse(typeof(FirmwareType), selectedFirmware.Value.ToString()));
                 byte[]? fileData = await PickFile();
-                // A cancelled pick returns without stopping the logger, and without completing the
-                // pick-file result.
+                // A cancelled pick ends the update without stopping the logger.
                 if (fileData == null)
                 {
+                    _updateFirmwareUsingPickFileOption.TrySetResult(false);
                     return;
                 }
                 // A logger that is not asleep must be stopped first. If stopping fails, the update
@@ -669,6 +669,7 @@ namespace NordeTor.UI.ViewModels
                 }
                 if (shouldReturn)
                 {
+                    _updateFirmwareUsingPickFileOption.TrySetResult(false);
                     return;
                 }
                 // Data is read out before flashing, after the logger has stopped.

@@ -813,14 +813,14 @@ namespace NordeTor.UI.ViewModels.BulkUpload
         }
 
         /// <summary>
-        /// Only the Stopped status clears the in-progress flags; other queue statuses leave them as
-        /// they are.
+        /// A run that was cancelled or ran to completion clears the in-progress flags; other queue
+        /// statuses leave them as they are.
         /// </summary>
         private void BulkUploadService_ExecutionCompleted(object? sender, BulkOperationQueueStatus e)
         {
             ApplicationLogger._LogInfo(this, $"BulkUploadService_ExecutionCompleted : QueueStatus : {e}", nameof(BulkUploadService_ExecutionCompleted));
 
-            if (e == BulkOperationQueueStatus.Canceled)
+            if (e == BulkOperationQueueStatus.Canceled || e == BulkOperationQueueStatus.RanToCompletion)
             {
                 ApplicationLogger._LogInfo(this, "Bulk Upload Service execution completed.", nameof(BulkUploadService_ExecutionCompleted));
                 IsUploadInProgress = false;
