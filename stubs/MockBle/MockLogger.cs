@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
 using LorraVex.Commands;
@@ -11,6 +12,7 @@ using LorraVex.Devices.Properties;
 using LorraVex.Logs;
 using LorraVex.Sensors;
 using LorraVex.Utilities;
+using Google.Protobuf;
 
 namespace MockBle
 {
@@ -77,6 +79,43 @@ namespace MockBle
         private byte[] _password;
         private byte _firmwareObjectType;
         private readonly Dictionary<byte, List<byte>> _firmwareObjects = new Dictionary<byte, List<byte>>();
+
+        /// <summary>
+        /// What the init packet of a secure update, once executed, says of its image: the firmware
+        /// version it carries, its size and its SHA-256 hash; null until one is executed.
+        /// </summary>
+        private (uint Version, int Size, byte[] Hash)? _initCommand;
+
+        /// <summary>
+        /// The pH probe's calibration as SETPHCAL and SETPHBUFFER last set it: slope (x 10000),
+        /// offset (x -1000) and date, and the buffer readings (mV, temperature, pH) by buffer
+        /// (pH 4, 7, 10); a logger that left the factory has slope 1, no offset and date 0.
+        /// </summary>
+        private ushort _phSlope = 10000;
+        private short _phOffset;
+        private uint _phDate;
+        private readonly byte[][] _phBuffers = { new byte[12], new byte[12], new byte[12] };
+
+        /// <summary>
+        /// Alarms: the low and high limits that configuration set per channel (by ordinal - 1),
+        /// each a real value or a raw count; the alarm raised per sensor ordinal; whether the
+        /// alarm sounds (audible alarms on) and whether it is sounding now.
+        /// </summary>
+        private readonly Dictionary<int, (double Limit, bool IsReal)> _lowAlarmLimits = new Dictionary<int, (double, bool)>();
+        private readonly Dictionary<int, (double Limit, bool IsReal)> _highAlarmLimits = new Dictionary<int, (double, bool)>();
+        private readonly byte[] _alarms = new byte[32];
+
+        /// <summary>
+        /// A water-level logger's water parameters as SETWATERPARAMS last set them (reference
+        /// water level and water density, each a float as sent), and the calibration of its
+        /// pressure sensor: the coefficients by which a raw count becomes psi (offset, temperature,
+        /// raw, temperature², raw², temperature x raw), one psi per 1000 counts.
+        /// </summary>
+        private byte[] _referenceWaterLevel = UtilityMethods.ConvertFloatToBytes(0);
+        private byte[] _waterDensity = UtilityMethods.ConvertFloatToBytes(1000);
+        private static readonly float[] PressureCoefficients = { 0, 0, 0.001f, 0, 0, 0 };
+        private bool _isAudibleAlarmOn;
+        private bool _isAlarmChirping;
 
         /// <summary>
         /// The radio bootloader's state: whether the logger runs it, the image size that DFU start
@@ -153,6 +192,7 @@ namespace MockBle
             }
             AddTag(34829, _startOfData.ConvertIntegerToBytes());                                     // start of data
             AddTag(34818, ModelNumber.ConvertShortToBytes());                                         // model number
+            AddTag(34821, System.Text.Encoding.ASCII.GetBytes(UtilityMethods.ModelNameFromNumber(ModelNumber))); // product name
             AddTag(34819, _radioVersion.ConvertShortToBytes());                                       // radio firmware version
             AddTag(35005, _interfaceVersion.ConvertShortToBytes());                                   // interface firmware version
             AddTag(34822, System.Text.Encoding.ASCII.GetBytes(SerialNumber));                         // serial number
@@ -170,6 +210,12 @@ namespace MockBle
         public short ModelNumber { get; }
 
         public bool IsConnected { get; set; }
+
+        /// <summary>
+        /// The pH of the solution that the logger's pH probe is in (a pH 7 buffer unless it is
+        /// put into another): its millivolt channel reads the probe's response to it.
+        /// </summary>
+        public double ProbeSolutionPH { get; set; } = 7.0;
 
         /// <summary>
         /// Called when the logger drops the link by restarting; the connector sets it on connect.
@@ -219,9 +265,24 @@ namespace MockBle
                     case LorraVex.Commands.CommandEVENTST:
                         return Ok(new byte[8]);
                     case CommandGETALARMSTATE:
-                        return Ok(new byte[2 + 32]);
+                        return Ok(new byte[2].Concat(_alarms).ToArray());
+                    case CommandCLEARALARM:
+                        Array.Clear(_alarms);
+                        return Ok();
                     case CommandALARMCHIRP:
-                        return Ok(new byte[] { command.CommandByte, command.SubCommandByte, 0 });
+                        // 1 turns audible alarms on, 3 stops a sounding alarm; the reply says
+                        // whether it sounds
+                        if (command.CommandBytes[5] == 1)
+                            _isAudibleAlarmOn = true;
+                        else if (command.CommandBytes[5] == 3)
+                            _isAlarmChirping = false;
+                        return Ok(new byte[] { command.CommandByte, command.SubCommandByte, (byte)(_isAlarmChirping ? 1 : 0) });
+                    case CommandSETRAWLIMIT:
+                        (command.SubCommandByte == 23 ? _lowAlarmLimits : _highAlarmLimits)[command.CommandBytes[5]] = (UtilityMethods.ExtractInteger(command.CommandBytes, 6, 4), false);
+                        return Ok();
+                    case CommandSETREALLIMIT:
+                        (command.SubCommandByte == 26 ? _lowAlarmLimits : _highAlarmLimits)[command.CommandBytes[5]] = (BitConverter.ToSingle(command.CommandBytes.Skip(6).Take(4).Reverse().ToArray(), 0), true);
+                        return Ok();
                     case LorraVex.Commands.CommandNEWREAD64:
                         return Ok(new byte[] { 0, _statusFlags }.Concat(LiveReadings()).ToArray());
                     case CommandGETPROP:
@@ -260,6 +321,10 @@ namespace MockBle
                     // of the same setting gives back what was written; the channel mask also says
                     // which sensors are logged
                     case CommandSETCHAN:
+                        // A new configuration starts: its alarm settings follow
+                        _lowAlarmLimits.Clear();
+                        _highAlarmLimits.Clear();
+                        _isAudibleAlarmOn = false;
                         _channelMask = (ushort)UtilityMethods.ExtractInteger(command.CommandBytes, 5, 2);
                         _settings[command.CommandName] = arguments;
                         return Ok();
@@ -279,13 +344,10 @@ namespace MockBle
                     case CommandSETSAMP:
                     case CommandNEWINTVL:
                     case CommandMULTIRATELOGGING:
-                    case CommandSETWATERPARAMS:
                     case CommandADVSTEALTH:
                     case CommandSETWATERDETECT:
                     case CommandSETSTOP:
                     case CommandSETALTITUDE:
-                    case CommandSETREALLIMIT:
-                    case CommandSETRAWLIMIT:
                     case CommandSETTRIGGER:
                     case CommandALARMBUTTON:
                     case CommandALARMCHIRPCHANNEL:
@@ -297,8 +359,6 @@ namespace MockBle
                     case CommandSETXFERPARAM:
                     case CommandENABLEAUTOCAL:
                     case CommandENABLEMANUALCAL:
-                    case CommandSETPHCAL:
-                    case CommandSETPHBUFFER:
                     case CommandCONTROLPHCAL:
                     case CommandSETCONDUCTIVITYCAL:
                     case CommandSETCONDUCTIVITYBUFFER:
@@ -306,10 +366,37 @@ namespace MockBle
                     case CommandPAGELOGGER:
                         _settings[command.CommandName] = arguments;
                         return Ok();
+                    case CommandSETPHCAL:
+                        _phSlope = (ushort)((command.CommandBytes[5] << 8) | command.CommandBytes[6]);
+                        _phOffset = (short)((command.CommandBytes[7] << 8) | command.CommandBytes[8]);
+                        _phDate = (uint)UtilityMethods.ExtractInteger(command.CommandBytes, 9, 4);
+                        return Ok();
+                    case CommandSETPHBUFFER:
+                        if (command.CommandBytes[5] > 2)
+                            return (STATUS_CODES.STATUS_COMMAND_FAILED, null);
+                        _phBuffers[command.CommandBytes[5]] = command.CommandBytes.Skip(6).Take(12).ToArray();
+                        return Ok();
                     case CommandGETPHCAL:
-                        return Ok(Setting(nameof(CommandSETPHCAL)));
+                        // Slope, offset and date in the byte order GETPHCAL reads them, then the
+                        // three buffers as they were set
+                        return Ok(new byte[2].Concat(BitConverter.GetBytes(_phSlope)).Concat(BitConverter.GetBytes(_phOffset))
+                            .Concat(BitConverter.GetBytes(_phDate)).Concat(_phBuffers.SelectMany(b => b)).ToArray());
                     case CommandGETCONDUCTIVITYCAL:
                         return Ok(Setting(nameof(CommandSETCONDUCTIVITYCAL)));
+
+                    // Water level: the water parameters and the pressure sensor's calibration
+                    case CommandSETWATERPARAMS:
+                        _referenceWaterLevel = command.CommandBytes.Skip(6).Take(4).ToArray();
+                        _waterDensity = command.CommandBytes.Skip(11).Take(4).ToArray();
+                        return Ok();
+                    case CommandGETWATERPARAMS:
+                        return Ok(new byte[2].Concat(_referenceWaterLevel).Concat(_waterDensity).ToArray());
+                    case CommandGETREMSENS:
+                        // The pressure sensor: its model, firmware, serial number, calibration
+                        // coefficients and calibration date, after the reply's five leading bytes
+                        return Ok(new byte[5].Concat(BitConverter.GetBytes((ushort)ModelNumber)).Concat(BitConverter.GetBytes((ushort)1))
+                            .Concat(BitConverter.GetBytes(uint.Parse(SerialNumber))).Concat(PressureCoefficients.SelectMany(UtilityMethods.ConvertFloatToBytes))
+                            .Concat(BitConverter.GetBytes((uint)UtilityMethods.secondsSinceIOSReference(new DateTime(2024, 1, 1)))).ToArray());
 
                     // Firmware update: the secure bootloader keeps the init packet (object type 1)
                     // and the image (type 2) that it is sent, and checks them by offset and CRC
@@ -327,6 +414,8 @@ namespace MockBle
                     case CommandSECURECALCCHECKSUM:
                         var written = FirmwareObject();
                         return Ok(BitConverter.GetBytes((uint)written.Count).Concat(BitConverter.GetBytes(Crc32(written))).ToArray());
+                    case CommandSECUREEXECUTE:
+                        return SecureExecute();
 
                     // Radio update: BOOTLOAD restarts the logger into its bootloader, which takes
                     // the image size, the init packet's CRC and the image, acknowledges the bytes
@@ -357,7 +446,6 @@ namespace MockBle
                     case CommandDFUIMGRCV:
                     case CommandDFUINITPKTCOMPLETE:
                     case CommandDFURECEIPT:
-                    case CommandSECUREEXECUTE:
                     case CommandSECURESETPRN:
                     case CommandPDFUQUERYDEVICE:
                     case CommandPDFUPROGDEV:
@@ -371,6 +459,130 @@ namespace MockBle
                         return (STATUS_CODES.STATUS_COMMAND_FAILED, null);
                 }
             }
+        }
+
+        /// <summary>
+        /// EXECUTE of the secure bootloader: an init packet (object type 1) is taken when it reads
+        /// as an init command; the image (type 2) is executed chunk by chunk, and once it is
+        /// whole it is checked against the init command's size and hash. An image that checks
+        /// out becomes the logger's application, with the firmware version of its init command;
+        /// one that fails is refused and the logger restarts into the application it had.
+        /// </summary>
+        private (STATUS_CODES, byte[]) SecureExecute()
+        {
+            if (_firmwareObjectType == 1)
+            {
+                _initCommand = InitCommand(FirmwareObject().ToArray());
+                return _initCommand.HasValue ? Ok() : (STATUS_CODES.STATUS_COMMAND_FAILED, null);
+            }
+            var image = FirmwareObject();
+            if (_initCommand == null || image.Count < _initCommand.Value.Size)
+            {
+                return _initCommand == null ? (STATUS_CODES.STATUS_COMMAND_FAILED, null) : Ok();
+            }
+            var hash = _initCommand.Value.Hash;
+            var isValid = image.Count == _initCommand.Value.Size
+                && (hash == null || SHA256.HashData(image.ToArray()).Reverse().SequenceEqual(hash));
+            if (isValid)
+            {
+                _interfaceVersion = (short)_initCommand.Value.Version;
+            }
+            _initCommand = null;
+            Restart(false);
+            return isValid ? Ok() : (STATUS_CODES.STATUS_COMMAND_FAILED, null);
+        }
+
+        /// <summary>
+        /// The init command of a secure update's init packet (the protocol buffers message of the
+        /// radio's secure bootloader: a packet holding a command, plain or signed, whose init
+        /// command gives the firmware version in field 1, the application size in field 7 and
+        /// the hash in field 8, the hash bytes least significant first). Null when the packet
+        /// does not read as one.
+        /// </summary>
+        private static (uint Version, int Size, byte[] Hash)? InitCommand(byte[] initPacket)
+        {
+            try
+            {
+                var packet = MessageFields(initPacket);
+                var command = packet.TryGetValue(1, out var plain) ? plain as byte[]
+                    : packet.TryGetValue(2, out var signed) ? MessageFields(signed as byte[]).GetValueOrDefault(1) as byte[] : null;
+                if (command == null || !(MessageFields(command).GetValueOrDefault(2) is byte[] init))
+                {
+                    return null;
+                }
+                var fields = MessageFields(init);
+                if (!(fields.GetValueOrDefault(1) is ulong version) || !(fields.GetValueOrDefault(7) is ulong size))
+                {
+                    return null;
+                }
+                var hash = fields.GetValueOrDefault(8) is byte[] hashMessage ? MessageFields(hashMessage).GetValueOrDefault(2) as byte[] : null;
+                return ((uint)version, (int)size, hash);
+            }
+            catch (InvalidProtocolBufferException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The varint and length-delimited fields of a protocol buffers message, by field number.
+        /// </summary>
+        private static Dictionary<int, object> MessageFields(byte[] message)
+        {
+            var fields = new Dictionary<int, object>();
+            var input = new CodedInputStream(message ?? new byte[0]);
+            uint tag;
+            while ((tag = input.ReadTag()) != 0)
+            {
+                switch (WireFormat.GetTagWireType(tag))
+                {
+                    case WireFormat.WireType.Varint:
+                        fields[WireFormat.GetTagFieldNumber(tag)] = input.ReadUInt64();
+                        break;
+                    case WireFormat.WireType.LengthDelimited:
+                        fields[WireFormat.GetTagFieldNumber(tag)] = input.ReadBytes().ToByteArray();
+                        break;
+                    default:
+                        input.SkipLastField();
+                        break;
+                }
+            }
+            return fields;
+        }
+
+        /// <summary>
+        /// Gives a tag of the header a new value of the same length, where the header holds it.
+        /// </summary>
+        private void SetHeaderTag(byte[] memory, ushort tagNumber, byte[] value)
+        {
+            var position = 4;
+            while (position + 3 <= _startOfData)
+            {
+                var number = (ushort)((memory[position] << 8) | memory[position + 1]);
+                var length = memory[position + 2];
+                if (number == 0xFFFF)
+                {
+                    return;
+                }
+                if (number == tagNumber && length == value.Length)
+                {
+                    Array.Copy(value, 0, memory, position + 3, length);
+                    return;
+                }
+                position += 3 + length;
+            }
+        }
+
+        /// <summary>
+        /// The memory as the logger reports it: its header carries the firmware versions it runs,
+        /// whatever header configuration wrote.
+        /// </summary>
+        private byte[] MemoryWithOwnHeaderTags()
+        {
+            var memory = (byte[])_memory.Clone();
+            SetHeaderTag(memory, 34819, _radioVersion.ConvertShortToBytes());
+            SetHeaderTag(memory, 35005, _interfaceVersion.ConvertShortToBytes());
+            return memory;
         }
 
         /// <summary>
@@ -542,6 +754,8 @@ namespace MockBle
             _readingsLogged = 0;
             _interval = Math.Max((ushort)1, interval);
             _delay = delay;
+            Array.Clear(_alarms);
+            _isAlarmChirping = false;
             _statusFlags = (byte)(_statusFlags & ~(SF_LOGG | SF_DLAY | SF_WAIT | SF_NRDT));
             if (delay == 0)
             {
@@ -602,11 +816,35 @@ namespace MockBle
                 var time = _loggingStart.AddSeconds((double)_readingsLogged * _interval);
                 foreach (var channel in loggedChannels)
                 {
-                    WriteBits(Reading(channel, time), channel.ChannelSpec.DataBitSize);
+                    var raw = Reading(channel, time);
+                    WriteBits(raw, channel.ChannelSpec.DataBitSize);
+                    RaiseAlarm(channel, raw);
                 }
                 _readingsLogged++;
                 _dataFilePointer = _startOfData + (int)((_bitsLogged + 7) / 8);
                 _statusFlags |= SF_NRDT;
+            }
+        }
+
+        /// <summary>
+        /// A reading beyond a limit that configuration set for its channel raises the sensor's
+        /// alarm, which sounds where audible alarms are on; the alarm stays until cleared, and
+        /// sounds again only when raised again.
+        /// </summary>
+        private void RaiseAlarm(IChannel channel, uint raw)
+        {
+            var index = channel.Ordinal - 1;
+            bool Beyond(Dictionary<int, (double Limit, bool IsReal)> limits, int sign)
+            {
+                if (!limits.TryGetValue(index, out var limit))
+                    return false;
+                var value = limit.IsReal ? channel.Xfer.DataRawToReal((int)raw) : raw;
+                return sign * (value - limit.Limit) > 0;
+            }
+            if (_alarms[channel.Ordinal] == 0 && (Beyond(_lowAlarmLimits, -1) || Beyond(_highAlarmLimits, 1)))
+            {
+                _alarms[channel.Ordinal] = 1;
+                _isAlarmChirping |= _isAudibleAlarmOn;
             }
         }
 
@@ -626,7 +864,8 @@ namespace MockBle
         /// A sensor's raw reading at a time: temperature swings slowly (one cycle a day) round
         /// 22 °C and humidity round 45 %, each turned into its raw count by the channel's own
         /// converter; a battery reads steady near the top of its range; any other sensor swings
-        /// round the middle of its raw range.
+        /// round the middle of its raw range; a pH probe gives the millivolts of its solution at
+        /// that temperature.
         /// </summary>
         private uint Reading(IChannel channel, DateTime time)
         {
@@ -634,6 +873,13 @@ namespace MockBle
             var swing = Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
             switch (channel.SensorSpec?.SensorType)
             {
+                case SensorType.AbsolutePressure:
+                    // The air above and about a metre of water over the pressure sensor, in its
+                    // counts
+                    return (uint)((14.7 + 1.42 + 0.05 * swing) / PressureCoefficients[2]);
+                case SensorType.Millivolt:
+                    // The probe's Nernst response: 59.16 mV per pH unit at 25 °C, 0 mV at pH 7
+                    return RawFor(channel, low, high, (7 - ProbeSolutionPH) * 0.19841 * (22 + 3 * swing + 273.15));
                 case SensorType.Battery:
                     return (uint)(low + (long)((high - low) * 0.9));
                 case SensorType.Temperature:
@@ -729,13 +975,15 @@ namespace MockBle
         }
 
         /// <summary>
-        /// Memory from an address, as much as asked and as there is.
+        /// Memory from an address, as much as asked and as there is; the header as the logger
+        /// reports it.
         /// </summary>
         private byte[] Read(int address, int length)
         {
             if (address < 0 || address >= _memory.Length)
                 return new byte[0];
-            return _memory.Skip(address).Take(Math.Min(length, _memory.Length - address)).ToArray();
+            var memory = address < _startOfData ? MemoryWithOwnHeaderTags() : _memory;
+            return memory.Skip(address).Take(Math.Min(length, _memory.Length - address)).ToArray();
         }
 
         private void Write(int address, byte[] data)
