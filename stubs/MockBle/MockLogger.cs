@@ -97,6 +97,27 @@ namespace MockBle
         private readonly byte[][] _phBuffers = { new byte[12], new byte[12], new byte[12] };
 
         /// <summary>
+        /// Alarms: the low and high limits that configuration set per channel (by ordinal - 1),
+        /// each a real value or a raw count; the alarm raised per sensor ordinal; whether the
+        /// alarm sounds (audible alarms on) and whether it is sounding now.
+        /// </summary>
+        private readonly Dictionary<int, (double Limit, bool IsReal)> _lowAlarmLimits = new Dictionary<int, (double, bool)>();
+        private readonly Dictionary<int, (double Limit, bool IsReal)> _highAlarmLimits = new Dictionary<int, (double, bool)>();
+        private readonly byte[] _alarms = new byte[32];
+
+        /// <summary>
+        /// A water-level logger's water parameters as SETWATERPARAMS last set them (reference
+        /// water level and water density, each a float as sent), and the calibration of its
+        /// pressure sensor: the coefficients by which a raw count becomes psi (offset, temperature,
+        /// raw, temperature², raw², temperature x raw), one psi per 1000 counts.
+        /// </summary>
+        private byte[] _referenceWaterLevel = UtilityMethods.ConvertFloatToBytes(0);
+        private byte[] _waterDensity = UtilityMethods.ConvertFloatToBytes(1000);
+        private static readonly float[] PressureCoefficients = { 0, 0, 0.001f, 0, 0, 0 };
+        private bool _isAudibleAlarmOn;
+        private bool _isAlarmChirping;
+
+        /// <summary>
         /// The radio bootloader's state: whether the logger runs it, the image size that DFU start
         /// announced, the image CRC of the init packet and the image bytes received.
         /// </summary>
@@ -171,6 +192,7 @@ namespace MockBle
             }
             AddTag(34829, _startOfData.ConvertIntegerToBytes());                                     // start of data
             AddTag(34818, ModelNumber.ConvertShortToBytes());                                         // model number
+            AddTag(34821, System.Text.Encoding.ASCII.GetBytes(UtilityMethods.ModelNameFromNumber(ModelNumber))); // product name
             AddTag(34819, _radioVersion.ConvertShortToBytes());                                       // radio firmware version
             AddTag(35005, _interfaceVersion.ConvertShortToBytes());                                   // interface firmware version
             AddTag(34822, System.Text.Encoding.ASCII.GetBytes(SerialNumber));                         // serial number
@@ -243,9 +265,24 @@ namespace MockBle
                     case LorraVex.Commands.CommandEVENTST:
                         return Ok(new byte[8]);
                     case CommandGETALARMSTATE:
-                        return Ok(new byte[2 + 32]);
+                        return Ok(new byte[2].Concat(_alarms).ToArray());
+                    case CommandCLEARALARM:
+                        Array.Clear(_alarms);
+                        return Ok();
                     case CommandALARMCHIRP:
-                        return Ok(new byte[] { command.CommandByte, command.SubCommandByte, 0 });
+                        // 1 turns audible alarms on, 3 stops a sounding alarm; the reply says
+                        // whether it sounds
+                        if (command.CommandBytes[5] == 1)
+                            _isAudibleAlarmOn = true;
+                        else if (command.CommandBytes[5] == 3)
+                            _isAlarmChirping = false;
+                        return Ok(new byte[] { command.CommandByte, command.SubCommandByte, (byte)(_isAlarmChirping ? 1 : 0) });
+                    case CommandSETRAWLIMIT:
+                        (command.SubCommandByte == 23 ? _lowAlarmLimits : _highAlarmLimits)[command.CommandBytes[5]] = (UtilityMethods.ExtractInteger(command.CommandBytes, 6, 4), false);
+                        return Ok();
+                    case CommandSETREALLIMIT:
+                        (command.SubCommandByte == 26 ? _lowAlarmLimits : _highAlarmLimits)[command.CommandBytes[5]] = (BitConverter.ToSingle(command.CommandBytes.Skip(6).Take(4).Reverse().ToArray(), 0), true);
+                        return Ok();
                     case LorraVex.Commands.CommandNEWREAD64:
                         return Ok(new byte[] { 0, _statusFlags }.Concat(LiveReadings()).ToArray());
                     case CommandGETPROP:
@@ -284,6 +321,10 @@ namespace MockBle
                     // of the same setting gives back what was written; the channel mask also says
                     // which sensors are logged
                     case CommandSETCHAN:
+                        // A new configuration starts: its alarm settings follow
+                        _lowAlarmLimits.Clear();
+                        _highAlarmLimits.Clear();
+                        _isAudibleAlarmOn = false;
                         _channelMask = (ushort)UtilityMethods.ExtractInteger(command.CommandBytes, 5, 2);
                         _settings[command.CommandName] = arguments;
                         return Ok();
@@ -303,13 +344,10 @@ namespace MockBle
                     case CommandSETSAMP:
                     case CommandNEWINTVL:
                     case CommandMULTIRATELOGGING:
-                    case CommandSETWATERPARAMS:
                     case CommandADVSTEALTH:
                     case CommandSETWATERDETECT:
                     case CommandSETSTOP:
                     case CommandSETALTITUDE:
-                    case CommandSETREALLIMIT:
-                    case CommandSETRAWLIMIT:
                     case CommandSETTRIGGER:
                     case CommandALARMBUTTON:
                     case CommandALARMCHIRPCHANNEL:
@@ -345,6 +383,20 @@ namespace MockBle
                             .Concat(BitConverter.GetBytes(_phDate)).Concat(_phBuffers.SelectMany(b => b)).ToArray());
                     case CommandGETCONDUCTIVITYCAL:
                         return Ok(Setting(nameof(CommandSETCONDUCTIVITYCAL)));
+
+                    // Water level: the water parameters and the pressure sensor's calibration
+                    case CommandSETWATERPARAMS:
+                        _referenceWaterLevel = command.CommandBytes.Skip(6).Take(4).ToArray();
+                        _waterDensity = command.CommandBytes.Skip(11).Take(4).ToArray();
+                        return Ok();
+                    case CommandGETWATERPARAMS:
+                        return Ok(new byte[2].Concat(_referenceWaterLevel).Concat(_waterDensity).ToArray());
+                    case CommandGETREMSENS:
+                        // The pressure sensor: its model, firmware, serial number, calibration
+                        // coefficients and calibration date, after the reply's five leading bytes
+                        return Ok(new byte[5].Concat(BitConverter.GetBytes((ushort)ModelNumber)).Concat(BitConverter.GetBytes((ushort)1))
+                            .Concat(BitConverter.GetBytes(uint.Parse(SerialNumber))).Concat(PressureCoefficients.SelectMany(UtilityMethods.ConvertFloatToBytes))
+                            .Concat(BitConverter.GetBytes((uint)UtilityMethods.secondsSinceIOSReference(new DateTime(2024, 1, 1)))).ToArray());
 
                     // Firmware update: the secure bootloader keeps the init packet (object type 1)
                     // and the image (type 2) that it is sent, and checks them by offset and CRC
@@ -434,7 +486,6 @@ namespace MockBle
             if (isValid)
             {
                 _interfaceVersion = (short)_initCommand.Value.Version;
-                SetHeaderTag(35005, _interfaceVersion.ConvertShortToBytes());
             }
             _initCommand = null;
             Restart(false);
@@ -500,27 +551,38 @@ namespace MockBle
         }
 
         /// <summary>
-        /// Gives a tag of the header in memory a new value of the same length, where the header
-        /// holds it.
+        /// Gives a tag of the header a new value of the same length, where the header holds it.
         /// </summary>
-        private void SetHeaderTag(ushort tagNumber, byte[] value)
+        private void SetHeaderTag(byte[] memory, ushort tagNumber, byte[] value)
         {
             var position = 4;
             while (position + 3 <= _startOfData)
             {
-                var number = (ushort)((_memory[position] << 8) | _memory[position + 1]);
-                var length = _memory[position + 2];
+                var number = (ushort)((memory[position] << 8) | memory[position + 1]);
+                var length = memory[position + 2];
                 if (number == 0xFFFF)
                 {
                     return;
                 }
                 if (number == tagNumber && length == value.Length)
                 {
-                    Array.Copy(value, 0, _memory, position + 3, length);
+                    Array.Copy(value, 0, memory, position + 3, length);
                     return;
                 }
                 position += 3 + length;
             }
+        }
+
+        /// <summary>
+        /// The memory as the logger reports it: its header carries the firmware versions it runs,
+        /// whatever header configuration wrote.
+        /// </summary>
+        private byte[] MemoryWithOwnHeaderTags()
+        {
+            var memory = (byte[])_memory.Clone();
+            SetHeaderTag(memory, 34819, _radioVersion.ConvertShortToBytes());
+            SetHeaderTag(memory, 35005, _interfaceVersion.ConvertShortToBytes());
+            return memory;
         }
 
         /// <summary>
@@ -692,6 +754,8 @@ namespace MockBle
             _readingsLogged = 0;
             _interval = Math.Max((ushort)1, interval);
             _delay = delay;
+            Array.Clear(_alarms);
+            _isAlarmChirping = false;
             _statusFlags = (byte)(_statusFlags & ~(SF_LOGG | SF_DLAY | SF_WAIT | SF_NRDT));
             if (delay == 0)
             {
@@ -752,11 +816,35 @@ namespace MockBle
                 var time = _loggingStart.AddSeconds((double)_readingsLogged * _interval);
                 foreach (var channel in loggedChannels)
                 {
-                    WriteBits(Reading(channel, time), channel.ChannelSpec.DataBitSize);
+                    var raw = Reading(channel, time);
+                    WriteBits(raw, channel.ChannelSpec.DataBitSize);
+                    RaiseAlarm(channel, raw);
                 }
                 _readingsLogged++;
                 _dataFilePointer = _startOfData + (int)((_bitsLogged + 7) / 8);
                 _statusFlags |= SF_NRDT;
+            }
+        }
+
+        /// <summary>
+        /// A reading beyond a limit that configuration set for its channel raises the sensor's
+        /// alarm, which sounds where audible alarms are on; the alarm stays until cleared, and
+        /// sounds again only when raised again.
+        /// </summary>
+        private void RaiseAlarm(IChannel channel, uint raw)
+        {
+            var index = channel.Ordinal - 1;
+            bool Beyond(Dictionary<int, (double Limit, bool IsReal)> limits, int sign)
+            {
+                if (!limits.TryGetValue(index, out var limit))
+                    return false;
+                var value = limit.IsReal ? channel.Xfer.DataRawToReal((int)raw) : raw;
+                return sign * (value - limit.Limit) > 0;
+            }
+            if (_alarms[channel.Ordinal] == 0 && (Beyond(_lowAlarmLimits, -1) || Beyond(_highAlarmLimits, 1)))
+            {
+                _alarms[channel.Ordinal] = 1;
+                _isAlarmChirping |= _isAudibleAlarmOn;
             }
         }
 
@@ -785,6 +873,10 @@ namespace MockBle
             var swing = Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
             switch (channel.SensorSpec?.SensorType)
             {
+                case SensorType.AbsolutePressure:
+                    // The air above and about a metre of water over the pressure sensor, in its
+                    // counts
+                    return (uint)((14.7 + 1.42 + 0.05 * swing) / PressureCoefficients[2]);
                 case SensorType.Millivolt:
                     // The probe's Nernst response: 59.16 mV per pH unit at 25 °C, 0 mV at pH 7
                     return RawFor(channel, low, high, (7 - ProbeSolutionPH) * 0.19841 * (22 + 3 * swing + 273.15));
@@ -883,13 +975,15 @@ namespace MockBle
         }
 
         /// <summary>
-        /// Memory from an address, as much as asked and as there is.
+        /// Memory from an address, as much as asked and as there is; the header as the logger
+        /// reports it.
         /// </summary>
         private byte[] Read(int address, int length)
         {
             if (address < 0 || address >= _memory.Length)
                 return new byte[0];
-            return _memory.Skip(address).Take(Math.Min(length, _memory.Length - address)).ToArray();
+            var memory = address < _startOfData ? MemoryWithOwnHeaderTags() : _memory;
+            return memory.Skip(address).Take(Math.Min(length, _memory.Length - address)).ToArray();
         }
 
         private void Write(int address, byte[] data)
