@@ -51,6 +51,9 @@ namespace Program.Tests
                     List<SelectableData<OrderByMenuItem>> stored = null;
                     await AppStart.WaitUntil(() => (stored = orderBy.GetAllOderByItemsAsync().Result)?.Any(o => o.IsSelected && o.Data.PropertyName == property) == true, 20, "Sort by " + property + " stored");
                     Assert.Equal(property, devices.SelectedOrderByItem.Data.PropertyName);
+                    // The list follows it.
+                    List<string> keys = null;
+                    await AppStart.WaitUntil(() => (keys = devices.FilteredDevices.Select(d => property == "SerialNumber" ? d.SerialNumber : d.DeviceName).ToList()).SequenceEqual(keys.OrderBy(k => k)), 20, "Listed by " + property);
                 }
 
                 // Search: only the logger whose serial is typed stays listed.

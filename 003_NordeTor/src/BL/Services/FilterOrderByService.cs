@@ -215,7 +215,7 @@ public class FilterOrderByService : IFilterService
         IEnumerable<IDeviceInfo> recoveryDevices = devices.Where(d => d.IsInRecoveryMode == true);
         IEnumerable<IDeviceInfo> alarmedDevices = devices.Where(d => d.IsAlarmed == true);
         IEnumerable<IDeviceInfo> lastSeenAndAwayDevices = devices.Where(d => d.PresenceState == PresenseState.Near || d.PresenceState == PresenseState.STALE);
-        IEnumerable<IDeviceInfo> inRangeDevices = devices.Where(d => d.PresenceState == PresenseState.InRange);
+        IEnumerable<IDeviceInfo> inRangeDevices = devices.Where(d => d.PresenceState == PresenseState.InRange || d.PresenceState == PresenseState.NEW || d.PresenceState == PresenseState.REFRESH || d.PresenceState == PresenseState.BUTTON_PUSHED);
         IEnumerable<IDeviceInfo> goneDevices = devices.Where(d => d.PresenceState == PresenseState.GONE);
         if (token.IsCancellationRequested)
         {
