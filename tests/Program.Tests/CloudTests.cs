@@ -112,6 +112,9 @@ namespace Program.Tests
         public static async Task<SettingsViewModel> SettingsAsync()
         {
             var main = await AppStart.MainPageAsync();
+            // From another tab, as a tap on the tab already selected does nothing.
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<NordeTor.UI.Services.NavigationService.INavigationService>().PopToRoot());
+            await AppStart.ShowTabAsync(0);
             await AppStart.ShowTabAsync(3);
             SettingsViewModel settings = null;
             await AppStart.WaitUntil(() => (settings = ((main.Detail as NavigationPage)?.RootPage as NordeTor.UI.Pages.SettingsPage)?.BindingContext as SettingsViewModel)?.isInitalising == false, 10, "Settings shown");
