@@ -56,7 +56,7 @@ namespace NordeTor.UI.Controls.Components
 
         public static readonly BindableProperty OptionsProperty =
             BindableProperty.Create("Options", typeof(ObservableCollection<IOptionItem>), typeof(OnsetOptionSelect),
-                null, propertyChanged: OnOptionSelect);
+                null, propertyChanged: OnOptionSelect, defaultValueCreator: _ => new ObservableCollection<IOptionItem>());
 
         public static readonly BindableProperty UseCollectionViewProperty =
             BindableProperty.Create(nameof(UseCollectionView), typeof(bool), typeof(OnsetOptionSelect), false, propertyChanged: OnUseCollectionPropertyChanged);
