@@ -16,7 +16,8 @@ namespace Program.Tests
         public async Task PHCalibrationRunsItsThreeBuffersAndTheLoggerHoldsIt()
         {
             await AppStart.MainPageAsync();
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 9472);
+            // An MX2501 that the bulk jobs (serials ending in 7 or 8) leave alone.
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 9472 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var details = await ConfigurationPageTests.OpenDetailsAsync(device.Properties.SerialNumber.Value, "CalibrateLogger");
             try
             {
@@ -52,7 +53,8 @@ namespace Program.Tests
             var back = await device.Connect("", CancellationToken.None);
             try
             {
-                Assert.True(back.Properties.IsCalibrated.Value);
+                // The keep-alive reports whether the logger holds a calibration of its own.
+                await AppStart.WaitUntil(() => back.Properties.IsCalibrated.Value, 20, "Keep-alive reports the calibration");
                 Assert.NotEmpty(back.Properties.PHCalibrations.Value);
             }
             finally

@@ -30,8 +30,9 @@ namespace Program.Tests
         public async Task SettingsSetThroughTheCellsAreWrittenByStartAndReadBack()
         {
             var main = await AppStart.MainPageAsync();
-            // A fresh MX2205 (two temperature channels) that no other job uses.
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8709);
+            // A fresh MX2205 (two temperature channels) that the bulk jobs (serials ending in 7 or
+            // 8) leave alone.
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8709 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var serial = device.Properties.SerialNumber.Value;
             var page = await OpenConfigurationAsync(main, serial);
             var sections = await SectionsAsync(page);
