@@ -202,6 +202,17 @@ namespace MockBle
             AddTag(34845, _startOfData.ConvertIntegerToBytes());                                     // end of header
             AddTag(34996, new byte[] { 0 });                                                          // logging mode: fixed interval
             AddTag(35057, new byte[] { 0 });                                                          // upload data enabled
+            if (UtilityMethods.IsMX2001(ModelNumber))
+            {
+                // The channel groups up to the pressure sensor's, which holds its calibration
+                foreach (var channel in _channels.TakeWhile(c => c.SensorSpec?.SensorType != SensorType.AbsolutePressure).Append(_channels.First(c => c.SensorSpec?.SensorType == SensorType.AbsolutePressure)))
+                {
+                    AddTag(34838, new byte[0]);                                                       // channel
+                    if (channel.SensorSpec.SensorType == SensorType.AbsolutePressure)
+                        AddTag(34865, PressureCoefficients.SelectMany(UtilityMethods.ConvertFloatToBytes).ToArray()); // channel calibration
+                    AddTag(34833, new byte[0]);                                                       // group end
+                }
+            }
             return header.ToArray();
         }
 

@@ -9,7 +9,9 @@ namespace Program.Tests
 {
     /// <summary>
     /// The mock loggers' own side of the app's jobs: a secure radio update reports the version
-    /// that its init packet carries, and an image that fails its check leaves the old one.
+    /// that its init packet carries, and an image that fails its check leaves the old one; a
+    /// water-level logger keeps the water parameters that configuration sends, and its data
+    /// file gives the pressure that it logged.
     /// </summary>
     public class MockLoggerJobTests
     {
@@ -31,6 +33,43 @@ namespace Program.Tests
             finally
             {
                 await AppStart.ShowTabAsync(0);
+            }
+        }
+
+        [Fact]
+        public async Task WaterLevelLoggerKeepsItsWaterParametersAndItsReadoutGivesThePressureLogged()
+        {
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 9222);
+            string serial = device.Properties.SerialNumber.Value;
+            var connected = await device.Connect("", CancellationToken.None);
+            Assert.NotNull(connected);
+            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            connected.Properties.ReferenceWaterLevel.Value = 2.5f;
+            connected.Properties.WaterDensity.Value = 997f;
+            var configured = await ((LorraVex.Devices.Device)connected).ConfigureDevice(null);
+            Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, configured.ProgressState);
+            await Task.Delay(TimeSpan.FromSeconds(5));
+
+            connected = await device.Connect("", CancellationToken.None);
+            Assert.NotNull(connected);
+            try
+            {
+                Assert.Equal(2.5f, connected.Properties.ReferenceWaterLevel.Value);
+                Assert.Equal(997f, connected.Properties.WaterDensity.Value);
+                Assert.True(await ((LorraVex.Devices.Device)connected).OffloadDeviceMemory(CancellationToken.None));
+                var file = ((LorraVex.Devices.Device)connected).DeviceMemory.GetHeaderAndDeviceData();
+                var parsed = await LorraVex.Common.HOBO.HOBOParserFactory.CreateParser(file, serial + ".hobo").ParseData(file, fileName: serial + ".hobo");
+
+                // About a metre of water over the sensor, in kPa, and the water's temperature
+                Assert.NotNull(parsed);
+                var pressure = parsed.Channels.Single(c => c.SensorType == LorraVex.Sensors.SensorType.AbsolutePressure);
+                Assert.InRange(pressure.Readings.Count, 3, 7);
+                Assert.All(pressure.Readings, r => Assert.InRange(r.Value, 110.5, 111.8));
+                Assert.All(parsed.Channels.Single(c => c.SensorType == LorraVex.Sensors.SensorType.Temperature).Readings, r => Assert.InRange(r.Value, 18.5, 25.5));
+            }
+            finally
+            {
+                await connected.Disconnect();
             }
         }
 

@@ -698,7 +698,8 @@ namespace LorraVex.Common.HOBO
                                         CurrentBitOfArray += bitSize;
                                         counter += bitSize;
 
-                                        if ((chanData.AssociatedChannel.SensorSpec.SID == LoggingConstants.TotalFlowSid) && !(UtilityMethods.IsMBusLogger(hoboDevice) || UtilityMethods.IsMX20Series(hoboDevice.Properties.ModelNumber.Value)))
+                                        if (((chanData.AssociatedChannel.SensorSpec.SID == LoggingConstants.TotalFlowSid) && !(UtilityMethods.IsMBusLogger(hoboDevice) || UtilityMethods.IsMX20Series(hoboDevice.Properties.ModelNumber.Value)))
+                                            || (chanData.AssociatedChannel.SensorSpec.SID == LoggingConstants.AbsPressureLoggerSid && UtilityMethods.IsMX2001(hoboDevice.Properties.ModelNumber.Value)))
                                         {
                                             realReadingToAdd = chanData.AssociatedChannel.Xfer.Hold((int)rawReading);
                                         }
