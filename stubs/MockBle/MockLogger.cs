@@ -300,9 +300,12 @@ namespace MockBle
                         // No calibration block to report
                         return Ok();
 
-                    // Memory: the header that configuration writes reads back
+                    // Memory: the header that configuration writes (over an erased one) reads back
                     case CommandDATAREAD:
                         return Ok(Read(UtilityMethods.ExtractInteger(command.CommandBytes, 5, 4), UtilityMethods.ExtractInteger(command.CommandBytes, 9, 4)));
+                    case CommandERASEHEADER:
+                        Array.Fill(_memory, (byte)0xFF, 0, _startOfData);
+                        return Ok();
                     case CommandWRITE:
                     case CommandWRITE12:
                         Write(UtilityMethods.ExtractInteger(command.CommandBytes, 5, 2), command.CommandBytes.Skip(7).ToArray());

@@ -66,6 +66,24 @@ namespace Program.Tests
                 Assert.InRange(pressure.Readings.Count, 3, 7);
                 Assert.All(pressure.Readings, r => Assert.InRange(r.Value, 110.5, 111.8));
                 Assert.All(parsed.Channels.Single(c => c.SensorType == LorraVex.Sensors.SensorType.Temperature).Readings, r => Assert.InRange(r.Value, 18.5, 25.5));
+
+                // The reference water level calibration sets the parameters and rewrites the header
+                connected.Properties.ReferenceWaterLevel.Value = 1.75f;
+                var calibrated = await new LorraVex.Devices.Calibration.WaterDepth.ReferenceWaterLevelOperation(NorsaFen.Current.Logger).SetReferenceWaterLevel((LorraVex.Devices.Device)connected);
+                Assert.Equal(LorraVex.Devices.Calibration.WaterDepth.WaterLevelCalibrationStatus.COMPLETED, calibrated.CalibrationStatus);
+            }
+            finally
+            {
+                await connected.Disconnect();
+            }
+
+            // The logger holds the new reference level
+            await Task.Delay(TimeSpan.FromSeconds(1));
+            connected = await device.Connect("", CancellationToken.None);
+            Assert.NotNull(connected);
+            try
+            {
+                Assert.Equal(1.75f, connected.Properties.ReferenceWaterLevel.Value);
             }
             finally
             {
