@@ -202,6 +202,17 @@ namespace MockBle
             AddTag(34845, _startOfData.ConvertIntegerToBytes());                                     // end of header
             AddTag(34996, new byte[] { 0 });                                                          // logging mode: fixed interval
             AddTag(35057, new byte[] { 0 });                                                          // upload data enabled
+            if (UtilityMethods.IsMX2001(ModelNumber))
+            {
+                // The channel groups up to the pressure sensor's, which holds its calibration
+                foreach (var channel in _channels.TakeWhile(c => c.SensorSpec?.SensorType != SensorType.AbsolutePressure).Append(_channels.First(c => c.SensorSpec?.SensorType == SensorType.AbsolutePressure)))
+                {
+                    AddTag(34838, new byte[0]);                                                       // channel
+                    if (channel.SensorSpec.SensorType == SensorType.AbsolutePressure)
+                        AddTag(34865, PressureCoefficients.SelectMany(UtilityMethods.ConvertFloatToBytes).ToArray()); // channel calibration
+                    AddTag(34833, new byte[0]);                                                       // group end
+                }
+            }
             return header.ToArray();
         }
 
@@ -289,9 +300,12 @@ namespace MockBle
                         // No calibration block to report
                         return Ok();
 
-                    // Memory: the header that configuration writes reads back
+                    // Memory: the header that configuration writes (over an erased one) reads back
                     case CommandDATAREAD:
                         return Ok(Read(UtilityMethods.ExtractInteger(command.CommandBytes, 5, 4), UtilityMethods.ExtractInteger(command.CommandBytes, 9, 4)));
+                    case CommandERASEHEADER:
+                        Array.Fill(_memory, (byte)0xFF, 0, _startOfData);
+                        return Ok();
                     case CommandWRITE:
                     case CommandWRITE12:
                         Write(UtilityMethods.ExtractInteger(command.CommandBytes, 5, 2), command.CommandBytes.Skip(7).ToArray());
