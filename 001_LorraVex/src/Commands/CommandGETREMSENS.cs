@@ -39,6 +39,7 @@ namespace LorraVex.Commands
             : base(logger, 4, 7)
         {
             CommandName = nameof(CommandGETREMSENS);
+            _dataSizeNeeded = 41;
             // The request is only the two command bytes.
             CommandBytes = InitializeCommandBytes(METADATA.COMM_BYTE_SIZE_ON_TWO_BYTES);
             CommandBytes[METADATA.COMM_BYTE_INDEX_COMMAND] = CommandByte;
