@@ -28,13 +28,6 @@ namespace Program.Tests
         private const short U26 = 2345;
         private const short UX90 = 4359;
 
-        /// <summary>
-        /// A tap on a USB logger in the Devices list is refused while DeviceInfoViewModel.ItemTapped
-        /// checks for a HID connection (the USB one under another name); these jobs run once it
-        /// checks for DeviceConnectionType.USB.
-        /// </summary>
-        private const string ListTapRefused = "Open while the Devices list refuses a tap on a USB logger (DeviceInfoViewModel.ItemTapped checks DeviceConnectionType.HID)";
-
         [Fact]
         public async Task BothUsbLoggersAreListedAndConnect()
         {
@@ -57,7 +50,7 @@ namespace Program.Tests
             }
         }
 
-        [Fact(Skip = ListTapRefused)]
+        [Fact]
         public async Task U26ReadoutFromItsDetailsGivesADataFileWithTheReadingsLogged()
         {
             var details = await OpenDetailsAsync(U26);
@@ -102,7 +95,7 @@ namespace Program.Tests
             }
         }
 
-        [Fact(Skip = ListTapRefused)]
+        [Fact]
         public async Task U26DoCalibrationRunsToItsEndAndTheLoggerHoldsIt()
         {
             var details = await OpenDetailsAsync(U26);
@@ -157,7 +150,7 @@ namespace Program.Tests
             }
         }
 
-        [Fact(Skip = ListTapRefused)]
+        [Fact]
         public async Task BeepFromTheUx90DetailsReachesTheLogger()
         {
             var details = await OpenDetailsAsync(UX90);

@@ -24,9 +24,5 @@ public enum DeviceConnectionType
     /// <summary>
     /// No native device, so no connection type.
     /// </summary>
-    NONE,
-    /// <summary>
-    /// USB HID connection. No file gives its value: the next one is assigned.
-    /// </summary>
-    HID
+    NONE
 }

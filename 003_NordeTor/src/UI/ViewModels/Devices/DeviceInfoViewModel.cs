@@ -903,7 +903,7 @@ namespace NordeTor.UI.ViewModels.Devices
             }
 
             //Check if this device is controlled over a USB session
-            if (Device.Properties.DeviceConnectionType.Value != DeviceConnectionType.HID && Device.Properties.IsUSBControlled.Value)
+            if (Device.Properties.DeviceConnectionType.Value != DeviceConnectionType.USB && Device.Properties.IsUSBControlled.Value)
             {
                 await DialogService.ShowMessage(AppResources.MessageConnectionUnavailable, Device.Properties.SerialNumber.Value + AppResources.MessageUSBSession, "", AppResources.ButtonOK);
                 return;
