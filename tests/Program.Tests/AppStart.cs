@@ -3,8 +3,10 @@ using HOBOconnect.Services;
 using LightInject;
 using LorraVex;
 using LorraVex.Devices;
+using Mopups.Services;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels.Devices;
 
 namespace Program.Tests
 {
@@ -27,13 +29,16 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// A logger the mock scanner advertises, once the device manager lists one that fits.
+        /// A logger the mock scanner advertises, once the device manager lists one that fits. The
+        /// plugged-in USB loggers, which the device manager lists among them (in no fixed order),
+        /// are not advertised.
         /// </summary>
         public static async Task<IDevice> MockDeviceAsync(Func<IDevice, bool> fits = null)
         {
             await MainPageAsync();
             IDevice device = null;
-            await WaitUntil(() => (device = NorsaFen.Current.DeviceManager.Find(d => fits == null || fits(d)).FirstOrDefault()) != null, 30, "A fitting mock logger advertised");
+            await WaitUntil(() => (device = NorsaFen.Current.DeviceManager.Find(d => d.Properties.DeviceConnectionType.Value == LorraVex.Devices.Properties.DeviceConnectionType.BLE
+                && (fits == null || fits(d))).FirstOrDefault()) != null, 30, "A fitting mock logger advertised");
             return device;
         }
 
@@ -44,6 +49,30 @@ namespace Program.Tests
         {
             var navigation = (MasterDetailNavigationService)Bootstrapper.Container.GetInstance<INavigationService>();
             return MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.NavigationItemTappedCommand.Execute(navigation.NavigationPages[index]));
+        }
+
+        /// <summary>
+        /// The main page's Devices tab in the state a job starts from: no message or popup left
+        /// open, no page over the main page, and the tab shown anew (from another tab), so that
+        /// it lists the loggers found again.
+        /// </summary>
+        public static async Task<DevicesViewModel> DevicesTabAsync()
+        {
+            await MainPageAsync();
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(async () =>
+            {
+                await MopupService.Instance.PopAllAsync();
+                var main = navigation.GetMainPage();
+                while (main.Navigation.ModalStack.Count > 0)
+                {
+                    await main.Navigation.PopModalAsync();
+                }
+                await navigation.PopToRoot();
+            });
+            await ShowTabAsync(1);
+            await ShowTabAsync(0);
+            return Bootstrapper.Container.GetInstance<DevicesViewModel>();
         }
 
         private static Task<(string Serial, byte[] File, TimeSpan Logged)> _readout;
@@ -98,7 +127,7 @@ namespace Program.Tests
         public static async Task WaitUntil(Func<bool> condition, int seconds, string what = "Condition")
         {
             var end = DateTime.UtcNow.AddSeconds(seconds);
-            while (!condition())
+            while (!Holds(condition))
             {
                 if (DateTime.UtcNow > end)
                 {
@@ -106,6 +135,22 @@ namespace Program.Tests
                 }
 
                 await Task.Delay(100);
+            }
+        }
+
+        /// <summary>
+        /// A condition that reads a list the UI thread is changing (FilteredDevices) may meet it
+        /// mid-change; that read does not hold yet.
+        /// </summary>
+        private static bool Holds(Func<bool> condition)
+        {
+            try
+            {
+                return condition();
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
             }
         }
     }

@@ -251,12 +251,8 @@ namespace Program.Tests
         /// </summary>
         internal static async Task<DevicesViewModel> DevicesTabAsync(int count)
         {
-            await AppStart.MainPageAsync();
             // Back to the main page (other jobs open pages over it), and the tab shown anew.
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
-            await AppStart.ShowTabAsync(1);
-            await AppStart.ShowTabAsync(0);
-            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
+            var devices = await AppStart.DevicesTabAsync();
             await AppStart.WaitUntil(() => devices.FilteredDevices?.Count >= count, 30, count + " loggers listed");
             return devices;
         }

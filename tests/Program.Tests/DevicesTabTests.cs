@@ -27,10 +27,7 @@ namespace Program.Tests
             // Back to the main page and the Devices tab shown anew (from another tab): the list
             // heard the connections that other jobs made through the SDK, opened their details
             // over itself, and listens again only when it is shown.
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
-            await AppStart.ShowTabAsync(1);
-            await AppStart.ShowTabAsync(0);
-            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
+            var devices = await AppStart.DevicesTabAsync();
             var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
             DeviceInfoViewModel item = null;
             await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 30, "Logger listed");

@@ -31,22 +31,33 @@ namespace Program.Tests
         [Fact]
         public async Task BothUsbLoggersAreListedAndConnect()
         {
-            foreach (var item in await ListedAsync())
+            var listed = await ListedAsync();
+            // Connected through the SDK away from the Devices list, which would open details for
+            // these connections over itself.
+            await AppStart.ShowTabAsync(1);
+            try
             {
-                var connected = await item.Device.Connect("", CancellationToken.None);
-                Assert.NotNull(connected);
-                try
+                foreach (var item in listed)
                 {
-                    // Its header and its model's definition fill its properties; its live readings
-                    // come with its basic information.
-                    Assert.Equal(item.SerialNumber, connected.Properties.SerialNumber.Value);
-                    Assert.Contains(connected.Properties.Channels, c => c.Value.SensorSpec?.SensorType == SensorType.Battery);
-                    Assert.InRange(connected.Advertisement.BatteryPercentage, 80, 100);
+                    var connected = await item.Device.Connect("", CancellationToken.None);
+                    Assert.NotNull(connected);
+                    try
+                    {
+                        // Its header and its model's definition fill its properties; its live
+                        // readings come with its basic information.
+                        Assert.Equal(item.SerialNumber, connected.Properties.SerialNumber.Value);
+                        Assert.Contains(connected.Properties.Channels, c => c.Value.SensorSpec?.SensorType == SensorType.Battery);
+                        Assert.InRange(connected.Advertisement.BatteryPercentage, 80, 100);
+                    }
+                    finally
+                    {
+                        await connected.Disconnect();
+                    }
                 }
-                finally
-                {
-                    await connected.Disconnect();
-                }
+            }
+            finally
+            {
+                await AppStart.ShowTabAsync(0);
             }
         }
 
@@ -173,11 +184,7 @@ namespace Program.Tests
         /// </summary>
         private static async Task<List<DeviceInfoViewModel>> ListedAsync()
         {
-            await AppStart.MainPageAsync();
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
-            await AppStart.ShowTabAsync(1);
-            await AppStart.ShowTabAsync(0);
-            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
+            var devices = await AppStart.DevicesTabAsync();
             List<DeviceInfoViewModel> listed = null;
             await AppStart.WaitUntil(() => (listed = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().Where(d => d.Device?.Properties.ModelNumber.Value is U26 or UX90).ToList())?.Count == 2, 30, "USB loggers listed (" + string.Join(",", devices.FilteredDevices?.Select(d => d.SerialNumber) ?? new string[0]) + " / " + string.Join(",", devices.Devices?.Select(d => d.Device.Properties.SerialNumber.Value + ":" + d.Device.Properties.PresenceState.Value) ?? new string[0]) + ")");
             return listed;

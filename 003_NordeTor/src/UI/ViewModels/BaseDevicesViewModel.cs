@@ -1133,8 +1133,9 @@ namespace NordeTor.UI.ViewModels
 
             for (int i = 0; i < sourceList.Count && !token.IsCancellationRequested; i++)
             {
-                // The index is read on this thread before each queued move. The await after each
-                // move keeps this read from seeing a stale list.
+                // The index is read on this thread before each queued move, and again on the UI
+                // thread: a logger taken out of the list meanwhile (connected, or gone) is not
+                // moved, so the move always completes and the list's semaphore is released.
                 var indexOfDeviceInTargetList = targetList.IndexOf(sourceList[i]);
                 if (indexOfDeviceInTargetList != i)
                 {
@@ -1142,7 +1143,11 @@ namespace NordeTor.UI.ViewModels
                     var tcs = new TaskCompletionSource<bool>();
                     MainThread.BeginInvokeOnMainThread(() =>
                     {
-                        targetList.Move(indexOfDeviceInTargetList, i);
+                        indexOfDeviceInTargetList = targetList.IndexOf(sourceList[i]);
+                        if (indexOfDeviceInTargetList >= 0 && i < targetList.Count)
+                        {
+                            targetList.Move(indexOfDeviceInTargetList, i);
+                        }
                         tcs.SetResult(true);
                     });
                     await tcs.Task;
