@@ -59,6 +59,12 @@ namespace MockBle
         private readonly Dictionary<int, int> _newReadOffsets;
 
         private ushort? _channelMask;
+        /// <summary>
+        /// On the UX loggers: each port's channel type (SETSENS) and the bits it logs an
+        /// interval (SETBITS), by ordinal - 1.
+        /// </summary>
+        private byte[] _channelTypes;
+        private byte[] _channelBitSizes;
         private readonly Dictionary<string, byte[]> _settings = new Dictionary<string, byte[]>();
 
         private byte _statusFlags;
@@ -230,6 +236,14 @@ namespace MockBle
                         _channelMask = (ushort)UtilityMethods.ExtractInteger(bytes, 2, 2);
                         _settings[command.CommandName] = bytes.Skip(2).ToArray();
                         return Ack(command);
+                    case LorraVex.Commands.USBCommands.CommandSETSENS when ModelNumber.IsUSBPhoenixLogger():
+                        _channelTypes = bytes.Skip(1).Take(7).ToArray();
+                        _settings[command.CommandName] = bytes.Skip(1).ToArray();
+                        return Ack(command);
+                    case LorraVex.Commands.USBCommands.CommandSETBITS:
+                        _channelBitSizes = bytes.Skip(2).Take(6).ToArray();
+                        _settings[command.CommandName] = bytes.Skip(1).ToArray();
+                        return Ack(command);
                     case LorraVex.Commands.USBCommands.CommandSETSENS:
                     case LorraVex.Commands.USBCommands.CommandNEWINTVL:
                     case LorraVex.Commands.USBCommands.CommandLCDLAUNCH:
@@ -242,6 +256,7 @@ namespace MockBle
                     case LorraVex.Commands.USBCommands.CommandSETLCKO:
                     case LorraVex.Commands.USBCommands.CommandSETLCDUNITS:
                     case LorraVex.Commands.USBCommands.CommandSETLCDSCALE:
+                    case LorraVex.Commands.USBCommands.CommandLOCKOUT:
                         _settings[command.CommandName] = bytes.Skip(1).ToArray();
                         return Ack(command);
 
@@ -404,7 +419,7 @@ namespace MockBle
             }
 
             var due = (int)((DateTime.UtcNow - _loggingStart).TotalSeconds / _interval) + 1;
-            var sampleBits = loggedChannels.Sum(c => (int)c.ChannelSpec.DataBitSize);
+            var sampleBits = loggedChannels.Sum(c => BitSize(c));
             while (_readingsLogged < due)
             {
                 if ((_dataStart * 8L) + _bitsLogged + sampleBits > _memory.Length * 8L)
@@ -416,7 +431,7 @@ namespace MockBle
                 var time = _loggingStart.AddSeconds((double)_readingsLogged * _interval);
                 foreach (var channel in loggedChannels)
                 {
-                    WriteBits(Reading(channel, time), channel.ChannelSpec.DataBitSize);
+                    WriteBits(Reading(channel, time), BitSize(channel));
                 }
                 _readingsLogged++;
                 _dataFilePointer = _dataStart + (int)((_bitsLogged + 7) / 8);
@@ -436,13 +451,31 @@ namespace MockBle
         }
 
         /// <summary>
-        /// A sensor's raw reading at a time: temperature swings slowly (one cycle a day) round
-        /// 20 °C (its converter's scale and offset given); dissolved oxygen stays near 9 mg/L (raw hundredths above 5, as the DO converter
-        /// reads them, before calibration); a battery reads steady near 90 %; a
-        /// state channel counts none; any other sensor sits in the middle of its raw range.
+        /// The bits a channel logs an interval: on the UX loggers what SETBITS gave its port,
+        /// else its channel's data bit size.
+        /// </summary>
+        private int BitSize(IChannel channel)
+        {
+            return _channelBitSizes != null && channel.Ordinal >= 1 && channel.Ordinal <= _channelBitSizes.Length
+                ? _channelBitSizes[channel.Ordinal - 1]
+                : channel.ChannelSpec.DataBitSize;
+        }
+
+        /// <summary>
+        /// A sensor's raw reading at a time: a UX port that SETSENS made a pulse input counts 10
+        /// pulses a second (short of the all-ones event flag of its bit size); temperature swings
+        /// slowly (one cycle a day) round 20 °C (its converter's scale and offset given); dissolved
+        /// oxygen stays near 9 mg/L (raw hundredths above 5, as the DO converter reads them,
+        /// before calibration); a battery reads steady near 90 %; a state channel counts none;
+        /// any other sensor sits in the middle of its raw range.
         /// </summary>
         private uint Reading(IChannel channel, DateTime time)
         {
+            if (_channelTypes != null && channel.Ordinal >= 1 && channel.Ordinal <= _channelTypes.Length
+                && _channelTypes[channel.Ordinal - 1] == (byte)LorraVex.Abstractions.Sensors.UX90ChannelType.Pulse)
+            {
+                return (uint)Math.Min(10L * _interval, (1L << BitSize(channel)) - 2);
+            }
             var spec = channel.ChannelSpec;
             var swing = Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
             var low = Math.Min(spec.SensorRangeLowRaw, spec.SensorRangeHighRaw);

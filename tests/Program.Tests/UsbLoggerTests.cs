@@ -176,6 +176,16 @@ namespace Program.Tests
             }
         }
 
+        [Fact]
+        public async Task Ux90IsConfiguredAndStarted()
+        {
+            // Its relaunch commands (SETBITS, LOCKOUT among them) are kept and acknowledged.
+            var device = (await ListedAsync()).Single(d => d.Device.Properties.ModelNumber.Value == UX90).Device;
+            var connected = (Device)await device.Connect("", CancellationToken.None);
+            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
+        }
+
         /// <summary>
         /// The DO assistant is offered on a U26 file once the viewer's check takes its dissolved
         /// oxygen channel (DOFreshwater, the U26's only DO sensor type) as well as DissolvedOxygen.
