@@ -30,36 +30,40 @@ namespace Program.Tests
         private const short U26 = 2345;
         private const short UX90 = 4359;
 
-        /// <summary>
-        /// A tap on a USB logger in the Devices list is refused while DeviceInfoViewModel.ItemTapped
-        /// checks for a HID connection (the USB one under another name); these jobs run once it
-        /// checks for DeviceConnectionType.USB.
-        /// </summary>
-        private const string ListTapRefused = "Open while the Devices list refuses a tap on a USB logger (DeviceInfoViewModel.ItemTapped checks DeviceConnectionType.HID)";
-
         [Fact]
         public async Task BothUsbLoggersAreListedAndConnect()
         {
-            foreach (var item in await ListedAsync())
+            var listed = await ListedAsync();
+            // Connected through the SDK away from the Devices list, which would open details for
+            // these connections over itself.
+            await AppStart.ShowTabAsync(1);
+            try
             {
-                var connected = await item.Device.Connect("", CancellationToken.None);
-                Assert.NotNull(connected);
-                try
+                foreach (var item in listed)
                 {
-                    // Its header and its model's definition fill its properties; its live readings
-                    // come with its basic information.
-                    Assert.Equal(item.SerialNumber, connected.Properties.SerialNumber.Value);
-                    Assert.Contains(connected.Properties.Channels, c => c.Value.SensorSpec?.SensorType == SensorType.Battery);
-                    Assert.InRange(connected.Advertisement.BatteryPercentage, 80, 100);
+                    var connected = await item.Device.Connect("", CancellationToken.None);
+                    Assert.NotNull(connected);
+                    try
+                    {
+                        // Its header and its model's definition fill its properties; its live
+                        // readings come with its basic information.
+                        Assert.Equal(item.SerialNumber, connected.Properties.SerialNumber.Value);
+                        Assert.Contains(connected.Properties.Channels, c => c.Value.SensorSpec?.SensorType == SensorType.Battery);
+                        Assert.InRange(connected.Advertisement.BatteryPercentage, 80, 100);
+                    }
+                    finally
+                    {
+                        await connected.Disconnect();
+                    }
                 }
-                finally
-                {
-                    await connected.Disconnect();
-                }
+            }
+            finally
+            {
+                await AppStart.ShowTabAsync(0);
             }
         }
 
-        [Fact(Skip = ListTapRefused)]
+        [Fact]
         public async Task U26ReadoutFromItsDetailsGivesADataFileWithTheReadingsLogged()
         {
             var details = await OpenDetailsAsync(U26);
@@ -104,7 +108,7 @@ namespace Program.Tests
             }
         }
 
-        [Fact(Skip = ListTapRefused)]
+        [Fact]
         public async Task U26DoCalibrationRunsToItsEndAndTheLoggerHoldsIt()
         {
             var details = await OpenDetailsAsync(U26);
@@ -159,7 +163,7 @@ namespace Program.Tests
             }
         }
 
-        [Fact(Skip = ListTapRefused)]
+        [Fact]
         public async Task BeepFromTheUx90DetailsReachesTheLogger()
         {
             var details = await OpenDetailsAsync(UX90);
@@ -174,6 +178,16 @@ namespace Program.Tests
             {
                 await details.CloseConnection();
             }
+        }
+
+        [Fact]
+        public async Task Ux90IsConfiguredAndStarted()
+        {
+            // Its relaunch commands (SETBITS, LOCKOUT among them) are kept and acknowledged.
+            var device = (await ListedAsync()).Single(d => d.Device.Properties.ModelNumber.Value == UX90).Device;
+            var connected = (Device)await device.Connect("", CancellationToken.None);
+            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
         }
 
         /// <summary>
@@ -232,11 +246,7 @@ namespace Program.Tests
         /// </summary>
         private static async Task<List<DeviceInfoViewModel>> ListedAsync()
         {
-            await AppStart.MainPageAsync();
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().PopToRoot());
-            await AppStart.ShowTabAsync(1);
-            await AppStart.ShowTabAsync(0);
-            var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
+            var devices = await AppStart.DevicesTabAsync();
             List<DeviceInfoViewModel> listed = null;
             await AppStart.WaitUntil(() => (listed = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().Where(d => d.Device?.Properties.ModelNumber.Value is U26 or UX90).ToList())?.Count == 2, 30, "USB loggers listed (" + string.Join(",", devices.FilteredDevices?.Select(d => d.SerialNumber) ?? new string[0]) + " / " + string.Join(",", devices.Devices?.Select(d => d.Device.Properties.SerialNumber.Value + ":" + d.Device.Properties.PresenceState.Value) ?? new string[0]) + ")");
             return listed;
