@@ -191,12 +191,10 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// The DO assistant is offered on a U26 file once the viewer's check takes its dissolved
-        /// oxygen channel (DOFreshwater, the U26's only DO sensor type) as well as DissolvedOxygen.
+        /// The DO assistant is offered on a U26 file: the viewer's check takes its dissolved oxygen
+        /// channel (DOFreshwater, the U26's only DO sensor type) as well as DissolvedOxygen.
         /// </summary>
-        private const string DoCheckTakesDissolvedOxygenOnly = "Open while BaseFileExportViewModel.HasTempAndDOChannels takes only SensorType.DissolvedOxygen (the U26 logs DOFreshwater)";
-
-        [Fact(Skip = DoCheckTakesDissolvedOxygenOnly)]
+        [Fact]
         public async Task U26FileOffersTheDoAssistantInTheViewer()
         {
             var viewer = await OpenReadoutInViewerAsync(U26);

@@ -738,7 +738,7 @@ public class BaseFileExportViewModel : BaseViewModel
 
     private bool HasTempAndDOChannels(List<IDeviceProperty<IChannel>> channels)
     {
-        return channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.DissolvedOxygen && x.Value.IsLoggingEnabled) && channels.Any(y => y.Value.SensorSpec.SensorType == SensorType.Temperature && y.Value.IsLoggingEnabled);
+        return channels.Any(x => x.Value.SensorSpec.SensorType is SensorType.DissolvedOxygen or SensorType.DOFreshwater && x.Value.IsLoggingEnabled) && channels.Any(y => y.Value.SensorSpec.SensorType == SensorType.Temperature && y.Value.IsLoggingEnabled);
     }
 
     protected bool IsConductivityAssistantVisible()
