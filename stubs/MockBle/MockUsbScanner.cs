@@ -35,14 +35,12 @@ namespace MockBle
         public bool IsScanning { get; private set; }
 
         /// <summary>
-        /// A second call while scanning does nothing, as a device watcher that already runs.
+        /// Each call announces the plugged-in loggers again, as a device watcher started anew
+        /// enumerates what is attached: the app starts discovery each time the Devices tab is shown,
+        /// after emptying its list.
         /// </summary>
         public void StartScanning(string filter)
         {
-            if (IsScanning)
-            {
-                return;
-            }
             IsScanning = true;
             _logger.Debug("MockUsbScanner: Scanning started");
             foreach (var (mockLogger, hidDevice) in _pluggedIn)
