@@ -175,7 +175,7 @@ public class SwitchViewCellViewModel : ConfigViewCellViewModel
         else if (_propertyName == "AudibleAlarms")
         {
             IsEnabled = GalraLio.Session.ConnectedDevice.Device.Properties.LoggingMode.Value ==
-                LoggingMode.Immediate;
+                LoggingMode.Fixed;
         }
         else if (_propertyName == "UpdateSavedConfig")
         {
@@ -300,7 +300,7 @@ public class SwitchViewCellViewModel : ConfigViewCellViewModel
             else if (_propertyName == "AudibleAlarms")
             {
                 IsEnabled = GalraLio.Session.ConnectedDevice.Device.Properties.LoggingMode.Value ==
-                    LoggingMode.Immediate;
+                    LoggingMode.Fixed;
             }
 
             var viewValues = GalraLio.Session.ConnectedDevice.Device[_propertyName];
@@ -391,7 +391,7 @@ public class SwitchViewCellViewModel : ConfigViewCellViewModel
         {
             var device = GalraLio.Session.ConnectedDevice.Device;
 
-            if (device.Properties.LoggingMode.Value == LoggingMode.Immediate)
+            if (device.Properties.LoggingMode.Value == LoggingMode.Fixed)
             {
                 IsEnabled = true;
             }

@@ -280,7 +280,7 @@ public class SensorConfigViewCellViewModel : ConfigViewCellViewModel, IDeviceCon
     /// </summary>
     public override void SetDefaultValues()
     {
-        IsEnabled = GalraLio.Session.ConnectedDevice.Device.Properties.LoggingMode.Value == LoggingMode.DataLogging;
+        IsEnabled = GalraLio.Session.ConnectedDevice.Device.Properties.LoggingMode.Value == LoggingMode.Fixed;
 
         var channel = AppUtilities.GetChannelAndSensorPortByOrdinal(Ordinal).Item1;
         SensorName = channel.ChannelName;
@@ -614,7 +614,7 @@ public class SensorConfigViewCellViewModel : ConfigViewCellViewModel, IDeviceCon
 
         var channel = AppUtilities.GetChannelAndSensorPortByOrdinal(Ordinal).Item1;
 
-        IsEnabled = device.Properties.LoggingMode.Value == LoggingMode.DataLogging;
+        IsEnabled = device.Properties.LoggingMode.Value == LoggingMode.Fixed;
 
         // Update sensor index to update the sensor name label on the view
         SelectedSID = channel.ConfiguredSensorId;
@@ -695,7 +695,7 @@ public class SensorConfigViewCellViewModel : ConfigViewCellViewModel, IDeviceCon
         // on. The message gives the first of these that fails, checked in that order.
         bool isValidSensor = !AppUtilities.CheckIfDumbSensor(SelectedSID, _isDynamic);
 
-        bool isDataMode = GalraLio.Session.ConnectedDevice.Device.Properties.LoggingMode.Value == LoggingMode.DataLogging;
+        bool isDataMode = GalraLio.Session.ConnectedDevice.Device.Properties.LoggingMode.Value == LoggingMode.Fixed;
         bool isEnabled = isValidSensor && isDataMode && IsLoggingEnabled;
 
         string message = string.Empty;

@@ -1,0 +1,79 @@
+using LorraVex.Commands;
+using LorraVex.Common;
+using NordeTor.UI.Controls.Components;
+using NordeTor.UI.Resources;
+using NordeTor.UI.ViewCells.Config;
+using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
+using Xunit;
+using static Program.Tests.ConfigurationPageTests;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The details page's own jobs on a logger that offers them.
+    /// </summary>
+    public class DeviceDetailsJobTests
+    {
+        [Fact]
+        public async Task IlluminateReachesTheLoggerAndItsRaisedAlarmIsClearedByEachEntry()
+        {
+            var main = await AppStart.MainPageAsync();
+            // An MX2202 that the bulk jobs (serials ending in 7 or 8) leave alone.
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8706 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var serial = device.Properties.SerialNumber.Value;
+
+            // Audible alarms on, and an alarm above 5 °C for the temperature (about 22 °C), set
+            // through the configuration page's cells.
+            var page = await OpenConfigurationAsync(main, serial);
+            var sections = await SectionsAsync(page);
+            var names = sections.ItemsSource.Cast<NordeTor.UI.Models.IDeviceConfigurationSection>().Select(s => s.CommandParam).ToList();
+            await Ui(() => sections.NotifyRowTapped(0, names.IndexOf("AlarmSettings"), null));
+            OnsetSwitch audible = null;
+            await AppStart.WaitUntil(() => (audible = Descendants(page).OfType<SwitchConfigViewCell>().SelectMany(c => Descendants(c).OfType<OnsetSwitch>()).FirstOrDefault()) != null, 10, "Alarm settings shown");
+            Assert.True(audible.IsEnabled);
+            await Ui(() => audible.IsToggled = true);
+            await AnswerOneOfAsync(AppResources.TitleAudibleAlarmConfirmation);
+            await Ui(() => sections.NotifyRowTapped(0, names.IndexOf("Sensor1"), null));
+            OnsetAlarmStepper alarm = null;
+            await AppStart.WaitUntil(() => (alarm = Descendants(page).OfType<SensorConfigViewCell>().Where(c => ((SensorConfigViewCellViewModel)c.BindingContext).Ordinal == 1)
+                .SelectMany(c => Descendants(c).OfType<OnsetAlarmStepper>()).FirstOrDefault()) != null, 10, "Sensor 1 shown");
+            Assert.True(((NordeTor.UI.ViewModels.ConfigViewModels.AlarmConfiguration)alarm.BindingContext).IsEnabled);
+            await Ui(() => alarm.FindByName<CheckBox>("highcheckbox").IsChecked = true);
+            await Ui(() => alarm.FindByName<OnsetStepper>("highStepper").FindByName<Entry>("entry").Text = "5");
+            await AppStart.WaitUntil(() => alarm.HighValue == 5, 10, "High alarm typed");
+            await Ui(() => ((IButtonController)Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
+            await AnswerOneOfAsync(AppResources.MessageLoggerConfiguredSuccessfully, AppResources.MessageNoInternet);
+
+            var details = await OpenDetailsAsync(serial, "IlluminateLogger");
+            try
+            {
+                // Illuminate reaches the logger.
+                var paged = new TaskCompletionSource<bool>();
+                Action<CommandExecutionResultMessage> handler = m => { if (m.CommandExecuted == "PAGELOGGER") paged.TrySetResult(m.Result); };
+                Messenger.Current.Subscribe(handler);
+                try
+                {
+                    await Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "IlluminateLogger")));
+                    Assert.True(await paged.Task.WaitAsync(TimeSpan.FromSeconds(20)));
+                }
+                finally
+                {
+                    Messenger.Current.Unsubscribe(handler);
+                }
+
+                // The raised alarm shows on the sensor, sounding; each entry clears its part.
+                await AppStart.WaitUntil(() => details.IsAlarmed && details.IsAlarmChirping && details.SensorListData.Any(s => s.Ordinal == 1 && s.IsAlarmed), 30, "Alarm shown");
+                await Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "ClearAudibleAlarm" && m.IsEnabled)));
+                await AnswerOneOfAsync(AppResources.MessageAudibleAlarmCleared);
+                Assert.False(details.IsAlarmChirping);
+                await Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "ClearLoggerAlarms" && m.IsEnabled)));
+                await AnswerOneOfAsync(AppResources.MessageAlarmsCleared);
+                await AppStart.WaitUntil(() => !details.IsAlarmed && !details.SensorListData.Any(s => s.IsAlarmed), 30, "Alarm cleared");
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+        }
+    }
+}
