@@ -96,6 +96,49 @@ namespace Program.Tests
             }
         }
 
+        [Fact]
+        public async Task AnMX1105WithASensorPickedIsConfigured()
+        {
+            var main = await AppStart.MainPageAsync();
+            // An MX1105 (four sensor ports, no sensor picked) that the bulk jobs leave alone.
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 4357 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var page = await OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
+            var sections = await SectionsAsync(page);
+
+            // Channel 1's sensor picked from its list.
+            await Ui(() => sections.NotifyRowTapped(0, 1, null));
+            NordeTor.UI.Views.SensorConfiguration.DynamicSensorConfigView sensor = null;
+            await AppStart.WaitUntil(() => (sensor = Descendants(page).OfType<NordeTor.UI.Views.SensorConfiguration.DynamicSensorConfigView>().FirstOrDefault(v => ((DynamicSensorConfig)v.BindingContext).Parent.Ordinal == 1)) != null, 10, "Sensor 1 shown");
+            await Ui(() => Tap(sensor, ((DynamicSensorConfig)sensor.BindingContext).ShowSensorsCommand));
+            DynamicSensorsPopup popup = null;
+            await AppStart.WaitUntil(() => (popup = MopupService.Instance.PopupStack.OfType<DynamicSensorsPopup>().FirstOrDefault()) != null && popup.FindByName<ListView>("SensorsListView").ItemsSource != null, 10, "Sensors listed");
+            var list = popup.FindByName<ListView>("SensorsListView");
+            var groups = list.ItemsSource.Cast<IEnumerable<NordeTor.UI.Models.Options.IOptionItem>>().Select(g => g.ToList()).ToList();
+            var group = groups.FindIndex(g => g.Any(o => ((LorraVex.Sensors.ISensorSpec)o.Value).SensorType == LorraVex.Sensors.SensorType.Temperature));
+            var option = groups[group].First(o => ((LorraVex.Sensors.ISensorSpec)o.Value).SensorType == LorraVex.Sensors.SensorType.Temperature);
+            await Ui(() => list.NotifyRowTapped(group, groups[group].IndexOf(option), null));
+            await Ui(() => ((IButtonController)Descendants(popup).OfType<Button>().Last()).SendClicked());
+            var connected = GalraLio.Session.ConnectedDevice.Device;
+            await AppStart.WaitUntil(() => connected.Properties.ChannelBy(1).Value.ConfiguredSensorId == ((LorraVex.Sensors.ISensorSpec)option.Value).SID, 10, "Sensor picked");
+            // Its logging on.
+            var logging = Descendants(page).OfType<SensorConfigViewCell>().Where(c => ((SensorConfigViewCellViewModel)c.BindingContext).Ordinal == 1).SelectMany(c => Descendants(c).OfType<OnsetSwitch>()).First();
+            await Ui(() => logging.IsToggled = true);
+
+            await Ui(() => ((IButtonController)Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
+            await AnswerOneOfAsync(AppResources.MessageLoggerConfiguredSuccessfully, AppResources.MessageNoInternet);
+
+            var back = await device.Connect("", CancellationToken.None);
+            try
+            {
+                Assert.Equal(((LorraVex.Sensors.ISensorSpec)option.Value).SID, back.Properties.ChannelBy(1).Value.ConfiguredSensorId);
+                Assert.True(back.Properties.ChannelBy(1).Value.IsLoggingEnabled);
+            }
+            finally
+            {
+                await back.Disconnect();
+            }
+        }
+
         /// <summary>
         /// Answers OK to the dialog that shows one of the messages.
         /// </summary>
