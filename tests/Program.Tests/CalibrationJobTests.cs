@@ -32,6 +32,8 @@ namespace Program.Tests
                 foreach (var (state, pH) in new[] { (CalibrationState.CAL_7, 7.0), (CalibrationState.CAL_4, 4.0), (CalibrationState.CAL_10, 10.0) })
                 {
                     await AppStart.WaitUntil(() => calibration.CanStart && calibration.CurrentCalibrationState == state, 20, state + " ready");
+                    // The buffer's own tile is shown.
+                    Assert.Equal(state.ToString().Replace("CAL_", "pH"), calibration.CurrentStepValue.CalPointType.ToString());
                     probe.ProbeSolutionPH = pH;
                     await ConfigurationPageTests.Ui(() => calibration.StartCalCommand.Execute(null));
                     // Fifteen readings, one a second, before the logger's reading is judged.

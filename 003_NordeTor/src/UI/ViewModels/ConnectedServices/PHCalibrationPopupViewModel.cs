@@ -191,7 +191,7 @@ public class PHCalibrationPopupViewModel : BaseViewModel
 
     public PHCalibrationPopupViewModel()
     {
-        // The order (pH 7, then 10, then 4) and CalIndex must match the values GetCurrentStep
+        // The order (pH 7, then 4, then 10) and CalIndex must match the values GetCurrentStep
         // returns, because a step number picks its entry by CalIndex.
         CalibrationValues = new ObservableCollection<Calibration>
         {
@@ -205,14 +205,14 @@ public class PHCalibrationPopupViewModel : BaseViewModel
             new Calibration
             {
                 CalIndex = 1,
-                CalPointType = pHSolution.pH10,
+                CalPointType = pHSolution.pH4,
                 CanGoBack = true,
                 CalPointStatus = CalibrationPointStatus.POINT_STATUS_PENDING
             },
             new Calibration
             {
                 CalIndex = 2,
-                CalPointType = pHSolution.pH4,
+                CalPointType = pHSolution.pH10,
                 CanGoBack = true,
                 CalPointStatus = CalibrationPointStatus.POINT_STATUS_PENDING
             }
@@ -313,7 +313,7 @@ public class PHCalibrationPopupViewModel : BaseViewModel
     }
 
     /// <summary>
-    /// Relies on the Solution7, Solution10 and Solution4 values of CalibrationState matching
+    /// Relies on the CAL_7, CAL_4 and CAL_10 values of CalibrationState matching
     /// CalIndex 0, 1 and 2. Every other state maps to 3, past the last point.
     /// </summary>
     private int GetCurrentStep(CalibrationState currentState)
@@ -351,7 +351,7 @@ public class PHCalibrationPopupViewModel : BaseViewModel
             CurrentReadingStatus = status.GetStatus();
         }
 
-        // Assumes the device lists CalPoints in the same order as CalibrationValues (pH 7, 10, 4)
+        // Assumes the device lists CalPoints in the same order as CalibrationValues (pH 7, 4, 10)
         // and has no more than three of them; a longer list would index past the collection.
         if (status.GetRunState() == RunState.CalPointsRecorded)
         {
