@@ -3,6 +3,7 @@ using System.Text.Json.Nodes;
 using CloudServer;
 using LightInject;
 using LorraVex;
+using LorraVex.Devices;
 using LorraVex.Logs;
 using LorraVex.Platform.Network;
 using NordeTor.UI.Pages.DeviceDetails;
@@ -28,17 +29,17 @@ namespace Program.Tests
             public int Id { get; set; }
         }
 
-        [Fact(Skip = "Open: the readout from the details is not reliably kept by the cloud stand-in within a run of this class yet")]
+        [Fact]
         public async Task ReadoutFromTheDetailsIsUploadedAndKeptByTheCloud()
         {
-            var (serial, _, _) = await AppStart.ReadoutAsync();
+            string serial = await LaunchedAsync();
             await using var cloud = await CloudStandIn.StartAsync();
             var settings = await CloudStandIn.SettingsAsync();
             await CloudStandIn.LoginFromSettingsAsync(settings, CloudAccount.Password);
             await AppStart.WaitUntil(() => settings.LoginService.HasLoggedIn && Preferences.UploadData, 20, "Signed in, uploading on");
 
             var details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
-            await AppStart.WaitUntil(() => details.Menus.Any(m => m.CommandParam == "Readout"), 10, "Readout offered");
+            await AppStart.WaitUntil(() => details.Menus?.Any(m => m.CommandParam == "Readout") == true, 10, "Readout offered");
             try
             {
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
@@ -54,6 +55,22 @@ namespace Program.Tests
             {
                 await details.CloseConnection();
             }
+        }
+
+        /// <summary>
+        /// A mock logger that fits, launched at a 1 s interval (configuring ends by disconnecting)
+        /// and left to log a few readings. Not an MX1105: its channels are the sensors plugged
+        /// into its ports, and a new one has none, so it logs no readings.
+        /// </summary>
+        internal static async Task<string> LaunchedAsync(Func<IDevice, bool> fits = null)
+        {
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value != 4357 && (fits == null || fits(d)));
+            var connected = await device.Connect("", CancellationToken.None);
+            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            var configured = await ((LorraVex.Devices.Device)connected).ConfigureDevice(null);
+            Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, configured.ProgressState);
+            await Task.Delay(TimeSpan.FromSeconds(3));
+            return device.Properties.SerialNumber.Value;
         }
 
         [Fact]

@@ -257,6 +257,10 @@ public class HobolinkLoginService : ObservableObject
                 }
                 else
                 {
+                    // Kept for the sign-in at the next start and for the uploads, which sign in
+                    // with them, before the queued uploads start.
+                    SecureStorageUtility.Username = userName;
+                    SecureStorageUtility.Password = password;
                     OnHoboLinkAccountSet?.Invoke(this, EventArgs.Empty);
                 }
                 // Stops any running countdown so no retry fires after a successful sign-in.

@@ -461,10 +461,6 @@ public class SettingsViewModel : BaseViewModel
                 // status returns silently with the form already closed.
                 if (result == CloudConnectionStatus.LoggedIn)
                 {
-                    // Kept for the sign-in at the next start and for the uploads, which sign in
-                    // with them.
-                    SecureStorageUtility.Username = username;
-                    SecureStorageUtility.Password = password;
                     // Setters are guarded by isInitalising, so this only takes effect after
                     // UpdateValues has run.
                     UploadData = true;

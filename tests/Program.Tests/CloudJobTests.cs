@@ -1,0 +1,56 @@
+using CloudServer;
+using LightInject;
+using LorraVex;
+using LorraVex.Cloud;
+using Mopups.Services;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels;
+using Xunit;
+using Preferences = NordeTor.UI.Utilities.Preferences;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The NGHL account from Settings, against the cloud stand-in: the sign-in through the OAuth
+    /// popup's web page, and the account's organisations listed and switched.
+    /// </summary>
+    public class CloudJobTests
+    {
+        [Fact]
+        public async Task NghlSignInThroughTheOAuthPopupListsAndSwitchesOrganisations()
+        {
+            await using var cloud = await CloudStandIn.StartAsync();
+            // As Settings' NGHL production environment does, with the custom address kept.
+            Preferences.CurrentEnvironment = (int)CloudEnvironment.NGHL_Production;
+            NorsaFen.Current.ChangeTelnotroEnvironmentAsync(CloudEnvironment.NGHL_Production, cloud.Url);
+            try
+            {
+                var settings = await CloudStandIn.SettingsAsync();
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => settings.ShowHoboAcountSetupCommand.Execute(null));
+
+                // The popup's page signs the account in and sends it to the app's address; two
+                // organisations make the app ask which one to use.
+                SwitchOrganizationViewModel organisations = null;
+                await AppStart.WaitUntil(() => (organisations = (MopupService.Instance.PopupStack.LastOrDefault() as SwitchOrganizationPopup)?.BindingContext as SwitchOrganizationViewModel)?.IsLoading == false, 30, "Organisations listed");
+                Assert.True(settings.LoginService.HasLoggedIn);
+                Assert.Equal(CloudAccount.FirstName + " " + CloudAccount.LastName, settings.LoginService.CurrentAccountStatus);
+                Assert.Equal(cloud.Account.Organisations.Select(o => o.Name), organisations.Organizations.Select(o => o.Option));
+                Assert.Equal("Field Team", settings.LoginService.SelectedOrg);
+
+                var lab = organisations.Organizations.First(o => o.Option == "Lab");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => organisations.ItemSelected.Execute(lab));
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => organisations.SaveCommand.Execute(null));
+
+                // The cloud issued a token for the organisation switched to.
+                await AppStart.WaitUntil(() => settings.LoginService.SelectedOrg == "Lab", 20, "Organisation switched");
+                Assert.Equal("Lab", cloud.Account.OrganisationOf(NorsaFen.Current.CloudManager.HOBOlink.Account.AuthToken)?.Name);
+            }
+            finally
+            {
+                Preferences.CurrentEnvironment = (int)CloudEnvironment.CustomURL;
+                NorsaFen.Current.ChangeTelnotroEnvironmentAsync(CloudEnvironment.CustomURL, cloud.Url);
+            }
+        }
+    }
+}
