@@ -19,18 +19,18 @@ namespace Program.Tests
 {
     /// <summary>
     /// Firmware update from a logger's details: the versions and the image come from the cloud
-    /// stand-in, a logger older than them is offered the update and runs the new version after it;
-    /// the forced update from a picked file ends when the pick is cancelled.
+    /// stand-in, a logger older than them is offered the update and runs the new version after it.
     /// </summary>
     public class FirmwareUpdateTests
     {
-        [Fact(Skip = "Open: the Devices list can stop filling after another job of this class (the app fault under investigation), so this job does not run reliably yet")]
+        [Fact]
         public async Task LoggerOlderThanTheCloudsFirmwareIsUpdatedFromItsDetails()
         {
             // A logger of its own, as it restarts into the new version: not the first one, which
-            // the other jobs use, nor the model that the mock loggers' own update job takes.
+            // the other jobs use, nor the model that the mock loggers' own update job takes, nor
+            // one advertised as password-locked (a tap asks for its password).
             var first = await AppStart.MockDeviceAsync();
-            var device = await AppStart.MockDeviceAsync(d => d != first && d.Properties.ModelNumber.Value != 8708);
+            var device = await AppStart.MockDeviceAsync(d => d != first && d.Properties.ModelNumber.Value != 8708 && !d.Properties.IsPasswordLocked.Value);
             var catalogue = LoggerCatalogue.Loggers.First(l => l.LoggerPID == device.Properties.ModelNumber.Value);
             const ushort version = 12;
             byte[] application = Enumerable.Range(0, 5000).Select(i => (byte)(i * 3)).ToArray();
@@ -63,7 +63,10 @@ namespace Program.Tests
                 details = await OpenDetailsAsync(device.Properties.SerialNumber.Value);
                 try
                 {
-                    await AppStart.WaitUntil(() => details.Version?.StartsWith(version + ".") == true, 10, "New version shown");
+                    // The logger reports the new version, and the details show it (as "12.2", or
+                    // "R2-P12" for a model whose version shows its radio and processor parts).
+                    await AppStart.WaitUntil(() => details.ConnectedDevice.Properties.PICFirmwareVersion.Value == version
+                        && details.Version?.Contains(version.ToString()) == true, 10, "New version shown");
                 }
                 finally
                 {
@@ -83,7 +86,7 @@ namespace Program.Tests
         private static async Task AnswerNextDialogAsync()
         {
             await Task.Delay(500);
-            var dialog = MopupService.Instance.PopupStack.OfType<DialogPage>().LastOrDefault();
+            var dialog = MopupService.Instance.PopupStack.ToArray().OfType<DialogPage>().LastOrDefault();
             var ok = dialog?.FindByName<Button>("buttonOk");
             if (ok != null && ok.IsVisible)
             {
@@ -95,11 +98,11 @@ namespace Program.Tests
         /// <summary>
         /// A secure radio update package as the cloud keeps it: the init packet (a command whose
         /// init command gives the version, the application's size and its SHA-256, least
-        /// significant byte first) and the application.
+        /// significant byte first) and the application; the hash is of hashed when given.
         /// </summary>
-        private static byte[] FirmwarePackage(uint version, byte[] application)
+        internal static byte[] FirmwarePackage(uint version, byte[] application, byte[] hashed = null)
         {
-            byte[] hash = Message(o => { o.WriteTag(1, WireFormat.WireType.Varint); o.WriteUInt32(3); o.WriteTag(2, WireFormat.WireType.LengthDelimited); o.WriteBytes(ByteString.CopyFrom(SHA256.HashData(application).Reverse().ToArray())); });
+            byte[] hash = Message(o => { o.WriteTag(1, WireFormat.WireType.Varint); o.WriteUInt32(3); o.WriteTag(2, WireFormat.WireType.LengthDelimited); o.WriteBytes(ByteString.CopyFrom(SHA256.HashData(hashed ?? application).Reverse().ToArray())); });
             byte[] init = Message(o => { o.WriteTag(1, WireFormat.WireType.Varint); o.WriteUInt32(version); o.WriteTag(7, WireFormat.WireType.Varint); o.WriteUInt32((uint)application.Length); o.WriteTag(8, WireFormat.WireType.LengthDelimited); o.WriteBytes(ByteString.CopyFrom(hash)); });
             byte[] command = Message(o => { o.WriteTag(1, WireFormat.WireType.Varint); o.WriteUInt32(1); o.WriteTag(2, WireFormat.WireType.LengthDelimited); o.WriteBytes(ByteString.CopyFrom(init)); });
             byte[] packet = Message(o => { o.WriteTag(1, WireFormat.WireType.LengthDelimited); o.WriteBytes(ByteString.CopyFrom(command)); });
@@ -120,35 +123,6 @@ namespace Program.Tests
             write(output);
             output.Flush();
             return stream.ToArray();
-        }
-
-        [Fact(Skip = "Open: the Devices list can stop filling after another job of this class (the app fault under investigation), so this job does not run reliably yet")]
-        public async Task CancelledFirmwarePickEndsTheForcedUpdate()
-        {
-            var device = await AppStart.MockDeviceAsync();
-            var details = await OpenDetailsAsync(device.Properties.SerialNumber.Value);
-            try
-            {
-                // The developer tools' "pick firmware file" entry.
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ForceFWUpdateCommand.Execute(null));
-                if ((details.ConnectedDevice as LorraVex.Devices.Device).LoggerLogginState != LorraVex.Devices.Connection.LoggerLoggingState.Sleep)
-                {
-                    await CloudStandIn.AnswerDialogAsync(AppResources.MessageFirmwareProcessInfo, accept: true);
-                }
-
-                await AppStart.WaitUntil(() => details.IsFirmwareUpdating, 10, "Forced update started");
-                // The firmware type chosen in the update's option popup (its save calls back the
-                // details' command with the option).
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
-                    details.SelectedFirmwareCommand.Execute(details.AvailableFirmware.First(o => o.OptionKey == "RadioV2")));
-
-                // Headless, the file pick comes back cancelled.
-                await AppStart.WaitUntil(() => !details.IsFirmwareUpdating, 20, "Forced update ended");
-            }
-            finally
-            {
-                await details.CloseConnection();
-            }
         }
 
         /// <summary>

@@ -1,0 +1,43 @@
+using NordeTor.UI.Resources;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The forced firmware update from a picked file (the developer tools' entry of a logger's
+    /// details) ends when the pick is cancelled. A class of its own, so that it starts the app
+    /// afresh.
+    /// </summary>
+    public class FirmwarePickTests
+    {
+        [Fact]
+        public async Task CancelledFirmwarePickEndsTheForcedUpdate()
+        {
+            // Not one advertised as password-locked (a tap asks for its password).
+            var device = await AppStart.MockDeviceAsync(d => !d.Properties.IsPasswordLocked.Value);
+            var details = await FirmwareUpdateTests.OpenDetailsAsync(device.Properties.SerialNumber.Value);
+            try
+            {
+                // The developer tools' "pick firmware file" entry.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ForceFWUpdateCommand.Execute(null));
+                if ((details.ConnectedDevice as LorraVex.Devices.Device).LoggerLogginState != LorraVex.Devices.Connection.LoggerLoggingState.Sleep)
+                {
+                    await CloudStandIn.AnswerDialogAsync(AppResources.MessageFirmwareProcessInfo, accept: true);
+                }
+
+                await AppStart.WaitUntil(() => details.IsFirmwareUpdating, 10, "Forced update started");
+                // The firmware type chosen in the update's option popup (its save calls back the
+                // details' command with the option).
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                    details.SelectedFirmwareCommand.Execute(details.AvailableFirmware.First(o => o.OptionKey == "RadioV2")));
+
+                // Headless, the file pick comes back cancelled.
+                await AppStart.WaitUntil(() => !details.IsFirmwareUpdating, 20, "Forced update ended");
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+        }
+    }
+}
