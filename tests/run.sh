@@ -4,6 +4,9 @@
 # fails is run once more, alone, and named; its second run counts.
 set -uo pipefail
 cd "$(dirname "$0")/.."
+# The app reads the machine's region from its locale (the kWh assistant's currency); the C locale
+# has none.
+case "${LANG:-C}" in C|C.*|POSIX) export LANG=en_US.UTF-8;; esac
 dotnet build Program.sln || exit 1
 out=$(mktemp -d)
 classes=$(grep -h "^    public class .*Tests$" tests/Program.Tests/*.cs | awk '{print $3}')

@@ -17,6 +17,7 @@ using NordeTor.UI.ViewModels.BulkConfiguration;
 using NordeTor.UI.Services.SqliteService;
 using NordeTor.UI.Models.Database;
 using LorraVex.Common.HOBO;
+using LorraVex.Utilities;
 using NordeTor.UI.ViewModels.Devices;
 using Xunit;
 
@@ -69,12 +70,52 @@ namespace Program.Tests
             }
         }
 
-        [Fact(Skip = "Open: the Devices list can stop filling after another job of this class (the app fault under investigation), so this job does not run reliably yet")]
+        [Fact]
+        public async Task FavouriteFromTheDetailsIsWhatTheFavouritesFilterLists()
+        {
+            var device = await AppStart.MockDeviceAsync();
+            string serial = device.Properties.SerialNumber.Value;
+            var details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
+            await Tap(details.ItemTappedCommand, details.Menus.First(m => m.CommandParam == "AddToFav"));
+            await details.CloseConnection();
+
+            var devices = await DevicesTabAsync(2);
+            try
+            {
+                await ChooseFilterAsync(devices, AppResources.LabelFavorite);
+                await AppStart.WaitUntil(() => devices.FilteredDevices.Count == 1 && devices.FilteredDevices[0].SerialNumber == serial, 20, "Only the favourite listed");
+            }
+            finally
+            {
+                await ChooseFilterAsync(devices, AppResources.LabelAll);
+                details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
+                await Tap(details.ItemTappedCommand, details.Menus.First(m => m.CommandParam == "AddToFav"));
+                await details.CloseConnection();
+            }
+        }
+
+        /// <summary>
+        /// The filter popup: the entry of that name ticked (as its row's tap does), then OK.
+        /// </summary>
+        private static async Task ChooseFilterAsync(DevicesViewModel devices, string name)
+        {
+            await Tap(devices.OnFilterTappedCommand);
+            var popup = await PopupAsync<DevicesFilterPopup>();
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+            {
+                var item = devices.Filters.First(f => f.Data.DisplayName == name);
+                item.IsSelected = true;
+                popup.ViewModel.OnFilterSelected(item);
+                ((IButtonController)FindButton(popup, "OkButton")).SendClicked();
+            });
+        }
+
+        [Fact]
         public async Task WrongPasswordIsRefusedAndTheRightOneConnects()
         {
             // A logger locked with a password (as the details page's lock sets it), whose stored
             // password is cleared.
-            var device = (Device)await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith("99"));
+            var device = (Device)await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith("9"));
             string serial = device.Properties.SerialNumber.Value;
             var connected = (Device)await device.Connect("", CancellationToken.None);
             Assert.True(await Task.Run(() => connected.SetPasskey("1234")));
@@ -105,16 +146,24 @@ namespace Program.Tests
                 await TypeAsync(PasswordPopup(), "1234");
                 await Tap(item.ConnectCommand);
                 await AppStart.WaitUntil(() => details.ConnectedDevice?.IsConnected == true && details.ConnectedDevice.Properties.SerialNumber.Value == serial, 60, "Connected with the right password");
+
+                // Unlocking from the details (the lock entry's popup, its reset) clears the
+                // logger's password and the one stored for it.
+                await Tap(details.ItemTappedCommand, details.Menus.First(m => m.CommandParam == "LockUnlockLogger"));
+                PasswordPopup unlock = null;
+                await AppStart.WaitUntil(() => (unlock = Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.ModalStack.LastOrDefault() as PasswordPopup) != null, 20, "Lock popup shown");
+                await Tap(((PasswordViewModel)unlock.BindingContext).ResetPasswordCommand);
+                var reset = await DialogAsync(AppResources.MessagePasswordReset, 30);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)FindButton(reset, "buttonOk")).SendClicked());
+                Assert.False(details.ConnectedDevice.Properties.IsPasswordLocked.Value);
+                Assert.True(string.IsNullOrEmpty(SecureStorageUtility.LoggerPassword[serial]));
             }
             finally
             {
-                // Unlocked again for the other jobs.
                 if (details.ConnectedDevice?.IsConnected == true && details.ConnectedDevice.Properties.SerialNumber.Value == serial)
                 {
-                    await Task.Run(() => ((Device)details.ConnectedDevice).SetPasskey(""));
                     await details.CloseConnection();
                 }
-                SecureStorageUtility.LoggerPassword[serial] = "";
             }
         }
 
@@ -122,11 +171,11 @@ namespace Program.Tests
         public async Task BulkDownloadOfTwoLoggersStoresAFileForEach()
         {
             // Two loggers that hold readings.
-            await LaunchAsync("91");
-            await LaunchAsync("92");
+            string first = await LaunchAsync("1");
+            string second = await LaunchAsync("2");
             await Task.Delay(TimeSpan.FromSeconds(4));
             var devices = await DevicesTabAsync(2);
-            var loggers = await SelectForBulkAsync(devices, "False", "91", "92");
+            var loggers = await SelectForBulkAsync(devices, "False", first, second);
             string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
             var before = Directory.GetFiles(folder, "*.hobo");
             var download = Bootstrapper.Container.GetInstance<BulkDownloadLoggersViewModel>();
@@ -150,16 +199,17 @@ namespace Program.Tests
             }
         }
 
-        [Fact(Skip = "Open: the Devices list can stop filling after another job of this class (the app fault under investigation), so this job does not run reliably yet")]
+        [Fact]
         public async Task BulkConfigureWritesTheModelsProfileToTwoLoggers()
         {
-            // Two loggers of one model, which share the configuration kept for the model (the
+            // Two loggers of one model that bulk configure takes (an uncalibrated pH logger is refused
+            // after its download), which share the configuration kept for the model (the
             // default profile that configuring with "update the default profile" on keeps): there
             // a 7 s interval.
             var devices = await DevicesTabAsync(2);
             IGrouping<short, IDeviceInfo> model = null;
             await AppStart.WaitUntil(() => (model = devices.FilteredDevices.Where(d => d.SerialNumber.EndsWith("8") || d.SerialNumber.EndsWith("7"))
-                .GroupBy(d => d.Device.Properties.ModelNumber.Value).FirstOrDefault(g => g.Count() >= 2)) != null, 90, "Two loggers of one model listed");
+                .GroupBy(d => d.Device.Properties.ModelNumber.Value).FirstOrDefault(g => g.Count() >= 2 && g.Key != 9472 && g.First().Device.IsBulkConfigSupported())) != null, 90, "Two loggers of one model listed");
             var profile = await Bootstrapper.Container.GetInstance<IAppSqliteService>().GetProfileData(model.Key);
             profile.LoggingIntervals[0].LoggingInterval = 7;
             await Bootstrapper.Container.GetInstance<ISqliteRepository<ProfileInfoModel>>().AddOrUpdateRecordWithChildren(profile, true);
@@ -218,15 +268,16 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Launches the logger whose serial ends so at a 1 s interval, through the SDK
-        /// (configuring ends by disconnecting).
+        /// Launches a logger whose serial ends so at a 1 s interval, through the SDK (configuring
+        /// ends by disconnecting); returns its serial.
         /// </summary>
-        private static async Task LaunchAsync(string ending)
+        private static async Task<string> LaunchAsync(string ending)
         {
             var device = await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith(ending));
             var connected = (Device)await device.Connect("", CancellationToken.None);
             connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
             await connected.ConfigureDevice(null);
+            return device.Properties.SerialNumber.Value;
         }
 
         /// <summary>
@@ -276,6 +327,7 @@ namespace Program.Tests
         {
             // Back to the main page (other jobs open pages over it), and the tab shown anew.
             var devices = await AppStart.DevicesTabAsync();
+            if (!NorsaFen.Current.IsLoggingEnabled()) NorsaFen.Current.StartLogging();
             await AppStart.WaitUntil(() => devices.FilteredDevices?.Count >= count, 30, count + " loggers listed");
             return devices;
         }

@@ -132,9 +132,10 @@ namespace NordeTor.UI.ViewModels
             {
                 vm.IsLocked = false;
                 (GalraLio.Session.ConnectedDevice as ViewModels.Devices.DeviceInfoViewModel).Refresh(GalraLio.Session.ConnectedDevice.Device);
-                    // The stored entry is set to null rather than removed.
+                    // The stored entry is emptied rather than removed (secure storage takes no
+                    // null value; an empty one reads as no password).
                     SecureStorageUtility.LoggerPassword[((_deviceService as BL.Services.DeviceService).
-                    ConnectedDevice.Properties).SerialNumber.Value] = null;
+                    ConnectedDevice.Properties).SerialNumber.Value] = string.Empty;
                await DialogService.ShowMessage(Resources.AppResources.TitlePassword, Resources.AppResources.MessagePasswordReset, string.Empty, Resources.AppResources.ButtonOK);
                 RecordEvent("Logger_Passkey_Cleared");
                 RecordMixpanelEvent("HC_Logger_PassKey_Cleared", "Connected",
