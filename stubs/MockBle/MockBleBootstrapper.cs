@@ -31,6 +31,8 @@ namespace MockBle
             // Scanners: BLE advertises the mock pool, USB reports the simulated USB loggers plugged
             // in (they answer over USB only, so they keep their state apart).
             NorsaFen.RegisterService<IScanner>(factory => new MockNativeBleImplementation(factory.GetInstance<AdvertisementDispatcher>(), factory.GetInstance<ILogger>(), factory.GetInstance<INordeTorService>()), "BLE", new PerContainerLifetime());
+            // A gateway advertises beside the loggers.
+            MockGateway.Advertise();
             NorsaFen.RegisterService<MockUsbScanner>(factory => new MockUsbScanner(factory.GetInstance<USBAdvertisementDispatcher>(), factory.GetInstance<ILogger>()), string.Empty, new PerContainerLifetime());
             NorsaFen.RegisterService<IScanner>(factory => factory.GetInstance<MockUsbScanner>(), "USB", new PerContainerLifetime());
 

@@ -253,7 +253,7 @@ namespace MockBle
             }
         }
 
-        private (STATUS_CODES Status, byte[] Payload) AnswerCommand(IDeviceCommand command)
+        protected virtual (STATUS_CODES Status, byte[] Payload) AnswerCommand(IDeviceCommand command)
         {
             lock (_lock)
             {

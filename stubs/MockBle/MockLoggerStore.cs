@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using LorraVex.Devices;
 using LorraVex.Devices.Mock;
 using LorraVex.Logs;
+using LorraVex.Utilities;
 
 namespace MockBle
 {
@@ -35,7 +36,9 @@ namespace MockBle
                 if (!_loggers.TryGetValue(serialNumber, out var mockLogger))
                 {
                     // A logger the mock scanner advertises advertises its own state from now on.
-                    mockLogger = new MockLogger(serialNumber, device.Properties.ModelNumber.Value, logger, device.NativeDevice?.Ref as MockNativeBleDevice);
+                    mockLogger = UtilityMethods.IsGateway(device.Properties.ModelNumber.Value)
+                        ? new MockGateway(serialNumber, device.Properties.ModelNumber.Value, logger, device.NativeDevice?.Ref as MockNativeBleDevice)
+                        : new MockLogger(serialNumber, device.Properties.ModelNumber.Value, logger, device.NativeDevice?.Ref as MockNativeBleDevice);
                     _loggers.Add(serialNumber, mockLogger);
                 }
                 return mockLogger;

@@ -1189,12 +1189,12 @@ namespace LorraVex.Devices
 
                     // The model's definition and the header that the logger holds give the page
                     // size, the memory layout, the channels and the launch settings that the steps
-                    // below read, so they are loaded before them.
+                    // below read, so they are loaded before them; a gateway holds no header.
                     if (!this.IsGateway)
                     {
                         new DevicePropertiesOperation(_logger).PopulateDeviceWithPropertiesAndHeaderTags(this, token);
-                        await UpdateDevicePropsUsingDefinition();
                     }
+                    await UpdateDevicePropsUsingDefinition();
 
                     ushort pageSize = Properties.FLPSize.Value;
                     _logger.Debug("*********Flash Page Size before*************");

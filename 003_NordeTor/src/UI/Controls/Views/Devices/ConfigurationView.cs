@@ -143,10 +143,10 @@ public partial class ConfigurationView : ContentView
 
 	bool IsGatewaySectionVisible(GatewayNetworkType gatewayNetworkType, string key)
 	{
-		// A gateway already on Wi-Fi hides the Wi-Fi section, and one on Ethernet hides the
-		// Ethernet section. Every other key or network type stays visible.
-		if (gatewayNetworkType is GatewayNetworkType.WIFI && key == "WifiSetting") { return false; }
-		if (gatewayNetworkType is GatewayNetworkType.Ethernet && key == "EthernetSetting") { return false; }
+		// A gateway set to Wi-Fi hides the Ethernet section, and one set to Ethernet hides the
+		// Wi-Fi section. Every other key or network type stays visible.
+		if (gatewayNetworkType is GatewayNetworkType.WIFI && key == "EthernetSetting") { return false; }
+		if (gatewayNetworkType is GatewayNetworkType.Ethernet && key == "WifiSetting") { return false; }
 		return true;
 	}
 
