@@ -628,7 +628,7 @@ namespace LorraVex.Devices
             }
 
             // Don't use this logic with shuttles, should be min
-            if (!this.Properties.IsGateway.Value && !NorsaFen.UseMockBleImplementation && !_shouldUseDefaultMemory && LoggerCatalogue.Loggers.Any(x => x.LoggerPID == Properties.ModelNumber.Value))
+            if (!this.Properties.IsGateway.Value && !_shouldUseDefaultMemory && LoggerCatalogue.Loggers.Any(x => x.LoggerPID == Properties.ModelNumber.Value))
             {
                 var deviceModel = LoggerCatalogue.Loggers.First<LoggerCatalogue>(l => l.LoggerPID == Properties.ModelNumber.Value);
                 DeviceMemory = new DeviceMemory(deviceModel.HeaderSize, deviceModel.MemorySize);
