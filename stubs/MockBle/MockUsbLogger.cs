@@ -141,6 +141,19 @@ namespace MockBle
             AddTag(34835, new byte[] { 0 });                                                          // daylight saving
             AddTag(34836, System.Text.Encoding.ASCII.GetBytes(TimeZoneInfo.Utc.Id));                  // time zone
             AddTag(34845, _startOfData.ConvertIntegerToBytes());                                     // end of header
+            if (ModelNumber.IsUX90Logger())
+            {
+                // Each port's block, in ordinal order: its channel type (as its definition names
+                // it), the LCD's time display and the bits it logs an interval.
+                foreach (var channel in _channels.Where(c => c.IsConfigurable || !c.IsDerived))
+                {
+                    AddTag(34838, new byte[0]);
+                    AddTag(0x889B, new[] { (byte)(Enum.TryParse<LorraVex.Abstractions.Sensors.UX90ChannelType>(channel.Type, out var type) ? type : 0) });
+                    AddTag(0x88A2, new byte[] { 0 });
+                    AddTag(0x8890, new[] { (byte)(channel.ChannelSpec?.DataBitSize ?? 0) });
+                    AddTag(34833, new byte[0]);
+                }
+            }
             return header.ToArray();
         }
 

@@ -1039,21 +1039,21 @@ namespace LorraVex.Utilities
         public static IChannel CreateChannel(string sensorName, short modelNumber)
         {
             (ISensorSpec sensorSpec, IChannelSpec channelSpec, Sensors.Xfers.IXfer xfer) = (null, null, null);
+            // The UX90 and UX120 loggers keep their own channel settings in their own channel class.
+            var channel = IsUX90Logger(modelNumber) ? new Common.Sensors.UX90Channel() : IsUX120Logger(modelNumber) ? new Common.Sensors.UX120Channel() : new Channel();
             try
             {
                 (sensorSpec, channelSpec, xfer) = SensorTable.Instance[(modelNumber, sensorName)];
             }
             catch (KeyNotFoundException)
             {
-                return new Channel();
+                return channel;
             }
-            return new Channel
-            {
-                SensorSpec = sensorSpec,
-                ChannelSpec = channelSpec,
-                Xfer = xfer,
-                ConfiguredSensorId = sensorSpec?.SID ?? 0,
-            };
+            channel.SensorSpec = sensorSpec;
+            channel.ChannelSpec = channelSpec;
+            channel.Xfer = xfer;
+            channel.ConfiguredSensorId = sensorSpec?.SID ?? 0;
+            return channel;
         }
 
         /// <summary>
