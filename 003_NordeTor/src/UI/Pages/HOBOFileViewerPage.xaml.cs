@@ -70,6 +70,14 @@ public partial class HOBOFileViewerPage : ContentPage, IBackButtonNavigationAwar
 
     private void HOBOFileViewerViewModel_SaveImageTo(object sender, string exportPath)
     {
+        // A page the user has gone back from (no longer in the navigation) leaves the image to
+        // the viewer page open now, which shares the view model.
+        if (Parent == null)
+        {
+            HOBOFileViewerViewModel.SaveImageTo -= HOBOFileViewerViewModel_SaveImageTo;
+            return;
+        }
+
         HOBODataChart.SaveAsImage(exportPath);
     }
 

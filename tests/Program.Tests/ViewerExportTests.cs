@@ -1,0 +1,125 @@
+using ClosedXML.Excel;
+using LightInject;
+using LorraVex.Enums;
+using Microsoft.Maui.Controls;
+using NordeTor.BL.Interfaces;
+using NordeTor.UI.Models;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels.HoboFileViewer;
+using Xunit;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// Export from the HOBO File Viewer's export popup: the XLSX holds the file's readings, and a
+    /// name the popup refuses is refused.
+    /// </summary>
+    public class ViewerExportTests
+    {
+        [Fact]
+        public async Task XlsxValuesAreTheReadings()
+        {
+            var viewer = await OpenAsync("_xlsx.hobo");
+            try
+            {
+                string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "XLSXs");
+                var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
+
+                var popup = await ExportPopupAsync(viewer, ReportType.XLSX, "viewer xlsx");
+                await Click(popup);
+
+                string written = null;
+                await AppStart.WaitUntil(() => Directory.Exists(folder) && (written = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null, 30, "XLSX written");
+                await Task.Delay(500);
+
+                using var workbook = new XLWorkbook(written);
+                var sheet = workbook.Worksheet(1);
+                var header = sheet.RowsUsed().First(r => r.Cell(1).GetString() == "#");
+                var rows = sheet.RowsUsed().Where(r => r.RowNumber() > header.RowNumber() && r.Cell(1).GetString().Length > 0).ToList();
+
+                // The first series' readings, in the first column after the date.
+                var readings = viewer.HOBODataViewModel.ParsedFile.Channels.First(c => c.Readings.Count > 0).Readings;
+                Assert.Equal(readings.Count, rows.Count);
+                Assert.Equal(readings.Select(r => Math.Round(r.Value, 2)), rows.Select(r => Math.Round(r.Cell(3).GetDouble(), 2)));
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().NavigateBack());
+            }
+        }
+
+        [Fact]
+        public async Task NameThePopupRefusesIsRefused()
+        {
+            var viewer = await OpenAsync("_refused.hobo");
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            try
+            {
+                string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "Images");
+                var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
+
+                // An empty name for a PNG: the popup shows its error and stays; nothing is written.
+                var popup = await ExportPopupAsync(viewer, ReportType.PNG, "");
+                await Click(popup);
+                await Task.Delay(1000);
+                Assert.True(popup.FindByName<Label>("nameErrorLbl").IsVisible);
+                Assert.Same(popup, navigation.GetMainPage().Navigation.ModalStack.LastOrDefault());
+                Assert.Equal(before, Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>());
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(async () =>
+                {
+                    await navigation.RemoveModalPageAsync();
+                    await navigation.NavigateBack();
+                });
+            }
+        }
+
+        /// <summary>
+        /// The viewer's export button, the type tapped in its popup and the name typed.
+        /// </summary>
+        private static async Task<ExportTypePopup> ExportPopupAsync(HOBOFileViewerViewModel viewer, ReportType type, string name)
+        {
+            await DevicesPageTests.Tap(viewer.OpenExportTypePopup);
+            ExportTypePopup popup = null;
+            await AppStart.WaitUntil(() => (popup = Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.ModalStack.LastOrDefault() as ExportTypePopup) != null, 20, "Export popup shown");
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+            {
+                foreach (ReportTypeListData row in BindableLayout.GetItemsSource(popup.FindByName<StackLayout>("exportList")))
+                {
+                    row.IsSelected = row.ExportType == type;
+                }
+                popup.FindByName<Entry>("exportName").Text = name;
+            });
+            return popup;
+        }
+
+        private static Task Click(ExportTypePopup popup) =>
+            MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(popup, "buttonOk")).SendClicked());
+
+        /// <summary>
+        /// A file read out of a mock logger, stored in the app's folder and opened from the data
+        /// file list as a tap does.
+        /// </summary>
+        private static async Task<HOBOFileViewerViewModel> OpenAsync(string suffix)
+        {
+            await AppStart.MainPageAsync();
+            var (serial, file, _) = await AppStart.ReadoutAsync();
+            string name = serial + suffix;
+            Bootstrapper.Container.GetInstance<IFileService>().CreateFile(file, name, "");
+
+            var picker = Bootstrapper.Container.GetInstance<DataFilePickerViewModel>();
+            await picker.GetHOBOFiles();
+            FilesModel listed = null;
+            await AppStart.WaitUntil(() => (listed = picker.Files.OfType<FilesModel>().FirstOrDefault(f => f.Option == name)) != null, 10);
+            await picker.FilePickerItemTappedHandler(listed);
+
+            var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
+            await AppStart.WaitUntil(() => viewer.IsHoboFileOpened && viewer.HOBODataViewModel?.ParsedFile?.Device.Properties.SerialNumber.Value == serial, 30, "File open");
+            return viewer;
+        }
+    }
+}
