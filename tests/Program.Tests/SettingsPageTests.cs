@@ -3,6 +3,9 @@ using LorraVex.Devices.Configuration;
 using Microsoft.Maui.Controls;
 using NordeTor.BL.Interfaces;
 using NordeTor.UI.Pages;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.ViewModels;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.Devices;
 using NordeTor.UI.ViewModels.Settings;
@@ -13,7 +16,9 @@ namespace Program.Tests
 {
     /// <summary>
     /// The Settings page: a time zone picked with the automatic switch off is the one that
-    /// configuring uses, and Clear data empties the readout upload queue.
+    /// configuring uses, Clear data empties the readout upload queue, About leads to the supported
+    /// devices, the release notes show, and the developer tools' access code gate refuses a wrong
+    /// code.
     /// </summary>
     public class SettingsPageTests
     {
@@ -69,6 +74,93 @@ namespace Program.Tests
             finally
             {
                 // Back to the Devices tab, where the app starts.
+                await AppStart.ShowTabAsync(0);
+            }
+        }
+
+        [Fact]
+        public async Task AboutOpensTheSupportedDevicesListingTheModels()
+        {
+            var page = await SettingsPageAsync();
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            try
+            {
+                // About, then its supported devices entry.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(page, "aboutButton")).SendClicked());
+                HelpAboutPage about = null;
+                await AppStart.WaitUntil(() => (about = navigation.GetMainPage().Navigation.NavigationStack.LastOrDefault() as HelpAboutPage) != null, 20, "About shown");
+                await DevicesPageTests.Tap(((HelpAboutViewModel)about.BindingContext).SupportedDevicesCommand);
+                SupportedDevicesPage devices = null;
+                await AppStart.WaitUntil(() => (devices = navigation.GetMainPage().Navigation.NavigationStack.LastOrDefault() as SupportedDevicesPage) != null, 20, "Supported devices shown");
+
+                var models = ((SupportedDevicesViewModel)devices.BindingContext).SupportedDevices;
+                Assert.Contains(models, m => m.ModelName == "MX2202");
+                Assert.All(models, m => Assert.False(string.IsNullOrEmpty(m.ModelName)));
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.PopToRoot());
+                await AppStart.ShowTabAsync(0);
+            }
+        }
+
+        [Fact]
+        public async Task ReleaseNotesShow()
+        {
+            var page = await SettingsPageAsync();
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            try
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(page, "releaseNotesButton")).SendClicked());
+                ReleaseNotesPage notes = null;
+                await AppStart.WaitUntil(() => (notes = navigation.GetMainPage().Navigation.NavigationStack.LastOrDefault() as ReleaseNotesPage) != null, 20, "Release notes shown");
+
+                var shown = ((ReleaseNotesViewModel)notes.BindingContext).ReleaseNotes;
+                Assert.NotEmpty(shown);
+                Assert.All(shown, n => Assert.NotEmpty(n.Description.Spans));
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.PopToRoot());
+                await AppStart.ShowTabAsync(0);
+            }
+        }
+
+        [Fact]
+        public async Task DeveloperGateRefusesAWrongCode()
+        {
+            var page = await SettingsPageAsync();
+            var settings = (SettingsViewModel)page.BindingContext;
+            int environment = Preferences.CurrentEnvironment;
+            Preferences.CurrentEnvironment = (int)LorraVex.Cloud.CloudEnvironment.NGHL_Production;
+            DeveloperToolPasswordPopup popup = null;
+            try
+            {
+                // Five taps on the developer mode entry open the access code gate.
+                for (int i = 0; i < 5; i++)
+                {
+                    await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(page, "developerModeButton")).SendClicked());
+                }
+                var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+                await AppStart.WaitUntil(() => (popup = navigation.GetMainPage().Navigation.ModalStack.LastOrDefault() as DeveloperToolPasswordPopup) != null, 20, "Access code gate shown");
+
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    Find<Entry>(popup, "DeveloperToolPassword").Text = "000000";
+                    ((IButtonController)DevicesPageTests.FindButton(popup, "validateButton")).SendClicked();
+                });
+                var gate = (DeveloperToolPasswordViewModel)popup.BindingContext;
+                await AppStart.WaitUntil(() => !string.IsNullOrEmpty(gate.AccessCodeError), 20, "Wrong code refused");
+                Assert.False(settings.IsDeveloperToolsEnabled);
+                Assert.False(settings.IsCustomerToolsEnabled);
+            }
+            finally
+            {
+                Preferences.CurrentEnvironment = environment;
+                if (popup != null)
+                {
+                    await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(popup, "cancelButton")).SendClicked());
+                }
                 await AppStart.ShowTabAsync(0);
             }
         }

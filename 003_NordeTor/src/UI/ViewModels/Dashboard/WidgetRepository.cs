@@ -25,63 +25,54 @@ namespace NordeTor.UI.ViewModels.Dashboard
         /// </summary>
         private static readonly SemaphoreSlim commitLock = new SemaphoreSlim(1, 1);
         /// <summary>
-        /// Guards against re-entry while a save is in progress; a call made during that time
-        /// returns without saving anything.
+        /// A save made while another is in progress waits for it under commitLock, then stores the
+        /// widget as it is by then.
         /// </summary>
-        private bool isCodeExecuting;
         public async Task AddOrUpdateWidget(WidgetViewModel widgetViewModel)
         {
-            if (!isCodeExecuting)
+            await commitLock.WaitAsync();
+            try
             {
-				isCodeExecuting = true;
-                await commitLock.WaitAsync();
-                try
+                // Convert widget object to a WidgetDTO
+                var widget = GetWidgetDTOByWidgetViewModel(widgetViewModel);
+                var dashboardService = Bootstrapper.Container.GetInstance<IDashboardService>();
+                // Get all dashboards
+                var directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
+
+                // Look for dashboard
+                var dashboardDTO = directoryDashboards.FirstOrDefault(d => d.Id.Equals(widget.DashboardId));
+
+                // Dashboard not found, add and add to local list
+                if (dashboardDTO == null)
                 {
-                    // Convert widget object to a WidgetDTO
-                    var widget = GetWidgetDTOByWidgetViewModel(widgetViewModel);
-                    // Any exception before the flag is reset leaves it set, and every later
-                    // AddOrUpdateWidget call on this instance then does nothing.
-                    var dashboardService = Bootstrapper.Container.GetInstance<IDashboardService>();
-                    // Get all dashboards
-                    var directoryDashboards = new List<DashboardDTO>(await dashboardService.GetAllDashboardItemsAsync());
-
-                    // Look for dashboard
-                    var dashboardDTO = directoryDashboards.FirstOrDefault(d => d.Id.Equals(widget.DashboardId));
-
-                    // Dashboard not found, add and add to local list
-                    if (dashboardDTO == null)
-                    {
-                        // When no dashboard with this ID exists yet, one is created and named after
-                        // the widget.
-                        dashboardDTO = new DashboardDTO();
-                        dashboardDTO.Id = widgetViewModel.DashboardId;
-                        dashboardDTO.DashboardName = widgetViewModel.WidgetName;
-                        dashboardDTO.Widgets = new List<WidgetDTO>();
-                        directoryDashboards.Add(dashboardDTO);
-                    }
-
-                    // A widget with the same ID replaces the stored one in its position, so the order
-                    // of widgets on the dashboard is kept.
-                    if (dashboardDTO.Widgets.Any(d => d.WidgetId.Equals(widget.WidgetId)))
-                    {
-                        var oldWidget = dashboardDTO.Widgets.First(d => d.WidgetId.Equals(widget.WidgetId));
-                        var widgetIndex = dashboardDTO.Widgets.IndexOf(oldWidget);
-                        dashboardDTO.Widgets[widgetIndex] = widget;
-                    }
-                    else
-                    {
-                        dashboardDTO.Widgets.Add(widget);
-                    }
-
-                    await Commit(directoryDashboards);
+                    // When no dashboard with this ID exists yet, one is created and named after
+                    // the widget.
+                    dashboardDTO = new DashboardDTO();
+                    dashboardDTO.Id = widgetViewModel.DashboardId;
+                    dashboardDTO.DashboardName = widgetViewModel.WidgetName;
+                    dashboardDTO.Widgets = new List<WidgetDTO>();
+                    directoryDashboards.Add(dashboardDTO);
                 }
-                finally
+
+                // A widget with the same ID replaces the stored one in its position, so the order
+                // of widgets on the dashboard is kept.
+                if (dashboardDTO.Widgets.Any(d => d.WidgetId.Equals(widget.WidgetId)))
                 {
-                    commitLock.Release();
+                    var oldWidget = dashboardDTO.Widgets.First(d => d.WidgetId.Equals(widget.WidgetId));
+                    var widgetIndex = dashboardDTO.Widgets.IndexOf(oldWidget);
+                    dashboardDTO.Widgets[widgetIndex] = widget;
                 }
-                isCodeExecuting = false;
-			}
-           
+                else
+                {
+                    dashboardDTO.Widgets.Add(widget);
+                }
+
+                await Commit(directoryDashboards);
+            }
+            finally
+            {
+                commitLock.Release();
+            }
         }
 
         public async Task<IList<WidgetViewModel>> GetWidgetsAsync(int dashboardId)

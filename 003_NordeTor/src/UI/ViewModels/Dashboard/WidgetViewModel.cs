@@ -202,8 +202,7 @@ namespace NordeTor.UI.ViewModels.Dashboard
             ShowAddChannelsButton = false;
             HasAnyChannels = ChartDataSource?.Count > 0;
 
-            // Not awaited, and skipped if a save is already running, so a rapid second change may
-            // not be stored.
+            // Not awaited; a save already running is let finish first.
             _repository.AddOrUpdateWidget(this);
 
 

@@ -744,7 +744,7 @@ public class SettingsViewModel : BaseViewModel
     /// </summary>
     public bool IsUserAuthenticated
     {
-        get => NorsaFen.Current.CloudManager.HOBOlink.Account.Status == CloudConnectionStatus.LoggedIn;
+        get => NorsaFen.Current.CloudManager.HOBOlink.Account?.Status == CloudConnectionStatus.LoggedIn;
         set => SetProperty(ref _isUserAuthenticated, value);
     }
 
