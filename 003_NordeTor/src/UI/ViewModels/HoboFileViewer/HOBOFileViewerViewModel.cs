@@ -389,11 +389,16 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
             var sensorSelectionInfo = new SensorSelectionInfo()
                 { HOBOParsedFile = parsedFile, BaseFileName = CurrentSelectedFileData.FileName };
             
+            // The PSC assistants take the file's dissolved oxygen channel, as their offer check
+            // (HasTempAndDOChannels) reads it.
+            bool IsSensorType(SensorType type) => type == sensorType
+                || sensorType is SensorType.MX2321PSC && type is SensorType.DissolvedOxygen or SensorType.DOFreshwater;
+
             // Only exactly one matching sensor channel opens the assistant directly. Zero or
             // several go through the sensor selection popup.
-            if (parsedFile.Channels.Count(x => x.SensorType == sensorType && x.DataCatagory == ChannelDataCategory.Normal) == 1)
+            if (parsedFile.Channels.Count(x => IsSensorType(x.SensorType) && x.DataCatagory == ChannelDataCategory.Normal) == 1)
             {
-                var channel = parsedFile.Device.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == sensorType);
+                var channel = parsedFile.Device.Properties.Channels.First(x => IsSensorType(x.Value.SensorSpec.SensorType));
                 sensorSelectionInfo.MultipleSensorType = MultipleSensorType.None;
                 sensorSelectionInfo.SelectedOrdinal = channel.Value.Ordinal;
 
