@@ -267,7 +267,7 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
                 {
                     await Task.Delay(10);
                     GenerateRefWaterLevelTimes(BaseHOBOFile.Channels
-                        .First(x => x.SensorType == SensorType.Pressure).Readings);
+                        .First(x => x.SensorType == SensorType.AbsolutePressure).Readings);
                 });
             }
 
@@ -1192,7 +1192,7 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
     {
         await Task.Delay(10);
         GenerateRefWaterLevelTimes(BaseHOBOFile.Channels
-            .First(x => x.SensorType == SensorType.Pressure).Readings);
+            .First(x => x.SensorType == SensorType.AbsolutePressure).Readings);
     }
 
     #endregion Helper Methods

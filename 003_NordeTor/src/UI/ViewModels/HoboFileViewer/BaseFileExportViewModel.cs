@@ -714,14 +714,14 @@ public class BaseFileExportViewModel : BaseViewModel
         }
 
         // Only these model numbers can show the water level assistant, and only when a pressure
-        // channel is logging.
+        // channel is logging: their pressure sensors read absolute pressure.
         var waterLevelLoggerIds = new short[] { 10241, 9241, 2314, 2315, 2318, 266, 267, 270, 2346, 2347, 2348, 298, 299, 300, 9242 };
         if (!parsedFile.Device.Properties.ModelNumber.Value.IsEqualsToAny(waterLevelLoggerIds))
         {
             return false;
         }
 
-        return parsedFile.Device.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.Pressure && x.Value.IsLoggingEnabled);
+        return parsedFile.Device.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.AbsolutePressure && x.Value.IsLoggingEnabled);
     }
 
     protected bool IsPSCDataAssistantVisible()

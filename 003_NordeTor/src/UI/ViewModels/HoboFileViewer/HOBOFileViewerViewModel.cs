@@ -294,7 +294,7 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
             viewModel.OnDataAssistantApplied -= DataAssistantVM_OnDataAssistantApplied;
             viewModel.OnDataAssistantApplied += DataAssistantVM_OnDataAssistantApplied;
             IsModalPageOpened = true;
-            await NavigateToNextPage(SensorType.WaterDepth);
+            await NavigateToNextPage(SensorType.AbsolutePressure);
             _isDataAssistantClicked = false;
         }
 
