@@ -49,6 +49,12 @@ namespace MockBle
         private readonly Random _random = new Random();
         private readonly byte[] _memory;
         private readonly int _startOfData;
+
+        /// <summary>
+        /// How long the logger keeps showing an alarm (TAG_MAINTAIN_ALARM_MODE), as its model's
+        /// definition gives it; 0 (while sensors are beyond their limits) where it gives none.
+        /// </summary>
+        private readonly byte _maintainVisualAlarm;
         /// <summary>
         /// The model's channels in ordinal order, derived ones included, as the channel mask of
         /// SETCHAN counts them.
@@ -118,6 +124,19 @@ namespace MockBle
         private bool _isAlarmChirping;
 
         /// <summary>
+        /// An M-Bus logger's measured channels (0-based ordinal, the SID and name of their sensor)
+        /// as its model's channel mapping lists them, and the parameters that SETPARAMS set per
+        /// channel (-1 for the logger), each the parameter type and four value bytes as sent. The
+        /// PAR sensor leaves the factory with its calibration constant on parameter channel 4.
+        /// </summary>
+        private readonly List<(byte Ordinal, ushort SID, string SensorName)> _mbusChannels = new List<(byte, ushort, string)>();
+        private readonly Dictionary<(short Channel, ushort ID), byte[]> _parameters = new Dictionary<(short, ushort), byte[]>();
+        private const short FactoryConstantChannel = 4;
+        private const short CalibrationConstantChannel = 5;
+        private const short UserFactorChannel = 6;
+        private const float FactoryPARConstant = 5.0f;
+
+        /// <summary>
         /// The radio bootloader's state: whether the logger runs it, the image size that DFU start
         /// announced, the image CRC of the init packet and the image bytes received.
         /// </summary>
@@ -145,6 +164,7 @@ namespace MockBle
             var definition = new JsonPropertyParser(logger).ParseLoggerJsonFile(UtilityMethods.GetModelNumberFromPID(modelNumber), true, false);
             _startOfData = (definition.TryGetValue("StartOfData", out var startOfData) ? (startOfData as IDeviceProperty<int>)?.Value : null) ?? DefaultStartOfData;
             var deviceSize = (definition.TryGetValue("DeviceSize", out var size) ? (size as IDeviceProperty<int>)?.Value : null) ?? DefaultDeviceSize;
+            _maintainVisualAlarm = (definition.TryGetValue("MaintainVisualAlarm", out var maintainVisualAlarm) ? (maintainVisualAlarm as IDeviceProperty<byte>)?.Value : null) ?? 0;
             _channels = definition.Values.OfType<IDeviceProperty<IChannel>>().Select(c => c.Value)
                 .Where(c => c != null).OrderBy(c => c.Ordinal).ToList();
 
@@ -153,6 +173,15 @@ namespace MockBle
             var header = FactoryHeader();
             Array.Copy(header, _memory, Math.Min(header.Length, _startOfData));
             _dataFilePointer = _startOfData;
+
+            if (UtilityMethods.IsMBusLogger(ModelNumber))
+            {
+                var mappings = new JsonPropertyParser(logger).ParseDynamicSensorMappingJsonFile(ModelNumber.ToString());
+                _mbusChannels.AddRange(mappings.Where(m => !m.IsDerived).Select((m, i) => ((byte)i, m.SID, m.SensorName)));
+                SetParameter(FactoryConstantChannel, "PARCalConstant", UtilityMethods.ConvertFloatToBytes(FactoryPARConstant));
+                SetParameter(FactoryConstantChannel, "CalibrationEpochTime", UtilityMethods.ConvertUnsignedIntegerToBytes((uint)new DateTimeOffset(2024, 1, 1, 12, 0, 0, TimeSpan.Zero).ToUnixTimeSeconds()));
+                SetParameter(FactoryConstantChannel, "SensorSerialNumber", UtilityMethods.ConvertUnsignedIntegerToBytes(uint.Parse(SerialNumber)));
+            }
 
             _advertiser = advertiser;
             _advertisement = advertiser?.AdvertisementData?.ToArray();
@@ -201,6 +230,7 @@ namespace MockBle
             AddTag(34836, System.Text.Encoding.ASCII.GetBytes(TimeZoneInfo.Utc.Id));                  // time zone
             AddTag(34845, _startOfData.ConvertIntegerToBytes());                                     // end of header
             AddTag(34996, new byte[] { 0 });                                                          // logging mode: fixed interval
+            AddTag(34995, new byte[] { _maintainVisualAlarm });                                       // visual alarm kept until
             AddTag(35057, new byte[] { 0 });                                                          // upload data enabled
             if (UtilityMethods.IsMX2001(ModelNumber))
             {
@@ -348,7 +378,6 @@ namespace MockBle
                     case CommandSETTEMPUNITS:
                     case CommandWRAP:
                     case CommandSETBITS:
-                    case CommandSETPARAMS:
                     case CommandSTOPBTN:
                     case CommandRESTARTBTN:
                     case CommandSETSTLH:
@@ -412,6 +441,31 @@ namespace MockBle
                             .Concat(BitConverter.GetBytes(uint.Parse(SerialNumber))).Concat(PressureCoefficients.SelectMany(UtilityMethods.ConvertFloatToBytes))
                             .Concat(BitConverter.GetBytes((uint)UtilityMethods.secondsSinceIOSReference(new DateTime(2024, 1, 1)))).ToArray());
 
+                    // M-Bus: the measurements of the logger's channels, the parameters set per
+                    // channel and the channel lock that calibration takes; no sensor is plugged in
+                    // besides the logger's own
+                    case CommandCHANNELCONTROL:
+                    case CommandGETSENSORLIST:
+                        return Ok(new byte[5]);
+                    case CommandDYNAMICREAD:
+                        return Ok(DynamicRead());
+                    case CommandRETURNMEASUREMENTS:
+                        return Ok(ReturnMeasurement((short)UtilityMethods.ExtractInteger(command.CommandBytes, 7 + command.CommandBytes[6], 2)));
+                    case CommandSETPARAMS:
+                        if (!UtilityMethods.IsMBusLogger(ModelNumber))
+                        {
+                            _settings[command.CommandName] = arguments;
+                            return Ok();
+                        }
+                        return Ok(SetParameters(arguments) ? new byte[4] : new byte[] { 0, 0, 0, 1 });
+                    case CommandGETPARAMS:
+                        return Ok(Parameters(arguments));
+                    case CommandRESETPARAMS:
+                        var resetChannel = (short)((arguments[0] << 8) | arguments[1]);
+                        foreach (var parameter in _parameters.Keys.Where(k => resetChannel == -1 || k.Channel == resetChannel).ToList())
+                            _parameters.Remove(parameter);
+                        return Ok(new byte[4]);
+
                     // Firmware update: the secure bootloader keeps the init packet (object type 1)
                     // and the image (type 2) that it is sent, and checks them by offset and CRC
                     case CommandSECURESELECT:
@@ -473,6 +527,140 @@ namespace MockBle
                         return (STATUS_CODES.STATUS_COMMAND_FAILED, null);
                 }
             }
+        }
+
+        /// <summary>
+        /// Keeps a parameter of a channel by its name in the SDK's parameter table, as SETPARAMS
+        /// sends it.
+        /// </summary>
+        private void SetParameter(short channel, string name, byte[] value)
+        {
+            var metadata = ParameterInfo.GetParameterMappings()[name];
+            _parameters[(channel, metadata.ID)] = new[] { (byte)metadata.ParameterType }.Concat(value).ToArray();
+        }
+
+        /// <summary>
+        /// SETPARAMS: the channel (0xFFFF for the logger), the count, then per parameter its ID,
+        /// type and four value bytes. A parameter the table does not know, or of another type,
+        /// refuses the whole set.
+        /// </summary>
+        private bool SetParameters(byte[] arguments)
+        {
+            var channel = (short)((arguments[0] << 8) | arguments[1]);
+            var parameters = new List<(ushort ID, byte[] Value)>();
+            for (int i = 0, index = 3; i < arguments[2]; i++, index += 7)
+            {
+                var id = (ushort)((arguments[index] << 8) | arguments[index + 1]);
+                var metadata = ParameterInfo.GetParameterMappings().Values.FirstOrDefault(x => x.ID == id);
+                if (metadata == null || (byte)metadata.ParameterType != arguments[index + 2] || index + 7 > arguments.Length)
+                    return false;
+                parameters.Add((id, arguments.Skip(index + 2).Take(5).ToArray()));
+            }
+            foreach (var (id, value) in parameters)
+                _parameters[(channel, id)] = value;
+            return true;
+        }
+
+        /// <summary>
+        /// GETPARAMS: per parameter asked, its ID (host byte order), whether it is set (2) or not
+        /// present (1), its type and its four value bytes, after the reply's four leading bytes.
+        /// </summary>
+        private byte[] Parameters(byte[] arguments)
+        {
+            var channel = (short)((arguments[0] << 8) | arguments[1]);
+            var reply = new List<byte>(new byte[4]);
+            for (int i = 0; i < arguments[2]; i++)
+            {
+                var id = (ushort)((arguments[3 + 2 * i] << 8) | arguments[4 + 2 * i]);
+                var metadata = ParameterInfo.GetParameterMappings().Values.FirstOrDefault(x => x.ID == id);
+                reply.AddRange(BitConverter.GetBytes(id));
+                if (_parameters.TryGetValue((channel, id), out var value))
+                {
+                    reply.Add(2);
+                    reply.AddRange(value);
+                }
+                else
+                {
+                    reply.Add(1);
+                    reply.Add((byte)(metadata?.ParameterType ?? 0));
+                    reply.AddRange(new byte[4]);
+                }
+            }
+            return reply.ToArray();
+        }
+
+        private float? FloatParameter(short channel, string name)
+        {
+            return _parameters.TryGetValue((channel, ParameterInfo.GetParameterID(name)), out var value) ? UtilityMethods.ConvertToFloat(value, 1) : null;
+        }
+
+        /// <summary>
+        /// An M-Bus channel's reading now, as its sensor gives it after the calibration that its
+        /// parameters hold: temperature round 22 °C; PAR from the sensor's signal times its
+        /// calibration constant (the factory's unless one was set) and the user factor; the
+        /// conductivity round 500 µS/cm (factory calibration) scaled by a user calibration point;
+        /// water depth round 1.2 m moved by the reference offset; dissolved oxygen round 8.5 mg/L
+        /// and 95 %.
+        /// </summary>
+        private double MBusReading(byte ordinal, string sensorName, DateTime time, bool factoryCalibrated = false)
+        {
+            var swing = Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
+            var channel = (short)ordinal;
+            switch (sensorName)
+            {
+                case "TempSensor23_16":
+                    return 22 + 3 * swing;
+                case "PARSensorSpec":
+                    var constant = FloatParameter(CalibrationConstantChannel, "PARCalConstant") ?? FloatParameter(FactoryConstantChannel, "PARCalConstant") ?? FactoryPARConstant;
+                    return (160 + 5 * swing) * constant * (FloatParameter(UserFactorChannel, "PARUserFactor") ?? 1);
+                case "ConductivitySensor51":
+                    var conductivity = 500 + 10 * swing;
+                    var measured = FloatParameter(channel, "ECMeasuredPoint0");
+                    var expected = FloatParameter(channel, "ECExpectedPoint0");
+                    return factoryCalibrated || measured == null || expected == null || measured == 0 ? conductivity : conductivity * expected.Value / measured.Value;
+                case "WaterDepthSensor2E":
+                    return 1.2 + 0.01 * swing + (FloatParameter(channel, "WaterLevelReferenceOffset") ?? 0);
+                case "DissolvedOxygenSensor":
+                    return 8.5 + 0.2 * swing;
+                case "PercentSaturationSensor":
+                    return 95 + 2 * swing;
+                default:
+                    return 0;
+            }
+        }
+
+        /// <summary>
+        /// DYNAMICREAD: after the reply's three leading bytes, a 0 (read), the number of
+        /// measurements and a spare byte, one group (type 0: the logger's own channels, serial 0)
+        /// holding per channel its 0-based ordinal, its SID and its reading as the bits of a float,
+        /// in host byte order as the command reads them.
+        /// </summary>
+        private byte[] DynamicRead()
+        {
+            var now = Now;
+            var reply = new List<byte> { 0, 0, 0, 0, (byte)_mbusChannels.Count, 0, 0 };
+            reply.AddRange(BitConverter.GetBytes(0u));
+            reply.Add((byte)_mbusChannels.Count);
+            foreach (var (ordinal, sid, sensorName) in _mbusChannels)
+            {
+                reply.Add(ordinal);
+                reply.AddRange(BitConverter.GetBytes(sid));
+                reply.AddRange(BitConverter.GetBytes((float)MBusReading(ordinal, sensorName, now)));
+            }
+            return reply.ToArray();
+        }
+
+        /// <summary>
+        /// RETURNMEASUREMENTS: measurement 7 is the conductivity that the sensor's factory
+        /// calibration gives, a float most significant byte first after the status (0); any other
+        /// measurement is not supported (status 5).
+        /// </summary>
+        private byte[] ReturnMeasurement(short measurement)
+        {
+            var conductivity = _mbusChannels.FirstOrDefault(c => c.SensorName == "ConductivitySensor51");
+            if (measurement != 7 || conductivity.SensorName == null)
+                return new byte[] { 0, 0, 0, 5 };
+            return new byte[] { 0, 0, 0, 0 }.Concat(UtilityMethods.ConvertFloatToBytes((float)MBusReading(conductivity.Ordinal, conductivity.SensorName, Now, true))).ToArray();
         }
 
         /// <summary>

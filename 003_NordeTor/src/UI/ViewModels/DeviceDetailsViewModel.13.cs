@@ -335,14 +335,14 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         }
     }
     /// <summary>
-    /// Water-level calibration is present only while some channel has the CTD calibration sensor
+    /// Water-level calibration is present only while some channel has the water depth sensor
     /// type.
     /// </summary>
     private void AddWaterLevelCalibrationMenu()
     {
         // The presence check runs on the calling thread. The change itself is posted to the main
         // thread so the bound collection is only changed there.
-        if (ConnectedDevice.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.CTDCalibration))
+        if (ConnectedDevice.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType == SensorType.WaterDepth))
         {
             if (!Menus.Any(x => x.CommandParam == "MBUSWaterLevelCalibration"))
             {

@@ -9,6 +9,7 @@ using LorraVex;
 using LorraVex.Commands;
 using LorraVex.Common;
 using LorraVex.Constants;
+using LorraVex.Devices;
 using LorraVex.Devices.Properties;
 using LorraVex.Utilities;
 using System.Windows.Input;
@@ -66,18 +67,18 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 			// Any other model gets 0.
 			channelID = GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value switch
 			{
-				ModelNumbers.ClimateViz_Par or ModelNumbers.LaunchPad_PAR => (short)6,
-				ModelNumbers.ClimateViz_Solar or ModelNumbers.LaunchPad_Solar => (short)6,
-				ModelNumbers.MX2302_Par  => 5,
+				LoggerModel.PAR_LGR or LoggerModel.PAR_LGR_BACKUP => (short)6,
+				LoggerModel.SILICON_RADIATION or LoggerModel.SILICON_RADIATION_BACKUP => (short)6,
+				LoggerModel.MX_PAR_LGR  => 5,
 				_ => 0,
 			};
 			// Local property key for the user factor; it must match the key the constant popup
 			// removes after setting a new constant.
 			propKey = GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value switch
 			{
-				ModelNumbers.ClimateViz_Par or ModelNumbers.LaunchPad_PAR => "UserPARCalibrationFactor",
-				ModelNumbers.ClimateViz_Solar or ModelNumbers.LaunchPad_Solar => "UserSRCalibrationFactor",
-				ModelNumbers.MX2302_Par => "UserPARCalibrationFactor",
+				LoggerModel.PAR_LGR or LoggerModel.PAR_LGR_BACKUP => "UserPARCalibrationFactor",
+				LoggerModel.SILICON_RADIATION or LoggerModel.SILICON_RADIATION_BACKUP => "UserSRCalibrationFactor",
+				LoggerModel.MX_PAR_LGR => "UserPARCalibrationFactor",
 				_ => ""
 			};
 		}
@@ -110,9 +111,9 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 
 				var fieldName = device.Properties.ModelNumber.Value switch
 				{
-					ModelNumbers.ClimateViz_Par or ModelNumbers.LaunchPad_PAR => "PARUserFactor",
-					ModelNumbers.ClimateViz_Solar or ModelNumbers.LaunchPad_Solar => "SRUserFactor",
-					ModelNumbers.MX2302_Par => "UWPARUserFactor",
+					LoggerModel.PAR_LGR or LoggerModel.PAR_LGR_BACKUP => "PARUserFactor",
+					LoggerModel.SILICON_RADIATION or LoggerModel.SILICON_RADIATION_BACKUP => "SRUserFactor",
+					LoggerModel.MX_PAR_LGR => "UWPARUserFactor",
 					_ => ""
 				};
 

@@ -119,15 +119,15 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 			// on.
 			ConstantUnits = GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value switch
 			{
-				ModelNumbers.ClimateViz_Par or ModelNumbers.LaunchPad_PAR => ZentaVia.PARVelravikCalibConstantUnits,
-				ModelNumbers.ClimateViz_Solar or ModelNumbers.LaunchPad_Solar => ZentaVia.SRVelravikCalibConstantUnits,
+				LoggerModel.PAR_LGR or LoggerModel.PAR_LGR_BACKUP => ZentaVia.PARVelravikCalibConstantUnits,
+				LoggerModel.SILICON_RADIATION or LoggerModel.SILICON_RADIATION_BACKUP => ZentaVia.SRVelravikCalibConstantUnits,
 				_ => ""
 			};
 
 			SerialNumberPredecessor = GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value switch
 			{
-				ModelNumbers.ClimateViz_Par or ModelNumbers.LaunchPad_PAR => GlobalConstants.PARVelravikCalibConstantSerialNumberPredecessor,
-				ModelNumbers.ClimateViz_Solar or ModelNumbers.LaunchPad_Solar => GlobalConstants.SRVelravikCalibConstantSerialNumberPredecessor,
+				LoggerModel.PAR_LGR or LoggerModel.PAR_LGR_BACKUP => GlobalConstants.PARVelravikCalibConstantSerialNumberPredecessor,
+				LoggerModel.SILICON_RADIATION or LoggerModel.SILICON_RADIATION_BACKUP => GlobalConstants.SRVelravikCalibConstantSerialNumberPredecessor,
 				_ => ""
 			};
 
@@ -135,13 +135,13 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 			// gets 0.
 			channelID = GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value switch
 			{
-				ModelNumbers.ClimateViz_Par or ModelNumbers.LaunchPad_PAR => 5,
-				ModelNumbers.ClimateViz_Solar or ModelNumbers.LaunchPad_Solar => (short)5,
+				LoggerModel.PAR_LGR or LoggerModel.PAR_LGR_BACKUP => 5,
+				LoggerModel.SILICON_RADIATION or LoggerModel.SILICON_RADIATION_BACKUP => (short)5,
 				_ => 0,
 			};
 			// Chooses the range used in ValidateLimits: PAR sensors accept 3.5 to 8, all others 50
 			// to 90.
-			isPARSensor = GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value.IsEqualsToAny(ModelNumbers.ClimateViz_Par, ModelNumbers.LaunchPad_PAR);
+			isPARSensor = GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value.IsEqualsToAny(LoggerModel.PAR_LGR, LoggerModel.PAR_LGR_BACKUP);
 		}
 
 
@@ -179,8 +179,8 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 
 				var fieldName = device.Properties.ModelNumber.Value switch
 				{
-					ModelNumbers.ClimateViz_Par or ModelNumbers.LaunchPad_PAR => "PARCalConstant",
-					ModelNumbers.ClimateViz_Solar or ModelNumbers.LaunchPad_Solar => "SRCalConstant",
+					LoggerModel.PAR_LGR or LoggerModel.PAR_LGR_BACKUP => "PARCalConstant",
+					LoggerModel.SILICON_RADIATION or LoggerModel.SILICON_RADIATION_BACKUP => "SRCalConstant",
 					_ => ""
 				};
 
@@ -231,8 +231,8 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 
 				var userFactorKey = device.Properties.ModelNumber.Value switch
 				{
-					ModelNumbers.ClimateViz_Par or ModelNumbers.LaunchPad_PAR => "UserPARCalibrationFactor",
-					ModelNumbers.ClimateViz_Solar or ModelNumbers.LaunchPad_Solar => "UserSRCalibrationFactor",
+					LoggerModel.PAR_LGR or LoggerModel.PAR_LGR_BACKUP => "UserPARCalibrationFactor",
+					LoggerModel.SILICON_RADIATION or LoggerModel.SILICON_RADIATION_BACKUP => "UserSRCalibrationFactor",
 					_ => ""
 				};
 
