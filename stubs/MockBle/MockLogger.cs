@@ -259,6 +259,12 @@ namespace MockBle
         public double ProbeSolutionPH { get; set; } = 7.0;
 
         /// <summary>
+        /// The conductivity (µS/cm) of the water that an M-Bus logger's conductivity sensor is in,
+        /// as the sensor's factory calibration reads it.
+        /// </summary>
+        public double ProbeConductivity { get; set; } = 500;
+
+        /// <summary>
         /// Called when the logger drops the link by restarting; the connector sets it on connect.
         /// </summary>
         public Action LinkDropped { get; set; }
@@ -598,7 +604,8 @@ namespace MockBle
         /// An M-Bus channel's reading now, as its sensor gives it after the calibration that its
         /// parameters hold: temperature round 22 °C; PAR from the sensor's signal times its
         /// calibration constant (the factory's unless one was set) and the user factor; the
-        /// conductivity round 500 µS/cm (factory calibration) scaled by a user calibration point;
+        /// conductivity of the water the sensor is in (as its factory calibration reads it)
+        /// corrected by the user calibration, and its specific conductance at 25 °C;
         /// water depth round 1.2 m moved by the reference offset; dissolved oxygen round 8.5 mg/L
         /// and 95 %.
         /// </summary>
@@ -614,10 +621,11 @@ namespace MockBle
                     var constant = FloatParameter(CalibrationConstantChannel, "PARCalConstant") ?? FloatParameter(FactoryConstantChannel, "PARCalConstant") ?? FactoryPARConstant;
                     return (160 + 5 * swing) * constant * (FloatParameter(UserFactorChannel, "PARUserFactor") ?? 1);
                 case "ConductivitySensor51":
-                    var conductivity = 500 + 10 * swing;
-                    var measured = FloatParameter(channel, "ECMeasuredPoint0");
-                    var expected = FloatParameter(channel, "ECExpectedPoint0");
-                    return factoryCalibrated || measured == null || expected == null || measured == 0 ? conductivity : conductivity * expected.Value / measured.Value;
+                    return Conductivity(channel, ProbeConductivity, factoryCalibrated);
+                case "SpecificConductivitySensor":
+                    // The sensor's conductivity compensated to 25 °C at 1.91 %/°C
+                    var conductivityChannel = _mbusChannels.First(c => c.SensorName == "ConductivitySensor51").Ordinal;
+                    return Conductivity(conductivityChannel, ProbeConductivity, false) * 100 / (100 + 1.91 * (22 + 3 * swing - 25));
                 case "WaterDepthSensor2E":
                     return 1.2 + 0.01 * swing + (FloatParameter(channel, "WaterLevelReferenceOffset") ?? 0);
                 case "DissolvedOxygenSensor":
@@ -627,6 +635,22 @@ namespace MockBle
                 default:
                     return 0;
             }
+        }
+
+        /// <summary>
+        /// The conductivity that the factory calibration gives, corrected by the user calibration
+        /// points that the channel's parameters hold: the line through the first two points'
+        /// measured and expected values, or the ratio of the first alone.
+        /// </summary>
+        private double Conductivity(short channel, double factoryCalibrated, bool factoryOnly)
+        {
+            var (measured0, expected0) = (FloatParameter(channel, "ECMeasuredPoint0"), FloatParameter(channel, "ECExpectedPoint0"));
+            var (measured1, expected1) = (FloatParameter(channel, "ECMeasuredPoint1"), FloatParameter(channel, "ECExpectedPoint1"));
+            if (factoryOnly || measured0 == null || expected0 == null || measured0 == 0)
+                return factoryCalibrated;
+            if (measured1 == null || expected1 == null || measured1 == measured0)
+                return factoryCalibrated * expected0.Value / measured0.Value;
+            return expected0.Value + (factoryCalibrated - measured0.Value) * (expected1.Value - expected0.Value) / (measured1.Value - measured0.Value);
         }
 
         /// <summary>

@@ -5,11 +5,16 @@ using LorraVex.Commands;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
 using Mopups.Services;
+using LorraVex.Sensors;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Popups.MBUSCalibration;
 using NordeTor.UI.Popups.MX2300Calibration;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.ConnectedServices;
+using NordeTor.UI.ViewModels.MBUSCalibration;
 using NordeTor.UI.ViewModels.MX2300Calibration;
 using Xunit;
 
@@ -22,6 +27,12 @@ namespace Program.Tests
     public class MBusCalibrationTests
     {
         private const short MX2310 = 8972;
+
+        /// <summary>
+        /// These calibrations read and fill in the channel classes of their sensors (water level,
+        /// conductivity, dissolved oxygen), which UtilityMethods.CreateChannel does not make yet.
+        /// </summary>
+        private const string TypedChannels = "Needs UtilityMethods.CreateChannel to make the channel class of the sensor type";
 
         [Fact]
         public async Task PARUserFactorOutsideItsRangeIsRefusedAndTheOneSetScalesThePARReadings()
@@ -84,6 +95,86 @@ namespace Program.Tests
                 Assert.Equal((6f, 12345u), ((float)held["PARCalConstant"].Item2, (uint)held["SensorSerialNumber"].Item2));
                 Assert.NotEqual(2, (await ParametersAsync(details.ConnectedDevice, 6, "PARUserFactor"))["PARUserFactor"].Item1);
                 Assert.InRange(await ReadingAsync(details.ConnectedDevice, "PARSensorSpec") / before, 1.15, 1.25);
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+        }
+
+        [Fact(Skip = TypedChannels)]
+        public async Task WaterLevelOutsideItsRangeIsRefusedAndTheReferenceSetIsWhatTheWaterDepthReads()
+        {
+            var main = await AppStart.MainPageAsync();
+            var (device, details) = await OpenMBusLoggerAsync("MBUSWaterLevelCalibration");
+            try
+            {
+                var popup = await TapAsync<MBUSWaterDepthCalibrationPopup>(main, details, "MBUSWaterLevelCalibration");
+                var calibration = (MBUSWaterDepthCalibrationPopupViewModel)popup.BindingContext;
+                await AppStart.WaitUntil(() => calibration.WaterDensities.Any(), 10, "Water densities listed");
+                await ConfigurationPageTests.Ui(() => calibration.WaterDensityChangedCommand.Execute(calibration.WaterDensities.First(d => (double)d.Value == 1000)));
+
+                calibration.ReferenceWaterLevelValue = "20000";
+                await ConfigurationPageTests.Ui(() => calibration.SaveCommand.Execute(null));
+                Assert.NotEmpty(calibration.WaterLevelError);
+
+                calibration.ReferenceWaterLevelValue = "2.5";
+                await ConfigurationPageTests.Ui(() => calibration.SaveCommand.Execute(null));
+                await ConfigurationPageTests.AnswerOneOfAsync(AppResources.MessageRefWaterLevelSaveSuccess);
+
+                // The logger holds the reference level and its water depth reads it.
+                var channel = (WaterLevelChannel)details.ConnectedDevice.Properties.Channels.First(c => c.Value.SensorSpec.SensorType == SensorType.WaterDepth).Value;
+                var held = await ParametersAsync(details.ConnectedDevice, (short)(channel.Ordinal - 1), "ReferenceWaterLevel", "WaterDensity");
+                Assert.Equal((channel.ReferenceWaterLevel, 1000f), ((float)held["ReferenceWaterLevel"].Item2, (float)held["WaterDensity"].Item2));
+                Assert.InRange(await ReadingAsync(details.ConnectedDevice, "WaterDepthSensor2E"), channel.ReferenceWaterLevel - 0.05, channel.ReferenceWaterLevel + 0.05);
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+        }
+
+        [Fact(Skip = TypedChannels)]
+        public async Task ConductivityCalibrationRunsTwoSolutionsRefusesACoefficientOutOfRangeAndTheLoggerReadsByIt()
+        {
+            var main = await AppStart.MainPageAsync();
+            var (device, details) = await OpenMBusLoggerAsync("MBUSConductivityCalibration");
+            try
+            {
+                var popup = await TapAsync<ConductivityCalibrationPopup>(main, details, "MBUSConductivityCalibration");
+                var calibration = (ConductivityCalibrationPopupViewModel)popup.BindingContext;
+                var sensor = MockBle.MockLoggerStore.Current.Find(device.Properties.SerialNumber.Value);
+
+                // Each solution: the sensor put into it, its specific conductance typed, its
+                // reading started and confirmed once it is valid. A coefficient beyond 3 %/°C is
+                // refused before any reading starts.
+                foreach (var (conductivity, reference) in new[] { (1000.0, "1100"), (10000.0, "11000") })
+                {
+                    await AppStart.WaitUntil(() => calibration.IsInitializationCompleted && calibration.CanStart, 30, "Point ready");
+                    sensor.ProbeConductivity = conductivity;
+                    calibration.ConductivityCalibrationValue = reference;
+                    calibration.TempCoefficient = "3.5";
+                    await ConfigurationPageTests.Ui(() => calibration.StartCalCommand.Execute(null));
+                    Assert.NotEmpty(calibration.CurrentCalibration.TempCoefficientErrorMessage);
+                    Assert.False(calibration.IsCalibrationRunning);
+
+                    calibration.TempCoefficient = "1.91";
+                    await ConfigurationPageTests.Ui(() => calibration.StartCalCommand.Execute(null));
+                    await AppStart.WaitUntil(() => calibration.CanConfirm, 60, reference + " reading valid");
+                    await ConfigurationPageTests.Ui(() => calibration.ConfirmCalCommand.Execute(null));
+                    await AppStart.WaitUntil(() => calibration.CanSave, 20, reference + " confirmed");
+                    if (reference == "1100")
+                        await ConfigurationPageTests.Ui(() => calibration.AddCalPointCommand.Execute(null));
+                }
+                await ConfigurationPageTests.Ui(() => calibration.SaveCalCommand.Execute(null));
+                await ConfigurationPageTests.AnswerOneOfAsync(AppResources.MessageCalibrationSuccess);
+
+                // The logger holds both points, and the water of the first reads as its reference.
+                var channel = details.ConnectedDevice.Properties.Channels.First(c => c.Value.SensorSpec.SensorType == SensorType.Conductivity).Value;
+                var held = await ParametersAsync(details.ConnectedDevice, (short)(channel.Ordinal - 1), "ECMeasuredPoint0", "ECExpectedPoint0", "ECMeasuredPoint1", "ECExpectedPoint1");
+                Assert.All(held.Values, p => Assert.Equal(2, p.Item1));
+                sensor.ProbeConductivity = (float)held["ECMeasuredPoint0"].Item2;
+                Assert.InRange(await ReadingAsync(details.ConnectedDevice, "ConductivitySensor51"), (float)held["ECExpectedPoint0"].Item2 * 0.99, (float)held["ECExpectedPoint0"].Item2 * 1.01);
             }
             finally
             {

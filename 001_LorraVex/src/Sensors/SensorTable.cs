@@ -66,6 +66,7 @@ public class SensorTable
             { (0x230C, "PARSensorSpec"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
             { (0x230C, "DLISensorSpec"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
             { (0x230C, "AccumulatedPARSensorSpec"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
+            { (0x230C, "SpecificConductivitySensor"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
             { (0x230C, "WaterDepthSensor2E"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
             { (0x230C, "DissolvedOxygenSensor"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
             { (0x230C, "PercentSaturationSensor"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
