@@ -259,6 +259,12 @@ namespace MockBle
         public double ProbeSolutionPH { get; set; } = 7.0;
 
         /// <summary>
+        /// The oxygen saturation (%) of the water that an M-Bus logger's dissolved oxygen sensor is
+        /// in; 100 is water in balance with air.
+        /// </summary>
+        public double ProbeOxygenSaturation { get; set; } = 100;
+
+        /// <summary>
         /// The conductivity (µS/cm) of the water that an M-Bus logger's conductivity sensor is in,
         /// as the sensor's factory calibration reads it.
         /// </summary>
@@ -564,6 +570,14 @@ namespace MockBle
             }
             foreach (var (id, value) in parameters)
                 _parameters[(channel, id)] = value;
+
+            // The dissolved oxygen sensor's calibration mode: 0xE000 turns it on, 0xE001 takes the
+            // calibration written and 0xE002 leaves it; each reports its state in RDOCalState.
+            if (_parameters.TryGetValue((channel, ParameterInfo.GetParameterID("RDOCalModeReg")), out var mode) && parameters.Any(p => p.ID == ParameterInfo.GetParameterID("RDOCalModeReg")))
+            {
+                var state = BitConverter.ToUInt32(mode, 1) == 0xE000 ? ParameterInfo.CalibrationState.CAL_STATE_ON : ParameterInfo.CalibrationState.CAL_STATE_OFF;
+                SetParameter(channel, "RDOCalState", UtilityMethods.ConvertUnsignedIntegerToBytes((uint)state));
+            }
             return true;
         }
 
@@ -606,8 +620,8 @@ namespace MockBle
         /// calibration constant (the factory's unless one was set) and the user factor; the
         /// conductivity of the water the sensor is in (as its factory calibration reads it)
         /// corrected by the user calibration, and its specific conductance at 25 °C;
-        /// water depth round 1.2 m moved by the reference offset; dissolved oxygen round 8.5 mg/L
-        /// and 95 %.
+        /// water depth round 1.2 m moved by the reference offset; the dissolved oxygen of the water
+        /// the sensor is in (mg/L, fresh and salinity-adjusted alike) and its saturation.
         /// </summary>
         private double MBusReading(byte ordinal, string sensorName, DateTime time, bool factoryCalibrated = false)
         {
@@ -628,10 +642,11 @@ namespace MockBle
                     return Conductivity(conductivityChannel, ProbeConductivity, false) * 100 / (100 + 1.91 * (22 + 3 * swing - 25));
                 case "WaterDepthSensor2E":
                     return 1.2 + 0.01 * swing + (FloatParameter(channel, "WaterLevelReferenceOffset") ?? 0);
+                case "DOFreshwaterSensor":
                 case "DissolvedOxygenSensor":
-                    return 8.5 + 0.2 * swing;
+                    return DissolvedOxygen(22 + 3 * swing);
                 case "PercentSaturationSensor":
-                    return 95 + 2 * swing;
+                    return DissolvedOxygen(22 + 3 * swing) * 100 / SaturatedOxygen(22 + 3 * swing);
                 default:
                     return 0;
             }
@@ -651,6 +666,39 @@ namespace MockBle
             if (measured1 == null || expected1 == null || measured1 == measured0)
                 return factoryCalibrated * expected0.Value / measured0.Value;
             return expected0.Value + (factoryCalibrated - measured0.Value) * (expected1.Value - expected0.Value) / (measured1.Value - measured0.Value);
+        }
+
+        /// <summary>
+        /// Oxygen (mg/L) that fresh water holds at saturation at a temperature (°C), at sea level.
+        /// </summary>
+        private static double SaturatedOxygen(double temperature)
+        {
+            return 14.62 - 0.3898 * temperature + 0.006969 * temperature * temperature - 0.00005897 * temperature * temperature * temperature;
+        }
+
+        /// <summary>
+        /// The dissolved oxygen sensor's reading (mg/L): its sensing element has drifted to 95 % of
+        /// the water's oxygen, which it reports as is while its calibration mode is on; otherwise
+        /// the calibration its parameters hold corrects it: a concentration calibration's slope
+        /// and offset, or a saturation calibration's 100 % point (and 0 % point) taken at its
+        /// temperature.
+        /// </summary>
+        private double DissolvedOxygen(double temperature)
+        {
+            var channel = (short)_mbusChannels.First(c => c.SensorName == "DOFreshwaterSensor").Ordinal;
+            var raw = 0.95 * SaturatedOxygen(temperature) * ProbeOxygenSaturation / 100;
+            if (_parameters.TryGetValue((channel, ParameterInfo.GetParameterID("RDOCalState")), out var state) && BitConverter.ToUInt32(state, 1) == (uint)ParameterInfo.CalibrationState.CAL_STATE_ON)
+                return raw;
+            var slope = FloatParameter(channel, "RDOCalConcSlopeReg") ?? 0;
+            if (slope != 0)
+                return slope * raw + (FloatParameter(channel, "RDOCalConcOffsetReg") ?? 0);
+            var measured100 = FloatParameter(channel, "RDOCalPct100DO2Reg") ?? 0;
+            if (measured100 > 0)
+            {
+                var measured0 = FloatParameter(channel, "RDOCalPct0DO2Reg") ?? 0;
+                return (raw - measured0) * SaturatedOxygen(FloatParameter(channel, "RDOCalPc100TEMPReg") ?? temperature) / (measured100 - measured0);
+            }
+            return raw;
         }
 
         /// <summary>

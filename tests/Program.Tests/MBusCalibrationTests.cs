@@ -4,8 +4,8 @@ using LorraVex;
 using LorraVex.Commands;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
-using Mopups.Services;
 using LorraVex.Sensors;
+using Mopups.Services;
 using NordeTor.UI.Popups;
 using NordeTor.UI.Popups.MBUSCalibration;
 using NordeTor.UI.Popups.MX2300Calibration;
@@ -32,13 +32,18 @@ namespace Program.Tests
         /// These calibrations read and fill in the channel classes of their sensors (water level,
         /// conductivity, dissolved oxygen), which UtilityMethods.CreateChannel does not make yet.
         /// </summary>
-        private const string TypedChannels = "Needs UtilityMethods.CreateChannel to make the channel class of the sensor type";
+        internal const string TypedChannels = "Needs UtilityMethods.CreateChannel to make the channel class of the sensor type";
+
+        /// <summary>
+        /// The concentration calibration also judges its readings only while a run is started.
+        /// </summary>
+        internal const string TypedChannelsAndRunReadings = TypedChannels + ", and DOConcentrationCalibrationProcess to judge the readings of a started run";
 
         [Fact]
         public async Task PARUserFactorOutsideItsRangeIsRefusedAndTheOneSetScalesThePARReadings()
         {
             var main = await AppStart.MainPageAsync();
-            var (device, details) = await OpenMBusLoggerAsync("PARUserFactorCalibration");
+            var (_, details) = await OpenMBusLoggerAsync("PARUserFactorCalibration");
             try
             {
                 var before = await ReadingAsync(details.ConnectedDevice, "PARSensorSpec");
@@ -70,7 +75,7 @@ namespace Program.Tests
         public async Task VelravikConstantOutsideItsRangeIsRefusedAndTheOneSetReplacesTheFactoryConstant()
         {
             var main = await AppStart.MainPageAsync();
-            var (device, details) = await OpenMBusLoggerAsync("VelravikCalibrationConstant");
+            var (_, details) = await OpenMBusLoggerAsync("VelravikCalibrationConstant");
             try
             {
                 // PAR = signal x constant (the factory's 5 until one is set) x user factor.
@@ -106,7 +111,7 @@ namespace Program.Tests
         public async Task WaterLevelOutsideItsRangeIsRefusedAndTheReferenceSetIsWhatTheWaterDepthReads()
         {
             var main = await AppStart.MainPageAsync();
-            var (device, details) = await OpenMBusLoggerAsync("MBUSWaterLevelCalibration");
+            var (_, details) = await OpenMBusLoggerAsync("MBUSWaterLevelCalibration");
             try
             {
                 var popup = await TapAsync<MBUSWaterDepthCalibrationPopup>(main, details, "MBUSWaterLevelCalibration");
@@ -186,7 +191,7 @@ namespace Program.Tests
         /// Opens the details of an MX2310 that the mock scanner advertises, once its menu offers
         /// the entry.
         /// </summary>
-        private static async Task<(IDevice Device, DeviceDetailsViewModel Details)> OpenMBusLoggerAsync(string menu)
+        internal static async Task<(IDevice Device, DeviceDetailsViewModel Details)> OpenMBusLoggerAsync(string menu)
         {
             var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == MX2310);
             var details = await ConfigurationPageTests.OpenDetailsAsync(device.Properties.SerialNumber.Value, menu);
@@ -198,7 +203,7 @@ namespace Program.Tests
         /// <summary>
         /// Taps the menu entry and waits for the popup page it shows.
         /// </summary>
-        private static async Task<T> TapAsync<T>(DesktopMainPage main, DeviceDetailsViewModel details, string menu) where T : Page
+        internal static async Task<T> TapAsync<T>(DesktopMainPage main, DeviceDetailsViewModel details, string menu) where T : Page
         {
             await ConfigurationPageTests.Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == menu)));
             T popup = null;
@@ -214,7 +219,7 @@ namespace Program.Tests
         /// <summary>
         /// The logger's reading of the channel whose sensor is named, as a dynamic read gives it.
         /// </summary>
-        private static async Task<double> ReadingAsync(IDevice device, string sensorName)
+        internal static async Task<double> ReadingAsync(IDevice device, string sensorName)
         {
             var read = new CommandDYNAMICREAD(NorsaFen.Current.Logger, MX2310);
             Assert.True((await ((LorraVex.Devices.Device)device).ExecuteCommand(read, CancellationToken.None)).IsSuccess);
@@ -222,11 +227,100 @@ namespace Program.Tests
             return read.ChannelMeasurements.First(m => m.ChannelOrdinal == ordinal).ChannelMeasurement;
         }
 
-        private static async Task<Dictionary<string, Tuple<byte, object>>> ParametersAsync(IDevice device, short channel, params string[] names)
+        internal static async Task<Dictionary<string, Tuple<byte, object>>> ParametersAsync(IDevice device, short channel, params string[] names)
         {
             var read = new CommandGETPARAMS(NorsaFen.Current.Logger, channel, names);
             Assert.True((await ((LorraVex.Devices.Device)device).ExecuteCommand(read, CancellationToken.None)).IsSuccess);
             return read.Parameters;
+        }
+    }
+
+    /// <summary>
+    /// The dissolved oxygen calibrations of the M-Bus logger, whose readings take a minute each:
+    /// a class of their own, so they run beside the others.
+    /// </summary>
+    public class MBusDOCalibrationTests
+    {
+        [Fact(Skip = MBusCalibrationTests.TypedChannels)]
+        public async Task DOPercentSaturationRefusesAPressureOutOfRangeAndItsPointCorrectsTheSaturationRead()
+        {
+            var main = await AppStart.MainPageAsync();
+            var (device, details) = await MBusCalibrationTests.OpenMBusLoggerAsync("DOPercentSaturationCalibration");
+            try
+            {
+                // The sensor, in water in balance with air, reads 95 % of its oxygen until calibrated.
+                MockBle.MockLoggerStore.Current.Find(device.Properties.SerialNumber.Value).ProbeOxygenSaturation = 100;
+                Assert.InRange(await MBusCalibrationTests.ReadingAsync(details.ConnectedDevice, "PercentSaturationSensor"), 94, 96);
+                var popup = await MBusCalibrationTests.TapAsync<DOPercentSaturationCalibrationPopup>(main, details, "DOPercentSaturationCalibration");
+                var calibration = (DOPercentSaturationCalibrationPopupViewModel)popup.BindingContext;
+                // The sensor has warmed up: the readings are taken now.
+                await ConfigurationPageTests.Ui(() => calibration.ProceedCalCommand.Execute(null));
+
+                calibration.PressureValue = "50";
+                await ConfigurationPageTests.Ui(() => calibration.StartCalCommand.Execute(null));
+                Assert.NotEmpty(calibration.CurrentCalibration.PressureErrorMessage);
+                Assert.False(calibration.IsCalibrationRunning);
+
+                calibration.PressureValue = "101.3";
+                await ConfigurationPageTests.Ui(() => calibration.StartCalCommand.Execute(null));
+                await AppStart.WaitUntil(() => calibration.CanConfirm, 120, "100 % reading valid");
+                await ConfigurationPageTests.Ui(() => calibration.ConfirmCalCommand.Execute(null));
+                await AppStart.WaitUntil(() => calibration.CanSave, 60, "100 % point taken");
+                await ConfigurationPageTests.Ui(() => calibration.FinishCalCommand.Execute(null));
+                await ConfigurationPageTests.AnswerOneOfAsync(AppResources.MessageCalibrationSuccess);
+
+                // The logger holds the 100 % point and reads the water as saturated.
+                var channel = details.ConnectedDevice.Properties.Channels.First(c => c.Value.SensorSpec.SensorType == SensorType.DOFreshwater).Value;
+                Assert.Equal(2, (await MBusCalibrationTests.ParametersAsync(details.ConnectedDevice, (short)(channel.Ordinal - 1), "RDOCalPct100DO2Reg"))["RDOCalPct100DO2Reg"].Item1);
+                Assert.InRange(await MBusCalibrationTests.ReadingAsync(details.ConnectedDevice, "PercentSaturationSensor"), 99, 101);
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The dissolved oxygen concentration calibration, in a class of its own for the same reason.
+    /// </summary>
+    public class MBusDOConcentrationCalibrationTests
+    {
+        [Fact(Skip = MBusCalibrationTests.TypedChannelsAndRunReadings)]
+        public async Task DOConcentrationRefusesAReferenceOutOfRangeAndItsPointIsWhatTheLoggerReads()
+        {
+            var main = await AppStart.MainPageAsync();
+            var (_, details) = await MBusCalibrationTests.OpenMBusLoggerAsync("DOConcentrationCalibration");
+            try
+            {
+                var popup = await MBusCalibrationTests.TapAsync<DOConcentrationCalibrationPopup>(main, details, "DOConcentrationCalibration");
+                var calibration = (DOConcentrationCalibrationPopupViewModel)popup.BindingContext;
+                await ConfigurationPageTests.Ui(() => calibration.ProceedCalCommand.Execute(null));
+
+                calibration.RefDO = "70";
+                calibration.Salinity = "0";
+                await ConfigurationPageTests.Ui(() => calibration.StartCalCommand.Execute(null));
+                Assert.NotEmpty(calibration.CurrentCalibration.RefDOErrorMessage);
+                Assert.False(calibration.IsCalibrationRunning);
+
+                // The water's oxygen, as a reference meter gives it.
+                calibration.RefDO = "9";
+                await ConfigurationPageTests.Ui(() => calibration.StartCalCommand.Execute(null));
+                await AppStart.WaitUntil(() => calibration.CanConfirm, 120, "Reading valid");
+                await ConfigurationPageTests.Ui(() => calibration.ConfirmCalCommand.Execute(null));
+                await AppStart.WaitUntil(() => calibration.CanSave, 60, "Point taken");
+                await ConfigurationPageTests.Ui(() => calibration.FinishCalCommand.Execute(null));
+                await ConfigurationPageTests.AnswerOneOfAsync(AppResources.MessageCalibrationSuccess);
+
+                // The logger holds the slope, and its dissolved oxygen reads the reference.
+                var channel = details.ConnectedDevice.Properties.Channels.First(c => c.Value.SensorSpec.SensorType == SensorType.DOFreshwater).Value;
+                Assert.Equal(2, (await MBusCalibrationTests.ParametersAsync(details.ConnectedDevice, (short)(channel.Ordinal - 1), "RDOCalConcSlopeReg"))["RDOCalConcSlopeReg"].Item1);
+                Assert.InRange(await MBusCalibrationTests.ReadingAsync(details.ConnectedDevice, "DOFreshwaterSensor"), 8.9, 9.1);
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
         }
     }
 }

@@ -70,6 +70,7 @@ public class SensorTable
             { (0x230C, "WaterDepthSensor2E"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
             { (0x230C, "DissolvedOxygenSensor"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
             { (0x230C, "PercentSaturationSensor"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
+            { (0x230C, "DOFreshwaterSensor"), (ChannelSpec.ChannelSpec3, GenericIEE754FloatingXfer.Shared) },
 
             { (0x230D, "BatterySensorCTDSpec"), (ChannelSpec.ChannelSpec30, BatteryXfer1.Shared) },
             { (0x230D, "BatteryVoltageSensorCTDSpec"), (ChannelSpec.ChannelSpec30, BatteryXfer1.Shared) },
