@@ -178,6 +178,12 @@ namespace MockBle
             {
                 var mappings = new JsonPropertyParser(logger).ParseDynamicSensorMappingJsonFile(ModelNumber.ToString());
                 _mbusChannels.AddRange(mappings.Where(m => !m.IsDerived).Select((m, i) => ((byte)i, m.SID, m.SensorName)));
+                // It logs its measured channels, each a float, in the order it measures them.
+                _channels = _mbusChannels.Select(c =>
+                {
+                    var (sensorSpec, channelSpec, xfer) = SensorTable.Instance[(ModelNumber, c.SensorName)];
+                    return (IChannel)new Channel { SensorSpec = sensorSpec, ChannelSpec = channelSpec, Xfer = xfer, Ordinal = (byte)(c.Ordinal + 1), ChannelEnabled = true, IsLoggingEnabled = true };
+                }).ToList();
                 SetParameter(FactoryConstantChannel, "PARCalConstant", UtilityMethods.ConvertFloatToBytes(FactoryPARConstant));
                 SetParameter(FactoryConstantChannel, "CalibrationEpochTime", UtilityMethods.ConvertUnsignedIntegerToBytes((uint)new DateTimeOffset(2024, 1, 1, 12, 0, 0, TimeSpan.Zero).ToUnixTimeSeconds()));
                 SetParameter(FactoryConstantChannel, "SensorSerialNumber", UtilityMethods.ConvertUnsignedIntegerToBytes(uint.Parse(SerialNumber)));
@@ -232,6 +238,16 @@ namespace MockBle
             AddTag(34996, new byte[] { 0 });                                                          // logging mode: fixed interval
             AddTag(34995, new byte[] { _maintainVisualAlarm });                                       // visual alarm kept until
             AddTag(35057, new byte[] { 0 });                                                          // upload data enabled
+            if (UtilityMethods.IsMBusLogger(ModelNumber))
+            {
+                // One logging interval for the whole deployment, as an M-Bus logger's interval
+                // group gives it: its period, points (0: until stopped) and type
+                AddTag(34856, new byte[0]);                                                           // interval group
+                AddTag(34824, 60.ConvertIntegerToBytes());                                            // period (s)
+                AddTag(34857, 0.ConvertIntegerToBytes());                                             // points
+                AddTag(35046, new byte[] { 0 });                                                      // interval type
+                AddTag(34833, new byte[0]);                                                           // group end
+            }
             if (UtilityMethods.IsMX2001(ModelNumber))
             {
                 // The channel groups up to the pressure sensor's, which holds its calibration
@@ -1139,10 +1155,14 @@ namespace MockBle
         /// 22 °C and humidity round 45 %, each turned into its raw count by the channel's own
         /// converter; a battery reads steady near the top of its range; any other sensor swings
         /// round the middle of its raw range; a pH probe gives the millivolts of its solution at
-        /// that temperature.
+        /// that temperature. An M-Bus logger's channel logs its reading as the bits of a float.
         /// </summary>
         private uint Reading(IChannel channel, DateTime time)
         {
+            if (_mbusChannels.Any())
+            {
+                return BitConverter.ToUInt32(BitConverter.GetBytes((float)MBusReading((byte)(channel.Ordinal - 1), channel.SensorSpec.SensorName, time)), 0);
+            }
             var (low, high) = RawRange(channel);
             var swing = Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
             switch (channel.SensorSpec?.SensorType)
