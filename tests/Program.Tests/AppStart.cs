@@ -31,16 +31,16 @@ namespace Program.Tests
         /// <summary>
         /// A logger the mock scanner advertises, once the device manager lists one that fits. The
         /// plugged-in USB loggers, which the device manager lists among them (in no fixed order),
-        /// are not advertised; the gateway is no logger; a logger advertised as password locked
-        /// (some of the scanner's sample models are) asks for its password when tapped in the
-        /// list, so a job that taps one answers that prompt first: it is not taken here.
+        /// are not advertised; the gateway is taken only when asked for; a logger advertised as
+        /// password locked (some of the scanner's sample models are) asks for its password when
+        /// tapped in the list, so it is not taken.
         /// </summary>
-        public static async Task<IDevice> MockDeviceAsync(Func<IDevice, bool> fits = null)
+        public static async Task<IDevice> MockDeviceAsync(Func<IDevice, bool> fits = null, bool gateway = false)
         {
             await MainPageAsync();
             IDevice device = null;
             await WaitUntil(() => (device = NorsaFen.Current.DeviceManager.Find(d => d.Properties.DeviceConnectionType.Value == LorraVex.Devices.Properties.DeviceConnectionType.BLE
-                && !d.Properties.IsGateway.Value && !d.Properties.IsPasswordLocked.Value && (fits == null || fits(d))).FirstOrDefault()) != null, 30, "A fitting mock logger advertised");
+                && d.Properties.IsGateway.Value == gateway && !d.Properties.IsPasswordLocked.Value && (fits == null || fits(d))).FirstOrDefault()) != null, 30, "A fitting mock logger advertised");
             return device;
         }
 

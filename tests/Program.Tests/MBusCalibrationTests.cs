@@ -28,17 +28,6 @@ namespace Program.Tests
     {
         private const short MX2310 = 8972;
 
-        /// <summary>
-        /// These calibrations read and fill in the channel classes of their sensors (water level,
-        /// conductivity, dissolved oxygen), which UtilityMethods.CreateChannel does not make yet.
-        /// </summary>
-        internal const string TypedChannels = "Needs UtilityMethods.CreateChannel to make the channel class of the sensor type";
-
-        /// <summary>
-        /// The concentration calibration also judges its readings only while a run is started.
-        /// </summary>
-        internal const string TypedChannelsAndRunReadings = TypedChannels + ", and DOConcentrationCalibrationProcess to judge the readings of a started run";
-
         [Fact]
         public async Task PARUserFactorOutsideItsRangeIsRefusedAndTheOneSetScalesThePARReadings()
         {
@@ -107,7 +96,7 @@ namespace Program.Tests
             }
         }
 
-        [Fact(Skip = TypedChannels)]
+        [Fact]
         public async Task WaterLevelOutsideItsRangeIsRefusedAndTheReferenceSetIsWhatTheWaterDepthReads()
         {
             var main = await AppStart.MainPageAsync();
@@ -139,7 +128,7 @@ namespace Program.Tests
             }
         }
 
-        [Fact(Skip = TypedChannels)]
+        [Fact]
         public async Task ConductivityCalibrationRunsTwoSolutionsRefusesACoefficientOutOfRangeAndTheLoggerReadsByIt()
         {
             var main = await AppStart.MainPageAsync();
@@ -241,7 +230,7 @@ namespace Program.Tests
     /// </summary>
     public class MBusDOCalibrationTests
     {
-        [Fact(Skip = MBusCalibrationTests.TypedChannels)]
+        [Fact]
         public async Task DOPercentSaturationRefusesAPressureOutOfRangeAndItsPointCorrectsTheSaturationRead()
         {
             var main = await AppStart.MainPageAsync();
@@ -286,7 +275,7 @@ namespace Program.Tests
     /// </summary>
     public class MBusDOConcentrationCalibrationTests
     {
-        [Fact(Skip = MBusCalibrationTests.TypedChannelsAndRunReadings)]
+        [Fact]
         public async Task DOConcentrationRefusesAReferenceOutOfRangeAndItsPointIsWhatTheLoggerReads()
         {
             var main = await AppStart.MainPageAsync();

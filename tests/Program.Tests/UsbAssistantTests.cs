@@ -28,7 +28,7 @@ namespace Program.Tests
     {
         private const short UX90 = 4359;
 
-        [Fact(Skip = "Open: the kWh assistant takes its currency from the region of the machine's installed UI culture, and this machine's (C locale) has none, so opening it throws; it runs where the locale has a region (LANG=en_US.UTF-8)")]
+        [Fact]
         public async Task KwhAssistantAddsEnergyAndCostSeries()
         {
             var viewer = await OpenPulseReadoutInViewerAsync();

@@ -30,7 +30,7 @@ namespace Program.Tests
         private const short U26 = 2345;
         private const short UX90 = 4359;
 
-        [Fact(Skip = "Open: the Devices list can stop filling after another job of this class (the app fault under investigation), so this job does not run reliably yet")]
+        [Fact]
         public async Task BothUsbLoggersAreListedAndConnect()
         {
             var listed = await ListedAsync();
@@ -96,7 +96,7 @@ namespace Program.Tests
         /// The DO assistant is offered on a U26 file: the viewer's check takes its dissolved oxygen
         /// channel (DOFreshwater, the U26's only DO sensor type) as well as DissolvedOxygen.
         /// </summary>
-        [Fact(Skip = "Open: the Devices list can stop filling after another job of this class (the app fault under investigation), so this job does not run reliably yet")]
+        [Fact]
         public async Task U26FileOffersTheDoAssistantInTheViewer()
         {
             var viewer = await OpenReadoutInViewerAsync(U26);

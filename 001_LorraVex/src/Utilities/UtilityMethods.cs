@@ -1049,6 +1049,20 @@ namespace LorraVex.Utilities
             {
                 return channel;
             }
+            // A sensor whose channel keeps its own settings (water level, conductivity, dissolved
+            // oxygen) gets its channel class, which the parameter reads and calibrations fill in.
+            if (channel.GetType() == typeof(Channel))
+            {
+                channel = sensorSpec?.SensorType switch
+                {
+                    SensorType.WaterDepth => new WaterLevelChannel(),
+                    SensorType.Conductivity => new ElectricalConductivityChannel(),
+                    SensorType.SpecificConductivity => new SpecficConductivityChannel(),
+                    SensorType.TotalDissolvableSolids => new TDSChannel(),
+                    SensorType.DissolvedOxygen or SensorType.DOFreshwater => new DOChannel(),
+                    _ => channel
+                };
+            }
             channel.SensorSpec = sensorSpec;
             channel.ChannelSpec = channelSpec;
             channel.Xfer = xfer;

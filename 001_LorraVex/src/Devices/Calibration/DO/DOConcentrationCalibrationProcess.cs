@@ -290,7 +290,7 @@ namespace LorraVex.Devices.Calibration.DO
                 CalculateSlopeAndOffset();
                 _currentRunState = DORunState.Run_Calibrated;
             }
-            else if (_currentRunState == DORunState.Run_Stopped)
+            else if (_currentRunState == DORunState.Run_Started)
             {
                 CheckIfReadingsAreStable();
             }
