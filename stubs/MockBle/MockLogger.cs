@@ -49,6 +49,12 @@ namespace MockBle
         private readonly Random _random = new Random();
         private readonly byte[] _memory;
         private readonly int _startOfData;
+
+        /// <summary>
+        /// How long the logger keeps showing an alarm (TAG_MAINTAIN_ALARM_MODE), as its model's
+        /// definition gives it; 0 (while sensors are beyond their limits) where it gives none.
+        /// </summary>
+        private readonly byte _maintainVisualAlarm;
         /// <summary>
         /// The model's channels in ordinal order, derived ones included, as the channel mask of
         /// SETCHAN counts them.
@@ -118,6 +124,19 @@ namespace MockBle
         private bool _isAlarmChirping;
 
         /// <summary>
+        /// An M-Bus logger's measured channels (0-based ordinal, the SID and name of their sensor)
+        /// as its model's channel mapping lists them, and the parameters that SETPARAMS set per
+        /// channel (-1 for the logger), each the parameter type and four value bytes as sent. The
+        /// PAR sensor leaves the factory with its calibration constant on parameter channel 4.
+        /// </summary>
+        private readonly List<(byte Ordinal, ushort SID, string SensorName)> _mbusChannels = new List<(byte, ushort, string)>();
+        private readonly Dictionary<(short Channel, ushort ID), byte[]> _parameters = new Dictionary<(short, ushort), byte[]>();
+        private const short FactoryConstantChannel = 4;
+        private const short CalibrationConstantChannel = 5;
+        private const short UserFactorChannel = 6;
+        private const float FactoryPARConstant = 5.0f;
+
+        /// <summary>
         /// The radio bootloader's state: whether the logger runs it, the image size that DFU start
         /// announced, the image CRC of the init packet and the image bytes received.
         /// </summary>
@@ -145,6 +164,7 @@ namespace MockBle
             var definition = new JsonPropertyParser(logger).ParseLoggerJsonFile(UtilityMethods.GetModelNumberFromPID(modelNumber), true, false);
             _startOfData = (definition.TryGetValue("StartOfData", out var startOfData) ? (startOfData as IDeviceProperty<int>)?.Value : null) ?? DefaultStartOfData;
             var deviceSize = (definition.TryGetValue("DeviceSize", out var size) ? (size as IDeviceProperty<int>)?.Value : null) ?? DefaultDeviceSize;
+            _maintainVisualAlarm = (definition.TryGetValue("MaintainVisualAlarm", out var maintainVisualAlarm) ? (maintainVisualAlarm as IDeviceProperty<byte>)?.Value : null) ?? 0;
             _channels = definition.Values.OfType<IDeviceProperty<IChannel>>().Select(c => c.Value)
                 .Where(c => c != null).OrderBy(c => c.Ordinal).ToList();
 
@@ -153,6 +173,21 @@ namespace MockBle
             var header = FactoryHeader();
             Array.Copy(header, _memory, Math.Min(header.Length, _startOfData));
             _dataFilePointer = _startOfData;
+
+            if (UtilityMethods.IsMBusLogger(ModelNumber))
+            {
+                var mappings = new JsonPropertyParser(logger).ParseDynamicSensorMappingJsonFile(ModelNumber.ToString());
+                _mbusChannels.AddRange(mappings.Where(m => !m.IsDerived).Select((m, i) => ((byte)i, m.SID, m.SensorName)));
+                // It logs its measured channels, each a float, in the order it measures them.
+                _channels = _mbusChannels.Select(c =>
+                {
+                    var (sensorSpec, channelSpec, xfer) = SensorTable.Instance[(ModelNumber, c.SensorName)];
+                    return (IChannel)new Channel { SensorSpec = sensorSpec, ChannelSpec = channelSpec, Xfer = xfer, Ordinal = (byte)(c.Ordinal + 1), ChannelEnabled = true, IsLoggingEnabled = true };
+                }).ToList();
+                SetParameter(FactoryConstantChannel, "PARCalConstant", UtilityMethods.ConvertFloatToBytes(FactoryPARConstant));
+                SetParameter(FactoryConstantChannel, "CalibrationEpochTime", UtilityMethods.ConvertUnsignedIntegerToBytes((uint)new DateTimeOffset(2024, 1, 1, 12, 0, 0, TimeSpan.Zero).ToUnixTimeSeconds()));
+                SetParameter(FactoryConstantChannel, "SensorSerialNumber", UtilityMethods.ConvertUnsignedIntegerToBytes(uint.Parse(SerialNumber)));
+            }
 
             _advertiser = advertiser;
             _advertisement = advertiser?.AdvertisementData?.ToArray();
@@ -201,7 +236,18 @@ namespace MockBle
             AddTag(34836, System.Text.Encoding.ASCII.GetBytes(TimeZoneInfo.Utc.Id));                  // time zone
             AddTag(34845, _startOfData.ConvertIntegerToBytes());                                     // end of header
             AddTag(34996, new byte[] { 0 });                                                          // logging mode: fixed interval
+            AddTag(34995, new byte[] { _maintainVisualAlarm });                                       // visual alarm kept until
             AddTag(35057, new byte[] { 0 });                                                          // upload data enabled
+            if (UtilityMethods.IsMBusLogger(ModelNumber))
+            {
+                // One logging interval for the whole deployment, as an M-Bus logger's interval
+                // group gives it: its period, points (0: until stopped) and type
+                AddTag(34856, new byte[0]);                                                           // interval group
+                AddTag(34824, 60.ConvertIntegerToBytes());                                            // period (s)
+                AddTag(34857, 0.ConvertIntegerToBytes());                                             // points
+                AddTag(35046, new byte[] { 0 });                                                      // interval type
+                AddTag(34833, new byte[0]);                                                           // group end
+            }
             if (UtilityMethods.IsMX2001(ModelNumber))
             {
                 // The channel groups up to the pressure sensor's, which holds its calibration
@@ -229,6 +275,18 @@ namespace MockBle
         public double ProbeSolutionPH { get; set; } = 7.0;
 
         /// <summary>
+        /// The oxygen saturation (%) of the water that an M-Bus logger's dissolved oxygen sensor is
+        /// in; 100 is water in balance with air.
+        /// </summary>
+        public double ProbeOxygenSaturation { get; set; } = 100;
+
+        /// <summary>
+        /// The conductivity (µS/cm) of the water that an M-Bus logger's conductivity sensor is in,
+        /// as the sensor's factory calibration reads it.
+        /// </summary>
+        public double ProbeConductivity { get; set; } = 500;
+
+        /// <summary>
         /// Called when the logger drops the link by restarting; the connector sets it on connect.
         /// </summary>
         public Action LinkDropped { get; set; }
@@ -253,7 +311,7 @@ namespace MockBle
             }
         }
 
-        private (STATUS_CODES Status, byte[] Payload) AnswerCommand(IDeviceCommand command)
+        protected virtual (STATUS_CODES Status, byte[] Payload) AnswerCommand(IDeviceCommand command)
         {
             lock (_lock)
             {
@@ -348,7 +406,6 @@ namespace MockBle
                     case CommandSETTEMPUNITS:
                     case CommandWRAP:
                     case CommandSETBITS:
-                    case CommandSETPARAMS:
                     case CommandSTOPBTN:
                     case CommandRESTARTBTN:
                     case CommandSETSTLH:
@@ -412,6 +469,31 @@ namespace MockBle
                             .Concat(BitConverter.GetBytes(uint.Parse(SerialNumber))).Concat(PressureCoefficients.SelectMany(UtilityMethods.ConvertFloatToBytes))
                             .Concat(BitConverter.GetBytes((uint)UtilityMethods.secondsSinceIOSReference(new DateTime(2024, 1, 1)))).ToArray());
 
+                    // M-Bus: the measurements of the logger's channels, the parameters set per
+                    // channel and the channel lock that calibration takes; no sensor is plugged in
+                    // besides the logger's own
+                    case CommandCHANNELCONTROL:
+                    case CommandGETSENSORLIST:
+                        return Ok(new byte[5]);
+                    case CommandDYNAMICREAD:
+                        return Ok(DynamicRead());
+                    case CommandRETURNMEASUREMENTS:
+                        return Ok(ReturnMeasurement((short)UtilityMethods.ExtractInteger(command.CommandBytes, 7 + command.CommandBytes[6], 2)));
+                    case CommandSETPARAMS:
+                        if (!UtilityMethods.IsMBusLogger(ModelNumber))
+                        {
+                            _settings[command.CommandName] = arguments;
+                            return Ok();
+                        }
+                        return Ok(SetParameters(arguments) ? new byte[4] : new byte[] { 0, 0, 0, 1 });
+                    case CommandGETPARAMS:
+                        return Ok(Parameters(arguments));
+                    case CommandRESETPARAMS:
+                        var resetChannel = (short)((arguments[0] << 8) | arguments[1]);
+                        foreach (var parameter in _parameters.Keys.Where(k => resetChannel == -1 || k.Channel == resetChannel).ToList())
+                            _parameters.Remove(parameter);
+                        return Ok(new byte[4]);
+
                     // Firmware update: the secure bootloader keeps the init packet (object type 1)
                     // and the image (type 2) that it is sent, and checks them by offset and CRC
                     case CommandSECURESELECT:
@@ -473,6 +555,200 @@ namespace MockBle
                         return (STATUS_CODES.STATUS_COMMAND_FAILED, null);
                 }
             }
+        }
+
+        /// <summary>
+        /// Keeps a parameter of a channel by its name in the SDK's parameter table, as SETPARAMS
+        /// sends it.
+        /// </summary>
+        private void SetParameter(short channel, string name, byte[] value)
+        {
+            var metadata = ParameterInfo.GetParameterMappings()[name];
+            _parameters[(channel, metadata.ID)] = new[] { (byte)metadata.ParameterType }.Concat(value).ToArray();
+        }
+
+        /// <summary>
+        /// SETPARAMS: the channel (0xFFFF for the logger), the count, then per parameter its ID,
+        /// type and four value bytes. A parameter the table does not know, or of another type,
+        /// refuses the whole set.
+        /// </summary>
+        private bool SetParameters(byte[] arguments)
+        {
+            var channel = (short)((arguments[0] << 8) | arguments[1]);
+            var parameters = new List<(ushort ID, byte[] Value)>();
+            for (int i = 0, index = 3; i < arguments[2]; i++, index += 7)
+            {
+                var id = (ushort)((arguments[index] << 8) | arguments[index + 1]);
+                var metadata = ParameterInfo.GetParameterMappings().Values.FirstOrDefault(x => x.ID == id);
+                if (metadata == null || (byte)metadata.ParameterType != arguments[index + 2] || index + 7 > arguments.Length)
+                    return false;
+                parameters.Add((id, arguments.Skip(index + 2).Take(5).ToArray()));
+            }
+            foreach (var (id, value) in parameters)
+                _parameters[(channel, id)] = value;
+
+            // The dissolved oxygen sensor's calibration mode: 0xE000 turns it on, 0xE001 takes the
+            // calibration written and 0xE002 leaves it; each reports its state in RDOCalState.
+            if (_parameters.TryGetValue((channel, ParameterInfo.GetParameterID("RDOCalModeReg")), out var mode) && parameters.Any(p => p.ID == ParameterInfo.GetParameterID("RDOCalModeReg")))
+            {
+                var state = BitConverter.ToUInt32(mode, 1) == 0xE000 ? ParameterInfo.CalibrationState.CAL_STATE_ON : ParameterInfo.CalibrationState.CAL_STATE_OFF;
+                SetParameter(channel, "RDOCalState", UtilityMethods.ConvertUnsignedIntegerToBytes((uint)state));
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// GETPARAMS: per parameter asked, its ID (host byte order), whether it is set (2) or not
+        /// present (1), its type and its four value bytes, after the reply's four leading bytes.
+        /// </summary>
+        private byte[] Parameters(byte[] arguments)
+        {
+            var channel = (short)((arguments[0] << 8) | arguments[1]);
+            var reply = new List<byte>(new byte[4]);
+            for (int i = 0; i < arguments[2]; i++)
+            {
+                var id = (ushort)((arguments[3 + 2 * i] << 8) | arguments[4 + 2 * i]);
+                var metadata = ParameterInfo.GetParameterMappings().Values.FirstOrDefault(x => x.ID == id);
+                reply.AddRange(BitConverter.GetBytes(id));
+                if (_parameters.TryGetValue((channel, id), out var value))
+                {
+                    reply.Add(2);
+                    reply.AddRange(value);
+                }
+                else
+                {
+                    reply.Add(1);
+                    reply.Add((byte)(metadata?.ParameterType ?? 0));
+                    reply.AddRange(new byte[4]);
+                }
+            }
+            return reply.ToArray();
+        }
+
+        private float? FloatParameter(short channel, string name)
+        {
+            return _parameters.TryGetValue((channel, ParameterInfo.GetParameterID(name)), out var value) ? UtilityMethods.ConvertToFloat(value, 1) : null;
+        }
+
+        /// <summary>
+        /// An M-Bus channel's reading now, as its sensor gives it after the calibration that its
+        /// parameters hold: temperature round 22 °C; PAR from the sensor's signal times its
+        /// calibration constant (the factory's unless one was set) and the user factor; the
+        /// conductivity of the water the sensor is in (as its factory calibration reads it)
+        /// corrected by the user calibration, and its specific conductance at 25 °C;
+        /// water depth round 1.2 m moved by the reference offset; the dissolved oxygen of the water
+        /// the sensor is in (mg/L, fresh and salinity-adjusted alike) and its saturation.
+        /// </summary>
+        private double MBusReading(byte ordinal, string sensorName, DateTime time, bool factoryCalibrated = false)
+        {
+            var swing = Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
+            var channel = (short)ordinal;
+            switch (sensorName)
+            {
+                case "TempSensor23_16":
+                    return 22 + 3 * swing;
+                case "PARSensorSpec":
+                    var constant = FloatParameter(CalibrationConstantChannel, "PARCalConstant") ?? FloatParameter(FactoryConstantChannel, "PARCalConstant") ?? FactoryPARConstant;
+                    return (160 + 5 * swing) * constant * (FloatParameter(UserFactorChannel, "PARUserFactor") ?? 1);
+                case "ConductivitySensor51":
+                    return Conductivity(channel, ProbeConductivity, factoryCalibrated);
+                case "SpecificConductivitySensor":
+                    // The sensor's conductivity compensated to 25 °C at 1.91 %/°C
+                    var conductivityChannel = _mbusChannels.First(c => c.SensorName == "ConductivitySensor51").Ordinal;
+                    return Conductivity(conductivityChannel, ProbeConductivity, false) * 100 / (100 + 1.91 * (22 + 3 * swing - 25));
+                case "WaterDepthSensor2E":
+                    return 1.2 + 0.01 * swing + (FloatParameter(channel, "WaterLevelReferenceOffset") ?? 0);
+                case "DOFreshwaterSensor":
+                case "DissolvedOxygenSensor":
+                    return DissolvedOxygen(22 + 3 * swing);
+                case "PercentSaturationSensor":
+                    return DissolvedOxygen(22 + 3 * swing) * 100 / SaturatedOxygen(22 + 3 * swing);
+                default:
+                    return 0;
+            }
+        }
+
+        /// <summary>
+        /// The conductivity that the factory calibration gives, corrected by the user calibration
+        /// points that the channel's parameters hold: the line through the first two points'
+        /// measured and expected values, or the ratio of the first alone.
+        /// </summary>
+        private double Conductivity(short channel, double factoryCalibrated, bool factoryOnly)
+        {
+            var (measured0, expected0) = (FloatParameter(channel, "ECMeasuredPoint0"), FloatParameter(channel, "ECExpectedPoint0"));
+            var (measured1, expected1) = (FloatParameter(channel, "ECMeasuredPoint1"), FloatParameter(channel, "ECExpectedPoint1"));
+            if (factoryOnly || measured0 == null || expected0 == null || measured0 == 0)
+                return factoryCalibrated;
+            if (measured1 == null || expected1 == null || measured1 == measured0)
+                return factoryCalibrated * expected0.Value / measured0.Value;
+            return expected0.Value + (factoryCalibrated - measured0.Value) * (expected1.Value - expected0.Value) / (measured1.Value - measured0.Value);
+        }
+
+        /// <summary>
+        /// Oxygen (mg/L) that fresh water holds at saturation at a temperature (°C), at sea level.
+        /// </summary>
+        private static double SaturatedOxygen(double temperature)
+        {
+            return 14.62 - 0.3898 * temperature + 0.006969 * temperature * temperature - 0.00005897 * temperature * temperature * temperature;
+        }
+
+        /// <summary>
+        /// The dissolved oxygen sensor's reading (mg/L): its sensing element has drifted to 95 % of
+        /// the water's oxygen, which it reports as is while its calibration mode is on; otherwise
+        /// the calibration its parameters hold corrects it: a concentration calibration's slope
+        /// and offset, or a saturation calibration's 100 % point (and 0 % point) taken at its
+        /// temperature.
+        /// </summary>
+        private double DissolvedOxygen(double temperature)
+        {
+            var channel = (short)_mbusChannels.First(c => c.SensorName == "DOFreshwaterSensor").Ordinal;
+            var raw = 0.95 * SaturatedOxygen(temperature) * ProbeOxygenSaturation / 100;
+            if (_parameters.TryGetValue((channel, ParameterInfo.GetParameterID("RDOCalState")), out var state) && BitConverter.ToUInt32(state, 1) == (uint)ParameterInfo.CalibrationState.CAL_STATE_ON)
+                return raw;
+            var slope = FloatParameter(channel, "RDOCalConcSlopeReg") ?? 0;
+            if (slope != 0)
+                return slope * raw + (FloatParameter(channel, "RDOCalConcOffsetReg") ?? 0);
+            var measured100 = FloatParameter(channel, "RDOCalPct100DO2Reg") ?? 0;
+            if (measured100 > 0)
+            {
+                var measured0 = FloatParameter(channel, "RDOCalPct0DO2Reg") ?? 0;
+                return (raw - measured0) * SaturatedOxygen(FloatParameter(channel, "RDOCalPc100TEMPReg") ?? temperature) / (measured100 - measured0);
+            }
+            return raw;
+        }
+
+        /// <summary>
+        /// DYNAMICREAD: after the reply's three leading bytes, a 0 (read), the number of
+        /// measurements and a spare byte, one group (type 0: the logger's own channels, serial 0)
+        /// holding per channel its 0-based ordinal, its SID and its reading as the bits of a float,
+        /// in host byte order as the command reads them.
+        /// </summary>
+        private byte[] DynamicRead()
+        {
+            var now = Now;
+            var reply = new List<byte> { 0, 0, 0, 0, (byte)_mbusChannels.Count, 0, 0 };
+            reply.AddRange(BitConverter.GetBytes(0u));
+            reply.Add((byte)_mbusChannels.Count);
+            foreach (var (ordinal, sid, sensorName) in _mbusChannels)
+            {
+                reply.Add(ordinal);
+                reply.AddRange(BitConverter.GetBytes(sid));
+                reply.AddRange(BitConverter.GetBytes((float)MBusReading(ordinal, sensorName, now)));
+            }
+            return reply.ToArray();
+        }
+
+        /// <summary>
+        /// RETURNMEASUREMENTS: measurement 7 is the conductivity that the sensor's factory
+        /// calibration gives, a float most significant byte first after the status (0); any other
+        /// measurement is not supported (status 5).
+        /// </summary>
+        private byte[] ReturnMeasurement(short measurement)
+        {
+            var conductivity = _mbusChannels.FirstOrDefault(c => c.SensorName == "ConductivitySensor51");
+            if (measurement != 7 || conductivity.SensorName == null)
+                return new byte[] { 0, 0, 0, 5 };
+            return new byte[] { 0, 0, 0, 0 }.Concat(UtilityMethods.ConvertFloatToBytes((float)MBusReading(conductivity.Ordinal, conductivity.SensorName, Now, true))).ToArray();
         }
 
         /// <summary>
@@ -879,10 +1155,14 @@ namespace MockBle
         /// 22 °C and humidity round 45 %, each turned into its raw count by the channel's own
         /// converter; a battery reads steady near the top of its range; any other sensor swings
         /// round the middle of its raw range; a pH probe gives the millivolts of its solution at
-        /// that temperature.
+        /// that temperature. An M-Bus logger's channel logs its reading as the bits of a float.
         /// </summary>
         private uint Reading(IChannel channel, DateTime time)
         {
+            if (_mbusChannels.Any())
+            {
+                return BitConverter.ToUInt32(BitConverter.GetBytes((float)MBusReading((byte)(channel.Ordinal - 1), channel.SensorSpec.SensorName, time)), 0);
+            }
             var (low, high) = RawRange(channel);
             var swing = Math.Sin(2 * Math.PI * time.TimeOfDay.TotalSeconds / 86400.0);
             switch (channel.SensorSpec?.SensorType)

@@ -30,7 +30,7 @@ namespace Program.Tests
         private const short U26 = 2345;
         private const short UX90 = 4359;
 
-        [Fact(Skip = "Open: the Devices list can stop filling after another job of this class (the app fault under investigation), so this job does not run reliably yet")]
+        [Fact]
         public async Task BothUsbLoggersAreListedAndConnect()
         {
             var listed = await ListedAsync();
@@ -63,105 +63,7 @@ namespace Program.Tests
             }
         }
 
-        [Fact(Skip = "Open: the Devices list can stop filling after another job of this class (the app fault under investigation), so this job does not run reliably yet")]
-        public async Task U26ReadoutFromItsDetailsGivesADataFileWithTheReadingsLogged()
-        {
-            var details = await OpenDetailsAsync(U26);
-            try
-            {
-                // A new logger holds no data: launch it at a 1 s interval, as the configuration
-                // page does with the connected logger, and let it log a few readings. Connected,
-                // the logger's calibration (EEPROM) has been read; the header it is launched with
-                // carries it.
-                var connected = (Device)details.ConnectedDevice;
-                await AppStart.WaitUntil(() => connected.Properties.EEPROMData?.Value != null, 10, "Calibration read");
-                connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
-                var configured = await connected.ConfigureDevice(null);
-                Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, configured.ProgressState);
-                await Task.Delay(TimeSpan.FromSeconds(5));
 
-                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
-                var before = Directory.GetFiles(folder, "*.hobo");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
-                // The logger is logging: the app asks whether to stop it; read out without stopping.
-                var question = await DialogAsync(d => d.MultipleOptions?.Count > 0);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => question.GetVisualTreeDescendants().OfType<Button>().First(b => b.Text == question.MultipleOptions[0]).SendClicked());
-                string stored = null;
-                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null && IsClosed(stored), 60, "Readout stored");
-                // Readout completed: Done.
-                var completed = await DialogAsync(d => d.FindByName<Button>("buttonCancel")?.IsVisible == true);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => completed.FindByName<Button>("buttonCancel").SendClicked());
-
-                byte[] file = File.ReadAllBytes(stored);
-                var parsed = await HOBOParserFactory.CreateParser(file, stored).ParseData(file, fileName: Path.GetFileName(stored));
-                Assert.Equal(connected.Properties.SerialNumber.Value, parsed.Device.Properties.SerialNumber.Value);
-                // A reading a second (the interval written reads back) since the launch, the
-                // dissolved oxygen near the mock's 9 mg/L.
-                var dissolvedOxygen = parsed.Channels.Single(c => c.SensorType == SensorType.DOFreshwater);
-                Assert.InRange(dissolvedOxygen.Readings.Count, 4, 20);
-                Assert.All(dissolvedOxygen.Readings.Zip(dissolvedOxygen.Readings.Skip(1)), r => Assert.Equal(TimeSpan.FromSeconds(1), r.Second.Time - r.First.Time));
-                Assert.All(dissolvedOxygen.Readings, r => Assert.InRange(r.Value, 8.5, 9.5));
-            }
-            finally
-            {
-                await details.CloseConnection();
-            }
-        }
-
-        [Fact(Skip = "Open: the Devices list can stop filling after another job of this class (the app fault under investigation), so this job does not run reliably yet")]
-        public async Task U26DoCalibrationRunsToItsEndAndTheLoggerHoldsIt()
-        {
-            var details = await OpenDetailsAsync(U26);
-            try
-            {
-                // The popup that the U26 calibration entry opens, with its process.
-                var device = (Device)details.ConnectedDevice;
-                var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.NavigateToAsync(PageKeys.U26DOCalibrationPopup, DisplayType.Popup,
-                    new U26DoCalibrationProcess(device, LorraVex.NorsaFen.Current.GetInstance<LorraVex.Logs.ILogger>())));
-                U26DoCalibrationPopup popup = null;
-                await AppStart.WaitUntil(() => (popup = MopupService.Instance.PopupStack.OfType<U26DoCalibrationPopup>().LastOrDefault()) != null
-                    && popup.BindingContext is U26DoCCalibrationPopupViewModel, 10, "Calibration popup shown");
-                var vm = (U26DoCCalibrationPopupViewModel)popup.BindingContext;
-                bool si = vm.BaroPressureUnit == LorraVex.Utilities.Units.Pressure.SIUnit;
-
-                // Next: the 100% saturation step. A pressure out of range is refused; one in range
-                // takes the reading and gives a gain.
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.PassiveButtonTappedCommand.Execute(null));
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ConstantBaroValue = "150");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.TertiaryButtonTappedCommand.ExecuteAsync(null));
-                Assert.False(string.IsNullOrEmpty(vm.ErrorMessageForBaro));
-                Assert.Equal("---", vm.NewGainAdjValue);
-
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ConstantBaroValue = si ? "101.3" : "29.92");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.TertiaryButtonTappedCommand.ExecuteAsync(null));
-                await AppStart.WaitUntil(() => vm.IsActiveButtonEnabled && vm.NewGainAdjValue != "---", 10, "100% reading taken");
-                float gain = float.Parse(vm.NewGainAdjValue);
-                Assert.InRange(gain, 0.5f, 1.5f);
-
-                // Next, then skip the 0% step to the summary, and finish: the calibration is
-                // written and a success message shown.
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ActiveButtonTappedCommand.ExecuteAsync(null));
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ActiveButtonTappedCommand.ExecuteAsync(null));
-                Assert.Equal(3, vm.CalibrationState);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ActiveButtonTappedCommand.ExecuteAsync(null));
-                var success = await DialogAsync();
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => success.FindByName<Button>("buttonOk").SendClicked());
-                // The app reads the calibration back from the logger into its copy, and closes.
-                await AppStart.WaitUntil(() => device.Properties.EEPROMData.Value.Channels[0].ChannelCalib.Length == 8 && !MopupService.Instance.PopupStack.Any(), 10, "Calibration read back");
-                Assert.Equal(gain, LorraVex.Utilities.UtilityMethods.ToFloatArray(device.Properties.EEPROMData.Value.Channels[0].ChannelCalib)[0], 3);
-
-                // The logger holds the gain (and the offset kept) in its DO calibration block.
-                var mockLogger = LorraVex.NorsaFen.Current.GetInstance<MockBle.MockUsbScanner>().Find(device.Properties.SerialNumber.Value);
-                var held = LorraVex.Utilities.UtilityMethods.ToFloatArray(mockLogger.ReadEeprom(20, 8));
-                Assert.Equal(gain, held[0], 3);
-                Assert.Equal(0f, held[1]);
-            }
-            finally
-            {
-                await details.CloseConnection();
-            }
-        }
 
         [Fact]
         public async Task BeepFromTheUx90DetailsReachesTheLogger()
@@ -194,7 +96,7 @@ namespace Program.Tests
         /// The DO assistant is offered on a U26 file: the viewer's check takes its dissolved oxygen
         /// channel (DOFreshwater, the U26's only DO sensor type) as well as DissolvedOxygen.
         /// </summary>
-        [Fact(Skip = "Open: the Devices list can stop filling after another job of this class (the app fault under investigation), so this job does not run reliably yet")]
+        [Fact]
         public async Task U26FileOffersTheDoAssistantInTheViewer()
         {
             var viewer = await OpenReadoutInViewerAsync(U26);

@@ -628,7 +628,7 @@ namespace LorraVex.Devices
             }
 
             // Don't use this logic with shuttles, should be min
-            if (!this.Properties.IsGateway.Value && !NorsaFen.UseMockBleImplementation && !_shouldUseDefaultMemory && LoggerCatalogue.Loggers.Any(x => x.LoggerPID == Properties.ModelNumber.Value))
+            if (!this.Properties.IsGateway.Value && !_shouldUseDefaultMemory && LoggerCatalogue.Loggers.Any(x => x.LoggerPID == Properties.ModelNumber.Value))
             {
                 var deviceModel = LoggerCatalogue.Loggers.First<LoggerCatalogue>(l => l.LoggerPID == Properties.ModelNumber.Value);
                 DeviceMemory = new DeviceMemory(deviceModel.HeaderSize, deviceModel.MemorySize);
@@ -1189,12 +1189,12 @@ namespace LorraVex.Devices
 
                     // The model's definition and the header that the logger holds give the page
                     // size, the memory layout, the channels and the launch settings that the steps
-                    // below read, so they are loaded before them.
+                    // below read, so they are loaded before them; a gateway holds no header.
                     if (!this.IsGateway)
                     {
                         new DevicePropertiesOperation(_logger).PopulateDeviceWithPropertiesAndHeaderTags(this, token);
-                        await UpdateDevicePropsUsingDefinition();
                     }
+                    await UpdateDevicePropsUsingDefinition();
 
                     ushort pageSize = Properties.FLPSize.Value;
                     _logger.Debug("*********Flash Page Size before*************");

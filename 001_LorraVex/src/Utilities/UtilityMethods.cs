@@ -1039,21 +1039,35 @@ namespace LorraVex.Utilities
         public static IChannel CreateChannel(string sensorName, short modelNumber)
         {
             (ISensorSpec sensorSpec, IChannelSpec channelSpec, Sensors.Xfers.IXfer xfer) = (null, null, null);
+            // The UX90 and UX120 loggers keep their own channel settings in their own channel class.
+            var channel = IsUX90Logger(modelNumber) ? new Common.Sensors.UX90Channel() : IsUX120Logger(modelNumber) ? new Common.Sensors.UX120Channel() : new Channel();
             try
             {
                 (sensorSpec, channelSpec, xfer) = SensorTable.Instance[(modelNumber, sensorName)];
             }
             catch (KeyNotFoundException)
             {
-                return new Channel();
+                return channel;
             }
-            return new Channel
+            // A sensor whose channel keeps its own settings (water level, conductivity, dissolved
+            // oxygen) gets its channel class, which the parameter reads and calibrations fill in.
+            if (channel.GetType() == typeof(Channel))
             {
-                SensorSpec = sensorSpec,
-                ChannelSpec = channelSpec,
-                Xfer = xfer,
-                ConfiguredSensorId = sensorSpec?.SID ?? 0,
-            };
+                channel = sensorSpec?.SensorType switch
+                {
+                    SensorType.WaterDepth => new WaterLevelChannel(),
+                    SensorType.Conductivity => new ElectricalConductivityChannel(),
+                    SensorType.SpecificConductivity => new SpecficConductivityChannel(),
+                    SensorType.TotalDissolvableSolids => new TDSChannel(),
+                    SensorType.DissolvedOxygen or SensorType.DOFreshwater => new DOChannel(),
+                    _ => channel
+                };
+            }
+            channel.SensorSpec = sensorSpec;
+            channel.ChannelSpec = channelSpec;
+            channel.Xfer = xfer;
+            channel.ConfiguredSensorId = sensorSpec?.SID ?? 0;
+            return channel;
         }
 
         /// <summary>
