@@ -15,8 +15,7 @@ namespace Program.Tests
         [Fact]
         public async Task ImageFailingItsCheckLeavesTheLoggerOnItsVersion()
         {
-            // Not one advertised as password-locked (a tap asks for its password).
-            var device = await AppStart.MockDeviceAsync(d => !d.Properties.IsPasswordLocked.Value);
+            var device = await AppStart.MockDeviceAsync();
             var catalogue = LoggerCatalogue.Loggers.First(l => l.LoggerPID == device.Properties.ModelNumber.Value);
             const ushort version = 12;
             byte[] application = Enumerable.Range(0, 5000).Select(i => (byte)(i * 3)).ToArray();

@@ -13,8 +13,7 @@ namespace Program.Tests
         [Fact]
         public async Task CancelledFirmwarePickEndsTheForcedUpdate()
         {
-            // Not one advertised as password-locked (a tap asks for its password).
-            var device = await AppStart.MockDeviceAsync(d => !d.Properties.IsPasswordLocked.Value);
+            var device = await AppStart.MockDeviceAsync();
             var details = await FirmwareUpdateTests.OpenDetailsAsync(device.Properties.SerialNumber.Value);
             try
             {
