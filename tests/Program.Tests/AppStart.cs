@@ -87,7 +87,9 @@ namespace Program.Tests
 
         private static async Task<(string Serial, byte[] File, TimeSpan Logged)> ReadOutAsync()
         {
-            var device = await MockDeviceAsync();
+            // Not a new MX1105: it has no sensor on its ports until one is configured, so it logs
+            // nothing.
+            var device = await MockDeviceAsync(d => d.Properties.ModelNumber.Value != 4357);
             string serial = device.Properties.SerialNumber.Value;
 
             // A new logger holds no data: launch it at a 1 s interval (configuring ends by

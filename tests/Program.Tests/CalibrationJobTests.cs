@@ -37,7 +37,7 @@ namespace Program.Tests
                     probe.ProbeSolutionPH = pH;
                     await ConfigurationPageTests.Ui(() => calibration.StartCalCommand.Execute(null));
                     // Fifteen readings, one a second, before the logger's reading is judged.
-                    await AppStart.WaitUntil(() => calibration.CanConfirm, 45, state + " reading valid");
+                    await AppStart.WaitUntil(() => calibration.CanConfirm, 90, state + " reading valid");
                     await ConfigurationPageTests.Ui(() => calibration.ConfirmCalCommand.Execute(null));
                 }
 

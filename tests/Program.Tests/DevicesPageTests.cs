@@ -269,11 +269,11 @@ namespace Program.Tests
 
         /// <summary>
         /// Launches a logger whose serial ends so at a 1 s interval, through the SDK (configuring
-        /// ends by disconnecting); returns its serial.
+        /// ends by disconnecting); returns its serial. Not a new MX1105, which logs nothing.
         /// </summary>
         private static async Task<string> LaunchAsync(string ending)
         {
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith(ending));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith(ending) && d.Properties.ModelNumber.Value != 4357);
             var connected = (Device)await device.Connect("", CancellationToken.None);
             connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
             await connected.ConfigureDevice(null);
