@@ -105,19 +105,29 @@ namespace MockBle
             // The factory calibration: each channel's coefficient group is gain 1, offset 0; on
             // the U26 the DO calibration block (written at 12: time, gain, offset) says the same.
             Array.Clear(_eeprom, 0, 8);
-            for (int group = 0; group < _channels.Count; group++)
+            int address = 8;
+            foreach (var coefficients in FactoryCoefficients(_channels.Count))
             {
-                var coefficients = new[] { 1f, 0f, 0f, 0f, 0f, 0f };
-                if (group == 0)
+                foreach (var coefficient in coefficients)
                 {
-                    coefficients[3] = 1f;
-                }
-                for (int i = 0; i < coefficients.Length; i++)
-                {
-                    Array.Copy(UtilityMethods.ConvertFloatToBytes(coefficients[i]), 0, _eeprom, 8 + (group * 24) + (i * 4), 4);
+                    Array.Copy(UtilityMethods.ConvertFloatToBytes(coefficient), 0, _eeprom, address, 4);
+                    address += 4;
                 }
             }
             _capManufactured = DateTime.UtcNow.Date.AddMonths(-2);
+        }
+
+        /// <summary>
+        /// The EEPROM coefficient groups, in the order they are written after the 8 leading bytes:
+        /// one group of six a channel, gain 1 and offset 0 (the U26's first group also holds its DO
+        /// calibration block's gain 1).
+        /// </summary>
+        protected virtual IEnumerable<float[]> FactoryCoefficients(int channelCount)
+        {
+            for (int group = 0; group < channelCount; group++)
+            {
+                yield return new[] { 1f, 0f, 0f, group == 0 ? 1f : 0f, 0f, 0f };
+            }
         }
 
         /// <summary>
@@ -482,7 +492,7 @@ namespace MockBle
         /// before calibration); a battery reads steady near 90 %; a state channel counts none;
         /// any other sensor sits in the middle of its raw range.
         /// </summary>
-        private uint Reading(IChannel channel, DateTime time)
+        protected virtual uint Reading(IChannel channel, DateTime time)
         {
             if (_channelTypes != null && channel.Ordinal >= 1 && channel.Ordinal <= _channelTypes.Length
                 && _channelTypes[channel.Ordinal - 1] == (byte)LorraVex.Abstractions.Sensors.UX90ChannelType.Pulse)

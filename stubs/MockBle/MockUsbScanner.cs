@@ -9,11 +9,11 @@ using LorraVex.Utilities;
 namespace MockBle
 {
     /// <summary>
-    /// Simulated USB scanner. Its loggers are plugged in for the session: a U26-001 dissolved
-    /// oxygen logger and a UX90-001 (which offers beep). A scan announces each of them through the
-    /// USB advertisement dispatcher with its HID device, as the USB scanner does when the device
-    /// watcher adds a device; the dispatcher reads the logger's basic information, and the serial
-    /// number becomes the device address.
+    /// Simulated USB scanner. Its loggers are plugged in for the session: a U24-001 conductivity
+    /// logger, a U26-001 dissolved oxygen logger and a UX90-001 (which offers beep). A scan
+    /// announces each of them through the USB advertisement dispatcher with its HID device, as the
+    /// USB scanner does when the device watcher adds a device; the dispatcher reads the logger's
+    /// basic information, and the serial number becomes the device address.
     /// </summary>
     public class MockUsbScanner : IScanner
     {
@@ -26,9 +26,10 @@ namespace MockBle
             _dispatcher = dispatcher;
             _logger = logger;
             _pluggedIn = new List<(MockUsbLogger, MockUsbHidDevice)>();
-            foreach (var (serialNumber, modelNumber) in new (string, short)[] { ("20912345", 2345), ("21104359", 4359) })
+            foreach (var (serialNumber, modelNumber) in new (string, short)[] { ("20912342", 2342), ("20912345", 2345), ("21104359", 4359) })
             {
-                _pluggedIn.Add((new MockUsbLogger(serialNumber, modelNumber, logger), new MockUsbHidDevice(serialNumber, modelNumber)));
+                var mockLogger = UtilityMethods.RequiresEEPromDataForConductivity(modelNumber) ? new MockUsbConductivityLogger(serialNumber, modelNumber, logger) : new MockUsbLogger(serialNumber, modelNumber, logger);
+                _pluggedIn.Add((mockLogger, new MockUsbHidDevice(serialNumber, modelNumber)));
             }
         }
 

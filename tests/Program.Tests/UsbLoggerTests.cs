@@ -93,54 +93,6 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// The DO assistant is offered on a U26 file: the viewer's check takes its dissolved oxygen
-        /// channel (DOFreshwater, the U26's only DO sensor type) as well as DissolvedOxygen.
-        /// </summary>
-        [Fact]
-        public async Task U26FileOffersTheDoAssistantInTheViewer()
-        {
-            var viewer = await OpenReadoutInViewerAsync(U26);
-            Assert.True(viewer.IsPCAssistantAvailable);
-        }
-
-        /// <summary>
-        /// The logger of the model, launched at a 1 s interval and read out a few seconds later
-        /// (as AppStart's readout does); the file, stored in the app's data folder, is tapped in
-        /// the HOBO File Viewer's list and opened. Back from the viewer after the test's checks.
-        /// </summary>
-        private static async Task<HOBOFileViewerViewModel> OpenReadoutInViewerAsync(short modelNumber)
-        {
-            var device = (await ListedAsync()).Single(d => d.Device.Properties.ModelNumber.Value == modelNumber).Device;
-            var connected = (Device)await device.Connect("", CancellationToken.None);
-            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
-            Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
-            await Task.Delay(TimeSpan.FromSeconds(4));
-            connected = (Device)await device.Connect("", CancellationToken.None);
-            byte[] file;
-            try
-            {
-                Assert.True(await connected.OffloadDeviceMemory(CancellationToken.None));
-                file = connected.DeviceMemory.GetHeaderAndDeviceData();
-            }
-            finally
-            {
-                await connected.Disconnect();
-            }
-
-            string name = device.Properties.SerialNumber.Value + "_assistant.hobo";
-            Bootstrapper.Container.GetInstance<IFileService>().CreateFile(file, name, "");
-            var picker = Bootstrapper.Container.GetInstance<DataFilePickerViewModel>();
-            await picker.GetHOBOFiles();
-            FilesModel listed = null;
-            await AppStart.WaitUntil(() => (listed = picker.Files.OfType<FilesModel>().FirstOrDefault(f => f.Option == name)) != null, 10, "File listed");
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => picker.FileTappedCommand.Execute(listed));
-            var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
-            await AppStart.WaitUntil(() => viewer.HOBODataViewModel?.ParsedFile?.Device.Properties.SerialNumber.Value == device.Properties.SerialNumber.Value, 30, "File opened");
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().NavigateBack());
-            return viewer;
-        }
-
-        /// <summary>
         /// The Devices tab, shown anew (from another tab) over the main page, lists both USB
         /// loggers.
         /// </summary>

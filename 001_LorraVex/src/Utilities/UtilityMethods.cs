@@ -1262,14 +1262,14 @@ namespace LorraVex.Utilities
         /// <summary>
         /// The EEPROM calibration block of a USB logger: crystal calibration (2 bytes), calibration
         /// date (4 bytes, seconds since the iOS reference date), temperature trim (2 bytes), then
-        /// one coefficient group of six floats per channel. An erased (all 0xFF) or empty block
+        /// one coefficient group of six floats per channel (ten on a conductivity logger). An erased (all 0xFF) or empty block
         /// gives null.
         /// </summary>
         public static IEEPROMData ParseForEEPROMData(byte[] data, short modelNumber)
         {
             if (data == null || data.Length < 8 || data.All(b => b == 0xFF))
                 return null;
-            const int coefficientBytes = 6 * sizeof(float);
+            int coefficientBytes = (RequiresEEPromDataForConductivity(modelNumber) ? 10 : 6) * sizeof(float);
             var channels = new List<IEEPROMChannel>();
             for (int offset = 8, group = 0; offset + coefficientBytes <= data.Length; offset += coefficientBytes, group++)
             {
@@ -1285,7 +1285,8 @@ namespace LorraVex.Utilities
                 TemperatureTrim = (short)ConvertToLong(data, 6, 2),
                 Channels = channels,
                 EEPROMSerialString = string.Empty,
-                PhaseCalib = Array.Empty<byte>(),
+                // The 8 bytes of phase calibration that a conductivity logger's header carries
+                PhaseCalib = new byte[8],
             };
         }
 

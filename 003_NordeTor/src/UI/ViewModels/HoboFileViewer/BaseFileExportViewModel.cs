@@ -756,7 +756,7 @@ public class BaseFileExportViewModel : BaseViewModel
 
         if (UtilityMethods.RequiresEEPromDataForConductivity(parsedFile.Device.Properties.ModelNumber.Value))
         {
-            return parsedFile.Device.Properties.Channels.Any(x => (x.Value.SensorSpec.SensorType == SensorType.ConductivityIon || x.Value.SensorSpec.SensorType == SensorType.Conductivity) && x.Value.IsLoggingEnabled);
+            return parsedFile.Device.Properties.Channels.Any(x => x.Value.SensorSpec.SensorType is SensorType.ConductivityIon or SensorType.Conductivity or SensorType.LowRangeConductivity or SensorType.HighRangeConductivity && x.Value.IsLoggingEnabled);
         }
 
         return false;

@@ -305,7 +305,7 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
             viewModel.OnDataAssistantApplied -= DataAssistantVM_OnDataAssistantApplied;
             viewModel.OnDataAssistantApplied += DataAssistantVM_OnDataAssistantApplied;
             IsModalPageOpened = true;
-            await NavigateToNextPage(SensorType.SpecificConductivity, SensorType.Conductivity);
+            await NavigateToNextPage(SensorType.LowRangeConductivity, SensorType.HighRangeConductivity);
             _isDataAssistantClicked = false;
         }
 

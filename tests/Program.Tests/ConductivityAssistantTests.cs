@@ -1,0 +1,192 @@
+using LightInject;
+using LorraVex.Enums;
+using LorraVex.Sensors;
+using Microsoft.Maui.Controls;
+using Mopups.Services;
+using NordeTor.BL.Interfaces;
+using NordeTor.UI.Models;
+using NordeTor.UI.Pages.DeviceDetails;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Popups.DataAssistants;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.DataAssistants;
+using NordeTor.UI.ViewModels.Devices;
+using NordeTor.UI.ViewModels.HoboFileViewer;
+using Syncfusion.Maui.Buttons;
+using Xunit;
+using Device = LorraVex.Devices.Device;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The conductivity assistant of the HOBO File Viewer on a file read out of the mock U24-001:
+    /// the viewer offers it, a temperature coefficient out of its range is refused, and the
+    /// specific conductance it makes is added to the file, plotted and exported.
+    /// </summary>
+    public class ConductivityAssistantTests
+    {
+        private const short U24 = 2342;
+
+        [Fact]
+        public async Task ConductivityAssistantOnAU24FileAddsTheSpecificConductance()
+        {
+            var viewer = await OpenAsync(await U24ReadoutAsync());
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            try
+            {
+                Assert.True(viewer.IsConductivityAssistantAvailable);
+                await DevicesPageTests.Tap(viewer.OpenConductivityDataAssistantCommand);
+                ConductivityAssistantPopup popup = null;
+                await AppStart.WaitUntil(() => (popup = navigation.GetMainPage().Navigation.ModalStack.LastOrDefault() as ConductivityAssistantPopup) != null, 20, "Conductivity assistant shown");
+                var assistant = (ConductivityAssistantViewModel)popup.BindingContext;
+                await AppStart.WaitUntil(() => assistant.CalibrationReadings?.Count > 0, 10, "Conductivity series read");
+
+                // Linear compensation at a coefficient typed in: 5 %/°C is out of its 0-3 range and
+                // refused (Save does nothing), 1.9 is taken.
+                var save = popup.GetVisualTreeDescendants().OfType<Button>().First(b => b.Command == assistant.SaveCommand);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    popup.FindByName<SfRadioButton>("tempCompensation3").IsChecked = true;
+                    Find<Entry>(popup, "tempCoefficient").Text = "5";
+                    ((IButtonController)save).SendClicked();
+                });
+                Assert.True(assistant.IsTempCoefficientErrorVisible);
+                await Task.Delay(500);
+                Assert.DoesNotContain(viewer.HOBODataViewModel.ParsedFile.Channels, c => c.SensorType == SensorType.SpecificConductivity);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    Find<Entry>(popup, "tempCoefficient").Text = "1.9";
+                    ((IButtonController)save).SendClicked();
+                });
+                Assert.False(assistant.IsTempCoefficientErrorVisible);
+
+                // The specific conductance is added to the file and plotted: each reading the low
+                // range's (near the mock's 500 µS/cm) at 25 °C, higher than measured near 20 °C.
+                DialogPage applied = null;
+                await AppStart.WaitUntil(() => (applied = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage) != null, 30, "Assistant applied");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)applied.FindByName<Button>("buttonOk")).SendClicked());
+                var file = viewer.HOBODataViewModel.ParsedFile;
+                var measured = file.Channels.Single(c => c.SensorType == SensorType.LowRangeConductivity).Readings;
+                var specific = file.Channels.Single(c => c.SensorType == SensorType.SpecificConductivity).Readings;
+                Assert.Equal(measured.Count, specific.Count);
+                Assert.All(measured.Zip(specific), r =>
+                {
+                    Assert.InRange(r.First.Value, 450, 550);
+                    Assert.InRange(r.Second.Value, r.First.Value * 1.05, r.First.Value * 1.15);
+                });
+                Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == SensorType.SpecificConductivity && c.Visible && c.ChartDataPoint.Count == specific.Count);
+
+                // Exported with the file's other series.
+                var header = await ExportCsvHeaderAsync(viewer);
+                Assert.Contains("Specific", header);
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(async () =>
+                {
+                    await MopupService.Instance.PopAllAsync();
+                    while (navigation.GetMainPage().Navigation.ModalStack.Count > 0)
+                    {
+                        await navigation.GetMainPage().Navigation.PopModalAsync();
+                    }
+                    await navigation.PopToRoot();
+                });
+            }
+        }
+
+        /// <summary>
+        /// The viewer's export button, CSV and a name in its popup, Export; the header row of the
+        /// CSV written.
+        /// </summary>
+        private static async Task<string> ExportCsvHeaderAsync(HOBOFileViewerViewModel viewer)
+        {
+            string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "CSVs");
+            var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
+            await DevicesPageTests.Tap(viewer.OpenExportTypePopup);
+            ExportTypePopup popup = null;
+            await AppStart.WaitUntil(() => (popup = Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.ModalStack.LastOrDefault() as ExportTypePopup) != null, 20, "Export popup shown");
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+            {
+                foreach (ReportTypeListData row in BindableLayout.GetItemsSource(popup.FindByName<StackLayout>("exportList")))
+                {
+                    row.IsSelected = row.ExportType == ReportType.CSV;
+                }
+                popup.FindByName<Entry>("exportName").Text = "conductivity export";
+                ((IButtonController)DevicesPageTests.FindButton(popup, "buttonOk")).SendClicked();
+            });
+            string written = null;
+            await AppStart.WaitUntil(() => Directory.Exists(folder) && (written = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null, 30, "CSV written");
+            await Task.Delay(500);
+            return File.ReadAllLines(written).First(r => r.StartsWith("#,"));
+        }
+
+        /// <summary>
+        /// The file, stored in the app's data folder, tapped in the HOBO File Viewer's list.
+        /// </summary>
+        private static async Task<HOBOFileViewerViewModel> OpenAsync(string path)
+        {
+            string name = Path.GetFileName(path);
+            var picker = Bootstrapper.Container.GetInstance<DataFilePickerViewModel>();
+            await picker.GetHOBOFiles();
+            FilesModel listed = null;
+            await AppStart.WaitUntil(() => (listed = picker.Files.OfType<FilesModel>().FirstOrDefault(f => f.Option == name)) != null, 10, "File listed");
+            await picker.FilePickerItemTappedHandler(listed);
+            var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
+            await AppStart.WaitUntil(() => viewer.IsHoboFileOpened && viewer.CurrentSelectedFileData?.FileName == name && viewer.HOBODataViewModel?.ParsedFile != null, 30, "File open");
+            return viewer;
+        }
+
+        /// <summary>
+        /// The U24 from the Devices list: its details, launched at a 1 s interval, read out a few
+        /// seconds later from the details' Readout entry (without stopping it); the file stored.
+        /// </summary>
+        private static async Task<string> U24ReadoutAsync()
+        {
+            var devices = await AppStart.DevicesTabAsync();
+            DeviceInfoViewModel item = null;
+            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == U24)) != null, 30, "U24 listed");
+            var main = await AppStart.MainPageAsync();
+            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
+            await Task.Delay(600);
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
+            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
+                && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
+            try
+            {
+                var connected = (Device)details.ConnectedDevice;
+                await AppStart.WaitUntil(() => connected.Properties.EEPROMData?.Value != null, 10, "Calibration read");
+                connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+                Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
+                await Task.Delay(TimeSpan.FromSeconds(5));
+
+                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+                var before = Directory.GetFiles(folder, "*.hobo");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
+                var question = await DialogAsync(d => d.MultipleOptions?.Count > 0);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => question.GetVisualTreeDescendants().OfType<Button>().First(b => b.Text == question.MultipleOptions[0]).SendClicked());
+                string stored = null;
+                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null, 60, "Readout stored");
+                var completed = await DialogAsync(d => d.FindByName<Button>("buttonCancel")?.IsVisible == true);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => completed.FindByName<Button>("buttonCancel").SendClicked());
+                return stored;
+            }
+            finally
+            {
+                await details.CloseConnection();
+                await AppStart.DevicesTabAsync();
+            }
+        }
+
+        private static async Task<DialogPage> DialogAsync(Func<DialogPage, bool> fits)
+        {
+            DialogPage dialog = null;
+            await AppStart.WaitUntil(() => (dialog = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage) != null && fits(dialog), 30, "Message shown");
+            return dialog;
+        }
+
+        private static T Find<T>(Element root, string automationId) where T : VisualElement =>
+            root.GetVisualTreeDescendants().OfType<T>().First(v => v.AutomationId == automationId);
+    }
+}
