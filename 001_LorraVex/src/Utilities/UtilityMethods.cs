@@ -1262,8 +1262,8 @@ namespace LorraVex.Utilities
         /// <summary>
         /// The EEPROM calibration block of a USB logger: crystal calibration (2 bytes), calibration
         /// date (4 bytes, seconds since the iOS reference date), temperature trim (2 bytes), then
-        /// one coefficient group of six floats per channel (ten on a conductivity logger). An erased (all 0xFF) or empty block
-        /// gives null.
+        /// one coefficient group of six floats per channel (ten on a conductivity logger). An erased
+        /// (all 0xFF) or empty block gives null.
         /// </summary>
         public static IEEPROMData ParseForEEPROMData(byte[] data, short modelNumber)
         {
