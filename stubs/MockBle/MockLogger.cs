@@ -168,12 +168,6 @@ namespace MockBle
             _channels = definition.Values.OfType<IDeviceProperty<IChannel>>().Select(c => c.Value)
                 .Where(c => c != null).OrderBy(c => c.Ordinal).ToList();
 
-            // Erased memory reads all ones; the header is the one the logger left the factory with.
-            _memory = Enumerable.Repeat((byte)0xFF, Math.Max(deviceSize, _startOfData)).ToArray();
-            var header = FactoryHeader();
-            Array.Copy(header, _memory, Math.Min(header.Length, _startOfData));
-            _dataFilePointer = _startOfData;
-
             if (UtilityMethods.IsMBusLogger(ModelNumber))
             {
                 var mappings = new JsonPropertyParser(logger).ParseDynamicSensorMappingJsonFile(ModelNumber.ToString());
@@ -188,6 +182,12 @@ namespace MockBle
                 SetParameter(FactoryConstantChannel, "CalibrationEpochTime", UtilityMethods.ConvertUnsignedIntegerToBytes((uint)new DateTimeOffset(2024, 1, 1, 12, 0, 0, TimeSpan.Zero).ToUnixTimeSeconds()));
                 SetParameter(FactoryConstantChannel, "SensorSerialNumber", UtilityMethods.ConvertUnsignedIntegerToBytes(uint.Parse(SerialNumber)));
             }
+
+            // Erased memory reads all ones; the header is the one the logger left the factory with.
+            _memory = Enumerable.Repeat((byte)0xFF, Math.Max(deviceSize, _startOfData)).ToArray();
+            var header = FactoryHeader();
+            Array.Copy(header, _memory, Math.Min(header.Length, _startOfData));
+            _dataFilePointer = _startOfData;
 
             _advertiser = advertiser;
             _advertisement = advertiser?.AdvertisementData?.ToArray();
@@ -241,12 +241,31 @@ namespace MockBle
             if (UtilityMethods.IsMBusLogger(ModelNumber))
             {
                 // One logging interval for the whole deployment, as an M-Bus logger's interval
-                // group gives it: its period, points (0: until stopped) and type
+                // group gives it: its type (logging), period, points (0: until stopped) and
+                // sampling period; the data parser takes the period as the file's interval
                 AddTag(34856, new byte[0]);                                                           // interval group
+                AddTag(35046, new byte[] { (byte)MBUSMultiRateLoggingType.Logging });                 // interval type
                 AddTag(34824, 60.ConvertIntegerToBytes());                                            // period (s)
                 AddTag(34857, 0.ConvertIntegerToBytes());                                             // points
-                AddTag(35046, new byte[] { 0 });                                                      // interval type
+                AddTag(34913, 60.ConvertIntegerToBytes());                                            // sampling period (s)
                 AddTag(34833, new byte[0]);                                                           // group end
+                // Its own sensor port (serial number 0) and measured channels, as the SDK's header
+                // writer gives dynamic channels: they are read from the header on connecting
+                AddTag(35045, new byte[0]);                                                           // sensor
+                AddTag(34952, new byte[0]);                                                           // group start
+                AddTag(35022, ((short)0).ConvertShortToBytes());                                      // sensor model
+                AddTag(35017, 0.ConvertIntegerToBytes());                                             // sensor serial number
+                AddTag(35018, ((short)0).ConvertShortToBytes());                                      // sensor firmware
+                AddTag(34833, new byte[0]);                                                           // group end
+                foreach (var (ordinal, sid, _) in _mbusChannels)
+                {
+                    AddTag(34838, new byte[0]);                                                       // channel
+                    AddTag(34952, new byte[0]);                                                       // group start
+                    AddTag(34827, new byte[] { 1 });                                                  // enabled
+                    AddTag(34905, new byte[] { (byte)(ordinal + 1) });                                // ordinal
+                    AddTag(34828, new byte[] { (byte)(sid >> 8), (byte)sid });                        // sensor ID
+                    AddTag(34833, new byte[0]);                                                       // group end
+                }
             }
             if (UtilityMethods.IsMX2001(ModelNumber))
             {
@@ -636,8 +655,9 @@ namespace MockBle
         /// calibration constant (the factory's unless one was set) and the user factor; the
         /// conductivity of the water the sensor is in (as its factory calibration reads it)
         /// corrected by the user calibration, and its specific conductance at 25 °C;
-        /// water depth round 1.2 m moved by the reference offset; the dissolved oxygen of the water
-        /// the sensor is in (mg/L, fresh and salinity-adjusted alike) and its saturation.
+        /// water depth round 1.2 m moved by the reference offset; absolute pressure of the air and
+        /// about a metre of water (psi); the dissolved oxygen of the water the sensor is in (mg/L,
+        /// fresh and salinity-adjusted alike) and its saturation.
         /// </summary>
         private double MBusReading(byte ordinal, string sensorName, DateTime time, bool factoryCalibrated = false)
         {
@@ -646,7 +666,11 @@ namespace MockBle
             switch (sensorName)
             {
                 case "TempSensor23_16":
+                case "TempSensor22_32bit":
                     return 22 + 3 * swing;
+                case "AbsolutePressureSensor2B_32bit":
+                    // The air above and about a metre of water over the sensor (psi)
+                    return 14.7 + 1.42 + 0.05 * swing;
                 case "PARSensorSpec":
                     var constant = FloatParameter(CalibrationConstantChannel, "PARCalConstant") ?? FloatParameter(FactoryConstantChannel, "PARCalConstant") ?? FactoryPARConstant;
                     return (160 + 5 * swing) * constant * (FloatParameter(UserFactorChannel, "PARUserFactor") ?? 1);
@@ -701,7 +725,7 @@ namespace MockBle
         /// </summary>
         private double DissolvedOxygen(double temperature)
         {
-            var channel = (short)_mbusChannels.First(c => c.SensorName == "DOFreshwaterSensor").Ordinal;
+            var channel = (short)_mbusChannels.OrderBy(c => c.SensorName == "DOFreshwaterSensor" ? 0 : 1).First(c => c.SensorName == "DOFreshwaterSensor" || c.SensorName == "DissolvedOxygenSensor").Ordinal;
             var raw = 0.95 * SaturatedOxygen(temperature) * ProbeOxygenSaturation / 100;
             if (_parameters.TryGetValue((channel, ParameterInfo.GetParameterID("RDOCalState")), out var state) && BitConverter.ToUInt32(state, 1) == (uint)ParameterInfo.CalibrationState.CAL_STATE_ON)
                 return raw;
