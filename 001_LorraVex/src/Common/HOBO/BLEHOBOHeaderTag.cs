@@ -242,7 +242,7 @@ public class BLEHOBOHeaderTag : LorraVex.HOBO.HOBOHeaderTag
                         // port, so a repeated tag does not add a duplicate.
                         if (!onsetDevice.Properties.Channels.Any(x => x.Value.SensorSpec.SID.Equals(channelSID) && x.Value.SensorPort == sensorPort))
                         {
-                            var sensor = new JsonPropertyParser(_logger).ParseDynamicSensorMappingJsonFile(onsetDevice.Properties.ModelNumber.Value.ToString()).FirstOrDefault(x => x.SID.Equals(channelSID));
+                            var sensor = new JsonPropertyParser(_logger).ParseDynamicSensorMappingJsonFile(onsetDevice.Properties.ModelNumber.Value.ToString()).FirstOrDefault(x => x.SID == channelSID);
                             var sensorType = sensor?.SensorName ?? string.Empty;
 
                             (ISensorSpec sensorSpec, IChannelSpec channelSpec, IXfer xfer) = SensorTable.Instance[(onsetDevice.Properties.ModelNumber.Value, sensorType)];

@@ -232,7 +232,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
 
       // Salinity input is hidden when the file already has an internal conductivity-backed
       // channel, because that data supplies salinity.
-      IsSalinityVisible = !BaseHOBOFile.Channels.Any(x => x.SensorType != SensorType.SpecificConductivity && x.AssociatedChannel.SensorSpec.SensorType == SensorType.Conductivity && !x.IsExternal);
+      IsSalinityVisible = !BaseHOBOFile.Channels.Any(x => x.SensorType != SensorType.SpecificConductivity && x.AssociatedChannel?.SensorSpec.SensorType == SensorType.Conductivity && !x.IsExternal);
 
       ApplicationLogger._LogInfo(this, "Percent Saturation data assistant. Base file name " + SensorSelectionInfo.BaseFileName);
       RecordMixpanelEvent("HC_Percent_Saturation_Data_Assistance", "Data File Viewer");

@@ -1,0 +1,231 @@
+using LightInject;
+using LorraVex.Devices.Properties;
+using LorraVex.Enums;
+using LorraVex.Sensors;
+using Microsoft.Maui.Controls;
+using Mopups.Services;
+using NordeTor.BL.Interfaces;
+using NordeTor.UI.Models;
+using NordeTor.UI.Pages.DeviceDetails;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Popups.DataAssistants;
+using NordeTor.UI.Services.NavigationService;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.DataAssistants;
+using NordeTor.UI.ViewModels.Devices;
+using NordeTor.UI.ViewModels.HoboFileViewer;
+using Xunit;
+using Device = LorraVex.Devices.Device;
+
+namespace Program.Tests
+{
+    /// <summary>
+    /// The water level and PSC assistants of the HOBO File Viewer on a file read out of the mock
+    /// MX801 (temperature, dissolved oxygen and absolute pressure channels): the viewer offers
+    /// them, values typed into them (one out of range refused) make the derived series, which is
+    /// added to the file, plotted and exported.
+    /// </summary>
+    public class MX801AssistantTests
+    {
+        private const short MX801 = 10241;
+
+        [Fact]
+        public async Task WaterLevelAssistantOnAnMX801FileAddsTheWaterLevel()
+        {
+            var viewer = await OpenAsync(await MX801ReadoutAsync());
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            try
+            {
+                Assert.True(viewer.IsDataAssistantAvailable);
+                await DevicesPageTests.Tap(viewer.OpenDataAssistantCommand);
+                WaterLevelAssistantPopup popup = null;
+                await AppStart.WaitUntil(() => (popup = navigation.GetMainPage().Navigation.ModalStack.LastOrDefault() as WaterLevelAssistantPopup) != null, 20, "Water level assistant shown");
+                var assistant = (WaterLevelAssistantViewModel)popup.BindingContext;
+
+                // Fresh water, a reference level of 0.5 m, a constant barometric pressure: 200 kPa
+                // is beyond its 40-110 range and refused, 101.3 is taken.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    var density = Find<Picker>(popup, "waterDensity");
+                    density.SelectedIndex = density.ItemsSource.Cast<NordeTor.UI.Models.Options.IOptionItem>().ToList().FindIndex(o => o.Option == NordeTor.UI.Resources.AppResources.LabelFreshWater);
+                    Find<Entry>(popup, "referenceWaterLevelValue").Text = "0.5";
+                    Find<CheckBox>(popup, "constantBaroCheck").IsChecked = true;
+                    Find<Entry>(popup, "constantBaroPressureValue").Text = "200";
+                    ((IButtonController)DevicesPageTests.FindButton(popup, "saveButton")).SendClicked();
+                });
+                Assert.NotEmpty(assistant.ConstBaroPressureError);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    Find<Entry>(popup, "constantBaroPressureValue").Text = "101.3";
+                    ((IButtonController)DevicesPageTests.FindButton(popup, "saveButton")).SendClicked();
+                });
+
+                await AnswerAppliedAsync();
+                var file = viewer.HOBODataViewModel.ParsedFile;
+                var pressureReadings = file.Channels.Single(c => c.SensorType == SensorType.AbsolutePressure).Readings.Count;
+                Assert.Equal(pressureReadings, file.Channels.Single(c => c.SensorType == SensorType.WaterDepth && c.IsExternal).Readings.Count);
+                // Its series is in the chart (the viewer shows its first two at first) and exported.
+                Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == SensorType.WaterDepth && c.ChartDataPoint.Count >= pressureReadings);
+                Assert.Equal(file.Channels.Count(c => c.Readings.Count > 0) + 2, (await ExportCsvHeaderAsync(viewer)).Split(',').Length);
+            }
+            finally
+            {
+                await CloseAsync(navigation);
+            }
+        }
+
+        [Fact]
+        public async Task PSCAssistantOnAnMX801FileAddsTheCompensatedOxygen()
+        {
+            var viewer = await OpenAsync(await MX801ReadoutAsync());
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            try
+            {
+                Assert.True(viewer.IsPCAssistantAvailable);
+                var before = viewer.HOBODataViewModel.ParsedFile.Channels.Count(c => c.Readings.Count > 0);
+                await DevicesPageTests.Tap(viewer.OpenPSCAssistantCommand);
+                PSCAssistantPopup popup = null;
+                await AppStart.WaitUntil(() => (popup = navigation.GetMainPage().Navigation.ModalStack.LastOrDefault() as PSCAssistantPopup) != null, 20, "PSC assistant shown");
+                var assistant = (PSCAssistantViewModel)popup.BindingContext;
+
+                // A constant salinity of 50 is beyond its range and refused; 35, and a constant
+                // barometric pressure of 101.3 kPa.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    Find<CheckBox>(popup, "isConstantSalinityUsed").IsChecked = true;
+                    Find<Entry>(popup, "ConstantSalinityValueEntry").Text = "50";
+                    Find<CheckBox>(popup, "isConstantBaroUsed").IsChecked = true;
+                    Find<Entry>(popup, "ConstantBaroValueEntry").Text = "101.3";
+                    ((IButtonController)DevicesPageTests.FindButton(popup, "BtnProceedAssistant")).SendClicked();
+                });
+                Assert.NotEmpty(assistant.ConstSalinityError);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    Find<Entry>(popup, "ConstantSalinityValueEntry").Text = "35";
+                    ((IButtonController)DevicesPageTests.FindButton(popup, "BtnProceedAssistant")).SendClicked();
+                });
+
+                await AnswerAppliedAsync();
+                var file = viewer.HOBODataViewModel.ParsedFile;
+                var added = file.Channels.Where(c => c.Readings.Count > 0).Skip(before).ToList();
+                var doReadings = file.Channels.First(c => c.SensorType == SensorType.DissolvedOxygen).Readings.Count;
+                Assert.NotEmpty(added);
+                Assert.All(added, c => Assert.Equal(doReadings, c.Readings.Count));
+                Assert.All(added, a => Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == a.SensorType && c.ChartDataPoint.Count >= doReadings));
+                Assert.Equal(file.Channels.Count(c => c.Readings.Count > 0) + 2, (await ExportCsvHeaderAsync(viewer)).Split(',').Length);
+            }
+            finally
+            {
+                await CloseAsync(navigation);
+            }
+        }
+
+        /// <summary>
+        /// The message that tells the assistant was applied, answered.
+        /// </summary>
+        private static async Task AnswerAppliedAsync()
+        {
+            DialogPage applied = null;
+            await AppStart.WaitUntil(() => (applied = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage) != null, 30, "Assistant applied");
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)applied.FindByName<Button>("buttonOk")).SendClicked());
+        }
+
+        private static Task CloseAsync(INavigationService navigation) => MauiHost.HostPlatform.Dispatcher.DispatchAsync(async () =>
+        {
+            await MopupService.Instance.PopAllAsync();
+            while (navigation.GetMainPage().Navigation.ModalStack.Count > 0)
+            {
+                await navigation.GetMainPage().Navigation.PopModalAsync();
+            }
+            await navigation.PopToRoot();
+        });
+
+        /// <summary>
+        /// The viewer's export button, CSV and a name in its popup, Export; the header row of the
+        /// CSV written.
+        /// </summary>
+        private static async Task<string> ExportCsvHeaderAsync(HOBOFileViewerViewModel viewer)
+        {
+            string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "CSVs");
+            var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
+            await DevicesPageTests.Tap(viewer.OpenExportTypePopup);
+            ExportTypePopup popup = null;
+            await AppStart.WaitUntil(() => (popup = Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.ModalStack.LastOrDefault() as ExportTypePopup) != null, 20, "Export popup shown");
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+            {
+                foreach (ReportTypeListData row in BindableLayout.GetItemsSource(popup.FindByName<StackLayout>("exportList")))
+                {
+                    row.IsSelected = row.ExportType == ReportType.CSV;
+                }
+                popup.FindByName<Entry>("exportName").Text = "mx801 export";
+                ((IButtonController)DevicesPageTests.FindButton(popup, "buttonOk")).SendClicked();
+            });
+            string written = null;
+            await AppStart.WaitUntil(() => Directory.Exists(folder) && (written = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null, 30, "CSV written");
+            await Task.Delay(500);
+            return File.ReadAllLines(written).First(r => r.StartsWith("#,"));
+        }
+
+        /// <summary>
+        /// The file, stored in the app's data folder, tapped in the HOBO File Viewer's list.
+        /// </summary>
+        private static async Task<HOBOFileViewerViewModel> OpenAsync(string path)
+        {
+            string name = Path.GetFileName(path);
+            var picker = Bootstrapper.Container.GetInstance<DataFilePickerViewModel>();
+            await picker.GetHOBOFiles();
+            FilesModel listed = null;
+            await AppStart.WaitUntil(() => (listed = picker.Files.OfType<FilesModel>().FirstOrDefault(f => f.Option == name)) != null, 10, "File listed");
+            await picker.FilePickerItemTappedHandler(listed);
+            var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
+            await AppStart.WaitUntil(() => viewer.IsHoboFileOpened && viewer.CurrentSelectedFileData?.FileName == name && viewer.HOBODataViewModel?.ParsedFile != null, 30, "File open");
+            return viewer;
+        }
+
+        /// <summary>
+        /// The MX801 from the Devices list: its details, its channels read, launched logging every
+        /// second (its multi-rate list's interval, as its configuration cell sets it), read out a
+        /// few seconds later from the details' Readout entry; the file stored.
+        /// </summary>
+        private static async Task<string> MX801ReadoutAsync()
+        {
+            var devices = await AppStart.DevicesTabAsync();
+            DeviceInfoViewModel item = null;
+            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == MX801)) != null, 30, "MX801 listed");
+            var main = await AppStart.MainPageAsync();
+            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
+            await Task.Delay(600);
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
+            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
+                && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
+            try
+            {
+                var connected = (Device)details.ConnectedDevice;
+                await AppStart.WaitUntil(() => connected.Properties.Channels.Any(), 30, "Channels read");
+                connected.Properties.MultiRateLoggingIntervals.Value = new MBUSMultiRateLoggingIntervalArray
+                {
+                    new MBUSMultiRateLoggingInterval { IntervalType = MBUSMultiRateLoggingType.Logging, Interval = TimeSpan.FromSeconds(1), SamplingInterval = TimeSpan.FromSeconds(1) }
+                };
+                Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
+                await Task.Delay(TimeSpan.FromSeconds(5));
+
+                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+                var before = Directory.GetFiles(folder, "*.hobo");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
+                string stored = null;
+                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null, 60, "Readout stored");
+                await Task.Delay(500);
+                return stored;
+            }
+            finally
+            {
+                await details.CloseConnection();
+                await AppStart.DevicesTabAsync();
+            }
+        }
+
+        private static T Find<T>(Element root, string automationId) where T : VisualElement =>
+            root.GetVisualTreeDescendants().OfType<T>().First(v => v.AutomationId == automationId);
+    }
+}
