@@ -96,7 +96,7 @@ namespace Program.Tests
             // disconnecting) and let it log a few readings.
             var connected = await device.Connect("", CancellationToken.None)
                 ?? throw new InvalidOperationException("The mock logger " + serial + " did not connect");
-            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            LogEverySecond(connected);
             var launched = DateTime.UtcNow;
             var configured = await ((LorraVex.Devices.Device)connected).ConfigureDevice(null);
             if (configured.ProgressState != LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED)
@@ -122,6 +122,19 @@ namespace Program.Tests
             finally
             {
                 await connected.Disconnect();
+            }
+        }
+
+        /// <summary>
+        /// Sets a connected logger to log every second, as its configuration cells do: an M-Bus
+        /// logger logs at the first interval of its multi-rate list.
+        /// </summary>
+        public static void LogEverySecond(IDevice connected)
+        {
+            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            if (connected.Properties.MultiRateLoggingIntervals?.Value?.FirstOrDefault() is LorraVex.Devices.Properties.MBUSMultiRateLoggingInterval first)
+            {
+                first.Interval = first.SamplingInterval = TimeSpan.FromSeconds(1);
             }
         }
 

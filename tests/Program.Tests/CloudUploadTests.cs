@@ -66,7 +66,7 @@ namespace Program.Tests
         {
             var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value != 4357 && (fits == null || fits(d)));
             var connected = await device.Connect("", CancellationToken.None);
-            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            AppStart.LogEverySecond(connected);
             var configured = await ((LorraVex.Devices.Device)connected).ConfigureDevice(null);
             Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, configured.ProgressState);
             await Task.Delay(TimeSpan.FromSeconds(3));

@@ -275,7 +275,7 @@ namespace Program.Tests
         {
             var device = await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith(ending) && d.Properties.ModelNumber.Value != 4357);
             var connected = (Device)await device.Connect("", CancellationToken.None);
-            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
+            AppStart.LogEverySecond(connected);
             await connected.ConfigureDevice(null);
             return device.Properties.SerialNumber.Value;
         }
