@@ -35,6 +35,9 @@ namespace Program.Tests
                     // The buffer's own tile is shown.
                     Assert.Equal(state.ToString().Replace("CAL_", "pH"), calibration.CurrentStepValue.CalPointType.ToString());
                     probe.ProbeSolutionPH = pH;
+                    // Started once the probe reads the buffer (a reading asked for before it was
+                    // put in would count towards the run).
+                    await Task.Delay(TimeSpan.FromSeconds(3));
                     await ConfigurationPageTests.Ui(() => calibration.StartCalCommand.Execute(null));
                     // Fifteen readings, one a second, before the logger's reading is judged.
                     await AppStart.WaitUntil(() => calibration.CanConfirm, 90, state + " reading valid");
