@@ -37,16 +37,28 @@ namespace MockBle
         }
 
         /// <summary>
-        /// No RX manager or shuttle is plugged in.
+        /// No RX manager is plugged in.
         /// </summary>
         public Task<object> GetRXManagerBasicInfoAsync(string deviceId)
         {
             return Task.FromResult<object>(string.Empty);
         }
 
-        public Task<(double, int?)> GetShuttleBasicInfoAsync(string deviceId)
+        /// <summary>
+        /// The shuttle's battery (SHUTTLESTATUS) and, when that answers, how far its clock
+        /// (GETRLY) is off; the delta stays null when either fails.
+        /// </summary>
+        public async Task<(double, int?)> GetShuttleBasicInfoAsync(string deviceId)
         {
-            return Task.FromResult<(double, int?)>((0.0, null));
+            var mockShuttle = _scanner.Find(deviceId);
+            var statusCommand = new CommandSHUTTLESTATUS(_logger);
+            if (mockShuttle == null || (await _dataStream.ExecuteCommand(mockShuttle, statusCommand, CancellationToken.None)).CommandStatus != STATUS_CODES.STATUS_OK)
+            {
+                return (0.0, null);
+            }
+            var clockCommand = new CommandGETRLY(_logger);
+            var clockResponse = await _dataStream.ExecuteCommand(mockShuttle, clockCommand, CancellationToken.None);
+            return (statusCommand.BatteryPercentage, clockResponse.CommandStatus == STATUS_CODES.STATUS_OK ? UtilityMethods.GetClockDelta(DateTime.Now, clockCommand.ShuttleClock) : null);
         }
 
         public async Task<USBLoggerInfo> GetUSBLoggerBasicInfoAsync(string deviceId, short modelNumber)

@@ -184,7 +184,7 @@ namespace MockBle
         /// command's own bytes, as long as the command reads (at least the 8 bytes of a short
         /// report). A command the logger does not know gets no acknowledgement.
         /// </summary>
-        public byte[] Answer(IDeviceCommand command)
+        public virtual byte[] Answer(IDeviceCommand command)
         {
             return AnswerCommand(command)?.Take(Math.Max(8, command.GetExpectedResponseSize())).ToArray();
         }

@@ -10,7 +10,7 @@ namespace MockBle
 {
     /// <summary>
     /// Simulated USB scanner. Its loggers are plugged in for the session: a U26-001 dissolved
-    /// oxygen logger and a UX90-001 (which offers beep). A scan announces each of them through the
+    /// oxygen logger, a UX90-001 (which offers beep) and a waterproof shuttle. A scan announces each of them through the
     /// USB advertisement dispatcher with its HID device, as the USB scanner does when the device
     /// watcher adds a device; the dispatcher reads the logger's basic information, and the serial
     /// number becomes the device address.
@@ -30,6 +30,7 @@ namespace MockBle
             {
                 _pluggedIn.Add((new MockUsbLogger(serialNumber, modelNumber, logger), new MockUsbHidDevice(serialNumber, modelNumber)));
             }
+            _pluggedIn.Add((new MockUsbShuttle("20990001", logger), new MockUsbHidDevice("20990001", MockUsbShuttle.WaterproofShuttleModelNumber)));
         }
 
         public bool IsScanning { get; private set; }

@@ -96,9 +96,9 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
             }
         }
 
-        if (device.Properties.DeviceType.Value == DeviceType.CellModem)
+        if (device.Properties.DeviceType.Value == DeviceType.Shuttle)
         {
-            // The written banks and the formatted revision apply only to cell modems.
+            // The written banks and the formatted revision apply only to shuttles.
             var shuttleWrittenBanks = await device.GetShuttleWrittenBanks();
             ShuttleWrittenBanks = shuttleWrittenBanks;
             Version = DeviceInfo.Device.FormattedRevision();
@@ -169,8 +169,8 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         Menus = new ObservableCollection<ConnectedDeviceMenu>();
 
         
-        // Cell modems get only the three shuttle actions. Sync clock starts disabled.
-        if (ConnectedDevice.Properties.DeviceType.Value == DeviceType.CellModem)
+        // Shuttles get only the three shuttle actions. Sync clock starts disabled.
+        if (ConnectedDevice.Properties.DeviceType.Value == DeviceType.Shuttle)
         {
             Menus.Add(new ConnectedDeviceMenu { Icon = "\uE069", Text = AppResources.ShuttleDownloadFile, CommandParam = "shuttleDownloadFile"});
             Menus.Add(new ConnectedDeviceMenu { Icon = "\uE068", Text = AppResources.ShuttleStart, CommandParam = "shuttleStart"});
