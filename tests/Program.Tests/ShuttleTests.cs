@@ -18,7 +18,7 @@ namespace Program.Tests
     /// <summary>
     /// The waterproof shuttle that the mock USB scanner finds: from its details its clock is
     /// synced, the file it holds (a U26-001 it read out) is downloaded, listed in the HOBO File
-    /// Viewer and opened.
+    /// Viewer and opened, and it is started again.
     /// </summary>
     public class ShuttleTests
     {
@@ -74,6 +74,13 @@ namespace Program.Tests
                 Assert.All(dissolvedOxygen, r => Assert.InRange(r.Value, 8.5, 9.5));
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().NavigateBack());
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().NavigateBack());
+
+                // Started again: its banks are deleted and its clock set.
+                await TapAsync(details, "shuttleStart");
+                await AnswerAsync(AppResources.MessageStartShuttleWhenFilesAreReadout);
+                await AnswerAsync(AppResources.StartShuttleCompleted);
+                Assert.Equal(0, await details.ConnectedDevice.GetShuttleWrittenBanks());
+                Assert.InRange((mockShuttle.Clock - DateTime.UtcNow).TotalSeconds, -5, 5);
             }
             finally
             {
