@@ -10,10 +10,10 @@ namespace MockBle
 {
     /// <summary>
     /// Simulated USB scanner. Its loggers are plugged in for the session: a U26-001 dissolved
-    /// oxygen logger, a UX90-001 (which offers beep) and a waterproof shuttle. A scan announces each of them through the
-    /// USB advertisement dispatcher with its HID device, as the USB scanner does when the device
-    /// watcher adds a device; the dispatcher reads the logger's basic information, and the serial
-    /// number becomes the device address.
+    /// oxygen logger, a UX90-001 (which offers beep) and a waterproof shuttle. A scan announces
+    /// each of them through the USB advertisement dispatcher with its HID device, as the USB
+    /// scanner does when the device watcher adds a device; the dispatcher reads the logger's basic
+    /// information, and the serial number becomes the device address.
     /// </summary>
     public class MockUsbScanner : IScanner
     {
