@@ -10,10 +10,10 @@ namespace MockBle
 {
     /// <summary>
     /// Simulated USB scanner. Its loggers are plugged in for the session: a U24-001 conductivity
-    /// logger, a U26-001 dissolved oxygen logger and a UX90-001 (which offers beep). A scan
-    /// announces each of them through the USB advertisement dispatcher with its HID device, as the
-    /// USB scanner does when the device watcher adds a device; the dispatcher reads the logger's
-    /// basic information, and the serial number becomes the device address.
+    /// logger, a U26-001 dissolved oxygen logger, a UX90-001 (which offers beep) and a waterproof
+    /// shuttle. A scan announces each of them through the USB advertisement dispatcher with its HID
+    /// device, as the USB scanner does when the device watcher adds a device; the dispatcher reads
+    /// the logger's basic information, and the serial number becomes the device address.
     /// </summary>
     public class MockUsbScanner : IScanner
     {
@@ -31,6 +31,7 @@ namespace MockBle
                 var mockLogger = UtilityMethods.RequiresEEPromDataForConductivity(modelNumber) ? new MockUsbConductivityLogger(serialNumber, modelNumber, logger) : new MockUsbLogger(serialNumber, modelNumber, logger);
                 _pluggedIn.Add((mockLogger, new MockUsbHidDevice(serialNumber, modelNumber)));
             }
+            _pluggedIn.Add((new MockUsbShuttle("20990001", logger), new MockUsbHidDevice("20990001", MockUsbShuttle.WaterproofShuttleModelNumber)));
         }
 
         public bool IsScanning { get; private set; }
