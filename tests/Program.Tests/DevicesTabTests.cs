@@ -1,7 +1,9 @@
 using LightInject;
 using LorraVex.Common.HOBO;
+using LorraVex.Devices.States;
 using LorraVex.Sensors;
 using NordeTor.BL.Interfaces;
+using NordeTor.UI.Converters.DeviceStatusConverters;
 using NordeTor.UI.Pages.DeviceDetails;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
@@ -39,6 +41,15 @@ namespace Program.Tests
 
             try
             {
+                // A logger launched through the SDK logs when connected: the details show its
+                // logging status (from its first live readings) and the version it reports.
+                var device = details.DeviceInfo.Device;
+                Assert.Contains(device.Status, new[] { DeviceStatus.LOGGING, DeviceStatus.CONFIGURED_LOGGING });
+                await AppStart.WaitUntil(() => details.Status == DeviceStatusToDisplayValueConverter.Convert(device.Status)
+                    && details.Version == device.FormattedRevision(), 30, "Logging status and version shown");
+                Assert.NotEmpty(details.Status);
+                Assert.NotEqual("0.0", details.Version);
+
                 string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
                 var before = Directory.GetFiles(folder, "*.hobo");
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
