@@ -952,9 +952,9 @@ namespace NordeTor.UI.ViewModels
         }
 
         /// <summary>
-        /// With no argument, FilteredDevices is re-sorted in place. With a new list, that list is
-        /// sorted first and then replaces FilteredDevices on the UI thread. This task and the one
-        /// before it are not awaited.
+        /// With no argument, FilteredDevices is re-sorted in place. With a new list, the list is
+        /// made again from all devices under the semaphore, sorted, and then replaces
+        /// FilteredDevices on the UI thread. This task and the one before it are not awaited.
         /// </summary>
         protected void PerformOrderBy(ObservableCollection<IDeviceInfo> newFilteredList = null)
         {
@@ -966,6 +966,13 @@ namespace NordeTor.UI.ViewModels
                 await semaphoreSlim.WaitAsync();
                 try
                 {
+                    // A new list is made again from all devices once the wait is over: loggers that
+                    // a discovery batch added meanwhile would otherwise be left out of the view for
+                    // good (later batches only update them).
+                    if (_filteredListChanged)
+                    {
+                        newFilteredList = await GetFilteredDevices(Devices, Filters);
+                    }
                     var orderedByList = await GetOrderdDevicesByCategory(newFilteredList, SelectedOrderByItem.Data);
                     Task reorderTask;
                     // Only the call that starts the reorder runs under the lock. The moves it
