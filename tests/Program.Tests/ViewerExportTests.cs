@@ -2,6 +2,7 @@ using ClosedXML.Excel;
 using LightInject;
 using LorraVex.Enums;
 using Microsoft.Maui.Controls;
+using Mopups.Services;
 using NordeTor.BL.Interfaces;
 using NordeTor.UI.Models;
 using NordeTor.UI.Popups;
@@ -14,7 +15,7 @@ namespace Program.Tests
 {
     /// <summary>
     /// Export from the HOBO File Viewer's export popup: the XLSX holds the file's readings, and a
-    /// name the popup refuses is refused.
+    /// name the popup refuses is refused. The viewer's details button shows the file's logger.
     /// </summary>
     public class ViewerExportTests
     {
@@ -75,6 +76,29 @@ namespace Program.Tests
                     await navigation.RemoveModalPageAsync();
                     await navigation.NavigateBack();
                 });
+            }
+        }
+
+        [Fact]
+        public async Task DeviceDetailsShowTheFilesLogger()
+        {
+            var viewer = await OpenAsync("_details.hobo");
+            try
+            {
+                // The details button, shown for a logger's own file, opens the logger's details.
+                Assert.True(viewer.ShouldShowHOBOInfoIcon);
+                await DevicesPageTests.Tap(viewer.ShowDeviceDetailsCommand);
+                var popup = await DevicesPageTests.PopupAsync<HOBOFileDeviceDetailsPopup>();
+                string serial = viewer.HOBODataViewModel.ParsedFile.Device.Properties.SerialNumber.Value;
+                await AppStart.WaitUntil(() => MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                    popup.GetVisualTreeDescendants().OfType<Label>().Any(l => l.Text == "SN: " + serial)).Result, 10, "Serial number shown");
+
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => popup.GetVisualTreeDescendants().OfType<Button>().First(b => b.Command == ((HOBOFileDeviceDetailsViewModel)popup.BindingContext).CloseCommand).SendClicked());
+                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.Contains(popup), 10, "Details closed");
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().NavigateBack());
             }
         }
 
