@@ -31,7 +31,7 @@ namespace Program.Tests
         [Fact]
         public async Task DoAssistantOnAU26FileAddsTheAdjustedSeries()
         {
-            var viewer = await OpenAsync(await U26ReadoutAsync());
+            var viewer = await OpenAsync(await UsbReadoutAsync(U26));
             var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
             try
             {
@@ -91,7 +91,7 @@ namespace Program.Tests
         /// The viewer's export button, CSV and a name in its popup, Export; the header row of the
         /// CSV written.
         /// </summary>
-        private static async Task<string> ExportCsvHeaderAsync(HOBOFileViewerViewModel viewer)
+        internal static async Task<string> ExportCsvHeaderAsync(HOBOFileViewerViewModel viewer)
         {
             string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "CSVs");
             var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
@@ -116,7 +116,7 @@ namespace Program.Tests
         /// <summary>
         /// The file, stored in the app's data folder, tapped in the HOBO File Viewer's list.
         /// </summary>
-        private static async Task<HOBOFileViewerViewModel> OpenAsync(string path)
+        internal static async Task<HOBOFileViewerViewModel> OpenAsync(string path)
         {
             string name = Path.GetFileName(path);
             var picker = Bootstrapper.Container.GetInstance<DataFilePickerViewModel>();
@@ -130,14 +130,15 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// The U26 from the Devices list: its details, launched at a 1 s interval, read out a few
-        /// seconds later from the details' Readout entry (without stopping it); the file stored.
+        /// The USB logger of the model from the Devices list: its details, launched at a 1 s
+        /// interval, read out a few seconds later from the details' Readout entry (without stopping
+        /// it); the file stored.
         /// </summary>
-        private static async Task<string> U26ReadoutAsync()
+        internal static async Task<string> UsbReadoutAsync(short modelNumber)
         {
             var devices = await AppStart.DevicesTabAsync();
             DeviceInfoViewModel item = null;
-            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == U26)) != null, 30, "U26 listed");
+            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == modelNumber)) != null, 30, modelNumber + " listed");
             var main = await AppStart.MainPageAsync();
             var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
             await Task.Delay(600);
@@ -170,14 +171,14 @@ namespace Program.Tests
             }
         }
 
-        private static async Task<DialogPage> DialogAsync(Func<DialogPage, bool> fits)
+        internal static async Task<DialogPage> DialogAsync(Func<DialogPage, bool> fits)
         {
             DialogPage dialog = null;
             await AppStart.WaitUntil(() => (dialog = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage) != null && fits(dialog), 30, "Message shown");
             return dialog;
         }
 
-        private static T Find<T>(Element root, string automationId) where T : VisualElement =>
+        internal static T Find<T>(Element root, string automationId) where T : VisualElement =>
             root.GetVisualTreeDescendants().OfType<T>().First(v => v.AutomationId == automationId);
     }
 }

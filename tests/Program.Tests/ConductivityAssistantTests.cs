@@ -32,7 +32,7 @@ namespace Program.Tests
         [Fact]
         public async Task ConductivityAssistantOnAU24FileAddsTheSpecificConductance()
         {
-            var viewer = await OpenAsync(await U24ReadoutAsync());
+            var viewer = await AssistantJobTests.OpenAsync(await AssistantJobTests.UsbReadoutAsync(U24));
             var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
             try
             {
@@ -49,7 +49,7 @@ namespace Program.Tests
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
                 {
                     popup.FindByName<SfRadioButton>("tempCompensation3").IsChecked = true;
-                    Find<Entry>(popup, "tempCoefficient").Text = "5";
+                    AssistantJobTests.Find<Entry>(popup, "tempCoefficient").Text = "5";
                     ((IButtonController)save).SendClicked();
                 });
                 Assert.True(assistant.IsTempCoefficientErrorVisible);
@@ -57,7 +57,7 @@ namespace Program.Tests
                 Assert.DoesNotContain(viewer.HOBODataViewModel.ParsedFile.Channels, c => c.SensorType == SensorType.SpecificConductivity);
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
                 {
-                    Find<Entry>(popup, "tempCoefficient").Text = "1.9";
+                    AssistantJobTests.Find<Entry>(popup, "tempCoefficient").Text = "1.9";
                     ((IButtonController)save).SendClicked();
                 });
                 Assert.False(assistant.IsTempCoefficientErrorVisible);
@@ -79,7 +79,7 @@ namespace Program.Tests
                 Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == SensorType.SpecificConductivity && c.Visible && c.ChartDataPoint.Count == specific.Count);
 
                 // Exported with the file's other series.
-                var header = await ExportCsvHeaderAsync(viewer);
+                var header = await AssistantJobTests.ExportCsvHeaderAsync(viewer);
                 Assert.Contains("Specific", header);
             }
             finally
@@ -95,98 +95,5 @@ namespace Program.Tests
                 });
             }
         }
-
-        /// <summary>
-        /// The viewer's export button, CSV and a name in its popup, Export; the header row of the
-        /// CSV written.
-        /// </summary>
-        private static async Task<string> ExportCsvHeaderAsync(HOBOFileViewerViewModel viewer)
-        {
-            string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "CSVs");
-            var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
-            await DevicesPageTests.Tap(viewer.OpenExportTypePopup);
-            ExportTypePopup popup = null;
-            await AppStart.WaitUntil(() => (popup = Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.ModalStack.LastOrDefault() as ExportTypePopup) != null, 20, "Export popup shown");
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
-            {
-                foreach (ReportTypeListData row in BindableLayout.GetItemsSource(popup.FindByName<StackLayout>("exportList")))
-                {
-                    row.IsSelected = row.ExportType == ReportType.CSV;
-                }
-                popup.FindByName<Entry>("exportName").Text = "conductivity export";
-                ((IButtonController)DevicesPageTests.FindButton(popup, "buttonOk")).SendClicked();
-            });
-            string written = null;
-            await AppStart.WaitUntil(() => Directory.Exists(folder) && (written = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null, 30, "CSV written");
-            await Task.Delay(500);
-            return File.ReadAllLines(written).First(r => r.StartsWith("#,"));
-        }
-
-        /// <summary>
-        /// The file, stored in the app's data folder, tapped in the HOBO File Viewer's list.
-        /// </summary>
-        private static async Task<HOBOFileViewerViewModel> OpenAsync(string path)
-        {
-            string name = Path.GetFileName(path);
-            var picker = Bootstrapper.Container.GetInstance<DataFilePickerViewModel>();
-            await picker.GetHOBOFiles();
-            FilesModel listed = null;
-            await AppStart.WaitUntil(() => (listed = picker.Files.OfType<FilesModel>().FirstOrDefault(f => f.Option == name)) != null, 10, "File listed");
-            await picker.FilePickerItemTappedHandler(listed);
-            var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
-            await AppStart.WaitUntil(() => viewer.IsHoboFileOpened && viewer.CurrentSelectedFileData?.FileName == name && viewer.HOBODataViewModel?.ParsedFile != null, 30, "File open");
-            return viewer;
-        }
-
-        /// <summary>
-        /// The U24 from the Devices list: its details, launched at a 1 s interval, read out a few
-        /// seconds later from the details' Readout entry (without stopping it); the file stored.
-        /// </summary>
-        private static async Task<string> U24ReadoutAsync()
-        {
-            var devices = await AppStart.DevicesTabAsync();
-            DeviceInfoViewModel item = null;
-            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == U24)) != null, 30, "U24 listed");
-            var main = await AppStart.MainPageAsync();
-            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
-            await Task.Delay(600);
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
-            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
-                && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
-            try
-            {
-                var connected = (Device)details.ConnectedDevice;
-                await AppStart.WaitUntil(() => connected.Properties.EEPROMData?.Value != null, 10, "Calibration read");
-                connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
-                Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
-                await Task.Delay(TimeSpan.FromSeconds(5));
-
-                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
-                var before = Directory.GetFiles(folder, "*.hobo");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
-                var question = await DialogAsync(d => d.MultipleOptions?.Count > 0);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => question.GetVisualTreeDescendants().OfType<Button>().First(b => b.Text == question.MultipleOptions[0]).SendClicked());
-                string stored = null;
-                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null, 60, "Readout stored");
-                var completed = await DialogAsync(d => d.FindByName<Button>("buttonCancel")?.IsVisible == true);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => completed.FindByName<Button>("buttonCancel").SendClicked());
-                return stored;
-            }
-            finally
-            {
-                await details.CloseConnection();
-                await AppStart.DevicesTabAsync();
-            }
-        }
-
-        private static async Task<DialogPage> DialogAsync(Func<DialogPage, bool> fits)
-        {
-            DialogPage dialog = null;
-            await AppStart.WaitUntil(() => (dialog = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage) != null && fits(dialog), 30, "Message shown");
-            return dialog;
-        }
-
-        private static T Find<T>(Element root, string automationId) where T : VisualElement =>
-            root.GetVisualTreeDescendants().OfType<T>().First(v => v.AutomationId == automationId);
     }
 }

@@ -33,7 +33,7 @@ namespace Program.Tests
         [Fact]
         public async Task WaterLevelAssistantOnAnMX801FileAddsTheWaterLevel()
         {
-            var viewer = await OpenAsync(await MX801ReadoutAsync());
+            var viewer = await AssistantJobTests.OpenAsync(await MX801ReadoutAsync());
             var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
             try
             {
@@ -47,17 +47,17 @@ namespace Program.Tests
                 // is beyond its 40-110 range and refused, 101.3 is taken.
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
                 {
-                    var density = Find<Picker>(popup, "waterDensity");
+                    var density = AssistantJobTests.Find<Picker>(popup, "waterDensity");
                     density.SelectedIndex = density.ItemsSource.Cast<NordeTor.UI.Models.Options.IOptionItem>().ToList().FindIndex(o => o.Option == NordeTor.UI.Resources.AppResources.LabelFreshWater);
-                    Find<Entry>(popup, "referenceWaterLevelValue").Text = "0.5";
-                    Find<CheckBox>(popup, "constantBaroCheck").IsChecked = true;
-                    Find<Entry>(popup, "constantBaroPressureValue").Text = "200";
+                    AssistantJobTests.Find<Entry>(popup, "referenceWaterLevelValue").Text = "0.5";
+                    AssistantJobTests.Find<CheckBox>(popup, "constantBaroCheck").IsChecked = true;
+                    AssistantJobTests.Find<Entry>(popup, "constantBaroPressureValue").Text = "200";
                     ((IButtonController)DevicesPageTests.FindButton(popup, "saveButton")).SendClicked();
                 });
                 Assert.NotEmpty(assistant.ConstBaroPressureError);
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
                 {
-                    Find<Entry>(popup, "constantBaroPressureValue").Text = "101.3";
+                    AssistantJobTests.Find<Entry>(popup, "constantBaroPressureValue").Text = "101.3";
                     ((IButtonController)DevicesPageTests.FindButton(popup, "saveButton")).SendClicked();
                 });
 
@@ -67,7 +67,7 @@ namespace Program.Tests
                 Assert.Equal(pressureReadings, file.Channels.Single(c => c.SensorType == SensorType.WaterDepth && c.IsExternal).Readings.Count);
                 // Its series is in the chart (the viewer shows its first two at first) and exported.
                 Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == SensorType.WaterDepth && c.ChartDataPoint.Count >= pressureReadings);
-                Assert.Equal(file.Channels.Count(c => c.Readings.Count > 0) + 2, (await ExportCsvHeaderAsync(viewer)).Split(',').Length);
+                Assert.Equal(file.Channels.Count(c => c.Readings.Count > 0) + 2, (await AssistantJobTests.ExportCsvHeaderAsync(viewer)).Split(',').Length);
             }
             finally
             {
@@ -78,7 +78,7 @@ namespace Program.Tests
         [Fact]
         public async Task PSCAssistantOnAnMX801FileAddsTheCompensatedOxygen()
         {
-            var viewer = await OpenAsync(await MX801ReadoutAsync());
+            var viewer = await AssistantJobTests.OpenAsync(await MX801ReadoutAsync());
             var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
             try
             {
@@ -93,16 +93,16 @@ namespace Program.Tests
                 // barometric pressure of 101.3 kPa.
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
                 {
-                    Find<CheckBox>(popup, "isConstantSalinityUsed").IsChecked = true;
-                    Find<Entry>(popup, "ConstantSalinityValueEntry").Text = "50";
-                    Find<CheckBox>(popup, "isConstantBaroUsed").IsChecked = true;
-                    Find<Entry>(popup, "ConstantBaroValueEntry").Text = "101.3";
+                    AssistantJobTests.Find<CheckBox>(popup, "isConstantSalinityUsed").IsChecked = true;
+                    AssistantJobTests.Find<Entry>(popup, "ConstantSalinityValueEntry").Text = "50";
+                    AssistantJobTests.Find<CheckBox>(popup, "isConstantBaroUsed").IsChecked = true;
+                    AssistantJobTests.Find<Entry>(popup, "ConstantBaroValueEntry").Text = "101.3";
                     ((IButtonController)DevicesPageTests.FindButton(popup, "BtnProceedAssistant")).SendClicked();
                 });
                 Assert.NotEmpty(assistant.ConstSalinityError);
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
                 {
-                    Find<Entry>(popup, "ConstantSalinityValueEntry").Text = "35";
+                    AssistantJobTests.Find<Entry>(popup, "ConstantSalinityValueEntry").Text = "35";
                     ((IButtonController)DevicesPageTests.FindButton(popup, "BtnProceedAssistant")).SendClicked();
                 });
 
@@ -113,7 +113,7 @@ namespace Program.Tests
                 Assert.NotEmpty(added);
                 Assert.All(added, c => Assert.Equal(doReadings, c.Readings.Count));
                 Assert.All(added, a => Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == a.SensorType && c.ChartDataPoint.Count >= doReadings));
-                Assert.Equal(file.Channels.Count(c => c.Readings.Count > 0) + 2, (await ExportCsvHeaderAsync(viewer)).Split(',').Length);
+                Assert.Equal(file.Channels.Count(c => c.Readings.Count > 0) + 2, (await AssistantJobTests.ExportCsvHeaderAsync(viewer)).Split(',').Length);
             }
             finally
             {
@@ -140,48 +140,6 @@ namespace Program.Tests
             }
             await navigation.PopToRoot();
         });
-
-        /// <summary>
-        /// The viewer's export button, CSV and a name in its popup, Export; the header row of the
-        /// CSV written.
-        /// </summary>
-        private static async Task<string> ExportCsvHeaderAsync(HOBOFileViewerViewModel viewer)
-        {
-            string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "CSVs");
-            var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
-            await DevicesPageTests.Tap(viewer.OpenExportTypePopup);
-            ExportTypePopup popup = null;
-            await AppStart.WaitUntil(() => (popup = Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.ModalStack.LastOrDefault() as ExportTypePopup) != null, 20, "Export popup shown");
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
-            {
-                foreach (ReportTypeListData row in BindableLayout.GetItemsSource(popup.FindByName<StackLayout>("exportList")))
-                {
-                    row.IsSelected = row.ExportType == ReportType.CSV;
-                }
-                popup.FindByName<Entry>("exportName").Text = "mx801 export";
-                ((IButtonController)DevicesPageTests.FindButton(popup, "buttonOk")).SendClicked();
-            });
-            string written = null;
-            await AppStart.WaitUntil(() => Directory.Exists(folder) && (written = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null, 30, "CSV written");
-            await Task.Delay(500);
-            return File.ReadAllLines(written).First(r => r.StartsWith("#,"));
-        }
-
-        /// <summary>
-        /// The file, stored in the app's data folder, tapped in the HOBO File Viewer's list.
-        /// </summary>
-        private static async Task<HOBOFileViewerViewModel> OpenAsync(string path)
-        {
-            string name = Path.GetFileName(path);
-            var picker = Bootstrapper.Container.GetInstance<DataFilePickerViewModel>();
-            await picker.GetHOBOFiles();
-            FilesModel listed = null;
-            await AppStart.WaitUntil(() => (listed = picker.Files.OfType<FilesModel>().FirstOrDefault(f => f.Option == name)) != null, 10, "File listed");
-            await picker.FilePickerItemTappedHandler(listed);
-            var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
-            await AppStart.WaitUntil(() => viewer.IsHoboFileOpened && viewer.CurrentSelectedFileData?.FileName == name && viewer.HOBODataViewModel?.ParsedFile != null, 30, "File open");
-            return viewer;
-        }
 
         /// <summary>
         /// The MX801 from the Devices list: its details, its channels read, launched logging every
@@ -224,8 +182,5 @@ namespace Program.Tests
                 await AppStart.DevicesTabAsync();
             }
         }
-
-        private static T Find<T>(Element root, string automationId) where T : VisualElement =>
-            root.GetVisualTreeDescendants().OfType<T>().First(v => v.AutomationId == automationId);
     }
 }
