@@ -26,13 +26,10 @@ namespace Program.Tests
     /// </summary>
     public class U26CalibrationTests
     {
-        private const short U26 = 2345;
-        private const short UX90 = 4359;
-
         [Fact]
         public async Task U26DoCalibrationRunsToItsEndAndTheLoggerHoldsIt()
         {
-            var details = await OpenDetailsAsync(U26);
+            var details = await UsbLoggerTests.OpenDetailsAsync(UsbLoggerTests.U26);
             try
             {
                 // Connected, the logger's calibration (EEPROM) is read into its properties; the
@@ -66,7 +63,7 @@ namespace Program.Tests
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ActiveButtonTappedCommand.ExecuteAsync(null));
                 Assert.Equal(3, vm.CalibrationState);
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => vm.ActiveButtonTappedCommand.ExecuteAsync(null));
-                var success = await DialogAsync();
+                var success = await UsbLoggerTests.DialogAsync();
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => success.FindByName<Button>("buttonOk").SendClicked());
                 // The app reads the calibration back from the logger into its copy, and closes.
                 await AppStart.WaitUntil(() => device.Properties.EEPROMData.Value.Channels[0].ChannelCalib.Length == 8 && !MopupService.Instance.PopupStack.Any(), 10, "Calibration read back");
@@ -82,46 +79,6 @@ namespace Program.Tests
             {
                 await details.CloseConnection();
             }
-        }
-
-        /// <summary>
-        /// The logger of the model is tapped in the Devices list and its details shown, connected,
-        /// with its menu.
-        /// </summary>
-        private static async Task<DeviceDetailsViewModel> OpenDetailsAsync(short modelNumber)
-        {
-            var item = (await ListedAsync()).Single(d => d.Device.Properties.ModelNumber.Value == modelNumber);
-            var main = await AppStart.MainPageAsync();
-            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
-            string serial = item.SerialNumber;
-            // A tap within 500 ms of the list item's making is dropped.
-            await Task.Delay(600);
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
-            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
-                && details.ConnectedDevice.Properties.SerialNumber.Value == serial && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
-            return details;
-        }
-
-        /// <summary>
-        /// The Devices tab, shown anew (from another tab) over the main page, lists both USB
-        /// loggers.
-        /// </summary>
-        private static async Task<List<DeviceInfoViewModel>> ListedAsync()
-        {
-            var devices = await AppStart.DevicesTabAsync();
-            List<DeviceInfoViewModel> listed = null;
-            await AppStart.WaitUntil(() => (listed = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().Where(d => d.Device?.Properties.ModelNumber.Value is U26 or UX90).ToList())?.Count == 2, 30, "USB loggers listed (" + string.Join(",", devices.FilteredDevices?.Select(d => d.SerialNumber) ?? new string[0]) + " / " + string.Join(",", devices.Devices?.Select(d => d.Device.Properties.SerialNumber.Value + ":" + d.Device.Properties.PresenceState.Value) ?? new string[0]) + ")");
-            return listed;
-        }
-
-        /// <summary>
-        /// The message the app shows on top, once it is shown.
-        /// </summary>
-        private static async Task<DialogPage> DialogAsync(Func<DialogPage, bool> fits = null)
-        {
-            DialogPage dialog = null;
-            await AppStart.WaitUntil(() => (dialog = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage) != null && (fits == null || fits(dialog)), 30, "Message shown");
-            return dialog;
         }
     }
 }

@@ -27,8 +27,8 @@ namespace Program.Tests
     /// </summary>
     public class UsbLoggerTests
     {
-        private const short U26 = 2345;
-        private const short UX90 = 4359;
+        internal const short U26 = 2345;
+        internal const short UX90 = 4359;
 
         [Fact]
         public async Task BothUsbLoggersAreListedAndConnect()
@@ -96,7 +96,7 @@ namespace Program.Tests
         /// The Devices tab, shown anew (from another tab) over the main page, lists both USB
         /// loggers.
         /// </summary>
-        private static async Task<List<DeviceInfoViewModel>> ListedAsync()
+        internal static async Task<List<DeviceInfoViewModel>> ListedAsync()
         {
             var devices = await AppStart.DevicesTabAsync();
             List<DeviceInfoViewModel> listed = null;
@@ -108,7 +108,7 @@ namespace Program.Tests
         /// The logger of the model is tapped in the Devices list and its details shown, connected,
         /// with its menu.
         /// </summary>
-        private static async Task<DeviceDetailsViewModel> OpenDetailsAsync(short modelNumber)
+        internal static async Task<DeviceDetailsViewModel> OpenDetailsAsync(short modelNumber)
         {
             var item = (await ListedAsync()).Single(d => d.Device.Properties.ModelNumber.Value == modelNumber);
             var main = await AppStart.MainPageAsync();
@@ -125,14 +125,14 @@ namespace Program.Tests
         /// <summary>
         /// The message the app shows on top, once it is shown.
         /// </summary>
-        private static async Task<DialogPage> DialogAsync(Func<DialogPage, bool> fits = null)
+        internal static async Task<DialogPage> DialogAsync(Func<DialogPage, bool> fits = null)
         {
             DialogPage dialog = null;
             await AppStart.WaitUntil(() => (dialog = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage) != null && (fits == null || fits(dialog)), 30, "Message shown");
             return dialog;
         }
 
-        private static bool IsClosed(string path)
+        internal static bool IsClosed(string path)
         {
             try
             {
