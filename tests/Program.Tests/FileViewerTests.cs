@@ -70,7 +70,7 @@ namespace Program.Tests
         /// A file read out of a mock logger, stored in the app's folder and opened from the data
         /// file list as a tap does.
         /// </summary>
-        private static async Task<HOBOFileViewerViewModel> OpenAsync(string suffix)
+        internal static async Task<HOBOFileViewerViewModel> OpenAsync(string suffix)
         {
             await AppStart.MainPageAsync();
             var (serial, file, _) = await AppStart.ReadoutAsync();

@@ -22,7 +22,7 @@ namespace Program.Tests
         [Fact]
         public async Task XlsxValuesAreTheReadings()
         {
-            var viewer = await OpenAsync("_xlsx.hobo");
+            var viewer = await FileViewerTests.OpenAsync("_xlsx.hobo");
             try
             {
                 string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "XLSXs");
@@ -54,7 +54,7 @@ namespace Program.Tests
         [Fact]
         public async Task NameThePopupRefusesIsRefused()
         {
-            var viewer = await OpenAsync("_refused.hobo");
+            var viewer = await FileViewerTests.OpenAsync("_refused.hobo");
             var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
             try
             {
@@ -82,7 +82,7 @@ namespace Program.Tests
         [Fact]
         public async Task DeviceDetailsShowTheFilesLogger()
         {
-            var viewer = await OpenAsync("_details.hobo");
+            var viewer = await FileViewerTests.OpenAsync("_details.hobo");
             try
             {
                 // The details button, shown for a logger's own file, opens the logger's details.
@@ -123,27 +123,5 @@ namespace Program.Tests
 
         private static Task Click(ExportTypePopup popup) =>
             MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(popup, "buttonOk")).SendClicked());
-
-        /// <summary>
-        /// A file read out of a mock logger, stored in the app's folder and opened from the data
-        /// file list as a tap does.
-        /// </summary>
-        private static async Task<HOBOFileViewerViewModel> OpenAsync(string suffix)
-        {
-            await AppStart.MainPageAsync();
-            var (serial, file, _) = await AppStart.ReadoutAsync();
-            string name = serial + suffix;
-            Bootstrapper.Container.GetInstance<IFileService>().CreateFile(file, name, "");
-
-            var picker = Bootstrapper.Container.GetInstance<DataFilePickerViewModel>();
-            await picker.GetHOBOFiles();
-            FilesModel listed = null;
-            await AppStart.WaitUntil(() => (listed = picker.Files.OfType<FilesModel>().FirstOrDefault(f => f.Option == name)) != null, 10);
-            await picker.FilePickerItemTappedHandler(listed);
-
-            var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
-            await AppStart.WaitUntil(() => viewer.IsHoboFileOpened && viewer.HOBODataViewModel?.ParsedFile?.Device.Properties.SerialNumber.Value == serial, 30, "File open");
-            return viewer;
-        }
     }
 }
