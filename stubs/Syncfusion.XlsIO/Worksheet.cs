@@ -37,9 +37,13 @@ namespace Syncfusion.XlsIO
             return Import(arrObject, firstRow, firstColumn, isVertical, (cell, value) => cell.Value = value);
         }
 
+        /// <summary>
+        /// A NaN or infinite value (a reading with no value) leaves its cell empty: a sheet cell
+        /// holds no such number.
+        /// </summary>
         public int ImportArray(double[] arrObject, int firstRow, int firstColumn, bool isVertical)
         {
-            return Import(arrObject, firstRow, firstColumn, isVertical, (cell, value) => cell.Value = value);
+            return Import(arrObject, firstRow, firstColumn, isVertical, (cell, value) => { if (double.IsFinite(value)) cell.Value = value; });
         }
 
         public int ImportArray(DateTime[] arrObject, int firstRow, int firstColumn, bool isVertical)

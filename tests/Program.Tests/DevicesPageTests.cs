@@ -6,6 +6,7 @@ using Mopups.Services;
 using NordeTor.BL.Interfaces;
 using IDeviceInfo = NordeTor.BL.Interfaces.IDeviceInfo;
 using NordeTor.BL.Models;
+using NordeTor.UI.Models;
 using NordeTor.UI.Popups;
 using NordeTor.UI.Services.DatabaseService;
 using NordeTor.UI.Services.NavigationService;
@@ -76,7 +77,7 @@ namespace Program.Tests
             var device = await AppStart.MockDeviceAsync();
             string serial = device.Properties.SerialNumber.Value;
             var details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
-            await Tap(details.ItemTappedCommand, details.Menus.First(m => m.CommandParam == "AddToFav"));
+            await TapMenuAsync(details, "AddToFav");
             await details.CloseConnection();
 
             var devices = await DevicesTabAsync(2);
@@ -89,9 +90,20 @@ namespace Program.Tests
             {
                 await ChooseFilterAsync(devices, AppResources.LabelAll);
                 details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
-                await Tap(details.ItemTappedCommand, details.Menus.First(m => m.CommandParam == "AddToFav"));
+                await TapMenuAsync(details, "AddToFav");
                 await details.CloseConnection();
             }
+        }
+
+        /// <summary>
+        /// Taps the details' menu entry of that command, once the menu built for the logger
+        /// holds it (the details show the logger before they build its menu).
+        /// </summary>
+        private static async Task TapMenuAsync(DeviceDetailsViewModel details, string command)
+        {
+            ConnectedDeviceMenu entry = null;
+            await AppStart.WaitUntil(() => (entry = details.Menus?.ToArray().FirstOrDefault(m => m.CommandParam == command)) != null, 10, command + " offered");
+            await Tap(details.ItemTappedCommand, entry);
         }
 
         /// <summary>
@@ -149,7 +161,7 @@ namespace Program.Tests
 
                 // Unlocking from the details (the lock entry's popup, its reset) clears the
                 // logger's password and the one stored for it.
-                await Tap(details.ItemTappedCommand, details.Menus.First(m => m.CommandParam == "LockUnlockLogger"));
+                await TapMenuAsync(details, "LockUnlockLogger");
                 PasswordPopup unlock = null;
                 await AppStart.WaitUntil(() => (unlock = Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.ModalStack.LastOrDefault() as PasswordPopup) != null, 20, "Lock popup shown");
                 await Tap(((PasswordViewModel)unlock.BindingContext).ResetPasswordCommand);
@@ -294,6 +306,8 @@ namespace Program.Tests
                 DeviceInfoViewModel item = null;
                 await AppStart.WaitUntil(() => (item = devices.FilteredDevices.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber.EndsWith(ending))) != null
                     && item.IsBulkOperationInProcess, 90, "Logger " + ending + " listed for the bulk job");
+                // A tap within 500 ms of the list item's making is dropped.
+                await Task.Delay(600);
                 await Tap(item.ItemTappedCommand);
                 items.Add(item);
                 // The next tap once the footer counts this one (a tap while it counts is undone).

@@ -68,12 +68,17 @@ namespace Program.Tests
 
         /// <summary>
         /// A file read out of a mock logger, stored in the app's folder and opened from the data
-        /// file list as a tap does.
+        /// file list as a tap does; with headerOnly, the logger's header alone (no readings).
         /// </summary>
-        internal static async Task<HOBOFileViewerViewModel> OpenAsync(string suffix)
+        internal static async Task<HOBOFileViewerViewModel> OpenAsync(string suffix, bool headerOnly = false)
         {
             await AppStart.MainPageAsync();
             var (serial, file, _) = await AppStart.ReadoutAsync();
+            if (headerOnly)
+            {
+                int model = LorraVex.NorsaFen.Current.DeviceManager.Find(d => d.Properties.SerialNumber.Value == serial).First().Properties.ModelNumber.Value;
+                file = file.Take((int)LorraVex.Devices.Metadata.LoggerCatalogue.Loggers.First(l => l.LoggerPID == model).HeaderSize).ToArray();
+            }
             string name = serial + suffix;
             Bootstrapper.Container.GetInstance<IFileService>().CreateFile(file, name, "");
 

@@ -1,11 +1,13 @@
 using ClosedXML.Excel;
 using LightInject;
 using LorraVex.Enums;
+using LorraVex.Sensors;
 using Microsoft.Maui.Controls;
 using Mopups.Services;
 using NordeTor.BL.Interfaces;
 using NordeTor.UI.Models;
 using NordeTor.UI.Popups;
+using NordeTor.UI.Resources;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.HoboFileViewer;
@@ -14,8 +16,9 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Export from the HOBO File Viewer's export popup: the XLSX holds the file's readings, and a
-    /// name the popup refuses is refused. The viewer's details button shows the file's logger.
+    /// Export from the HOBO File Viewer's export popup: the XLSX holds the file's readings, a name
+    /// the popup refuses is refused, and an export that fails says so in a toast. The viewer's
+    /// details button shows the file's logger.
     /// </summary>
     public class ViewerExportTests
     {
@@ -40,10 +43,15 @@ namespace Program.Tests
                 var header = sheet.RowsUsed().First(r => r.Cell(1).GetString() == "#");
                 var rows = sheet.RowsUsed().Where(r => r.RowNumber() > header.RowNumber() && r.Cell(1).GetString().Length > 0).ToList();
 
-                // The first series' readings, in the first column after the date.
-                var readings = viewer.HOBODataViewModel.ParsedFile.Channels.First(c => c.Readings.Count > 0).Readings;
-                Assert.Equal(readings.Count, rows.Count);
-                Assert.Equal(readings.Select(r => Math.Round(r.Value, 2)), rows.Select(r => Math.Round(r.Cell(3).GetDouble(), 2)));
+                // The series' readings, a column each after the date, in the file's order (a
+                // reading with no value leaves its cell empty).
+                var series = viewer.HOBODataViewModel.ParsedFile.Channels.Where(c => c.SensorType != SensorType.Event && c.Readings.Count > 0).ToList();
+                Assert.Equal(series[0].Readings.Count, rows.Count);
+                for (int column = 0; column < series.Count; column++)
+                {
+                    Assert.Equal(series[column].Readings.Select(r => double.IsNaN(r.Value) ? (double?)null : Math.Round(r.Value, 2)),
+                        rows.Select(r => r.Cell(3 + column).IsEmpty() ? (double?)null : Math.Round(r.Cell(3 + column).GetDouble(), 2)));
+                }
             }
             finally
             {
@@ -76,6 +84,26 @@ namespace Program.Tests
                     await navigation.RemoveModalPageAsync();
                     await navigation.NavigateBack();
                 });
+            }
+        }
+
+        [Fact]
+        public async Task ExportOfAFileWithNoReadingsShowsTheFailedToast()
+        {
+            // A logger's header with no readings, as the developer tools' header dump saves one.
+            var viewer = await FileViewerTests.OpenAsync("_header.hobo", headerOnly: true);
+            try
+            {
+                var popup = await ExportPopupAsync(viewer, ReportType.CSV, "viewer header");
+                await Click(popup);
+
+                ToastPage toast = null;
+                await AppStart.WaitUntil(() => (toast = MopupService.Instance.PopupStack.OfType<ToastPage>().LastOrDefault()) != null, 30, "Toast shown");
+                Assert.Equal(AppResources.ErrorExportFailedMessage, toast.FindByName<Label>("labelMsg").Text);
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().NavigateBack());
             }
         }
 

@@ -335,14 +335,15 @@ public class BaseFileExportViewModel : BaseViewModel
             return;
         }
 
-        await NavigationService.HideDialog();
         // An empty path means ExportDataFile produced nothing, either from an error already
-        // reported as a toast or from having no channels to export.
+        // reported as a toast or from having no channels to export; either way it has closed the
+        // dialog, and hiding again here would close the toast.
         if (exportedFilePath == string.Empty)
         {
             return;
         }
 
+        await NavigationService.HideDialog();
         string exportMessage = AppResources.MessageExportedCSV;
         // On Android the share prompt uses the generic success text instead of the format-specific
         // one.
@@ -363,12 +364,12 @@ public class BaseFileExportViewModel : BaseViewModel
             return;
         }
 
-        await NavigationService.HideDialog();
         if (exportedFilePath == string.Empty)
         {
             return;
         }
 
+        await NavigationService.HideDialog();
         string exportMessage = AppResources.MessageExportedXLSX;
         if (_platformInfo.CurrentPlatform == Platform.droid)
         {
@@ -501,7 +502,7 @@ public class BaseFileExportViewModel : BaseViewModel
         try
         {
             // Export needs channels and a path, which ProcessParsedData sets once a file is
-            // parsed. Otherwise the method returns null and nothing is written.
+            // parsed. Otherwise the method closes the dialog, returns null and nothing is written.
             if (ExportChannels != null && ExportFilePath != null && !ExportFilePath.Equals(""))
             {
                 var deviceData = HOBODataViewModel.ParsedFile.Device;
@@ -542,6 +543,8 @@ public class BaseFileExportViewModel : BaseViewModel
                     return data;
                 }
             }
+
+            await HideDialog();
         }
         catch (Exception ex)
         {
