@@ -28,14 +28,18 @@ namespace MockBle
 
         public event EventHandler DeviceDisconnected;
 
-        public Task<bool> Connect(IDevice device, DeviceConnectionMode connectionMode, CancellationToken cancellationToken)
+        /// <summary>
+        /// The link takes a moment to open, as a radio link does (the app shows its connecting
+        /// dialog meanwhile).
+        /// </summary>
+        public async Task<bool> Connect(IDevice device, DeviceConnectionMode connectionMode, CancellationToken cancellationToken)
         {
-            cancellationToken.ThrowIfCancellationRequested();
+            await Task.Delay(300, cancellationToken);
             var mockLogger = _loggers.GetOrAdd(device, _logger);
             mockLogger.IsConnected = true;
             mockLogger.LinkDropped = () => LinkDropped(device, mockLogger);
             _logger.Debug($"MockConnector.Connect: Connected to mock logger {mockLogger.SerialNumber}, model {mockLogger.ModelNumber}, mode {connectionMode}");
-            return Task.FromResult(true);
+            return true;
         }
 
         public Task<bool> Disconnect(IDevice device)
