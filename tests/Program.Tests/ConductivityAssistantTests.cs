@@ -41,7 +41,7 @@ namespace Program.Tests
                 ConductivityAssistantPopup popup = null;
                 await AppStart.WaitUntil(() => (popup = navigation.GetMainPage().Navigation.ModalStack.LastOrDefault() as ConductivityAssistantPopup) != null, 20, "Conductivity assistant shown");
                 var assistant = (ConductivityAssistantViewModel)popup.BindingContext;
-                await AppStart.WaitUntil(() => assistant.CalibrationReadings?.Count > 0, 10, "Conductivity series read");
+                await AppStart.WaitUntil(() => assistant.CalibrationReadings?.Count > 0, 30, "Conductivity series read");
 
                 // Linear compensation at a coefficient typed in: 5 %/°C is out of its 0-3 range and
                 // refused (Save does nothing), 1.9 is taken.

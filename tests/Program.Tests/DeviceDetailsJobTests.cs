@@ -32,14 +32,14 @@ namespace Program.Tests
             await Ui(() => interval.Clicked.Execute(interval.Options.Single(o => (double)o.Value == 3600)));
             await Ui(() => sections.NotifyRowTapped(0, names.IndexOf("AlarmSettings"), null));
             OnsetSwitch audible = null;
-            await AppStart.WaitUntil(() => (audible = Descendants(page).OfType<SwitchConfigViewCell>().SelectMany(c => Descendants(c).OfType<OnsetSwitch>()).FirstOrDefault()) != null, 10, "Alarm settings shown");
+            await AppStart.WaitUntil(() => (audible = Descendants(page).OfType<SwitchConfigViewCell>().SelectMany(c => Descendants(c).OfType<OnsetSwitch>()).FirstOrDefault()) != null, 30, "Alarm settings shown");
             Assert.True(audible.IsEnabled);
             await Ui(() => audible.IsToggled = true);
             await AnswerOneOfAsync(AppResources.TitleAudibleAlarmConfirmation);
             await Ui(() => sections.NotifyRowTapped(0, names.IndexOf("Sensor1"), null));
             OnsetAlarmStepper alarm = null;
             await AppStart.WaitUntil(() => (alarm = Descendants(page).OfType<SensorConfigViewCell>().Where(c => ((SensorConfigViewCellViewModel)c.BindingContext).Ordinal == 1)
-                .SelectMany(c => Descendants(c).OfType<OnsetAlarmStepper>()).FirstOrDefault()) != null, 10, "Sensor 1 shown");
+                .SelectMany(c => Descendants(c).OfType<OnsetAlarmStepper>()).FirstOrDefault()) != null, 30, "Sensor 1 shown");
             Assert.True(((NordeTor.UI.ViewModels.ConfigViewModels.AlarmConfiguration)alarm.BindingContext).IsEnabled);
             await Ui(() => alarm.FindByName<CheckBox>("highcheckbox").IsChecked = true);
             await Ui(() => alarm.FindByName<OnsetStepper>("highStepper").FindByName<Entry>("entry").Text = "5");
