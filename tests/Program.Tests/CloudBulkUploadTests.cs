@@ -38,8 +38,7 @@ namespace Program.Tests
             var details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
             try
             {
-                await AppStart.WaitUntil(() => details.Menus?.Any(m => m.CommandParam == "Readout") == true, 10, "Readout offered");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
+                await DevicesPageTests.TapMenuAsync(details, "Readout");
                 await CloudStandIn.AnswerDialogAsync(NordeTor.UI.Resources.AppResources.MessageReadoutCompleted, accept: false);
             }
             finally

@@ -39,10 +39,9 @@ namespace Program.Tests
             await AppStart.WaitUntil(() => settings.LoginService.HasLoggedIn && Preferences.UploadData, 20, "Signed in, uploading on");
 
             var details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
-            await AppStart.WaitUntil(() => details.Menus?.Any(m => m.CommandParam == "Readout") == true, 10, "Readout offered");
             try
             {
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
+                await DevicesPageTests.TapMenuAsync(details, "Readout");
 
                 // Kept once a readout of the logger holding its readings has come in.
                 string folder = Path.Combine(cloud.ReadoutFolder, serial);

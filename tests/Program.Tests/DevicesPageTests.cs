@@ -99,7 +99,7 @@ namespace Program.Tests
         /// Taps the details' menu entry of that command, once the menu built for the logger
         /// holds it (the details show the logger before they build its menu).
         /// </summary>
-        private static async Task TapMenuAsync(DeviceDetailsViewModel details, string command)
+        internal static async Task TapMenuAsync(DeviceDetailsViewModel details, string command)
         {
             ConnectedDeviceMenu entry = null;
             await AppStart.WaitUntil(() => (entry = details.Menus?.ToArray().FirstOrDefault(m => m.CommandParam == command)) != null, 10, command + " offered");
