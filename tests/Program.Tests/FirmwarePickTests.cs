@@ -1,42 +1,83 @@
+using LightInject;
+using Microsoft.Maui.Controls;
+using Mopups.Services;
+using NordeTor.UI.Pages.DeviceDetails;
+using NordeTor.UI.Popups;
+using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Resources;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels;
 using Xunit;
 
 namespace Program.Tests
 {
     /// <summary>
-    /// The forced firmware update from a picked file (the developer tools' entry of a logger's
-    /// details) ends when the pick is cancelled. A class of its own, so that it starts the app
-    /// afresh.
+    /// The forced firmware update from a picked file (the details' entry that developer mode,
+    /// switched on in Settings, adds): its firmware type popup opens, and the update ends when the
+    /// file pick or the popup is cancelled. A class of its own, so that it starts the app afresh.
     /// </summary>
     public class FirmwarePickTests
     {
         [Fact]
         public async Task CancelledFirmwarePickEndsTheForcedUpdate()
         {
-            var device = await AppStart.MockDeviceAsync();
-            var details = await FirmwareUpdateTests.OpenDetailsAsync(device.Properties.SerialNumber.Value);
+            var (details, popup) = await ForcedFirmwareTypePopupAsync();
             try
             {
-                // The developer tools' "pick firmware file" entry.
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ForceFWUpdateCommand.Execute(null));
-                if ((details.ConnectedDevice as LorraVex.Devices.Device).LoggerLogginState != LorraVex.Devices.Connection.LoggerLoggingState.Sleep)
-                {
-                    await CloudStandIn.AnswerDialogAsync(AppResources.MessageFirmwareProcessInfo, accept: true);
-                }
-
-                await AppStart.WaitUntil(() => details.IsFirmwareUpdating, 10, "Forced update started");
-                // The firmware type chosen in the update's option popup (its save calls back the
-                // details' command with the option).
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
-                    details.SelectedFirmwareCommand.Execute(details.AvailableFirmware.First(o => o.OptionKey == "RadioV2")));
+                // The firmware type tapped in the popup, then its Save.
+                var options = (OptionSelectionPopupViewModel)popup.BindingContext;
+                await DevicesPageTests.Tap(options.ItemSelectedCommand, options.Options.First(o => o.OptionKey == "RadioV2"));
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(popup, "OkButton")).SendClicked());
 
                 // Headless, the file pick comes back cancelled.
                 await AppStart.WaitUntil(() => !details.IsFirmwareUpdating, 20, "Forced update ended");
+                await AppStart.WaitUntil(() => MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => !MopupService.Instance.PopupStack.Contains(popup)).Result, 10, "Firmware type popup closed");
+                Assert.IsType<DeviceDetailsPage>(Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.NavigationStack.Last());
             }
             finally
             {
                 await details.CloseConnection();
             }
+        }
+
+        [Fact]
+        public async Task CancelledFirmwareTypePopupEndsTheForcedUpdate()
+        {
+            var (details, popup) = await ForcedFirmwareTypePopupAsync();
+            try
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(popup, "CancelButton")).SendClicked());
+
+                await AppStart.WaitUntil(() => !details.IsFirmwareUpdating, 20, "Forced update ended");
+                await AppStart.WaitUntil(() => MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => !MopupService.Instance.PopupStack.Contains(popup)).Result, 10, "Firmware type popup closed");
+                Assert.IsType<DeviceDetailsPage>(Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.NavigationStack.Last());
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+        }
+
+        /// <summary>
+        /// Developer mode on from Settings, a logger's details opened, and their "pick firmware
+        /// file" entry tapped, until the firmware type popup is shown.
+        /// </summary>
+        private static async Task<(NordeTor.UI.ViewModels.DeviceDetailsViewModel, OptionSelectionPopup)> ForcedFirmwareTypePopupAsync()
+        {
+            await SettingsPageTests.DeveloperModeOnAsync();
+            var device = await AppStart.MockDeviceAsync();
+            var details = await FirmwareUpdateTests.OpenDetailsAsync(device.Properties.SerialNumber.Value);
+            await AppStart.WaitUntil(() => details.Menus?.ToArray().FirstOrDefault(m => m.CommandParam == "ForcedFirmware")?.IsEnabled == true, 20, "Pick firmware file offered");
+            await DevicesPageTests.TapMenuAsync(details, "ForcedFirmware");
+            if ((details.ConnectedDevice as LorraVex.Devices.Device).LoggerLogginState != LorraVex.Devices.Connection.LoggerLoggingState.Sleep)
+            {
+                await CloudStandIn.AnswerDialogAsync(AppResources.MessageFirmwareProcessInfo, accept: true);
+            }
+
+            await AppStart.WaitUntil(() => details.IsFirmwareUpdating, 10, "Forced update started");
+            var popup = await DevicesPageTests.PopupAsync<OptionSelectionPopup>();
+            await AppStart.WaitUntil(() => !popup.IsLoading, 10, "Firmware types listed");
+            return (details, popup);
         }
     }
 }

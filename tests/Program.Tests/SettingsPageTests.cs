@@ -17,8 +17,9 @@ namespace Program.Tests
     /// <summary>
     /// The Settings page: a time zone picked with the automatic switch off is the one that
     /// configuring uses, Clear data empties the readout upload queue, About leads to the supported
-    /// devices, the release notes show, and the developer tools' access code gate refuses a wrong
-    /// code.
+    /// devices, the release notes show, the developer tools' access code gate refuses a wrong
+    /// code, and the tools unlocked outside NGHL production show developer and admin mode's parts
+    /// until exited.
     /// </summary>
     public class SettingsPageTests
     {
@@ -165,19 +166,106 @@ namespace Program.Tests
             }
         }
 
+        [Fact]
+        public async Task DeveloperAndAdminModeShowTheirPartsAndExitLocksTheToolsAgain()
+        {
+            int environment = Preferences.CurrentEnvironment;
+            var page = await DeveloperModeOnAsync();
+            var settings = (SettingsViewModel)page.BindingContext;
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            try
+            {
+                // Developer mode shows the environment section.
+                Assert.True(Shown(Find<StackLayout>(page, "environmentSection")));
+
+                // Admin mode shows the admin upload entry, which opens its page.
+                var admin = Find<Switch>(page, "adminModeSwitch");
+                Assert.True(Shown(admin));
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => admin.IsToggled = true);
+                var upload = DevicesPageTests.FindButton(page, "adminUploadButton");
+                Assert.True(Shown(upload));
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)upload).SendClicked());
+                await AppStart.WaitUntil(() => navigation.GetMainPage().Navigation.NavigationStack.LastOrDefault() is AdminModePage, 20, "Admin upload page shown");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.PopToRoot());
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => admin.IsToggled = false);
+                Assert.False(Shown(upload));
+
+                // Exit locks the tools again, developer mode with them.
+                var exit = DevicesPageTests.FindButton(page, "exitDeveloperToolsButton");
+                Assert.True(Shown(exit));
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)exit).SendClicked());
+                Assert.False(settings.IsDeveloperToolsEnabled || settings.IsCustomerToolsEnabled);
+                Assert.False(Shown(Find<Switch>(page, "developerModeSwitch")));
+                Assert.False(Shown(admin));
+                Assert.False(Shown(exit));
+                Assert.False(Shown(Find<StackLayout>(page, "environmentSection")));
+                Assert.False(Preferences.IsDeveloperModeOn);
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.PopToRoot());
+                await DevicesPageTests.Tap(settings.ExitDeveloperToolCommand);
+                Preferences.CurrentEnvironment = environment;
+                await AppStart.ShowTabAsync(0);
+            }
+        }
+
         /// <summary>
-        /// The Settings tab shown, and its page.
+        /// The Settings page with its tools unlocked as the code allows outside NGHL production
+        /// (five taps on the developer mode entry) and developer mode switched on from it. A fresh
+        /// install starts in NGHL production, where the taps open the access code gate, so the
+        /// stored environment is the custom address's, as a run pointed at the cloud stand-in
+        /// stores it before its start.
         /// </summary>
-        private static async Task<SettingsPage> SettingsPageAsync()
+        internal static async Task<SettingsPage> DeveloperModeOnAsync()
+        {
+            var page = await SettingsPageAsync();
+            var settings = (SettingsViewModel)page.BindingContext;
+            Preferences.CurrentEnvironment = (int)LorraVex.Cloud.CloudEnvironment.CustomURL;
+            var entry = DevicesPageTests.FindButton(page, "developerModeButton");
+            for (int i = 0; i < 5 && !settings.IsDeveloperToolsEnabled; i++)
+            {
+                Assert.True(entry.IsEnabled);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)entry).SendClicked());
+            }
+            await AppStart.WaitUntil(() => settings.IsDeveloperToolsEnabled, 10, "Developer tools unlocked");
+
+            var developerMode = Find<Switch>(page, "developerModeSwitch");
+            Assert.True(Shown(developerMode));
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => developerMode.IsToggled = true);
+            Assert.True(Preferences.IsDeveloperModeOn);
+            return page;
+        }
+
+        /// <summary>
+        /// The Settings tab shown, and its page, once it has taken its stored values.
+        /// </summary>
+        internal static async Task<SettingsPage> SettingsPageAsync()
         {
             var main = await AppStart.MainPageAsync();
             await AppStart.ShowTabAsync(3);
             SettingsPage page = null;
-            await AppStart.WaitUntil(() => (page = (main.Detail as NavigationPage)?.RootPage as SettingsPage) != null, 20, "Settings shown");
+            await AppStart.WaitUntil(() => (page = (main.Detail as NavigationPage)?.RootPage as SettingsPage) != null
+                && !((SettingsViewModel)page.BindingContext).isInitalising, 20, "Settings shown");
             return page;
         }
 
         private static T Find<T>(Element root, string automationId) where T : VisualElement =>
             root.GetVisualTreeDescendants().OfType<T>().First(v => v.AutomationId == automationId);
+
+        /// <summary>
+        /// Shown on the page: neither it nor a part that holds it is hidden.
+        /// </summary>
+        internal static bool Shown(Element element)
+        {
+            for (; element != null; element = element.Parent)
+            {
+                if (element is VisualElement visual && !visual.IsVisible)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
     }
 }

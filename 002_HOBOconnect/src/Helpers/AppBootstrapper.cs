@@ -252,6 +252,7 @@ namespace HOBOconnect.Helpers
             container.Register<ExportAndSharePopupViewModel>(new PerContainerLifetime());
             container.Register<ChannelSelectionPopupViewModel>(new PerContainerLifetime());
             container.Register<SensorSelectionPopupViewModel>(new PerContainerLifetime());
+            container.Register<OptionSelectionPopupViewModel>(new PerContainerLifetime());
             container.Register<WaterLevelAssistantViewModel>(new PerContainerLifetime());
             container.Register<ConductivityAssistantViewModel>(new PerContainerLifetime());
             container.Register<UsbDOAssistantViewModel>(new PerContainerLifetime());

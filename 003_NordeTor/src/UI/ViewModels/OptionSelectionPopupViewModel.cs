@@ -138,8 +138,12 @@ namespace NordeTor.UI.ViewModels
                     item.IsCheckVisible = true;
                 }
             }
-            NavigationService.NavigateBack();
+            // The popup is on top of the caller's page; going back would close that page instead.
+            NavigationService.HideDialog();
             SelectedOption = null;
+            // The caller is told that nothing was chosen, so one that waits for the choice ends
+            // its wait.
+            NotifySelectedItemCommand.Execute(null);
         }
 
         private void HandleItemSelectedCommand(object obj)
@@ -166,7 +170,7 @@ namespace NordeTor.UI.ViewModels
                 // When HidePopup is set, the popup closes before the listener is notified.
                 if (HidePopup)
                 {
-                    await NavigationService.NavigateBack();
+                    await NavigationService.HideDialog();
                 }
 
                 NotifySelectedItemCommand.Execute(SelectedOption);

@@ -1621,6 +1621,9 @@ public class SettingsViewModel : BaseViewModel
     private void LogoutAndCleanUp()
     {
         LoginService.Logout();
+        // The sign-out publishes no status message, so the page is told here that the account
+        // is gone and shows its sign-in entries again.
+        IsUserAuthenticated = false;
         UploadDataStatusViewModel.CancelAllWorkItems();
         SecureStorageUtility.Password = string.Empty;
         SecureStorageUtility.Username = string.Empty;
