@@ -19,8 +19,9 @@ namespace Program.Tests
 {
     /// <summary>
     /// The cloud account from Settings, against the cloud stand-in (stubs/CloudServer): sign-in with
-    /// the account's password (a wrong one refused), sign-out, and a data plan that billing answers
-    /// unpaid.
+    /// the account's password (a wrong one refused, and the page saying so), sign-out (the page
+    /// showing its sign-in or sign-out entries and the account by each), and a data plan that
+    /// billing answers unpaid.
     /// </summary>
     public class CloudTests
     {
@@ -29,20 +30,35 @@ namespace Program.Tests
         {
             await using var cloud = await CloudStandIn.StartAsync();
             var settings = await CloudStandIn.SettingsAsync();
+            var page = (NordeTor.UI.Pages.SettingsPage)((NavigationPage)(await AppStart.MainPageAsync()).Detail).RootPage;
+            Label Label(string automationId) => page.GetVisualTreeDescendants().OfType<Label>().First(l => l.AutomationId == automationId);
 
+            // The page says why a wrong password is refused.
             await CloudStandIn.LoginFromSettingsAsync(settings, "wrong");
             await AppStart.WaitUntil(() => settings.LoginService.HasWarning, 20, "Wrong password refused");
             Assert.Equal(AppResources.MessageInvalidCredentialsAppStart, settings.LoginService.WarningMessage);
             Assert.Equal(CloudConnectionStatus.Invalid_Credentials, settings.LoginService.AuthStatus);
+            Assert.True(SettingsPageTests.Shown(Label("accountWarningLabel")));
+            Assert.Equal(AppResources.MessageInvalidCredentialsAppStart, Label("accountWarningLabel").Text);
 
+            // Signed in, it shows the account and its sign-out entries.
             await CloudStandIn.LoginFromSettingsAsync(settings, CloudAccount.Password);
             await AppStart.WaitUntil(() => settings.LoginService.HasLoggedIn, 20, "Signed in");
             Assert.Equal(CloudAccount.UserName, settings.LoginService.CurrentAccountStatus);
             Assert.False(string.IsNullOrEmpty(NorsaFen.Current.CloudManager.HOBOlink.Account.AuthToken));
+            await AppStart.WaitUntil(() => Label("accountStatusLabel").Text == CloudAccount.UserName, 10, "Account shown");
+            Assert.False(SettingsPageTests.Shown(Label("accountWarningLabel")));
+            var logout = DevicesPageTests.FindButton(page, "logoutButton");
+            await AppStart.WaitUntil(() => SettingsPageTests.Shown(logout), 10, "Sign-out entries shown");
+            Assert.False(SettingsPageTests.Shown(DevicesPageTests.FindButton(page, "loginButton")));
 
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => settings.LogoutCommand.Execute(null));
+            // Signed out, the sign-in entries again.
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)logout).SendClicked());
             await CloudStandIn.AnswerDialogAsync(AppResources.MessageLogout, accept: true);
             await AppStart.WaitUntil(() => !settings.LoginService.HasLoggedIn && NorsaFen.Current.CloudManager.HOBOlink.Account == null, 20, "Signed out");
+            await AppStart.WaitUntil(() => SettingsPageTests.Shown(DevicesPageTests.FindButton(page, "loginButton")), 10, "Sign-in entries shown");
+            Assert.False(SettingsPageTests.Shown(logout));
+            Assert.Equal(AccountStatus.Inactive, Label("accountStatusLabel").Text);
         }
 
         [Fact]
