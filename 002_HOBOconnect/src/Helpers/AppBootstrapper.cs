@@ -218,6 +218,7 @@ namespace HOBOconnect.Helpers
             container.Register<DeviceDetailsViewModel>(new PerContainerLifetime());
             container.Register<ConfigurationViewModel>(new PerContainerLifetime());
             container.Register<SupportedDevicesViewModel>(new PerContainerLifetime());
+            container.Register<BulkConfigurationSetupViewModel>(new PerContainerLifetime());
             container.Register<GroupConfigurationSetupViewModel>(new PerContainerLifetime());
             container.Register<LiveDataViewModel>(new PerContainerLifetime());
             container.Register<PasswordViewModel>(new PerContainerLifetime());

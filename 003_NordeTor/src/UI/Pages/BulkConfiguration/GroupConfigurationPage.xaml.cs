@@ -56,14 +56,15 @@ public partial class GroupConfigurationPage : ContentPage, IBackButtonNavigation
         LorraVex.Devices.Device selectedDevice = selectedItem.Device as LorraVex.Devices.Device;
 
 
-        // The edit popup gets the tapped device's name and model number plus this page's group.
+        // The edit popup gets the tapped device's name and model number plus this page's group,
+        // under the names that it reads.
         BaseViewModel.NavigationService.NavigateToAsync<EditConfigurationViewModel>(new {
-            DeviceSummary = new DeviceSummary()
+            SelectedDevice = new DeviceSummary()
             {
                 DeviceName = selectedDevice.Properties.DeviceName.Value,
                 ModelNumber = selectedDevice.Properties.ModelNumber.Value
             },
-            Group = this._group
+            CurrentConfigurationGroup = this._group
         }, DisplayType.Popup);
     }
 }

@@ -30,9 +30,9 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
             // stack.
             await DialogService.Hide();
             var deviceSummary = obj as DeviceSummary;
-            // An anonymous object carries both the chosen summary and the group to the edit view
-            // model.
-            await NavigationService.NavigateToAsync<EditConfigurationViewModel>(new { deviceSummary, group = ConfigurationGroup }, DisplayType.Popup);
+            // An anonymous object carries both the chosen summary and the group to the edit popup,
+            // under the names that it reads.
+            await NavigationService.NavigateToAsync<EditConfigurationViewModel>(new { SelectedDevice = deviceSummary, CurrentConfigurationGroup = ConfigurationGroup }, DisplayType.Popup);
         }
 
         public List<DeviceSummary> Devices

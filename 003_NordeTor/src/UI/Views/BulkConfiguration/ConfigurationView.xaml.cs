@@ -175,7 +175,8 @@ namespace NordeTor.UI.Views.BulkConfiguration {
                     return stackDeploymentInfo;
                 case "LoggingSetup":
                     return stackLoggingSetup;
-                case "Sensors":
+                // The settings files name their sensors' section "Sensor".
+                case "Sensor":
                     return stackSensors;
                 default:
                     return null;
