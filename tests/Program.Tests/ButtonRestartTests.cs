@@ -24,7 +24,7 @@ namespace Program.Tests
         public async Task LoggerAllowedAButtonRestartIsPausedOrStoppedFromTheRestartPopup()
         {
             var main = await AppStart.MainPageAsync();
-            // An MX2301 that the bulk jobs (serials ending in 7 or 8) leave alone.
+            // An MX2303 that the bulk jobs (serials ending in 7 or 8) leave alone.
             var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8963 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var serial = device.Properties.SerialNumber.Value;
 

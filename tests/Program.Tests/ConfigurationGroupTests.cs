@@ -22,7 +22,6 @@ namespace Program.Tests
         [Fact]
         public async Task ConfigurationEditedAndSavedIsListedInItsGroupWhenThePageIsOpenedAgain()
         {
-            await AppStart.MainPageAsync();
             var page = await TimeSavingPageAsync();
             var setup = (BulkConfigurationSetupViewModel)page.BindingContext;
 
@@ -32,7 +31,7 @@ namespace Program.Tests
             var group = setup.ConfigurationGroups.Single();
             var groupPage = await OpenGroupAsync(page, group);
 
-            // "+": the logger picker, and an MX2201 picked from it.
+            // "+": the logger picker, and an MX2204 picked from it.
             var groupSetup = (GroupConfigurationSetupViewModel)groupPage.BindingContext;
             Assert.True(groupSetup.AddNewConfigurationCommand.CanExecute(null));
             await Ui(() => groupSetup.AddNewConfigurationCommand.Execute(null));
@@ -71,7 +70,7 @@ namespace Program.Tests
         /// Settings' time-saving entry, the command that the Settings page binds, tapped on the UI
         /// thread; its page once shown.
         /// </summary>
-        internal static async Task<BulkConfigurationPage> TimeSavingPageAsync()
+        private static async Task<BulkConfigurationPage> TimeSavingPageAsync()
         {
             var settingsPage = await SettingsPageTests.SettingsPageAsync();
             var settings = (SettingsViewModel)settingsPage.BindingContext;
