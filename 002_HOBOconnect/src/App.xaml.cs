@@ -100,6 +100,7 @@ namespace HOBOconnect
             }
 
             NorsaFen.Current.UpdateAppUnits((SDKUnits)Preferences.Units);
+            NorsaFen.ShowDevelopmentDevice = Preferences.IsShowDevelopmentDevices;
 
             ApplicationLogger._LogInfo(this, $"Application Started, v{Bootstrapper.Container.GetInstance<IAppVersion>()}");
 

@@ -513,6 +513,16 @@ namespace MockBle
                             _parameters.Remove(parameter);
                         return Ok(new byte[4]);
 
+                    // Developer commands: RESET restarts the logger, which drops the link and comes
+                    // back advertising; the M-Bus it enumerates, or whose attached devices it
+                    // resets, holds no sensor besides the logger's own
+                    case CommandRESET:
+                        Restart(false);
+                        return Ok();
+                    case CommandENUMERATEDEVICE:
+                    case CommandRESETATTACHEDDEVICE:
+                        return Ok();
+
                     // Firmware update: the secure bootloader keeps the init packet (object type 1)
                     // and the image (type 2) that it is sent, and checks them by offset and CRC
                     case CommandSECURESELECT:

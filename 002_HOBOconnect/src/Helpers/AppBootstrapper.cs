@@ -248,6 +248,7 @@ namespace HOBOconnect.Helpers
             container.Register<BulkUploadDataFilesViewModel>(new PerContainerLifetime());
             container.Register<DevelopmentDevicesViewModel>(new PerContainerLifetime());
             container.Register<DeveloperToolsViewModel>(new PerContainerLifetime());
+            container.Register<CommandUtilityPageViewModel>(new PerContainerLifetime());
             container.Register<DataFilePickerViewModel>(new PerContainerLifetime());
             container.Register<ExportAndSharePopupViewModel>(new PerContainerLifetime());
             container.Register<ChannelSelectionPopupViewModel>(new PerContainerLifetime());
