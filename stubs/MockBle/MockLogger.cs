@@ -1071,8 +1071,10 @@ namespace MockBle
         /// </summary>
         private void Launch(short dtfp, ushort interval, int delay)
         {
-            // The data of the last launch is erased.
-            Array.Fill(_memory, (byte)0xFF, _startOfData, _memory.Length - _startOfData);
+            // The header and the data of the last launch are erased: the header is written anew
+            // after a launch (a stop and launch alone leaves the flash's header erased, as the
+            // developer tools' manufacturer header takes it).
+            Array.Fill(_memory, (byte)0xFF);
             _dataFilePointer = dtfp > 0 ? dtfp : _startOfData;
             _bitsLogged = 0;
             _readingsLogged = 0;

@@ -168,7 +168,7 @@ namespace Program.Tests
         /// <summary>
         /// The Settings tab shown, and its page.
         /// </summary>
-        private static async Task<SettingsPage> SettingsPageAsync()
+        internal static async Task<SettingsPage> SettingsPageAsync()
         {
             var main = await AppStart.MainPageAsync();
             await AppStart.ShowTabAsync(3);

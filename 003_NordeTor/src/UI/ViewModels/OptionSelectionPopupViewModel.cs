@@ -138,7 +138,7 @@ namespace NordeTor.UI.ViewModels
                     item.IsCheckVisible = true;
                 }
             }
-            NavigationService.NavigateBack();
+            NavigationService.HideDialog();
             SelectedOption = null;
         }
 
@@ -166,7 +166,7 @@ namespace NordeTor.UI.ViewModels
                 // When HidePopup is set, the popup closes before the listener is notified.
                 if (HidePopup)
                 {
-                    await NavigationService.NavigateBack();
+                    await NavigationService.HideDialog();
                 }
 
                 NotifySelectedItemCommand.Execute(SelectedOption);
