@@ -513,6 +513,16 @@ namespace MockBle
                             _parameters.Remove(parameter);
                         return Ok(new byte[4]);
 
+                    // Developer commands: RESET restarts the logger, which drops the link and comes
+                    // back advertising; the M-Bus it enumerates, or whose attached devices it
+                    // resets, holds no sensor besides the logger's own
+                    case CommandRESET:
+                        Restart(false);
+                        return Ok();
+                    case CommandENUMERATEDEVICE:
+                    case CommandRESETATTACHEDDEVICE:
+                        return Ok();
+
                     // Firmware update: the secure bootloader keeps the init packet (object type 1)
                     // and the image (type 2) that it is sent, and checks them by offset and CRC
                     case CommandSECURESELECT:
@@ -1061,8 +1071,10 @@ namespace MockBle
         /// </summary>
         private void Launch(short dtfp, ushort interval, int delay)
         {
-            // The data of the last launch is erased.
-            Array.Fill(_memory, (byte)0xFF, _startOfData, _memory.Length - _startOfData);
+            // The header and the data of the last launch are erased: the header is written anew
+            // after a launch (a stop and launch alone leaves the flash's header erased, as the
+            // developer tools' manufacturer header takes it).
+            Array.Fill(_memory, (byte)0xFF);
             _dataFilePointer = dtfp > 0 ? dtfp : _startOfData;
             _bitsLogged = 0;
             _readingsLogged = 0;
