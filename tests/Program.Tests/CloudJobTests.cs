@@ -6,6 +6,7 @@ using Mopups.Services;
 using NordeTor.UI.Popups;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.Settings;
 using Xunit;
 using Preferences = NordeTor.UI.Utilities.Preferences;
 
@@ -21,18 +22,9 @@ namespace Program.Tests
         public async Task NghlSignInThroughTheOAuthPopupListsAndSwitchesOrganisations()
         {
             await using var cloud = await CloudStandIn.StartAsync();
-            // As Settings' NGHL production environment does, with the custom address kept.
-            Preferences.CurrentEnvironment = (int)CloudEnvironment.NGHL_Production;
-            NorsaFen.Current.ChangeTelnotroEnvironmentAsync(CloudEnvironment.NGHL_Production, cloud.Url);
             try
             {
-                var settings = await CloudStandIn.SettingsAsync();
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => settings.ShowHoboAcountSetupCommand.Execute(null));
-
-                // The popup's page signs the account in and sends it to the app's address; two
-                // organisations make the app ask which one to use.
-                SwitchOrganizationViewModel organisations = null;
-                await AppStart.WaitUntil(() => (organisations = (MopupService.Instance.PopupStack.LastOrDefault() as SwitchOrganizationPopup)?.BindingContext as SwitchOrganizationViewModel)?.IsLoading == false, 30, "Organisations listed");
+                var (settings, organisations) = await NghlSignInAsync(cloud);
                 Assert.True(settings.LoginService.HasLoggedIn);
                 Assert.Equal(CloudAccount.FirstName + " " + CloudAccount.LastName, settings.LoginService.CurrentAccountStatus);
                 Assert.Equal(cloud.Account.Organisations.Select(o => o.Name), organisations.Organizations.Select(o => o.Option));
@@ -48,9 +40,39 @@ namespace Program.Tests
             }
             finally
             {
-                Preferences.CurrentEnvironment = (int)CloudEnvironment.CustomURL;
-                NorsaFen.Current.ChangeTelnotroEnvironmentAsync(CloudEnvironment.CustomURL, cloud.Url);
+                CustomEnvironment(cloud);
             }
+        }
+
+        /// <summary>
+        /// Settings' account setup in the NGHL production environment, with the custom address
+        /// kept: the popup's page signs the account in and sends it to the app's address; two
+        /// organisations make the app ask which one to use. The caller goes back to the custom
+        /// address's environment (CustomEnvironment).
+        /// </summary>
+        internal static async Task<(SettingsViewModel, SwitchOrganizationViewModel)> NghlSignInAsync(CloudStandIn cloud)
+        {
+            // As Settings' NGHL production environment does, with the custom address kept.
+            Preferences.CurrentEnvironment = (int)CloudEnvironment.NGHL_Production;
+            NorsaFen.Current.ChangeTelnotroEnvironmentAsync(CloudEnvironment.NGHL_Production, cloud.Url);
+            var settings = await CloudStandIn.SettingsAsync();
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => settings.ShowHoboAcountSetupCommand.Execute(null));
+
+            SwitchOrganizationViewModel organisations = null;
+            await AppStart.WaitUntil(() => (organisations = (MopupService.Instance.PopupStack.LastOrDefault() as SwitchOrganizationPopup)?.BindingContext as SwitchOrganizationViewModel)?.IsLoading == false, 30, "Organisations listed");
+            return (settings, organisations);
+        }
+
+        /// <summary>
+        /// Back to the custom address's environment. The app takes the account for an NGHL one
+        /// until it next signs in (the sign-in sets the flag from the environment), so the flag is
+        /// cleared as that sign-in would, for the jobs that follow in this process.
+        /// </summary>
+        internal static void CustomEnvironment(CloudStandIn cloud)
+        {
+            Preferences.CurrentEnvironment = (int)CloudEnvironment.CustomURL;
+            NorsaFen.Current.ChangeTelnotroEnvironmentAsync(CloudEnvironment.CustomURL, cloud.Url);
+            NorsaFen.IsNghlUser = false;
         }
     }
 }

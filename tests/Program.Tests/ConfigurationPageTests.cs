@@ -139,6 +139,58 @@ namespace Program.Tests
             }
         }
 
+        [Fact]
+        public async Task HoboLinkIntegrationActivatesADataPlanWhichIsAnsweredUnpaid()
+        {
+            var main = await AppStart.MainPageAsync();
+            await using var cloud = await CloudStandIn.StartAsync();
+            try
+            {
+                // An NGHL account signed in, its first organisation kept.
+                var (settings, organisations) = await CloudJobTests.NghlSignInAsync(cloud);
+                await Ui(() => organisations.ItemSelected.Execute(organisations.Organizations.First(o => o.Option == "Field Team")));
+                await Ui(() => organisations.SaveCommand.Execute(null));
+                await AppStart.WaitUntil(() => settings.LoginService.SelectedOrg == "Field Team" && !MopupService.Instance.PopupStack.Any(), 20, "Organisation kept");
+
+                // An MX2204 that the bulk jobs leave alone.
+                var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8708 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+                var page = await OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
+                var sections = await SectionsAsync(page);
+                var integration = sections.ItemsSource.Cast<IDeviceConfigurationSection>().ToList().FindIndex(s => s.CommandParam == "HoboLinkIntegration");
+                Assert.True(integration >= 0, "HOBOlink integration listed");
+                await Ui(() => sections.NotifyRowTapped(0, integration, null));
+                UploadDataViewCell cell = null;
+                await AppStart.WaitUntil(() => (cell = Descendants(page).OfType<UploadDataViewCell>().FirstOrDefault()) != null, 10, "HOBOlink integration shown");
+                var upload = Descendants(cell.FindByName<OnsetSwitch>("uploadDataSwitch")).OfType<Switch>().Single();
+                await AppStart.WaitUntil(() => upload.IsEnabled && ((OnsetSwitch)upload.Parent.Parent).IsEnabled, 10, "Upload data switch enabled");
+
+                // Upload data on: the logger has no data plan, so its activation is offered.
+                await Ui(() => upload.IsToggled = true);
+                ActivateDataPlanPopupWinUI activation = null;
+                await AppStart.WaitUntil(() => (activation = MopupService.Instance.PopupStack.OfType<ActivateDataPlanPopupWinUI>().LastOrDefault()) != null, 30, "Data plan activation shown");
+                var activate = Descendants(activation).OfType<Button>().Single(b => b.AutomationId == "dataPlanActivateConnectButton");
+                Assert.True(activate.IsEnabled && activate.Command.CanExecute(null));
+                var coupon = Descendants(activation).OfType<Entry>().First(e => e.AutomationId == "couponCodeEntry" && e.IsVisible);
+
+                // No coupon is refused; one typed goes to billing, which answers unpaid.
+                await Ui(() => ((IButtonController)activate).SendClicked());
+                await CloudStandIn.AnswerDialogAsync(AppResources.MessageNoCouponCodeSupplied, accept: true);
+                await Ui(() => coupon.Text = "SPRING");
+                await Ui(() => ((IButtonController)activate).SendClicked());
+                await CloudStandIn.AnswerDialogAsync(AppResources.MessageErrorDataPlanActivation, accept: true);
+
+                // No dialog left behind; upload stays off.
+                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.Any(), 20, "Dialogs closed");
+                Assert.False(upload.IsToggled);
+                Assert.False(GalraLio.Session.ConnectedDevice.Device.Properties.IsUploadDataEnabled.Value);
+                Assert.DoesNotContain(cloud.Account.Organisations.SelectMany(o => o.Devices), d => d.Key == device.Properties.SerialNumber.Value && d.Value != null);
+            }
+            finally
+            {
+                CloudJobTests.CustomEnvironment(cloud);
+            }
+        }
+
         /// <summary>
         /// Answers OK to the dialog that shows one of the messages.
         /// </summary>
