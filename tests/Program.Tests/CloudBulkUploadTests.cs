@@ -1,5 +1,6 @@
 using System.Text.Json.Nodes;
 using CloudServer;
+using NordeTor.UI.Resources;
 using NordeTor.UI.ViewModels;
 using Xunit;
 
@@ -7,7 +8,7 @@ namespace Program.Tests
 {
     /// <summary>
     /// Bulk upload: readouts taken while signed out wait in the upload queue, and signing in
-    /// sends them all to the cloud stand-in, which keeps each.
+    /// sends them all to the cloud stand-in, which keeps each, and one taken after it too.
     /// </summary>
     public class CloudBulkUploadTests
     {
@@ -16,10 +17,11 @@ namespace Program.Tests
         {
             var first = await CloudUploadTests.LaunchedAsync();
             var second = await CloudUploadTests.LaunchedAsync(d => d.Properties.SerialNumber.Value != first);
+            var third = await CloudUploadTests.LaunchedAsync(d => d.Properties.SerialNumber.Value != first && d.Properties.SerialNumber.Value != second);
             await using var cloud = await CloudStandIn.StartAsync();
 
-            await ReadOutFromTheDetailsAsync(first);
-            await ReadOutFromTheDetailsAsync(second);
+            await ReadOutFromTheDetailsAsync(first, AppResources.MessageReadoutCompleted);
+            await ReadOutFromTheDetailsAsync(second, AppResources.MessageReadoutCompleted);
             Assert.False(Directory.Exists(cloud.ReadoutFolder));
 
             var settings = await CloudStandIn.SettingsAsync();
@@ -28,18 +30,23 @@ namespace Program.Tests
             bool Kept(string serial) => Directory.Exists(Path.Combine(cloud.ReadoutFolder, serial)) && Directory.GetFiles(Path.Combine(cloud.ReadoutFolder, serial))
                 .Any(f => JsonNode.Parse(File.ReadAllText(f))["channels"].AsArray().Any(c => (string)c["logger_sn"] == serial));
             await AppStart.WaitUntil(() => Kept(first) && Kept(second), 90, "Both readouts kept by the cloud");
+
+            // Signed in, a readout goes up in the background.
+            await ReadOutFromTheDetailsAsync(third, AppResources.MessageReadoutUploadBackground);
+            await AppStart.WaitUntil(() => Kept(third), 90, "The readout signed in kept by the cloud");
         }
 
         /// <summary>
-        /// Readout tapped in the logger's details; done when the app says the readout is complete.
+        /// Readout tapped in the logger's details; done when the app says the readout is complete
+        /// (signed out) or uploading in the background (signed in).
         /// </summary>
-        private static async Task ReadOutFromTheDetailsAsync(string serial)
+        private static async Task ReadOutFromTheDetailsAsync(string serial, string message)
         {
             var details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
             try
             {
                 await DevicesPageTests.TapMenuAsync(details, "Readout");
-                await CloudStandIn.AnswerDialogAsync(NordeTor.UI.Resources.AppResources.MessageReadoutCompleted, accept: false);
+                await CloudStandIn.AnswerDialogAsync(message, accept: false);
             }
             finally
             {
