@@ -1,5 +1,10 @@
 using System.Collections.ObjectModel;
 using LightInject;
+using Microsoft.Maui.Controls;
+using Mopups.Services;
+using NordeTor.UI.Controls.Components;
+using NordeTor.UI.Enums;
+using NordeTor.UI.Popups;
 using NordeTor.UI.Models.Chart;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.Dashboard;
@@ -9,7 +14,8 @@ namespace Program.Tests
 {
     /// <summary>
     /// Dashboards: widgets made one after the other are stored under their own IDs, and both are
-    /// read back as a restart reads them, also after one of them is edited.
+    /// read back as a restart reads them, also after one of them is edited; a channel renamed in a
+    /// widget's edit popup leaves the other channels' legends as they were.
     /// </summary>
     public class DashboardTests
     {
@@ -56,6 +62,102 @@ namespace Program.Tests
                 // Back to the Devices tab, where the app starts.
                 await AppStart.ShowTabAsync(0);
             }
+        }
+
+        /// <summary>
+        /// A graph widget on the temperature channels of two loggers; edit, Next, a name typed for
+        /// the first channel, Done: the other channel keeps its legend, on the widget and as stored
+        /// (what a restart reads). Each channel's row loads its name into a field that takes at most
+        /// 40 characters as typed; a longer stored name was taken for typing and emptied.
+        /// </summary>
+        [Fact]
+        public async Task EditingOneChannelsNameKeepsTheOtherLegends()
+        {
+            var main = await AppStart.MainPageAsync();
+            await AppStart.ShowTabAsync(2);
+            var dashboard = Bootstrapper.Container.GetInstance<DashboardViewModel>();
+            // The dashboard's widgets loaded (its loader gone), so that the new one is added to them.
+            await AppStart.WaitUntil(() => !dashboard.ShowLoader, 20, "Dashboard loaded");
+            int before = dashboard.Widgets.Count;
+            try
+            {
+                await DevicesPageTests.Tap(dashboard.CreateWidgetCommand);
+                await AppStart.WaitUntil(() => !dashboard.IsCreatingWidget && dashboard.Widgets.Count == before + 1, 20, "Widget made");
+                var widget = dashboard.Widgets[^1];
+
+                // Add channels: the temperature channel of two loggers, tapped on their tiles; Done.
+                await DevicesPageTests.Tap(widget.EditWidgetViewModel.AddChannelCommand);
+                var popup = await DevicesPageTests.PopupAsync<DashboardSensorSelectorPopup>();
+                var selector = Bootstrapper.Container.GetInstance<SensorSelectorViewModel>();
+                List<DeviceSensorsInfo> loggers = null;
+                await AppStart.WaitUntil(() => (loggers = selector.FilteredDevices.OfType<DeviceSensorsInfo>()
+                    .Where(d => d.Sensors.Any(s => s.Data.MeasurementType.EndsWith("Temperature"))).Take(2).ToList()).Count == 2, 30, "Two loggers with a temperature channel listed");
+                foreach (var logger in loggers)
+                {
+                    // The list's tile for the logger, as the list makes it; its chips come a moment later.
+                    var tag = logger.Sensors.First(s => s.Data.MeasurementType.EndsWith("Temperature")).Data.Tag;
+                    View tile = null;
+                    await ConfigurationPageTests.Ui(() =>
+                    {
+                        var list = ConfigurationPageTests.Descendants(popup).OfType<CollectionView>().First(c => c.ItemsSource == selector.FilteredDevices);
+                        tile = (View)list.ItemTemplate.CreateContent();
+                        tile.BindingContext = logger;
+                    });
+                    TapGestureRecognizer chip = null;
+                    await AppStart.WaitUntil(() => (chip = MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ConfigurationPageTests.Descendants(tile).OfType<Border>()
+                        .FirstOrDefault(b => b.AutomationId == "AdvertisementTileCheckbox-" + tag)?.GestureRecognizers.OfType<TapGestureRecognizer>().Single()).Result) != null, 10, "Channel chip shown");
+                    await DevicesPageTests.Tap(chip.Command, chip.CommandParameter);
+                }
+                Assert.Equal(2, widget.ChartDataSource.Count);
+                var legends = widget.ChartDataSource.ToDictionary(c => c.Tag, c => c.LegendDisplayText);
+                Assert.All(legends.Values, l => Assert.False(string.IsNullOrEmpty(l)));
+                await TapAsync(popup.FindByName<Element>("sensorSelector"), "DoneButton");
+                await AppStart.WaitUntil(() => widget.WidgetType == WidgetType.Graph && !MopupService.Instance.PopupStack.Contains(popup), 10, "Graph widget shown");
+
+                // Edit, Add channels, Next: a row for each channel, with its name.
+                await DevicesPageTests.Tap(widget.EditChannelsCommand);
+                await DevicesPageTests.Tap(widget.EditWidgetViewModel.AddChannelCommand);
+                popup = await DevicesPageTests.PopupAsync<DashboardSensorSelectorPopup>();
+                await TapAsync(popup.FindByName<Element>("sensorSelector"), "NextButton");
+                var edit = popup.FindByName<Element>("editChannel");
+                Entry[] names = null;
+                await AppStart.WaitUntil(() => (names = ConfigurationPageTests.Descendants(edit).OfType<Entry>().ToArray()).Length == 2, 10, "Two channel names shown");
+                Assert.Equal(legends.Values, names.Select(n => n.Text));
+
+                // A name for the first channel, then Done.
+                var renamed = ((ChartData)names[0].BindingContext).Tag;
+                legends[renamed] = "Greenhouse";
+                await ConfigurationPageTests.Ui(() => names[0].Text = "Greenhouse");
+                await TapAsync(edit, "DoneButton");
+                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.Contains(popup) && widget.WidgetType == WidgetType.Graph, 10, "Graph widget shown again");
+
+                // On the widget: its legends.
+                Assert.Equal(legends, widget.ChartDataSource.ToDictionary(c => c.Tag, c => c.LegendDisplayText));
+                var shown = MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ConfigurationPageTests.Descendants(main).OfType<TelnotroTags>()
+                    .Where(t => widget.ChartDataSource.Contains(t.BindingContext)).ToDictionary(t => ((ChartData)t.BindingContext).Tag, t => t.Text)).Result;
+                Assert.Equal(legends, shown);
+
+                // As stored, which a restart reads.
+                Dictionary<string, string> stored = null;
+                await AppStart.WaitUntil(() => (stored = WidgetFactory.GetWidgetsByDashboardAsync(dashboard.DashboardId).Result.Single(w => w.WidgetID == widget.WidgetID)
+                    .ChartDataSource.ToDictionary(c => c.Tag, c => c.LegendDisplayText)).GetValueOrDefault(renamed) == "Greenhouse", 20, "Name stored");
+                Assert.Equal(legends, stored);
+            }
+            finally
+            {
+                // No popup left open; back to the Devices tab, where the app starts.
+                await ConfigurationPageTests.Ui(() => MopupService.Instance.PopAllAsync());
+                await AppStart.ShowTabAsync(0);
+            }
+        }
+
+        /// <summary>
+        /// Taps the button, once it is shown enabled.
+        /// </summary>
+        private static async Task TapAsync(Element root, string automationId)
+        {
+            await AppStart.WaitUntil(() => MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => DevicesPageTests.FindButton(root, automationId).IsEnabled).Result, 10, automationId + " enabled");
+            await ConfigurationPageTests.Ui(() => ((IButtonController)DevicesPageTests.FindButton(root, automationId)).SendClicked());
         }
     }
 }

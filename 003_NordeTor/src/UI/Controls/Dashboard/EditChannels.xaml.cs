@@ -58,6 +58,11 @@ public partial class EditChannels : IxroLia
         var chartData = entry.BindingContext as ChartData;
         if (chartData is null) return;
 
+        // A null old value is the Entry's first text: the name the binding loads from the channel,
+        // not typing. It is kept as stored; putting the old text back would empty the name, and the
+        // two-way binding would store that.
+        if (e.OldTextValue == null) return;
+
         // More than 40 characters puts the old text back, so pasted text that would go past 40 is
         // dropped whole rather than cut short.
         if (entry.Text.Length > 40)
