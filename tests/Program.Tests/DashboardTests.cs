@@ -124,10 +124,15 @@ namespace Program.Tests
                 await AppStart.WaitUntil(() => (names = ConfigurationPageTests.Descendants(edit).OfType<Entry>().ToArray()).Length == 2, 10, "Two channel names shown");
                 Assert.Equal(legends.Values, names.Select(n => n.Text));
 
-                // A name for the first channel, then Done.
+                // The first channel's name: made longer than 40 it is refused (also when the name
+                // it was is over 40), a new name taken, a name over 40 pasted refused whole; Done.
                 var renamed = ((ChartData)names[0].BindingContext).Tag;
+                await ConfigurationPageTests.Ui(() => names[0].Text += new string('x', Math.Max(1, 41 - names[0].Text.Length)));
+                Assert.Equal(legends[renamed], names[0].Text);
                 legends[renamed] = "Greenhouse";
                 await ConfigurationPageTests.Ui(() => names[0].Text = "Greenhouse");
+                await ConfigurationPageTests.Ui(() => names[0].Text = new string('x', 41));
+                Assert.Equal("Greenhouse", names[0].Text);
                 await TapAsync(edit, "DoneButton");
                 await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.Contains(popup) && widget.WidgetType == WidgetType.Graph, 10, "Graph widget shown again");
 

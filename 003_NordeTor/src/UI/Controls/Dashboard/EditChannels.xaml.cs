@@ -64,8 +64,9 @@ public partial class EditChannels : IxroLia
         if (e.OldTextValue == null) return;
 
         // More than 40 characters puts the old text back, so pasted text that would go past 40 is
-        // dropped whole rather than cut short.
-        if (entry.Text.Length > 40)
+        // dropped whole rather than cut short. Only a longer text than the old one is refused: a
+        // name stored over 40 may get shorter, and putting it back is not refused in turn.
+        if (entry.Text.Length > 40 && entry.Text.Length > e.OldTextValue.Length)
         {
             entry.Text = e.OldTextValue;
             return;
