@@ -108,8 +108,12 @@ namespace NordeTor.UI.Views.BulkConfiguration {
             stackSensors.IsVisible = false;
             var obj = MetadataExtractor.GetCategories(ConfigurationViewModel.Device.Properties.ModelNumber.ToString());
             foreach (var item in obj.Keys) {
-                // Keys other than the three known section names return null here.
+                // Keys other than the three known section names return null here, and a group
+                // offers no box for them (alarms, cloud integration).
                 ContainerStackLayout containerStackLayout = GetStackLayout(item);
+                if (containerStackLayout == null) {
+                    continue;
+                }
                 List<object> objList = obj[item] as List<object>;
                 if (!objList.Any()) {
                     // For a section with no entries, the rounded frame around it is hidden as
