@@ -79,6 +79,7 @@ namespace MockBle
         private int _delay;
         private int _readingsLogged;
         private DateTime _loggingStart;
+        private DateTime _launchTime;
         private TimeSpan _clockOffset = TimeSpan.Zero;
         private short _radioVersion = FactoryRadioVersion;
         private short _interfaceVersion = FactoryInterfaceVersion;
@@ -104,7 +105,7 @@ namespace MockBle
 
         /// <summary>
         /// Alarms: the low and high limits that configuration set per channel (by ordinal - 1),
-        /// each a real value or a raw count; the alarm raised per sensor ordinal; whether the
+        /// each a real value or a raw count; the alarm raised per channel (by ordinal - 1); whether the
         /// alarm sounds (audible alarms on) and whether it is sounding now.
         /// </summary>
         private readonly Dictionary<int, (double Limit, bool IsReal)> _lowAlarmLimits = new Dictionary<int, (double, bool)>();
@@ -199,6 +200,9 @@ namespace MockBle
                 var loggingInterval = (definition.TryGetValue("LoggingInterval", out var interval) ? (interval as IDeviceProperty<TimeSpan>)?.Value : null) ?? TimeSpan.FromMinutes(1);
                 _interval = (ushort)Math.Max(1, loggingInterval.TotalSeconds);
                 _loggingStart = Now;
+                // Its header holds the launch that started it.
+                header = FactoryHeader();
+                Array.Copy(header, _memory, Math.Min(header.Length, _startOfData));
                 _advertisingTimer = new Timer(_ =>
                 {
                     lock (_lock)
@@ -238,6 +242,18 @@ namespace MockBle
             AddTag(34996, new byte[] { 0 });                                                          // logging mode: fixed interval
             AddTag(34995, new byte[] { _maintainVisualAlarm });                                       // visual alarm kept until
             AddTag(35057, new byte[] { 0 });                                                          // upload data enabled
+            if ((_statusFlags & (SF_LOGG | SF_DLAY)) != 0)
+            {
+                // A logger found logging was launched as the SDK's configure launches one: start
+                // type (now), start time (the header's time zone, UTC), delay, no wrap, and its
+                // interval (an M-Bus logger's is in its interval group)
+                AddTag(34999, new byte[] { 0 });                                                      // start type
+                AddTag(34823, UtilityMethods.ConvertDateTimeToByteArray(_loggingStart));              // start time
+                AddTag(34825, 0.ConvertIntegerToBytes());                                             // delay
+                AddTag(34915, new byte[] { 0 });                                                      // wrap
+                if (!UtilityMethods.IsMBusLogger(ModelNumber))
+                    AddTag(34824, ((int)_interval).ConvertIntegerToBytes());                          // interval (s)
+            }
             if (UtilityMethods.IsMBusLogger(ModelNumber))
             {
                 // One logging interval for the whole deployment, as an M-Bus logger's interval
@@ -1068,6 +1084,7 @@ namespace MockBle
             _readingsLogged = 0;
             _interval = Math.Max((ushort)1, interval);
             _delay = delay;
+            _launchTime = Now;
             Array.Clear(_alarms);
             _isAlarmChirping = false;
             _statusFlags = (byte)(_statusFlags & ~(SF_LOGG | SF_DLAY | SF_WAIT | SF_NRDT));
@@ -1121,13 +1138,14 @@ namespace MockBle
             var sampleBits = loggedChannels.Sum(c => (int)c.ChannelSpec.DataBitSize);
             while (_readingsLogged < due)
             {
-                if ((_startOfData * 8L) + _bitsLogged + sampleBits > _memory.Length * 8L)
+                var time = _loggingStart.AddSeconds((double)_readingsLogged * _interval);
+                if (!OpenBlockIfDue(loggedChannels[0].ChannelSpec.DataBitSize, sampleBits, time)
+                    || (_startOfData * 8L) + _bitsLogged + sampleBits > _memory.Length * 8L)
                 {
                     // Memory full: the logger stops.
                     _statusFlags = (byte)(_statusFlags & ~SF_LOGG);
                     return;
                 }
-                var time = _loggingStart.AddSeconds((double)_readingsLogged * _interval);
                 foreach (var channel in loggedChannels)
                 {
                     var raw = Reading(channel, time);
@@ -1138,6 +1156,50 @@ namespace MockBle
                 _dataFilePointer = _startOfData + (int)((_bitsLogged + 7) / 8);
                 _statusFlags |= SF_NRDT;
             }
+        }
+
+        /// <summary>
+        /// A logger set to wrap (WRAP) writes its data in 4 KB blocks, each opened by its block
+        /// event header, which the data parser reads there: the block count, the time from launch
+        /// to the block's first reading, the sampling interval, then the header's end. A block is
+        /// opened before the first reading, and the next one where the rest of a block can't take
+        /// a reading and the end-of-data mark (the erased memory left) that moves the parser on to
+        /// the next block. False where memory has no room for another block.
+        /// </summary>
+        private bool OpenBlockIfDue(int eventFlagBits, int sampleBits, DateTime time)
+        {
+            const long blockBits = 4096 * 8;
+            var used = _bitsLogged % blockBits;
+            if (Setting(nameof(CommandWRAP)).FirstOrDefault() == 0
+                || (used != 0 && used + sampleBits + eventFlagBits + LorraVex.HOBO.HOBOEvent.EventCodeSize <= blockBits))
+            {
+                return true;
+            }
+            var blockStart = used == 0 ? _bitsLogged : _bitsLogged - used + blockBits;
+            if ((_startOfData * 8L) + blockStart + blockBits > _memory.Length * 8L)
+            {
+                return false;
+            }
+            _bitsLogged = blockStart;
+            void WriteEvent(byte subCode, uint temporalOffset, uint data)
+            {
+                // Event flag (the first channel's bits all ones), extended event, sub-code, then
+                // the temporal offset and the data, each as its count of nibbles and the nibbles
+                WriteBits(uint.MaxValue >> (32 - eventFlagBits), eventFlagBits);
+                WriteBits(14, LorraVex.HOBO.HOBOEvent.EventCodeSize);
+                WriteBits(subCode, 8);
+                foreach (var value in new[] { temporalOffset, data })
+                {
+                    var nibbles = value == 0 ? 0 : (32 - System.Numerics.BitOperations.LeadingZeroCount(value) + 3) / 4;
+                    WriteBits((uint)nibbles, 4);
+                    WriteBits(value, nibbles * 4);
+                }
+            }
+            WriteEvent(0x11, 0, (uint)(blockStart / blockBits) + 1);                                 // block count
+            WriteEvent(0x01, (uint)Math.Max(0, Math.Round((time - _launchTime).TotalSeconds)), 0);   // time offset (s)
+            WriteEvent(0x10, 0, _interval);                                                          // sample interval
+            WriteEvent(0x13, 0, 0);                                                                  // header end
+            return true;
         }
 
         /// <summary>
@@ -1155,9 +1217,9 @@ namespace MockBle
                 var value = limit.IsReal ? channel.Xfer.DataRawToReal((int)raw) : raw;
                 return sign * (value - limit.Limit) > 0;
             }
-            if (_alarms[channel.Ordinal] == 0 && (Beyond(_lowAlarmLimits, -1) || Beyond(_highAlarmLimits, 1)))
+            if (_alarms[index] == 0 && (Beyond(_lowAlarmLimits, -1) || Beyond(_highAlarmLimits, 1)))
             {
-                _alarms[channel.Ordinal] = 1;
+                _alarms[index] = 1;
                 _isAlarmChirping |= _isAudibleAlarmOn;
             }
         }

@@ -64,8 +64,10 @@ namespace Program.Tests
                     Messenger.Current.Unsubscribe(handler);
                 }
 
-                // The raised alarm shows on the sensor, sounding; each entry clears its part.
-                await AppStart.WaitUntil(() => details.IsAlarmed && details.IsAlarmChirping && details.SensorListData.Any(s => s.Ordinal == 1 && s.IsAlarmed), 30, "Alarm shown");
+                // The raised alarm shows on the temperature's row (channel 1, the row of ordinal
+                // 0), sounding; each entry clears its part.
+                await AppStart.WaitUntil(() => details.IsAlarmed && details.IsAlarmChirping && details.SensorListData.Any(s => s.Ordinal == 0 && s.IsAlarmed), 30, "Alarm shown");
+                Assert.DoesNotContain(details.SensorListData, s => s.Ordinal != 0 && s.IsAlarmed);
                 await Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "ClearAudibleAlarm" && m.IsEnabled)));
                 await AnswerOneOfAsync(AppResources.MessageAudibleAlarmCleared);
                 Assert.False(details.IsAlarmChirping);

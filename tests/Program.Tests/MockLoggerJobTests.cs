@@ -2,7 +2,10 @@ using System.IO.Compression;
 using System.Security.Cryptography;
 using Google.Protobuf;
 using LorraVex;
+using LightInject;
 using LorraVex.Firmware;
+using NordeTor.BL.Interfaces;
+using NordeTor.UI.Utilities;
 using Xunit;
 
 namespace Program.Tests
@@ -11,7 +14,8 @@ namespace Program.Tests
     /// The mock loggers' own side of the app's jobs: a secure radio update reports the version
     /// that its init packet carries, and an image that fails its check leaves the old one; a
     /// water-level logger keeps the water parameters that configuration sends, and its data
-    /// file gives the pressure that it logged.
+    /// file gives the pressure that it logged; a logger found logging, read out as found, gives a
+    /// file that opens.
     /// </summary>
     public class MockLoggerJobTests
     {
@@ -89,6 +93,47 @@ namespace Program.Tests
             {
                 await connected.Disconnect();
             }
+        }
+
+        [Fact]
+        public async Task LoggingLoggerReadOutAsFoundGivesAFileThatOpensWithItsReadings()
+        {
+            // A logger advertised as logging, not configured here: not a new MX1105 (no sensor on
+            // its ports) nor the water-level logger that the test above launches.
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.IsLogging.Value
+                && d.Properties.ModelNumber.Value != 4357 && d.Properties.ModelNumber.Value != 9222);
+            string serial = device.Properties.SerialNumber.Value;
+            var details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
+            string stored = null;
+            try
+            {
+                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+                var before = Directory.GetFiles(folder, "*.hobo");
+                await DevicesPageTests.TapMenuAsync(details, "Readout");
+                // Asked whether to stop the logging logger: read out without stopping.
+                var question = await AssistantJobTests.DialogAsync(d => d.MultipleOptions?.Count > 0 || d.FindByName<Button>("buttonCancel")?.IsVisible == true);
+                if (question.MultipleOptions?.Count > 0)
+                {
+                    await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => question.GetVisualTreeDescendants().OfType<Button>().First(b => b.Text == question.MultipleOptions[0]).SendClicked());
+                }
+                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null && UsbLoggerTests.IsClosed(stored), 60, "Readout stored");
+                // Readout completed: Done.
+                var completed = await AssistantJobTests.DialogAsync(d => d.FindByName<Button>("buttonCancel")?.IsVisible == true);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => completed.FindByName<Button>("buttonCancel").SendClicked());
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+
+            // The file opens in the viewer with the readings logged since the logger was found.
+            var viewer = await AssistantJobTests.OpenAsync(stored);
+            var parsed = viewer.HOBODataViewModel.ParsedFile;
+            Assert.Equal(serial, parsed.Device.Properties.SerialNumber.Value);
+            var series = parsed.Channels.Where(c => c.SensorType != LorraVex.Sensors.SensorType.Event).ToList();
+            Assert.NotEmpty(series);
+            Assert.All(series, c => Assert.NotEmpty(c.Readings));
+            Assert.All(series.Where(c => c.SensorType == LorraVex.Sensors.SensorType.Temperature).SelectMany(c => c.Readings), r => Assert.InRange(r.Value, 18.5, 25.5));
         }
 
         /// <summary>
