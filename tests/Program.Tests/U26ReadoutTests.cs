@@ -16,33 +16,51 @@ using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.Devices;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using NordeTor.UI.ViewModels.LoggerCalibration;
+using NordeTor.BL.Helpers;
+using NordeTor.UI.Controls.Components;
+using NordeTor.UI.Resources;
+using NordeTor.UI.Views.DeviceConfigurationViews;
+using Syncfusion.Maui.Inputs;
 using Xunit;
 using Device = LorraVex.Devices.Device;
 
 namespace Program.Tests
 {
     /// <summary>
-    /// The U26-001 dissolved-oxygen logger that the mock USB scanner finds, read out from its details.
+    /// The U26-001 dissolved-oxygen logger that the mock USB scanner finds, launched from its
+    /// configuration page and read out from its details.
     /// </summary>
     public class U26ReadoutTests
     {
         [Fact]
         public async Task U26ReadoutFromItsDetailsGivesADataFileWithTheReadingsLogged()
         {
-            var details = await UsbLoggerTests.OpenDetailsAsync(UsbLoggerTests.U26);
+            // A new logger holds no data: launch it at a 1 s interval from its configuration
+            // page (the interval's custom time, then Start), and let it log a few readings. The
+            // header it is launched with carries its calibration (EEPROM), read on connecting.
+            var main = await AppStart.MainPageAsync();
+            string serial = (await UsbLoggerTests.ListedAsync()).Single(d => d.Device.Properties.ModelNumber.Value == UsbLoggerTests.U26).SerialNumber;
+            var page = await ConfigurationPageTests.OpenConfigurationAsync(main, serial);
+            var sections = await ConfigurationPageTests.SectionsAsync(page);
+            await AppStart.WaitUntil(() => GalraLio.Session.ConnectedDevice.Device.Properties.EEPROMData?.Value != null, 10, "Calibration read");
+            var interval = ConfigurationPageTests.Descendants(page).OfType<SingleIntervalConfigView>().Single();
+            var options = ConfigurationPageTests.Descendants(interval).OfType<IxdaRio>().Single();
+            await ConfigurationPageTests.Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
+            var time = ConfigurationPageTests.Descendants(interval).OfType<SollaVex>().Single();
+            foreach (var (column, index) in new[] { ("Hrs", 0), ("Mins", 0), ("Secs", 1) })
+                await ConfigurationPageTests.Ui(() => time.FindByName<SfComboBox>(column).SelectedIndex = index);
+            Assert.Equal(TimeSpan.FromSeconds(1), GalraLio.Session.ConnectedDevice.Device.Properties.LoggingInterval.Value);
+            await ConfigurationPageTests.Ui(() => ((IButtonController)ConfigurationPageTests.Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
+            await ConfigurationPageTests.AnswerOneOfAsync(AppResources.MessageLoggerConfiguredSuccessfully, AppResources.MessageNoInternet);
+            await Task.Delay(TimeSpan.FromSeconds(5));
+
+            // Back on its details, still connected: Readout.
+            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
+            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
+                && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
             try
             {
-                // A new logger holds no data: launch it at a 1 s interval, as the configuration
-                // page does with the connected logger, and let it log a few readings. Connected,
-                // the logger's calibration (EEPROM) has been read; the header it is launched with
-                // carries it.
                 var connected = (Device)details.ConnectedDevice;
-                await AppStart.WaitUntil(() => connected.Properties.EEPROMData?.Value != null, 10, "Calibration read");
-                connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
-                var configured = await connected.ConfigureDevice(null);
-                Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, configured.ProgressState);
-                await Task.Delay(TimeSpan.FromSeconds(5));
-
                 string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
                 var before = Directory.GetFiles(folder, "*.hobo");
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
