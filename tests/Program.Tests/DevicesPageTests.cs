@@ -227,11 +227,12 @@ namespace Program.Tests
             await Bootstrapper.Container.GetInstance<ISqliteRepository<ProfileInfoModel>>().AddOrUpdateRecordWithChildren(profile, true);
             var loggers = await SelectForBulkAsync(devices, "True", model.Take(2).Select(d => d.SerialNumber).ToArray());
             var configure = Bootstrapper.Container.GetInstance<BulkConfigureLoggersViewModel>();
+            // The summary keeps the loggers of an earlier bulk configure until it is cancelled.
+            int configured = configure.SuccessfulLoggers.Count;
             try
             {
                 await Tap(devices.ProcessBulkConfigureCommand);
-                await AppStart.WaitUntil(() => configure.IsBulkConfigureComplete, 120, "Bulk configure done");
-                Assert.Equal(2, configure.SuccessfulLoggers.Count);
+                await AppStart.WaitUntil(() => configure.IsBulkConfigureComplete && configure.SuccessfulLoggers.Count >= configured + 2, 120, "Bulk configure done");
             }
             finally
             {
@@ -251,6 +252,57 @@ namespace Program.Tests
                 {
                     await readBack.Disconnect();
                 }
+            }
+        }
+
+        [Fact]
+        public async Task BulkConfiguredLoggersAreBulkDownloadedIntoFilesThatOpen()
+        {
+            // Two loggers of one model that bulk configure takes, configured with the model's
+            // profile at a 1 s interval (which sets them to wrap when their memory fills), then
+            // downloaded together.
+            var devices = await DevicesTabAsync(2);
+            IGrouping<short, IDeviceInfo> model = null;
+            await AppStart.WaitUntil(() => (model = devices.FilteredDevices.Where(d => d.SerialNumber.EndsWith("8") || d.SerialNumber.EndsWith("7"))
+                .GroupBy(d => d.Device.Properties.ModelNumber.Value).FirstOrDefault(g => g.Count() >= 2 && g.Key != 9472 && g.Key != 4357 && g.First().Device.IsBulkConfigSupported())) != null, 90, "Two loggers of one model listed");
+            var profile = await Bootstrapper.Container.GetInstance<IAppSqliteService>().GetProfileData(model.Key);
+            profile.LoggingIntervals[0].LoggingInterval = 1;
+            await Bootstrapper.Container.GetInstance<ISqliteRepository<ProfileInfoModel>>().AddOrUpdateRecordWithChildren(profile, true);
+            var loggers = await SelectForBulkAsync(devices, "True", model.Take(2).Select(d => d.SerialNumber).ToArray());
+            var configure = Bootstrapper.Container.GetInstance<BulkConfigureLoggersViewModel>();
+            // The summary keeps the loggers of an earlier bulk configure until it is cancelled.
+            int configured = configure.SuccessfulLoggers.Count;
+            try
+            {
+                await Tap(devices.ProcessBulkConfigureCommand);
+                await AppStart.WaitUntil(() => configure.IsBulkConfigureComplete && configure.SuccessfulLoggers.Count >= configured + 2, 120, "Bulk configure done");
+            }
+            finally
+            {
+                await Tap(configure.ClosePopupCommand);
+                await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
+            }
+            await Task.Delay(TimeSpan.FromSeconds(4));
+
+            devices = await DevicesTabAsync(2);
+            await SelectForBulkAsync(devices, "False", loggers.ToArray());
+            string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+            var before = Directory.GetFiles(folder, "*.hobo");
+            var download = Bootstrapper.Container.GetInstance<BulkDownloadLoggersViewModel>();
+            try
+            {
+                await Tap(devices.ProcessBulkDownloadCommand);
+                await AppStart.WaitUntil(() => download.IsBulkDownloadComplete, 120, "Bulk download done");
+                Assert.Equal(2, download.SuccessfulDownloads.Count);
+                // A file for each logger that the app's parser reads.
+                var serials = new List<string>();
+                await AppStart.WaitUntil(() => (serials = ParsedSerials(Directory.GetFiles(folder, "*.hobo").Except(before))).Count >= loggers.Count, 30, "Files stored");
+                Assert.Equal(loggers.OrderBy(l => l), serials.OrderBy(l => l));
+            }
+            finally
+            {
+                await Tap(download.CancelCommand);
+                await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
             }
         }
 
