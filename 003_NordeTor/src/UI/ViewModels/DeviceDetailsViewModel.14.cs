@@ -94,9 +94,10 @@ namespace NordeTor.UI.ViewModels
 
         private bool IsStoppedState()
         {
-            // True only when the status is LoggingReady or LoggingInProgress; every other status
-            // disables the calibration entries.
-            return UtilityMethods.IsEqualsToAny(ConnectedDevice.Status, DeviceStatus.CONFIGURED, DeviceStatus.LOGGING);
+            // True only when the status is LoggingReady or LoggingInProgress (Device.Status gives
+            // STOPPED and CONFIGURED_LOGGING for them); every other status disables the
+            // calibration entries.
+            return UtilityMethods.IsEqualsToAny(ConnectedDevice.Status, DeviceStatus.STOPPED, DeviceStatus.CONFIGURED_LOGGING);
         }
 
         private async Task ExecuteShuttleStartAsync()
