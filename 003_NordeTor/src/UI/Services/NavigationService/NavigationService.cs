@@ -125,20 +125,37 @@ namespace NordeTor.UI.Services.NavigationService
             });
         }
 
+        /// <summary>
+        /// The popup in front is closed; without one, the page on top is popped.
+        /// </summary>
         public Task NavigateBack()
         {
             return MainThread.InvokeOnMainThreadAsync(async () =>
             {
-                if (MainPage.Navigation.NavigationStack.Count > 1)
+                if (MopupService.Instance.PopupStack.Count > 0)
+                {
+                    await MopupService.Instance.PopAsync();
+                }
+                else if (MainPage.Navigation.NavigationStack.Count > 1)
                 {
                     await MainPage.Navigation.PopAsync();
                 }
             });
         }
 
+        /// <summary>
+        /// The popup in front is closed too.
+        /// </summary>
         public Task PopToRoot()
         {
-            return MainThread.InvokeOnMainThreadAsync(() => MainPage.Navigation.PopToRootAsync());
+            return MainThread.InvokeOnMainThreadAsync(async () =>
+            {
+                if (MopupService.Instance.PopupStack.Count > 0)
+                {
+                    await MopupService.Instance.PopAsync();
+                }
+                await MainPage.Navigation.PopToRootAsync();
+            });
         }
 
         public Task PushPopupAsync(Page page)
