@@ -86,7 +86,7 @@ namespace NordeTor.UI.ViewModels
                             {
                                 if (deviceData != null)
                                 {
-                                    var filename = DeviceInfo.Device.Properties.Description != null ? DeviceInfo.Device.Properties.Description.Value : DeviceInfo.Device.Properties.SerialNumber.Value;
+                                    var filename = !string.IsNullOrEmpty(DeviceInfo.Device.Properties.Description?.Value) ? DeviceInfo.Device.Properties.Description.Value : DeviceInfo.Device.Properties.SerialNumber.Value;
 
                                     if (IsHeaderCurrupt)
                                     {
