@@ -181,6 +181,10 @@ namespace MockBle
                 SetParameter(FactoryConstantChannel, "PARCalConstant", UtilityMethods.ConvertFloatToBytes(FactoryPARConstant));
                 SetParameter(FactoryConstantChannel, "CalibrationEpochTime", UtilityMethods.ConvertUnsignedIntegerToBytes((uint)new DateTimeOffset(2024, 1, 1, 12, 0, 0, TimeSpan.Zero).ToUnixTimeSeconds()));
                 SetParameter(FactoryConstantChannel, "SensorSerialNumber", UtilityMethods.ConvertUnsignedIntegerToBytes(uint.Parse(SerialNumber)));
+                // The dissolved oxygen sensor has a cap fitted, good for a year: each of its
+                // channels reports when the cap expires
+                foreach (var (ordinal, _, _) in _mbusChannels.Where(c => c.SensorName is "DOFreshwaterSensor" or "DissolvedOxygenSensor" or "PercentSaturationSensor"))
+                    SetParameter(ordinal, "CapExpirationEpochDateTime", UtilityMethods.ConvertUnsignedIntegerToBytes((uint)DateTimeOffset.UtcNow.AddYears(1).ToUnixTimeSeconds()));
             }
 
             // Erased memory reads all ones; the header is the one the logger left the factory with.
