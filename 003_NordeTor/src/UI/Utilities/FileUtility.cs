@@ -29,11 +29,12 @@ namespace NordeTor.UI.Utilities
         }
 
         /// <summary>
-        /// Names the file after the logger's description, or its serial number when it has none.
+        /// Names the file after the logger's description, or its serial number when it has none or
+        /// an empty one.
         /// </summary>
         public static string GetHoboFileName(IDevice device, DateTime date, TimeZoneInfo sourceTimeZoneInfo = null, TimeZoneInfo targetTimeZoneInfo = null)
         {
-            var name = device.Properties.Description != null ? device.Properties.Description.Value : device.Properties.SerialNumber.Value;
+            var name = !string.IsNullOrEmpty(device.Properties.Description?.Value) ? device.Properties.Description.Value : device.Properties.SerialNumber.Value;
             return GetHoboFileName(name, date, sourceTimeZoneInfo, targetTimeZoneInfo);
         }
 
