@@ -6,6 +6,7 @@ using LorraVex.Devices;
 using LorraVex.Devices.Properties;
 using LorraVex.Sensors;
 using Mopups.Services;
+using NordeTor.UI.Models;
 using NordeTor.UI.Popups;
 using NordeTor.UI.Popups.MBUSCalibration;
 using NordeTor.UI.Popups.MX2300Calibration;
@@ -169,6 +170,12 @@ namespace Program.Tests
                 Assert.All(held.Values, p => Assert.Equal(2, p.Item1));
                 sensor.ProbeConductivity = (float)held["ECMeasuredPoint0"].Item2;
                 Assert.InRange(await ReadingAsync(details.ConnectedDevice, "ConductivitySensor51"), (float)held["ECExpectedPoint0"].Item2 * 0.99, (float)held["ECExpectedPoint0"].Item2 * 1.01);
+
+                // Reset user calibration, from its entry, takes both points off the logger.
+                await ConfigurationPageTests.Ui(() => details.ItemTappedCommand.Execute(EnabledEntry(details, "MBUSResetUserCalibration")));
+                await ConfigurationPageTests.AnswerOneOfAsync(AppResources.ResetConductivityCalibrationSuccessMessage);
+                held = await ParametersAsync(details.ConnectedDevice, (short)(channel.Ordinal - 1), "ECMeasuredPoint0", "ECExpectedPoint0", "ECMeasuredPoint1", "ECExpectedPoint1");
+                Assert.All(held.Values, p => Assert.NotEqual(2, p.Item1));
             }
             finally
             {
@@ -176,25 +183,58 @@ namespace Program.Tests
             }
         }
 
+        private static Task<IDevice> _launched;
+
         /// <summary>
-        /// Opens the details of an MX2310 that the mock scanner advertises, once its menu offers
-        /// the entry.
+        /// Opens the details of an MX2310 that the mock scanner advertises, launched, once its
+        /// menu offers the entry and shows it enabled.
         /// </summary>
         internal static async Task<(IDevice Device, DeviceDetailsViewModel Details)> OpenMBusLoggerAsync(string menu)
         {
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == MX2310);
+            var device = await (_launched ??= LaunchMBusLoggerAsync());
             var details = await ConfigurationPageTests.OpenDetailsAsync(device.Properties.SerialNumber.Value, menu);
             // The logger's channels come from its sensor reading, which runs beside the connection.
             await AppStart.WaitUntil(() => details.ConnectedDevice.Properties.Channels.Any(), 30, "Channels read");
+            // Its calibrations are offered while it is stopped or logging, once its status is read.
+            await AppStart.WaitUntil(() => EnabledEntry(details, menu) != null, 30, menu + " enabled");
             return (device, details);
         }
 
         /// <summary>
-        /// Taps the menu entry and waits for the popup page it shows.
+        /// An MX2310 launched once through its configuration page's Start, with the settings the
+        /// page offers (start now), so that it logs.
+        /// </summary>
+        private static async Task<IDevice> LaunchMBusLoggerAsync()
+        {
+            var main = await AppStart.MainPageAsync();
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == MX2310);
+            var page = await ConfigurationPageTests.OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
+            var sections = await ConfigurationPageTests.SectionsAsync(page);
+            await ConfigurationPageTests.Ui(() => ((IButtonController)ConfigurationPageTests.Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
+            // Its reference water level is not set: the question is answered "Don't update".
+            DialogPage question = null;
+            await AppStart.WaitUntil(() => (question = MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => MopupService.Instance.PopupStack.OfType<DialogPage>()
+                .LastOrDefault(d => ConfigurationPageTests.Descendants(d).OfType<Label>().Any(l => l.Text == AppResources.TitleRefWaterLevelNotSet))).Result) != null, 30, "Reference water level asked");
+            await ConfigurationPageTests.Ui(() => ((IButtonController)DevicesPageTests.FindButton(question, "buttonCancel")).SendClicked());
+            await ConfigurationPageTests.AnswerOneOfAsync(AppResources.MessageLoggerConfiguredSuccessfully, AppResources.MessageNoInternet);
+            return device;
+        }
+
+        /// <summary>
+        /// The menu entry, when the details show it enabled (a tap on it is taken); else null.
+        /// </summary>
+        internal static ConnectedDeviceMenu EnabledEntry(DeviceDetailsViewModel details, string menu) =>
+            details.Menus?.ToArray().FirstOrDefault(m => m.CommandParam == menu && m.IsEnabled && m.IsClickAllowed);
+
+        /// <summary>
+        /// Taps the menu entry, which the details show enabled, and waits for the popup page it
+        /// shows.
         /// </summary>
         internal static async Task<T> TapAsync<T>(DesktopMainPage main, DeviceDetailsViewModel details, string menu) where T : Page
         {
-            await ConfigurationPageTests.Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == menu)));
+            var entry = EnabledEntry(details, menu);
+            Assert.NotNull(entry);
+            await ConfigurationPageTests.Ui(() => details.ItemTappedCommand.Execute(entry));
             T popup = null;
             await AppStart.WaitUntil(() => (popup = ShownPages(main).OfType<T>().LastOrDefault()) != null, 20, typeof(T).Name + " shown");
             return popup;
