@@ -42,7 +42,8 @@ namespace Program.Tests
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => organisations.ItemSelected.Execute(lab));
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => organisations.SaveCommand.Execute(null));
 
-                // The cloud issued a token for the organisation switched to.
+                // Save closes the popup; the cloud issued a token for the organisation switched to.
+                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.OfType<SwitchOrganizationPopup>().Any(), 20, "Organisations popup closed");
                 await AppStart.WaitUntil(() => settings.LoginService.SelectedOrg == "Lab", 20, "Organisation switched");
                 Assert.Equal("Lab", cloud.Account.OrganisationOf(NorsaFen.Current.CloudManager.HOBOlink.Account.AuthToken)?.Name);
             }

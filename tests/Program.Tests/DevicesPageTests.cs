@@ -63,6 +63,13 @@ namespace Program.Tests
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => devices.SearchText = serial);
                 devices.SearchTextChanged(serial);
                 await AppStart.WaitUntil(() => devices.FilteredDevices.Count > 0 && devices.FilteredDevices.All(d => d.SerialNumber.Contains(serial)), 20, "Search");
+
+                // A search that matches none says so, in place of the scanning message.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => devices.SearchText = "no such logger");
+                devices.SearchTextChanged("no such logger");
+                var page = ((NavigationPage)(await AppStart.MainPageAsync()).Detail).RootPage;
+                await AppStart.WaitUntil(() => devices.FilteredDevices.Count == 0 && ShownLabels(page).Contains(AppResources.MessageNoDevicesFound), 20, "No-devices message shown");
+                Assert.DoesNotContain(devices.LoadingMessage, ShownLabels(page));
             }
             finally
             {
@@ -197,17 +204,19 @@ namespace Program.Tests
                 await AppStart.WaitUntil(() => download.IsBulkDownloadComplete, 120, "Bulk download done");
                 Assert.Equal(2, download.SuccessfulDownloads.Count);
 
-                // A file for each logger (named after its description, which a new logger
-                // lacks), that the app's parser reads, once the app has written it.
+                // A file for each logger (named after its serial, as a logger never named has an
+                // empty description), that the app's parser reads, once the app has written it.
                 var serials = new List<string>();
                 await AppStart.WaitUntil(() => (serials = ParsedSerials(Directory.GetFiles(folder, "*.hobo").Except(before))).Count >= loggers.Count, 30, "Files stored");
                 Assert.Equal(loggers.OrderBy(l => l), serials.OrderBy(l => l));
+                Assert.All(Directory.GetFiles(folder, "*.hobo").Except(before), f => Assert.Contains(loggers, l => Path.GetFileName(f).StartsWith(l + " ")));
             }
             finally
             {
-                // Leaving the summary ends the bulk mode.
+                // Leaving the summary ends the bulk mode and closes it.
                 await Tap(download.CancelCommand);
                 await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
+                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.OfType<BulkDownloadLoggersPopup>().Any(), 20, "Summary closed");
             }
         }
 
@@ -237,6 +246,7 @@ namespace Program.Tests
             {
                 await Tap(configure.ClosePopupCommand);
                 await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
+                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.OfType<NordeTor.UI.Popups.BulkConfiguration.BulkConfigureLoggersPopup>().Any(), 20, "Summary closed");
             }
 
             // Each logger reads back the profile's interval.
@@ -376,6 +386,12 @@ namespace Program.Tests
             }
             return dialog;
         }
+
+        /// <summary>
+        /// The texts of the page's labels that are shown.
+        /// </summary>
+        private static List<string> ShownLabels(Page page) => MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+            ConfigurationPageTests.Descendants(page).OfType<Label>().Where(l => l.IsVisible).Select(l => l.Text).ToList()).Result;
 
         internal static Button FindButton(Element root, string automationId) =>
             root.GetVisualTreeDescendants().OfType<Button>().First(b => b.AutomationId == automationId);

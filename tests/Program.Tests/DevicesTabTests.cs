@@ -4,6 +4,7 @@ using LorraVex.Devices.States;
 using LorraVex.Sensors;
 using NordeTor.BL.Interfaces;
 using NordeTor.UI.Converters.DeviceStatusConverters;
+using NordeTor.UI.Converters.PIDConverters;
 using NordeTor.UI.Pages.DeviceDetails;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
@@ -50,6 +51,13 @@ namespace Program.Tests
                 Assert.NotEmpty(details.Status);
                 Assert.NotEqual("0.0", details.Version);
 
+                // They show its serial and its model.
+                var shown = ConfigurationPageTests.Descendants(main.Navigation.NavigationStack.Last()).OfType<Label>().Select(l => l.Text).ToList();
+                Assert.Contains("SN: " + serial, shown);
+                var model = (string)new PIDToModelNumberConverter().Convert(device.Properties.ModelNumber.Value, typeof(string), null, null);
+                Assert.False(string.IsNullOrEmpty(model));
+                Assert.Contains(model, shown);
+
                 string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
                 var before = Directory.GetFiles(folder, "*.hobo");
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
@@ -69,6 +77,8 @@ namespace Program.Tests
                 }
                 await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null && Closed(stored), 60, "Readout stored");
 
+                // A logger never named: the file goes under its serial.
+                Assert.StartsWith(serial + " ", Path.GetFileName(stored));
                 byte[] file = File.ReadAllBytes(stored);
                 var parsed = await HOBOParserFactory.CreateParser(file, stored).ParseData(file, fileName: Path.GetFileName(stored));
                 Assert.Equal(serial, parsed.Device.Properties.SerialNumber.Value);
