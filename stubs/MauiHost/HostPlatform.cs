@@ -1,6 +1,7 @@
 // Stands in for the Windows platform under a MAUI app on a machine without the MAUI workload or a
-// renderer: it sets up the UI thread, installs the Essentials implementations in one place, and
-// gives the views it can show (a WebView) their handlers.
+// renderer: it sets up the UI thread, installs the Essentials implementations in one place (the
+// file picker's open pick is answered through FilePick), and gives the views it can show (a
+// WebView) their handlers.
 using System.Reflection;
 using Microsoft.Maui;
 using Microsoft.Maui.ApplicationModel;
@@ -28,6 +29,8 @@ namespace MauiHost
 
         static readonly object _lock = new();
 
+        static readonly HostFilePicker _filePicker = new();
+
         /// <summary>
         /// The UI thread; null until <see cref="Install"/>.
         /// </summary>
@@ -37,6 +40,12 @@ namespace MauiHost
         /// The folder that holds preferences, secure storage, app data and cache.
         /// </summary>
         public static string DataFolder { get; private set; }
+
+        /// <summary>
+        /// The file pick that the app has open, waiting for the user's answer (Choose or Cancel);
+        /// null while none is open.
+        /// </summary>
+        public static HostFilePick FilePick => _filePicker.Open;
 
         /// <summary>
         /// Sets up the host; later calls do nothing. The data folder is the one the environment
@@ -76,6 +85,7 @@ namespace MauiHost
                 SetInternal(typeof(Connectivity), "SetCurrent", new HostConnectivity());
                 SetInternal(typeof(DeviceDisplay), "SetCurrent", new HostDeviceDisplay());
                 SetInternal(typeof(Battery), "SetDefault", new HostBattery());
+                SetInternal(typeof(FilePicker), "SetDefault", _filePicker);
 
                 // Named font sizes come from MAUI's dependency service, which takes them publicly.
                 DependencyService.RegisterSingleton<IFontNamedSizeService>(new HostFontNamedSizeService());

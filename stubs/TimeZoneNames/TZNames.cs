@@ -62,17 +62,21 @@ namespace TimeZoneNames
             var displayNames = new Dictionary<string, string>();
             foreach (var timeZone in TimeZoneInfo.GetSystemTimeZones())
             {
-                var id = timeZone.Id;
-                if (useIanaZoneIds && !timeZone.HasIanaId && TimeZoneInfo.TryConvertWindowsIdToIanaId(id, out var ianaId))
+                // The library lists the Windows zones, each once, under its Windows id or the IANA
+                // id that it maps to; a zone with no Windows id (Antarctica/Troll) is not one.
+                var windowsId = timeZone.Id;
+                if (timeZone.HasIanaId && !TimeZoneInfo.TryConvertIanaIdToWindowsId(timeZone.Id, out windowsId))
                 {
-                    id = ianaId;
-                }
-                else if (!useIanaZoneIds && timeZone.HasIanaId && TimeZoneInfo.TryConvertIanaIdToWindowsId(id, out var windowsId))
-                {
-                    id = windowsId;
+                    continue;
                 }
 
-                displayNames.TryAdd(id, timeZone.DisplayName);
+                var id = windowsId;
+                if (useIanaZoneIds && !TimeZoneInfo.TryConvertWindowsIdToIanaId(windowsId, out id))
+                {
+                    continue;
+                }
+
+                displayNames.TryAdd(id, TimeZoneInfo.FindSystemTimeZoneById(id).DisplayName);
             }
 
             return displayNames;

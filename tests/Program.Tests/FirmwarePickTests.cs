@@ -30,13 +30,33 @@ namespace Program.Tests
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
                     details.SelectedFirmwareCommand.Execute(details.AvailableFirmware.First(o => o.OptionKey == "RadioV2")));
 
-                // Headless, the file pick comes back cancelled.
+                // The firmware file's pick, cancelled.
+                await AnswerFilePickAsync();
                 await AppStart.WaitUntil(() => !details.IsFirmwareUpdating, 20, "Forced update ended");
             }
             finally
             {
                 await details.CloseConnection();
             }
+        }
+
+        /// <summary>
+        /// Waits for the app's file pick and answers it with the files, or cancels it when none
+        /// are given.
+        /// </summary>
+        internal static async Task<MauiHost.HostFilePick> AnswerFilePickAsync(params string[] paths)
+        {
+            MauiHost.HostFilePick pick = null;
+            await AppStart.WaitUntil(() => (pick = MauiHost.HostPlatform.FilePick) != null, 30, "File pick shown");
+            if (paths.Length > 0)
+            {
+                pick.Choose(paths);
+            }
+            else
+            {
+                pick.Cancel();
+            }
+            return pick;
         }
     }
 }

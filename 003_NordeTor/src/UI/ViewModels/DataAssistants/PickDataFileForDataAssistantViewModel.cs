@@ -375,7 +375,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
             {
                 return GetTheValidReadings(_parsedFile, sensorType);
             }
-            else if (sensorType == SensorType.Temperature)
+            else if (sensorType == SensorType.WaterTemperature)
             {
 
                 var baroChannels = _parsedFile.Channels.Where(x => x.SensorType == SensorType.BarometricPressure
@@ -509,8 +509,8 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
     /// </summary>
     private SensorType GetSensorType() => _pickFilePolicy.AssistantType switch
     {
-        DataAssistantType.WaterLevelAssistant => SensorType.Temperature,
-        DataAssistantType.DOPctSatAssistantForBaro => SensorType.Temperature,
+        DataAssistantType.WaterLevelAssistant => SensorType.WaterTemperature,
+        DataAssistantType.DOPctSatAssistantForBaro => SensorType.WaterTemperature,
         DataAssistantType.DOPctSatAssistantForSalinity => SensorType.Salinity,
         DataAssistantType.DOPctSatAssistantForSpecificConductance => SensorType.SpecificConductivity,
         _ => SensorType.Temperature,
