@@ -146,7 +146,7 @@ namespace Program.Tests
         /// second (its multi-rate list's interval, as its configuration cell sets it), read out a
         /// few seconds later from the details' Readout entry; the file stored.
         /// </summary>
-        private static async Task<string> MX801ReadoutAsync()
+        internal static async Task<string> MX801ReadoutAsync()
         {
             var devices = await AppStart.DevicesTabAsync();
             DeviceInfoViewModel item = null;

@@ -146,9 +146,6 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             _sensorUnitMapping.Add(SensorType.Pressure, Units.Pressure);
             _sensorUnitMapping.Add(SensorType.Salinity, Units.Salinity);
             _sensorUnitMapping.Add(SensorType.Conductivity, Units.Conductivity);
-            // The water level and DO barometric picks pass water temperature, the type they look
-            // for first in a HOBO file; their CSV column is the barometric pressure.
-            _sensorUnitMapping.Add(SensorType.WaterTemperature, Units.Pressure);
 
             CancelCommand = new AsyncRelayCommand(NavigationService.HideDialog);
             DoneClickedCommand = new AsyncRelayCommand(DoneClickedAsync);

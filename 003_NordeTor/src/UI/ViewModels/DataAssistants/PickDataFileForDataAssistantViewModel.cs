@@ -279,7 +279,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
         // twice.
         csvFileParsingVM.CSVFileParsed -= Vm_CSVFileParsed;
         csvFileParsingVM.CSVFileParsed += Vm_CSVFileParsed;
-        await NavigationService.NavigateToAsync<ParseCSVFileForDataAssistantViewModel>(new ImportCSVFileInfo(allLines, pickedFileData.FileName, GetSensorType()),
+        await NavigationService.NavigateToAsync<ParseCSVFileForDataAssistantViewModel>(new ImportCSVFileInfo(allLines, pickedFileData.FileName, GetCSVImportType()),
             NordeTor.UI.Services.NavigationService.DisplayType.Popup);
     }
 
@@ -514,6 +514,17 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
         DataAssistantType.DOPctSatAssistantForSalinity => SensorType.Salinity,
         DataAssistantType.DOPctSatAssistantForSpecificConductance => SensorType.SpecificConductivity,
         _ => SensorType.Temperature,
+    };
+
+    /// <summary>
+    /// The series that a CSV gives the assistant, as the CSV import's unit map names them: the
+    /// barometric pressure for water level and DO baro, salinity, or conductance.
+    /// </summary>
+    private SensorType GetCSVImportType() => _pickFilePolicy.AssistantType switch
+    {
+        DataAssistantType.DOPctSatAssistantForSalinity => SensorType.Salinity,
+        DataAssistantType.DOPctSatAssistantForSpecificConductance => SensorType.Conductivity,
+        _ => SensorType.Pressure,
     };
 
     #endregion
