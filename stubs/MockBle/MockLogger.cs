@@ -656,7 +656,7 @@ namespace MockBle
         /// conductivity of the water the sensor is in (as its factory calibration reads it)
         /// corrected by the user calibration, and its specific conductance at 25 °C;
         /// water depth round 1.2 m moved by the reference offset; absolute pressure of the air and
-        /// about a metre of water (psi); the dissolved oxygen of the water the sensor is in (mg/L,
+        /// about a metre of water (psi), barometric pressure of the air alone; the dissolved oxygen of the water the sensor is in (mg/L,
         /// fresh and salinity-adjusted alike) and its saturation.
         /// </summary>
         private double MBusReading(byte ordinal, string sensorName, DateTime time, bool factoryCalibrated = false)
@@ -671,6 +671,9 @@ namespace MockBle
                 case "AbsolutePressureSensor2B_32bit":
                     // The air above and about a metre of water over the sensor (psi)
                     return 14.7 + 1.42 + 0.05 * swing;
+                case "BarometricPressureSensor2C_32bit":
+                    // The air (psi)
+                    return 14.7 + 0.05 * swing;
                 case "PARSensorSpec":
                     var constant = FloatParameter(CalibrationConstantChannel, "PARCalConstant") ?? FloatParameter(FactoryConstantChannel, "PARCalConstant") ?? FactoryPARConstant;
                     return (160 + 5 * swing) * constant * (FloatParameter(UserFactorChannel, "PARUserFactor") ?? 1);

@@ -18,11 +18,67 @@ namespace Program.Tests
 {
     /// <summary>
     /// The water level assistant's barometric data from a picked file, on a file read out of the
-    /// mock MX801: a HOBO file of the app's with no barometric series is refused, and a CSV made
-    /// from the viewer's export is picked from disk, parsed and used.
+    /// mock MX801: the file of a mock MX802 that logged the air beside it gives the water's depth,
+    /// a HOBO file of the app's with no barometric series is refused, and a CSV made from the
+    /// viewer's export is picked from disk, parsed and used.
     /// </summary>
     public class AssistantFilePickTests
     {
+        private const short MX802 = 10240;
+
+        [Fact]
+        public async Task BarometricFileGivesTheDepthOfTheWater()
+        {
+            // The MX802, launched from its details, logs the air's pressure while the MX801 is
+            // launched and read out under about a metre of water; then the MX802's memory is read
+            // into the app's files, as the readout of AppStart does.
+            await MX801AssistantTests.ReadoutAsync(MX802, readout: false);
+            string water = await MX801AssistantTests.MX801ReadoutAsync();
+            var device = NorsaFen.Current.DeviceManager.Find(d => d.Properties.ModelNumber.Value == MX802).First();
+            var connected = await device.Connect("", CancellationToken.None);
+            Assert.NotNull(connected);
+            byte[] memory;
+            try
+            {
+                Assert.True(await ((LorraVex.Devices.Device)connected).OffloadDeviceMemory(CancellationToken.None));
+                memory = ((LorraVex.Devices.Device)connected).DeviceMemory.GetHeaderAndDeviceData();
+            }
+            finally
+            {
+                await connected.Disconnect();
+            }
+            string air = device.Properties.SerialNumber.Value + "_air.hobo";
+            Bootstrapper.Container.GetInstance<IFileService>().CreateFile(memory, air, "");
+            var viewer = await AssistantJobTests.OpenAsync(water);
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            try
+            {
+                var (popup, assistant) = await WaterLevelAssistantAsync(viewer, navigation);
+                var pick = await PickFilePopupAsync(popup);
+                var listed = ((PickDataFileForDataAssistantViewModel)pick.BindingContext).Files.OfType<FilesModel>().First(f => f.Option == air);
+                await DevicesPageTests.Tap(((PickDataFileForDataAssistantViewModel)pick.BindingContext).DataFileSelectedCommand, listed);
+
+                // The air's pressure is taken (kPa), and the water's depth made from it, with no
+                // reference level.
+                await AppStart.WaitUntil(() => assistant.PickedBaroData != null, 30, "Barometric series taken");
+                Assert.All(assistant.PickedBaroData, r => Assert.InRange(r.Value, 100.8, 102));
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    popup.GetVisualTreeDescendants().OfType<CheckBox>().First(c => c.AutomationId != "constantBaroCheck").IsChecked = false;
+                    ((IButtonController)DevicesPageTests.FindButton(popup, "saveButton")).SendClicked();
+                });
+                var applied = await AssistantJobTests.DialogAsync(d => d.FindByName<Button>("buttonOk")?.IsVisible == true);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)applied.FindByName<Button>("buttonOk")).SendClicked());
+                var depth = viewer.HOBODataViewModel.ParsedFile.Channels.Single(c => c.SensorType == SensorType.WaterDepth && c.IsExternal);
+                Assert.NotEmpty(depth.Readings);
+                Assert.All(depth.Readings, r => Assert.InRange(r.Value, 0.9, 1.1));
+            }
+            finally
+            {
+                await CloseAsync(navigation);
+            }
+        }
+
         [Fact]
         public async Task FileWithNoBarometricSeriesIsRefused()
         {

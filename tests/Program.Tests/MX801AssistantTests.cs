@@ -146,27 +146,38 @@ namespace Program.Tests
         /// second (its multi-rate list's interval, as its configuration cell sets it), read out a
         /// few seconds later from the details' Readout entry; the file stored.
         /// </summary>
-        internal static async Task<string> MX801ReadoutAsync()
+        internal static Task<string> MX801ReadoutAsync() => ReadoutAsync(MX801);
+
+        /// <summary>
+        /// The M-Bus logger of the model from the Devices list, as for the MX801: launched unless
+        /// asked not to, read out unless asked not to (it keeps logging); the file stored, if read
+        /// out.
+        /// </summary>
+        internal static async Task<string> ReadoutAsync(short model, bool launch = true, bool readout = true)
         {
             var devices = await AppStart.DevicesTabAsync();
             DeviceInfoViewModel item = null;
-            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == MX801)) != null, 30, "MX801 listed");
-            var main = await AppStart.MainPageAsync();
-            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
-            await Task.Delay(600);
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
-            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
-                && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
+            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == model)) != null, 30, model + " listed");
+            // Tapped again while the list drops the tap.
+            var details = await FirmwareUpdateTests.OpenDetailsAsync(item.SerialNumber);
+            await AppStart.WaitUntil(() => details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
             try
             {
                 var connected = (Device)details.ConnectedDevice;
                 await AppStart.WaitUntil(() => connected.Properties.Channels.Any(), 30, "Channels read");
-                connected.Properties.MultiRateLoggingIntervals.Value = new MBUSMultiRateLoggingIntervalArray
+                if (launch)
                 {
-                    new MBUSMultiRateLoggingInterval { IntervalType = MBUSMultiRateLoggingType.Logging, Interval = TimeSpan.FromSeconds(1), SamplingInterval = TimeSpan.FromSeconds(1) }
-                };
-                Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
-                await Task.Delay(TimeSpan.FromSeconds(5));
+                    connected.Properties.MultiRateLoggingIntervals.Value = new MBUSMultiRateLoggingIntervalArray
+                    {
+                        new MBUSMultiRateLoggingInterval { IntervalType = MBUSMultiRateLoggingType.Logging, Interval = TimeSpan.FromSeconds(1), SamplingInterval = TimeSpan.FromSeconds(1) }
+                    };
+                    Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
+                    await Task.Delay(TimeSpan.FromSeconds(5));
+                }
+                if (!readout)
+                {
+                    return null;
+                }
 
                 string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
                 var before = Directory.GetFiles(folder, "*.hobo");
