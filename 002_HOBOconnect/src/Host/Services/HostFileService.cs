@@ -10,9 +10,9 @@ using System.Threading.Tasks;
 namespace HOBOconnect.Host.Services
 {
     /// <summary>
-    /// File service of this host: plain files under the platform service's root folder. There is
-    /// no window to show a picker in, so picking a file returns null as a cancelled pick does, and
-    /// the "pick save" methods write straight into the root folder as they do on Windows.
+    /// File service of this host: plain files under the platform service's root folder. A file is
+    /// picked through the host's file dialog, and the "pick save" methods write straight into the
+    /// root folder as they do on Windows.
     /// </summary>
     public class HostFileService : NordeTor.UI.Services.FileService.BaseFileService, IFileService
     {
@@ -22,12 +22,24 @@ namespace HOBOconnect.Host.Services
         }
 
         /// <summary>
-        /// No picker can be shown on this host; null is what a cancelled pick returns.
+        /// The host's file dialog (the Essentials file picker), offering .hobo files as the
+        /// Windows picker does; null when the pick is cancelled.
         /// </summary>
-        public Task<FileData> PickFile()
+        public async Task<FileData> PickFile()
         {
-            ApplicationLogger._LogInfo(this, "No file picker on this host", "PickFile");
-            return Task.FromResult<FileData>(null);
+            var file = await Microsoft.Maui.ApplicationModel.MainThread.InvokeOnMainThreadAsync(() => Microsoft.Maui.Storage.FilePicker.PickAsync(new Microsoft.Maui.Storage.PickOptions
+            {
+                FileTypes = new Microsoft.Maui.Storage.FilePickerFileType(new Dictionary<Microsoft.Maui.Devices.DevicePlatform, IEnumerable<string>>
+                {
+                    { Microsoft.Maui.Devices.DevicePlatform.WinUI, new[] { ".hobo" } }
+                })
+            }));
+            if (file == null)
+            {
+                return null;
+            }
+
+            return new FileData { DataArray = await File.ReadAllBytesAsync(file.FullPath), FileName = file.FileName, FilePath = file.FullPath, CreationTimeUTC = File.GetCreationTimeUtc(file.FullPath) };
         }
 
         /// <summary>
