@@ -32,9 +32,9 @@ namespace Program.Tests
             // The MX802, launched from its details, logs the air's pressure while the MX801 is
             // launched and read out under about a metre of water; then the MX802's memory is read
             // into the app's files, as the readout of AppStart does.
-            await MX801AssistantTests.ReadoutAsync(MX802, readout: false);
+            string serial = await MX801AssistantTests.ReadoutAsync(MX802, readout: false);
             string water = await MX801AssistantTests.MX801ReadoutAsync();
-            var device = NorsaFen.Current.DeviceManager.Find(d => d.Properties.ModelNumber.Value == MX802).First();
+            var device = NorsaFen.Current.DeviceManager.Find(d => d.Properties.SerialNumber.Value == serial).First();
             var connected = await device.Connect("", CancellationToken.None);
             Assert.NotNull(connected);
             byte[] memory;
@@ -47,7 +47,7 @@ namespace Program.Tests
             {
                 await connected.Disconnect();
             }
-            string air = device.Properties.SerialNumber.Value + "_air.hobo";
+            string air = serial + "_air.hobo";
             Bootstrapper.Container.GetInstance<IFileService>().CreateFile(memory, air, "");
             var viewer = await AssistantJobTests.OpenAsync(water);
             var navigation = Bootstrapper.Container.GetInstance<INavigationService>();

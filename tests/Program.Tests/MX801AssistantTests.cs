@@ -150,8 +150,8 @@ namespace Program.Tests
 
         /// <summary>
         /// The M-Bus logger of the model from the Devices list, as for the MX801: launched unless
-        /// asked not to, read out unless asked not to (it keeps logging); the file stored, if read
-        /// out.
+        /// asked not to, read out unless asked not to (it keeps logging); the file stored, or the
+        /// logger's serial number when it is not read out.
         /// </summary>
         internal static async Task<string> ReadoutAsync(short model, bool launch = true, bool readout = true)
         {
@@ -176,7 +176,7 @@ namespace Program.Tests
                 }
                 if (!readout)
                 {
-                    return null;
+                    return item.SerialNumber;
                 }
 
                 string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
