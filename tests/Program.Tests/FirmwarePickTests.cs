@@ -29,7 +29,8 @@ namespace Program.Tests
                 await DevicesPageTests.Tap(options.ItemSelectedCommand, options.Options.First(o => o.OptionKey == "RadioV2"));
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(popup, "OkButton")).SendClicked());
 
-                // Headless, the file pick comes back cancelled.
+                // The firmware file's pick, cancelled.
+                await AnswerFilePickAsync();
                 await AppStart.WaitUntil(() => !details.IsFirmwareUpdating, 20, "Forced update ended");
                 await AppStart.WaitUntil(() => MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => !MopupService.Instance.PopupStack.Contains(popup)).Result, 10, "Firmware type popup closed");
                 Assert.IsType<DeviceDetailsPage>(Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.NavigationStack.Last());
@@ -78,6 +79,25 @@ namespace Program.Tests
             var popup = await DevicesPageTests.PopupAsync<OptionSelectionPopup>();
             await AppStart.WaitUntil(() => !popup.IsLoading, 10, "Firmware types listed");
             return (details, popup);
+        }
+
+        /// <summary>
+        /// Waits for the app's file pick and answers it with the files, or cancels it when none
+        /// are given.
+        /// </summary>
+        internal static async Task<MauiHost.HostFilePick> AnswerFilePickAsync(params string[] paths)
+        {
+            MauiHost.HostFilePick pick = null;
+            await AppStart.WaitUntil(() => (pick = MauiHost.HostPlatform.FilePick) != null, 30, "File pick shown");
+            if (paths.Length > 0)
+            {
+                pick.Choose(paths);
+            }
+            else
+            {
+                pick.Cancel();
+            }
+            return pick;
         }
     }
 }

@@ -279,7 +279,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
         // twice.
         csvFileParsingVM.CSVFileParsed -= Vm_CSVFileParsed;
         csvFileParsingVM.CSVFileParsed += Vm_CSVFileParsed;
-        await NavigationService.NavigateToAsync<ParseCSVFileForDataAssistantViewModel>(new ImportCSVFileInfo(allLines, pickedFileData.FileName, GetSensorType()),
+        await NavigationService.NavigateToAsync<ParseCSVFileForDataAssistantViewModel>(new ImportCSVFileInfo(allLines, pickedFileData.FileName, GetCSVImportType()),
             NordeTor.UI.Services.NavigationService.DisplayType.Popup);
     }
 
@@ -375,7 +375,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
             {
                 return GetTheValidReadings(_parsedFile, sensorType);
             }
-            else if (sensorType == SensorType.Temperature)
+            else if (sensorType == SensorType.WaterTemperature)
             {
 
                 var baroChannels = _parsedFile.Channels.Where(x => x.SensorType == SensorType.BarometricPressure
@@ -509,11 +509,22 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
     /// </summary>
     private SensorType GetSensorType() => _pickFilePolicy.AssistantType switch
     {
-        DataAssistantType.WaterLevelAssistant => SensorType.Temperature,
-        DataAssistantType.DOPctSatAssistantForBaro => SensorType.Temperature,
+        DataAssistantType.WaterLevelAssistant => SensorType.WaterTemperature,
+        DataAssistantType.DOPctSatAssistantForBaro => SensorType.WaterTemperature,
         DataAssistantType.DOPctSatAssistantForSalinity => SensorType.Salinity,
         DataAssistantType.DOPctSatAssistantForSpecificConductance => SensorType.SpecificConductivity,
         _ => SensorType.Temperature,
+    };
+
+    /// <summary>
+    /// The series that a CSV gives the assistant, as the CSV import's unit map names them: the
+    /// barometric pressure for water level and DO baro, salinity, or conductance.
+    /// </summary>
+    private SensorType GetCSVImportType() => _pickFilePolicy.AssistantType switch
+    {
+        DataAssistantType.DOPctSatAssistantForSalinity => SensorType.Salinity,
+        DataAssistantType.DOPctSatAssistantForSpecificConductance => SensorType.Conductivity,
+        _ => SensorType.Pressure,
     };
 
     #endregion
