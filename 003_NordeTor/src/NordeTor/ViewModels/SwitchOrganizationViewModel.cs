@@ -127,9 +127,9 @@ public class SwitchOrganizationViewModel : BaseViewModel
     /// <returns>A task representing the asynchronous save operation.</returns>
     private async Task OnSave()
     {
-        // The popup is closed first and the switch runs afterwards, so the user is already back on
+        // The page is closed first and the switch runs afterwards, so the user is already back on
         // the previous screen while SwitchOrganization is awaited.
-        await NavigationService.PopPopupAsync();
+        await NavigationService.NavigateBack();
         if (Organizations != null)
         {
             // SelectedOption is still null here if no item was tapped since PrepareOrgData, and

@@ -138,8 +138,7 @@ namespace NordeTor.UI.ViewModels
                     item.IsCheckVisible = true;
                 }
             }
-            // The popup is on top of the caller's page; going back would close that page instead.
-            NavigationService.HideDialog();
+            NavigationService.NavigateBack();
             SelectedOption = null;
             // The caller is told that nothing was chosen, so one that waits for the choice ends
             // its wait.
@@ -170,7 +169,7 @@ namespace NordeTor.UI.ViewModels
                 // When HidePopup is set, the popup closes before the listener is notified.
                 if (HidePopup)
                 {
-                    await NavigationService.HideDialog();
+                    await NavigationService.NavigateBack();
                 }
 
                 NotifySelectedItemCommand.Execute(SelectedOption);
