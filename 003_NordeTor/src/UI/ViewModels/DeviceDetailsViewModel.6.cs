@@ -503,7 +503,7 @@ namespace NordeTor.UI.ViewModels
                         SetMixpanelEvent("HC_Forced_Firmware_Update");
                         break;
                     case "WriteLogger":
-                        WriteBytesCommand.Execute(null);
+                        DeveloperToolsViewModel.WriteBytesCommand.Execute(null);
                         SetMixpanelEvent("HC_Dev_Write_Logger");
                         break;
                     case "WriteCurruptHeader":
