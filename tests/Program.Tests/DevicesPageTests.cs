@@ -227,28 +227,7 @@ namespace Program.Tests
             // after its download), which share the configuration kept for the model (the
             // default profile that configuring with "update the default profile" on keeps): there
             // a 7 s interval.
-            var devices = await DevicesTabAsync(2);
-            IGrouping<short, IDeviceInfo> model = null;
-            await AppStart.WaitUntil(() => (model = devices.FilteredDevices.Where(d => d.SerialNumber.EndsWith("8") || d.SerialNumber.EndsWith("7"))
-                .GroupBy(d => d.Device.Properties.ModelNumber.Value).FirstOrDefault(g => g.Count() >= 2 && g.Key != 9472 && g.First().Device.IsBulkConfigSupported())) != null, 90, "Two loggers of one model listed");
-            var profile = await Bootstrapper.Container.GetInstance<IAppSqliteService>().GetProfileData(model.Key);
-            profile.LoggingIntervals[0].LoggingInterval = 7;
-            await Bootstrapper.Container.GetInstance<ISqliteRepository<ProfileInfoModel>>().AddOrUpdateRecordWithChildren(profile, true);
-            var loggers = await SelectForBulkAsync(devices, "True", model.Take(2).Select(d => d.SerialNumber).ToArray());
-            var configure = Bootstrapper.Container.GetInstance<BulkConfigureLoggersViewModel>();
-            // The summary keeps the loggers of an earlier bulk configure until it is cancelled.
-            int configured = configure.SuccessfulLoggers.Count;
-            try
-            {
-                await Tap(devices.ProcessBulkConfigureCommand);
-                await AppStart.WaitUntil(() => configure.IsBulkConfigureComplete && configure.SuccessfulLoggers.Count >= configured + 2, 120, "Bulk configure done");
-            }
-            finally
-            {
-                await Tap(configure.ClosePopupCommand);
-                await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
-                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.OfType<NordeTor.UI.Popups.BulkConfiguration.BulkConfigureLoggersPopup>().Any(), 20, "Summary closed");
-            }
+            var loggers = await BulkConfigureAsync(7, 9472);
 
             // Each logger reads back the profile's interval.
             foreach (var logger in loggers)
@@ -271,30 +250,11 @@ namespace Program.Tests
             // Two loggers of one model that bulk configure takes, configured with the model's
             // profile at a 1 s interval (which sets them to wrap when their memory fills), then
             // downloaded together.
-            var devices = await DevicesTabAsync(2);
-            IGrouping<short, IDeviceInfo> model = null;
-            await AppStart.WaitUntil(() => (model = devices.FilteredDevices.Where(d => d.SerialNumber.EndsWith("8") || d.SerialNumber.EndsWith("7"))
-                .GroupBy(d => d.Device.Properties.ModelNumber.Value).FirstOrDefault(g => g.Count() >= 2 && g.Key != 9472 && g.Key != 4357 && g.First().Device.IsBulkConfigSupported())) != null, 90, "Two loggers of one model listed");
-            var profile = await Bootstrapper.Container.GetInstance<IAppSqliteService>().GetProfileData(model.Key);
-            profile.LoggingIntervals[0].LoggingInterval = 1;
-            await Bootstrapper.Container.GetInstance<ISqliteRepository<ProfileInfoModel>>().AddOrUpdateRecordWithChildren(profile, true);
-            var loggers = await SelectForBulkAsync(devices, "True", model.Take(2).Select(d => d.SerialNumber).ToArray());
-            var configure = Bootstrapper.Container.GetInstance<BulkConfigureLoggersViewModel>();
-            // The summary keeps the loggers of an earlier bulk configure until it is cancelled.
-            int configured = configure.SuccessfulLoggers.Count;
-            try
-            {
-                await Tap(devices.ProcessBulkConfigureCommand);
-                await AppStart.WaitUntil(() => configure.IsBulkConfigureComplete && configure.SuccessfulLoggers.Count >= configured + 2, 120, "Bulk configure done");
-            }
-            finally
-            {
-                await Tap(configure.ClosePopupCommand);
-                await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
-            }
+            // (A new MX1105 logs nothing.)
+            var loggers = await BulkConfigureAsync(1, 9472, 4357);
             await Task.Delay(TimeSpan.FromSeconds(4));
 
-            devices = await DevicesTabAsync(2);
+            var devices = await DevicesTabAsync(2);
             await SelectForBulkAsync(devices, "False", loggers.ToArray());
             string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
             var before = Directory.GetFiles(folder, "*.hobo");
@@ -314,6 +274,38 @@ namespace Program.Tests
                 await Tap(download.CancelCommand);
                 await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
             }
+        }
+
+        /// <summary>
+        /// Two loggers of one model that bulk configure takes (but the models left out), picked for
+        /// bulk configure and configured with the model's profile at the interval given, and the
+        /// summary closed; their serials.
+        /// </summary>
+        private static async Task<List<string>> BulkConfigureAsync(int interval, params short[] leftOut)
+        {
+            var devices = await DevicesTabAsync(2);
+            IGrouping<short, IDeviceInfo> model = null;
+            await AppStart.WaitUntil(() => (model = devices.FilteredDevices.Where(d => d.SerialNumber.EndsWith("8") || d.SerialNumber.EndsWith("7"))
+                .GroupBy(d => d.Device.Properties.ModelNumber.Value).FirstOrDefault(g => g.Count() >= 2 && !leftOut.Contains(g.Key) && g.First().Device.IsBulkConfigSupported())) != null, 90, "Two loggers of one model listed");
+            var profile = await Bootstrapper.Container.GetInstance<IAppSqliteService>().GetProfileData(model.Key);
+            profile.LoggingIntervals[0].LoggingInterval = interval;
+            await Bootstrapper.Container.GetInstance<ISqliteRepository<ProfileInfoModel>>().AddOrUpdateRecordWithChildren(profile, true);
+            var loggers = await SelectForBulkAsync(devices, "True", model.Take(2).Select(d => d.SerialNumber).ToArray());
+            var configure = Bootstrapper.Container.GetInstance<BulkConfigureLoggersViewModel>();
+            // The summary keeps the loggers of an earlier bulk configure until it is cancelled.
+            int configured = configure.SuccessfulLoggers.Count;
+            try
+            {
+                await Tap(devices.ProcessBulkConfigureCommand);
+                await AppStart.WaitUntil(() => configure.IsBulkConfigureComplete && configure.SuccessfulLoggers.Count >= configured + 2, 120, "Bulk configure done");
+            }
+            finally
+            {
+                await Tap(configure.ClosePopupCommand);
+                await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
+                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.OfType<NordeTor.UI.Popups.BulkConfiguration.BulkConfigureLoggersPopup>().Any(), 20, "Summary closed");
+            }
+            return loggers;
         }
 
         /// <summary>
