@@ -14,10 +14,55 @@ namespace Program.Tests
     /// <summary>
     /// The forced firmware update from a picked file (the details' entry that developer mode,
     /// switched on in Settings, adds): its firmware type popup opens, and the update ends when the
-    /// file pick or the popup is cancelled. A class of its own, so that it starts the app afresh.
+    /// file pick or the popup is cancelled, and a picked package updates the logger. A class of its
+    /// own, so that it starts the app afresh.
     /// </summary>
     public class FirmwarePickTests
     {
+        [Fact]
+        public async Task PickedFirmwarePackageUpdatesTheLogger()
+        {
+            var (details, popup) = await ForcedFirmwareTypePopupAsync();
+            string serial = details.ConnectedDevice.Properties.SerialNumber.Value;
+            ushort version = (ushort)(details.ConnectedDevice.Properties.PICFirmwareVersion.Value + 1);
+            string package = Path.Combine(Path.GetTempPath(), $"firmware-{serial}-{version}.zip");
+            File.WriteAllBytes(package, FirmwareUpdateTests.FirmwarePackage(version, Enumerable.Range(0, 5000).Select(i => (byte)(i * 7)).ToArray()));
+            try
+            {
+                // The mock loggers take a secure radio update.
+                var options = (OptionSelectionPopupViewModel)popup.BindingContext;
+                await DevicesPageTests.Tap(options.ItemSelectedCommand, options.Options.First(o => o.OptionKey == "RadioSecure"));
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(popup, "OkButton")).SendClicked());
+                await AnswerFilePickAsync(package);
+
+                // The logger is stopped, and each question on the way (a readout first) answered
+                // yes, until the update has run (the radio restarts into the new version).
+                var end = DateTime.UtcNow.AddMinutes(2);
+                while (details.IsFirmwareUpdating)
+                {
+                    Assert.True(DateTime.UtcNow < end, "Forced update not run to its end within 2 min");
+                    await FirmwareUpdateTests.AnswerNextDialogAsync();
+                }
+            }
+            finally
+            {
+                await details.CloseConnection();
+                File.Delete(package);
+            }
+
+            // The logger reports the package's version, and its details show it.
+            details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
+            try
+            {
+                await AppStart.WaitUntil(() => details.ConnectedDevice.Properties.PICFirmwareVersion.Value == version
+                    && details.Version?.Contains(version.ToString()) == true, 10, "New version shown");
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+        }
+
         [Fact]
         public async Task CancelledFirmwarePickEndsTheForcedUpdate()
         {

@@ -82,7 +82,7 @@ namespace Program.Tests
         /// Taps yes on the question the app asks, if it asks one; an error it shows fails the
         /// test.
         /// </summary>
-        private static async Task AnswerNextDialogAsync()
+        internal static async Task AnswerNextDialogAsync()
         {
             await Task.Delay(500);
             var dialog = MopupService.Instance.PopupStack.ToArray().OfType<DialogPage>().LastOrDefault();
