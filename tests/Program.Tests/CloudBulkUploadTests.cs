@@ -7,17 +7,18 @@ using Xunit;
 namespace Program.Tests
 {
     /// <summary>
-    /// Bulk upload: readouts taken while signed out wait in the upload queue, and signing in
-    /// sends them all to the cloud stand-in, which keeps each, and one taken after it too.
+    /// Bulk upload: readouts of loggers found logging, read out as found while signed out, wait
+    /// in the upload queue, and signing in sends them all to the cloud stand-in, which keeps
+    /// each, and one taken after it too.
     /// </summary>
     public class CloudBulkUploadTests
     {
         [Fact]
         public async Task ReadoutsQueuedSignedOutAreAllUploadedOnSignIn()
         {
-            var first = await CloudUploadTests.LaunchedAsync();
-            var second = await CloudUploadTests.LaunchedAsync(d => d.Properties.SerialNumber.Value != first);
-            var third = await CloudUploadTests.LaunchedAsync(d => d.Properties.SerialNumber.Value != first && d.Properties.SerialNumber.Value != second);
+            var first = await LoggingAsync();
+            var second = await LoggingAsync(first);
+            var third = await LoggingAsync(first, second);
             await using var cloud = await CloudStandIn.StartAsync();
 
             await ReadOutFromTheDetailsAsync(first, AppResources.MessageReadoutCompleted);
@@ -35,6 +36,13 @@ namespace Program.Tests
             await ReadOutFromTheDetailsAsync(third, AppResources.MessageReadoutUploadBackground);
             await AppStart.WaitUntil(() => Kept(third), 90, "The readout signed in kept by the cloud");
         }
+
+        /// <summary>
+        /// A logger advertised as logging, to be read out as found, not one of those taken: not a
+        /// new MX1105 (no sensor on its ports, so no readings).
+        /// </summary>
+        private static async Task<string> LoggingAsync(params string[] taken) => (await AppStart.MockDeviceAsync(d => d.Properties.IsLogging.Value
+            && d.Properties.ModelNumber.Value != 4357 && !taken.Contains(d.Properties.SerialNumber.Value))).Properties.SerialNumber.Value;
 
         /// <summary>
         /// Readout tapped in the logger's details; done when the app says the readout is complete

@@ -173,6 +173,11 @@ namespace Program.Tests
                     };
                     Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
                     await Task.Delay(TimeSpan.FromSeconds(5));
+
+                    // Read out in a later visit to its details, as a user comes back to it.
+                    await details.CloseConnection();
+                    details = await FirmwareUpdateTests.OpenDetailsAsync(item.SerialNumber);
+                    await AppStart.WaitUntil(() => details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
                 }
                 if (!readout)
                 {
