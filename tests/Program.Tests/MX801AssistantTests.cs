@@ -144,7 +144,8 @@ namespace Program.Tests
         /// <summary>
         /// The MX801 from the Devices list: its details, its channels read, launched logging every
         /// second (its multi-rate list's interval, as its configuration cell sets it), read out a
-        /// few seconds later from the details' Readout entry; the file stored.
+        /// few seconds later from the details' Readout entry, the details opened again as a user
+        /// comes back to it; the file stored.
         /// </summary>
         internal static Task<string> MX801ReadoutAsync() => ReadoutAsync(MX801);
 
