@@ -144,7 +144,8 @@ namespace Program.Tests
         /// <summary>
         /// The MX801 from the Devices list: its details, its channels read, launched logging every
         /// second (its multi-rate list's interval, as its configuration cell sets it), read out a
-        /// few seconds later from the details' Readout entry; the file stored.
+        /// few seconds later from the details' Readout entry, the details opened again as a user
+        /// comes back to it; the file stored.
         /// </summary>
         internal static Task<string> MX801ReadoutAsync() => ReadoutAsync(MX801);
 
@@ -173,6 +174,11 @@ namespace Program.Tests
                     };
                     Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
                     await Task.Delay(TimeSpan.FromSeconds(5));
+
+                    // Read out in a later visit to its details, as a user comes back to it.
+                    await details.CloseConnection();
+                    details = await FirmwareUpdateTests.OpenDetailsAsync(item.SerialNumber);
+                    await AppStart.WaitUntil(() => details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
                 }
                 if (!readout)
                 {
