@@ -6,7 +6,6 @@ using NordeTor.UI.Popups.BulkConfiguration;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.BulkConfiguration;
-using NordeTor.UI.ViewModels.Settings;
 using NordeTor.UI.Views.DeviceConfigurationViews;
 using Xunit;
 using static Program.Tests.ConfigurationPageTests;
@@ -67,15 +66,14 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Settings' time-saving entry, the command that the Settings page binds, tapped on the UI
-        /// thread; its page once shown.
+        /// Settings' time-saving button tapped; its page once shown.
         /// </summary>
         private static async Task<BulkConfigurationPage> TimeSavingPageAsync()
         {
             var settingsPage = await SettingsPageTests.SettingsPageAsync();
-            var settings = (SettingsViewModel)settingsPage.BindingContext;
-            Assert.True(settings.EditTimeSavingCommand.CanExecute(null));
-            await Ui(() => settings.EditTimeSavingCommand.Execute(null));
+            var button = DevicesPageTests.FindButton(settingsPage, "timeSavingButton");
+            Assert.True(button.IsEnabled && SettingsPageTests.Shown(button));
+            await Ui(() => ((IButtonController)button).SendClicked());
             var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
             BulkConfigurationPage page = null;
             await AppStart.WaitUntil(() => (page = navigation.GetMainPage().Navigation.NavigationStack.LastOrDefault() as BulkConfigurationPage) != null, 20, "Time-saving page shown");
