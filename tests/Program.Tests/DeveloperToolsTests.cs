@@ -80,28 +80,13 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Outside production (the environment preference set to the custom address), five taps
-        /// on the Settings page's developer mode entry unlock the tools; developer mode is then
-        /// switched on through the property the Settings page binds.
+        /// The Settings page's developer mode switched on behind its unlocked tools (the Settings
+        /// page tests' step), then back to the Devices tab.
         /// </summary>
         internal static async Task DeveloperModeAsync()
         {
-            var page = await SettingsPageTests.SettingsPageAsync();
-            Preferences.CurrentEnvironment = (int)CloudEnvironment.CustomURL;
-            var settings = (SettingsViewModel)page.BindingContext;
-            try
-            {
-                for (int i = 0; i < 5 && !settings.IsDeveloperToolsEnabled; i++)
-                {
-                    await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(page, "developerModeButton")).SendClicked());
-                }
-                await AppStart.WaitUntil(() => settings.IsDeveloperToolsEnabled, 20, "Developer tools unlocked");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => settings.IsDeveloperModeOn = true);
-            }
-            finally
-            {
-                await AppStart.ShowTabAsync(0);
-            }
+            await SettingsPageTests.DeveloperModeOnAsync();
+            await AppStart.ShowTabAsync(0);
         }
 
         /// <summary>
