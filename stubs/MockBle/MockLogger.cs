@@ -138,6 +138,17 @@ namespace MockBle
         private const float FactoryPARConstant = 5.0f;
 
         /// <summary>
+        /// The sensor on an MX801's M-Bus (the logger is configured only with one attached): a
+        /// dissolved oxygen sensor, its model, hardware and firmware revisions, and its serial
+        /// number, which GETSENSORLIST lists; 0 for other loggers, whose M-Bus holds no sensor
+        /// besides the logger's own.
+        /// </summary>
+        private const short MBusSensorModel = 12292;
+        private const short MBusSensorRevision = 21;
+        private const short MBusSensorFirmware = 23;
+        private readonly uint _mbusSensorSerialNumber;
+
+        /// <summary>
         /// The radio bootloader's state: whether the logger runs it, the image size that DFU start
         /// announced, the image CRC of the init packet and the image bytes received.
         /// </summary>
@@ -186,6 +197,8 @@ namespace MockBle
                 // channels reports when the cap expires
                 foreach (var (ordinal, _, _) in _mbusChannels.Where(c => c.SensorName is "DOFreshwaterSensor" or "DissolvedOxygenSensor" or "PercentSaturationSensor"))
                     SetParameter(ordinal, "CapExpirationEpochDateTime", UtilityMethods.ConvertUnsignedIntegerToBytes((uint)DateTimeOffset.UtcNow.AddYears(1).ToUnixTimeSeconds()));
+                if (ModelNumber == 10241)
+                    _mbusSensorSerialNumber = uint.Parse(SerialNumber) + 1;
             }
 
             // Erased memory reads all ones; the header is the one the logger left the factory with.
@@ -277,6 +290,17 @@ namespace MockBle
                 AddTag(35017, 0.ConvertIntegerToBytes());                                             // sensor serial number
                 AddTag(35018, ((short)0).ConvertShortToBytes());                                      // sensor firmware
                 AddTag(34833, new byte[0]);                                                           // group end
+                if (_mbusSensorSerialNumber != 0)
+                {
+                    // The sensor on its M-Bus, as the SDK's header writer gives a sensor port
+                    AddTag(35045, new byte[0]);                                                       // sensor
+                    AddTag(34952, new byte[0]);                                                       // group start
+                    AddTag(35022, MBusSensorModel.ConvertShortToBytes());                             // sensor model
+                    AddTag(35074, ((short)0).ConvertShortToBytes());                                  // sensor PID
+                    AddTag(35017, ((int)_mbusSensorSerialNumber).ConvertIntegerToBytes());            // sensor serial number
+                    AddTag(35018, MBusSensorFirmware.ConvertShortToBytes());                          // sensor firmware
+                    AddTag(34833, new byte[0]);                                                       // group end
+                }
                 foreach (var (ordinal, sid, _) in _mbusChannels)
                 {
                     AddTag(34838, new byte[0]);                                                       // channel
@@ -509,11 +533,14 @@ namespace MockBle
                             .Concat(BitConverter.GetBytes((uint)UtilityMethods.secondsSinceIOSReference(new DateTime(2024, 1, 1)))).ToArray());
 
                     // M-Bus: the measurements of the logger's channels, the parameters set per
-                    // channel and the channel lock that calibration takes; no sensor is plugged in
-                    // besides the logger's own
+                    // channel and the channel lock that calibration takes; the sensors on the bus
+                    // besides the logger's own (an MX801's one sensor) and their information
                     case CommandCHANNELCONTROL:
-                    case CommandGETSENSORLIST:
                         return Ok(new byte[5]);
+                    case CommandGETSENSORLIST:
+                        return Ok(_mbusSensorSerialNumber == 0 ? new byte[5] : new byte[] { 0, 0, 0, 0, 1 }.Concat(BitConverter.GetBytes(_mbusSensorSerialNumber)).ToArray());
+                    case CommandGETSENSORINFO:
+                        return SensorInfo(arguments);
                     case CommandDYNAMICREAD:
                         return Ok(DynamicRead());
                     case CommandRETURNMEASUREMENTS:
@@ -790,6 +817,20 @@ namespace MockBle
                 reply.AddRange(BitConverter.GetBytes((float)MBusReading(ordinal, sensorName, now)));
             }
             return reply.ToArray();
+        }
+
+        /// <summary>
+        /// GETSENSORINFO for the sensor whose serial number (most significant byte first) it
+        /// names: after the reply's four leading bytes, the model, hardware and firmware revisions
+        /// and the job it runs (none), in host byte order as the command reads them, and an empty
+        /// 32-byte name; a serial number not on the bus is not supported.
+        /// </summary>
+        private (STATUS_CODES Status, byte[] Payload) SensorInfo(byte[] arguments)
+        {
+            if (_mbusSensorSerialNumber == 0 || (uint)UtilityMethods.ExtractInteger(arguments, 0, 4) != _mbusSensorSerialNumber)
+                return (STATUS_CODES.STATUS_COMMAND_FAILED, null);
+            return Ok(new byte[4].Concat(BitConverter.GetBytes(MBusSensorModel)).Concat(BitConverter.GetBytes(MBusSensorRevision))
+                .Concat(BitConverter.GetBytes(MBusSensorFirmware)).Concat(new byte[4]).Concat(new byte[32]).ToArray());
         }
 
         /// <summary>

@@ -31,6 +31,44 @@ namespace Program.Tests
         private const short MX801 = 10241;
 
         [Fact]
+        public async Task AnMX801WithItsSensorOnTheBusIsLaunchedFromItsConfigurationPage()
+        {
+            // Configure is taken once the logger has reported the sensor on its M-Bus (it refuses
+            // an MX801 with none); Start on the page as it opens launches it.
+            var main = await AppStart.MainPageAsync();
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == MX801);
+            var details = await ConfigurationPageTests.OpenDetailsAsync(device.Properties.SerialNumber.Value, "Configure");
+            await AppStart.WaitUntil(() => details.IsExternalSensorConnected, 30, "M-Bus sensor reported");
+            await ConfigurationPageTests.Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Configure")));
+            ConfigurationPage page = null;
+            await AppStart.WaitUntil(() => (page = main.Navigation.NavigationStack.LastOrDefault() as ConfigurationPage) != null
+                || MopupService.Instance.PopupStack.Any(), 30, "Configuration page or a question");
+            Assert.Null(MopupService.Instance.PopupStack.OfType<DialogPage>().FirstOrDefault(d => ConfigurationPageTests.Descendants(d).OfType<Label>().Any(l => l.Text == NordeTor.UI.Resources.AppResources.NoSensorMessage)));
+            if (page == null)
+            {
+                await ConfigurationPageTests.AnswerAsync("buttonOk");
+                await AppStart.WaitUntil(() => (page = main.Navigation.NavigationStack.LastOrDefault() as ConfigurationPage) != null, 30, "Configuration page");
+            }
+            var sections = await ConfigurationPageTests.SectionsAsync(page);
+            await ConfigurationPageTests.Ui(() => ((IButtonController)ConfigurationPageTests.Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
+            await ConfigurationPageTests.AnswerOneOfAsync(NordeTor.UI.Resources.AppResources.MessageLoggerConfiguredSuccessfully, NordeTor.UI.Resources.AppResources.MessageNoInternet);
+            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage, 30, "Details shown again");
+            await details.CloseConnection();
+
+            // Logging, with the sensor's port in the header it was launched with.
+            var back = await device.Connect("", CancellationToken.None);
+            try
+            {
+                Assert.True(back.Properties.IsLogging.Value);
+                Assert.Contains(back.Properties.SensorPorts, p => p.Value.PortType == SensorPortType.MBUS && p.Value.ConnectedSensor.SerialNumber != 0);
+            }
+            finally
+            {
+                await back.Disconnect();
+            }
+        }
+
+        [Fact]
         public async Task WaterLevelAssistantOnAnMX801FileAddsTheWaterLevel()
         {
             var viewer = await AssistantJobTests.OpenAsync(await MX801ReadoutAsync());

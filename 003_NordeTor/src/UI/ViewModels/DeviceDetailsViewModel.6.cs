@@ -377,10 +377,12 @@ namespace NordeTor.UI.ViewModels
 
         /// <summary>
         /// A sensor plugged in or removed changes which calibrations the logger offers, so the
-        /// action menu is rebuilt. Messages that report no change are ignored.
+        /// action menu is rebuilt. Messages that report no change are ignored. Every message says
+        /// whether a sensor is on the logger's M-Bus, which an MX801 needs to be configured.
         /// </summary>
         private void SensorStatusUpdated(SensorStatusUpdateMessage obj)
         {
+            IsExternalSensorConnected = DeviceInfo?.Device?.Properties.SensorPorts.Any(sp => sp.Value.PortType == SensorPortType.MBUS) == true;
             if (!obj.IsSensorStatusChanged)
             {
                 return;
