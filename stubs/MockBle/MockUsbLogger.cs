@@ -47,6 +47,12 @@ namespace MockBle
         private const int ReportSize = 64;
         private const int EepromSize = 256;
 
+        /// <summary>
+        /// The firmware a logger leaves the factory with (TAG_USB_VERSION: major version in the
+        /// high byte, minor in the low byte).
+        /// </summary>
+        private const short FactoryFirmwareVersion = 0x0102;
+
         private readonly object _lock = new object();
         private readonly byte[] _memory;
         private readonly byte[] _eeprom = Enumerable.Repeat((byte)0xFF, EepromSize).ToArray();
@@ -146,6 +152,7 @@ namespace MockBle
             }
             AddTag(34829, _startOfData.ConvertIntegerToBytes());                                     // start of data
             AddTag(34818, ModelNumber.ConvertShortToBytes());                                         // model number
+            AddTag(34819, FactoryFirmwareVersion.ConvertShortToBytes());                              // firmware version
             AddTag(34822, System.Text.Encoding.ASCII.GetBytes(SerialNumber));                         // serial number
             AddTag(34834, 0.ConvertIntegerToBytes());                                                 // time zone offset
             AddTag(34835, new byte[] { 0 });                                                          // daylight saving

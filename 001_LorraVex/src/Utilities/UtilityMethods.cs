@@ -1039,8 +1039,9 @@ namespace LorraVex.Utilities
         public static IChannel CreateChannel(string sensorName, short modelNumber)
         {
             (ISensorSpec sensorSpec, IChannelSpec channelSpec, Sensors.Xfers.IXfer xfer) = (null, null, null);
-            // The UX90 and UX120 loggers keep their own channel settings in their own channel class.
-            var channel = IsUX90Logger(modelNumber) ? new Common.Sensors.UX90Channel() : IsUX120Logger(modelNumber) ? new Common.Sensors.UX120Channel() : new Channel();
+            // The UX90 and UX120 loggers keep their own channel settings in their own channel class;
+            // a UX90's battery is no port: a plain channel, as its live reading and configuring take it.
+            var channel = IsUX90Logger(modelNumber) && SensorSpec.SensorSpecs.FirstOrDefault(s => s.SensorName == sensorName)?.SensorType != SensorType.Battery ? new Common.Sensors.UX90Channel() : IsUX120Logger(modelNumber) ? new Common.Sensors.UX120Channel() : new Channel();
             try
             {
                 (sensorSpec, channelSpec, xfer) = SensorTable.Instance[(modelNumber, sensorName)];

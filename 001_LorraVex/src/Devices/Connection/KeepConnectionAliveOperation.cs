@@ -993,9 +993,11 @@ namespace LorraVex.Devices.Connection
                                                     {
                                                         (TelnotroDevice.Properties.IsLowBattery as DeviceProperty).UpdateValueInternally((channel.Xfer as IBatteryXfer).IsLowBattery(channelValue));
                                                         (TelnotroDevice.Properties.BatteryVoltageAtStart as DeviceProperty).UpdateValueInternally(channelValue);
-                                                        channelValue = (channel.Xfer as IBatteryXfer).GetRealValueAsPercentage(channelValue);
-                                                        (TelnotroDevice.Properties.Battery as DeviceProperty).UpdateValueInternally(channelValue);
-                                                        continue;
+                                                        (TelnotroDevice.Properties.Battery as DeviceProperty).UpdateValueInternally((channel.Xfer as IBatteryXfer).GetRealValueAsPercentage(channelValue));
+                                                        if (!channel.IsLoggingEnabled)
+                                                        {
+                                                            continue;
+                                                        }
                                                     }
                                                     if (channel.ConfiguredSensorId == 43 && UtilityMethods.IsMX2001(TelnotroDevice.Properties.ModelNumber.Value))
                                                     {
