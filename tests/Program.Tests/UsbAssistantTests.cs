@@ -14,6 +14,13 @@ using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.DataAssistants;
 using NordeTor.UI.ViewModels.Devices;
 using NordeTor.UI.ViewModels.HoboFileViewer;
+using NordeTor.UI.ViewCells.Config;
+using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
+using NordeTor.UI.Controls.Components;
+using NordeTor.UI.Pages.DeviceDetails;
+using NordeTor.UI.Resources;
+using NordeTor.UI.Views.DeviceConfigurationViews;
+using Syncfusion.Maui.Inputs;
 using Xunit;
 using Device = LorraVex.Devices.Device;
 
@@ -168,41 +175,72 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// The UX90 in the Devices list, its first port set as a raw pulse input (as the
-        /// configuration page's logging type cell sets it), launched at a 1 s interval and read
-        /// out a few seconds later; the file is stored in the app's data folder.
+        /// The UX90 from the Devices list, configured on its configuration page: a 1 s interval,
+        /// its first port set as a raw pulse input in the port's cell (logging type pulse, sensor
+        /// type raw pulse, up to 20 pulses a second), Start; read out a few seconds later from
+        /// the details it returns to (without stopping it); the file stored in the app's folder.
         /// </summary>
         private static async Task<(string Serial, string Name)> ReadOutPulsesAsync()
         {
-            var devices = await AppStart.DevicesTabAsync();
-            DeviceInfoViewModel listed = null;
-            await AppStart.WaitUntil(() => (listed = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == UX90)) != null, 30, "UX90 listed");
-            var device = listed.Device;
-            var connected = (Device)await device.Connect("", CancellationToken.None);
-            connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
-            var port = (UX90Channel)((UX90Channel)connected.Properties.Channels.Select(c => c.Value).First(c => c.Ordinal == 1)).Clone();
-            port.UX90ChannelType = UX90ChannelType.Pulse;
-            port.ConfiguredSensorId = SensorSpec.aRAW_PULSE;
-            port.MaxPulseFrequency = 100;
-            port.ChannelBitSize = UtilityMethods.CalculateBitSize(1, SensorSpec.aRAW_PULSE, port.MaxPulseFrequency);
-            connected.Properties.ChannelBy(port.ChannelId).Value = port;
-            Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
+            var main = await AppStart.MainPageAsync();
+            string serial = (await UsbLoggerTests.ListedAsync()).Single(d => d.Device.Properties.ModelNumber.Value == UX90).SerialNumber;
+            var page = await ConfigurationPageTests.OpenConfigurationAsync(main, serial);
+            var sections = await ConfigurationPageTests.SectionsAsync(page);
+            var interval = ConfigurationPageTests.Descendants(page).OfType<SingleIntervalConfigView>().Single();
+            var options = ConfigurationPageTests.Descendants(interval).OfType<IxdaRio>().Single();
+            await ConfigurationPageTests.Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
+            var time = ConfigurationPageTests.Descendants(interval).OfType<SollaVex>().Single();
+            foreach (var (column, index) in new[] { ("Hrs", 0), ("Mins", 0), ("Secs", 1) })
+                await ConfigurationPageTests.Ui(() => time.FindByName<SfComboBox>(column).SelectedIndex = index);
+
+            // The first port's section: its cell, once it has loaded the port.
+            await ConfigurationPageTests.Ui(() => sections.NotifyRowTapped(0, 1, null));
+            InternalExternalLoggingConfigViewCell cell = null;
+            await AppStart.WaitUntil(() => (cell = ConfigurationPageTests.Descendants(page).OfType<InternalExternalLoggingConfigViewCell>()
+                .FirstOrDefault(c => c.BindingContext is InternalExternalLoggingTypeViewModel { Ordinal: 1, StateLoggingTypeValue: not null } vm && vm.InternalExternalLoggingOptions?.Any(o => o.IsCheckVisible) == true)) != null, 30, "Port 1 shown");
+            var port = (InternalExternalLoggingTypeViewModel)cell.BindingContext;
+            var loggingType = ConfigurationPageTests.Descendants(cell).OfType<IxdaRio>().First(r => r.Options == port.InternalExternalLoggingOptions);
+            await ConfigurationPageTests.Ui(() => loggingType.Clicked.Execute(loggingType.Options.Single(o => (int)o.Value == (int)UX90ChannelType.Pulse)));
+            var sensorType = ConfigurationPageTests.Descendants(cell).OfType<OnsetFlyoutMenu>().Single();
+            Assert.True(sensorType.IsEnabled);
+            await ConfigurationPageTests.Ui(() => sensorType.OptionCommand.Execute("2|0|" + AppResources.RawPulse));
+            var frequency = ConfigurationPageTests.Descendants(cell).OfType<FlexLayout>().Single(f => f.Children.OfType<Label>().Any(l => l.Text == AppResources.MaximumPulseFrequency)).Children.OfType<Entry>().Single();
+            Assert.True(((View)frequency.Parent.Parent).IsVisible);
+            // More than 50 pulses a second is refused; 20 taken.
+            await ConfigurationPageTests.Ui(() => frequency.Text = "60");
+            Assert.True(port.IsErrorMessageVisible);
+            await ConfigurationPageTests.Ui(() => frequency.Text = "20");
+            Assert.False(port.IsErrorMessageVisible);
+            await ConfigurationPageTests.Ui(() => ((IButtonController)ConfigurationPageTests.Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
+            await ConfigurationPageTests.AnswerOneOfAsync(AppResources.MessageLoggerConfiguredSuccessfully, AppResources.MessageNoInternet);
             await Task.Delay(TimeSpan.FromSeconds(4));
-            connected = (Device)await device.Connect("", CancellationToken.None);
-            byte[] file;
+
+            // Back on its details, still connected: Readout, without stopping it.
+            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
+            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
+                && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
+            string stored = null;
             try
             {
-                Assert.True(await connected.OffloadDeviceMemory(CancellationToken.None));
-                file = connected.DeviceMemory.GetHeaderAndDeviceData();
+                Assert.Equal(UX90ChannelType.Pulse, ((UX90Channel)details.ConnectedDevice.Properties.ChannelBy(1).Value).UX90ChannelType);
+                // The details show the logger's battery and firmware version.
+                await AppStart.WaitUntil(() => details.DBattery > 0, 20, "Battery shown");
+                Assert.Equal(details.DBattery.ToString("##.00"), details.Battery);
+                Assert.NotEqual("0.00", details.Version);
+                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+                var before = Directory.GetFiles(folder, "*.hobo");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
+                var question = await UsbLoggerTests.DialogAsync(d => d.MultipleOptions?.Count > 0);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => question.GetVisualTreeDescendants().OfType<Button>().First(b => b.Text == question.MultipleOptions[0]).SendClicked());
+                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null && UsbLoggerTests.IsClosed(stored), 60, "Readout stored");
+                var completed = await UsbLoggerTests.DialogAsync(d => d.FindByName<Button>("buttonCancel")?.IsVisible == true);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => completed.FindByName<Button>("buttonCancel").SendClicked());
             }
             finally
             {
-                await connected.Disconnect();
+                await details.CloseConnection();
             }
-
-            string name = device.Properties.SerialNumber.Value + "_pulse.hobo";
-            Bootstrapper.Container.GetInstance<IFileService>().CreateFile(file, name, "");
-            return (device.Properties.SerialNumber.Value, name);
+            return (serial, Path.GetFileName(stored));
         }
     }
 }

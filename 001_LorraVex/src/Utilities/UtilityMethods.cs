@@ -322,7 +322,11 @@ namespace LorraVex.Utilities
 
         public static bool IsLaunchedFromShuttle(this IDevice device) => device.Properties.ShuttleInfo?.Value != null && device.Properties.ShuttleInfo.Value.Length > ShuttleInfoOffsetInterval;
 
-        public static bool SupportedModelNumber(int modelNumber) => BleModels.Any(m => m == modelNumber);
+        /// <summary>
+        /// A model the SDK knows: a BLE model, or a USB logger, shuttle or RX station (whose
+        /// configuration settings are read by model as the BLE models' are).
+        /// </summary>
+        public static bool SupportedModelNumber(int modelNumber) => BleModels.Any(m => m == modelNumber) || SupportedUSBDevice((short)modelNumber);
 
         public static bool SupportedUSBDevice(short modelNumber) => IsUSBLogger(modelNumber) || IsWaterProofShuttle(modelNumber) || IsRxManagerDevice(modelNumber);
 

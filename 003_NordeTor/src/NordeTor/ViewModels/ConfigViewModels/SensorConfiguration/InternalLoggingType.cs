@@ -1,15 +1,19 @@
+using LorraVex.Abstractions.Sensors;
+
 namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
 {
     /// <summary>
     /// What an internal (built-in) input of a logger records; the value is that of the logging
-    /// mode option chosen.
+    /// mode option chosen, which the port also saves as its channel type, so pulse and event are
+    /// the UX90 channel types' values. No file gives the occupancy ones: the next free values
+    /// after the channel types are assigned.
     /// </summary>
     public enum InternalLoggingType
     {
-        Pulse,
-        Event,
-        OccupancyState,
-        OccupancyEvent
+        Pulse = UX90ChannelType.Pulse,
+        Event = UX90ChannelType.Event,
+        OccupancyState = 17,
+        OccupancyEvent = 18
     }
 
     /// <summary>
