@@ -322,7 +322,11 @@ namespace LorraVex.Utilities
 
         public static bool IsLaunchedFromShuttle(this IDevice device) => device.Properties.ShuttleInfo?.Value != null && device.Properties.ShuttleInfo.Value.Length > ShuttleInfoOffsetInterval;
 
-        public static bool SupportedModelNumber(int modelNumber) => BleModels.Any(m => m == modelNumber);
+        /// <summary>
+        /// A model the SDK knows: a BLE model, or a USB logger, shuttle or RX station (whose
+        /// configuration settings are read by model as the BLE models' are).
+        /// </summary>
+        public static bool SupportedModelNumber(int modelNumber) => BleModels.Any(m => m == modelNumber) || SupportedUSBDevice((short)modelNumber);
 
         public static bool SupportedUSBDevice(short modelNumber) => IsUSBLogger(modelNumber) || IsWaterProofShuttle(modelNumber) || IsRxManagerDevice(modelNumber);
 
@@ -1039,8 +1043,9 @@ namespace LorraVex.Utilities
         public static IChannel CreateChannel(string sensorName, short modelNumber)
         {
             (ISensorSpec sensorSpec, IChannelSpec channelSpec, Sensors.Xfers.IXfer xfer) = (null, null, null);
-            // The UX90 and UX120 loggers keep their own channel settings in their own channel class.
-            var channel = IsUX90Logger(modelNumber) ? new Common.Sensors.UX90Channel() : IsUX120Logger(modelNumber) ? new Common.Sensors.UX120Channel() : new Channel();
+            // The UX90 and UX120 loggers keep their own channel settings in their own channel class;
+            // a UX90's battery is no port: a plain channel, as its live reading and configuring take it.
+            var channel = IsUX90Logger(modelNumber) && SensorSpec.SensorSpecs.FirstOrDefault(s => s.SensorName == sensorName)?.SensorType != SensorType.Battery ? new Common.Sensors.UX90Channel() : IsUX120Logger(modelNumber) ? new Common.Sensors.UX120Channel() : new Channel();
             try
             {
                 (sensorSpec, channelSpec, xfer) = SensorTable.Instance[(modelNumber, sensorName)];
