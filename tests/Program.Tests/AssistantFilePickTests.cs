@@ -30,25 +30,11 @@ namespace Program.Tests
         public async Task BarometricFileGivesTheDepthOfTheWater()
         {
             // The MX802, launched from its details, logs the air's pressure while the MX801 is
-            // launched and read out under about a metre of water; then the MX802's memory is read
-            // into the app's files, as the readout of AppStart does.
+            // launched and read out under about a metre of water; then the MX802 is read out from
+            // its details into the app's files.
             string serial = await MX801AssistantTests.ReadoutAsync(MX802, readout: false);
             string water = await MX801AssistantTests.MX801ReadoutAsync();
-            var device = NorsaFen.Current.DeviceManager.Find(d => d.Properties.SerialNumber.Value == serial).First();
-            var connected = await device.Connect("", CancellationToken.None);
-            Assert.NotNull(connected);
-            byte[] memory;
-            try
-            {
-                Assert.True(await ((LorraVex.Devices.Device)connected).OffloadDeviceMemory(CancellationToken.None));
-                memory = ((LorraVex.Devices.Device)connected).DeviceMemory.GetHeaderAndDeviceData();
-            }
-            finally
-            {
-                await connected.Disconnect();
-            }
-            string air = serial + "_air.hobo";
-            Bootstrapper.Container.GetInstance<IFileService>().CreateFile(memory, air, "");
+            string air = Path.GetFileName(await MX801AssistantTests.ReadoutAsync(MX802, launch: false, serial: serial));
             var viewer = await AssistantJobTests.OpenAsync(water);
             var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
             try

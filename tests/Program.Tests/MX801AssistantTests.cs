@@ -188,15 +188,15 @@ namespace Program.Tests
         internal static Task<string> MX801ReadoutAsync() => ReadoutAsync(MX801);
 
         /// <summary>
-        /// The M-Bus logger of the model from the Devices list, as for the MX801: launched unless
-        /// asked not to, read out unless asked not to (it keeps logging); the file stored, or the
-        /// logger's serial number when it is not read out.
+        /// The M-Bus logger of the model (or the one of that serial number) from the Devices list,
+        /// as for the MX801: launched unless asked not to, read out unless asked not to (it keeps
+        /// logging); the file stored, or the logger's serial number when it is not read out.
         /// </summary>
-        internal static async Task<string> ReadoutAsync(short model, bool launch = true, bool readout = true)
+        internal static async Task<string> ReadoutAsync(short model, bool launch = true, bool readout = true, string serial = null)
         {
             var devices = await AppStart.DevicesTabAsync();
             DeviceInfoViewModel item = null;
-            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == model)) != null, 30, model + " listed");
+            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == model && (serial == null || d.SerialNumber == serial))) != null, 30, model + " listed");
             // Tapped again while the list drops the tap.
             var details = await FirmwareUpdateTests.OpenDetailsAsync(item.SerialNumber);
             await AppStart.WaitUntil(() => details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
