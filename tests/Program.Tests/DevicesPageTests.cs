@@ -195,29 +195,10 @@ namespace Program.Tests
             await Task.Delay(TimeSpan.FromSeconds(4));
             var devices = await DevicesTabAsync(2);
             var loggers = await SelectForBulkAsync(devices, "False", first, second);
-            string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
-            var before = Directory.GetFiles(folder, "*.hobo");
-            var download = Bootstrapper.Container.GetInstance<BulkDownloadLoggersViewModel>();
-            try
-            {
-                await Tap(devices.ProcessBulkDownloadCommand);
-                await AppStart.WaitUntil(() => download.IsBulkDownloadComplete, 120, "Bulk download done");
-                Assert.Equal(2, download.SuccessfulDownloads.Count);
-
-                // A file for each logger (named after its serial, as a logger never named has an
-                // empty description), that the app's parser reads, once the app has written it.
-                var serials = new List<string>();
-                await AppStart.WaitUntil(() => (serials = ParsedSerials(Directory.GetFiles(folder, "*.hobo").Except(before))).Count >= loggers.Count, 30, "Files stored");
-                Assert.Equal(loggers.OrderBy(l => l), serials.OrderBy(l => l));
-                Assert.All(Directory.GetFiles(folder, "*.hobo").Except(before), f => Assert.Contains(loggers, l => Path.GetFileName(f).StartsWith(l + " ")));
-            }
-            finally
-            {
-                // Leaving the summary ends the bulk mode and closes it.
-                await Tap(download.CancelCommand);
-                await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
-                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.OfType<BulkDownloadLoggersPopup>().Any(), 20, "Summary closed");
-            }
+            // Each file is named after its serial, as a logger never named has an empty
+            // description.
+            var files = await BulkDownloadAsync(devices, loggers);
+            Assert.All(files, f => Assert.Contains(loggers, l => Path.GetFileName(f).StartsWith(l + " ")));
         }
 
         [Fact]
@@ -256,6 +237,16 @@ namespace Program.Tests
 
             var devices = await DevicesTabAsync(2);
             await SelectForBulkAsync(devices, "False", loggers.ToArray());
+            await BulkDownloadAsync(devices, loggers);
+        }
+
+        /// <summary>
+        /// The loggers picked for bulk download downloaded together: a file for each, that the
+        /// app's parser reads, once the app has written it; then the summary left, which ends the
+        /// bulk mode and closes it. The files stored.
+        /// </summary>
+        private static async Task<string[]> BulkDownloadAsync(DevicesViewModel devices, List<string> loggers)
+        {
             string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
             var before = Directory.GetFiles(folder, "*.hobo");
             var download = Bootstrapper.Container.GetInstance<BulkDownloadLoggersViewModel>();
@@ -263,16 +254,17 @@ namespace Program.Tests
             {
                 await Tap(devices.ProcessBulkDownloadCommand);
                 await AppStart.WaitUntil(() => download.IsBulkDownloadComplete, 120, "Bulk download done");
-                Assert.Equal(2, download.SuccessfulDownloads.Count);
-                // A file for each logger that the app's parser reads.
+                Assert.Equal(loggers.Count, download.SuccessfulDownloads.Count);
                 var serials = new List<string>();
                 await AppStart.WaitUntil(() => (serials = ParsedSerials(Directory.GetFiles(folder, "*.hobo").Except(before))).Count >= loggers.Count, 30, "Files stored");
                 Assert.Equal(loggers.OrderBy(l => l), serials.OrderBy(l => l));
+                return Directory.GetFiles(folder, "*.hobo").Except(before).ToArray();
             }
             finally
             {
                 await Tap(download.CancelCommand);
                 await AppStart.WaitUntil(() => !devices.IsBulkOperationInProcess, 20, "Bulk mode left");
+                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.OfType<BulkDownloadLoggersPopup>().Any(), 20, "Summary closed");
             }
         }
 
