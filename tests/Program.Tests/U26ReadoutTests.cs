@@ -43,35 +43,13 @@ namespace Program.Tests
             var page = await ConfigurationPageTests.OpenConfigurationAsync(main, serial);
             var sections = await ConfigurationPageTests.SectionsAsync(page);
             await AppStart.WaitUntil(() => GalraLio.Session.ConnectedDevice.Device.Properties.EEPROMData?.Value != null, 10, "Calibration read");
-            var interval = ConfigurationPageTests.Descendants(page).OfType<SingleIntervalConfigView>().Single();
-            var options = ConfigurationPageTests.Descendants(interval).OfType<IxdaRio>().Single();
-            await ConfigurationPageTests.Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
-            var time = ConfigurationPageTests.Descendants(interval).OfType<SollaVex>().Single();
-            foreach (var (column, index) in new[] { ("Hrs", 0), ("Mins", 0), ("Secs", 1) })
-                await ConfigurationPageTests.Ui(() => time.FindByName<SfComboBox>(column).SelectedIndex = index);
+            await OneSecondIntervalAsync(page);
             Assert.Equal(TimeSpan.FromSeconds(1), GalraLio.Session.ConnectedDevice.Device.Properties.LoggingInterval.Value);
-            await ConfigurationPageTests.Ui(() => ((IButtonController)ConfigurationPageTests.Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
-            await ConfigurationPageTests.AnswerOneOfAsync(AppResources.MessageLoggerConfiguredSuccessfully, AppResources.MessageNoInternet);
-            await Task.Delay(TimeSpan.FromSeconds(5));
-
-            // Back on its details, still connected: Readout.
-            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
-            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
-                && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
+            var details = await StartAsync(main, sections, TimeSpan.FromSeconds(5));
             try
             {
                 var connected = (Device)details.ConnectedDevice;
-                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
-                var before = Directory.GetFiles(folder, "*.hobo");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
-                // The logger is logging: the app asks whether to stop it; read out without stopping.
-                var question = await UsbLoggerTests.DialogAsync(d => d.MultipleOptions?.Count > 0);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => question.GetVisualTreeDescendants().OfType<Button>().First(b => b.Text == question.MultipleOptions[0]).SendClicked());
-                string stored = null;
-                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null && UsbLoggerTests.IsClosed(stored), 60, "Readout stored");
-                // Readout completed: Done.
-                var completed = await UsbLoggerTests.DialogAsync(d => d.FindByName<Button>("buttonCancel")?.IsVisible == true);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => completed.FindByName<Button>("buttonCancel").SendClicked());
+                string stored = await ReadOutWithoutStoppingAsync(details);
 
                 byte[] file = File.ReadAllBytes(stored);
                 var parsed = await HOBOParserFactory.CreateParser(file, stored).ParseData(file, fileName: Path.GetFileName(stored));
@@ -87,6 +65,52 @@ namespace Program.Tests
             {
                 await details.CloseConnection();
             }
+        }
+
+        /// <summary>
+        /// The configuration page's logging interval set to 1 s: its custom time, 0 h 0 min 1 s.
+        /// </summary>
+        internal static async Task OneSecondIntervalAsync(Page page)
+        {
+            var interval = ConfigurationPageTests.Descendants(page).OfType<SingleIntervalConfigView>().Single();
+            var options = ConfigurationPageTests.Descendants(interval).OfType<IxdaRio>().Single();
+            await ConfigurationPageTests.Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
+            var time = ConfigurationPageTests.Descendants(interval).OfType<SollaVex>().Single();
+            foreach (var (column, index) in new[] { ("Hrs", 0), ("Mins", 0), ("Secs", 1) })
+                await ConfigurationPageTests.Ui(() => time.FindByName<SfComboBox>(column).SelectedIndex = index);
+        }
+
+        /// <summary>
+        /// The configuration page's Start tapped and its message answered; after the time given for
+        /// logging, the logger's details it returns to, still connected.
+        /// </summary>
+        internal static async Task<DeviceDetailsViewModel> StartAsync(Page main, ListView sections, TimeSpan logging)
+        {
+            await ConfigurationPageTests.Ui(() => ((IButtonController)ConfigurationPageTests.Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
+            await ConfigurationPageTests.AnswerOneOfAsync(AppResources.MessageLoggerConfiguredSuccessfully, AppResources.MessageNoInternet);
+            await Task.Delay(logging);
+            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
+            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
+                && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
+            return details;
+        }
+
+        /// <summary>
+        /// The details' Readout of a logging USB logger: the app asks whether to stop it, and it is
+        /// read out without stopping; once stored, the completed message's Done. The file stored.
+        /// </summary>
+        internal static async Task<string> ReadOutWithoutStoppingAsync(DeviceDetailsViewModel details)
+        {
+            string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+            var before = Directory.GetFiles(folder, "*.hobo");
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
+            var question = await UsbLoggerTests.DialogAsync(d => d.MultipleOptions?.Count > 0);
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => question.GetVisualTreeDescendants().OfType<Button>().First(b => b.Text == question.MultipleOptions[0]).SendClicked());
+            string stored = null;
+            await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null && UsbLoggerTests.IsClosed(stored), 60, "Readout stored");
+            var completed = await UsbLoggerTests.DialogAsync(d => d.FindByName<Button>("buttonCancel")?.IsVisible == true);
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => completed.FindByName<Button>("buttonCancel").SendClicked());
+            return stored;
         }
     }
 }

@@ -186,12 +186,7 @@ namespace Program.Tests
             string serial = (await UsbLoggerTests.ListedAsync()).Single(d => d.Device.Properties.ModelNumber.Value == UX90).SerialNumber;
             var page = await ConfigurationPageTests.OpenConfigurationAsync(main, serial);
             var sections = await ConfigurationPageTests.SectionsAsync(page);
-            var interval = ConfigurationPageTests.Descendants(page).OfType<SingleIntervalConfigView>().Single();
-            var options = ConfigurationPageTests.Descendants(interval).OfType<IxdaRio>().Single();
-            await ConfigurationPageTests.Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
-            var time = ConfigurationPageTests.Descendants(interval).OfType<SollaVex>().Single();
-            foreach (var (column, index) in new[] { ("Hrs", 0), ("Mins", 0), ("Secs", 1) })
-                await ConfigurationPageTests.Ui(() => time.FindByName<SfComboBox>(column).SelectedIndex = index);
+            await U26ReadoutTests.OneSecondIntervalAsync(page);
 
             // The first port's section: its cell, once it has loaded the port.
             await ConfigurationPageTests.Ui(() => sections.NotifyRowTapped(0, 1, null));
@@ -211,14 +206,9 @@ namespace Program.Tests
             Assert.True(port.IsErrorMessageVisible);
             await ConfigurationPageTests.Ui(() => frequency.Text = "20");
             Assert.False(port.IsErrorMessageVisible);
-            await ConfigurationPageTests.Ui(() => ((IButtonController)ConfigurationPageTests.Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
-            await ConfigurationPageTests.AnswerOneOfAsync(AppResources.MessageLoggerConfiguredSuccessfully, AppResources.MessageNoInternet);
-            await Task.Delay(TimeSpan.FromSeconds(4));
+            var details = await U26ReadoutTests.StartAsync(main, sections, TimeSpan.FromSeconds(4));
 
             // Back on its details, still connected: Readout, without stopping it.
-            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
-            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
-                && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
             string stored = null;
             try
             {
@@ -227,14 +217,7 @@ namespace Program.Tests
                 await AppStart.WaitUntil(() => details.DBattery > 0, 20, "Battery shown");
                 Assert.Equal(details.DBattery.ToString("##.00"), details.Battery);
                 Assert.NotEqual("0.00", details.Version);
-                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
-                var before = Directory.GetFiles(folder, "*.hobo");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
-                var question = await UsbLoggerTests.DialogAsync(d => d.MultipleOptions?.Count > 0);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => question.GetVisualTreeDescendants().OfType<Button>().First(b => b.Text == question.MultipleOptions[0]).SendClicked());
-                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null && UsbLoggerTests.IsClosed(stored), 60, "Readout stored");
-                var completed = await UsbLoggerTests.DialogAsync(d => d.FindByName<Button>("buttonCancel")?.IsVisible == true);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => completed.FindByName<Button>("buttonCancel").SendClicked());
+                stored = await U26ReadoutTests.ReadOutWithoutStoppingAsync(details);
             }
             finally
             {
