@@ -561,8 +561,8 @@ namespace MockBle
                         return Ok(new byte[4]);
 
                     // Developer commands: RESET restarts the logger, which drops the link and comes
-                    // back advertising; the M-Bus it enumerates, or whose attached devices it
-                    // resets, holds no sensor besides the logger's own
+                    // back advertising; enumerating its M-Bus, or resetting the sensors on it
+                    // (an MX801's keeps its state), it answers with its status alone
                     case CommandRESET:
                         Restart(false);
                         return Ok();
