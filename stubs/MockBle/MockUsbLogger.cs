@@ -152,6 +152,7 @@ namespace MockBle
             }
             AddTag(34829, _startOfData.ConvertIntegerToBytes());                                     // start of data
             AddTag(34818, ModelNumber.ConvertShortToBytes());                                         // model number
+            AddTag(34821, System.Text.Encoding.ASCII.GetBytes(UtilityMethods.ModelNameFromNumber(ModelNumber))); // product name
             AddTag(34819, FactoryFirmwareVersion.ConvertShortToBytes());                              // firmware version
             AddTag(34822, System.Text.Encoding.ASCII.GetBytes(SerialNumber));                         // serial number
             AddTag(34834, 0.ConvertIntegerToBytes());                                                 // time zone offset
