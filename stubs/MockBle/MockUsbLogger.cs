@@ -160,14 +160,18 @@ namespace MockBle
             AddTag(34845, _startOfData.ConvertIntegerToBytes());                                     // end of header
             if (ModelNumber.IsUX90Logger())
             {
-                // Each port's block, in ordinal order: its channel type (as its definition names
-                // it), the LCD's time display and the bits it logs an interval.
+                // Each channel's block, in ordinal order; a port's holds its channel type (as its
+                // definition names it), the LCD's time display and the bits it logs an interval
+                // (the battery is no port: its block holds none of these).
                 foreach (var channel in _channels.Where(c => c.IsConfigurable || !c.IsDerived))
                 {
                     AddTag(34838, new byte[0]);
-                    AddTag(0x889B, new[] { (byte)(Enum.TryParse<LorraVex.Abstractions.Sensors.UX90ChannelType>(channel.Type, out var type) ? type : 0) });
-                    AddTag(0x88A2, new byte[] { 0 });
-                    AddTag(0x8890, new[] { (byte)(channel.ChannelSpec?.DataBitSize ?? 0) });
+                    if (channel is LorraVex.Common.Sensors.UX90Channel)
+                    {
+                        AddTag(0x889B, new[] { (byte)(Enum.TryParse<LorraVex.Abstractions.Sensors.UX90ChannelType>(channel.Type, out var type) ? type : 0) });
+                        AddTag(0x88A2, new byte[] { 0 });
+                        AddTag(0x8890, new[] { (byte)(channel.ChannelSpec?.DataBitSize ?? 0) });
+                    }
                     AddTag(34833, new byte[0]);
                 }
             }

@@ -213,9 +213,11 @@ namespace Program.Tests
             try
             {
                 Assert.Equal(UX90ChannelType.Pulse, ((UX90Channel)details.ConnectedDevice.Properties.ChannelBy(1).Value).UX90ChannelType);
-                // The details show the logger's battery and firmware version.
-                await AppStart.WaitUntil(() => details.DBattery > 0, 20, "Battery shown");
+                // The details show the logger's battery (as does a battery row among its sensors)
+                // and firmware version.
+                await AppStart.WaitUntil(() => details.DBattery > 0 && details.SensorListData?.Any() == true, 20, "Battery shown");
                 Assert.Equal(details.DBattery.ToString("##.00"), details.Battery);
+                Assert.All(details.SensorListData.Where(r => r.SensorType == AppResources.AbbvrBattery), r => Assert.StartsWith(details.Battery, r.SensorData));
                 Assert.NotEqual("0.00", details.Version);
                 stored = await U26ReadoutTests.ReadOutWithoutStoppingAsync(details);
             }
