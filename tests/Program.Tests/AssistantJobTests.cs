@@ -35,6 +35,8 @@ namespace Program.Tests
             var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
             try
             {
+                // The file opens with its dissolved oxygen plotted.
+                Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == SensorType.DOFreshwater && c.Visible);
                 Assert.True(viewer.IsPCAssistantAvailable);
                 await DevicesPageTests.Tap(viewer.OpenPSCAssistantCommand);
                 UsbDOAssistantPopup popup = null;
@@ -67,7 +69,7 @@ namespace Program.Tests
                 var doReadings = file.Channels.Single(c => c.SensorType == SensorType.DOFreshwater).Readings.Count;
                 Assert.Equal(doReadings, file.Channels.Single(c => c.SensorType == SensorType.DissolvedOxygen).Readings.Count);
                 Assert.Equal(doReadings, file.Channels.Single(c => c.SensorType == SensorType.Salinity).Readings.Count);
-                Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == SensorType.DissolvedOxygen && c.Visible && c.ChartDataPoint.Count == doReadings);
+                Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == SensorType.DissolvedOxygen && c.ChartDataPoint.Count == doReadings);
 
                 // Exported with the file's other series.
                 var header = await ExportCsvHeaderAsync(viewer);

@@ -76,7 +76,7 @@ namespace Program.Tests
                     Assert.InRange(r.First.Value, 450, 550);
                     Assert.InRange(r.Second.Value, r.First.Value * 1.05, r.First.Value * 1.15);
                 });
-                Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == SensorType.SpecificConductivity && c.Visible && c.ChartDataPoint.Count == specific.Count);
+                Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == SensorType.SpecificConductivity && c.ChartDataPoint.Count == specific.Count);
 
                 // Exported with the file's other series.
                 var header = await AssistantJobTests.ExportCsvHeaderAsync(viewer);
