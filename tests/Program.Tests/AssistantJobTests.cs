@@ -3,9 +3,9 @@ using LorraVex.Enums;
 using LorraVex.Sensors;
 using Microsoft.Maui.Controls;
 using Mopups.Services;
+using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.UI.Models;
-using NordeTor.UI.Pages.DeviceDetails;
 using NordeTor.UI.Popups;
 using NordeTor.UI.Popups.DataAssistants;
 using NordeTor.UI.Services.NavigationService;
@@ -15,7 +15,6 @@ using NordeTor.UI.ViewModels.DataAssistants;
 using NordeTor.UI.ViewModels.Devices;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using Xunit;
-using Device = LorraVex.Devices.Device;
 
 namespace Program.Tests
 {
@@ -132,9 +131,9 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// The USB logger of the model from the Devices list: its details, launched at a 1 s
-        /// interval, read out a few seconds later from the details' Readout entry (without stopping
-        /// it); the file stored.
+        /// The USB logger of the model from the Devices list: launched from its configuration page
+        /// at a 1 s interval, read out a few seconds later from the details' Readout entry (without
+        /// stopping it); the file stored.
         /// </summary>
         internal static async Task<string> UsbReadoutAsync(short modelNumber)
         {
@@ -142,29 +141,14 @@ namespace Program.Tests
             DeviceInfoViewModel item = null;
             await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == modelNumber)) != null, 30, modelNumber + " listed");
             var main = await AppStart.MainPageAsync();
-            var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
-            await Task.Delay(600);
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
-            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage && details.ConnectedDevice?.IsConnected == true
-                && details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
+            var page = await ConfigurationPageTests.OpenConfigurationAsync(main, item.SerialNumber);
+            var sections = await ConfigurationPageTests.SectionsAsync(page);
+            await AppStart.WaitUntil(() => GalraLio.Session.ConnectedDevice.Device.Properties.EEPROMData?.Value != null, 10, "Calibration read");
+            await U26ReadoutTests.OneSecondIntervalAsync(page);
+            var details = await U26ReadoutTests.StartAsync(main, sections, TimeSpan.FromSeconds(5));
             try
             {
-                var connected = (Device)details.ConnectedDevice;
-                await AppStart.WaitUntil(() => connected.Properties.EEPROMData?.Value != null, 10, "Calibration read");
-                connected.Properties.LoggingInterval.Value = TimeSpan.FromSeconds(1);
-                Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
-                await Task.Delay(TimeSpan.FromSeconds(5));
-
-                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
-                var before = Directory.GetFiles(folder, "*.hobo");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Readout")));
-                var question = await DialogAsync(d => d.MultipleOptions?.Count > 0);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => question.GetVisualTreeDescendants().OfType<Button>().First(b => b.Text == question.MultipleOptions[0]).SendClicked());
-                string stored = null;
-                await AppStart.WaitUntil(() => (stored = Directory.GetFiles(folder, "*.hobo").Except(before).FirstOrDefault()) != null, 60, "Readout stored");
-                var completed = await DialogAsync(d => d.FindByName<Button>("buttonCancel")?.IsVisible == true);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => completed.FindByName<Button>("buttonCancel").SendClicked());
-                return stored;
+                return await U26ReadoutTests.ReadOutWithoutStoppingAsync(details);
             }
             finally
             {
