@@ -1,3 +1,4 @@
+using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Controls.Xaml;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Converters;
@@ -46,6 +47,9 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
         private void InitializeComponent()
         {
             Self = this;
+            // x:Name="Self": each interval card finds the view by that name in its name scope.
+            NameScope.SetNameScope(this, new NameScope());
+            NameScope.GetNameScope(this).RegisterName("Self", this);
 
             Resources = new ResourceDictionary
             {
