@@ -227,12 +227,15 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Opens the logger's details from the Devices tab and taps Configure; answers the
-        /// "logger contains data" question with Yes.
+        /// Opens the logger's details from the Devices tab and taps Configure, once the details
+        /// hold what it needs when given (an MX801 its sensor on the M-Bus); answers the "logger
+        /// contains data" question with Yes.
         /// </summary>
-        internal static async Task<ConfigurationPage> OpenConfigurationAsync(Page main, string serial)
+        internal static async Task<ConfigurationPage> OpenConfigurationAsync(Page main, string serial, Func<DeviceDetailsViewModel, bool> ready = null)
         {
             var details = await OpenDetailsAsync(serial, "Configure");
+            if (ready != null)
+                await AppStart.WaitUntil(() => ready(details), 30, "Details ready to configure");
             await Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Configure")));
             ConfigurationPage page = null;
             await AppStart.WaitUntil(() => (page = main.Navigation.NavigationStack.LastOrDefault() as ConfigurationPage) != null

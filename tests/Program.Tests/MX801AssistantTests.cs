@@ -1,10 +1,11 @@
 using LightInject;
-using LorraVex.Devices.Properties;
 using LorraVex.Enums;
 using LorraVex.Sensors;
 using Microsoft.Maui.Controls;
 using Mopups.Services;
+using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
+using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Models;
 using NordeTor.UI.Pages.DeviceDetails;
 using NordeTor.UI.Popups;
@@ -12,11 +13,12 @@ using NordeTor.UI.Popups.DataAssistants;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
+using NordeTor.UI.ViewModels.ConfigViewModels;
 using NordeTor.UI.ViewModels.DataAssistants;
 using NordeTor.UI.ViewModels.Devices;
 using NordeTor.UI.ViewModels.HoboFileViewer;
+using NordeTor.UI.Views.DeviceConfigurationViews;
 using Xunit;
-using Device = LorraVex.Devices.Device;
 
 namespace Program.Tests
 {
@@ -37,22 +39,8 @@ namespace Program.Tests
             // an MX801 with none); Start on the page as it opens launches it.
             var main = await AppStart.MainPageAsync();
             var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == MX801);
-            var details = await ConfigurationPageTests.OpenDetailsAsync(device.Properties.SerialNumber.Value, "Configure");
-            await AppStart.WaitUntil(() => details.IsExternalSensorConnected, 30, "M-Bus sensor reported");
-            await ConfigurationPageTests.Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "Configure")));
-            ConfigurationPage page = null;
-            await AppStart.WaitUntil(() => (page = main.Navigation.NavigationStack.LastOrDefault() as ConfigurationPage) != null
-                || MopupService.Instance.PopupStack.Any(), 30, "Configuration page or a question");
-            Assert.Null(MopupService.Instance.PopupStack.OfType<DialogPage>().FirstOrDefault(d => ConfigurationPageTests.Descendants(d).OfType<Label>().Any(l => l.Text == NordeTor.UI.Resources.AppResources.NoSensorMessage)));
-            if (page == null)
-            {
-                await ConfigurationPageTests.AnswerAsync("buttonOk");
-                await AppStart.WaitUntil(() => (page = main.Navigation.NavigationStack.LastOrDefault() as ConfigurationPage) != null, 30, "Configuration page");
-            }
-            var sections = await ConfigurationPageTests.SectionsAsync(page);
-            await ConfigurationPageTests.Ui(() => ((IButtonController)ConfigurationPageTests.Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
-            await ConfigurationPageTests.AnswerOneOfAsync(NordeTor.UI.Resources.AppResources.MessageLoggerConfiguredSuccessfully, NordeTor.UI.Resources.AppResources.MessageNoInternet);
-            await AppStart.WaitUntil(() => main.Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage, 30, "Details shown again");
+            var page = await ConfigurationPageTests.OpenConfigurationAsync(main, device.Properties.SerialNumber.Value, SensorReported(MX801));
+            var details = await U26ReadoutTests.StartAsync(main, await ConfigurationPageTests.SectionsAsync(page), TimeSpan.Zero);
             await details.CloseConnection();
 
             // Logging, with the sensor's port in the header it was launched with.
@@ -180,10 +168,10 @@ namespace Program.Tests
         });
 
         /// <summary>
-        /// The MX801 from the Devices list: its details, its channels read, launched logging every
-        /// second (its multi-rate list's interval, as its configuration cell sets it), read out a
-        /// few seconds later from the details' Readout entry, the details opened again as a user
-        /// comes back to it; the file stored.
+        /// The MX801 from the Devices list: launched from its configuration page logging every
+        /// second (the first interval of its multi-rate list, set in the page's logging interval
+        /// cell), read out a few seconds later from the details' Readout entry, the details opened
+        /// again as a user comes back to it; the file stored.
         /// </summary>
         internal static Task<string> MX801ReadoutAsync() => ReadoutAsync(MX801);
 
@@ -194,30 +182,24 @@ namespace Program.Tests
         /// </summary>
         internal static async Task<string> ReadoutAsync(short model, bool launch = true, bool readout = true, string serial = null)
         {
+            var main = await AppStart.MainPageAsync();
             var devices = await AppStart.DevicesTabAsync();
             DeviceInfoViewModel item = null;
             await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.Device?.Properties.ModelNumber.Value == model && (serial == null || d.SerialNumber == serial))) != null, 30, model + " listed");
-            // Tapped again while the list drops the tap.
+            if (launch)
+            {
+                var page = await ConfigurationPageTests.OpenConfigurationAsync(main, item.SerialNumber, SensorReported(model));
+                var sections = await ConfigurationPageTests.SectionsAsync(page);
+                await OneSecondIntervalAsync(page);
+                await (await U26ReadoutTests.StartAsync(main, sections, TimeSpan.FromSeconds(5))).CloseConnection();
+            }
+
+            // Read out in a later visit to its details, as a user comes back to it; tapped again
+            // while the list drops the tap.
             var details = await FirmwareUpdateTests.OpenDetailsAsync(item.SerialNumber);
             await AppStart.WaitUntil(() => details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
             try
             {
-                var connected = (Device)details.ConnectedDevice;
-                await AppStart.WaitUntil(() => connected.Properties.Channels.Any(), 30, "Channels read");
-                if (launch)
-                {
-                    connected.Properties.MultiRateLoggingIntervals.Value = new MBUSMultiRateLoggingIntervalArray
-                    {
-                        new MBUSMultiRateLoggingInterval { IntervalType = MBUSMultiRateLoggingType.Logging, Interval = TimeSpan.FromSeconds(1), SamplingInterval = TimeSpan.FromSeconds(1) }
-                    };
-                    Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await connected.ConfigureDevice(null)).ProgressState);
-                    await Task.Delay(TimeSpan.FromSeconds(5));
-
-                    // Read out in a later visit to its details, as a user comes back to it.
-                    await details.CloseConnection();
-                    details = await FirmwareUpdateTests.OpenDetailsAsync(item.SerialNumber);
-                    await AppStart.WaitUntil(() => details.Menus?.Any(m => m.CommandParam == "Readout") == true, 30, "Details shown");
-                }
                 if (!readout)
                 {
                     return item.SerialNumber;
@@ -236,6 +218,26 @@ namespace Program.Tests
                 await details.CloseConnection();
                 await AppStart.DevicesTabAsync();
             }
+        }
+
+        /// <summary>
+        /// What the details of a logger of the model must hold before its Configure is taken: an
+        /// MX801's sensor on its M-Bus reported (it refuses an MX801 with none); nothing for others.
+        /// </summary>
+        private static Func<DeviceDetailsViewModel, bool> SensorReported(short model) =>
+            model == MX801 ? details => details.IsExternalSensorConnected : null;
+
+        /// <summary>
+        /// The configuration page's logging interval set to 1 s in an M-Bus logger's multi-rate
+        /// cell: the logging time of its first interval, 0 h 0 min 1 s.
+        /// </summary>
+        private static async Task OneSecondIntervalAsync(Page page)
+        {
+            SollaVex time = null;
+            await AppStart.WaitUntil(() => (time = ConfigurationPageTests.Descendants(page).OfType<MBUSMultiRateLoggingConfigView>().SingleOrDefault()?.GetVisualTreeDescendants().OfType<SollaVex>()
+                .FirstOrDefault(t => t.AutomationId?.EndsWith("-LoggingInterval") == true && t.CommandParameter is MultiRateIntervalData { Index: 1 })) != null, 30, "Multi-rate logging interval shown");
+            await U26ReadoutTests.OneSecondAsync(time);
+            Assert.Equal(TimeSpan.FromSeconds(1), GalraLio.Session.ConnectedDevice.Device.Properties.MultiRateLoggingIntervals.Value[0].Interval);
         }
     }
 }

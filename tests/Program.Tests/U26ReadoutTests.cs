@@ -75,7 +75,14 @@ namespace Program.Tests
             var interval = ConfigurationPageTests.Descendants(page).OfType<SingleIntervalConfigView>().Single();
             var options = ConfigurationPageTests.Descendants(interval).OfType<IxdaRio>().Single();
             await ConfigurationPageTests.Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
-            var time = ConfigurationPageTests.Descendants(interval).OfType<SollaVex>().Single();
+            await OneSecondAsync(ConfigurationPageTests.Descendants(interval).OfType<SollaVex>().Single());
+        }
+
+        /// <summary>
+        /// A time picker of the configuration page set to 0 h 0 min 1 s.
+        /// </summary>
+        internal static async Task OneSecondAsync(SollaVex time)
+        {
             foreach (var (column, index) in new[] { ("Hrs", 0), ("Mins", 0), ("Secs", 1) })
                 await ConfigurationPageTests.Ui(() => time.FindByName<SfComboBox>(column).SelectedIndex = index);
         }
