@@ -261,7 +261,11 @@ namespace Program.Tests
             await Task.Delay(600);
             await AppStart.WaitUntil(() => !devices.IsConnectingToDevice, 30, "Devices list idle");
             await Ui(() => item.ItemTappedCommand.Execute(null));
-            await AppStart.WaitUntil(() => details.ConnectedDevice?.IsConnected == true && details.ConnectedDevice.Properties.SerialNumber.Value == serial
+            // The view model keeps the last logger's device and menu until its page is made for
+            // the new connection, so the page is waited for too.
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            await AppStart.WaitUntil(() => navigation.GetMainPage().Navigation.NavigationStack.LastOrDefault() is DeviceDetailsPage
+                && details.ConnectedDevice?.IsConnected == true && details.ConnectedDevice.Properties.SerialNumber.Value == serial
                 && details.Menus?.Any(m => m.CommandParam == menu) == true, 30, "Details shown");
             return details;
         }
