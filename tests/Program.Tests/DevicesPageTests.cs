@@ -133,8 +133,9 @@ namespace Program.Tests
         public async Task WrongPasswordIsRefusedAndTheRightOneConnects()
         {
             // A logger locked with a password (as the details page's lock sets it), whose stored
-            // password is cleared.
-            var device = (Device)await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith("9"));
+            // password is cleared. Not an MX2001: it connects without its password (the SDK skips
+            // its authentication).
+            var device = (Device)await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith("9") && !d.Properties.ModelNumber.Value.IsMX2001());
             string serial = device.Properties.SerialNumber.Value;
             var connected = (Device)await device.Connect("", CancellationToken.None);
             Assert.True(await Task.Run(() => connected.SetPasskey("1234")));
