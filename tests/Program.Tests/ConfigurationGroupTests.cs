@@ -39,14 +39,11 @@ namespace Program.Tests
             var summaries = models.ItemsSource.Cast<DeviceSummary>().ToList();
             await Ui(() => models.NotifyRowTapped(0, summaries.FindIndex(s => s.ModelNumber == 8708), null));
 
-            // Its configuration: an empty name is not taken, a typed one is; then OK.
+            // Its configuration: a name typed; then OK.
             var edit = await DevicesPageTests.PopupAsync<EditConfiguration>();
             var configuration = ((EditConfigurationViewModel)edit.BindingContext).Configuration;
             Assert.Equal(8708, configuration.Device.Properties.ModelNumber.Value);
-            string name = configuration.Device.Properties.DeviceName.Value;
             var entry = Descendants(edit).OfType<EntryConfigView>().Single().FindByName<Entry>("entryValue");
-            await Ui(() => entry.Text = "");
-            Assert.Equal(name, configuration.Device.Properties.DeviceName.Value);
             await Ui(() => entry.Text = "Cold store");
             await Ui(() => ((IButtonController)Descendants(edit).OfType<Button>().Single(b => b.Command == ((EditConfigurationViewModel)edit.BindingContext).SaveCommand)).SendClicked());
             await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.Any(), 20, "Configuration saved");
@@ -61,7 +58,7 @@ namespace Program.Tests
             Assert.True(groupSetup.HasAnyConfigurationAvailable);
             var saved = groupSetup.Group.Configurations.Single();
             Assert.Equal(8708, saved.Device.Properties.ModelNumber.Value);
-            Assert.Equal("Cold store", saved.Device.Properties.DeviceName.Value);
+            Assert.Equal("Cold store", saved.Device.Properties.Description.Value);
             Assert.NotNull(saved.ConfigurationSummary);
         }
 

@@ -38,12 +38,9 @@ namespace Program.Tests
             var sections = await SectionsAsync(page);
             Assert.Equal(new[] { "LoggingSetup", "Sensor1", "Sensor2" }, sections.ItemsSource.Cast<IDeviceConfigurationSection>().Select(s => s.CommandParam));
             var connected = GalraLio.Session.ConnectedDevice.Device;
-            string name = connected.Properties.DeviceName.Value;
 
-            // An empty name is not taken; a typed one is.
+            // The name typed into its cell.
             var entry = Descendants(page).OfType<EntryConfigView>().Single().FindByName<Entry>("entryValue");
-            await Ui(() => entry.Text = "");
-            Assert.Equal(name, connected.Properties.DeviceName.Value);
             await Ui(() => entry.Text = "Cold room 2");
 
             // The interval: 0 s picked in the custom time is refused, 2 min taken.
@@ -70,7 +67,7 @@ namespace Program.Tests
                 .SelectMany(c => Descendants(c).OfType<OnsetSwitch>()).FirstOrDefault()) != null, 10, "Sensor 2 shown");
             await Ui(() => logging.IsToggled = false);
 
-            Assert.Equal("Cold room 2", connected.Properties.DeviceName.Value);
+            Assert.Equal("Cold room 2", connected.Properties.Description.Value);
             Assert.Equal(TimeSpan.FromMinutes(2), connected.Properties.LoggingInterval.Value);
 
             // Start, as the start tile of the section list.
@@ -83,7 +80,7 @@ namespace Program.Tests
             Assert.NotNull(back);
             try
             {
-                Assert.Equal("Cold room 2", back.Properties.DeviceName.Value);
+                Assert.Equal("Cold room 2", back.Properties.Description.Value);
                 Assert.Equal(TimeSpan.FromMinutes(2), back.Properties.LoggingInterval.Value);
                 Assert.Equal(StartType.OnButtonPush, back.Properties.StartType.Value);
                 Assert.Equal(MemoryStopType.WhenMemoryFull, back.Properties.StopOnMemoryType.Value);
@@ -94,6 +91,12 @@ namespace Program.Tests
             {
                 await back.Disconnect();
             }
+
+            // On the next visit the details and the Devices list show it as the logger's name.
+            var details = await OpenDetailsAsync(serial, "Configure");
+            Assert.Equal("Cold room 2", details.Name);
+            var devices = await AppStart.DevicesTabAsync();
+            await AppStart.WaitUntil(() => devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)?.DeviceName == "Cold room 2", 30, "Named in the list");
         }
 
         [Fact]

@@ -13,7 +13,7 @@ namespace Program.Tests
             var device = await AppStart.MockDeviceAsync();
             var connected = await device.Connect("", CancellationToken.None);
             Assert.NotNull(connected);
-            connected.Properties.DeviceName.Value = "Greenhouse 3";
+            connected.Properties.Description.Value = "Greenhouse 3";
             connected.Properties.LoggingInterval.Value = TimeSpan.FromMinutes(5);
             Assert.Equal(LorraVex.Devices.Configuration.ConfigurationProgressStatus.PROGRESS_STATE.FINISHED, (await ((LorraVex.Devices.Device)connected).ConfigureDevice(null)).ProgressState);
             await connected.Disconnect();
@@ -23,7 +23,7 @@ namespace Program.Tests
             Assert.NotNull(connected);
             try
             {
-                Assert.Equal("Greenhouse 3", connected.Properties.DeviceName.Value);
+                Assert.Equal("Greenhouse 3", connected.Properties.Description.Value);
                 Assert.Equal(TimeSpan.FromMinutes(5), connected.Properties.LoggingInterval.Value);
             }
             finally
