@@ -45,11 +45,14 @@ namespace Program.Tests
             await AppStart.WaitUntil(() => GalraLio.Session.ConnectedDevice.Device.Properties.EEPROMData?.Value != null, 10, "Calibration read");
             await OneSecondIntervalAsync(page);
             Assert.Equal(TimeSpan.FromSeconds(1), GalraLio.Session.ConnectedDevice.Device.Properties.LoggingInterval.Value);
+            // A name typed into its cell names the file read out.
+            await ConfigurationPageTests.Ui(() => ConfigurationPageTests.Descendants(page).OfType<EntryConfigView>().Single().FindByName<Entry>("entryValue").Text = "Pond 4");
             var details = await StartAsync(main, sections, TimeSpan.FromSeconds(5));
             try
             {
                 var connected = (Device)details.ConnectedDevice;
                 string stored = await ReadOutWithoutStoppingAsync(details);
+                Assert.StartsWith("Pond 4", Path.GetFileName(stored));
 
                 byte[] file = File.ReadAllBytes(stored);
                 var parsed = await HOBOParserFactory.CreateParser(file, stored).ParseData(file, fileName: Path.GetFileName(stored));
