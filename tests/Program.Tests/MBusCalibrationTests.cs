@@ -282,8 +282,8 @@ namespace Program.Tests
                 Assert.InRange(await MBusCalibrationTests.ReadingAsync(details.ConnectedDevice, "PercentSaturationSensor"), 94, 96);
                 var popup = await MBusCalibrationTests.TapAsync<DOPercentSaturationCalibrationPopup>(main, details, "DOPercentSaturationCalibration");
                 var calibration = (DOPercentSaturationCalibrationPopupViewModel)popup.BindingContext;
-                // The sensor has warmed up: the readings are taken now.
-                await ConfigurationPageTests.Ui(() => calibration.ProceedCalCommand.Execute(null));
+                // The sensor has warmed up: the popup's Proceed has the readings taken now.
+                await ConfigurationPageTests.Ui(() => ((IButtonController)ConfigurationPageTests.Descendants(popup).OfType<Button>().Single(b => b.Command == calibration.ProceedCalCommand && b.IsVisible)).SendClicked());
 
                 calibration.PressureValue = "50";
                 await ConfigurationPageTests.Ui(() => calibration.StartCalCommand.Execute(null));
