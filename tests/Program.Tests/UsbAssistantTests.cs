@@ -51,6 +51,15 @@ namespace Program.Tests
                 await AppStart.WaitUntil(() => (popup = MopupService.Instance.PopupStack.OfType<KwhScalingAssistantPopUp>().LastOrDefault()) != null, 10, "kWh assistant shown");
                 var vm = (KwhDataAssistantViewModel)popup.BindingContext;
 
+                // An empty CT size and an empty usage cost are refused, each with its error label.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    vm.CTSize = vm.UsageCost = "";
+                    ((IButtonController)DevicesPageTests.FindButton(popup, "BtnProceedAssistant")).SendClicked();
+                });
+                Assert.Equal(2, ConfigurationPageTests.Descendants(popup).OfType<Label>().Count(l => l.Text == AppResources.ErrorMsgForNullValue && l.IsVisible));
+                Assert.Equal(channels, parsed.Channels.Count);
+
                 // A negative CT size is refused: nothing is added.
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
                 {
