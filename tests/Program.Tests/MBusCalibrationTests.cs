@@ -324,7 +324,7 @@ namespace Program.Tests
             {
                 var popup = await MBusCalibrationTests.TapAsync<DOConcentrationCalibrationPopup>(main, details, "DOConcentrationCalibration");
                 var calibration = (DOConcentrationCalibrationPopupViewModel)popup.BindingContext;
-                await ConfigurationPageTests.Ui(() => calibration.ProceedCalCommand.Execute(null));
+                await ConfigurationPageTests.Ui(() => ((IButtonController)ConfigurationPageTests.Descendants(popup).OfType<Button>().Single(b => b.Command == calibration.ProceedCalCommand && b.IsVisible)).SendClicked());
 
                 calibration.RefDO = "70";
                 calibration.Salinity = "0";
