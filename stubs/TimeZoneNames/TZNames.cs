@@ -16,7 +16,12 @@ namespace TimeZoneNames
         /// <param name="languageCode">The language code asked for.</param>
         public static TimeZoneValues GetNamesForTimeZone(string timeZoneId, string languageCode)
         {
-            var timeZone = TimeZoneInfo.FindSystemTimeZoneById(timeZoneId);
+            // An id that is no zone's (a zone's name, which the SDK takes for the zone id of a
+            // logger whose header is invalid) is named from the id itself, as the library does.
+            if (!TimeZoneInfo.TryFindSystemTimeZoneById(timeZoneId, out var timeZone))
+            {
+                return new TimeZoneValues { Generic = timeZoneId + " Time", Standard = timeZoneId + " Standard Time", Daylight = timeZoneId + " Daylight Time" };
+            }
             return new TimeZoneValues
             {
                 Generic = StripOffset(timeZone.DisplayName),
