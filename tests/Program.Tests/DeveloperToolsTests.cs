@@ -18,8 +18,9 @@ namespace Program.Tests
     /// <summary>
     /// The developer tools in a logger's details, unlocked as the code allows it outside
     /// production (five taps on the developer mode entry) with developer mode on: the command
-    /// utility sends commands to the logger and shows its answers, and the header writes end with
-    /// the app's own result and leave the details' menu working.
+    /// utility sends commands to the logger and shows its answers, the header writes end with the
+    /// app's own result and leave the details' menu working, and a logger whose header the
+    /// manufacturer header erased opens and starts again.
     /// </summary>
     public class DeveloperToolsTests
     {
@@ -79,6 +80,24 @@ namespace Program.Tests
             }
         }
 
+        [Fact]
+        public async Task LoggerWhoseHeaderIsErasedOpensAgainAndStarts()
+        {
+            var main = await AppStart.MainPageAsync();
+            await DeveloperModeAsync();
+            var device = await AppStart.MockDeviceAsync(d => HeaderWritten(d) && d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX801);
+            var serial = device.Properties.SerialNumber.Value;
+            var details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
+            await DevicesPageTests.TapMenuAsync(details, "WriteManfHeader");
+            await CloudStandIn.AnswerDialogAsync(AppResources.MessageManufacturerHeaderLoaded, accept: true);
+            await details.CloseConnection();
+
+            // Its header erased, it is tapped in the Devices list again, configured once it has
+            // reported its sensor, and started from its configuration page.
+            var page = await ConfigurationPageTests.OpenConfigurationAsync(main, serial, d => d.IsExternalSensorConnected);
+            await (await U26ReadoutTests.StartAsync(main, await ConfigurationPageTests.SectionsAsync(page), TimeSpan.Zero)).CloseConnection();
+        }
+
         /// <summary>
         /// The Settings page's developer mode switched on behind its unlocked tools (the Settings
         /// page tests' step), then back to the Devices tab.
@@ -117,10 +136,8 @@ namespace Program.Tests
 
         /// <summary>
         /// The loggers that the header writes are tried on (those of odd serial numbers), so that
-        /// the other job takes one whose header is its factory one: the manufacturer header leaves
-        /// the logger's header erased, and the SDK then fails to connect to it again (it takes the
-        /// local zone's name for the zone id of an invalid header, which the time zone names do
-        /// not know).
+        /// the command utility's job takes one whose header is its factory one (its 'HOBO' mark):
+        /// the manufacturer header leaves the logger's header erased.
         /// </summary>
         private static bool HeaderWritten(LorraVex.Devices.IDevice device) =>
             (device.Properties.SerialNumber.Value.Last() - '0') % 2 == 1;
