@@ -3,7 +3,9 @@
 // file picker's open pick is answered through FilePick), and gives the views it can show (a
 // WebView) their handlers.
 using System.Reflection;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui;
+using Microsoft.Maui.Animations;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Internals;
@@ -106,10 +108,19 @@ namespace MauiHost
         /// Shows the app's window on this host. There is no renderer, so views get no handlers
         /// but those of this host that the app registered (the WebView's): each view of such a
         /// type gets its handler when it comes into the window (a page or popup shown) and lets it
-        /// go when it leaves, as a platform does for the views it shows.
+        /// go when it leaves, as a platform does for the views it shows. The application gets
+        /// this host's handler, with the context, whose animation manager's ticker fires on the
+        /// UI thread, as the Windows one does.
         /// </summary>
         public static void Show(Window window, IMauiContext mauiContext)
         {
+            var application = new HostApplicationHandler();
+            application.SetMauiContext(mauiContext);
+            ((Element)window.Parent).Handler = application;
+            var ticker = mauiContext.Services.GetRequiredService<IAnimationManager>().Ticker;
+            var fire = ticker.Fire;
+            ticker.Fire = () => Dispatcher.Dispatch(fire);
+
             window.DescendantAdded += (sender, e) =>
             {
                 if (e.Element is WebView webView && webView.Handler == null)
