@@ -1,4 +1,5 @@
 using LightInject;
+using Microsoft.Maui.Controls;
 using LorraVex;
 using LorraVex.Utilities;
 using NordeTor.UI.Pages;
@@ -13,7 +14,7 @@ namespace Program.Tests
     /// <summary>
     /// A development logger (the mock pool advertises one) is listed when the stored setting to
     /// show development devices is on as the app starts, as after a restart, and its tap opens the
-    /// development details page.
+    /// development details page, after which the Settings page takes its switches.
     /// </summary>
     public class DevelopmentDeviceTests
     {
@@ -46,6 +47,15 @@ namespace Program.Tests
                     }
                 }
                 Assert.IsType<DevDeviceDetailsPage>(navigation.GetMainPage().Navigation.NavigationStack.LastOrDefault());
+
+                // Back from the details, the pages under them appear again: the Settings tab's
+                // switches take effect.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => navigation.PopToRoot());
+                var settings = await SettingsPageTests.SettingsPageAsync();
+                var automatic = SettingsPageTests.Find<Switch>(settings, "automaticTimeZoneSwitch");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => automatic.IsToggled = false);
+                Assert.False(Preferences.SetTimeZoneAutomatically);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => automatic.IsToggled = true);
             }
             finally
             {

@@ -250,7 +250,7 @@ namespace Program.Tests
             return page;
         }
 
-        private static T Find<T>(Element root, string automationId) where T : VisualElement =>
+        internal static T Find<T>(Element root, string automationId) where T : VisualElement =>
             root.GetVisualTreeDescendants().OfType<T>().First(v => v.AutomationId == automationId);
 
         /// <summary>
