@@ -15,7 +15,8 @@ namespace Program.Tests
     /// <summary>
     /// Dashboards: widgets made one after the other are stored under their own IDs, and both are
     /// read back as a restart reads them, also after one of them is edited; a channel renamed in a
-    /// widget's edit popup leaves the other channels' legends as they were.
+    /// widget's edit popup leaves the other channels' legends as they were; a refused name put over a
+    /// long one is put back once.
     /// </summary>
     public class DashboardTests
     {
@@ -76,52 +77,9 @@ namespace Program.Tests
             var main = await AppStart.MainPageAsync();
             await AppStart.ShowTabAsync(2);
             var dashboard = Bootstrapper.Container.GetInstance<DashboardViewModel>();
-            // The dashboard's widgets loaded (its loader gone), so that the new one is added to them.
-            await AppStart.WaitUntil(() => !dashboard.ShowLoader, 20, "Dashboard loaded");
-            int before = dashboard.Widgets.Count;
             try
             {
-                await DevicesPageTests.Tap(dashboard.CreateWidgetCommand);
-                await AppStart.WaitUntil(() => !dashboard.IsCreatingWidget && dashboard.Widgets.Count == before + 1, 20, "Widget made");
-                var widget = dashboard.Widgets[^1];
-
-                // Add channels: the temperature channel of two loggers, tapped on their tiles; Done.
-                await DevicesPageTests.Tap(widget.EditWidgetViewModel.AddChannelCommand);
-                var popup = await DevicesPageTests.PopupAsync<DashboardSensorSelectorPopup>();
-                var selector = Bootstrapper.Container.GetInstance<SensorSelectorViewModel>();
-                List<DeviceSensorsInfo> loggers = null;
-                await AppStart.WaitUntil(() => (loggers = selector.FilteredDevices.OfType<DeviceSensorsInfo>()
-                    .Where(d => d.Sensors.Any(s => s.Data.MeasurementType.EndsWith("Temperature"))).Take(2).ToList()).Count == 2, 30, "Two loggers with a temperature channel listed");
-                foreach (var logger in loggers)
-                {
-                    // The list's tile for the logger, as the list makes it; its chips come a moment later.
-                    var tag = logger.Sensors.First(s => s.Data.MeasurementType.EndsWith("Temperature")).Data.Tag;
-                    View tile = null;
-                    await ConfigurationPageTests.Ui(() =>
-                    {
-                        var list = ConfigurationPageTests.Descendants(popup).OfType<CollectionView>().First(c => c.ItemsSource == selector.FilteredDevices);
-                        tile = (View)list.ItemTemplate.CreateContent();
-                        tile.BindingContext = logger;
-                    });
-                    TapGestureRecognizer chip = null;
-                    await AppStart.WaitUntil(() => (chip = MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ConfigurationPageTests.Descendants(tile).OfType<Border>()
-                        .FirstOrDefault(b => b.AutomationId == "AdvertisementTileCheckbox-" + tag)?.GestureRecognizers.OfType<TapGestureRecognizer>().Single()).Result) != null, 10, "Channel chip shown");
-                    await DevicesPageTests.Tap(chip.Command, chip.CommandParameter);
-                }
-                Assert.Equal(2, widget.ChartDataSource.Count);
-                var legends = widget.ChartDataSource.ToDictionary(c => c.Tag, c => c.LegendDisplayText);
-                Assert.All(legends.Values, l => Assert.False(string.IsNullOrEmpty(l)));
-                await TapAsync(popup.FindByName<Element>("sensorSelector"), "DoneButton");
-                await AppStart.WaitUntil(() => widget.WidgetType == WidgetType.Graph && !MopupService.Instance.PopupStack.Contains(popup), 10, "Graph widget shown");
-
-                // Edit, Add channels, Next: a row for each channel, with its name.
-                await DevicesPageTests.Tap(widget.EditChannelsCommand);
-                await DevicesPageTests.Tap(widget.EditWidgetViewModel.AddChannelCommand);
-                popup = await DevicesPageTests.PopupAsync<DashboardSensorSelectorPopup>();
-                await TapAsync(popup.FindByName<Element>("sensorSelector"), "NextButton");
-                var edit = popup.FindByName<Element>("editChannel");
-                Entry[] names = null;
-                await AppStart.WaitUntil(() => (names = ConfigurationPageTests.Descendants(edit).OfType<Entry>().ToArray()).Length == 2, 10, "Two channel names shown");
+                var (widget, popup, edit, names, legends) = await ChannelNamesAsync(dashboard);
                 Assert.Equal(legends.Values, names.Select(n => n.Text));
 
                 // The first channel's name: made longer than 40 it is refused (also when the name
@@ -154,6 +112,86 @@ namespace Program.Tests
                 await ConfigurationPageTests.Ui(() => MopupService.Instance.PopAllAsync());
                 await AppStart.ShowTabAsync(0);
             }
+        }
+
+        /// <summary>
+        /// A name the field refuses ("Tank/1") typed over a channel's default name, longer than 40
+        /// characters: the field shows the old name, put back once (it was put back and refused in
+        /// turn, without end, so the typing never returned).
+        /// </summary>
+        [Fact]
+        public async Task ARefusedNameOverALongNameIsPutBackOnce()
+        {
+            await AppStart.MainPageAsync();
+            await AppStart.ShowTabAsync(2);
+            try
+            {
+                var (_, _, _, names, _) = await ChannelNamesAsync(Bootstrapper.Container.GetInstance<DashboardViewModel>());
+                // A row with a default name, over 40 characters.
+                var name = names.First(n => n.Text.Length > 40);
+                var old = name.Text;
+                await ConfigurationPageTests.Ui(() => name.Text = "Tank/1").WaitAsync(TimeSpan.FromSeconds(10));
+                Assert.Equal(old, name.Text);
+            }
+            finally
+            {
+                // No popup left open; back to the Devices tab, where the app starts.
+                await ConfigurationPageTests.Ui(() => MopupService.Instance.PopAllAsync());
+                await AppStart.ShowTabAsync(0);
+            }
+        }
+
+        /// <summary>
+        /// A graph widget on the temperature channels of two loggers, made on the dashboards tab; its
+        /// edit popup, Add channels, Next: a row for each channel, with its name.
+        /// </summary>
+        private static async Task<(WidgetViewModel widget, DashboardSensorSelectorPopup popup, Element edit, Entry[] names, Dictionary<string, string> legends)> ChannelNamesAsync(DashboardViewModel dashboard)
+        {
+            // The dashboard's widgets loaded (its loader gone), so that the new one is added to them.
+            await AppStart.WaitUntil(() => !dashboard.ShowLoader, 20, "Dashboard loaded");
+            int before = dashboard.Widgets.Count;
+            await DevicesPageTests.Tap(dashboard.CreateWidgetCommand);
+            await AppStart.WaitUntil(() => !dashboard.IsCreatingWidget && dashboard.Widgets.Count == before + 1, 20, "Widget made");
+            var widget = dashboard.Widgets[^1];
+
+            // Add channels: the temperature channel of two loggers, tapped on their tiles; Done.
+            await DevicesPageTests.Tap(widget.EditWidgetViewModel.AddChannelCommand);
+            var popup = await DevicesPageTests.PopupAsync<DashboardSensorSelectorPopup>();
+            var selector = Bootstrapper.Container.GetInstance<SensorSelectorViewModel>();
+            List<DeviceSensorsInfo> loggers = null;
+            await AppStart.WaitUntil(() => (loggers = selector.FilteredDevices.OfType<DeviceSensorsInfo>()
+                .Where(d => d.Sensors.Any(s => s.Data.MeasurementType.EndsWith("Temperature"))).Take(2).ToList()).Count == 2, 30, "Two loggers with a temperature channel listed");
+            foreach (var logger in loggers)
+            {
+                // The list's tile for the logger, as the list makes it; its chips come a moment later.
+                var tag = logger.Sensors.First(s => s.Data.MeasurementType.EndsWith("Temperature")).Data.Tag;
+                View tile = null;
+                await ConfigurationPageTests.Ui(() =>
+                {
+                    var list = ConfigurationPageTests.Descendants(popup).OfType<CollectionView>().First(c => c.ItemsSource == selector.FilteredDevices);
+                    tile = (View)list.ItemTemplate.CreateContent();
+                    tile.BindingContext = logger;
+                });
+                TapGestureRecognizer chip = null;
+                await AppStart.WaitUntil(() => (chip = MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ConfigurationPageTests.Descendants(tile).OfType<Border>()
+                    .FirstOrDefault(b => b.AutomationId == "AdvertisementTileCheckbox-" + tag)?.GestureRecognizers.OfType<TapGestureRecognizer>().Single()).Result) != null, 10, "Channel chip shown");
+                await DevicesPageTests.Tap(chip.Command, chip.CommandParameter);
+            }
+            Assert.Equal(2, widget.ChartDataSource.Count);
+            var legends = widget.ChartDataSource.ToDictionary(c => c.Tag, c => c.LegendDisplayText);
+            Assert.All(legends.Values, l => Assert.False(string.IsNullOrEmpty(l)));
+            await TapAsync(popup.FindByName<Element>("sensorSelector"), "DoneButton");
+            await AppStart.WaitUntil(() => widget.WidgetType == WidgetType.Graph && !MopupService.Instance.PopupStack.Contains(popup), 10, "Graph widget shown");
+
+            // Edit, Add channels, Next: a row for each channel, with its name.
+            await DevicesPageTests.Tap(widget.EditChannelsCommand);
+            await DevicesPageTests.Tap(widget.EditWidgetViewModel.AddChannelCommand);
+            popup = await DevicesPageTests.PopupAsync<DashboardSensorSelectorPopup>();
+            await TapAsync(popup.FindByName<Element>("sensorSelector"), "NextButton");
+            var edit = popup.FindByName<Element>("editChannel");
+            Entry[] names = null;
+            await AppStart.WaitUntil(() => (names = ConfigurationPageTests.Descendants(edit).OfType<Entry>().ToArray()).Length == 2, 10, "Two channel names shown");
+            return (widget, popup, edit, names, legends);
         }
 
         /// <summary>

@@ -27,6 +27,8 @@ public partial class EditChannels : IxroLia
             typeof(EditChannels),
             string.Empty);
 
+    private string _oldTextPutBack;
+
     public EditChannels()
     {
         InitializeComponent();
@@ -54,6 +56,12 @@ public partial class EditChannels : IxroLia
     {
         // TextChanged can carry a null new value; nothing is checked or stored then.
         if (e.NewTextValue == null) return;
+        // The old text that a refused name puts back is not checked again.
+        if (e.NewTextValue == _oldTextPutBack)
+        {
+            _oldTextPutBack = null;
+            return;
+        }
         var entry = sender as Entry;
         var chartData = entry.BindingContext as ChartData;
         if (chartData is null) return;
@@ -73,13 +81,15 @@ public partial class EditChannels : IxroLia
         }
 
         // Keeps the new text only if it has none of * | : " < > ? / \; otherwise the Entry is set
-        // back to the old text, which raises TextChanged again with that text.
+        // back to the old text, which raises TextChanged again with that text (once the current
+        // TextChanged is done), not checked again.
         if (!Regex.IsMatch(e.NewTextValue, "[*|:\"<>?/\\\\]"))
         {
             chartData.LegendDisplayText = e.NewTextValue;
             return;
         }
 
+        _oldTextPutBack = e.OldTextValue;
         entry.Text = e.OldTextValue;
     }
 
