@@ -743,16 +743,21 @@ namespace NordeTor.UI.ViewModels.BulkUpload
 
         /// <summary>
         /// Removes whatever item is current, relying on it being the one the service just dequeued.
+        /// The removal is applied on the main thread, after the status changes before it, because
+        /// it comes from the service's thread.
         /// </summary>
         private void BulkUploadWorkItem_WorkItemDequeued(object? sender, IWorkItem e)
         {
             ApplicationLogger._LogInfo(this, $"BulkUploadWorkItem_WorkItemDequeued : {e.Name}", nameof(BulkUploadWorkItem_WorkItemDequeued));
 
-            if (CurrentUploadFileInProcess != null)
+            MainThread.BeginInvokeOnMainThread(() =>
             {
-                QueuedUploadReadoutFiles.Remove(CurrentUploadFileInProcess);
-                CurrentUploadFileInProcess = null;
-            }
+                if (CurrentUploadFileInProcess != null)
+                {
+                    QueuedUploadReadoutFiles.Remove(CurrentUploadFileInProcess);
+                    CurrentUploadFileInProcess = null;
+                }
+            });
         }
 
         /// <summary>
