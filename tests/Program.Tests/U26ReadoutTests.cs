@@ -75,7 +75,8 @@ namespace Program.Tests
         /// </summary>
         internal static async Task OneSecondIntervalAsync(Page page)
         {
-            var interval = ConfigurationPageTests.Descendants(page).OfType<SingleIntervalConfigView>().Single();
+            SingleIntervalConfigView interval = null;
+            await AppStart.WaitUntil(() => (interval = ConfigurationPageTests.Descendants(page).OfType<SingleIntervalConfigView>().SingleOrDefault()) != null, 30, "Logging interval shown");
             var options = ConfigurationPageTests.Descendants(interval).OfType<IxdaRio>().Single();
             await ConfigurationPageTests.Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
             await OneSecondAsync(ConfigurationPageTests.Descendants(interval).OfType<SollaVex>().Single());
