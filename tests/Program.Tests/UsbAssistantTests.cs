@@ -131,14 +131,15 @@ namespace Program.Tests
 
         /// <summary>
         /// The derived series added to the file: each has a reading for each count, and once the
-        /// chart is rebuilt it is plotted; the applied message's Export writes them to a CSV.
+        /// chart is rebuilt it is plotted; the applied message's Export (the graph's progress
+        /// dialog before it shows no buttons) writes them to a CSV.
         /// </summary>
         private static async Task AssertPlottedAndExportedAsync(HOBOFileViewerViewModel viewer, List<LorraVex.HOBO.IParsedChannel> added)
         {
             var counts = viewer.HOBODataViewModel.ParsedFile.Channels.First(c => c.SID == SensorSpec.aRAW_PULSE);
             Assert.All(added, c => Assert.Equal(counts.Readings.Count, c.Readings.Count));
             await AppStart.WaitUntil(() => added.All(c => viewer.HOBODataViewModel.ChartDataSource?.Any(d => d.ChartDataPoint?.Count == c.Readings.Count && d.Visible) == true)
-                && MopupService.Instance.PopupStack.LastOrDefault() is DialogPage, 30, "Derived series plotted");
+                && MopupService.Instance.PopupStack.LastOrDefault() is DialogPage dialog && dialog.FindByName<Button>("buttonOk").IsVisible, 30, "Derived series plotted");
 
             string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "CSVs");
             var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
