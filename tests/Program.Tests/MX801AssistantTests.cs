@@ -148,13 +148,14 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// The message that tells the assistant was applied, answered.
+        /// The message that tells the assistant was applied (the graph's progress dialog before it
+        /// shows no buttons), answered Don't export: the viewer's Export button exports later.
         /// </summary>
         private static async Task AnswerAppliedAsync()
         {
             DialogPage applied = null;
-            await AppStart.WaitUntil(() => (applied = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage) != null, 30, "Assistant applied");
-            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)applied.FindByName<Button>("buttonOk")).SendClicked());
+            await AppStart.WaitUntil(() => (applied = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage)?.FindByName<Button>("buttonCancel").IsVisible == true, 30, "Assistant applied");
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)applied.FindByName<Button>("buttonCancel")).SendClicked());
         }
 
         private static Task CloseAsync(INavigationService navigation) => MauiHost.HostPlatform.Dispatcher.DispatchAsync(async () =>
