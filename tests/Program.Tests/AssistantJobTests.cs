@@ -60,10 +60,12 @@ namespace Program.Tests
                 });
                 Assert.Empty(assistant.ErrorMessageForSalinity);
 
-                // The adjusted DO and the salinity are added to the file and plotted.
+                // The adjusted DO and the salinity are added to the file and plotted; the applied
+                // message (the graph's progress dialog before it shows no buttons) is answered Don't
+                // export, as the viewer's Export exports below.
                 DialogPage applied = null;
-                await AppStart.WaitUntil(() => (applied = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage) != null, 30, "Assistant applied");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)applied.FindByName<Button>("buttonOk")).SendClicked());
+                await AppStart.WaitUntil(() => (applied = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage)?.FindByName<Button>("buttonCancel").IsVisible == true, 30, "Assistant applied");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)applied.FindByName<Button>("buttonCancel")).SendClicked());
                 var file = viewer.HOBODataViewModel.ParsedFile;
                 var doReadings = file.Channels.Single(c => c.SensorType == SensorType.DOFreshwater).Readings.Count;
                 Assert.Equal(doReadings, file.Channels.Single(c => c.SensorType == SensorType.DissolvedOxygen).Readings.Count);
@@ -115,7 +117,8 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// The file, stored in the app's data folder, tapped in the HOBO File Viewer's list.
+        /// The file, stored in the app's data folder, tapped in the HOBO File Viewer's list; open once
+        /// its opening message is gone (it hides whatever popup is on top).
         /// </summary>
         internal static async Task<HOBOFileViewerViewModel> OpenAsync(string path)
         {
@@ -126,7 +129,8 @@ namespace Program.Tests
             await AppStart.WaitUntil(() => (listed = picker.Files.OfType<FilesModel>().FirstOrDefault(f => f.Option == name)) != null, 10, "File listed");
             await picker.FilePickerItemTappedHandler(listed);
             var viewer = Bootstrapper.Container.GetInstance<HOBOFileViewerViewModel>();
-            await AppStart.WaitUntil(() => viewer.IsHoboFileOpened && viewer.CurrentSelectedFileData?.FileName == name && viewer.HOBODataViewModel?.ParsedFile != null, 30, "File open");
+            await AppStart.WaitUntil(() => viewer.IsHoboFileOpened && viewer.CurrentSelectedFileData?.FileName == name && viewer.HOBODataViewModel?.ParsedFile != null
+                && !MopupService.Instance.PopupStack.Any(), 30, "File open");
             return viewer;
         }
 

@@ -167,7 +167,7 @@ namespace Program.Tests
 
         /// <summary>
         /// The file read out of the UX90 (once a run), tapped in the HOBO File Viewer's list and
-        /// opened anew.
+        /// opened anew, once its opening message is gone.
         /// </summary>
         private static async Task<HOBOFileViewerViewModel> OpenPulseReadoutInViewerAsync()
         {
@@ -180,7 +180,7 @@ namespace Program.Tests
             var before = viewer.HOBODataViewModel?.ParsedFile;
             await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => picker.FileTappedCommand.Execute(stored));
             await AppStart.WaitUntil(() => viewer.HOBODataViewModel?.ParsedFile is { } opened && opened != before
-                && opened.Device.Properties.SerialNumber.Value == serial, 30, "File opened");
+                && opened.Device.Properties.SerialNumber.Value == serial && !MopupService.Instance.PopupStack.Any(), 30, "File opened");
             return viewer;
         }
 
