@@ -315,14 +315,19 @@ namespace NordeTor.UI.ViewModels.BulkDownload
         }
         /// <summary>
         /// This fires once the whole queue has finished. The title switches to the summary, and
-        /// from then on UpdateValues leaves the title unchanged.
+        /// from then on UpdateValues leaves the title unchanged. It comes from the queue's thread,
+        /// so the summary is applied on the main thread, after the rows moved by the status changes
+        /// before it.
         /// </summary>
         private void BulkDownloadQueueExecutionHandler(object sender, BulkOperationQueueStatus bulkOperationQueue)
         {
             ApplicationLogger._LogInfo(this, $"BulkConfigureQueuePopupViewModel : Queue execution completed with status: {bulkOperationQueue.ToString()}");
-            UpdateValues();
-            Title = AppResources.BulkDownloadSummaryTitle;
-            IsBulkDownloadComplete = true;
+            Microsoft.Maui.ApplicationModel.MainThread.BeginInvokeOnMainThread(() =>
+            {
+                UpdateValues();
+                Title = AppResources.BulkDownloadSummaryTitle;
+                IsBulkDownloadComplete = true;
+            });
         }
 
         /// <summary>
