@@ -48,10 +48,12 @@ namespace Program.Tests
                         popup.ViewModel.OnOrderBySelected(item);
                         ((IButtonController)FindButton(popup, "OkButton")).SendClicked();
                     });
-                    // The choice is stored (the sort row is made on its first save).
+                    // The choice is stored (the sort row is made on its first save); the list takes
+                    // the next sort tap once every row is written.
                     var orderBy = Bootstrapper.Container.GetInstance<IOrderByService>();
                     List<SelectableData<OrderByMenuItem>> stored = null;
-                    await AppStart.WaitUntil(() => (stored = orderBy.GetAllOderByItemsAsync().Result)?.Any(o => o.IsSelected && o.Data.PropertyName == property) == true, 20, "Sort by " + property + " stored");
+                    await AppStart.WaitUntil(() => (stored = orderBy.GetAllOderByItemsAsync().Result)?.Any(o => o.IsSelected && o.Data.PropertyName == property) == true
+                        && !devices.IsBusy, 20, "Sort by " + property + " stored");
                     Assert.Equal(property, devices.SelectedOrderByItem.Data.PropertyName);
                     // The list follows it.
                     List<string> keys = null;

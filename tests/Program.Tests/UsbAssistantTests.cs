@@ -216,6 +216,9 @@ namespace Program.Tests
             Assert.True(port.IsErrorMessageVisible);
             await ConfigurationPageTests.Ui(() => frequency.Text = "20");
             Assert.False(port.IsErrorMessageVisible);
+            // Each port loads its channel 200 ms after it is made, sooner than a person taps Start.
+            await AppStart.WaitUntil(() => NordeTor.UI.Utilities.DynamicUI.UIFactory.GetViewCache().Select(v => v.View.BindingContext)
+                .OfType<InternalExternalLoggingTypeViewModel>().All(p => p.InternalExternalLoggingOptions != null), 10, "Ports loaded");
             var details = await U26ReadoutTests.StartAsync(main, sections, TimeSpan.FromSeconds(4));
 
             // Back on its details, still connected: Readout, without stopping it.
