@@ -30,7 +30,8 @@ namespace Program.Tests
 
             // Wi-Fi: its network name and password typed.
             var (page, sections) = await NetworkSectionAsync(main, device, GatewayNetworkType.WIFI, "WifiSetting");
-            var wifi = Descendants(page).OfType<WiFiConfigView>().Single();
+            WiFiConfigView wifi = null;
+            await AppStart.WaitUntil(() => (wifi = Descendants(page).OfType<WiFiConfigView>().SingleOrDefault()) != null, 30, "Wi-Fi settings shown");
             var entries = Descendants(wifi).OfType<Entry>().ToList();
             await TypeAsync(entries[0], "Field Lab");
             await TypeAsync(entries[1], "greenhouse42");
@@ -51,7 +52,8 @@ namespace Program.Tests
 
             // Ethernet: DHCP off, and the gateway's own addresses typed.
             (page, sections) = await NetworkSectionAsync(main, device, GatewayNetworkType.Ethernet, "EthernetSetting");
-            var ethernet = Descendants(page).OfType<EthernetConfigView>().Single();
+            EthernetConfigView ethernet = null;
+            await AppStart.WaitUntil(() => (ethernet = Descendants(page).OfType<EthernetConfigView>().SingleOrDefault()) != null, 30, "Ethernet settings shown");
             await Ui(() => Descendants(ethernet).OfType<OnsetSwitch>().Single().IsToggled = false);
             entries = Descendants(ethernet).OfType<Entry>().Where(e => e.IsEnabled).ToList();
             await TypeAsync(entries[0], "10.0.4.17");
