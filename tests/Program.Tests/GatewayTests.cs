@@ -1,10 +1,13 @@
 using CloudServer;
+using LightInject;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Models;
 using NordeTor.UI.Pages.DeviceDetails;
 using NordeTor.UI.Resources;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels;
 using NordeTor.UI.Views.DeviceConfigurationViews;
 using Xunit;
 using static Program.Tests.ConfigurationPageTests;
@@ -97,7 +100,8 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Taps Start, the start tile of the section list, and answers the success dialog.
+        /// Taps Start, the start tile of the section list, answers the success dialog, and leaves
+        /// the details, which keep the gateway connected, before the test connects to it itself.
         /// </summary>
         private static async Task StartAsync(ListView sections)
         {
@@ -105,6 +109,7 @@ namespace Program.Tests
             // Configured: the gateway's success, which names an Ethernet link that connected
             // beside a Wi-Fi link that did not (none was set up) in its own words.
             await AnswerOneOfAsync(AppResources.MessageGatewayConfiguredSuccessfully, AppResources.MessageGatewayConfiguredViaWifiAndEthernetFailed);
+            await Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>().CloseConnection();
         }
 
         /// <summary>
