@@ -1,10 +1,13 @@
 using CloudServer;
+using LightInject;
 using LorraVex.Devices;
 using LorraVex.Devices.Properties;
 using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Models;
 using NordeTor.UI.Pages.DeviceDetails;
 using NordeTor.UI.Resources;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewModels;
 using NordeTor.UI.Views.DeviceConfigurationViews;
 using Xunit;
 using static Program.Tests.ConfigurationPageTests;
@@ -30,7 +33,8 @@ namespace Program.Tests
 
             // Wi-Fi: its network name and password typed.
             var (page, sections) = await NetworkSectionAsync(main, device, GatewayNetworkType.WIFI, "WifiSetting");
-            var wifi = Descendants(page).OfType<WiFiConfigView>().Single();
+            WiFiConfigView wifi = null;
+            await AppStart.WaitUntil(() => (wifi = Descendants(page).OfType<WiFiConfigView>().SingleOrDefault()) != null, 30, "Wi-Fi settings shown");
             var entries = Descendants(wifi).OfType<Entry>().ToList();
             await TypeAsync(entries[0], "Field Lab");
             await TypeAsync(entries[1], "greenhouse42");
@@ -51,7 +55,8 @@ namespace Program.Tests
 
             // Ethernet: DHCP off, and the gateway's own addresses typed.
             (page, sections) = await NetworkSectionAsync(main, device, GatewayNetworkType.Ethernet, "EthernetSetting");
-            var ethernet = Descendants(page).OfType<EthernetConfigView>().Single();
+            EthernetConfigView ethernet = null;
+            await AppStart.WaitUntil(() => (ethernet = Descendants(page).OfType<EthernetConfigView>().SingleOrDefault()) != null, 30, "Ethernet settings shown");
             await Ui(() => Descendants(ethernet).OfType<OnsetSwitch>().Single().IsToggled = false);
             entries = Descendants(ethernet).OfType<Entry>().Where(e => e.IsEnabled).ToList();
             await TypeAsync(entries[0], "10.0.4.17");
@@ -95,7 +100,8 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Taps Start, the start tile of the section list, and answers the success dialog.
+        /// Taps Start, the start tile of the section list, answers the success dialog, and leaves
+        /// the details, which keep the gateway connected, before the test connects to it itself.
         /// </summary>
         private static async Task StartAsync(ListView sections)
         {
@@ -103,6 +109,7 @@ namespace Program.Tests
             // Configured: the gateway's success, which names an Ethernet link that connected
             // beside a Wi-Fi link that did not (none was set up) in its own words.
             await AnswerOneOfAsync(AppResources.MessageGatewayConfiguredSuccessfully, AppResources.MessageGatewayConfiguredViaWifiAndEthernetFailed);
+            await Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>().CloseConnection();
         }
 
         /// <summary>
