@@ -110,6 +110,9 @@ namespace Program.Tests
             // beside a Wi-Fi link that did not (none was set up) in its own words.
             await AnswerOneOfAsync(AppResources.MessageGatewayConfiguredSuccessfully, AppResources.MessageGatewayConfiguredViaWifiAndEthernetFailed);
             await Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>().CloseConnection();
+            // A close already under way returns at once: its disconnect must end first, or it
+            // drops the link the test opens next.
+            await AppStart.WaitUntil(() => NordeTor.BL.Helpers.GalraLio.Session.ConnectedDevice == null, 30, "Details left");
         }
 
         /// <summary>
