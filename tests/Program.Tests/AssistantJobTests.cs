@@ -61,11 +61,8 @@ namespace Program.Tests
                 Assert.Empty(assistant.ErrorMessageForSalinity);
 
                 // The adjusted DO and the salinity are added to the file and plotted; the applied
-                // message (the graph's progress dialog before it shows no buttons) is answered Don't
-                // export, as the viewer's Export exports below.
-                DialogPage applied = null;
-                await AppStart.WaitUntil(() => (applied = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage)?.FindByName<Button>("buttonCancel").IsVisible == true, 30, "Assistant applied");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)applied.FindByName<Button>("buttonCancel")).SendClicked());
+                // message is answered Don't export, as the viewer's Export exports below.
+                await MX801AssistantTests.AnswerAppliedAsync();
                 var file = viewer.HOBODataViewModel.ParsedFile;
                 var doReadings = file.Channels.Single(c => c.SensorType == SensorType.DOFreshwater).Readings.Count;
                 Assert.Equal(doReadings, file.Channels.Single(c => c.SensorType == SensorType.DissolvedOxygen).Readings.Count);

@@ -65,9 +65,7 @@ namespace Program.Tests
                 // The specific conductance is added to the file and plotted: each reading the low
                 // range's (near the mock's 500 µS/cm) at 25 °C, higher than measured near 20 °C. The
                 // applied message is answered Don't export, as the viewer's Export exports below.
-                DialogPage applied = null;
-                await AppStart.WaitUntil(() => (applied = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage)?.FindByName<Button>("buttonCancel").IsVisible == true, 30, "Assistant applied");
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)applied.FindByName<Button>("buttonCancel")).SendClicked());
+                await MX801AssistantTests.AnswerAppliedAsync();
                 var file = viewer.HOBODataViewModel.ParsedFile;
                 var measured = file.Channels.Single(c => c.SensorType == SensorType.LowRangeConductivity).Readings;
                 var specific = file.Channels.Single(c => c.SensorType == SensorType.SpecificConductivity).Readings;

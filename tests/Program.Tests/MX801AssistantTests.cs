@@ -151,7 +151,7 @@ namespace Program.Tests
         /// The message that tells the assistant was applied (the graph's progress dialog before it
         /// shows no buttons), answered Don't export: the viewer's Export button exports later.
         /// </summary>
-        private static async Task AnswerAppliedAsync()
+        internal static async Task AnswerAppliedAsync()
         {
             DialogPage applied = null;
             await AppStart.WaitUntil(() => (applied = MopupService.Instance.PopupStack.LastOrDefault() as DialogPage)?.FindByName<Button>("buttonCancel").IsVisible == true, 30, "Assistant applied");
