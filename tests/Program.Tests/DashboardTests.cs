@@ -69,7 +69,9 @@ namespace Program.Tests
         /// A graph widget on the temperature channels of two loggers; edit, Next, a name typed for
         /// the first channel, Done: the other channel keeps its legend, on the widget and as stored
         /// (what a restart reads). Each channel's row loads its name into a field that takes at most
-        /// 40 characters as typed; a longer stored name was taken for typing and emptied.
+        /// 40 characters as typed; a longer stored name was taken for typing and emptied. A second
+        /// widget's rows then open with its own names: the long default names they are handed were
+        /// taken for typing and refused, and the first widget's new name was stored in their place.
         /// </summary>
         [Fact]
         public async Task EditingOneChannelsNameKeepsTheOtherLegends()
@@ -91,20 +93,32 @@ namespace Program.Tests
                 await ConfigurationPageTests.Ui(() => names[0].Text = "Greenhouse");
                 await ConfigurationPageTests.Ui(() => names[0].Text = new string('x', 41));
                 Assert.Equal("Greenhouse", names[0].Text);
-                await TapAsync(edit, "DoneButton");
-                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.Contains(popup) && widget.WidgetType == WidgetType.Graph, 10, "Graph widget shown again");
+                await DoneAsync();
 
-                // On the widget: its legends.
-                Assert.Equal(legends, widget.ChartDataSource.ToDictionary(c => c.Tag, c => c.LegendDisplayText));
-                var shown = MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ConfigurationPageTests.Descendants(main).OfType<TelnotroTags>()
-                    .Where(t => widget.ChartDataSource.Contains(t.BindingContext)).ToDictionary(t => ((ChartData)t.BindingContext).Tag, t => t.Text)).Result;
-                Assert.Equal(legends, shown);
+                // A second widget on two loggers' temperature channels: the rows, which the edit
+                // popup's list hands on from the first widget's channels to its own, open with its
+                // names, not the name just typed; Done keeps them.
+                (widget, popup, edit, names, legends) = await ChannelNamesAsync(dashboard);
+                Assert.Equal(legends.Values, names.Select(n => n.Text));
+                await DoneAsync();
 
-                // As stored, which a restart reads.
-                Dictionary<string, string> stored = null;
-                await AppStart.WaitUntil(() => (stored = WidgetFactory.GetWidgetsByDashboardAsync(dashboard.DashboardId).Result.Single(w => w.WidgetID == widget.WidgetID)
-                    .ChartDataSource.ToDictionary(c => c.Tag, c => c.LegendDisplayText)).GetValueOrDefault(renamed) == "Greenhouse", 20, "Name stored");
-                Assert.Equal(legends, stored);
+                async Task DoneAsync()
+                {
+                    await TapAsync(edit, "DoneButton");
+                    await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.Contains(popup) && widget.WidgetType == WidgetType.Graph, 10, "Graph widget shown again");
+
+                    // On the widget: its legends.
+                    Assert.Equal(legends, widget.ChartDataSource.ToDictionary(c => c.Tag, c => c.LegendDisplayText));
+                    var shown = MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ConfigurationPageTests.Descendants(main).OfType<TelnotroTags>()
+                        .Where(t => widget.ChartDataSource.Contains(t.BindingContext)).ToDictionary(t => ((ChartData)t.BindingContext).Tag, t => t.Text)).Result;
+                    Assert.Equal(legends, shown);
+
+                    // As stored, which a restart reads.
+                    Dictionary<string, string> stored = null;
+                    await AppStart.WaitUntil(() => (stored = WidgetFactory.GetWidgetsByDashboardAsync(dashboard.DashboardId).Result.Single(w => w.WidgetID == widget.WidgetID)
+                        .ChartDataSource.ToDictionary(c => c.Tag, c => c.LegendDisplayText)).Count(c => legends.GetValueOrDefault(c.Key) == c.Value) == legends.Count, 20, "Names stored");
+                    Assert.Equal(legends, stored);
+                }
             }
             finally
             {

@@ -29,6 +29,9 @@ public partial class EditChannels : IxroLia
 
     private string _oldTextPutBack;
 
+    // The channel whose name each field shows: the list hands its rows on to the next widget's channels.
+    private readonly Dictionary<Entry, ChartData> _channelShown = new();
+
     public EditChannels()
     {
         InitializeComponent();
@@ -66,6 +69,10 @@ public partial class EditChannels : IxroLia
         var chartData = entry.BindingContext as ChartData;
         if (chartData is null) return;
 
+        // A row handed another channel loads that channel's name before the field's
+        // BindingContextChanged: not typing, it is kept as stored.
+        if (_channelShown.GetValueOrDefault(entry) != chartData) return;
+
         // A null old value is the Entry's first text: the name the binding loads from the channel,
         // not typing. It is kept as stored; putting the old text back would empty the name, and the
         // two-way binding would store that.
@@ -91,6 +98,12 @@ public partial class EditChannels : IxroLia
 
         _oldTextPutBack = e.OldTextValue;
         entry.Text = e.OldTextValue;
+    }
+
+    private void LegendBindingContextChanged(object sender, EventArgs e)
+    {
+        var entry = sender as Entry;
+        _channelShown[entry] = entry.BindingContext as ChartData;
     }
 
     private void LegendDisplayTextUnfocused(object sender, FocusEventArgs e)
