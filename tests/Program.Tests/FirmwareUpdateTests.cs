@@ -143,7 +143,8 @@ namespace Program.Tests
             for (int tap = 0; tap < 5 && !Shown(); tap++)
             {
                 DeviceInfoViewModel item = null;
-                await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 30, "Logger listed");
+                // Its next advertisement, as in ConfigurationPageTests.OpenDetailsAsync, now and then over 30 s.
+                await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 90, "Logger listed");
                 await Task.Delay(600);
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
                 try
