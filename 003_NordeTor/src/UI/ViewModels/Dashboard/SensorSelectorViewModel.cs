@@ -42,6 +42,11 @@ namespace NordeTor.UI.ViewModels.Dashboard
 		private object _syncLock = new object();
 		private EditChannelsViewModel _editChannelsViewModel;
 		private IWidgetViewModel _widgetViewModel;
+		/// <summary>
+		/// Cancelled when discovery stops, so that the subscription OnAppearing makes a second later
+		/// is not made once the popup has gone on or closed.
+		/// </summary>
+		private CancellationTokenSource _discoveryStart = new CancellationTokenSource();
 
 		public SensorSelectorViewModel(IDeviceService deviceService, IFilterService filterService,
 		   IPermissionService permissionService, IPlatformService platformService, IKeyboardService keyboardService,
@@ -224,13 +229,19 @@ namespace NordeTor.UI.ViewModels.Dashboard
 			EditChannelsViewModel.ChartDataSource?.Clear();
 			CommandUtility.SafeFireAndForget(ManageLocationPermissionsStatus());
 
-			// Device updates are subscribed one second after the popup opens, on a background
-			// thread. Any DeviceDataChangeMessage sent earlier is not seen.
+			// Device updates are subscribed one second after the popup opens, unless discovery has
+			// stopped by then (checked on the UI thread, where it stops). Any DeviceDataChangeMessage
+			// sent earlier is not seen.
+			var discoveryStart = _discoveryStart = new CancellationTokenSource();
 			_ = Task.Run(async () =>
 			{
 				await Task.Delay(1000);
-				ApplicationLogger._LogInfo(this, "Subscribing DeviceDataChangeMessage", "OnAppearing");
-				GalraLio.AppMessenger.Subscribe<DeviceDataChangeMessage>(DeviceServiceDevicesUpdated);
+				MainThread.BeginInvokeOnMainThread(() =>
+				{
+					if (discoveryStart.IsCancellationRequested) return;
+					ApplicationLogger._LogInfo(this, "Subscribing DeviceDataChangeMessage", "OnAppearing");
+					GalraLio.AppMessenger.Subscribe<DeviceDataChangeMessage>(DeviceServiceDevicesUpdated);
+				});
 			});
 			GalraLio.AppMessenger.Subscribe<BluetoothStateChangedMessage>(BluetoothStateChanged);
 			GalraLio.AppMessenger.Subscribe<LocationStateChangedMessage>(LocationStateChanged);
@@ -266,6 +277,7 @@ namespace NordeTor.UI.ViewModels.Dashboard
 		public void StopLoggerDiscovery()
 		{
 			ApplicationLogger._LogInfo(this, "Unsubscribing DeviceDataChangeMessage", "StopLoggerDiscovery");
+			_discoveryStart.Cancel();
 			GalraLio.AppMessenger.Unsubscribe<DeviceDataChangeMessage>(DeviceServiceDevicesUpdated);
 			Devices.Clear();
 			FilteredDevices.Clear();
