@@ -77,6 +77,18 @@ namespace Program.Tests
             return Bootstrapper.Container.GetInstance<DevicesViewModel>();
         }
 
+        /// <summary>
+        /// The logger's item in the Devices list. A tab change empties the list: the logger comes
+        /// back with its next advertisement, and the mock scanner advertises one of its 100 loggers
+        /// at random, 10 to 29 times a second, so that takes 5 s on average and now and then over 30 s.
+        /// </summary>
+        public static async Task<DeviceInfoViewModel> ListedAsync(DevicesViewModel devices, string serial)
+        {
+            DeviceInfoViewModel item = null;
+            await WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 90, "Logger listed");
+            return item;
+        }
+
         private static Task<(string Serial, byte[] File, TimeSpan Logged)> _readout;
 
         /// <summary>

@@ -261,11 +261,7 @@ namespace Program.Tests
             await AppStart.ShowTabAsync(0);
             var devices = Bootstrapper.Container.GetInstance<DevicesViewModel>();
             var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
-            DeviceInfoViewModel item = null;
-            // The tab change emptied the list: the logger comes back with its next advertisement,
-            // and the mock scanner advertises one of its 100 loggers at random, 10 to 29 times a
-            // second, so that takes 5 s on average and now and then over 30 s.
-            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 90, "Logger listed");
+            var item = await AppStart.ListedAsync(devices, serial);
             // A tap within 500 ms of the list item's making, or while the list connects, is dropped.
             await Task.Delay(600);
             await AppStart.WaitUntil(() => !devices.IsConnectingToDevice, 30, "Devices list idle");

@@ -32,9 +32,7 @@ namespace Program.Tests
             // over itself, and listens again only when it is shown.
             var devices = await AppStart.DevicesTabAsync();
             var details = Bootstrapper.Container.GetInstance<DeviceDetailsViewModel>();
-            DeviceInfoViewModel item = null;
-            // Its next advertisement, as in ConfigurationPageTests.OpenDetailsAsync, now and then over 30 s.
-            await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 90, "Logger listed");
+            var item = await AppStart.ListedAsync(devices, serial);
             // A tap within 500 ms of the list item's making is dropped.
             await Task.Delay(600);
             await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));

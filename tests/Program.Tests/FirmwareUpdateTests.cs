@@ -142,9 +142,7 @@ namespace Program.Tests
                 && details.ConnectedDevice?.IsConnected == true && details.ConnectedDevice.Properties.SerialNumber.Value == serial;
             for (int tap = 0; tap < 5 && !Shown(); tap++)
             {
-                DeviceInfoViewModel item = null;
-                // Its next advertisement, as in ConfigurationPageTests.OpenDetailsAsync, now and then over 30 s.
-                await AppStart.WaitUntil(() => (item = devices.FilteredDevices?.OfType<DeviceInfoViewModel>().FirstOrDefault(d => d.SerialNumber == serial)) != null, 90, "Logger listed");
+                var item = await AppStart.ListedAsync(devices, serial);
                 await Task.Delay(600);
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => item.ItemTappedCommand.Execute(null));
                 try
