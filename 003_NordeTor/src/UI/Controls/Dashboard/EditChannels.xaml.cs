@@ -73,9 +73,9 @@ public partial class EditChannels : IxroLia
         // BindingContextChanged: not typing, it is kept as stored.
         if (_channelShown.GetValueOrDefault(entry) != chartData) return;
 
-        // A null old value is the Entry's first text: the name the binding loads from the channel,
-        // not typing. It is kept as stored; putting the old text back would empty the name, and the
-        // two-way binding would store that.
+        // A null old value (the Entry's first text is caught above, as a hand-over) is typing into a
+        // channel with no name yet. It is kept; putting the old text back would empty the name, and
+        // the two-way binding would store that.
         if (e.OldTextValue == null) return;
 
         // More than 40 characters puts the old text back, so pasted text that would go past 40 is
