@@ -31,10 +31,10 @@ namespace MockBle
         private readonly ILogger _logger;
 
         /// <summary>
-        /// Static, so commands to every logger are sent one at a time, as CommandResponse parses
-        /// one command at a time.
+        /// Static and shared with MockUsbDataStream, so commands to every logger, BLE or USB, are
+        /// sent one at a time, as CommandResponse parses one command at a time.
         /// </summary>
-        private static readonly SemaphoreSlim sendSemaphoreSlim = new SemaphoreSlim(1, 1);
+        internal static readonly SemaphoreSlim sendSemaphoreSlim = new SemaphoreSlim(1, 1);
 
         public MockDataStream(MockLoggerStore loggers, ILogger logger)
         {

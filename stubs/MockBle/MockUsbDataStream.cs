@@ -25,10 +25,10 @@ namespace MockBle
         private readonly ILogger _logger;
 
         /// <summary>
-        /// Static, so commands to every logger are sent one at a time, as CommandResponse parses
-        /// one command at a time.
+        /// MockDataStream's, so commands to every logger, BLE or USB, are sent one at a time, as
+        /// CommandResponse parses one command at a time.
         /// </summary>
-        private static readonly SemaphoreSlim sendSemaphoreSlim = new SemaphoreSlim(1, 1);
+        private static readonly SemaphoreSlim sendSemaphoreSlim = MockDataStream.sendSemaphoreSlim;
 
         public MockUsbDataStream(MockUsbScanner scanner, ILogger logger)
         {
