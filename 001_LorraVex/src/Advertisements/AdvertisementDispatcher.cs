@@ -57,7 +57,12 @@ namespace LorraVex.Advertisements
 
                     // ToList snapshots the recent entries so the loop does not enumerate the live
                     // dictionary while registrations add to it.
-                    foreach (var entry in Index.Values.Where((s) => s?.IsRecent == true).ToList())
+                    List<AdvertisementIndex> recentEntries;
+                    lock (indexLock)
+                    {
+                        recentEntries = Index.Values.Where((s) => s?.IsRecent == true).ToList();
+                    }
+                    foreach (var entry in recentEntries)
                     {
                         byte[] completePayload;
                         Advertisement advertisement;
