@@ -192,7 +192,11 @@ namespace LorraVex.Bulk
                     catch (Exception ex)
                     {
                         _logger.Error("Workitem Execution Failed With Exception " + ex.GetType().Name + ": " + ex.Message);
-                        result = await ExecuteRetryPoliciesAsync(itemToProcess, result, ex);
+                        var policyResult = await ExecuteRetryPoliciesAsync(itemToProcess, result, ex);
+                        if (itemToProcess.FailurePolicies != null && itemToProcess.FailurePolicies.Any(p => p.ExceptionTypes.Any(c => c == ex.GetType())))
+                        {
+                            result = policyResult;
+                        }
                     }
                     finally
                     {
