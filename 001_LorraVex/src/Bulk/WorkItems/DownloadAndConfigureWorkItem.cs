@@ -144,7 +144,7 @@ namespace LorraVex.Bulk.WorkItems
 
                     // RX stations other than Cell stations, and uncalibrated loggers of model
                     // 9472, are rejected after the download. The status is set before the throw,
-                    // and the catch block then overwrites it with Faulted.
+                    // and the catch block keeps it.
                     if (!CalibratedCheck(device))
                     {
                         throw new Exception("Calibration not found");
@@ -209,9 +209,14 @@ namespace LorraVex.Bulk.WorkItems
             }
             catch (Exception ex)
             {
-                // Any failure, including cancellation and the calibration checks, ends with the
-                // status Faulted.
-                CurrentStatus = WorkItemStatus.Faulted;
+                // Any failure, including cancellation, ends with the status Faulted, except
+                // authentication failures and the calibration checks, which keep their status.
+                if (CurrentStatus != WorkItemStatus.AuthenticationFailed &&
+                    CurrentStatus != WorkItemStatus.DeviceNotSupported &&
+                    CurrentStatus != WorkItemStatus.CalibrationNotFound)
+                {
+                    CurrentStatus = WorkItemStatus.Faulted;
+                }
                 _logger.Error($"Caught Exception in Download and Configure Work Item for {device?.Properties.SerialNumber.Value ?? "Serial Number Unknown"} Error {ex.Message} {ex.StackTrace}");
                 throw;
             }
