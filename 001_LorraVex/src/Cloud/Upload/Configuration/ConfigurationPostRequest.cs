@@ -261,8 +261,8 @@ public class ConfigurationPostRequest
                 if (channel is ICO2Channel)
                 {
                     var c = (CO2Channel)channel;
-                    // Maps AltitudeUnitsInMetric true to "FEET" and false to "METERS".
-                    altitude_units = c.AltitudeUnitsInMetric ? "FEET" : "METERS";
+                    // Maps AltitudeUnitsInMetric true to "METERS" and false to "FEET".
+                    altitude_units = c.AltitudeUnitsInMetric ? "METERS" : "FEET";
                     // Both flags set gives "AUTOMANUAL"; if neither is set, the option stays an
                     // empty string.
                     if (c.UseAutoCalibration && c.UseManualCalibration)
