@@ -1,3 +1,4 @@
+using LorraVex.Common;
 using LorraVex.Logs;
 using static LorraVex.Utilities.UtilityMethods;
 
@@ -23,11 +24,18 @@ namespace LorraVex.Commands
         }
 
         /// <summary>
-        /// The transport status is not checked here, and a response shorter than 8 bytes cannot
-        /// fill all four words.
+        /// An error status leaves the words unread, and a reply shorter than 8 bytes, which cannot
+        /// fill all four words, fails the command.
         /// </summary>
         public override bool ProcessCommandResults(ICommandResponse commandResponse)
         {
+            if (commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
+                return false;
+            if (commandResponse.ResponseLength < 8)
+            {
+                commandResponse.CommandStatus = STATUS_CODES.STATUS_COMMAND_FAILED;
+                return false;
+            }
             // Words at offsets 0, 2, 4 and 6 in that order; the high bit comes out as a negative
             // short.
             StatBits = (short)ExtractIntegerLittleEndian(commandResponse.ResponseData, 0, SIZE_OF_INT16);
