@@ -22,13 +22,12 @@ namespace LorraVex.Commands
             CommandName = "CommandSETBITS";
             _sensorBitSizes = sensorBitSizes;
 
-            // The frame is sized for every entry, but only the first six entries are copied.
-            // Positions past six keep their initial contents.
+            // The frame is sized for every entry, and every entry is copied.
             CommandBytes = InitializeCommandBytes(2 + _sensorBitSizes.Length, true);
             CommandBytes[3] = CommandByte;
             CommandBytes[4] = SubCommandByte;
 
-            Array.ConstrainedCopy(_sensorBitSizes, 0, CommandBytes, 5, Math.Min(_sensorBitSizes.Length, 6));
+            Array.ConstrainedCopy(_sensorBitSizes, 0, CommandBytes, 5, _sensorBitSizes.Length);
         }
 
         public static string ParameterInfo()
