@@ -105,11 +105,10 @@ public class CommandNEWREAD : UsbCommand
                         // Dissolved oxygen uses the first two coefficients of the first set.
                         sensorData = xfer.DataRawToReal(dataRaw, new object[] { _listCoefficients[0][0], _listCoefficients[0][1] });
                     }
-                    else if (channelSensor.SensorType == SensorType.Temperature && _listCoefficients.Count > 1)
+                    else if (channelSensor.SensorType == SensorType.Temperature && _listCoefficients.Count > 2)
                     {
-                        // Temperature uses the third coefficient set only when more than one set
-                        // is given; with a single set it falls through to the plain conversion.
-                        // Fewer than three sets with Count above 1 throws.
+                        // Temperature uses the third coefficient set only when at least three sets
+                        // are given; otherwise it falls through to the plain conversion.
                         sensorData = xfer.DataRawToReal(dataRaw, new object[] { _listCoefficients[2][0], _listCoefficients[2][1], _listCoefficients[2][2] });
                     }
                     else if (channelSensor.SensorType == SensorType.LowRangeConductivity || channelSensor.SensorType == SensorType.HighRangeConductivity)
