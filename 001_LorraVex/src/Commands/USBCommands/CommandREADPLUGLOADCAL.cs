@@ -57,9 +57,10 @@ public class CommandREADPLUGLOADCAL : UsbCommand
             // then reinterpreted, which assumes a little-endian host for GetBytes and ToSingle.
             var responseValue = ((response[2] & 0xff) << 24) | ((response[3] & 0xff) << 16) | ((response[4] & 0xff) << 8) | (response[5] & 0xff);
             CalibrationValue = BitConverter.ToSingle(BitConverter.GetBytes(responseValue), 0);
+            return true;
         }
-        // Always returns true, even when nothing was decoded.
-        return true;
+        // Returns false when nothing was decoded.
+        return false;
     }
     #endregion
 }
