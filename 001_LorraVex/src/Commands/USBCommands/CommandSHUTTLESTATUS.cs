@@ -42,9 +42,8 @@ namespace LorraVex.Commands.USBCommands
                 BatteryPercentage = transferObj.GetRealValueAsPercentage(BatteryVoltage);
             }
 
-            // Returns false even after a successful read; callers must check BatteryVoltage rather
-            // than the return value.
-            return false;
+            // Returns true only when the device reported no error and the battery values were read.
+            return ((CommandResponse)commandResponse).CommandStatus == STATUS_CODES.STATUS_OK;
         }
     }
 }
