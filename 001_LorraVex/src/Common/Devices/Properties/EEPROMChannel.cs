@@ -1,6 +1,7 @@
 using LorraVex.Abstractions.Devices.Properties;
 using LorraVex.Common.Utilities;
 using System;
+using System.Linq;
 
 namespace LorraVex.Common.Devices.Properties
 {
@@ -29,10 +30,11 @@ namespace LorraVex.Common.Devices.Properties
         /// <inheritdoc/>
         public bool Equals(IEEPROMChannel other)
         {
-            // Arrays are compared with ==, which matches only when both hold the same array
-            // instance. Two arrays with identical bytes count as different.
+            // Arrays are compared by content, so two arrays with identical bytes count as equal.
             bool areEqual = this.GroupIndex == other.GroupIndex;
-            areEqual = areEqual && this.ChannelCalib == other.ChannelCalib;
+            areEqual = areEqual && (this.ChannelCalib == other.ChannelCalib
+                || (this.ChannelCalib != null && other.ChannelCalib != null
+                    && this.ChannelCalib.SequenceEqual(other.ChannelCalib)));
             return areEqual;
         }
 
