@@ -1,6 +1,7 @@
 using LorraVex.Abstractions.Devices.Properties;
 using LorraVex.Common.Utilities;
 using System;
+using System.Linq;
 
 namespace LorraVex.Common.Devices.Properties
 {
@@ -49,12 +50,16 @@ namespace LorraVex.Common.Devices.Properties
             bool areEqual = this.CrystalCalib == other.CrystalCalib;
             areEqual = areEqual && this.CalibrationDate == other.CalibrationDate;
             areEqual = areEqual && this.EEPROMSerialString == other.EEPROMSerialString;
-            // PhaseCalib is compared by array reference, not by contents.
-            areEqual = areEqual && this.PhaseCalib == other.PhaseCalib;
+            // PhaseCalib is compared by contents.
+            areEqual = areEqual && (this.PhaseCalib == other.PhaseCalib
+                || (this.PhaseCalib != null && other.PhaseCalib != null && this.PhaseCalib.SequenceEqual(other.PhaseCalib)));
             areEqual = areEqual && this.TemperatureTrim == other.TemperatureTrim;
-            // List.Equals is the default reference comparison. Channels therefore match only when
-            // both sides hold the same list instance, and the per-channel Equals is never reached.
-            areEqual = areEqual && this.Channels.Equals(other.Channels);
+            // Channels match when both lists hold equal channels in the same order,
+            // using the per-channel Equals.
+            areEqual = areEqual && (this.Channels == other.Channels
+                || (this.Channels != null && other.Channels != null
+                    && this.Channels.Count == other.Channels.Count
+                    && this.Channels.Zip(other.Channels, (a, b) => a == b || (a != null && a.Equals(b))).All(x => x)));
             return areEqual;
         }
 
