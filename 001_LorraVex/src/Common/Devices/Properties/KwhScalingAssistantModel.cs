@@ -360,8 +360,8 @@ public class KwhScalingAssistantModel : ObservableObject
     /// <summary>
     /// Clone copies each collection into a new one, so adding or removing items on the copy leaves
     /// the source's lists unchanged. A null collection becomes an empty one in the copy.
-    /// UsageCostUnit, Title, OtherScalingFactor's peers aside, and all the validation flags
-    /// including HasTriedToSave are not copied, so the clone starts them at their defaults.
+    /// All the validation flags including HasTriedToSave are not copied, so the clone starts them
+    /// at their defaults.
     /// </summary>
     public KwhScalingAssistantModel Clone()
     {
@@ -390,6 +390,8 @@ public class KwhScalingAssistantModel : ObservableObject
             IsUsageCostEnabled = this.IsUsageCostEnabled,
             UsageCostSeriesName = this.UsageCostSeriesName,
             UsageCost = this.UsageCost,
+            UsageCostUnit = this.UsageCostUnit,
+            Title = this.Title,
             UsageCostStepperValue = this.UsageCostStepperValue,
             WattNodeScalingFactor = this.WattNodeScalingFactor,
             VerisScalingFactor = this.VerisScalingFactor,
