@@ -336,7 +336,7 @@ public class BLEHOBOHeaderTag : LorraVex.HOBO.HOBOHeaderTag
                 _logger.Error("Error while constructing channels from HOBO Header. " + ex.Message + " \n " + ex.StackTrace);
             }
         }
-        while (tag.GetTagNumber() != TagEndMarker);
+        while (tag.GetTagNumber() != TagEndMarker && tag.GetTagNumber() != TagInvalid);
     }
 
     protected override void ProcessDynamicChannels(Device onsetDevice, byte[] byteArray, uint headerIndex, ILogger _logger, ref byte channelOrdinal)
