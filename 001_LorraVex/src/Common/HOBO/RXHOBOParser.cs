@@ -998,7 +998,7 @@ namespace LorraVex.Common.HOBO
                                     // this record's version supplies the clock time. If there is
                                     // none, the relative value stays.
                                     var parentConfigVersion = configRecordsDict.ContainsKey(currentConfigRecord.ParentUID) ?
-                                                                    configRecordsDict[currentConfigRecord.ParentUID].Keys.LastOrDefault(x => x <= currentConfigRecord.ConfigVersion) : (uint?)null;
+                                                                    configRecordsDict[currentConfigRecord.ParentUID].Keys.Where(x => x <= currentConfigRecord.ConfigVersion).Select(x => (uint?)x).FirstOrDefault() : (uint?)null;
                                     if (parentConfigVersion.HasValue)
                                     {
                                         try
@@ -1104,7 +1104,9 @@ namespace LorraVex.Common.HOBO
                         if (uid == 0)
                             continue;
                     }
-                    var alarmChannel = (Channel)parsedChannels.FirstOrDefault(c => c.DataOrdinal == uid && c.SensorType != SensorType.Event).AssociatedChannel;
+                    var alarmChannel = (Channel)parsedChannels.FirstOrDefault(c => c.DataOrdinal == uid && c.SensorType != SensorType.Event)?.AssociatedChannel;
+                    if (alarmChannel == null)
+                        continue;
                     // The hysteresis count is applied as seconds.
                     alarmChannel.AlarmRaiseAfterTime = TimeSpan.FromSeconds(alarmCfg.TriggerHysteresisCount);
                     alarmChannel.AlarmTrigger = AlarmTriggerType.Consecutive;
@@ -1237,10 +1239,10 @@ namespace LorraVex.Common.HOBO
                         newestChangeTime = newestEventTime;
                     }
                 }
-                // At most one snapshot is kept after each block is processed.
+                // Repeated snapshots are collapsed after each block is processed.
                 if (this.DeploymentSnapshots?.Count > 1)
                 {
-                    this.DeploymentSnapshots = this.DeploymentSnapshots.Take(1).ToList();
+                    this.DeploymentSnapshots = DeduplicateSnapshots(this.DeploymentSnapshots);
                 }
             }
 
