@@ -351,10 +351,9 @@ namespace LorraVex.Common.HOBO
                             // left unchanged.
                             if (dataBytes.Length >= 8)
                             {
-                                // The first value is read in the machine's byte order, but the
-                                // second has its bytes reversed first, so the two halves are
-                                // decoded with opposite byte orders.
-                                var x = BitConverter.ToSingle(dataBytes, 0);
+                                // Both values have their bytes reversed first, so the two halves
+                                // are decoded with the same byte order.
+                                var x = BitConverter.ToSingle(dataBytes.Take(4).Reverse().ToArray(), 0);
 
                                 byte[] yBytes = new byte[4];
                                 Array.Copy(dataBytes, 4, yBytes, 0, 4);
@@ -628,8 +627,8 @@ namespace LorraVex.Common.HOBO
                             }
                             ((LorraVex.Sensors.Channel)channel).IsLoggingEnabled = true;
                         }
-                        // The ordinal moves on only when the block succeeds, so after a failure
-                        // the next sensor tag is matched to the same ordinal again.
+                        // The ordinal moves on whether or not the block succeeds, so each sensor
+                        // tag is matched to its own ordinal.
                         channelOrdinal++;
                         bRetVal = true;
                     }
@@ -637,6 +636,7 @@ namespace LorraVex.Common.HOBO
                     {
                         // Returning false reports that this tag was not handled.
                         _logger.Error($"GetHeaderPropertyList: Caught exception while processing channel {channelOrdinal}, exception is {ex.Message}");
+                        channelOrdinal++;
                         bRetVal = false;
                     }
                     break;
