@@ -384,7 +384,7 @@ namespace LorraVex.Common.HOBO
 
                     serialSampleCount++;
                     // number of samples 
-                    ProcessBaseChannels(hoboData, ref loggedData, ref serialSampleCount, ref pulseChannelCount, ref rainChannelCount, ref CalculateHealth);
+                    ProcessBaseChannels(hoboData, ref loggedData, ref serialSampleCount, ref pulseChannelCount, ref rainChannelCount, ref isDaylightSavingAdjusted);
 
                     // finish off ProcessBaseChannel 
                     ProcessDerivedChannels(ref CalculateHealth);
