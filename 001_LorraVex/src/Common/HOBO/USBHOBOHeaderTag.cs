@@ -680,14 +680,14 @@ namespace LorraVex.Common.HOBO
                                     case Constants.VERIS:
                                         kwhscalingAssitantModel.IsVerisChecked = true;
                                         kwhscalingAssitantModel.SelectedVeris = parametersList[2];
-                                        kwhscalingAssitantModel.SelectedKWhPulse = double.Parse(parametersList[3]);
+                                        kwhscalingAssitantModel.SelectedKWhPulse = double.Parse(parametersList[3], CultureInfo.InvariantCulture);
                                         kwhscalingAssitantModel.CTSize = parametersList[4];
                                         kwhscalingAssitantModel.IsEnergyInkWhEnabled = parametersList[5].ToLowerInvariant() == "true";
                                         kwhscalingAssitantModel.IsAveragePowerEnabled = parametersList[6].ToLowerInvariant() == "true";
                                         kwhscalingAssitantModel.IsUsageCostEnabled = parametersList[7].ToLowerInvariant() == "true";
                                         if (kwhscalingAssitantModel.IsUsageCostEnabled)
                                         {
-                                            kwhscalingAssitantModel.UsageCostStepperValue = double.Parse(parametersList[8]);
+                                            kwhscalingAssitantModel.UsageCostStepperValue = double.Parse(parametersList[8], CultureInfo.InvariantCulture);
                                             kwhscalingAssitantModel.UsageCost = parametersList[9];
                                             kwhscalingAssitantModel.UsageCostUnit = parametersList[10];
                                         }
