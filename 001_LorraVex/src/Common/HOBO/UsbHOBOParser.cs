@@ -156,9 +156,10 @@ public class UsbHOBOParser : HOBOParser
                 uX90ChannelForStateCount++;
                 if (uX90ChannelForStateCount == 2)
                 {
-                    // The four series use ordinals d..d+3, but the caller's counter moves forward
-                    // by only one here.
+                    // The four series use ordinals d..d+3, and the caller's counter then moves
+                    // past all of them.
                     ConstructParsedChannelForState(parsedChannels, channel, "", dataChannelOrdinal++, ChannelDataCategory.Normal);
+                    dataChannelOrdinal = parsedChannels.LastOrDefault().DataOrdinal + 1;
                 }
             }
         }
@@ -477,14 +478,13 @@ public class UsbHOBOParser : HOBOParser
 
                 if (keyOrdinalMap.DataCatagory == ChannelDataCategory.Normal)
                 {
-                    // Last() throws on an empty series, so the Count check on the next line never
-                    // sees zero. The UX90 Event channel starts with a reading added before the
-                    // loop.
-                    var reading = keyOrdinalMap.Readings.Last();
+                    // An empty series has no last reading, so its closing point uses 0. The UX90
+                    // Event channel starts with a reading added before the loop.
+                    var reading = keyOrdinalMap.Readings.LastOrDefault();
                     double endOfFileEventValue = keyOrdinalMap.Readings.Count() > 0 ? reading.Value : 0;
                     // If the last reading is already at the EOF time, no point is added, which
                     // avoids a duplicate timestamp.
-                    if (EventTime != reading.Time)
+                    if (reading == null || EventTime != reading.Time)
                     {
                         keyOrdinalMap.Readings.Add(new Reading(EventTime, endOfFileEventValue));
                     }
@@ -555,6 +555,7 @@ public class UsbHOBOParser : HOBOParser
             InitializeParsingContext(hoboData, fileName, mesurementSystem);
             // Each parse starts the UX90 event running total at 0.
             _lastUXEventValue = 0.0f;
+            uX90ChannelForStateCount = 0;
 
             // index into the data
             hoboDevice = await ParseHeaderAndPopulateDevice(hoboData);
