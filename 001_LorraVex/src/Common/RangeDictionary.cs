@@ -24,7 +24,10 @@ namespace LorraVex.Common
         public void Add(double low, double high)
         {
             Range range = new Range(low, high);
-            Ranges.Add(new Tuple<Range, double>(range, 0.0));
+            lock (Ranges)
+            {
+                Ranges.Add(new Tuple<Range, double>(range, 0.0));
+            }
         }
 
         /// <summary>
@@ -34,12 +37,15 @@ namespace LorraVex.Common
         /// </summary>
         public double IncrementRange(double val)
         {
-            var index = GetIndex(val);
+            lock (Ranges)
+            {
+                var index = GetIndex(val);
 
-            var newValue = Ranges[index].Item2 + 1;
-            Ranges[index] = new Tuple<Range, double>(Ranges[index].Item1, newValue);
+                var newValue = Ranges[index].Item2 + 1;
+                Ranges[index] = new Tuple<Range, double>(Ranges[index].Item1, newValue);
 
-            return newValue;
+                return newValue;
+            }
         }
 
         /// <summary>
