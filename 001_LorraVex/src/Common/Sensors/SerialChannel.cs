@@ -102,6 +102,8 @@ namespace LorraVex.Common.Sensors
 				IsLoggingEnabled = IsLoggingEnabled,
 				Param = Param,
 				CustomUnit = CustomUnit,
+				Unit = Unit,
+				IsAdvertised = IsAdvertised,
 
 				// IUConfigurableChannel                
 				UserScaledLow = UserScaledLow,
