@@ -110,7 +110,7 @@ namespace LorraVex.Common.Sensors.Xfer
 	public double PC03_StartingEdge(int iInRaw, int iInBits)
 	{
 		// Moves raw to the top of a 32-bit word. With 8 bits, raw 1 gives 2^24 / 2^32 = 1/256.
-		double dNewRaw =  (iInRaw << (32 - iInBits)) / 4294967296.0;
+		double dNewRaw =  ((uint)iInRaw << (32 - iInBits)) / 4294967296.0;
 		return dNewRaw;
 	}
 
