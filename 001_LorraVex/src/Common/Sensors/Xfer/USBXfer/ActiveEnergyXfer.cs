@@ -43,11 +43,11 @@ namespace LorraVex.Common.Sensors.Xfer.USBXfer
         public override int DataRealToRaw(double real, params object[] arguments)
         {
             //Binary search
-            var last_raw = 0;
-            var ub = (int)(FullRaw - 1);  // 32-bit unsigned int
+            var last_raw = 0L;
+            var ub = (long)(FullRaw - 1);  // 32-bit unsigned int
             var mid = ub / 2;
-            var previous = 2000000;
-            var loopCount = (int)(FullRaw - 1);
+            var previous = 2000000L;
+            var loopCount = (long)(FullRaw - 1);
             var i = 0;
 
             // Matching is done at three decimals, so any raw value whose real value rounds to the
@@ -59,15 +59,15 @@ namespace LorraVex.Common.Sensors.Xfer.USBXfer
             while (mid != previous && i < loopCount)
             {
                 previous = mid;
-                var value = DataRawToReal(mid);
+                var value = DataRawToReal(unchecked((int)mid));
                 var valueToNonExp = Math.Round(value * 1000.0) / 1000.0;
 
                 if (valueToNonExp.Equals(toNonExp))
                 {
-                    return mid;
+                    return unchecked((int)mid);
                 }
 
-                if (value > real)
+                if (value < real)
                 {
                     last_raw = mid;
                     mid = ((ub - last_raw) / 2) + last_raw;
@@ -82,7 +82,7 @@ namespace LorraVex.Common.Sensors.Xfer.USBXfer
                 i++;
                 if (mid == previous)
                 {
-                    return mid;
+                    return unchecked((int)mid);
                 }
 
             }
