@@ -97,7 +97,7 @@ namespace LorraVex.Common.Sensors.Xfer.USBXfer
                     return mid;
                 }
 
-                if (value > real)
+                if (value < real)
                 {
                     last_raw = mid;
                     mid = ((ub - last_raw) / 2) + last_raw;;
