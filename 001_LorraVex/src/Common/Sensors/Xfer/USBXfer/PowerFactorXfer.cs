@@ -71,9 +71,9 @@ namespace LorraVex.Common.Sensors.Xfer.USBXfer
 					return value;
 				}
 
-				// A real value above the target raises the lower bound, the same as the other
+				// A real value below the target raises the lower bound, the same as the other
 				// search methods here.
-				if (realValue > real)
+				if (realValue < real)
 				{
 					lowerBound = value;
 					value = ((upperBound - lowerBound) / 2) + lowerBound;
