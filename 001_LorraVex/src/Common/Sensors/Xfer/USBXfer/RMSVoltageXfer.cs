@@ -73,9 +73,9 @@ namespace LorraVex.Common.Sensors.Xfer.USBXfer
 					return value;
 				}
 
-				// The lower bound moves up when the real value is higher, as in the other search
+				// The lower bound moves up when the real value is lower, as in the other search
 				// methods.
-				if(realValue > real)
+				if(realValue < real)
 				{
 					lowerBound = value;
 					value = ((upperBound - lowerBound) / 2) + lowerBound;
