@@ -4,8 +4,8 @@ using LorraVex.Sensors.Xfers;
 namespace LorraVex.Common.Sensors.Xfer.USBXfer
 {
 	/// <summary>
-	/// DataRawToReal here has no override keyword, so it hides the base method and is only used
-	/// when called through this type.
+	/// DataRawToReal here overrides the base method, so it is also used when called through the
+	/// base type or the transfer interface.
 	/// </summary>
 	class ShuttleXfer : BaseXfer
 	{
@@ -19,7 +19,7 @@ namespace LorraVex.Common.Sensors.Xfer.USBXfer
 		private const float kBATTERY_LOW_VOLTAGE = 2.4F;
 		private const float kBATTERY_DEAD_VOLTAGE = 2.2F;
 		private const float kBATTERY_DELTA_VOLTAGE = (k100_BATTERY_VOLTAGE - kBATTERY_DEAD_VOLTAGE); 
-		public double DataRawToReal(int raw, params object[] arguments)
+		public override double DataRawToReal(int raw, params object[] arguments)
 		{
 			return (0.02578125 * raw);
 		}
