@@ -103,7 +103,8 @@ public void UnlockChannels()
 public async Task Cancel()
 {
     await CancelReading();
-    _readings.Clear();
+    lock (_readings)
+        _readings.Clear();
     PublishMessage();
 }
 
@@ -136,8 +137,11 @@ public Task Start()
 {
     return Task.Run(() =>
     {
-        _currentRunState = DORunState.Run_Started;
-        _readings.Clear();
+        lock (_readings)
+        {
+            _currentRunState = DORunState.Run_Started;
+            _readings.Clear();
+        }
     });
 }
 
@@ -244,22 +248,25 @@ private void GetNewReadings(object sender, (double temp, double saturation, doub
 
     // The raw, unrounded values are stored for the stability check, while the published current
     // reading is rounded to two decimals.
-    _readings.Add(new DOCalibrationReading(e.temp, e.saturation, 0, 0, 0, e.baroPressure));
-
-    if (_currentRunState == DORunState.Run_Calibrating)
+    lock (_readings)
     {
-        if (_currentPoint == 1)
-            _firstPoint = new Tuple<double>(CurrentCalibration.FreshwaterDO);
-        else
-            _secondPoint = new Tuple<double>(CurrentCalibration.FreshwaterDO);
+        _readings.Add(new DOCalibrationReading(e.temp, e.saturation, 0, 0, 0, e.baroPressure));
 
-        // After the capture the state moves on, so later samples neither overwrite the point nor
-        // run the stability check.
-        _currentRunState = DORunState.Run_Calibrated;
-    }
-    else if (_currentRunState == DORunState.Run_Started)
-    {
-        CheckIfReadingsAreStable();
+        if (_currentRunState == DORunState.Run_Calibrating)
+        {
+            if (_currentPoint == 1)
+                _firstPoint = new Tuple<double>(CurrentCalibration.FreshwaterDO);
+            else
+                _secondPoint = new Tuple<double>(CurrentCalibration.FreshwaterDO);
+
+            // After the capture the state moves on, so later samples neither overwrite the point nor
+            // run the stability check.
+            _currentRunState = DORunState.Run_Calibrated;
+        }
+        else if (_currentRunState == DORunState.Run_Started)
+        {
+            CheckIfReadingsAreStable();
+        }
     }
 
     PublishMessage();
