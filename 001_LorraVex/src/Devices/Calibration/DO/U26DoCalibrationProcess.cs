@@ -121,7 +121,7 @@ public async System.Threading.Tasks.Task<bool> Perform100SaturationDOCalibration
 
     _logger.Debug($"100% saturated value {_do100Sat}");
 
-    // A do0 of -1 selects the single-point form, gain = sat / (raw + previous offset). The offset
+    // A do0 of -1 selects the single-point form, gain = (sat − previous offset) / raw. The offset
     // is then kept unchanged.
     Gain = (float)this.CalculateGain(_do100Sat, unCalc100Raw, -1, _eepromOffset);
 
@@ -179,9 +179,9 @@ public async System.Threading.Tasks.Task<bool> Perform0SaturationCalibration()
 
     _logger.Debug($"Uncalibrated reading 100% from 0% {unCalcDO100}");
 
-    // Two-point gain = sat / (raw100 − cal0). A zero span yields 0, which the write range check
+    // Two-point gain = sat / (raw100 − raw0). A zero span yields 0, which the write range check
     // then rejects.
-    Gain = (float)this.CalculateGain(_do100Sat, unCalcDO100, _do0Val, _eepromOffset);
+    Gain = (float)this.CalculateGain(_do100Sat, unCalcDO100, unCalcRaw, _eepromOffset);
 
     _logger.Debug($"0% Gain {Gain}");
 
@@ -340,7 +340,7 @@ private double CalculateGain(double do100SatValue, double do100Value, double do0
 {
     if (do0Value == -1)
     {
-        return (do100SatValue / (do100Value + previousOffset));
+        return ((do100SatValue - previousOffset) / do100Value);
     }
     else if (do100Value == do0Value)
     {
