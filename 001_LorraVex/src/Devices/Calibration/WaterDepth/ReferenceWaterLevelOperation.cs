@@ -79,16 +79,18 @@ namespace LorraVex.Devices.Calibration.WaterDepth
                     // built here but never executed; the later write at address 0 uses bufHOBO.
                     byte[] va = new byte[] { 0x48, 0xFF, 0x42, 0xFF };   //Launch vector, "HÿBÿ"
                     CommandWRITE setvectorcmd = new CommandWRITE(_logger, 0, va);
-                    // Integer division drops any remainder: a 100-byte header gives (100-4)/12 = 8
-                    // writes covering bytes 4-99, while 101 bytes still gives 8 and leaves the
-                    // last byte unwritten.
-                    int twelve = (LoggerData.Length - 4) / 12;   //Fully-qualify division here as we want the floor, even if 'twelve' is an int.
+                    // The block count is rounded up: a 100-byte header gives (100-4)/12 = 8
+                    // writes covering bytes 4-99, while 101 bytes gives 9, the last block
+                    // ending at the last byte.
+                    int twelve = (LoggerData.Length - 4 + 11) / 12;   //Round up so a partial final block is still written.
                     // Bytes 0-3 are written last, after every 12-byte block succeeds.
                     short start = 4; // bytes 0-3 are skipped, include certain bytes in other packets
 
                     byte[] write12bytes = new byte[12];
                     for (int i = 0; i < twelve; i++)
                     {
+                        if (start + 12 > LoggerData.Length)
+                            start = (short)(LoggerData.Length - 12);   // final block overlaps the previous one
                         Array.ConstrainedCopy(LoggerData, start, write12bytes, 0, 12);
 
                         System.Diagnostics.Debug.Assert((start + write12bytes.Length) <= LoggerData.Length);
