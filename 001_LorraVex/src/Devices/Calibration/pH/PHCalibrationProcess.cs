@@ -72,6 +72,7 @@ namespace LorraVex.Devices.Calibration.pH
                 if (CalibrationStarted)
                 {
                     await pHCalOperation.CancelCalibration();
+                    CalibrationStarted = false;
                 }
                 PublishMessage();
             });
