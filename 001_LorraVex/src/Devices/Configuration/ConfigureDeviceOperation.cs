@@ -710,7 +710,7 @@ namespace LorraVex.Devices.Configuration
                             // Altitude is 0 when compensation is off, which gives the constant
                             // term of the formula.
                             var altitude = ch.UseAltituteCompansation ? ch.AltitudeValue : 0.0;
-                            altitude = ch.UseAltituteCompansation ? ch.AltitudeUnitsInMetric ? altitude : altitude * 3.28084 : 0;
+                            altitude = ch.UseAltituteCompansation ? ch.AltitudeUnitsInMetric ? altitude * 3.28084 : altitude : 0;
                             //% elevation_factor = 1.33856994e-5 * ( altitude_in_feet ^ 2 ) + 0.248236975 * altitude_in_feet + 8226.35872
                             var altitudeBytes = AltitudeToCompensation(altitude);
                             commandsList.Add(new Tuple<DeviceCommand, ConfigurationProgressStatus.CONFIGURE_STATUS>(
@@ -912,6 +912,7 @@ namespace LorraVex.Devices.Configuration
             finally {
                 //the finally block executes whether the function returns early or hits an exception. It does  not execute in a panic / assertion fail.
                 //the finally block starts the keep alive operation whether the operation was successful or not
+                IsCanceled = false;
                 Task.Run(async () => {
                     if (OnsetDevice.KeepAliveOperation != null) await OnsetDevice.KeepAliveOperation.StartTask();
                     if (OnsetDevice.SensorInfoOperation != null)
@@ -1351,6 +1352,7 @@ namespace LorraVex.Devices.Configuration
             finally {
                 //the finally block executes whether the function returns early or hits an exception. It does  not execute in a panic / assertion fail.
                 //the finally block starts the keep alive operation whether the operation was successful or not
+                IsCanceled = false;
                 Task.Run(async () => {
                     if (OnsetDevice.KeepAliveOperation != null) await OnsetDevice.KeepAliveOperation.StartTask();
                     if (OnsetDevice.SensorInfoOperation != null)
@@ -2412,7 +2414,7 @@ namespace LorraVex.Devices.Configuration
                             portCalibrationBytes[index] = channel.ChannelSpec.DataBitSize;
                         }
                         else {
-                            portCalibrationBytes2[index] = channel.ChannelSpec.DataBitSize;
+                            portCalibrationBytes2[index - 6] = channel.ChannelSpec.DataBitSize;
                         }
                     }
                 }
