@@ -276,10 +276,10 @@ namespace LorraVex.Devices.Configuration.Gateway {
                         // Contains call, so commandsList must not be changed after they are built.
                         if (!etherNetConfigurationCommands.Contains(commandsList[i]) && !wifiConfigurationCommands.Contains(commandsList[i]))
                         {
-                            // These commands are sent only when the Description property is
+                            // Name commands are sent only when the Description property is
                             // modified. Otherwise each one is skipped, but progress still
                             // advances, so the bar reaches 100 either way.
-                            if (CheckIfBasicConfigurationChanged(gateway))
+                            if (commandsList[i].Item2 != ConfigurationProgressStatus.CONFIGURE_STATUS.CONFIGURING_NAME || CheckIfBasicConfigurationChanged(gateway))
                             {
                                 var response = await gateway.ExecuteCommand(commandsList[i].Item1, token);
                                 if (response.CommandStatus != STATUS_CODES.STATUS_OK || commandsList[i].Item1.GatewayResponseCode != GATEWAY_RESPONSE_CODE.OK)
@@ -669,7 +669,7 @@ namespace LorraVex.Devices.Configuration.Gateway {
         }
 
         /// <summary>
-        /// This single flag gates every command in the third pass, not only the name.
+        /// This flag gates only the name commands in the third pass.
         /// </summary>
         private bool CheckIfBasicConfigurationChanged(Device gateway)
         {
