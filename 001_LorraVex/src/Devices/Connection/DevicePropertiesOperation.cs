@@ -138,8 +138,8 @@ namespace LorraVex.Devices.Connection
                         // command.
                         int max = UtilityMethods.IsUSBPhoenixLogger(onsetDevice.Properties.ModelNumber.Value) ? 512 : 64;
 
-                        // A response that is null or not good does not advance index, so the same
-                        // block is requested again.
+                        // A response that is null or not good ends the read, and whatever has been
+                        // read so far is kept.
                         while (index < startOfData)
                         {
                             DeviceCommand cmd;
@@ -163,9 +163,9 @@ namespace LorraVex.Devices.Connection
                                     // Copy the response to the data array. Make sure not to overflow the destination array during the last copy.
                                     int bytesToCopy = (index + max) > startOfData ? startOfData - index : max;
                                     int tmp = 0;
-                                    int lastBytesCopied = bytesToCopy;
-                                    // A reply shorter than bytesToCopy throws here, and whatever
-                                    // has been read so far is kept.
+                                    int lastBytesCopied = Math.Min(bytesToCopy, response.ResponseData.Length);
+                                    // A reply shorter than bytesToCopy is copied as far as it
+                                    // goes.
                                     Array.ConstrainedCopy(response.ResponseData, tmp, data, index, lastBytesCopied);
                                 }
                                 catch (Exception ex)
@@ -176,6 +176,11 @@ namespace LorraVex.Devices.Connection
                                 // index moves by the full block size even when the last copy was
                                 // shorter.
                                 index += max;
+                            }
+                            else
+                            {
+                                _logger.Error("CommandREAD: no good response, read abandoned");
+                                break;
                             }
                         }
                     }
@@ -230,9 +235,13 @@ namespace LorraVex.Devices.Connection
 
                     default:
                         // USB headers are complete after the read loop, so they are stored without
-                        // a second read.
+                        // a second read; raw data past the first 2048 bytes fills the rest.
                         if (onsetDevice.Properties.DeviceConnectionType.Value == DeviceConnectionType.USB)
                         {
+                            if (raw != null && raw.Length > 2048 && startOfData > 2048)
+                            {
+                                Array.ConstrainedCopy(raw, 2048, data, 2048, Math.Min(raw.Length, startOfData) - 2048);
+                            }
                             onsetDevice.DeviceMemory.StoreNewHeader(data);
                         }
                         else
@@ -254,9 +263,9 @@ namespace LorraVex.Devices.Connection
                                         _logger.Error("PopulateDeviceWithPropertiesAndHeaderTags: Throwing exception on second DATAREAD");
                                         throw new COMMAND_EXCEPTION(2, $"DATAREAD command failed with code {response2.CommandStatus}");
                                     }
-                                    // The copy length is ResponseLength, so a reply longer than
-                                    // the space left in data throws.
-                                    Array.ConstrainedCopy(response2.ResponseData, 0, data, 2048, response2.ResponseLength);
+                                    // The copy length is ResponseLength, limited to the space
+                                    // left in data.
+                                    Array.ConstrainedCopy(response2.ResponseData, 0, data, 2048, Math.Min(response2.ResponseLength, startOfData - 2048));
                                 }
 
                                 // Process the header information just retrieved
@@ -270,8 +279,9 @@ namespace LorraVex.Devices.Connection
                                     if (startOfData > 2048)
                                     {
                                         // Example: raw at 3000 bytes copies 952 bytes to offset
-                                        // 2048; raw at 4096 or more copies 2048 bytes.
-                                        int bytesAvailable = raw.Length < 4096 ? raw.Length - 2048 : 2048;
+                                        // 2048; raw at 4096 or more copies 2048 bytes; both are
+                                        // limited to the space left in data.
+                                        int bytesAvailable = Math.Min(raw.Length < 4096 ? raw.Length - 2048 : 2048, startOfData - 2048);
                                         Array.ConstrainedCopy(raw, 2048, data, 2048, bytesAvailable);
                                     }
                                 }
