@@ -507,7 +507,11 @@ namespace LorraVex.Devices.Connection
                         IUsbDeviceBasicInfoService usbBasicInfoService = NorsaFen.Current.GetInstance<IUsbDeviceBasicInfoService>("");
                         if (UtilityMethods.IsUSBPhoenixLogger(TelnotroDevice.Properties.ModelNumber.Value))
                         {
-                            GetUSBPhoenixCurrentReadingsAsync(TelnotroDevice, usbBasicInfoService);
+                            SensorReadingArray phoenixReadings = await GetUSBPhoenixCurrentReadingsAsync(TelnotroDevice, usbBasicInfoService);
+                            if (phoenixReadings != null)
+                            {
+                                realtimeDataMessage.SensorReadings = TelnotroDevice.SensorReadings.OrderBy((SensorReading s) => s.Order).ToList();
+                            }
                         }
                         else
                         {
