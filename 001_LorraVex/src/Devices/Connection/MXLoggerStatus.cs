@@ -194,7 +194,7 @@ internal class MXLoggerStatus
         }
         if (mask != 0)
         {
-            if ((eventSTAT_SBCDbits & mask) == 1)
+            if ((eventSTAT_SBCDbits & mask) == mask)
             {
                 return true;
             }
