@@ -128,9 +128,11 @@ namespace LorraVex.Devices.Manager
 
         public IEnumerable<IDevice> Find(Func<IDevice, bool> predicate)
         {
-            // Deferred query over the live dictionary; enumerating it while advertisements change
-            // the collection can throw.
-            return discoveredDevices.Values.Where(s => predicate(s));
+            // Filtered copy taken under thisLock, so later advertisements do not affect it.
+            lock (thisLock)
+            {
+                return discoveredDevices.Values.Where(s => predicate(s)).ToList();
+            }
         }
         #endregion
 
@@ -222,9 +224,9 @@ namespace LorraVex.Devices.Manager
                                             if (disc.IsDFUMode == true)
                                             {
                                                 _logger.Debug("DeviceManager.DeviceDiscoveredImpl : Ignored some of the advertisements which are escaped from the isBootloading flag of NorsaFen because of the lock on the code and multiple frequent advertisements.");
-                                                // Returning here drops the rest of the batch,
-                                                // including Item2 and the change message.
-                                                return;
+                                                // Only this device is skipped; the rest of the
+                                                // batch is still handled.
+                                                continue;
                                             }
                                             (disc as Device)!.UpdateDevice(recentNativeDevice);
                                             _logger.Debug($"DeviceDiscoveredImpl: Serial number {recentNativeDevice.SerialNumber} & {recentNativeDevice.Advertisement!.PacketRevision} updated in the collection");
@@ -348,8 +350,11 @@ namespace LorraVex.Devices.Manager
 
         public List<IDevice> RetrieveDeviceReps()
         {
-            // Returns a snapshot copy taken without thisLock.
-            return discoveredDevices.Values.ToList();
+            // Returns a snapshot copy taken under thisLock.
+            lock (thisLock)
+            {
+                return discoveredDevices.Values.ToList();
+            }
         }
 
         /// <summary>
