@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace LorraVex.Devices.Properties;
 
@@ -17,7 +18,7 @@ public class ConductivityCalibration : IConductivityCalibration
     return new ConductivityCalibration
     {
       CalibrationDate = CalibrationDate,
-      Points = Points
+      Points = Points == null ? null : new List<IConductivityCalibrationPoint>(Points)
     };
   }
   /// <summary>
@@ -30,7 +31,7 @@ public class ConductivityCalibration : IConductivityCalibration
     // Both other and Points must not be null, since both are dereferenced here.
     return
       CalibrationDate == other.CalibrationDate &&
-      Points.Equals(other.Points);
+      other.Points != null && Points.SequenceEqual(other.Points);
   }
   /// <inheritdoc/>
   public override bool Equals(object obj)
