@@ -1144,9 +1144,9 @@ namespace LorraVex.Devices.Properties
                 return null;
             }
 
-            // Only a key that is not yet stored gets a new property; once the first test passes
-            // the type test cannot change the result.
-            if (deviceProperty == null && !(deviceProperty is IDeviceProperty<T>))
+            // A key that is not yet stored, or whose stored property holds a different value
+            // type, gets a new property.
+            if (deviceProperty == null || !(deviceProperty is IDeviceProperty<T>))
             {
                 // Real-time properties are always built ReadOnly, whatever type is passed, so
                 // later SetValue calls with the same key return null.
