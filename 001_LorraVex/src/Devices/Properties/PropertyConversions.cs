@@ -1233,7 +1233,7 @@ namespace LorraVex.Devices.Properties
                 if (TelnotroDevice.Properties.LogNormalDataChannel != null &&
                     TelnotroDevice.Properties.LogNormalDataChannel.Value == false)
                 {
-                    minMaxAvgStdDev[0] = 1;
+                    minMaxAvgStdDev = new byte[] { 1 };
                     iHeaderIndex = hoboHeader.AddTagToHeader(iHeaderIndex, (uint)ReservedLaunchTags.HTML_TAG_LOG_STATS_ONLY,
                             (uint)minMaxAvgStdDev.Length,
                             minMaxAvgStdDev);
