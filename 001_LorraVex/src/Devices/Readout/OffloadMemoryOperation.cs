@@ -59,7 +59,7 @@ public class OffloadMemoryOperation : Operation
 
             // if it failed, the 'not a logger' and the 'not connected' cases should be picked up above,
             // so this would be an unexpected failure
-            if ((cmdResponse != null) && (cmdResponse.CommandStatus != 0))
+            if ((cmdResponse == null) || (cmdResponse.CommandStatus != 0))
             {
                 _logger.Debug($"OffloadMemoryData: Command {commandSTATUS.CommandName} failed, offload abandoned");
                 PublishResultMessage(STATUS_CODES.STATUS_COMMAND_FAILED, "STATUS64 command failed, abandoned", READOUT_STATUS.ERROR);
@@ -726,8 +726,8 @@ public class OffloadMemoryOperation : Operation
 
             var dataLoggerMemorySize = onsetDevice.Properties.DeviceSize.Value;
             var readBlockSize = isUsbPhoenixLogger ? 64 : 2048;
-            // The read count is always DeviceSize / 2048, even when the 64-byte USB read is used.
-            var dataBlockCount = dataLoggerMemorySize / 2048;
+            // The read count is DeviceSize / readBlockSize, so the whole device is covered.
+            var dataBlockCount = dataLoggerMemorySize / readBlockSize;
             var percentPerCommand = (float)(100.0 / dataBlockCount);
 
             var DataMemory = new byte[dataLoggerMemorySize];
