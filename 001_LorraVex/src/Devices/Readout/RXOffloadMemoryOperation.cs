@@ -202,8 +202,8 @@ namespace LorraVex.Devices.Readout
                     byte[] data = null;
                     _logger.Debug($"Reading block {count}. ReadAddress = {nextReadAddress}, ReadLength = {nextReadLength}");
                     Exception offloadException = null;
-                    // Up to three attempts per block; cancellation is rethrown at once rather than
-                    // retried, and the last failure is rethrown once all three fail.
+                    // Up to three attempts per block; the caller's cancellation is rethrown at once
+                    // rather than retried, and the last failure is rethrown once all three fail.
                     for (int i = 0; i < 3; i++)
                     {
                         try
@@ -211,7 +211,7 @@ namespace LorraVex.Devices.Readout
                             data = await GetBlockDataAsync(nextReadAddress, nextReadLength, token);
                             break;
                         }
-                        catch (OperationCanceledException)
+                        catch (OperationCanceledException) when (token.IsCancellationRequested)
                         {
                             // Propagate cancellation to outer handler.
                             _logger.Error("Offload block Operation cancelled");
@@ -274,7 +274,7 @@ namespace LorraVex.Devices.Readout
 
                 return dataFile;
             }
-            catch (OperationCanceledException)
+            catch (OperationCanceledException) when (token.IsCancellationRequested)
             {
                 _logger.Error($"Offload Operation cancelled");
                 throw;
@@ -412,7 +412,8 @@ namespace LorraVex.Devices.Readout
 
                 token.ThrowIfCancellationRequested();
                 // Each chunk gets its own 10-second limit linked to the caller's token; a timeout
-                // is seen as cancellation and so skips the block retry loop.
+                // surfaces as cancellation, which the block retry loop retries unless the caller's
+                // token is cancelled.
                 var chunkCtsWithTimeout = new CancellationTokenSource(TimeSpan.FromSeconds(10));
 
                 var linkedChunkToken = CancellationTokenSource.CreateLinkedTokenSource(token, chunkCtsWithTimeout.Token);
