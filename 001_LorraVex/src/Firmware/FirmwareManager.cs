@@ -176,7 +176,7 @@ namespace LorraVex.Firmware
 
             var subStatus = STATUS_CODES.STATUS_OK;
 
-            if ((device as LorraVex.Devices.Device).IsConnected)
+            if (!(device as LorraVex.Devices.Device).IsConnected)
                 subStatus = STATUS_CODES.STATUS_DEVICE_CONNECTION_CLOSED;
             else if (Connectivity.Current.NetworkAccess != NetworkAccess.Internet && firmwareUpdateStatus == FIRMWARE_UPDATE_STATUS.DOWNLOAD_FAILED)
                 subStatus = STATUS_CODES.STATUS_DEVICE_CONNECTION_CLOSED;
@@ -319,6 +319,9 @@ namespace LorraVex.Firmware
                          case "SENSOR":
                              fwUUID = logger.LatestSensorFirmwareVersion?.UUID;
                              break;
+                         case "DO_SENSOR":
+                             fwUUID = logger.LatestDOSensorFirmwareVersion?.UUID;
+                             break;
                          case "PIC":
                              fwUUID = logger.LatestPICFirmwareVersion?.UUID;
                              break;
@@ -450,7 +453,7 @@ namespace LorraVex.Firmware
                         PublishFirmewareUpdateMessage(device, STATUS_CODES.STATUS_COMMAND_FAILED, "Firmware Update failed", updatePICResult, 0f);
                         return _firmwareUpdateMessage;
                     }
-                    device.Properties.RadioFirmwareVersion.Value = (short)GetFWVersion(loggerInfo.LatestPICFirmwareVersion);
+                    device.Properties.PICFirmwareVersion.Value = (short)GetFWVersion(loggerInfo.LatestPICFirmwareVersion);
                 }
 
                 //bootload before Radio update
