@@ -94,12 +94,19 @@ namespace LorraVex.Firmware.Operations
 			_deviceDisconnection = new TaskCompletionSource<bool>();
 
 			// Fire-and-forget after a 1 second delay, so the disconnect wait below is already in
-			// place; failures of the command are not observed here.
+			// place; failures of the command fault the disconnect wait.
 			_ = Task.Run(async () =>
 			{
-				await Task.Delay(1000);
-				var dropLocationsOperation = new CommandBOOTLOAD(_logger, isBootRadio);
-				await ((Device)device).ExecuteCommand(dropLocationsOperation, token);
+				try
+				{
+					await Task.Delay(1000);
+					var dropLocationsOperation = new CommandBOOTLOAD(_logger, isBootRadio);
+					await ((Device)device).ExecuteCommand(dropLocationsOperation, token);
+				}
+				catch (Exception ex)
+				{
+					_deviceDisconnection.TrySetException(ex);
+				}
 			});
 
 			// On Windows the disconnect event may not arrive, so the wait is capped at 7 seconds
@@ -109,6 +116,10 @@ namespace LorraVex.Firmware.Operations
 				_logger.Debug("Waiting for 7 seconds in Windows, If the Device is not disconnected, then Manually disconnect the logger.");
 
 				await Task.WhenAny(Task.Delay(TimeSpan.FromSeconds(7)), _deviceDisconnection.Task);
+				if (_deviceDisconnection.Task.IsFaulted)
+				{
+					await _deviceDisconnection.Task;
+				}
 				if (!_deviceDisconnection.Task.IsCompleted)
 				{
 					_logger.Debug("Manually disconnecting the logger..");
