@@ -90,6 +90,11 @@ namespace LorraVex.Firmware.Operations
 		private readonly AutoResetEvent _listenerStoppedEvent = new AutoResetEvent(false);
 
 		/// <summary>
+		/// Lock shared by the listener stop and the listener tick restart
+		/// </summary>
+		private readonly object _listenerLock = new object();
+
+		/// <summary>
 		/// Temp coefficient used in math for electrical conductivity calculations
 		/// </summary>
 		private float _tempCoefficient = 1.91f;
@@ -142,6 +147,7 @@ namespace LorraVex.Firmware.Operations
 			await _onsetDevice.ExecuteCommand(new CommandCHANNELCONTROL(_logger, true), CancellationToken.None);
 			await StopKeepAliveAndSensorInfoAsync();
 			// Not awaited; the reading loop keeps itself going through readingsLoopTimer.
+			IsReadingsRunning = true;
 			_ = Task.Run(StartReadingsRun);
 			return true;
 		}
@@ -435,10 +441,13 @@ namespace LorraVex.Firmware.Operations
 		{
 			// Restarts the reading loop 1.5 seconds after the listener stops, so the two loops do
 			// not send commands at the same time.
-			IsReadingsRunning = true;
-			var delayTask = Task.Delay(1500);
-			Task.WhenAll(delayTask).ContinueWith(obj => StartReadingsRun());
-			IsKilled = true;
+			lock (_listenerLock)
+			{
+				IsReadingsRunning = true;
+				var delayTask = Task.Delay(1500);
+				Task.WhenAll(delayTask).ContinueWith(obj => StartReadingsRun());
+				IsKilled = true;
+			}
 			if (IsRunning)
 			{
 				// Waits up to 2 seconds for a pass in progress to signal that it has exited; if
@@ -469,9 +478,29 @@ namespace LorraVex.Firmware.Operations
 				return;
 			}
 
-			// Each tick restarts through StartListener, which also stops the reading loop again.
-			Task.Run(StartListener);
+			// Each tick restarts through ContinueListener, which also stops the reading loop again.
+			Task.Run(ContinueListener);
 
+		}
+
+		/// <summary>
+		/// Continues the listener loop unless it has been stopped.
+		/// </summary>
+		private void ContinueListener()
+		{
+			lock (_listenerLock)
+			{
+				if (IsInvalid())
+				{
+					_listenerStoppedEvent.Set();
+					return;
+				}
+				if (IsReadingsRunning)
+				{
+					StopReadingsRun();
+				}
+				Task.Run(RunReadings);
+			}
 		}
 
 		/// <summary>
