@@ -72,6 +72,7 @@ namespace LorraVex.Firmware.Operations
         private async Task RunNormalReadingsAsync()
         {
             CommandDYNAMICREAD command = null;
+            var cts = _cancellationTokenSource;
 
             try
             {
@@ -126,11 +127,11 @@ namespace LorraVex.Firmware.Operations
             }
             finally
             {
-                if (_isNormalReadingsRunning)
+                if (_isNormalReadingsRunning && !cts.IsCancellationRequested)
                 {
                     // A new Task per iteration, so the stack never grows however long the loop
                     // runs.
-                    _ = Task.Run(RunNormalReadingsAsync);
+                    _ = Task.Run(() => cts.IsCancellationRequested ? Task.CompletedTask : RunNormalReadingsAsync());
                 }
             }
         }
