@@ -149,7 +149,7 @@ public class DOPercentSaturationCalibrationOperation : DOCalibrationOperation
         // not restart.
         _isNormalReadingsRunning = false;
 
-        _cancellationTokenSource.Cancel();
+        _cancellationTokenSource?.Cancel();
     }
 
 
