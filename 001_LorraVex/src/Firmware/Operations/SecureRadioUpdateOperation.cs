@@ -367,7 +367,9 @@ namespace LorraVex.Firmware.Operations
                                     continue;
                                 }
                                 _logger.Debug($"SecureRadioUpdateOperation.UpdateRadio : CRC doesnt match.. CommandSECUREWRITE Failed ");
-                                return secureWriteStatus;
+                                // A mismatched offset comes back as STARTED; the update has
+                                // ended, so the caller is told it failed.
+                                return secureWriteStatus == FIRMWARE_UPDATE_STATUS.STARTED ? FIRMWARE_UPDATE_STATUS.FIRMWARE_UPDATE_FAILED : secureWriteStatus;
                             }
                             else
                             {
@@ -409,6 +411,10 @@ namespace LorraVex.Firmware.Operations
                     // This must run before waiting. It subscribes the handlers and creates the
                     // completion source that the waits below observe.
                     PrepareForLoggerRestart();
+                    if (!onsetDevice.IsConnected)
+                    {
+                        _deviceDisconnection.TrySetResult(true);
+                    }
                     // On Windows a disconnect event may not arrive, so after 7 seconds the logger
                     // is disconnected explicitly. Other platforms wait on the event without a
                     // timeout.
