@@ -108,11 +108,10 @@ namespace LorraVex.Firmware.Operations
                             {
                                 return;
                             }
-                            // A null response is not treated as a failure here and the upload
-                            // carries on.
-                            if (commandResponse != null && commandResponse.CommandStatus != STATUS_CODES.STATUS_OK) // Something went wrong while loading buffer
+                            // A null response is treated as a failure and the upload stops.
+                            if (commandResponse == null || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK) // Something went wrong while loading buffer
                             {
-                                publishStatus?.Invoke(device, commandResponse.CommandStatus, "BOOTLOADING Sensor", FIRMWARE_UPDATE_STATUS.SENSOR_FW_IMAGE_UPLOAD_FAILED, 0);
+                                publishStatus?.Invoke(device, commandResponse?.CommandStatus ?? STATUS_CODES.STATUS_COMMAND_FAILED, "BOOTLOADING Sensor", FIRMWARE_UPDATE_STATUS.SENSOR_FW_IMAGE_UPLOAD_FAILED, 0);
                                 return;
                             }
                             progress += step;
@@ -128,9 +127,9 @@ namespace LorraVex.Firmware.Operations
                         {
                             return;
                         }
-                        if (commandResponse != null && commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
+                        if (commandResponse == null || commandResponse.CommandStatus != STATUS_CODES.STATUS_OK)
                         {
-                            publishStatus?.Invoke(device, commandResponse.CommandStatus, "BOOTLOADING Sensor", FIRMWARE_UPDATE_STATUS.SENSOR_FW_IMAGE_UPLOAD_FAILED, 0);
+                            publishStatus?.Invoke(device, commandResponse?.CommandStatus ?? STATUS_CODES.STATUS_COMMAND_FAILED, "BOOTLOADING Sensor", FIRMWARE_UPDATE_STATUS.SENSOR_FW_IMAGE_UPLOAD_FAILED, 0);
                             return;
                         }
                     }
@@ -197,12 +196,11 @@ namespace LorraVex.Firmware.Operations
                         }
                         var sensor = sensorPort.ConnectedSensor as LorraVex.Devices.Properties.Sensor;
 
-                        // With no job id there is nothing to query, so it keeps polling instead of
-                        // returning, despite the log text.
+                        // With no job id there is nothing to query, so it returns.
                         if ((sensor.OperationStatus?.JobId ?? 0) == 0)
                         {
                             _logger.Debug($"SensorFW Operation: Job Id is zero returning");
-                            continue;
+                            return;
                         }
 
                         _logger.Debug($"SensorFW Operation: Executing Get Job Status Command For Sensor: {sensor.SerialNumber} with Job Id: {sensor.OperationStatus?.JobId}");
@@ -251,9 +249,9 @@ namespace LorraVex.Firmware.Operations
                 }
                 catch (Exception ex)
                 {
-                    // Failures are only logged; the caller's task completes normally and no
-                    // failure status is published.
+                    // Failures are logged and a failure status is published.
                     _logger.Error($"SensorFwUpdateOperation=> {ex.Message} {ex.StackTrace}");
+                    publishStatus?.Invoke(device, STATUS_CODES.STATUS_COMMAND_FAILED, "BOOTLOADING Sensor", FIRMWARE_UPDATE_STATUS.SENSOR_FW_BOOTLOAD_FAILED, 0);
                 }
                 finally
                 {
