@@ -83,15 +83,15 @@ namespace LorraVex.HOBO
                                   isItRxManager);
             
             //try to do a bulk fill (faster if the API is there, and a good fallback if it's not)
-            if (!(hasDliExportSupport || formatter.BulkFill(AllChannels, metadata, UseUSUnits, cancellationToken, 0f)))
+            if (hasDliExportSupport || !formatter.BulkFill(AllChannels, metadata, UseUSUnits, cancellationToken, 0f))
             {
                 //find the total number of rows
                 //we want to keep events in the same place so treat them special (basically just concat the lists)
                 int rows = hasDliExportSupport ? 0 : AllChannels.Where(c => c.SensorType == SensorType.Event).Select(c => c.Readings).SelectMany(c => c).Count();
                 // Each event reading may need its own row, so events are summed while other
-                // channels contribute only their longest count. Max throws if every channel is an
+                // channels contribute only their longest count, or zero if every channel is an
                 // event channel.
-                rows += AllChannels.Where(c => c.SensorType != SensorType.Event).Max(x => x.Readings.Count);
+                rows += AllChannels.Where(c => c.SensorType != SensorType.Event).Select(x => x.Readings.Count).DefaultIfEmpty(0).Max();
 
 
                 //plus 1 for the header
