@@ -18,6 +18,11 @@ namespace LorraVex.HOBO.Export
         /// </summary>
         private StringBuilder OneRowData;
 
+        /// <summary>
+        /// Where the current cell starts in OneRowData, so appended text can join its quoting.
+        /// </summary>
+        private int CellStart;
+
         private List<string> FormattedData;
 
         /// <summary>
@@ -42,6 +47,7 @@ namespace LorraVex.HOBO.Export
             // Init must be called before any Set or Row method; otherwise they throw on null
             // builders. Calling it again discards all earlier rows.
             OneRowData = new StringBuilder();
+            CellStart = 0;
             FormattedData = new List<string>();
             return this;
         }
@@ -75,8 +81,9 @@ namespace LorraVex.HOBO.Export
         /// <param name="str"></param>
         public IFileFormatter SetTextCell(string str)
         {
-            // Text is appended as is, with no quoting or escaping. A comma or line break in it
-            // shifts the columns.
+            // Text that holds a comma, quote or line break is quoted, with inner quotes doubled.
+            if (str != null && str.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0)
+                str = "\"" + str.Replace("\"", "\"\"") + "\"";
             OneRowData.Append(str);
             return this;
         }
@@ -99,6 +106,7 @@ namespace LorraVex.HOBO.Export
         {
             // Cells are separated only by this comma, so the caller must call it between cells.
             OneRowData.Append(",");
+            CellStart = OneRowData.Length;
             return this;
         }
 
@@ -108,14 +116,19 @@ namespace LorraVex.HOBO.Export
         /// <param name="str"></param>
         public IFileFormatter AppendTextCell(string str)
         {
-            OneRowData.Append(str);
-            return this;
+            // The cell is written again with the appended text, so its quoting covers all of it.
+            string cell = OneRowData.ToString(CellStart, OneRowData.Length - CellStart);
+            if (cell.Length > 1 && cell.StartsWith("\"") && cell.EndsWith("\""))
+                cell = cell.Substring(1, cell.Length - 2).Replace("\"\"", "\"");
+            OneRowData.Length = CellStart;
+            return SetTextCell(cell + str);
         }
 
         public IFileFormatter RowDownColumnReset()
         {
             FormattedData.Add(OneRowData.ToString());
             OneRowData = new StringBuilder();
+            CellStart = 0;
             return this;
         }
        
