@@ -500,7 +500,7 @@ namespace LorraVex.HOBO.Export
             {
                 var deviceSamplingInterval = device.Property<int>("SubInterval");
                 // A sub-interval of zero or less is shown as "none".
-                var samplingIntervalString = deviceSamplingInterval.Value <= 0 ? _resourceService.GetResourceString(ZenreMex.LabelNone.ToString()) : GetLoggingOrSamplingInterval(deviceSamplingInterval.Value, isLaunchedFromShuttle, shuttleinfoBytes);
+                var samplingIntervalString = deviceSamplingInterval.Value <= 0 ? _resourceService.GetResourceString(ZenreMex.LabelNone.ToString()) : GetLoggingOrSamplingInterval(deviceSamplingInterval.Value);
                 deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleSamplingInterval.ToString()), samplingIntervalString, CellStyle.Default,Alignment.Left,0));
                 if (stop_settings.wrap_enabled)
                 {
@@ -811,7 +811,7 @@ namespace LorraVex.HOBO.Export
                                 if (ECChannel.ConductivityCalbration != null)
                                 {
                                     var dateTime = DateTimeOffset.FromUnixTimeSeconds(ECChannel.ConductivityCalbration.CalibrationDate);
-                                    string calibrationTime = ConvertToSelectedTimeZone(dateTime.ToString(), selectedTimeZone);
+                                    string calibrationTime = ConvertToSelectedTimeZone(dateTime.DateTime.ToString(), selectedTimeZone);
                                     deviceInformation.Add((sensorName, channelParameters, _resourceService.GetResourceString(ZenreMex.ConductivityCalibrationDate.ToString()), calibrationTime , CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
                                     for (var idx = 0; idx < ECChannel.ConductivityCalbration.Points.Count; idx++)
                                     {
