@@ -1028,6 +1028,7 @@ namespace LorraVex.HOBO.Export
 
                 foreach (IParsedChannel channel in readingChannels)
                 {
+                    int channelColumnOrdinal = columnOrdinal;
                     try
                     {
                         var channelName = UtilityMethods.GetChannelAsName(_device, channel, isUSUnits);
@@ -1035,8 +1036,8 @@ namespace LorraVex.HOBO.Export
                         if (cancellationToken.IsCancellationRequested)
                         {
                             // Returning here leaves earlier columns written and later ones blank;
-                            // the empty catch below also swallows any failure for one channel, so
-                            // the loop moves on to the next column.
+                            // the catch below logs any failure for one channel, keeps its column,
+                            // and the loop moves on to the next column.
                             return;
                         }
                         Worksheet.Range[CurrentColumn + "1"].Text = channelName;
@@ -1064,8 +1065,15 @@ namespace LorraVex.HOBO.Export
                         columnOrdinal++;
                         CurrentColumn = IncrementColumn(CurrentColumn);
                     }
-                    catch (Exception)
-                    { }
+                    catch (Exception ex)
+                    {
+                        _logger.Error("XlsxFileFormatter.WriteDataForMX: Error writing channel column " + CurrentColumn + "  " + ex.ToString());
+                        if (columnOrdinal == channelColumnOrdinal)
+                        {
+                            columnOrdinal++;
+                            CurrentColumn = IncrementColumn(CurrentColumn);
+                        }
+                    }
                 }
                 // Row 1 is the header, so the last data row is the number of distinct times plus
                 // one. This tells autofit where the bottom sample ends.
