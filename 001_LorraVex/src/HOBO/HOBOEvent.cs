@@ -406,17 +406,15 @@ namespace LorraVex.HOBO
             // For bitCount 64 the shift count is masked to 0 by C#, so the mask becomes 0 and the
             // result is 0.
             ulong mask = ((ulong)1 << bitCount) - 1;
-            // Bytes spanned plus one spare, so a read ending exactly on a byte boundary still
-            // checks one byte past it. Example: bitIndex 4, bitCount 4 gives (4+4)/8+1 = 2 bytes,
-            // and 2 bits past the end of the array throws even though the field fits.
-            int numBytes = ((bitIndex % 8) + bitCount) / 8 + 1;
+            // Bytes spanned by the field. Example: bitIndex 4, bitCount 4 gives (4+4+7)/8 = 1 byte.
+            int numBytes = ((bitIndex % 8) + bitCount + 7) / 8;
             int startIndex = bitIndex / 8;
             if (startIndex + numBytes > data.Length)
             {
                 throw new System.ArgumentOutOfRangeException(nameof(bitIndex));
             }
             // Right shift that drops the bits after the field in the last byte read. With bitIndex
-            // 4, bitCount 4 and 2 bytes, the offset is 16-8 = 8.
+            // 4, bitCount 4 and 1 byte, the offset is 8-8 = 0.
             int bitOffset = numBytes * 8 - ((bitIndex % 8) + bitCount);
             ulong multiplier = 1;
             ulong result = 0;
