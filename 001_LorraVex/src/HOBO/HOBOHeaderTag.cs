@@ -354,7 +354,7 @@ namespace LorraVex.HOBO
                             long longholderD = 0;
                             if (Int64.TryParse(data, out longholderD))
                             {
-                                m_byaFullTag = CreateTagBytes(holderN, holderL, longholderD);
+                                m_byaFullTag = CreateTagBytes(holderN, holderL, ReverseByteArray(BitConverter.GetBytes(longholderD)));
                             }
                             else
                             {
@@ -1116,9 +1116,8 @@ namespace LorraVex.HOBO
 
         public sbyte GetBytesAsSignedInt8()
         {
-            // Convert.ToSByte on a byte above 127 throws OverflowException rather than wrapping to
-            // a negative value.
-            var byteToInt = Convert.ToSByte(this.m_byaTagDataBytes[0]);
+            // A byte above 127 wraps to its negative two's complement value.
+            var byteToInt = unchecked((sbyte)this.m_byaTagDataBytes[0]);
             return byteToInt;
         }
 
