@@ -475,7 +475,7 @@ namespace LorraVex.HOBO
             }
 
             // Wrap mode ignores the header's start-of-data offset and begins at the first block in
-            // time order. This indexes behHeaderList[0], so an empty list throws here.
+            // time order. This indexes behHeaderList[0]; an empty list has already returned above.
             CurrentBitOfArray = behHeaderList[0].GetStartOfDataBit();
             CurrentByteOfArray = CurrentBitOfArray / 8;
             LastByteOfArray = behHeaderList[0].GetEndOfDataByte();
@@ -891,8 +891,11 @@ namespace LorraVex.HOBO
                                 {
                                     CurrentTime = EventTime;
                                     List<double> realReadings =
-                                        derivedChannelMapping[channel.Ordinal].Select(c => c.Readings.Last().Value)
+                                        derivedChannelMapping[channel.Ordinal].Where(c => c.Readings.Any())
+                                            .Select(c => c.Readings.Last().Value)
                                             .ToList();
+                                    if (realReadings.Count == 0)
+                                        continue;
                                     convertedReading = CalculateDerivedChannelValue(channel, realReadings);
 
                                     DataReading reading = new DataReading(CurrentTime, convertedReading, false);
@@ -1630,7 +1633,7 @@ namespace LorraVex.HOBO
                 value = outputMeasurementSystem == MeasurementSystem.SI ? value : Units.WaterDepth.ToUS(value);
                 var siUnit = Units.WaterDepth.SIUnit;
                 var usUnit = Units.WaterDepth.USUnit;
-                var currentUnit = referenceUnit == 0 ? parsedChannel.AssociatedChannel.Unit.SIUnit : parsedChannel.AssociatedChannel.Unit.USUnit; //Water level depth
+                var currentUnit = outputMeasurementSystem == MeasurementSystem.SI ? parsedChannel.AssociatedChannel.Unit.SIUnit : parsedChannel.AssociatedChannel.Unit.USUnit; //Water level depth
                 decodedValue = DeviceSensors.FormatReading(value, parsedChannel.AssociatedChannel.DisplayPattern(outputMeasurementSystem)) + " " + currentUnit;
                 return new EventReading(EventTime, value, decodedValue,
                     currentEvent.GetEventCode(), currentEvent.GetSubCode(), parsedChannel?.AssociatedChannel);
@@ -2268,8 +2271,8 @@ namespace LorraVex.HOBO
 
         /// <summary>
         /// Scans every 4 KB block after the first and collects the valid block event headers in
-        /// wrap order. It returns false on every path, so InitializeWrapModeSettings always carries
-        /// on past its early-return check.
+        /// wrap order. It returns true only when no header is found, so InitializeWrapModeSettings
+        /// stops at its early-return check in that case.
         /// </summary>
         private bool InitializeForWrap(byte[] datafile, int eventFlagSize, bool cxStyleLogger)
         {
@@ -2323,7 +2326,7 @@ namespace LorraVex.HOBO
 
             if (behHeaderList.Count == 0)
             {
-                return false;
+                return true;
             }
 
             // If the first header found has count 1, memory has not wrapped yet. Otherwise the
