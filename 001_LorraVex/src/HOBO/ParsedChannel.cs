@@ -17,7 +17,7 @@ namespace LorraVex.HOBO
         /// <summary>
         /// Returns the SensorName String of the associated channel's sensor spec.
         /// </summary>
-        public string SensorName => AssociatedChannel.SensorSpec.SensorName;
+        public string SensorName => AssociatedChannel?.SensorSpec.SensorName ?? "";
 
         public ChannelDataCategory DataCatagory { get; set; }
         public int DataOrdinal { get; set; }
