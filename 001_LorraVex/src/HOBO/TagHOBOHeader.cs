@@ -247,7 +247,8 @@ namespace LorraVex.HOBO
                         try
                         {
                             // A property that fails to convert is logged and left out, and the
-                            // build goes on. The header is then produced without that tag.
+                            // build goes on. The header is then produced without that tag. The
+                            // end-of-header tag is required, so its failure aborts the build.
                             byte[] tagValue = deviceProperty.ToByteArray();
                             if (tagValue.Length > 0)
                             {
@@ -261,6 +262,8 @@ namespace LorraVex.HOBO
                         catch (Exception e)
                         {
                             _logger.Error("BuildHOBOHeader: Caught exception " + e.Message + " on property " + deviceProperty.PropertyName);
+                            if (tag.GetTagNumber() == 34845)
+                                throw;
                         }
                         // Save the "patch" address, the first free byte in the header
                         if (tag.GetTagNumber() == 34845)
