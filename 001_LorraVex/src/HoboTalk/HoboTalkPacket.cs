@@ -41,14 +41,16 @@ namespace LorraVex.HoboTalk
         /// <param name="raw">A byte array containing a raw HOBOTalk packet.</param>
         public HoboTalkPacket(ILogger Logger, byte[] raw)
         {
-            // Both flags start true, so a packet rejected as too short still reports itself valid,
-            // and its fields stay at their defaults.
+            // Both flags start true. A packet rejected as too short reports itself invalid, and
+            // its fields stay at their defaults.
             IsHeaderValid = true;
             IsCrcValid = true;
 
             if (raw.Length < OverheadSize)
             {
                 Logger.Debug("Raw array to small for HOBOTalkPacket.");
+                IsHeaderValid = false;
+                IsCrcValid = false;
                 return;
             }
 
