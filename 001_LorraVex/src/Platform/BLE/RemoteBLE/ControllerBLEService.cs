@@ -63,18 +63,15 @@ namespace LorraVex.Platform.BLE.RemoteBLE
         private void ReceiveConnectStatus(string serialNumber,bool connectionStatus){
 
             _logger.Information($"Received Connection Status to Controller Device. Serial Number : {serialNumber} | Status : {connectionStatus}");
-            // A false status neither sets the event nor clears the flag, so a failed connect
-            // leaves Connect waiting until some later true reply arrives.
-            if (connectionStatus)
-            {
-                _isConnectionCompleted = true;
-                _connectAutoResetEvent.Set();
-            }
+            // Records the provider's result before signalling so Connect reads the value for this
+            // reply.
+            _isConnectionCompleted = connectionStatus;
+            _connectAutoResetEvent.Set();
 
         }
         /// <summary>
-        /// Returns the injected local data stream on success; the cancellation token is not
-        /// observed anywhere in the wait.
+        /// Returns the injected local data stream on success; cancelling the token ends the
+        /// wait.
         /// </summary>
         public async Task<IDataStream> Connect(IDevice device, DeviceConnectionMode connectionMode, CancellationToken cancellationToken)
         {
@@ -86,12 +83,12 @@ namespace LorraVex.Platform.BLE.RemoteBLE
             _isDisconnectionCompleted = false;
 
             await _signalRClient.HubConnection.InvokeAsync("Connect", NorsaFen.RemoteBleServiceGroupName,device.Properties.SerialNumber.Value, connectionMode.ToString());
-            // Blocks the calling thread with no timeout until the provider reports a successful
-            // connect.
-            _connectAutoResetEvent.WaitOne();
+            // Blocks the calling thread until the provider reports its connect status or the
+            // token is cancelled.
+            if (WaitHandle.WaitAny(new WaitHandle[] { _connectAutoResetEvent, cancellationToken.WaitHandle }) != 0)
+                cancellationToken.ThrowIfCancellationRequested();
 
-            // The flag is never reset to false here, so after one success every later connect also
-            // reports success.
+            // The flag holds the result of the latest reply from the provider.
             if(_isConnectionCompleted){
                  _logger.Information("Connection Successfully established. Serial Number : "+ device.Properties.SerialNumber.Value);
                  return _dataStream;
