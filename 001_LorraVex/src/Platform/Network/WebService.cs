@@ -474,9 +474,9 @@ namespace LorraVex.Platform.Network
 
                                     data = await (responseMessage.Content.ReadAsStringAsync());
                                     if (responseMessage.IsSuccessStatusCode)
-                                        return new WebServiceResponse<T>(requestURL + " Completed", data, responseMessage.StatusCode, default(T));
+                                        return new WebServiceResponse<T>(requestURL + " Completed", data, responseMessage.StatusCode, JsonConvert.DeserializeObject<T>(data, jsonSerializerSettings));
                                     else
-                                        return new WebServiceResponse<T>(requestURL + " No Completed", data, responseMessage.StatusCode, JsonConvert.DeserializeObject<T>(data, jsonSerializerSettings));
+                                        return new WebServiceResponse<T>(requestURL + " No Completed", data, responseMessage.StatusCode, default(T));
                                 }
 
                                 var response = await client.GetAsync(requestURL);
