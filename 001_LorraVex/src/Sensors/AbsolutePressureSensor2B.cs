@@ -82,7 +82,7 @@ public class AbsolutePressureSensor2B : DeviceSensors
 
     public override double Xfer(int value, double tempC, float[] coeffArray )
     {
-        if( value == -888 )
+        if( value == -888 || value == kRAW_SENSOR_ERROR )
         {
             return -888.888;
         }
