@@ -66,9 +66,13 @@ namespace LorraVex.Sensors
         public override DeviceSensors Clone()
         {
             // Built through the parameterless constructor; CloneData then overwrites the common
-            // fields. The CO2 settings keep their constructor defaults instead of being copied
-            // from this instance.
+            // fields. The CO2 settings are copied from this instance.
             CO2Sensor28 cloned = new CO2Sensor28();
+            cloned.UseCO2AutoCalibration = this.UseCO2AutoCalibration;
+            cloned.UseCO2AltitudeCompensation = this.UseCO2AltitudeCompensation;
+            cloned.UseCO2ManualCalibration = this.UseCO2ManualCalibration;
+            cloned.AltitudeValue = this.AltitudeValue;
+            cloned.AltitudeUnitsInEnglish = this.AltitudeUnitsInEnglish;
 
             // clone the common fields.
             CloneData(cloned);
