@@ -365,7 +365,9 @@ namespace LorraVex.Sensors
                 DefaultVisible = DefaultVisible,
                 Type = Type,
                 IsAdvertised = IsAdvertised,
-                DependentOn = (int[])DependentOn.Clone()
+                SIPrecision = SIPrecision,
+                USPrecision = USPrecision,
+                DependentOn = (int[])DependentOn?.Clone()
             };
         }
 
