@@ -97,7 +97,7 @@ namespace LorraVex.Sensors
         public static IChannelSpec ChannelSpec42 { get; } = new ChannelSpec { Id = "ChannelSpec42", DataBitSize = 16, StatsBitSize = 0, AdvBitSize = 16, IsInvertedRange = true, IsAlarmsUseReal = true, SensorRangeLowRaw = 0, SensorRangeHighRaw = 0 };
         public static IChannelSpec ChannelSpec43 { get; } = new ChannelSpec { Id = "ChannelSpec43", DataBitSize = 32, StatsBitSize = 32, AdvBitSize = 32, IsInvertedRange = true, IsAlarmsUseReal = true, SensorRangeLowRaw = 0, SensorRangeHighRaw = 0 };
         public static IChannelSpec ChannelSpec44 { get; } = new ChannelSpec { Id = "ChannelSpec44", DataBitSize = 24, StatsBitSize = 24, AdvBitSize = 32, IsInvertedRange = false, IsAlarmsUseReal = false, SensorRangeLowRaw = 0, SensorRangeHighRaw = 0 };
-        public static IChannelSpec ChannelSpec45 { get; } = new ChannelSpec { Id = "ChannelSpec16", DataBitSize = 16, StatsBitSize = 16, AdvBitSize = 32, IsInvertedRange = true, IsAlarmsUseReal = true, SensorRangeLowRaw = 0, SensorRangeHighRaw = 65535 };
+        public static IChannelSpec ChannelSpec45 { get; } = new ChannelSpec { Id = "ChannelSpec45", DataBitSize = 16, StatsBitSize = 16, AdvBitSize = 32, IsInvertedRange = true, IsAlarmsUseReal = true, SensorRangeLowRaw = 0, SensorRangeHighRaw = 65535 };
         public static IChannelSpec ChannelSpec46 { get; } = new ChannelSpec { Id = "ChannelSpec46", DataBitSize = 20, StatsBitSize = 16, AdvBitSize = 32, IsInvertedRange = false, IsAlarmsUseReal = true, SensorRangeLowRaw = 0, SensorRangeHighRaw = 65535 };
 
         /// <summary>
