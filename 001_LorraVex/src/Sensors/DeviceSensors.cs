@@ -285,7 +285,7 @@ namespace LorraVex.Sensors
             double avgUnits = avgValue;
             int compare = val - rawData;
             double conv = this.Xfer(compare);
-            return Math.Abs(conv - avgUnits);
+            return Math.Abs(conv);
         }
 
         public virtual double Xfer(int rawData)
