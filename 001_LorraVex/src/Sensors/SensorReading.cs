@@ -166,7 +166,7 @@ namespace LorraVex.Sensors
 
 
             // Same order and placeholders as ToStringUS, but the value is shown as stored with no
-            // conversion and SID 254/255 are not zeroed here.
+            // conversion, apart from SID 254/255 which read as zero.
             if (Value == -888.888)
             {
                 return (-888.888).ToString();
@@ -191,7 +191,7 @@ namespace LorraVex.Sensors
                     {
                         var localizedString =string.IsNullOrEmpty(CustomUnits) ? SensorSpec.Unit.SIUnit : CustomUnits;
 
-                        return string.Format(format, DeviceSensors.FormatReading(Value, SensorSpec.Unit.DisplayPattern), localizedString);
+                        return string.Format(format, DeviceSensors.FormatReading(SIValue, SensorSpec.Unit.DisplayPattern), localizedString);
                     }
                     return "--";
                 default:
