@@ -78,12 +78,14 @@ namespace LorraVex.Sensors
         }
 
         /// <summary>
-        /// The object override requires the exact runtime type and then compares only the base
-        /// IChannel part.
+        /// The object override requires the exact runtime type and then compares the base
+        /// IChannel part and both compensation fields.
         /// </summary>
         public override bool Equals(object obj)
         {
-            return obj is SpecficConductivityChannel other && Equals((IChannel)other);
+            return obj is SpecficConductivityChannel other && Equals((IChannel)other)
+                && CompensationLinearValue == other.CompensationLinearValue
+                && TempCompensationMode == other.TempCompensationMode;
         }
     }
 }
