@@ -41,7 +41,8 @@ namespace LorraVex.Sensors
         {
             // The int's bits are reinterpreted as a float, not converted numerically. For example,
             // 0x41C80000 gives 25.0.
-            return BitConverter.ToSingle(BitConverter.GetBytes(rawData[0]), 0);
+            double value = BitConverter.ToSingle(BitConverter.GetBytes(rawData[0]), 0);
+            return convertUnits ? ConvertToUSUnits(value) : value;
         }
 
         public override double ConvertToUSUnits(double inputValue)
