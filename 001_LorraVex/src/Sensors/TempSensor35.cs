@@ -67,8 +67,7 @@ namespace LorraVex.Sensors
         public override int ReverseXferFunction(double rawSensorValue)
         {
             int lo = 0;
-            // This search expects Xfer to fall as raw rises, yet the formula above rises with raw.
-            // Check the search direction before reusing it for this sensor.
+            // This search expects Xfer to rise as raw rises, as the formula above does.
             int hi = (int)(FullRaw - 1);
             int mid = hi / 2;
             // This start value can never be a valid mid, so the loop always runs at least once.
@@ -90,7 +89,7 @@ namespace LorraVex.Sensors
                     return mid;
                 }
 
-                if (value > rawSensorValue)
+                if (value < rawSensorValue)
                 {
                     lo = mid;
                     mid = ((hi - lo) / 2) + lo;
