@@ -46,11 +46,11 @@ namespace LorraVex.Sensors.Xfer
 		}
 
 		/// <summary>
-		/// This compares against a percentage threshold, while DataRawToReal returns volts.
+		/// This compares against a voltage threshold, as DataRawToReal returns volts.
 		/// </summary>
 		public bool IsLowBattery(double real)
 		{
-			return real < kBATTERY_LOW_PERCENTAGE;
+			return real < kBATTERY_LOW_VOLTAGE;
 		}
 
 		public double Hold(int raw, params object[] arguments)
