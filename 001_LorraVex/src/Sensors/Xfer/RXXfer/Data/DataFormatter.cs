@@ -24,7 +24,7 @@ public class DataFormatter
     }
         
     public void setMode(string unitSystem) {
-        bool siMode = true;
+        bool siMode = !string.Equals(unitSystem?.Trim(), "US", System.StringComparison.OrdinalIgnoreCase);
         setMode(siMode);
     }
         
