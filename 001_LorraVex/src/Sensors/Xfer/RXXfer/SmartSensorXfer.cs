@@ -95,9 +95,9 @@ public class SmartSensorXfer : BaseXfer
 
     private double PC03_StartingEdge(int iInRaw, int iInBits)
     {
-        // Lower edge of the step. The shift is done on an int, so the high bits of large raw
-        // values are lost.
-        return (iInRaw << (32 - iInBits)) / 4294967296.0;
+        // Lower edge of the step. The shift is done on a long, so the high bits of large raw
+        // values are kept.
+        return ((long)iInRaw << (32 - iInBits)) / 4294967296.0;
     }
 
     private double PC04_FlexAnalog(int iInRaw)
