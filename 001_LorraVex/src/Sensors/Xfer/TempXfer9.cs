@@ -38,7 +38,7 @@ namespace LorraVex.Sensors.Xfer
 
             var thisval = Math.Round(real * 1000) / 1000;
 
-            // Binary search that assumes a falling curve, but this forward map rises with the
+            // Binary search that assumes a rising curve, as this forward map rises with the
             // count.
             while ((guess != lastGuess) && (tries < maxtries))
             {
@@ -51,7 +51,7 @@ namespace LorraVex.Sensors.Xfer
                     return guess;
                 }
 
-                if (guessVal > real)
+                if (guessVal < real)
                 {
                     low = guess;
                     guess = ((high - low) / 2) + low;
