@@ -47,9 +47,8 @@ namespace LorraVex.Sensors.Xfer.USBXfer
         {
             double R = 0;
             raw += 0.5;
-            // The 4096 full scale and 10000-ohm reference are fixed; coefficientOHMS is not read
-            // here.
-            R = (raw / (4096 - raw) * 10000);
+            // The 4096 full scale is fixed; the reference resistance comes from coefficientOHMS.
+            R = (raw / (4096 - raw) * coefficientOHMS);
             // coefficientC is stored but not used, so there is no squared-log term.
             var Kelvin = 1 / (coefficientA + (coefficientB * Math.Log(R)) + (coefficientD * Math.Pow(Math.Log(R), 3)));
             return Kelvin - 273.16;
