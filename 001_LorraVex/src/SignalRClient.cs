@@ -25,7 +25,11 @@ namespace LorraVex
 
             // Not awaited, so the constructor returns before the hub is connected, and events may
             // fire later on another thread.
-            HubConnection.StartAsync();
+            HubConnection.StartAsync().ContinueWith(t =>
+            {
+                CheckIfLoggerIsPresent();
+                _logger.Information("Hub Connection failed to start. | Exception was => " + t.Exception?.GetBaseException().StackTrace);
+            }, TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private Task HubConnection_Reconnecting(Exception arg)
