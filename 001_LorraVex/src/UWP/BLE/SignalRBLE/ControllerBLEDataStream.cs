@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.SignalR.Client;
+using System;
 using LorraVex.Devices;
 using LorraVex.Logs;
 using LorraVex.Platform.Devices;
@@ -17,6 +18,7 @@ namespace LorraVex.UWP.BLE.SignalRBLE
     public class ControllerBLEDataStream : UWPBLEDataStream, IDataStream
     {
         private readonly SignalRClient _signalRClient;
+        private readonly ILogger _logger;
         private readonly AutoResetEvent _writeCharacteristicsAutoResetEvent;
         private (bool success, byte[] data) _writeCharacteristicsResult;
 
@@ -24,6 +26,7 @@ namespace LorraVex.UWP.BLE.SignalRBLE
             base(mediator, logger)
         {
             _signalRClient = signalRClient;
+            _logger = logger;
             _writeCharacteristicsAutoResetEvent = new AutoResetEvent(false);
             // Every ReceiveWriteCharacteristicsResult message from the hub is routed to this
             // instance's handler.
@@ -41,18 +44,32 @@ namespace LorraVex.UWP.BLE.SignalRBLE
             }
         }
 
-        protected override Task<(bool, byte[])> WriteCharacteristics(string commandName, string characteristicId,
+        protected override async Task<(bool, byte[])> WriteCharacteristics(string commandName, string characteristicId,
             int dataSizeNeeded, byte[] bytesToWrite,
             bool isResultExpected, int timeout, bool isArguments)
         {
-            _ = _signalRClient.HubConnection.InvokeAsync("WriteCharacteristics",
-                NorsaFen.RemoteBleServiceGroupName, commandName, characteristicId, dataSizeNeeded, bytesToWrite, isResultExpected, timeout, isArguments);
-            // Waits with no timeout, and the timeout argument is only forwarded. If no accepted
-            // result arrives, the caller's thread stays blocked.
-            _writeCharacteristicsAutoResetEvent.WaitOne();
+            _writeCharacteristicsAutoResetEvent.Reset();
+            try
+            {
+                await _signalRClient.HubConnection.InvokeAsync("WriteCharacteristics",
+                    NorsaFen.RemoteBleServiceGroupName, commandName, characteristicId, dataSizeNeeded, bytesToWrite, isResultExpected, timeout, isArguments);
+            }
+            catch (Exception e)
+            {
+                // A failed send is logged and reported as a failed write, as the local stream does.
+                _logger.Error($"ControllerBLEDataStream : WriteCharacteristics => {commandName}, {e.ToString()}");
+                return (false, null);
+            }
+            // Waits up to the timeout (in seconds) for an accepted result; a failure is returned if
+            // none arrives.
+            bool signaled = await Task.Run(() => _writeCharacteristicsAutoResetEvent.WaitOne(timeout * 1000));
+            if (!signaled)
+            {
+                return (false, null);
+            }
 
             // Returns whatever the last accepted result was; the field is shared by all callers.
-            return Task.FromResult(_writeCharacteristicsResult);
+            return _writeCharacteristicsResult;
         }
 
         public override Task<T> GetDeviceRawProperty<T>(IDevice device, DeviceRawProperty rawProperty)
