@@ -20,7 +20,7 @@ namespace LorraVex.UWP.BLE.SignalRBLE
 
         /// <summary>
         /// Set to false at the start of each request and to the write's success flag at the end, so
-        /// results sent before the write finishes report false.
+        /// results sent before the write finishes rely on the response status instead.
         /// </summary>
         private bool _result;
 
@@ -51,12 +51,13 @@ namespace LorraVex.UWP.BLE.SignalRBLE
 
         protected override bool OnProcessData(byte[] data)
         {
-            // Every received chunk is forwarded to the group with the current _result, before the
+            // Every received chunk is forwarded to the group with the current result, after the
             // base class processes it; the send is not awaited.
+            var processed = base.OnProcessData(data);
             _ = _signalRClient.HubConnection.InvokeAsync("WriteCharacteristicsResult",
-                    NorsaFen.RemoteBleServiceGroupName, _result, data);
+                    NorsaFen.RemoteBleServiceGroupName, _result || CommandResponse?.CommandStatus == STATUS_CODES.STATUS_OK, data);
 
-            return base.OnProcessData(data);
+            return processed;
         }
     }
 }
