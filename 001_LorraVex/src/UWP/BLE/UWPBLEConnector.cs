@@ -95,22 +95,24 @@ namespace LorraVex.UWP.BLE
 
                 _logger.Debug($"UWPBLEConnector.Connect: Connecting to device with characteristics {bleCharacteristic.CommandCharacteristicId}");
                 // If service discovery fails, returns false with IsDeviceConnected still false.
-                // Disconnect then returns at once without closing the mediator link.
+                // The mediator link is closed directly, since Disconnect acts only when connected.
                 var bRet = await bleMediator.GetServices(bluetoothDevice, bleCharacteristic, token);
                 _logger.Debug($"UWPBLEConnector.OpenDevice: Back from GetServices, result = {bRet}");
                 if (!bRet)
                 {
-                    await Disconnect(device);
+                    await bleMediator.Disconnect(true);
                     _logger.Error($"UWPBLEConnector.OpenDevice: GetServices failed, returned false");
                     return false;
                 }
             }
             catch (OperationCanceledException oce)
             {
+                await bleMediator.Disconnect(true);
                 return false;
             }
             catch (Exception bae)
             {
+                await bleMediator.Disconnect(true);
                 return false;
             }
             _logger.Debug($"UWPBLEConnector.OpenDevice: Returning IConnector Interface with serial number {SerialNumber}");
