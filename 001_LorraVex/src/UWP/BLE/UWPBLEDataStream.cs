@@ -84,11 +84,12 @@ namespace LorraVex.UWP.BLE
                 {
                     // In this case the result task is the Command Task: Command result and Argument result have to maps to the same CommandResult
                     argumentTask = SendCommand(outboundCommand, commandResultExpected, (int)outboundCommand.CommandTimeOut, token);
+                    await argumentTask;
                     isCommandSent = true;
                 }
 
                 token.ThrowIfCancellationRequested();
-                if (outboundCommand.ArgumentBytes != null && outboundCommand.ArgumentBytes.Length > 0)
+                if (outboundCommand.ArgumentBytes != null && outboundCommand.ArgumentBytes.Length > 0 && (argumentTask == null || argumentTask.Result.success))
                 {
                     if (isCommandSent)
                     {
@@ -172,9 +173,12 @@ namespace LorraVex.UWP.BLE
                     _logger.Debug($"SendArguments: [imageChunk Size {myCommand.ArgumentBytes.Length}, imageSubChunk #{imageSubChunk}] isResultExtected {isResultExpected} arguments <{UtilityMethods.ByteArrayToHexString(packet)}>, " +
                                  $"Service: <{myCommand.BLECharacteristic.ServiceId}>, Characteristic: <{myCommand.BLECharacteristic.ArgumentCharacteristicId}> ");
 
-                    // Not awaited. Chunk writes overlap unless ArgumentsNeedsDelay spaces them,
-                    // and only the last task is returned.
+                    // Each chunk write completes before the next starts; a failed chunk ends the
+                    // transfer, otherwise the last task is returned.
                     argumentTask = WriteCharacteristics(myCommand.CommandName, myCommand.BLECharacteristic.ArgumentCharacteristicId, outboundCommand.GetExpectedResponseSize(), packet, isResultExpected, timeOut, true);
+                    var chunkResult = await argumentTask;
+                    if (!chunkResult.success)
+                        return chunkResult;
 
                     if (myCommand.ArgumentsNeedsDelay)
                     {
