@@ -191,7 +191,7 @@ namespace LorraVex.UWP.BLE
                     && (characteristic.CharacteristicProperties.HasFlag(GattCharacteristicProperties.Notify)) ?
                                           GattWriteOption.WriteWithResponse : GattWriteOption.WriteWithoutResponse;
 
-                if (await characteristic?.WriteValueAsync(writer.DetachBuffer(), writeOption) == GattCommunicationStatus.Success)
+                if (characteristic != null && await characteristic.WriteValueAsync(writer.DetachBuffer(), writeOption) == GattCommunicationStatus.Success)
                 {
                     if (isResultExpected)
                     {
