@@ -69,6 +69,15 @@ namespace LorraVex.UWP
             // native BLE and USB services are registered instead.
             if (NorsaFen.UseRemoteBLEService && !string.IsNullOrEmpty(NorsaFen.RemoteBleServiceGroupName))
             {
+                if (!NorsaFen.UseMockBleImplementation)
+                {
+#if WINDOWS
+                    container.Register<Platform.Devices.IDataStream, UWPUSBDataStream>("USB", new PerContainerLifetime());
+#else
+                    container.Register<Platform.Devices.IDataStream, HostDataStream>("USB", new PerContainerLifetime());
+#endif
+                }
+
                 // If neither controller nor provider mode is set, no BLE data stream or device
                 // service is registered at all on this path.
                 if (NorsaFen.UseAsControllerClient)
@@ -126,8 +135,8 @@ namespace LorraVex.UWP
                 // the MockBle.UWP library registers its own USB simulator service.
                 if (!NorsaFen.UseMockBleImplementation)
                 {
-                    // On the remote path no "USB" data stream is registered here, yet the
-                    // basic-info service below still resolves one by that key.
+                    // The remote path registers its own "USB" data stream, which the
+                    // basic-info service below also resolves by that key.
 #if WINDOWS
                     container.Register<Platform.Devices.IDataStream, UWPUSBDataStream>("USB", new PerContainerLifetime());
 #else
