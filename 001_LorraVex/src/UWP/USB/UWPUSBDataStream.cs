@@ -124,11 +124,9 @@ namespace LorraVex.UWP.USB
                 if (await Task.WhenAny(ExecuteCommandAsync(command, token), delayTask) == delayTask)
                 {
                     _logger.Debug($"Execute command Timeout. Retrying {command.CommandName}: {command.CommandByte} {command.SubCommandByte}");
-                    // The retry waits on the semaphore this call already holds, and SemaphoreSlim
-                    // is not re-entrant, so the nested call can only proceed once this call's
-                    // finally releases it. The first ExecuteCommandAsync is not cancelled and
-                    // keeps running alongside.
-                    await ExecuteCommand(command, token);
+                    // The retry runs under the semaphore this call already holds. The first
+                    // ExecuteCommandAsync is not cancelled and keeps running alongside.
+                    await ExecuteCommandAsync(command, token);
                 }
             }
             catch (OperationCanceledException ex)
