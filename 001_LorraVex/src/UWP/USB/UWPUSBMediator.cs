@@ -35,7 +35,7 @@ namespace LorraVex.UWP.USB
         /// WriteAsync replaces this with the caller's event, so after the first write it is the
         /// data stream's shared event.
         /// </summary>
-        private static ManualResetEventSlim _dataAvailableEvent = new ManualResetEventSlim(false); // Initialize as not signaled
+        private ManualResetEventSlim _dataAvailableEvent = new ManualResetEventSlim(false); // Initialize as not signaled
 
         private readonly Queue<byte[]> _readQueue;
         private readonly SemaphoreSlim _readLock;
@@ -67,21 +67,21 @@ namespace LorraVex.UWP.USB
         {
             bool success = false;
 
-            // A repeat request for the open id only adds a reference. This check runs outside the
-            // semaphore.
-            if (currentHidDeviceId == id)
-            {
-                referenceCount++;
-                return true;
-            }
-
             // By using the semaphore it should prevent multiple calls before a reasonable re-entrant has been reached
             await hidSemaphoreSlim.WaitAsync(CancellationToken.None);
             try
             {
-                // If a different device is already open, this reports success without opening the
+                // A repeat request for the open id only adds a reference. This check runs inside the
+                // semaphore.
+                if (currentHidDeviceId == id)
+                {
+                    referenceCount++;
+                    return true;
+                }
+
+                // If a different device is already open, this reports failure without opening the
                 // requested id or changing the reference count.
-                if (_hidDevice != null) return true;
+                if (_hidDevice != null) return false;
 
                 var hidDevice = await HidDevice.FromIdAsync(id, Windows.Storage.FileAccessMode.ReadWrite);
                 _hidDevice = hidDevice;
@@ -127,21 +127,24 @@ namespace LorraVex.UWP.USB
         private void DataReceived(byte[] bytesRead)
         {
             _logger.Information("Data received =>" + UtilityMethods.ByteArrayToSpacedHexString(bytesRead));
-            // No active read
-            if (_readChunkTaskCompletionSource == null)
+            lock (_readQueue)
             {
-                // A report arriving with no reader waiting is queued, so a later ReadChunckAsync
-                // gets it without waiting.
-                _readQueue.Enqueue(bytesRead);
-            }
-            else _readChunkTaskCompletionSource.SetResult(bytesRead);
+                // No active read
+                var readSource = _readChunkTaskCompletionSource;
+                if (readSource == null || !readSource.TrySetResult(bytesRead))
+                {
+                    // A report arriving with no reader waiting is queued, so a later ReadChunckAsync
+                    // gets it without waiting.
+                    _readQueue.Enqueue(bytesRead);
+                }
 
-            // Completion rule: no expected size, queued bytes reaching the expected size, or an
-            // end-of-data marker for a data read. Reports handed straight to a waiting reader are
-            // not in the queue, so they add nothing to the sum.
-            if(expectedResponseSize == 0 || ( expectedResponseSize != 0 && (_readQueue.Sum(b => b.Length) >= expectedResponseSize) || (CurrentCommand is CommandHTDataRead && FindEndOfDataMessage(bytesRead)) ) )
-            {
-                _dataAvailableEvent.Set();
+                // Completion rule: no expected size, queued bytes reaching the expected size, or an
+                // end-of-data marker for a data read. Reports handed straight to a waiting reader are
+                // not in the queue, so they add nothing to the sum.
+                if(expectedResponseSize == 0 || ( expectedResponseSize != 0 && (_readQueue.Sum(b => b.Length) >= expectedResponseSize) || (CurrentCommand is CommandHTDataRead && FindEndOfDataMessage(bytesRead)) ) )
+                {
+                    _dataAvailableEvent.Set();
+                }
             }
         }
 
@@ -169,7 +172,7 @@ namespace LorraVex.UWP.USB
             // clear any unread data
             if (_readQueue.Count > 0)
             {
-                _readQueue.Clear();
+                lock (_readQueue) _readQueue.Clear();
                 _logger.Warning("Writing to device but data has already been received that has not been read. Clearing the _readQueue");
             }
 
@@ -299,28 +302,33 @@ namespace LorraVex.UWP.USB
             {
                 byte[]? dataRead = null;
 
-                // Check is already queued
-                if (_readQueue.Count == 0)
-                {
-                    _readChunkTaskCompletionSource = new TaskCompletionSource<byte[]>();
+                TaskCompletionSource<byte[]>? readSource = null;
 
+                // Check is already queued
+                lock (_readQueue)
+                {
+                    if (_readQueue.Count == 0)
+                        _readChunkTaskCompletionSource = readSource = new TaskCompletionSource<byte[]>();
+                    else dataRead = _readQueue.Dequeue();
+                }
+                if (readSource != null)
+                {
                     // Cancellation faults the awaited task, so the reader leaves through the
                     // catch, which empties the queue.
-                    using (cancellationToken.Register(() => _readChunkTaskCompletionSource.TrySetCanceled()))
+                    using (cancellationToken.Register(() => readSource.TrySetCanceled()))
                     {
                         _logger.Debug("Awaiting completion source...");
-                        dataRead = await _readChunkTaskCompletionSource.Task;
+                        dataRead = await readSource.Task;
 
                         _readChunkTaskCompletionSource = null;  // We're done here
                     }
                 }
-                else dataRead = _readQueue.Dequeue();
 
                 return dataRead;
             }
             catch (Exception ex)
             {
-                _readQueue.Clear();
+                lock (_readQueue) _readQueue.Clear();
                 _logger.Error($"Exception caught in ReadChunkAsync. {ex}");
 
                 throw;
