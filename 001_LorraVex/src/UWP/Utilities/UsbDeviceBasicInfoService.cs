@@ -33,8 +33,8 @@ namespace LorraVex.UWP.Utilities
         /// </summary>
         static SemaphoreSlim _semaphoreSlim = new SemaphoreSlim(1, 1);
         /// <summary>
-        /// Parsed EEPROM data is cached per device id, and a null parse result is cached too, so a
-        /// failed read is not retried for that id.
+        /// Parsed EEPROM data is cached per device id once every chunk has been read, and a null
+        /// parse result is cached too, so a failed parse is not retried for that id.
         /// </summary>
         private Dictionary<string, IEEPROMData> _epromDictionary;
 
@@ -303,7 +303,10 @@ namespace LorraVex.UWP.Utilities
             var eepromData = UtilityMethods.ParseForEEPROMData(coefficientsBytes, modelNumber);
             // Add throws if another call has cached this id in the meantime; GetCoefficients is
             // public and does not take the semaphore itself.
-            _epromDictionary.Add(deviceId, eepromData);
+            if (iDtfp == TotalLength)
+            {
+                _epromDictionary.Add(deviceId, eepromData);
+            }
             if (eepromData == null)
             {
                 coefficientList.Add(new float[6]);
