@@ -179,15 +179,15 @@ public partial class RxTransferFunctionUtility
 
     private static RxTransferFunctionModel GetAnalogTransferFunction(RxSensorInfoModel sensor)
     {
-        // Each nominal maximum is twice the one before it. For example, 20.52280748 × 2 =
-        // 41.04561496 for the 0_33 entry.
+        // Each nominal maximum is the range's top voltage scaled by 1.026140374. For example,
+        // 33 × 1.026140374 = 33.86263234 for the 0_33 entry.
         var AnalogXferFunctons = new Dictionary<AnalogTransferFunctions, double>
         {
             { AnalogTransferFunctions.RAW_VOLTAGE_0_2_5, 2.565350935 },
             { AnalogTransferFunctions.RAW_VOLTAGE_0_5, 5.13070187 },
             { AnalogTransferFunctions.RAW_VOLTAGE_0_10, 10.26140374 },
             { AnalogTransferFunctions.RAW_VOLTAGE_0_20, 20.52280748 },
-            { AnalogTransferFunctions.RAW_VOLTAGE_0_33, 41.04561496 }
+            { AnalogTransferFunctions.RAW_VOLTAGE_0_33, 33.86263234 }
         };
 
         // Apply the transfer function if it is an analog sensor
