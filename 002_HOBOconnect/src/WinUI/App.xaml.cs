@@ -126,6 +126,8 @@ public partial class App : MauiWinUIApplication
     }
 
 
+	private Microsoft.UI.Xaml.FrameworkElement? interactionRegisteredElement;
+
 	private void OnNavigationFailed(object sender, Microsoft.UI.Xaml.Navigation.NavigationFailedEventArgs e)
 	{
 		throw new Exception($"Failed to load Page {e.SourcePageType.FullName}");
@@ -145,12 +147,16 @@ public partial class App : MauiWinUIApplication
 		// Set the requested theme for all the elements under the window 
 		if (MauiProgram.window.Content is Microsoft.UI.Xaml.FrameworkElement rootElement)
 		{
-			// Interaction handlers are attached on every theme change, so each change adds another
-			// set of handlers to the same root element.
+			// Interaction handlers are attached only once per root element, however often the
+			// theme changes.
 			rootElement.RequestedTheme = uwpTheme;
 
 			// We should also register any touch/mouse events to bring back toast messages.
-			RegisterAppInteractionEvent(rootElement);
+			if (!ReferenceEquals(interactionRegisteredElement, rootElement))
+			{
+				interactionRegisteredElement = rootElement;
+				RegisterAppInteractionEvent(rootElement);
+			}
 		}
 	}
 
@@ -233,8 +239,8 @@ public partial class App : MauiWinUIApplication
 				{
 					var nextFocusedElement = Microsoft.UI.Xaml.Input.FocusManager.FindNextFocusableElement(Microsoft.UI.Xaml.Input.FocusNavigationDirection.Next);
 					Microsoft.UI.Xaml.Input.FocusManager.TryMoveFocus(Microsoft.UI.Xaml.Input.FocusNavigationDirection.Next);
-					System.Diagnostics.Trace.WriteLine($"Focused Element Type is: {focusedElement.GetType().Name} {nextFocusedElement.GetType()}");
-					NordeTor.BL.Helpers.ApplicationLogger._LogInfo(this, $"Focused Element Type is: {focusedElement.GetType().Name} {nextFocusedElement.GetType()}","OnWindowKeyDownElement");
+					System.Diagnostics.Trace.WriteLine($"Focused Element Type is: {focusedElement.GetType().Name} {nextFocusedElement?.GetType()}");
+					NordeTor.BL.Helpers.ApplicationLogger._LogInfo(this, $"Focused Element Type is: {focusedElement.GetType().Name} {nextFocusedElement?.GetType()}","OnWindowKeyDownElement");
 				}
 			}
         }
