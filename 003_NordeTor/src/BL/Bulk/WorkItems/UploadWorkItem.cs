@@ -44,8 +44,13 @@ namespace NordeTor.BL.Bulk.WorkItems
         /// Rebuilds a queued item from the dictionary that GetSerializedObject writes; the key
         /// names must match it exactly.
         /// </summary>
-        public UploadWorkItem(Dictionary<string, object> info) : this(info["FilePath"] as string, info["Username"] as string, info["Password"] as string, Convert.ToInt64(info["ReadoutStartTime"]), info["FileService"] as IFileService, info["AppSettings"] as IAppSettings, info["LocationService"] as ILocationService)
+        public UploadWorkItem(Dictionary<string, object> info) : this(info["FilePath"] as string, info["Username"] as string, info["Password"] as string, Convert.ToInt64(info["ReadoutStartTime"]), GetOrResolve<IFileService>(info, "FileService"), GetOrResolve<IAppSettings>(info, "AppSettings"), GetOrResolve<ILocationService>(info, "LocationService"))
         {
+        }
+
+        private static T GetOrResolve<T>(Dictionary<string, object> info, string key) where T : class
+        {
+            return info.TryGetValue(key, out var value) && value is T service ? service : NorsaFen.Current.GetInstance<T>();
         }
 
         /// <summary>
