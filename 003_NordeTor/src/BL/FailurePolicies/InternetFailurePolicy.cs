@@ -176,9 +176,9 @@ namespace NordeTor.BL.FailurePolicies
 
             INetworkService networkService = NorsaFen.Current.GetInstance<INetworkService>("");
 
-            // Waits when offline, or whenever Wi-Fi-only is on and a connection exists, even a
-            // Wi-Fi one; the connectivity handler then decides whether to release.
-            if (!networkService.HasNetworkAccess() || (_appSettings.IsWifiOnlySettingEnabled && networkService.HasNetworkAccess()))
+            // Waits when offline, or when Wi-Fi-only is on and the connection is cellular-only;
+            // the connectivity handler then decides whether to release.
+            if (!networkService.HasNetworkAccess() || (_appSettings.IsWifiOnlySettingEnabled && networkService.IsCellularOnly()))
             {
                 this._LogInfo("Thread exection stoped to wait for internet");
                 // Subscribes on every wait, but unsubscribes only on a qualifying release, so a
