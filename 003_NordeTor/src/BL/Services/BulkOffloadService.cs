@@ -93,8 +93,10 @@ namespace NordeTor.BL.Services
             // StartExecution.
             if (!_bulkOperationQueue.IsExecutionStarted)
             {
-                // This reuses the current token source; after Abort that source is already
-                // cancelled.
+                // This reuses the current token source unless Abort has cancelled it, in which
+                // case a new one is created.
+                if (_cancellationTokenSource.IsCancellationRequested)
+                    _cancellationTokenSource = new CancellationTokenSource();
                 Task.Run(() => _bulkOperationQueue.ExecuteAsync(_cancellationTokenSource.Token));
                 _logger.Information("Bulk Offload Execution Started");
             }
