@@ -157,9 +157,6 @@ public class FilterOrderByService : IFilterService
 
         string orderByPropertyName = selectedOrderBy.PropertyName;
 
-        // With "A.B" the split is ["A", "B"]; only the part after the first dot is used for
-        // lookup.
-        string[] splitedPropertyNames = orderByPropertyName.Split(new[] { '.' }, 2);
         // OrderBy is stable, so devices with equal keys keep their input order.
         var result1 = new ObservableCollection<IDeviceInfo>(devices.OrderBy(f => DynamicOrderBy(f, orderByPropertyName)));
 
@@ -176,13 +173,17 @@ public class FilterOrderByService : IFilterService
 
         return result1;
 
-        // A dotted name recurses on the second part against the same object, not on a nested
+        // A dotted name reads the first part and recurses on the rest against that nested
         // property value. A name that does not resolve gives null for every device, leaving the
         // order unchanged.
         object? DynamicOrderBy(object source, string propertyName)
         {
             if (propertyName.Contains("."))
-                return DynamicOrderBy(source, splitedPropertyNames[1]);
+            {
+                string[] parts = propertyName.Split(new[] { '.' }, 2);
+                object? inner = source.GetType().GetProperty(parts[0])?.GetValue(source, null);
+                return inner == null ? null : DynamicOrderBy(inner, parts[1]);
+            }
 
             System.Reflection.PropertyInfo? prop = source.GetType().GetProperty(propertyName);
             object? result = prop?.GetValue(source, null);
@@ -224,7 +225,7 @@ public class FilterOrderByService : IFilterService
 
         // Only a StateChangedTime sort is reapplied inside groups; any other sort is kept because
         // each Where preserves the incoming order.
-        if (selectedOrderBy.PropertyName == "StateChangedTime")
+        if (selectedOrderBy?.PropertyName == "StateChangedTime")
         {
             missingDevices = missingDevices.OrderBy(d => d.StateChangedTime);
             recoveryDevices = recoveryDevices.OrderBy(d => d.StateChangedTime);
