@@ -342,7 +342,7 @@ namespace NordeTor.UI.Services.UIService
                 }
 
                 // Switch org in cloud
-                CloudResult switchOrgResult = await _organizationService.SwitchOrganisation(Guid.Parse(Preferences.LastOnlineNGHLOrgUUID), Guid.Parse(newOrg));
+                CloudResult switchOrgResult = await _organizationService.SwitchOrganisation(string.IsNullOrWhiteSpace(Preferences.LastOnlineNGHLOrgUUID) ? NorsaFen.NghlCurrentOrgUuid : Guid.Parse(Preferences.LastOnlineNGHLOrgUUID), Guid.Parse(newOrg));
 
                 // Check whether operation was successful
                 if (switchOrgResult.Result == CloudConnectionStatus.LoggedIn && switchOrgResult.ParsedObject is Dictionary<string, string> toke)
