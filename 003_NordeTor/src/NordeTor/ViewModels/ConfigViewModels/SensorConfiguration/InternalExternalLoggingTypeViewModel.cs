@@ -2934,7 +2934,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
             try
             {
                 // Publishing is off during validation so the setter writes below do not broadcast.
-                // Every return path after this restores it except the early return for errors.
+                // It is restored on the early return for errors and after saving.
                 _suppressPublish = true;
 				IsError = false;
                 if (selectedLoggingModeOption is not null && (InternalLoggingType)selectedLoggingModeOption.Value is InternalLoggingType.Pulse && IsLoggingEnabled)
@@ -2964,6 +2964,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                 if (IsError is true)
                 {
                     CompareErrorStateAndPublishMessage();
+                    _suppressPublish = false;
                     return false;
                 }
                 _logger.Information($"Saving Internal/External Logging Type Configuration for Ordinal: {Ordinal}, MeasurementValue: {MeasurementValue}, LabelValue: {LabelValue}, IsLoggingEnabled: {IsLoggingEnabled}, StateLoggingTypeValue: {StateLoggingTypeValue}, CustomOnDescription: {CustomOnDescription}, CustomOffDescription: {CustomOffDescription}, LCDStateRuntimeOptionsSelected: {LCDStateRuntimeOptionsSelected}");
