@@ -221,7 +221,8 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration
                 // A clone is edited and assigned as a whole, so the device property receives a new
                 // value rather than an in-place change. Name and logging state are copied too, so
                 // they are not lost.
-                var selectedChannel = (UX120Channel)channel.Clone();
+                var (mappedChannel, _) = AppUtilities.GetChannelAndSensorPortByOrdinal(Ordinal);
+                var selectedChannel = (UX120Channel)mappedChannel.Clone();
                 selectedChannel.Statistics = maxMinAvgCombined;
                 selectedChannel.IsLoggingEnabled = IsLoggingEnabled;
                 selectedChannel.ChannelName = SensorName;
