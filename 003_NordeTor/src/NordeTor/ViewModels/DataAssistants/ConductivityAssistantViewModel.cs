@@ -793,7 +793,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                 // selections hold the values just validated.
                 specificConductance = ApplyCalibrationCorrection(specificConductance, temperatureReadings).ToList();
 
-                if (specificConductance == null)
+                if (specificConductance == null || !specificConductance.Any())
                 {
                     return false;
                 }
@@ -820,7 +820,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                 {
                     // Without measured calibration, salinity is taken from the raw readings rather
                     // than from the compensated series.
-                    salinity = GetSalinityReadings(readings, temperatureReadings, true).ToObservableCollection<IReading>();
+                    salinity = GetSalinityReadings(readings, temperatureReadings, false).ToObservableCollection<IReading>();
                 }
             }
 
@@ -1024,7 +1024,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
             // With both points, errorA is the slope of the error per millisecond. For example,
             // errorB 0.05, end error 0.10 and 1000 ms between the points give 0.00005 per ms. With
             // only a start point, errorA is the start error itself.
-            var errorA = IsStartingCalibrationPointEnabled && !IsEndingCalibrationPointEnabled ? errorB : ((errorAtEnd - errorB) / ((endDt - startDt).TotalMilliseconds));
+            var errorA = IsStartingCalibrationPointEnabled && !IsEndingCalibrationPointEnabled ? errorB : ((endDt - startDt).TotalMilliseconds == 0 ? 0 : ((errorAtEnd - errorB) / ((endDt - startDt).TotalMilliseconds)));
 
 
             for (var index = 0; index < totalReadings; index++)
