@@ -589,9 +589,11 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                     // Veris parts are chosen in kWh/pulse, so the Wh/pulse factor is that value
                     // times 1000, and LcdScale is the kWh value itself.
                     Model.VerisScalingFactor = Model.SelectedKWhPulse * 1000;
-                    Model.Params = Model.IsUsageCostEnabled ? $"1|{Model.VerisScalingFactor}|{Model.SelectedVeris}|{Model.SelectedKWhPulse}|{CTSize}|{Model.IsEnergyInkWhEnabled}|{Model.IsAveragePowerEnabled}|{Model.IsUsageCostEnabled}|{Model.UsageCostStepperValue}|{UsageCost}|{Currency}" :
+                    // The header reader parses the Veris fields with the invariant culture, so they are
+                    // written with it.
+                    Model.Params = Model.IsUsageCostEnabled ? FormattableString.Invariant($"1|{Model.VerisScalingFactor}|{Model.SelectedVeris}|{Model.SelectedKWhPulse}|{CTSize}|{Model.IsEnergyInkWhEnabled}|{Model.IsAveragePowerEnabled}|{Model.IsUsageCostEnabled}|{Model.UsageCostStepperValue}|{UsageCost}|{Currency}") :
 
-                        $"1|{Model.VerisScalingFactor}|{Model.SelectedVeris}|{Model.SelectedKWhPulse}|{CTSize}|{Model.IsEnergyInkWhEnabled}|{Model.IsAveragePowerEnabled}|{Model.IsUsageCostEnabled}";
+                        FormattableString.Invariant($"1|{Model.VerisScalingFactor}|{Model.SelectedVeris}|{Model.SelectedKWhPulse}|{CTSize}|{Model.IsEnergyInkWhEnabled}|{Model.IsAveragePowerEnabled}|{Model.IsUsageCostEnabled}");
                     Model.LcdScale = (float)Model.SelectedKWhPulse;
                     Model.EnergyTransducerParameter = $"{AppResources.EnergyTransducer} : {AppResources.Veris} {Model.SelectedVeris}";
                     Model.ScalingFactorParameter = $"{AppResources.ScalingFactor} : {Model.SelectedKWhPulse}{AppResources.kWhPulse}";
@@ -798,7 +800,7 @@ namespace NordeTor.UI.ViewModels.DataAssistants
         private double CalculateUsageCostReading(double reading, KwhScalingAssistantModel model, TimeSpan loggingInterval)
         {
             // Calculate the usage cost in the same way as scaling
-            return Math.Round(model.LcdScale * reading * float.Parse(model.UsageCost) / model.UsageCostStepperValue, 4);
+            return Math.Round(model.LcdScale * reading * float.Parse(model.UsageCost, CultureInfo.InvariantCulture) / model.UsageCostStepperValue, 4);
         }
 
         /// <summary>
