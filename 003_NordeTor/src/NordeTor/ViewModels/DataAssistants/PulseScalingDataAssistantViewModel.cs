@@ -232,10 +232,9 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                 Model.IsResultantSeriesNull = string.IsNullOrWhiteSpace(Model.ResultantSeries);
                 // Validation flags are recomputed from the current input on every save, so errors
                 // from an earlier attempt are cleared.
-                Model.IsScaledDataNull = ScaledData == null;
-                // This zero check is a plain text match, so "0" is flagged here while "0.0" is
-                // not.
-                Model.IsScaledDataZero = ScaledData == "0";
+                Model.IsScaledDataNull = string.IsNullOrWhiteSpace(ScaledData);
+                // Non-empty text that does not parse, or that parses to zero, is flagged here.
+                Model.IsScaledDataZero = !Model.IsScaledDataNull && (!double.TryParse(ScaledData, NumberStyles.Any, CultureInfo.InvariantCulture, out double scaledValue) || scaledValue == 0);
                 Model.IsScaledUnitsNull = string.IsNullOrWhiteSpace(Model.ScaledUnits);
                 Model.DA_ID_PULSE = DA_ID_PULSE;
                 Model.DA_RAWSERIES = DA_RAWSERIES;
