@@ -26,9 +26,9 @@ namespace NordeTor.UI.Views.USBDevicePages
             {
                 var fileSelectedGesture = new TapGestureRecognizer();
                 // The command lives on the page's view model, not on the item, so the binding is
-                // sourced from the element named "listPage" found under root. If that name is
-                // missing, the source is null and tapping does nothing.
-                fileSelectedGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.FileSelectedCommand", source: (root as Element)?.FindByName("listPage")));
+                // sourced from root, the page itself. If root is null, the source falls back to
+                // the item and tapping does nothing.
+                fileSelectedGesture.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.FileSelectedCommand", source: root));
                 // "." passes the whole item bound to the tile as the command parameter, so the
                 // command knows which file was tapped.
                 fileSelectedGesture.SetBinding(TapGestureRecognizer.CommandParameterProperty, new Binding("."));
