@@ -21,7 +21,7 @@ public class EmailValidationBehavior : Behavior<Entry>
             entry.Text = Regex.Replace(e.NewTextValue, "[^0-9a-zA-Z.@#_]+", "");
             // Validity is judged on the unstripped text, not on what Text was just set to.
             var isValid = ValidationHelper.IsValidEmailAddress(e.NewTextValue);
-            ((Entry)sender).TextColor = isValid ? Colors.Transparent : Colors.Red;
+            ((Entry)sender).TextColor = isValid ? null : Colors.Red;
         }
     }
 
