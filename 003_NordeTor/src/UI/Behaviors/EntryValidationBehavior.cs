@@ -100,9 +100,9 @@ public class EntryValidationBehavior : Behavior<Entry>
                     else if (e.NewTextValue != null && e.OldTextValue != null
                         && e.NewTextValue.Length - e.OldTextValue.Length > 1)
                     {
-                        // A jump of two or more characters clears everything. For example, "ab"
-                        // becoming "abcd" leaves "".
-                        entry.Text = entry.Text.Replace(e.NewTextValue, "");
+                        // A jump of two or more characters is rejected. For example, "ab"
+                        // becoming "abcd" leaves "ab".
+                        entry.Text = e.OldTextValue;
                     }
 
                     ChangeTextColors(entry, isValid: true);
