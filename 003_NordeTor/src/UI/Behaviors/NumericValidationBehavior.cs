@@ -41,14 +41,14 @@ public class NumericValidationBehavior : Behavior<Entry>
                 ((Entry)sender).Text = args.OldTextValue?.Trim();
                 return;
             }
-            // Out-of-range values are replaced by the bound's text. With Max 100, typing 150 gives
-            // "100".
-            if (result > Max)
+            // When CheckRange is set, out-of-range values are replaced by the bound's text. With Max 100,
+            // typing 150 gives "100".
+            if (CheckRange && result > Max)
             {
                 ((Entry)sender).Text = Max.ToString();
                 return;
             }
-            if (result < Min)
+            if (CheckRange && result < Min)
             {
                 ((Entry)sender).Text = Min.ToString();
                 return;
