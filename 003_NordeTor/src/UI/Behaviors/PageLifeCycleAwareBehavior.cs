@@ -20,16 +20,16 @@ public class PageLifeCycleAwareBehavior : BehaviorBase<Page>
         base.OnDetachingFrom(bindable);
         bindable.Appearing -= OnAppearing;
         bindable.Disappearing -= OnDisappearing;
+        PageUtilities.InvokeViewAndViewModelAction<IViewModel>(bindable, aware => aware.Dispose());
     }
 
     private void OnDisappearing(object sender, EventArgs e)
     {
-        // Every disappearance calls OnDisAppearing and then disposes the view model. This order
-        // lets the handler still use resources before Dispose releases them.
+        // Every disappearance calls OnDisAppearing; the view model is disposed only when the
+        // behavior detaches from the page, so it stays usable when the page appears again.
         PageUtilities.InvokeViewAndViewModelAction<IViewModel>(AssociatedObject, aware =>
         {
             aware.OnDisAppearing();
-            aware.Dispose();
         });
     }
 
