@@ -59,9 +59,9 @@ public class PasswordValidationBehavior : Behavior<Entry>
             return;
         }
 
-        var textLength = args.NewTextValue.Length;
+        var textLength = args.NewTextValue?.Length ?? 0;
         // Truncates to MaxLength. With MaxLength left at 0, any text is cut to empty.
-        if (args.NewTextValue.Length > MaxLength)
+        if (textLength > MaxLength)
         {
             ((Entry)sender).Text = args.NewTextValue.Substring(0, MaxLength);
             return;
