@@ -182,14 +182,13 @@ public partial class SensorDataViewer : ContentView
     {
         try
         {
+            _logger = NorsaFen.Current.Logger;
             InitializeComponent();
-            // The chart is built before _logger is assigned, so an exception here reaches a catch
-            // whose _logger is still null.
+            // _logger is assigned before the chart is built, so a catch reached from here can log.
             Content = GetOxyChart();
             
             axesPosition = AxisPosition.Left;
             positionTier = 0;
-            _logger = NorsaFen.Current.Logger;
 
             // Only phones rotate between layouts that change the legend rule, so only phones
             // subscribe.
@@ -571,13 +570,20 @@ public partial class SensorDataViewer : ContentView
             var fileService = Bootstrapper.Container.GetInstance<IFileService>();
             MainThread.BeginInvokeOnMainThread((async () =>
             {
-                // The image is captured and saved on the main thread. The whole stream is read
-                // into memory in one pass, so it must report its Length.
-                using (var stream = await _oxyChart.GetStreamAsync(Syncfusion.Maui.Core.ImageFileFormat.Png))
-                using (var reader = new BinaryReader(stream))
+                try
                 {
-                    byte[] bytes = reader.ReadBytes((int)stream.Length);
-                    await fileService.PickSaveFile(bytes, chartName, "Images");
+                    // The image is captured and saved on the main thread. The whole stream is read
+                    // into memory in one pass, so it must report its Length.
+                    using (var stream = await _oxyChart.GetStreamAsync(Syncfusion.Maui.Core.ImageFileFormat.Png))
+                    using (var reader = new BinaryReader(stream))
+                    {
+                        byte[] bytes = reader.ReadBytes((int)stream.Length);
+                        await fileService.PickSaveFile(bytes, chartName, "Images");
+                    }
+                }
+                catch (Exception ex)
+                {
+                    _logger.Debug($"SensorDataViewer.SaveAsImage: {ex.StackTrace}");
                 }
             }));
         }
@@ -649,7 +655,8 @@ public partial class SensorDataViewer : ContentView
     /// <param name="timeZoneChangedEventArgs">The time zone changed event arguments.</param>
     public void UpdateTimeZone(TimeZoneChangedEventArgs timeZoneChangedEventArgs)
     {
-        DrawChannelAxes();
+        TimeZoneInfo.ClearCachedData();
+        ResetZoom();
     }
 
     /// <summary>
@@ -707,6 +714,7 @@ public partial class SensorDataViewer : ContentView
     {
         try
         {
+            base.OnPropertyChanged(propertyName);
             switch (propertyName)
             {
                 case nameof(ChartDataSource):
@@ -742,10 +750,8 @@ public partial class SensorDataViewer : ContentView
                 case nameof(MessageBelowLegend):
                 case nameof(MessageBelowLegendColor):
                 {
-                    // Only these two properties reach the base implementation, so bindings on
-                    // them, such as the PlotView's MessageBelowLegend binding, get the change.
-                    // Other property names are not passed on here.
-                    base.OnPropertyChanged(propertyName);
+                    // These two properties need only the base notification above, which bindings
+                    // such as the PlotView's MessageBelowLegend binding rely on.
                     break;
                 }
             }
@@ -1137,19 +1143,23 @@ public partial class SensorDataViewer : ContentView
                         //this will prevent IndexOufOfBoundException thrown for concurrent access
                         lock (_oxyPlotModel.SyncRoot)
                         {
-                            // Here the Tag key is used for every channel once any channel in the
-                            // source is CalculatedWet, which is broader than the rule in
-                            // DrawChannelAxes; the key worked out here must match the one that
-                            // method gave the axis, or the else branch rebuilds all axes.
-                            isChannelTypeNull = ChartDataSource.Any(x => x.ChannelType == SensorType.CalculatedWet);
-                            if (_oxyPlotModel.Axes.Any(x => x.Key == (isChannelTypeNull ? channel.Tag : channel.ChannelType.ToString())))
+                            // The key is worked out with the same rule as in DrawChannelAxes; it
+                            // must match the one that method gave the axis, or the else branch
+                            // rebuilds all axes.
+                            isChannelTypeNull = channel.ChannelType == SensorType.CalculatedWet ||
+                                                channel.ChannelType == SensorType.CalculatedDry ||
+                                                channel.ChannelType == SensorType.State;
+                            string key = channel.ChannelType == SensorType.Alarm
+                                ? ChartDataSource.FirstOrDefault(x => x.Ordinal == channel.Ordinal)?.Title
+                                : isChannelTypeNull ? channel.Tag : channel.ChannelType.ToString();
+                            if (_oxyPlotModel.Axes.Any(x => x.Key == key))
                             {
                                 LineSeries dataPointsSeries = new LineSeries
                                 {
                                     SelectionMode = OxyPlot.SelectionMode.Single,
                                     Title = channel.Title,
                                     Color = channel.Color.ToOxyColor(),
-                                    YAxisKey = isChannelTypeNull ? channel.Tag : channel.ChannelType.ToString(),
+                                    YAxisKey = key,
                                     XAxisKey = xAxisId,
                                     StrokeThickness = 1,
                                 };
@@ -1167,13 +1177,17 @@ public partial class SensorDataViewer : ContentView
                             }
                             else
                             {
-                                // When a channel has no axis, all axes and series are dropped and
-                                // DrawChannelAxes rebuilds everything, including the bottom time
-                                // axis. The lock is re-entrant on the same thread, so the nested
-                                // lock inside DrawChannelAxes does not deadlock.
+                                // When a channel has no axis, all axes, series and legends are
+                                // dropped, the bottom time axis is added again and DrawChannelAxes
+                                // rebuilds every channel, so the loop stops here. The lock is
+                                // re-entrant on the same thread, so the nested lock inside
+                                // DrawChannelAxes does not deadlock.
                                 _oxyPlotModel.Axes?.Clear();
                                 _oxyPlotModel.Series?.Clear();
+                                _oxyPlotModel.Legends?.Clear();
+                                AddPrimaryAxis();
                                 DrawChannelAxes();
+                                break;
                             }
                         }
                     }
