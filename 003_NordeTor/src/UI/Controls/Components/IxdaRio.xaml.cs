@@ -139,7 +139,7 @@ namespace NordeTor.UI.Controls.Components
                 propertyName: "Options",
                 returnType: typeof(ObservableCollection<IOptionItem>),
                 declaringType: typeof(IxdaRio),
-                defaultValue: new ObservableCollection<IOptionItem>(),
+                defaultValueCreator: bindable => new ObservableCollection<IOptionItem>(),
                 defaultBindingMode: BindingMode.TwoWay);
         public ObservableCollection<IOptionItem> Options
         {
