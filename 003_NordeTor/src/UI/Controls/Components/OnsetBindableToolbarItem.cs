@@ -20,21 +20,37 @@ public class OnsetBindableToolbarItem : ToolbarItem
             BindingMode.TwoWay,
             propertyChanged: OnIsVisibleChanged);
 
+    private ContentPage _parentPage;
+
     public bool IsVisible
     {
         get => (bool)GetValue(IsVisibleProperty);
         set => SetValue(IsVisibleProperty, value);
     }
 
+    protected override void OnParentSet()
+    {
+        base.OnParentSet();
+        if (Parent is ContentPage page)
+        {
+            _parentPage = page;
+            if (!IsVisible)
+                MainThread.BeginInvokeOnMainThread(() => page.ToolbarItems.Remove(this));
+        }
+    }
+
     private static void OnIsVisibleChanged(BindableObject bindable, object oldvalue, object newvalue)
     {
-        // Changes made before the item has a parent are ignored, so an initial false value set
-        // before attachment leaves it on the toolbar.
-        if (bindable is not OnsetBindableToolbarItem item || item.Parent == null)
+        // Changes made before the item first has a parent are applied when it is attached.
+        if (bindable is not OnsetBindableToolbarItem item)
             return;
 
         // The cast throws if the parent is any element other than a ContentPage.
-        var parentPage = (ContentPage)item.Parent;
+        if (item.Parent != null)
+            item._parentPage = (ContentPage)item.Parent;
+        if (item._parentPage == null)
+            return;
+        var parentPage = item._parentPage;
         IList<ToolbarItem> items = parentPage.ToolbarItems;
 
         // The Contains checks keep the item from being added twice or removed when absent.
