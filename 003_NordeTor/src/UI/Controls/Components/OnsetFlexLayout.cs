@@ -6,10 +6,10 @@ namespace NordeTor.UI.Controls.Components;
 public class OnsetFlexLayout : FlexLayout
 {
     /// <summary>
-    /// This field is static, so every OnsetFlexLayout shares one stored spacing value. Its -1
+    /// This field is per instance, so each OnsetFlexLayout keeps its own stored spacing value. Its -1
     /// matches the SpacingProperty default.
     /// </summary>
-    private static double _internalSpacingProperty = -1;
+    private double _internalSpacingProperty = -1;
 
     public static readonly BindableProperty SpacingProperty = Create(
         nameof(Spacing),
@@ -39,10 +39,10 @@ public class OnsetFlexLayout : FlexLayout
         // Margins change only when the new value differs from the stored one.
         // UpdateChildrenSpacing runs before the field is overwritten because it reads the old
         // value to find the difference.
-        if (_internalSpacingProperty != (double)newValue)
+        if (layout._internalSpacingProperty != (double)newValue)
         {
             layout.UpdateChildrenSpacing();
-            _internalSpacingProperty = (double)newValue;
+            layout._internalSpacingProperty = (double)newValue;
         }
     }
 
