@@ -280,7 +280,10 @@ namespace NordeTor.UI.Controls.Components
             // extraRowHeight is assigned after InitializeComponent. Any height calculated while
             // the XAML is loading therefore uses 0 for plain rows.
             extraRowHeight = 50;
-            Options.CollectionChanged += Options_CollectionChanged;
+            if (Options != null)
+            {
+                Options.CollectionChanged += Options_CollectionChanged;
+            }
         }
 
         private void Clicked_Internal(object obj)
@@ -498,9 +501,8 @@ namespace NordeTor.UI.Controls.Components
 
             if (((CollectionView)sender).SelectionMode == SelectionMode.Multiple)
             {
-                // Every item in CurrentSelection is processed on each change, not only the newly
-                // added one.
-                foreach (IOptionItem item in e.CurrentSelection)
+                // Only the items newly added to the selection are processed on each change.
+                foreach (IOptionItem item in e.CurrentSelection.Except(e.PreviousSelection))
                 {
                     if (!HasWarning(item))
                     {
