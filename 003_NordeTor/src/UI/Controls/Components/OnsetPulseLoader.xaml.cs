@@ -81,8 +81,24 @@ public partial class OnsetPulseLoader : ContentView {
         // resources whenever a theme is loaded.
         GalraLio.AppMessenger.Subscribe<LoadThemeMessage>(LoadThemeHandler);
         Unloaded += OnUnloaded;
+        Loaded += OnLoaded;
         // IsAnimating defaults to true, and its change handler does not run for the default value,
         // so the animation is started here.
+        StartAnimation();
+    }
+
+    private bool isUnloaded;
+
+    private void OnLoaded(object sender, EventArgs e)
+    {
+        if (!isUnloaded)
+        {
+            return;
+        }
+        isUnloaded = false;
+        GalraLio.AppMessenger.Subscribe<LoadThemeMessage>(LoadThemeHandler);
+        LoadThemeHandler(null);
+        Unloaded += OnUnloaded;
         StartAnimation();
     }
 
@@ -90,6 +106,7 @@ public partial class OnsetPulseLoader : ContentView {
     {
         // The timer is stopped and detached here so it no longer invalidates a canvas that is off
         // screen.
+        isUnloaded = true;
         Unloaded -= OnUnloaded;
         GalraLio.AppMessenger.Unsubscribe<LoadThemeMessage>(LoadThemeHandler);
         if (timer != null)
