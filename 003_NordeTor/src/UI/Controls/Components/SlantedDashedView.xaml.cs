@@ -19,7 +19,8 @@ public partial class SlantedDashedView : ContentView
         }
     }
     public static readonly BindableProperty PaintColorProperty =
-        BindableProperty.Create(nameof(PaintColor), typeof(Color), typeof(SlantedDashedView), Colors.Transparent, defaultBindingMode: BindingMode.OneWay);
+        BindableProperty.Create(nameof(PaintColor), typeof(Color), typeof(SlantedDashedView), Colors.Transparent, defaultBindingMode: BindingMode.OneWay,
+            propertyChanged: (bindable, oldValue, newValue) => ((SlantedDashedView)bindable).mainCanvas?.InvalidateSurface());
 
     private readonly SKPaint paint = new()
     {
