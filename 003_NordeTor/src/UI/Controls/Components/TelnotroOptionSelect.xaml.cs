@@ -13,30 +13,70 @@ namespace NordeTor.UI.Controls.Components;
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class TelnotroOptionSelect : ContentView
 {
-    public ICommand ItemDeleted { get; set; }
-    public bool IsScrollDisabled { get; set; }
+    public ICommand ItemDeleted
+    {
+        get => (ICommand)GetValue(ItemDeletedProperty);
+        set => SetValue(ItemDeletedProperty, value);
+    }
+    public bool IsScrollDisabled
+    {
+        get => (bool)GetValue(IsScrollDisabledProperty);
+        set => SetValue(IsScrollDisabledProperty, value);
+    }
     /// <summary>
     /// Text shown in the list's empty view whenever Options holds no items.
     /// </summary>
-    public string EmptyMessage { get; set; }
+    public string EmptyMessage
+    {
+        get => (string)GetValue(EmptyMessageProperty);
+        set => SetValue(EmptyMessageProperty, value);
+    }
     /// <summary>
     /// Each row's IsSelected is bound to this value.
     /// </summary>
-    public bool IsMultipleSelect { get; set; }
+    public bool IsMultipleSelect
+    {
+        get => (bool)GetValue(IsMultipleSelectProperty);
+        set => SetValue(IsMultipleSelectProperty, value);
+    }
     /// <summary>
     /// Each row binds its IsDeletable to this value, so one flag turns deleting on or off for every
     /// row.
     /// </summary>
-    public bool IsEditable { get; set; }
-    public bool IsMandatory { get; set; }
-    public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
-    public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
-    public bool UseCollectionView { get; set; }
+    public bool IsEditable
+    {
+        get => (bool)GetValue(IsEditableProperty);
+        set => SetValue(IsEditableProperty, value);
+    }
+    public bool IsMandatory
+    {
+        get => (bool)GetValue(IsMandatoryProperty);
+        set => SetValue(IsMandatoryProperty, value);
+    }
+    public ScrollBarVisibility HorizontalScrollBarVisibility
+    {
+        get => (ScrollBarVisibility)GetValue(HorizontalScrollBarVisibilityProperty);
+        set => SetValue(HorizontalScrollBarVisibilityProperty, value);
+    }
+    public ScrollBarVisibility VerticalScrollBarVisibility
+    {
+        get => (ScrollBarVisibility)GetValue(VerticalScrollBarVisibilityProperty);
+        set => SetValue(VerticalScrollBarVisibilityProperty, value);
+    }
+    public bool UseCollectionView
+    {
+        get => (bool)GetValue(UseCollectionViewProperty);
+        set => SetValue(UseCollectionViewProperty, value);
+    }
     /// <summary>
     /// Starts as an empty collection, so the list shows its empty view until a caller supplies
     /// items.
     /// </summary>
-    public ObservableCollection<IOptionItem> Options { get; set; } = [];
+    public ObservableCollection<IOptionItem> Options
+    {
+        get => (ObservableCollection<IOptionItem>)GetValue(OptionsProperty);
+        set => SetValue(OptionsProperty, value);
+    }
 
     #region Bindable Properties
 
@@ -80,7 +120,7 @@ public partial class TelnotroOptionSelect : ContentView
     /// </summary>
     public static readonly BindableProperty OptionsProperty =
         BindableProperty.Create(nameof(Options), typeof(ObservableCollection<IOptionItem>), typeof(TelnotroOptionSelect),
-            defaultValue: new ObservableCollection<IOptionItem>(), defaultBindingMode: BindingMode.TwoWay,
+            defaultValueCreator: _ => new ObservableCollection<IOptionItem>(), defaultBindingMode: BindingMode.TwoWay,
             propertyChanged: OnOptionSelect);
 
     /// <summary>
