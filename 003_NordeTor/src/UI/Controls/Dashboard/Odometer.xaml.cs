@@ -1,3 +1,4 @@
+using System.Collections.Specialized;
 using System.Threading.Tasks;
 using Microsoft.Maui.Controls.Xaml;
 using NordeTor.BL.Helpers;
@@ -15,6 +16,8 @@ public partial class Odometer : NordeTor.UI.Controls.Components.IxroLia
     public static BindableProperty ChannelUnitProperty = BindableProperty.Create(nameof(ChannelUnit), typeof(string), typeof(Odometer), null, BindingMode.TwoWay);
     public static BindableProperty ChannelNameProperty = BindableProperty.Create(nameof(ChannelName), typeof(string), typeof(Odometer), null, BindingMode.TwoWay);
 
+    private NotifyCollectionChangedEventHandler _chartDataPointHandler;
+
     public Odometer()
     {
         InitializeComponent();
@@ -29,6 +32,11 @@ public partial class Odometer : NordeTor.UI.Controls.Components.IxroLia
     {
         if (bindable is Odometer control)
         {
+            if (oldValue is ChartData oldData && control._chartDataPointHandler != null)
+            {
+                oldData.ChartDataPoint.CollectionChanged -= control._chartDataPointHandler;
+                control._chartDataPointHandler = null;
+            }
             if (newValue is ChartData data)
             {
                 control.ChannelName = data.LegendDisplayText;
@@ -40,9 +48,9 @@ public partial class Odometer : NordeTor.UI.Controls.Components.IxroLia
                     Path = nameof(data.Units),
                     Source = data
                 });
-                // A handler is added each time ChartData is set and is never removed here, so the
-                // previous ChartData keeps updating this tile.
-                data.ChartDataPoint.CollectionChanged += (sender, args) =>
+                // A handler is added each time ChartData is set, and the one on the previous
+                // ChartData is removed above.
+                data.ChartDataPoint.CollectionChanged += control._chartDataPointHandler = (sender, args) =>
                 {
                     _ = Task.Run(() =>
                     {
@@ -57,7 +65,7 @@ public partial class Odometer : NordeTor.UI.Controls.Components.IxroLia
                                 // NaN shows as "--", unlike the "__" default shown before any
                                 // reading arrives; "0.##" keeps at most two decimals, so 12.345
                                 // shows as "12.35" and 12.0 as "12".
-                                control.ChannelValue = double.IsNaN(dataReading.Value) ? "--" : dataReading.Value.ToString("0.##");
+                                control.Dispatcher.Dispatch(() => control.ChannelValue = double.IsNaN(dataReading.Value) ? "--" : dataReading.Value.ToString("0.##"));
                             }
                         }
                     });
