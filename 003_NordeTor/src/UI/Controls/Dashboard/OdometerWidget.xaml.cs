@@ -1,3 +1,4 @@
+using System;
 using CommunityToolkit.Maui.Extensions;
 using Syncfusion.Maui.Gauges;
 using Syncfusion.Maui.Picker;
@@ -43,10 +44,10 @@ namespace NordeTor.UI.Controls.Dashboard
             {
                 var usableWidth = width - 30;
                 // Packs as many gauges of at least 135 as fit, e.g. 400 - 30 = 370 gives 2 slots;
-                // below 165 wide moduleCount is 0 and the division yields infinity.
-                int moduleCount = (int)(usableWidth / _minimumWidth);
+                // below 165 wide a single gauge takes the whole usable width.
+                int moduleCount = Math.Max(1, (int)(usableWidth / _minimumWidth));
                 var remainingSpace = usableWidth % _minimumWidth;
-                if (remainingSpace != 0)
+                if (remainingSpace != 0 && usableWidth > 0)
                 {
                     // Stretches each gauge so the slots fill the row, e.g. 370 / 2 = 185.
                     OdometerWidth = usableWidth / moduleCount;
