@@ -34,10 +34,11 @@ public partial class WidgetDataViewer : IxroLia, IDisposable
 
         if (BindingContext != null)
         {
-            // The view model is captured and subscribed only on the first non-null binding
-            // context; later contexts still reach Init but keep the first view model.
-            if (ViewModel is null)
+            // The view model is captured and subscribed whenever a different non-null binding
+            // context arrives; the previous view model is unsubscribed first.
+            if (!ReferenceEquals(ViewModel, BindingContext))
             {
+                UnsubscribeViewModel();
                 ViewModel = BindingContext as WidgetViewModel;
                 ViewModel.PropertyChanged += WidgetViewModelPropertyChanged;
                 ChangeContentByWidgetType(ViewModel.WidgetType);
@@ -49,7 +50,22 @@ public partial class WidgetDataViewer : IxroLia, IDisposable
 
     private void Init()
     {
-        ViewModel.ReCenterGraph += () => { ResetHandler(null, null); };
+        ViewModel.ReCenterGraph -= OnReCenterGraph;
+        ViewModel.ReCenterGraph += OnReCenterGraph;
+    }
+
+    private void OnReCenterGraph()
+    {
+        ResetHandler(null, null);
+    }
+
+    private void UnsubscribeViewModel()
+    {
+        if (ViewModel is null)
+            return;
+
+        ViewModel.PropertyChanged -= WidgetViewModelPropertyChanged;
+        ViewModel.ReCenterGraph -= OnReCenterGraph;
     }
 
     private void ResetHandler(object sender, EventArgs e)
@@ -94,7 +110,8 @@ public partial class WidgetDataViewer : IxroLia, IDisposable
                 var widgetContainer = Resources["GraphWidget"] as ContentView;
                 WidgetContainer.Content = widgetContainer;
                 ((GraphWidgetView)widgetContainer.Content).OnAppearing();
-                ViewModel.ReCenterGraph += () => { ResetHandler(null, null); };
+                ViewModel.ReCenterGraph -= OnReCenterGraph;
+                ViewModel.ReCenterGraph += OnReCenterGraph;
                 // The graph takes the remaining height, while the odometer and edit views stay at
                 // the top.
                 WidgetContainer.VerticalOptions = LayoutOptions.FillAndExpand;
@@ -154,6 +171,7 @@ public partial class WidgetDataViewer : IxroLia, IDisposable
     /// </summary>
     public void Dispose()
     {
+        UnsubscribeViewModel();
         ((WidgetContainer.Content as ContentView)?.Content as GraphWidgetView)?.Dispose();
         ((WidgetContainer.Content as ContentView)?.Content as OdometerWidget)?.Dispose();
         WidgetContainer.Content = null;
