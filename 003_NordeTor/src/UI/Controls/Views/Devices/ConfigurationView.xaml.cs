@@ -130,9 +130,12 @@ public partial class ConfigurationView : ContentView
 				_fullPhoneView.Children.Remove(_floatingButton);
 			}
 		}
-		else if (DeviceInfo.Platform != DevicePlatform.iOS)
-		{	//Handles Android, Windows, and MacCatalina
+		else
+		{	//Handles all platforms
 			ActualContent.Children.Remove(_mainContentStack);
+			ActualContent.Children.Remove(_fullPhoneView);
+			_fullPhoneView.Children.Remove(_mainContentScrollView);
+			_fullPhoneView.Children.Remove(_floatingButton);
 		}
 
 		_views.Clear();
@@ -435,6 +438,8 @@ public partial class ConfigurationView : ContentView
 
 			// On Mac Catalyst the start button and list are stacked in a grid (row 0 and row 1).
 			// On the other platforms the button becomes the ListView header.
+			_macFlyoutView.Remove(startButton);
+			_macFlyoutView.Remove(_tabletFlyoutView);
 			_macFlyoutView.Add(startButton, 0, 0);
 			_macFlyoutView.Add(_tabletFlyoutView, 0, 1);
 		}
