@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Threading.Tasks;
 using Microsoft.Maui.Controls;
 
 using LorraVex.Sensors;
@@ -28,7 +29,7 @@ namespace NordeTor.UI.Converters
                 // Returns true when the device, identified by the value's string form, has no data
                 // plan in that organisation. A missing value or organisation yields false.
                 if (org != null)
-                    return service.GetDeviceDataPlan(value.ToString(), org.ID).Result == null;
+                    return Task.Run(() => service.GetDeviceDataPlan(value.ToString(), org.ID)).GetAwaiter().GetResult() == null;
                 else return false;
             }
                 return false;
