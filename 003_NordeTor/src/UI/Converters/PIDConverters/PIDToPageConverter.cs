@@ -12,7 +12,9 @@ internal class PIDToPageConverter : IValueConverter
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
         bool result = false;
-        // Null or non-numeric text throws here; there is no null guard.
+        if (value == null)
+            return null;
+        // Non-numeric text throws here.
         switch (int.Parse(value.ToString()))
         {
             case 0x2504:
