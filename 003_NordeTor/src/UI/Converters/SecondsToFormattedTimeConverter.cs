@@ -11,14 +11,14 @@ namespace NordeTor.UI.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The value must be an int. Only the Hours component is used, so whole days are
-            // dropped: 90061 s gives 1 day, 1 h, 1 min, 1 s and shows "1 hour 1 minute 1 second".
+            // The value must be an int. Whole days are folded into the hour count:
+            // 90061 s shows "25 hours 1 minute 1 second".
             TimeSpan time = TimeSpan.FromSeconds((int)value);
             var sb = new StringBuilder();
 
             // Plural labels apply only above 1, so 0 and 1 both take the singular form.
-            var stringHours = $"{time.Hours} " +
-              $"{(time.Hours > 1 ? AppResources.LabelHours : AppResources.LabelHour)} ";
+            var stringHours = $"{(int)time.TotalHours} " +
+              $"{((int)time.TotalHours > 1 ? AppResources.LabelHours : AppResources.LabelHour)} ";
 
             var stringMinutes = $"{time.Minutes} " +
                 $"{(time.Minutes > 1 ? AppResources.LabelMinutes : AppResources.LabelMinute)} ";
@@ -29,8 +29,8 @@ namespace NordeTor.UI.Converters
 
             // Hours are omitted when zero. Minutes are still shown after a nonzero hour, so 3605 s
             // gives "1 hour 0 minute 5 second", with a trailing space.
-            sb.Append(time.Hours == 0 ? "" : stringHours);
-            sb.Append((time.Hours == 0 && time.Minutes == 0) ? "" : stringMinutes);
+            sb.Append((int)time.TotalHours == 0 ? "" : stringHours);
+            sb.Append(((int)time.TotalHours == 0 && time.Minutes == 0) ? "" : stringMinutes);
             // For non-negative input Seconds is never -1, so seconds are always appended.
             sb.Append(time.Seconds == -1 ? "" : stringSeconds);
 
