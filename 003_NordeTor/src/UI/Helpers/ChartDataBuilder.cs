@@ -179,13 +179,13 @@ public class ChartDataBuilder
 
                     if (IfIconColorShouldBeChanged(channel, out channelOrdinal1))
                     {
-                        // Throws if no logger channel or no built series exists for that ordinal;
-                        // the outer catch then turns the whole build into null.
+                        // Throws if no logger channel exists for that ordinal; the outer catch
+                        // then turns the whole build into null. With no built series the tag stays empty.
                         eventChannel =
                             parsedFile.Channels.First(x =>
                                 x.Ordinal == channelOrdinal1 && x.DataCatagory == ChannelDataCategory.Normal);
                         eventTag = hoboDataViewModel.ChartDataSource
-                            .First(x => x.Ordinal == channelOrdinal1).ChannelType.ToString();
+                            .FirstOrDefault(x => x.Ordinal == channelOrdinal1)?.ChannelType.ToString() ?? "";
 
                         // Adding 100 plus the ordinal keeps markers tied to different channels
                         // under separate codes; e.g. code 544 for ordinal 2 becomes 646.
