@@ -35,7 +35,7 @@ public partial class SensorSelectorView
     {
         "ShouldShowLocationDisbledMessage",
         "ShouldShowBluetoothDisbledMessage",
-        "ShouldShowGrantPermissionMessagee",
+        "ShouldShowGrantPermissionMessage",
         "ShouldShowGrantBluetoothScanPermissionMessage"
     };
 
