@@ -95,12 +95,13 @@ public partial class DashboardsPage : ContentPage, IBackButtonNavigationAwarePag
     {
         base.OnDisappearing();
 
+        var widgetViews = WidgetsContainerList.Children.ToList();
         // unbind all views against pages before disposing
         BindableLayout.SetItemsSource(WidgetsContainerList, null);
         // Clearing ItemsSource first detaches each view from its widget view model, so Dispose
         // runs on views that no longer react to binding updates; the loop still sees the views
-        // because the children are walked afterwards.
-        foreach (var item in WidgetsContainerList.Children)
+        // because they are copied before the children are removed.
+        foreach (var item in widgetViews)
         {
             if (item is WidgetDataViewer widgetView)
             {
