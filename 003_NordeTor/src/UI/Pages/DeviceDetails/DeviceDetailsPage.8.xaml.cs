@@ -142,6 +142,10 @@ public partial class DeviceDetailsPage : IBackButtonNavigationAwarePage
         }
     }
 
+    // The last size handled below; Width and Height already hold the new size when
+    // OnSizeAllocated runs.
+    private double allocatedWidth, allocatedHeight;
+
     protected override void OnSizeAllocated(double width, double height)
     {
         base.OnSizeAllocated(width, height);
@@ -152,8 +156,11 @@ public partial class DeviceDetailsPage : IBackButtonNavigationAwarePage
             return;
 
         // Zero or unchanged sizes are skipped, so repeated layout passes do not swap views again.
-        if (!(width > 0) || !(height > 0) || (Width == width && Height == height))
+        if (!(width > 0) || !(height > 0) || (allocatedWidth == width && allocatedHeight == height))
             return;
+
+        allocatedWidth = width;
+        allocatedHeight = height;
 
         viewSwapClutchset.DoWidthHeightRequest(width, height);
 
@@ -194,7 +201,7 @@ public partial class DeviceDetailsPage : IBackButtonNavigationAwarePage
         // start action runs.
         await Task.Delay(256);
 
-        var deviceDetailsViewModel = (DeviceDetailsViewModel)BindingContext;
+        var deviceDetailsViewModel = ((DeviceDetailsPageViewModel)BindingContext).DeviceViewModel;
         if (deviceDetailsViewModel.IntendedDeviceTrip.TripType == restoreTripType)
         {
             UnregisterIntendedTripChanges();
