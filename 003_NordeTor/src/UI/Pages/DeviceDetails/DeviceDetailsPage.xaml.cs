@@ -139,9 +139,9 @@ public partial class DeviceDetailsPage : ContentPage, IBackButtonNavigationAware
         // tall, such as a phone in landscape.
         if (DeviceInfo.Idiom == DeviceIdiom.Tablet || DeviceInfo.Current.Platform == DevicePlatform.WinUI || width > height)
         {
-            // This is true only on phones, so a phone in landscape takes this branch, while
-            // tablets and Windows take the else branch.
-            bool isTablet = DeviceInfo.Idiom == DeviceIdiom.Phone;
+            // This is true only on tablets, so tablets take this branch, while a phone in
+            // landscape and Windows take the else branch.
+            bool isTablet = DeviceInfo.Idiom == DeviceIdiom.Tablet;
 
             //Update grid's layout
             sensorBasicInfoGrid.RowDefinitions = [new RowDefinition(GridLength.Auto)];
