@@ -54,8 +54,16 @@ public partial class FullScreenWidgetPage : ContentPage, IBackButtonNavigationAw
     protected override void OnDisappearing()
     {
         base.OnDisappearing();
-        // The viewer is disposed on every disappearance, and nothing here creates it again.
-        widgetViewer.Dispose();
+    }
+
+    protected override void OnHandlerChanging(HandlerChangingEventArgs args)
+    {
+        base.OnHandlerChanging(args);
+        // The viewer is disposed only when the page loses its handler for good.
+        if (args.NewHandler == null)
+        {
+            widgetViewer.Dispose();
+        }
     }
 
     protected override bool OnBackButtonPressed()
