@@ -127,8 +127,15 @@ public partial class HeaderEditor : ContentPage
 
 
         // Both calls get 4u, so tag parsing starts at byte 4 of the file.
-        HOBOHeaderTag headerTag = HOBOHeaderTagFactory.CreateLoggerSpecificHoboHeaderTag(data,filename,4u);
-        tagList = headerTag.GetHeaderTagList(data, 4u);
+        try
+        {
+            HOBOHeaderTag headerTag = HOBOHeaderTagFactory.CreateLoggerSpecificHoboHeaderTag(data,filename,4u);
+            tagList = headerTag.GetHeaderTagList(data, 4u);
+        }
+        catch (Exception)
+        {
+            return;
+        }
 
         bool inChannel=false;
         TableRoot root = new TableRoot();
