@@ -24,6 +24,7 @@ public partial class OptionSelectView : ContentView
     public OptionSelectView(ConfigViewCellViewModel Vm)
     {
         InitializeComponent();
+        Configure(Vm);
     }
     
 
