@@ -79,6 +79,14 @@ namespace NordeTor.UI.Popups
 
         protected override bool SkipBottomPadding() => true;
 
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            // A toast closed sooner, e.g. by a background tap, stops its timer, which would
+            // otherwise hide whatever popup is current when it elapses.
+            _timer.Stop();
+        }
+
         private void SetToastBackgroundColor(ToastType toastType)
         {
             switch (toastType)
