@@ -140,17 +140,19 @@ public class DialogService : IDialogService
     public Task<Guid> ShowMessage(string title, string message, string description, Action<int> resultBlock,
         TextAlignment textAlignment = TextAlignment.Center, params string[] buttons)
     {
-        // Unlike the other overloads, this one builds and pushes the page on the thread pool,
-        // without dispatching to the main thread.
+        // Like the other overloads, this one builds and pushes the page on the main thread.
         return Task.Run(async () =>
            {
                var completionSource = new TaskCompletionSource<Guid>();
                // The description argument is ignored; an empty string is passed in its place.
                object[] parameters = { title, message, "", buttons, resultBlock, textAlignment };
-               var popup = (Page)Activator.CreateInstance(typeof(DialogPage), parameters);
-               var popupReturnId = popup!.Id;
-               await PushPopup(popup);
-               completionSource.SetResult(popupReturnId);
+               MainThread.BeginInvokeOnMainThread(async () =>
+               {
+                   var popup = (Page)Activator.CreateInstance(typeof(DialogPage), parameters);
+                   var popupReturnId = popup!.Id;
+                   await PushPopup(popup);
+                   completionSource.SetResult(popupReturnId);
+               });
 
 
                return await completionSource.Task;
