@@ -35,9 +35,11 @@ public abstract class BaseFileService
         // grow while it is read.
         byte[] buffer = new byte[fs.Length];
 
-        // A single ReadAsync call is not guaranteed to fill the buffer; the return count is
-        // ignored, so a short read leaves trailing zero bytes.
-        await fs.ReadAsync(buffer, 0, buffer.Length);
+        // A single ReadAsync call is not guaranteed to fill the buffer, so reads repeat until it
+        // is full or the stream ends.
+        int offset = 0, read;
+        while (offset < buffer.Length && (read = await fs.ReadAsync(buffer, offset, buffer.Length - offset)) > 0)
+            offset += read;
 
         return buffer;
     }
