@@ -240,7 +240,7 @@ namespace NordeTor.UI.UWP.Services
         {
             try
             {
-                var folderPath = Path.Combine(_platformService.GetRootOnsetDirectory(), folder);
+                var folderPath = string.IsNullOrEmpty(folder) ? _platformService.GetRootOnsetDirectory() : Path.Combine(_platformService.GetRootOnsetDirectory(), folder);
                 StorageFolder readoutFolder = null;
 
                 // Each step is blocked on in turn because this override is synchronous.
