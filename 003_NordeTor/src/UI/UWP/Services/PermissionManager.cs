@@ -24,15 +24,23 @@ namespace NordeTor.UI.UWP.Services
             var permissionResult = await _permissionService.RequestPermissionsAsync(permissionsToAsk.ToArray());
             // Overriding it to false because UWP no need to request any permission
             Preferences.IsFirstLaunch = false;
-            // The dictionary is replaced, not merged, so it holds only the permissions asked in
+            // The dictionary is replaced, not merged, so it holds the permissions required in
             // this call.
-            AppPermissionStatus = permissionResult;
+            var allStatus = new Dictionary<AppPermission, NordeTor.UI.Services.PermissionService.AppPermissionStatus>(permissionResult);
+            foreach (var permission in requiredPermissions)
+            {
+                if (!allStatus.ContainsKey(permission))
+                {
+                    allStatus[permission] = await _permissionService.CurrentPermissionStatus(permission);
+                }
+            }
+            AppPermissionStatus = allStatus;
             GalraLio.AppMessenger.Publish(new PermissionStateChangedMessage() { PermissionResult = permissionResult });
         }
 
         public AppPermissionStatus GetAppPermissionStatus(AppPermission permission)
         {
-            // Throws KeyNotFoundException if the permission was not in the last request, or
+            // Throws KeyNotFoundException if the permission was not required in the last request, or
             // NullReferenceException before any request.
             return this.AppPermissionStatus[permission];
         }
