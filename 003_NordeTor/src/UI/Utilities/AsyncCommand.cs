@@ -119,6 +119,11 @@ namespace NordeTor.UI.Utilities
         public AsyncCommand(ICommand retryUploadCommand)
         {
             _retryUploadCommand = retryUploadCommand;
+            _execute = parameter =>
+            {
+                _retryUploadCommand.Execute(parameter);
+                return Task.CompletedTask;
+            };
         }
         /// <summary>
         /// Constructor
