@@ -43,7 +43,7 @@ public static class SecureStorageUtility
             }
         }
         set {
-            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_access_token", value);
+            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_access_token", value).GetAwaiter().GetResult();
         }
     }
 
