@@ -110,7 +110,7 @@ namespace NordeTor.UI.Utilities
         private async Task ProcessQueue()
         {
             // Runs from a snapshot, so jobs added while awaiting wait for the next run. After each
-            // successful job, the front item is dequeued.
+            // successful job, that job is removed from the queue.
             var queueItems = _workItemQue.ToList();
 
             foreach (var itemToProcess in queueItems)
@@ -118,7 +118,7 @@ namespace NordeTor.UI.Utilities
                 try
                 {
                     await itemToProcess();
-                    _workItemQue.Dequeue();
+                    RemoveItemFromQueue(itemToProcess);
                 }
                 catch
                 {
