@@ -112,10 +112,10 @@ public partial class ValidatableEntry : ContentView
 
         // The timer is shared across keystrokes and created on the first change after each
         // validation.
-        timer ??= new Timer(HandleTimer, null, 0, ValidationThrottle);
+        var current = timer ??= new Timer(HandleTimer, null, Timeout.Infinite, Timeout.Infinite);
         // Each keystroke pushes the single firing back to a full ValidationThrottle from now, with
         // period 0 so it never repeats. Typing at 0 ms and 600 ms validates once, at 1600 ms.
-        timer.Change(ValidationThrottle, 0);
+        current.Change(ValidationThrottle, 0);
     }
 
     /// <summary>
