@@ -195,7 +195,7 @@ namespace NordeTor.UI.ViewCells.Config
             // A name holding any of * | : " < > ? / \ is rejected by putting the old text back
             // into the entry. That assignment fires this handler again with clean text, so only
             // names without these characters reach the view model.
-            if (!Regex.IsMatch(e.NewTextValue, @"[*|:""<>?/\\]"))
+            if (!Regex.IsMatch(e.NewTextValue ?? string.Empty, @"[*|:""<>?/\\]"))
             {
                 ((SensorConfigViewCellViewModel)this.BindingContext).SensorNameChanged(e.NewTextValue);
             }
