@@ -134,10 +134,13 @@ namespace NordeTor.UI.ViewModels
                     // Only the time of the last event that was actually sent is stored, so a burst
                     // of calls spaced under a second apart sends just the first one; a call a full
                     // second after that one goes through again.
-                    if (_lastEventTimes.TryGetValue(key, out var lastTime) && now - lastTime < _eventInterval)
-                        return;
+                    lock (_lastEventTimes)
+                    {
+                        if (_lastEventTimes.TryGetValue(key, out var lastTime) && now - lastTime < _eventInterval)
+                            return;
 
-                    _lastEventTimes[key] = now;
+                        _lastEventTimes[key] = now;
+                    }
                     await MixpanelService.TrackEventAsync(eventName, screenName, properties);
                 }
                 catch (Exception ex)
