@@ -80,8 +80,8 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
         }
 
         /// <summary>
-        /// Only an existing entry is handled, by asking whether to replace it; a configuration not
-        /// yet in the group is not added here.
+        /// An existing entry is handled by asking whether to replace it; a configuration not yet in
+        /// the group is added to it.
         /// </summary>
         public void AddConfigurationToGroup(Configuration configuration)
         {
@@ -97,6 +97,10 @@ namespace NordeTor.UI.ViewModels.BulkConfiguration
                                       OverrideConfiguration(configuration, true);
                                   }
                               }, Microsoft.Maui.TextAlignment.Center);
+            }
+            else
+            {
+                OverrideConfiguration(configuration, false);
             }
         }
 
