@@ -151,7 +151,7 @@ namespace NordeTor.UI.ViewModels.BulkUpload
             
             // Lets bindings read this collection while it is changed from background threads. This
             // is registered for the instance present now; BuildUploadQueueAsync later replaces
-            // QueuedUploadReadoutFiles with a new collection that is not registered here.
+            // QueuedUploadReadoutFiles with a new collection, which it registers the same way.
             BindingBase.EnableCollectionSynchronization(QueuedUploadReadoutFiles, null, ObservableCollectionCallback);
             StartUploadingDownloadedFilesToCloud();
             
@@ -514,7 +514,9 @@ namespace NordeTor.UI.ViewModels.BulkUpload
 
                 // Replaces the collection rather than mutating it, so bindings see one property
                 // change instead of many item changes.
-                QueuedUploadReadoutFiles = new ObservableCollection<QueuedUploadReadoutFile>(queuedUploadReadoutFiles);
+                ObservableCollection<QueuedUploadReadoutFile> rebuiltQueue = new ObservableCollection<QueuedUploadReadoutFile>(queuedUploadReadoutFiles);
+                BindingBase.EnableCollectionSynchronization(rebuiltQueue, null, ObservableCollectionCallback);
+                QueuedUploadReadoutFiles = rebuiltQueue;
             }
 
             ApplicationLogger._LogInfo(this, $"Total number os work items: {workItems.Count}", nameof(BuildUploadQueueAsync));
