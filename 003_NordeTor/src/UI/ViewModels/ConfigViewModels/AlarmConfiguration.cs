@@ -810,7 +810,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                     ISensorRangeSpec range = spec.SensorRanges[channel.ScalingRange];
                     // For soil moisture loggers set to Temperature, the range at index 1 is used
                     // instead of the scaling range.
-                    if (channel.SensorSpec.SID == 85 && UtilityMethods.IsSoilMoisture(device.Properties.ModelNumber.Value) && device.Properties.SoilType.Value == SoilType.Temperature)
+                    if ((channel.SensorSpec?.SID ?? SID) == 85 && UtilityMethods.IsSoilMoisture(device.Properties.ModelNumber.Value) && device.Properties.SoilType.Value == SoilType.Temperature)
                     {
                         range = spec.SensorRanges[1];
                     }
