@@ -140,7 +140,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             // The option order is fixed: index 0 is feet/manual and index 1 is metric/auto.
             // UpdateValues and SaveTapped read the options by these indexes, so reordering these
             // arrays would swap their meaning.
-            string[] optionsUnitsValues = { "meters", "feet" };
+            string[] optionsUnitsValues = { "feet", "meters" };
             ObservableCollection<IOptionItem> list = new ObservableCollection<IOptionItem>();
             foreach (var unitOption in optionsUnitsValues)
             {
