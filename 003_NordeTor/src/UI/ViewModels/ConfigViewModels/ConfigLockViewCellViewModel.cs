@@ -70,6 +70,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 					// mismatch error.
 					Password = ConfirmPassword = properties.ConfigPassword.Value;
 				}
+				Validate();
 			}
 		}
 
@@ -109,7 +110,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 		{
 			// A mismatch leaves the device password unchanged; Validate below still reports the
 			// error.
-			if (Password.Equals(ConfirmPassword))
+			if (Password?.Equals(ConfirmPassword) == true)
 			{
 				IDeviceProperty<string> configPassword = GalraLio.Session.ConnectedDevice.Device.Properties.ConfigPassword;
 				if (configPassword == null)
