@@ -227,8 +227,9 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 			{
 				ConfigurationValue = null;
 			}
-			// SetDefaultValues runs again on every refresh, so this adds another subscription each
-			// time while Takedown removes it once.
+			// SetDefaultValues runs again on every refresh, so any earlier subscription is removed
+			// before subscribing again, leaving a single one for Takedown to remove.
+			GalraLio.Session.ConnectedDevice.Device.Properties.IsUploadDataEnabled?.Unsubscribe(HandleIsUploadEnabledChanged);
 			GalraLio.Session.ConnectedDevice.Device.Properties.IsUploadDataEnabled?.Subscribe(HandleIsUploadEnabledChanged);
 		}
 		
