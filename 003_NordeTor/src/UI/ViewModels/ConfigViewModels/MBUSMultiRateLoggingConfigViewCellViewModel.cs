@@ -613,7 +613,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
 		private bool IsPropertyChanged(IMultiRateLoggingIntervalArray deviceProps)
 		{
-			if (deviceProps == null)
+			if (deviceProps == null || deviceProps.Count == 0)
 			{
 				return true;
 			}
@@ -670,7 +670,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 				}
 			}
 
-			return isChanged;
+			return isChanged || deviceProps.Cast<MBUSMultiRateLoggingInterval>().Count(x => x.IntervalType != MBUSMultiRateLoggingType.Repeat) != TimeIntervals.Count;
 		}
 
 		private void GetTimeIntervalsForUI()
@@ -765,10 +765,10 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
 		private MBUSMultiRateLoggingInterval GetIntervalFromIndex(int index)
 		{
-			var intervalArray = GalraLio.Session.ConnectedDevice.Device.Properties.MultiRateLoggingIntervals.Value;
-			// Index is 1-based, so an index past the device array's count yields null rather than
-			// throwing.
-			if (intervalArray.Count < index)
+			var intervalArray = GalraLio.Session.ConnectedDevice.Device.Properties.MultiRateLoggingIntervals?.Value;
+			// Index is 1-based, so a missing device array or an index past its count yields null
+			// rather than throwing.
+			if (intervalArray == null || intervalArray.Count < index)
 			{
 				return null;
 			}
