@@ -75,8 +75,8 @@ namespace LorraVex.Common.Sensors.Xfer.USBXfer
 				}
 
 				// The branch direction is the same as in the other transfer classes, with the
-				// lower bound moving up when the real value is higher.
-				if (realValue > real)
+				// lower bound moving up when the real value is lower.
+				if (realValue < real)
 				{
 					lowerBound = value;
 					value = ((upperBound - lowerBound) / 2) + lowerBound;
