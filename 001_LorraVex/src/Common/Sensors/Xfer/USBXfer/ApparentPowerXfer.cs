@@ -87,9 +87,9 @@ namespace LorraVex.Common.Sensors.Xfer.USBXfer
 					return value;
 				}
 
-				// A real value above the target moves the lower bound up, so the search takes real
-				// values as falling while raw rises.
-				if(realValue > real)
+				// A real value below the target moves the lower bound up, so the search takes real
+				// values as rising with raw.
+				if(realValue < real)
 				{
 					lowerBound = value;
 					value = ((upperBound - lowerBound) / 2) + lowerBound;
