@@ -35,7 +35,7 @@ namespace LorraVex.Advertisements
         /// </summary>
         private readonly List<Devices.Properties.DeviceType> supportedDeviceType = UtilityMethods.GetSupportedDeviceTypes(NorsaFen.Current.SDKMode);
 
-        private readonly object indexLock = new object();
+        internal readonly object indexLock = new object();
 
         public AdvertisementDispatcher(ILogger logger)
         {

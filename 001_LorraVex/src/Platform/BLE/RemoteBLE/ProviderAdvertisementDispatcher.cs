@@ -38,7 +38,14 @@ namespace LorraVex.Platform.BLE.RemoteBLE
                 {
                     // One failed send aborts the rest of this round, but the finally still
                     // schedules the next one.
-                    foreach(var device in _advertisementDispatcher.Index)
+                    // The entries are copied under the dispatcher's lock, so registrations that
+                    // add to the index do not break the round.
+                    List<KeyValuePair<string, AdvertisementIndex>> entries;
+                    lock (_advertisementDispatcher.indexLock)
+                    {
+                        entries = _advertisementDispatcher.Index.ToList();
+                    }
+                    foreach(var device in entries)
                     {
                         _logger.Information($"Sending Advertisements from Provider Device \n" +
                             $"Group Name : {NorsaFen.RemoteBleServiceGroupName} | Device Address : {device.Value.DeviceAddress} |" +
