@@ -386,7 +386,11 @@ namespace LorraVex.Devices.Manager
         public IDevice? FindBySerialNumber(string serialNumber)
         {
             // Throws if a device has no serial number value; returns the first match or null.
-            return discoveredDevices.Values.FirstOrDefault(c => c.Properties.SerialNumber.Value!.Equals(serialNumber));
+            // Searched under thisLock, so advertisements do not change the collection meanwhile.
+            lock (thisLock)
+            {
+                return discoveredDevices.Values.FirstOrDefault(c => c.Properties.SerialNumber.Value!.Equals(serialNumber));
+            }
         }
         #endregion
     }
