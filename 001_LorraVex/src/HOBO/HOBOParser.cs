@@ -2233,9 +2233,9 @@ namespace LorraVex.HOBO
                 // Builds a mask of the low bitCount bits; computed in ulong so a 32-bit count does
                 // not overflow. Example: bitCount 12 gives 0xFFF.
                 var mask = ((ulong)1 << bitCount) - 1;
-                // Number of bytes the field touches, plus one. Example: bitIndex 13, bitCount 12:
-                // (5+12)/8+1 = 3 bytes starting at byte 1.
-                int numOfBytesForIndex = (bitIndex % 8 + bitCount) / 8 + 1;
+                // Number of bytes the field touches. Example: bitIndex 13, bitCount 12:
+                // (5+12+7)/8 = 3 bytes starting at byte 1.
+                int numOfBytesForIndex = (bitIndex % 8 + bitCount + 7) / 8;
                 int byteIndex = bitIndex / 8;
                 // Bits to the right of the field inside the bytes read. Continuing the example:
                 // 3*8 - (5+12) = 7 bits to shift out.
