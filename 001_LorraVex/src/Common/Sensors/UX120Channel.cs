@@ -84,7 +84,7 @@ namespace LorraVex.Common.Sensors
                 OffsetAdjustment = OffsetAdjustment,
 
 				// IDependent
-				DependentOn = (int[])DependentOn.Clone(),
+				DependentOn = (int[])DependentOn?.Clone(),
 			};
 		}
 
