@@ -167,7 +167,7 @@ namespace LorraVex.Common.Sensors
 				IsInterchangable = IsInterchangable,
 
 				// IDependent
-				DependentOn = (int[])DependentOn.Clone(),
+				DependentOn = (int[])DependentOn?.Clone(),
 
 			};
 		}
