@@ -62,7 +62,7 @@ namespace LorraVex.Sensors
                 IsAdvertised = IsAdvertised,
                 TempCompensationMode = TempCompensationMode,
                 CompensationLinearValue = CompensationLinearValue,
-                DependentOn = (int[])DependentOn.Clone()
+                DependentOn = (int[])DependentOn?.Clone()
             };
         }
 
