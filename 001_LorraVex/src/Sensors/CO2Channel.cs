@@ -83,7 +83,7 @@ namespace LorraVex.Sensors
                 AltitudeValue = this.AltitudeValue,
                 AltitudeUnitsInMetric = this.AltitudeUnitsInMetric,
                 IsAdvertised = this.IsAdvertised,
-                DependentOn = (int[])this.DependentOn.Clone(),
+                DependentOn = (int[])this.DependentOn?.Clone(),
             };
         }
 
