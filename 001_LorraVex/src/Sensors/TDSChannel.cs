@@ -57,7 +57,7 @@ namespace LorraVex.Sensors
                 Type = Type,
                 IsAdvertised = IsAdvertised,
                 TDSConstant = TDSConstant,
-                DependentOn = (int[])DependentOn.Clone()
+                DependentOn = (int[])DependentOn?.Clone()
             };
         }
 
