@@ -68,7 +68,7 @@ public class ElectricalConductivityChannel : Channel, IElectricalConductivityCha
             Type = Type,
             IsAdvertised = IsAdvertised,
 
-            DependentOn = (int[])this.DependentOn.Clone(),
+            DependentOn = (int[])this.DependentOn?.Clone(),
 
             ConductivityCalbration = (IConductivityCalibration)ConductivityCalbration?.Clone(),
         };
