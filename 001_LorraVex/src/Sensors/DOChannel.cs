@@ -182,7 +182,7 @@ public class DOChannel : Channel, IDOChannel
             GainAdjustment = GainAdjustment,
             OffsetAdjustment = OffsetAdjustment,
 
-            DependentOn = (int[])this.DependentOn.Clone()
+            DependentOn = (int[])this.DependentOn?.Clone()
         };
     }
     /// <summary>
