@@ -70,7 +70,7 @@ namespace LorraVex.Sensors
                            RefWaterLevelOffset = this.RefWaterLevelOffset,
                            WaterDensity = this.WaterDensity,
                            IsRefWaterLevelSet = this.IsRefWaterLevelSet,
-                           DependentOn = (int[])this.DependentOn.Clone(),
+                           DependentOn = (int[])this.DependentOn?.Clone(),
                        };
         }
 
