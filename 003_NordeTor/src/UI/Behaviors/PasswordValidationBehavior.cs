@@ -50,12 +50,12 @@ public class PasswordValidationBehavior : Behavior<Entry>
             return;
         }
         
-        // Growth of two or more characters at once clears the whole text. For example, "abc"
-        // becoming "abcde" leaves "".
+        // Growth of two or more characters at once is rejected. For example, "abc" becoming
+        // "abcde" leaves "abc".
         if(args.NewTextValue != null && args.OldTextValue != null 
            && args.NewTextValue.Length - args.OldTextValue.Length > 1)
         {
-            entry.Text = entry.Text.Replace(args.NewTextValue, "");
+            entry.Text = args.OldTextValue;
             return;
         }
 
