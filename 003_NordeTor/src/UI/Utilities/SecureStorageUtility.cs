@@ -61,7 +61,7 @@ public static class SecureStorageUtility
             }
         }
         set {
-            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_firstName", value);
+            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_firstName", value).GetAwaiter().GetResult();
         }
     }
 
@@ -79,7 +79,7 @@ public static class SecureStorageUtility
             }
         }
         set {
-            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_lastName", value);
+            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_lastName", value).GetAwaiter().GetResult();
         }
     }
 
@@ -97,7 +97,7 @@ public static class SecureStorageUtility
             }
         }
         set {
-            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_org", value);
+            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_org", value).GetAwaiter().GetResult();
         }
     }
 
@@ -115,7 +115,7 @@ public static class SecureStorageUtility
             }
         }
         set {
-            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_uuid", value);
+            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_uuid", value).GetAwaiter().GetResult();
         }
     }
 
@@ -133,7 +133,7 @@ public static class SecureStorageUtility
             }
         }
         set {
-            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_org_uuid", value);
+            secureStorage.SetAsync(NorsaFen.Current.Environment.ToString().ToLower() + "_org_uuid", value).GetAwaiter().GetResult();
         }
     }
 
@@ -153,7 +153,7 @@ public static class SecureStorageUtility
             }
         }
         set {
-            secureStorage.SetAsync("Username", value);
+            secureStorage.SetAsync("Username", value).GetAwaiter().GetResult();
         }
     }
 
@@ -171,7 +171,7 @@ public static class SecureStorageUtility
             }
         }
         set {
-            secureStorage.SetAsync("Password", value);
+            secureStorage.SetAsync("Password", value).GetAwaiter().GetResult();
         }
     }
 
@@ -205,7 +205,7 @@ public static class SecureStorageUtility
                     return string.Empty;
                 }
             }
-            set { secureStorage.SetAsync(DeviceSN, value); }
+            set { secureStorage.SetAsync(DeviceSN, value).GetAwaiter().GetResult(); }
         }
     }
 
