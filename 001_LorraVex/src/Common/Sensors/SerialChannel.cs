@@ -161,7 +161,7 @@ namespace LorraVex.Common.Sensors
 				SerialChannelType = SerialChannelType,
 
                 // IDependent
-				DependentOn = (int[])DependentOn.Clone(),
+				DependentOn = (int[])DependentOn?.Clone(),
 			};
 		}
 	}
