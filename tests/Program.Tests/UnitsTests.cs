@@ -1,3 +1,5 @@
+using LorraVex.Common.Sensors.Xfer.USBXfer;
+using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
 using Xunit;
 
@@ -19,6 +21,15 @@ namespace Program.Tests
             Assert.Equal(21.234 * 1.8 + 32, Units.Temperature.ToUS(21.234, false), 9);
             Assert.Equal(-888.888, Units.Temperature.ToUS(-888.888));
             Assert.Equal(-888.888, Units.WaterDepth.ToSI(-888.888));
+        }
+
+        [Fact]
+        public void PlugLoadAlarmLimitsConvertToTheRawThatReadsThem()
+        {
+            // Configure sends an alarm limit as the raw value that its channel's transfer finds.
+            foreach (var (xfer, real) in new (IXfer, double)[] { (new RMSVoltageXfer(), 120), (new RMSCurrentXfer(), 10), (new ActivePowerXfer(), 1500),
+                (new ApparentPowerXfer(), 1500), (new PowerFactorXfer(), 0.5), (new ActiveEnergyXfer(), 12.5) })
+                Assert.Equal(real, xfer.DataRawToReal(xfer.DataRealToRaw(real)), 3);
         }
     }
 }
