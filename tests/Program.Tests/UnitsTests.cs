@@ -1,4 +1,6 @@
 using LorraVex.Common.Sensors.Xfer.USBXfer;
+using LorraVex.Logs;
+using LorraVex.Sensors;
 using LorraVex.Sensors.Xfers;
 using LorraVex.Utilities;
 using Xunit;
@@ -30,6 +32,13 @@ namespace Program.Tests
             foreach (var (xfer, real) in new (IXfer, double)[] { (new RMSVoltageXfer(), 120), (new RMSCurrentXfer(), 10), (new ActivePowerXfer(), 1500),
                 (new ApparentPowerXfer(), 1500), (new PowerFactorXfer(), 0.5), (new ActiveEnergyXfer(), 12.5) })
                 Assert.Equal(real, xfer.DataRawToReal(xfer.DataRealToRaw(real)), 3);
+        }
+
+        [Fact]
+        public void ARealValueConvertsBackToTheRawCountThatGivesIt()
+        {
+            // 2048 / 4096 × 175.72 − 46.85 = 41.01 °C
+            Assert.Equal(2048, new TempSensor35(NullLogger.Create<ILogger>(), 2).ReverseXferFunction(41.01));
         }
     }
 }
