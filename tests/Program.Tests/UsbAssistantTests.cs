@@ -129,6 +129,35 @@ namespace Program.Tests
             }
         }
 
+        [Fact]
+        public async Task XlsxOfTheReadoutHoldsItsReadings()
+        {
+            // A UX90's XLSX is written row by row; its bulk fill writes only the events.
+            var viewer = await OpenPulseReadoutInViewerAsync();
+            try
+            {
+                string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "XLSXs");
+                var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
+                await ViewerExportTests.Click(await ViewerExportTests.ExportPopupAsync(viewer, LorraVex.Enums.ReportType.XLSX, "ux90 xlsx"));
+                string written = null;
+                await AppStart.WaitUntil(() => Directory.Exists(folder) && (written = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null, 30, "XLSX written");
+                await Task.Delay(500);
+
+                using var workbook = new ClosedXML.Excel.XLWorkbook(written);
+                var sheet = workbook.Worksheet(1);
+                var header = sheet.RowsUsed().FirstOrDefault(r => r.Cell(1).GetString() == "#");
+                Assert.NotNull(header);
+                int numbered = sheet.RowsUsed().Count(r => r.RowNumber() > header.RowNumber() && r.Cell(1).GetString().Length > 0 && r.Cell(1).GetString().All(char.IsDigit));
+                var counts = viewer.HOBODataViewModel.ParsedFile.Channels.First(c => c.SID == SensorSpec.aRAW_PULSE);
+                Assert.NotEmpty(counts.Readings);
+                Assert.True(numbered >= counts.Readings.Count, $"{numbered} numbered rows for {counts.Readings.Count} readings");
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().NavigateBack());
+            }
+        }
+
         /// <summary>
         /// The derived series added to the file: each has a reading for each count, and once the
         /// chart is rebuilt it is plotted; the applied message's Export (the graph's progress

@@ -133,7 +133,7 @@ namespace Program.Tests
         /// <summary>
         /// The viewer's export button, the type tapped in its popup and the name typed.
         /// </summary>
-        private static async Task<ExportTypePopup> ExportPopupAsync(HOBOFileViewerViewModel viewer, ReportType type, string name)
+        internal static async Task<ExportTypePopup> ExportPopupAsync(HOBOFileViewerViewModel viewer, ReportType type, string name)
         {
             await DevicesPageTests.Tap(viewer.OpenExportTypePopup);
             ExportTypePopup popup = null;
@@ -149,7 +149,7 @@ namespace Program.Tests
             return popup;
         }
 
-        private static Task Click(ExportTypePopup popup) =>
+        internal static Task Click(ExportTypePopup popup) =>
             MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(popup, "buttonOk")).SendClicked());
     }
 }
