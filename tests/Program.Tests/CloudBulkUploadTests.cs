@@ -1,6 +1,12 @@
 using System.Text.Json.Nodes;
 using CloudServer;
+using LightInject;
+using LorraVex.Bulk;
+using NordeTor.BL.FailurePolicies;
+using NordeTor.BL.Interfaces;
 using NordeTor.UI.Resources;
+using NordeTor.UI.Utilities;
+using Preferences = NordeTor.UI.Utilities.Preferences;
 using NordeTor.UI.ViewModels;
 using Xunit;
 
@@ -35,6 +41,37 @@ namespace Program.Tests
             // Signed in, a readout goes up in the background.
             await ReadOutFromTheDetailsAsync(third, AppResources.MessageReadoutUploadBackground);
             await AppStart.WaitUntil(() => Kept(third), 90, "The readout signed in kept by the cloud");
+        }
+
+        /// <summary>
+        /// With Wi-Fi only on and a connection that is not cellular only (this machine's), the
+        /// upload's internet policy runs the job at once instead of waiting for the network to change.
+        /// </summary>
+        [Fact]
+        public async Task WifiOnlyOverANetworkNotCellularRunsTheUploadAtOnce()
+        {
+            await AppStart.MainPageAsync();
+            bool wifiOnly = Preferences.WifiOnly;
+            Preferences.WifiOnly = true;
+            try
+            {
+                var job = new RanJob();
+                var policy = new InternetFailurePolicy(0, Bootstrapper.Container.GetInstance<IAppSettings>());
+                var run = Task.Run(() => policy.ExecutePolicyAsync(null, job, null));
+                Assert.Same(run, await Task.WhenAny(run, Task.Delay(10000)));
+                Assert.Equal(WorkItemStatus.RanToCompletion, job.CurrentStatus);
+            }
+            finally
+            {
+                Preferences.WifiOnly = wifiOnly;
+            }
+        }
+
+        private sealed class RanJob : BaseWorkItem
+        {
+            public override Task<object> RunAsync(object args) => Task.FromResult<object>(null);
+            public override void TakeDown() { }
+            public override Dictionary<string, object> GetSerializedObject() => null;
         }
 
         /// <summary>
