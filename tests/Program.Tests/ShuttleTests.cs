@@ -1,5 +1,6 @@
 using LightInject;
 using LorraVex.Sensors;
+using Microsoft.Maui.Controls;
 using Mopups.Services;
 using NordeTor.UI.Models;
 using NordeTor.UI.Pages.DeviceDetails;
@@ -11,6 +12,8 @@ using NordeTor.UI.ViewModels;
 using NordeTor.UI.ViewModels.Devices;
 using NordeTor.UI.ViewModels.HoboFileViewer;
 using NordeTor.UI.ViewModels.USBDeviceViewModels;
+using NordeTor.UI.Views.USBDevicePages;
+using Syncfusion.Maui.ListView;
 using Xunit;
 
 namespace Program.Tests
@@ -54,7 +57,21 @@ namespace Program.Tests
                 var file = files.ShuttleFiles.Single();
                 Assert.Equal("U26-001", file.DeviceType);
                 Assert.False(file.IsOffloaded);
-                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => files.FileSelectedCommand.Execute(file));
+                // Selected by a tap on its tile, as the list makes it.
+                ShuttleDownloadFilesListPage page = null;
+                await AppStart.WaitUntil(() => (page = main.Navigation.NavigationStack.Concat(main.Navigation.ModalStack)
+                    .Concat(Bootstrapper.Container.GetInstance<INavigationService>().GetMainPage().Navigation.NavigationStack)
+                    .OfType<ShuttleDownloadFilesListPage>().LastOrDefault()) != null, 10, "Shuttle files page shown");
+                TapGestureRecognizer tap = null;
+                await ConfigurationPageTests.Ui(() =>
+                {
+                    var tile = (View)ConfigurationPageTests.Descendants(page).OfType<SfListView>().Single().ItemTemplate.CreateContent();
+                    tile.BindingContext = file;
+                    tap = ConfigurationPageTests.Descendants(tile).OfType<View>().SelectMany(v => v.GestureRecognizers.OfType<TapGestureRecognizer>()).Single();
+                });
+                Assert.NotNull(tap.Command);
+                await DevicesPageTests.Tap(tap.Command, tap.CommandParameter);
+                Assert.True(file.IsChecked);
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => files.DownloadCommand.Execute(null));
                 var download = Bootstrapper.Container.GetInstance<ShuttleFileDownloadPageViewModel>();
                 await AppStart.WaitUntil(() => download.IsDownloadComplete && file.IsOffloaded, 30, "File downloaded");
