@@ -112,6 +112,15 @@ namespace Program.Tests
                 Assert.True(vm.Model.IsScaledDataZero);
                 Assert.Equal(channels, parsed.Channels.Count);
 
+                // So is a zero written with decimals.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    vm.ScaledData = "0.0";
+                    vm.SaveCommand.Execute(null);
+                });
+                Assert.True(vm.Model.IsScaledDataZero);
+                Assert.Equal(channels, parsed.Channels.Count);
+
                 // 10 litres for 2 pulses: each count is scaled by 5.
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
                 {
