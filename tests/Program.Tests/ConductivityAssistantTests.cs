@@ -63,17 +63,20 @@ namespace Program.Tests
                 Assert.False(assistant.IsTempCoefficientErrorVisible);
 
                 // The specific conductance is added to the file and plotted: each reading the low
-                // range's (near the mock's 500 µS/cm) at 25 °C, higher than measured near 20 °C. The
-                // applied message is answered Don't export, as the viewer's Export exports below.
+                // range's (near the mock's 500 µS/cm) at 25 °C, from the temperature read with it
+                // (the mock's swings 18-22 °C over the day) at 1.9 %/°C. The applied message is
+                // answered Don't export, as the viewer's Export exports below.
                 await MX801AssistantTests.AnswerAppliedAsync();
                 var file = viewer.HOBODataViewModel.ParsedFile;
                 var measured = file.Channels.Single(c => c.SensorType == SensorType.LowRangeConductivity).Readings;
                 var specific = file.Channels.Single(c => c.SensorType == SensorType.SpecificConductivity).Readings;
+                var temperature = file.Channels.Single(c => c.SensorType == SensorType.Temperature).Readings;
                 Assert.Equal(measured.Count, specific.Count);
-                Assert.All(measured.Zip(specific), r =>
+                Assert.All(measured.Zip(specific, temperature), r =>
                 {
                     Assert.InRange(r.First.Value, 450, 550);
-                    Assert.InRange(r.Second.Value, r.First.Value * 1.05, r.First.Value * 1.15);
+                    var at25 = r.First.Value / (1 - 0.019 * (25 - r.Third.Value));
+                    Assert.InRange(r.Second.Value, at25 * 0.995, at25 * 1.005);
                 });
                 Assert.Contains(viewer.HOBODataViewModel.ChartDataSource, c => c.ChannelType == SensorType.SpecificConductivity && c.ChartDataPoint.Count == specific.Count);
 
