@@ -1,9 +1,16 @@
 using System.Globalization;
 using ClosedXML.Excel;
+using LightInject;
 using LorraVex.Bulk.WorkItems;
 using LorraVex.Enums;
 using LorraVex.Logs;
 using LorraVex.UWP.Utilities;
+using Microsoft.VisualBasic.FileIO;
+using NordeTor.BL.Interfaces;
+using NordeTor.UI.Resources;
+using NordeTor.UI.Utilities;
+using NordeTor.UI.ViewCells.Config;
+using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
 using Xunit;
 
 namespace Program.Tests
@@ -26,10 +33,18 @@ namespace Program.Tests
         private static async Task<object> ExportAsync(ReportType type)
         {
             var (serial, file, _) = await AppStart.ReadoutAsync();
+            return await ExportAsync(serial, file, type);
+        }
+
+        /// <summary>
+        /// The export job run on a data file: the CSV's rows, or the XLSX's bytes.
+        /// </summary>
+        internal static async Task<object> ExportAsync(string name, byte[] file, ReportType type)
+        {
             object exported = null;
-            var export = new ExportDataFileWorkItem(serial + ".hobo", file, DateTime.Now, type, false, false, "1.0",
+            var export = new ExportDataFileWorkItem(name + ".hobo", file, DateTime.Now, type, false, false, "1.0",
                 new CancellationTokenSource(), (item, result, path, device, created) => { exported = result; return Task.CompletedTask; })
-            { Name = serial };
+            { Name = name };
             await export.RunAsync(null);
             return exported;
         }
@@ -66,6 +81,45 @@ namespace Program.Tests
             var header = sheet.RowsUsed().First(r => r.Cell(1).GetString() == "#");
             int numbered = sheet.RowsUsed().Count(r => r.RowNumber() > header.RowNumber() && r.Cell(1).GetString().All(char.IsDigit) && r.Cell(1).GetString().Length > 0);
             Assert.Equal(data.Count, numbered);
+        }
+
+        [Fact]
+        public async Task ASensorNameTypedWithACommaStaysInOneCsvCell()
+        {
+            // An MX2205 that the bulk jobs leave alone, launched at 1 s from its configuration
+            // page with its first sensor's name typed into its cell, and read out.
+            var main = await AppStart.MainPageAsync();
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8709 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var page = await ConfigurationPageTests.OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
+            var sections = await ConfigurationPageTests.SectionsAsync(page);
+            await U26ReadoutTests.OneSecondIntervalAsync(page);
+            await ConfigurationPageTests.Ui(() => sections.NotifyRowTapped(0, 1, null));
+            SensorConfigViewCell sensor = null;
+            await AppStart.WaitUntil(() => (sensor = ConfigurationPageTests.Descendants(page).OfType<SensorConfigViewCell>().FirstOrDefault(c => ((SensorConfigViewCellViewModel)c.BindingContext).Ordinal == 1)) != null, 10, "Sensor 1 shown");
+            await ConfigurationPageTests.Ui(() => sensor.FindByName<Entry>("sensorNameEntry").Text = "Tank 1, north");
+            var details = await U26ReadoutTests.StartAsync(main, sections, TimeSpan.FromSeconds(5));
+            byte[] file;
+            try
+            {
+                string folder = Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath();
+                var before = Directory.GetFiles(folder, "*.hobo");
+                await DevicesPageTests.TapMenuAsync(details, "Readout");
+                await CloudStandIn.AnswerDialogAsync(AppResources.MessageReadoutCompleted, accept: false);
+                file = File.ReadAllBytes(Directory.GetFiles(folder, "*.hobo").Except(before).Single());
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+
+            // Read back as CSV, the name is one header cell, and each row has the header's columns.
+            var rows = Assert.IsType<List<string>>(await ExportAsync(device.Properties.SerialNumber.Value, file, ReportType.CSV));
+            using var csv = new TextFieldParser(new StringReader(string.Join("\n", rows.Where(r => r.Length > 0)))) { Delimiters = new[] { "," } };
+            var header = csv.ReadFields();
+            Assert.Contains(header, c => c.StartsWith("Tank 1, north"));
+            Assert.False(csv.EndOfData);
+            while (!csv.EndOfData)
+                Assert.Equal(header.Length, csv.ReadFields().Length);
         }
     }
 }
