@@ -112,6 +112,15 @@ namespace Program.Tests
                 Assert.True(vm.Model.IsScaledDataZero);
                 Assert.Equal(channels, parsed.Channels.Count);
 
+                // So is a zero written with decimals.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    vm.ScaledData = "0.0";
+                    vm.SaveCommand.Execute(null);
+                });
+                Assert.True(vm.Model.IsScaledDataZero);
+                Assert.Equal(channels, parsed.Channels.Count);
+
                 // 10 litres for 2 pulses: each count is scaled by 5.
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
                 {
@@ -122,6 +131,35 @@ namespace Program.Tests
                 var counts = parsed.Channels.First(c => c.SID == SensorSpec.aRAW_PULSE);
                 Assert.Equal(counts.Readings.Select(r => r.Value * 5), parsed.Channels.Last().Readings.Select(r => r.Value));
                 await AssertPlottedAndExportedAsync(viewer, parsed.Channels.Skip(channels).ToList());
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => Bootstrapper.Container.GetInstance<INavigationService>().NavigateBack());
+            }
+        }
+
+        [Fact]
+        public async Task XlsxOfTheReadoutHoldsItsReadings()
+        {
+            // A UX90's XLSX is written row by row; its bulk fill writes only the events.
+            var viewer = await OpenPulseReadoutInViewerAsync();
+            try
+            {
+                string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "XLSXs");
+                var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
+                await ViewerExportTests.Click(await ViewerExportTests.ExportPopupAsync(viewer, LorraVex.Enums.ReportType.XLSX, "ux90 xlsx"));
+                string written = null;
+                await AppStart.WaitUntil(() => Directory.Exists(folder) && (written = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null, 30, "XLSX written");
+                await Task.Delay(500);
+
+                using var workbook = new ClosedXML.Excel.XLWorkbook(written);
+                var sheet = workbook.Worksheet(1);
+                var header = sheet.RowsUsed().FirstOrDefault(r => r.Cell(1).GetString() == "#");
+                Assert.NotNull(header);
+                int numbered = sheet.RowsUsed().Count(r => r.RowNumber() > header.RowNumber() && r.Cell(1).GetString().Length > 0 && r.Cell(1).GetString().All(char.IsDigit));
+                var counts = viewer.HOBODataViewModel.ParsedFile.Channels.First(c => c.SID == SensorSpec.aRAW_PULSE);
+                Assert.NotEmpty(counts.Readings);
+                Assert.True(numbered >= counts.Readings.Count, $"{numbered} numbered rows for {counts.Readings.Count} readings");
             }
             finally
             {

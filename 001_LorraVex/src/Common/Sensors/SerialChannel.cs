@@ -102,6 +102,8 @@ namespace LorraVex.Common.Sensors
 				IsLoggingEnabled = IsLoggingEnabled,
 				Param = Param,
 				CustomUnit = CustomUnit,
+				Unit = Unit,
+				IsAdvertised = IsAdvertised,
 
 				// IUConfigurableChannel                
 				UserScaledLow = UserScaledLow,
@@ -159,7 +161,7 @@ namespace LorraVex.Common.Sensors
 				SerialChannelType = SerialChannelType,
 
                 // IDependent
-				DependentOn = (int[])DependentOn.Clone(),
+				DependentOn = (int[])DependentOn?.Clone(),
 			};
 		}
 	}

@@ -50,18 +50,18 @@ public class PasswordValidationBehavior : Behavior<Entry>
             return;
         }
         
-        // Growth of two or more characters at once clears the whole text. For example, "abc"
-        // becoming "abcde" leaves "".
+        // Growth of two or more characters at once is rejected. For example, "abc" becoming
+        // "abcde" leaves "abc".
         if(args.NewTextValue != null && args.OldTextValue != null 
            && args.NewTextValue.Length - args.OldTextValue.Length > 1)
         {
-            entry.Text = entry.Text.Replace(args.NewTextValue, "");
+            entry.Text = args.OldTextValue;
             return;
         }
 
-        var textLength = args.NewTextValue.Length;
+        var textLength = args.NewTextValue?.Length ?? 0;
         // Truncates to MaxLength. With MaxLength left at 0, any text is cut to empty.
-        if (args.NewTextValue.Length > MaxLength)
+        if (textLength > MaxLength)
         {
             ((Entry)sender).Text = args.NewTextValue.Substring(0, MaxLength);
             return;
