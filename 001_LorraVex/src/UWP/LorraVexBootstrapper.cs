@@ -65,19 +65,22 @@ namespace LorraVex.UWP
             container.Register<IConnector, HostConnector>("USB", new PerContainerLifetime());
 #endif
 
+            // Both paths use the "USB" data stream, which the USB device service and the
+            // basic-info service below resolve by that key. With mock BLE, the MockBle.UWP
+            // library registers its own.
+            if (!NorsaFen.UseMockBleImplementation)
+            {
+#if WINDOWS
+                container.Register<Platform.Devices.IDataStream, UWPUSBDataStream>("USB", new PerContainerLifetime());
+#else
+                container.Register<Platform.Devices.IDataStream, HostDataStream>("USB", new PerContainerLifetime());
+#endif
+            }
+
             // Remote relaying applies only when a group name is also set; otherwise the local
             // native BLE and USB services are registered instead.
             if (NorsaFen.UseRemoteBLEService && !string.IsNullOrEmpty(NorsaFen.RemoteBleServiceGroupName))
             {
-                if (!NorsaFen.UseMockBleImplementation)
-                {
-#if WINDOWS
-                    container.Register<Platform.Devices.IDataStream, UWPUSBDataStream>("USB", new PerContainerLifetime());
-#else
-                    container.Register<Platform.Devices.IDataStream, HostDataStream>("USB", new PerContainerLifetime());
-#endif
-                }
-
                 // If neither controller nor provider mode is set, no BLE data stream or device
                 // service is registered at all on this path.
                 if (NorsaFen.UseAsControllerClient)
@@ -135,14 +138,6 @@ namespace LorraVex.UWP
                 // the MockBle.UWP library registers its own USB simulator service.
                 if (!NorsaFen.UseMockBleImplementation)
                 {
-                    // The remote path registers its own "USB" data stream, which the
-                    // basic-info service below also resolves by that key.
-#if WINDOWS
-                    container.Register<Platform.Devices.IDataStream, UWPUSBDataStream>("USB", new PerContainerLifetime());
-#else
-                    container.Register<Platform.Devices.IDataStream, HostDataStream>("USB", new PerContainerLifetime());
-#endif
-
                     container.Register<IDeviceService>(
                         factory => new UWPUSBDeviceService(factory.GetInstance<IScanner>("USB"), factory.GetInstance<IConnector>("USB"), factory.GetInstance<Platform.Devices.IDataStream>("USB"), factory.GetInstance<LorraVex.Logs.ILogger>()), "USB");
                 }
