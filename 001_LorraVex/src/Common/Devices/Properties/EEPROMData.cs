@@ -57,9 +57,7 @@ namespace LorraVex.Common.Devices.Properties
             // Channels match when both lists hold equal channels in the same order,
             // using the per-channel Equals.
             areEqual = areEqual && (this.Channels == other.Channels
-                || (this.Channels != null && other.Channels != null
-                    && this.Channels.Count == other.Channels.Count
-                    && this.Channels.Zip(other.Channels, (a, b) => a == b || (a != null && a.Equals(b))).All(x => x)));
+                || (this.Channels != null && other.Channels != null && this.Channels.SequenceEqual(other.Channels)));
             return areEqual;
         }
 
