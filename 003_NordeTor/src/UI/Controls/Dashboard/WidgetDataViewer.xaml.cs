@@ -110,8 +110,7 @@ public partial class WidgetDataViewer : IxroLia, IDisposable
                 var widgetContainer = Resources["GraphWidget"] as ContentView;
                 WidgetContainer.Content = widgetContainer;
                 ((GraphWidgetView)widgetContainer.Content).OnAppearing();
-                ViewModel.ReCenterGraph -= OnReCenterGraph;
-                ViewModel.ReCenterGraph += OnReCenterGraph;
+                Init();
                 // The graph takes the remaining height, while the odometer and edit views stay at
                 // the top.
                 WidgetContainer.VerticalOptions = LayoutOptions.FillAndExpand;
