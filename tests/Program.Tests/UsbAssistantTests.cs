@@ -145,14 +145,7 @@ namespace Program.Tests
             var viewer = await OpenPulseReadoutInViewerAsync();
             try
             {
-                string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "XLSXs");
-                var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
-                await ViewerExportTests.Click(await ViewerExportTests.ExportPopupAsync(viewer, LorraVex.Enums.ReportType.XLSX, "ux90 xlsx"));
-                string written = null;
-                await AppStart.WaitUntil(() => Directory.Exists(folder) && (written = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null, 30, "XLSX written");
-                await Task.Delay(500);
-
-                using var workbook = new ClosedXML.Excel.XLWorkbook(written);
+                using var workbook = new ClosedXML.Excel.XLWorkbook(await ViewerExportTests.ExportXlsxAsync(viewer, "ux90 xlsx"));
                 var sheet = workbook.Worksheet(1);
                 var header = sheet.RowsUsed().FirstOrDefault(r => r.Cell(1).GetString() == "#");
                 Assert.NotNull(header);

@@ -28,17 +28,7 @@ namespace Program.Tests
             var viewer = await FileViewerTests.OpenAsync("_xlsx.hobo");
             try
             {
-                string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "XLSXs");
-                var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
-
-                var popup = await ExportPopupAsync(viewer, ReportType.XLSX, "viewer xlsx");
-                await Click(popup);
-
-                string written = null;
-                await AppStart.WaitUntil(() => Directory.Exists(folder) && (written = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null, 30, "XLSX written");
-                await Task.Delay(500);
-
-                using var workbook = new XLWorkbook(written);
+                using var workbook = new XLWorkbook(await ExportXlsxAsync(viewer, "viewer xlsx"));
                 var sheet = workbook.Worksheet(1);
                 var header = sheet.RowsUsed().First(r => r.Cell(1).GetString() == "#");
                 var rows = sheet.RowsUsed().Where(r => r.RowNumber() > header.RowNumber() && r.Cell(1).GetString().Length > 0).ToList();
@@ -133,7 +123,24 @@ namespace Program.Tests
         /// <summary>
         /// The viewer's export button, the type tapped in its popup and the name typed.
         /// </summary>
-        internal static async Task<ExportTypePopup> ExportPopupAsync(HOBOFileViewerViewModel viewer, ReportType type, string name)
+        /// <summary>
+        /// The open file exported to XLSX from the viewer's Export: the file written.
+        /// </summary>
+        internal static async Task<string> ExportXlsxAsync(HOBOFileViewerViewModel viewer, string name)
+        {
+            string folder = Path.Combine(Bootstrapper.Container.GetInstance<IFileService>().GetRootFolderPath(), "XLSXs");
+            var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : Array.Empty<string>();
+
+            var popup = await ExportPopupAsync(viewer, ReportType.XLSX, name);
+            await Click(popup);
+
+            string written = null;
+            await AppStart.WaitUntil(() => Directory.Exists(folder) && (written = Directory.GetFiles(folder).Except(before).FirstOrDefault()) != null, 30, "XLSX written");
+            await Task.Delay(500);
+            return written;
+        }
+
+        private static async Task<ExportTypePopup> ExportPopupAsync(HOBOFileViewerViewModel viewer, ReportType type, string name)
         {
             await DevicesPageTests.Tap(viewer.OpenExportTypePopup);
             ExportTypePopup popup = null;
@@ -149,7 +156,7 @@ namespace Program.Tests
             return popup;
         }
 
-        internal static Task Click(ExportTypePopup popup) =>
+        private static Task Click(ExportTypePopup popup) =>
             MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((IButtonController)DevicesPageTests.FindButton(popup, "buttonOk")).SendClicked());
     }
 }
