@@ -663,7 +663,8 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
         var loggingIntervals = GalraLio.Session.ConnectedDevice.Device.Properties.MultiRateLoggingIntervals
             ?.Value;
 
-        // With no intervals stored on the device, the list left by the constructor is kept.
+        // With no intervals stored on the device, the list already held is kept, or a single
+        // one-minute interval is used when that list is empty.
         if (loggingIntervals != null && loggingIntervals.Any())
         {
             ApplicationLogger._LogInfo(this,
@@ -691,6 +692,18 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
             }
 
             TimeIntervals = [.. timeIntervals];
+        }
+        else if (TimeIntervals.Count == 0)
+        {
+            TimeIntervals =
+            [
+                new LoggingIntervalData
+                {
+                    IsDeleteCommandVisible = false,
+                    Index = index,
+                    TimeInterval = new TimeSpan(0, 1, 0)
+                }
+            ];
         }
 
         IsIntervalSectionVisible = TimeIntervals.Count > 1;
