@@ -196,7 +196,7 @@ public class SensorConfigViewCellViewModel : ConfigViewCellViewModel, IDeviceCon
 
         LoggingAlwaysEnabled = bool.Parse(Config["LoggingAlwaysEnabled"].ToString());
 
-        if (config.ContainsKey("MaxLength"))
+        if (config.ContainsKey("MaxSensorNameLength"))
         {
             SensorNameMaxLength = int.Parse(config["MaxSensorNameLength"].ToString());
         }
