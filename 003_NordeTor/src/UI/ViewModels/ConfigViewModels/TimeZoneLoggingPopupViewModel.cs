@@ -99,7 +99,15 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             if (!timeZoneNames.Any(c => c.Key == initialSelection))
             {
                 // FindSystemTimeZoneById throws when the id is unknown on this platform.
-                TimeZoneInfo? timeZone = string.IsNullOrEmpty(initialSelection) ? null : TimeZoneInfo.FindSystemTimeZoneById(initialSelection);
+                TimeZoneInfo? timeZone = null;
+                try
+                {
+                    timeZone = string.IsNullOrEmpty(initialSelection) ? null : TimeZoneInfo.FindSystemTimeZoneById(initialSelection);
+                }
+                catch (TimeZoneNotFoundException)
+                {
+                    // An unknown id is not added; the list is shown without it.
+                }
                 if (timeZone != null && !timeZoneNames.Any(c => c.Value == timeZone.DisplayName))
                 {
                     timeZoneNames.Add(timeZone.Id, timeZone.DisplayName);
