@@ -249,7 +249,8 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                 return;
 
             IsBusy = true;
-
+            try
+            {
             // The plan is fetched again instead of reusing the cached one, so a plan activated or
             // renewed since the cell was built is picked up.
             var deviceDataPlan = await _userOrganizationsService.GetDeviceDataPlan(GalraLio.Session.ConnectedDevice.SerialNumber,
@@ -327,8 +328,12 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             // Writes the final toggle state to the device property on every path, including the
             // paths where a popup or dialog was shown.
             SetUploadDataValue();
-            // IsBusy is not reset if any awaited call throws, which leaves later taps ignored.
-            IsBusy = false;
+            }
+            finally
+            {
+                // IsBusy is reset even if an awaited call throws, so later taps are still handled.
+                IsBusy = false;
+            }
         }
 
         private void SetUploadDataValue()
