@@ -115,6 +115,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                 // _isTesting.
                 if (_isTesting != value)
                 {
+                    SetProperty(ref _isTesting, value);
                     if(value)
                         StartOrStopTesting(value);
                 }
@@ -377,12 +378,16 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             if (isTesting)
             {
                 // The keep-alive task is stopped while polling and restarted once polling ends.
+                try
+                {
                 await device.KeepAliveOperation.StopTask();
                 // Polls wiper status once a second for as long as _isTesting stays true. The
                 // device clears it when a status reports IsTestInProgress as false, which flows
                 // back through IsTestInProgressChanged.
                 while (_isTesting)
                 {
+                    try
+                    {
                     CommandGETWIPERSTATUS wiperStatus = new CommandGETWIPERSTATUS(LorraVex.NorsaFen.Current.Logger);
 
                     if ((await device.ExecuteCommand(wiperStatus)).CommandStatus != (STATUS_CODES.STATUS_OK))
@@ -398,9 +403,22 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                         device.Properties.SetValue<bool>("IsTestInProgress", wiperStatus.IsTestInProgress);
                         LorraVex.NorsaFen.Current.Logger.Debug($"Wiper Status => Current Position {wiperStatus.CurrentWiperPosition}, Is Obstrcted {wiperStatus.IsObstructed}, Is Test InProgress {wiperStatus.IsTestInProgress}");
                     }
+                    }
+                    catch (Exception ex)
+                    {
+                        LorraVex.NorsaFen.Current.Logger?.Debug("Wiper status polling failed: " + ex.Message);
+                    }
                     await Task.Delay(1000);
                 }
-                await device.KeepAliveOperation.StartTask();
+                }
+                catch (Exception ex)
+                {
+                    LorraVex.NorsaFen.Current.Logger?.Debug("Wiper status polling failed: " + ex.Message);
+                }
+                finally
+                {
+                    await device.KeepAliveOperation.StartTask();
+                }
             }
             else
             {
