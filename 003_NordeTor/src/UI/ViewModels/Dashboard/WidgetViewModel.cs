@@ -117,12 +117,12 @@ namespace NordeTor.UI.ViewModels.Dashboard
             GalraLio.AppMessenger.Publish(new DashboardAdvertismentUpdate(false));
         }
         /// <summary>
-        /// Runs on a worker thread and adds one point per channel on each update; errors are logged
+        /// Runs on the main thread and adds one point per channel on each update; errors are logged
         /// and not rethrown.
         /// </summary>
         public void OnUpdate(IList<IDevice> devices)
         {
-            Task.Run(() =>
+            MainThread.BeginInvokeOnMainThread(() =>
             {
                 try
                 {
@@ -297,7 +297,7 @@ namespace NordeTor.UI.ViewModels.Dashboard
         public void OnWidgetChanged(WidgetType widgetType = WidgetType.None)
         {
             var selectedWidgetType =
-                widgetType == WidgetType.None ? GetCurrentSelectedWidgetType() : widgetType;
+                widgetType == WidgetType.None ? (HasAnyChannels ? GetCurrentSelectedWidgetType() : WidgetType) : widgetType;
             if (HasAnyChannels && selectedWidgetType != WidgetType.None)
             {
                 WidgetType = selectedWidgetType;
