@@ -353,7 +353,10 @@ namespace NordeTor.UI.ViewModels.DataAssistants
                         // viewer set to London, because both zones are on summer time then. The
                         // conversion is skipped when the two zones are equal.
                         if (!tZEqual)
+                        {
+                            if (gotTZ.IsInvalidTime(date)) continue;
                             date = TimeZoneInfo.ConvertTime(date,gotTZ, selectedTZ);
+                        }
                         // Parsing uses the invariant culture, so a decimal comma is not
                         // understood. A quoted number such as "1,234" has already been broken
                         // apart by the plain comma split.
