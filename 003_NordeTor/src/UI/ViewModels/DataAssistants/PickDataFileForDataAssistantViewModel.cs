@@ -146,8 +146,8 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
         try
         {
             await DialogService.ShowInderminate(AppResources.LabelCurrentProcessingFile, AppResources.MessageProcessingDataFile);
-            // First throws when no name matches, so the null check below never sees null; that
-            // exception is only logged in the catch.
+            // First throws when no name matches, so the null check below never sees null; the
+            // catch then hides the dialog and shows the error.
             var pickedExternalFile = _fileInfoData.First(x => x.FileName.Equals(obj.Option));
             if (pickedExternalFile != null)
             {
@@ -194,6 +194,10 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
         catch (Exception exe)
         {
             BL.Helpers.ApplicationLogger._LogError(this, $"Exception in HandleDataFileSelectedClicked: {exe}");
+            _parsedFile = null;
+            _pickedFileName = string.Empty;
+            await DialogService.Hide();
+            await ShowWrongFileSelectedError();
         }
 
 
@@ -255,7 +259,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
             });
             // Splits on both CR and LF with empty entries removed, so CRLF, LF and blank lines all
             // produce only non-empty lines.
-            allLines = text.Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            allLines = text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             if (DeviceInfo.Platform == DevicePlatform.Android)
             {
                 await NavigationService.HideDialog();
@@ -448,6 +452,7 @@ public class PickDataFileForDataAssistantViewModel : BaseViewModel
             }
             else
             {
+                await DialogService.Hide();
                 await ShowWrongFileSelectedError();
             }
             _parsedFile = null;
