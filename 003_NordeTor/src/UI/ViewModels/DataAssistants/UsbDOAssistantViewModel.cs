@@ -737,10 +737,12 @@ public class UsbDOAssistantViewModel : DataAssistantViewModel
                 }
             }
 
-            // The ending point must not come before the starting point. Equal points pass here but
-            // make the slope divide by zero.
-            if (isButtonClicked && IsStartingCalibrationPointEnabled && IsEndingCalibrationPointEnabled &&
-                (int)SelectedEndingCalibrationPoint.Value < (int)SelectedStartingCalibrationPoint.Value)
+            // The ending point must come after the starting point, or after the first reading when
+            // only the ending point is enabled.
+            if (isButtonClicked && IsEndingCalibrationPointEnabled &&
+                (IsStartingCalibrationPointEnabled
+                    ? (int)SelectedEndingCalibrationPoint.Value <= (int)SelectedStartingCalibrationPoint.Value
+                    : (int)SelectedEndingCalibrationPoint.Value == 0))
             {
                 DialogService.ShowMessage(
                     AppResources.TitleError, AppResources.DODataAssistantFieldCalibrationPointsErrorMessage,
@@ -761,9 +763,8 @@ public class UsbDOAssistantViewModel : DataAssistantViewModel
 
     private bool IsValueValid(string bindVal, float min, float max)
     {
-        // Unparseable text becomes 0, so it passes whenever 0 is within the range.
-        _ = float.TryParse(bindVal, out var floatVal);
-        return floatVal >= min && floatVal <= max;
+        // Unparseable text is rejected.
+        return float.TryParse(bindVal, out var floatVal) && floatVal >= min && floatVal <= max;
     }
 
     private async Task HandlePickFileClicked(FileType type)
@@ -967,7 +968,7 @@ public class UsbDOAssistantViewModel : DataAssistantViewModel
             var StartBaroAdj = 0.0;
             var EndBaroAdj = 0.0;
 
-            if (ShouldUseConstantSalinityValue)
+            if (IsSalinityAdjustmentEnabled && ShouldUseConstantSalinityValue)
             {
                 // For Start/End Point and Compute Salinity values
                 _ = double.TryParse(ConstantSalinityValue, out var tempSite);
@@ -1413,7 +1414,7 @@ public class UsbDOAssistantViewModel : DataAssistantViewModel
                     // Drift factor is interpolated linearly by reading index between the two
                     // points. Example: sal=10, sel=20, arg1=0.02, arg2=0.06 gives slope 0.004, so
                     // index 15 gets 0.04. Readings before sal keep arg1 and readings after sel
-                    // keep arg2. If sel equals sal the divisor is zero.
+                    // keep arg2. Validation keeps sel after sal, so the divisor is never zero.
                     var slope = (arg2 - arg1) / (sel - sal);
 
 
@@ -1443,7 +1444,7 @@ public class UsbDOAssistantViewModel : DataAssistantViewModel
                 {
                     // With only an ending point, the factor ramps from 0 at index 0 up to arg2 at
                     // sel and keeps growing past it. Example: sel=50, arg2=0.1 gives 0.002 per
-                    // reading, so index 100 gets 0.2. A sel of 0 divides by zero.
+                    // reading, so index 100 gets 0.2. Validation keeps sel above 0.
                     var slope = (arg2 - 0.0) / sel;
                     for (int i = 0; i < startingCalibrationFactor.Length; i++)
                     {
