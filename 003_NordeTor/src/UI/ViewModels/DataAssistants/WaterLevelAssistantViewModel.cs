@@ -1056,7 +1056,7 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
             }
 
             // A previously chosen time survives only if it parses back and lies within the new
-            // readings' range. The selection object itself isn't replaced in that case.
+            // readings' range. In that case the option with the same time in the new list is selected.
             var hasValidSelectedReferenceTime =
                 DateTime.TryParse(SelectedWaterLevelTime?.OptionKey, out var oldSelectedReferenceTime);
 
@@ -1074,7 +1074,14 @@ public class WaterLevelAssistantViewModel : DataAssistantViewModel
             MainThread.BeginInvokeOnMainThread(() =>
             {
                 RefWaterLevelTimes = times;
-                if (!hasValidSelectedReferenceTime && times.Count > 0)
+                var matchingTime = hasValidSelectedReferenceTime
+                    ? times.FirstOrDefault(x => x.OptionKey == SelectedWaterLevelTime?.OptionKey)
+                    : null;
+                if (matchingTime != null)
+                {
+                    SelectedWaterLevelTime = matchingTime;
+                }
+                else if (times.Count > 0)
                 {
                     SelectedWaterLevelTime = times.First();
                 }
