@@ -886,6 +886,8 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                 foreach (var channel in waterLevels)
                 {
                     var waterLevelChannel = channel as WaterLevelChannel;
+                    if (waterLevelChannel.IsRefWaterLevelSet)
+                        continue;
 
                     string refWaterLevelForDisplay = null;
                     string waterDensityForDisplay = null;
