@@ -117,9 +117,12 @@ namespace NordeTor.UI.ViewModels
                 if (!IsHeaderCurrupt && DeviceInfo.Device.Properties.ModelNumber.Value.IsUSBLogger()
                     && (DeviceInfo.Device as Device).LoggerLogginState == LoggerLoggingState.Logging)
                 {
+                    var stopQuestionDone = new TaskCompletionSource<bool>();
                     await DialogService.ShowMessage(AppResources.LabelStopLoggerQuestion,
                         AppResources.LoggerCurrentlyLoggingessage, "", async (resultBlock) =>
                         {
+                            try
+                            {
                             switch (resultBlock)
                             {
                                 // Button 0 ("don't stop") reads out while the logger keeps
@@ -143,11 +146,16 @@ namespace NordeTor.UI.ViewModels
                                     DialogService.Hide();
                                     break;
                             }
+                            }
+                            finally
+                            {
+                                stopQuestionDone.TrySetResult(true);
+                            }
                         }, TextAlignment.Center, AppResources.DontStop, AppResources.ButtonNameStop,
                         AppResources.ButtonNameCancel);
-                    // ShowMessage may return before the callback runs, so the finally below can
-                    // restart the idle observer and clear isReadingOut while the readout is still
-                    // pending.
+                    // ShowMessage may return before the callback runs, so the callback is awaited
+                    // before the finally below restarts the idle observer and clears isReadingOut.
+                    await stopQuestionDone.Task;
                     return;
                 }
                 else
@@ -379,9 +387,10 @@ namespace NordeTor.UI.ViewModels
                     var firmwareImge = await PickFile();
 
                     // Cancelling the file picker returns here. IsFirmwareUpdating is already true
-                    // at this point and is not cleared on this path.
+                    // at this point and is cleared on this path.
                     if (firmwareImge is null)
                     {
+                        IsFirmwareUpdating = false;
                         return;
                     }
 
@@ -409,6 +418,7 @@ namespace NordeTor.UI.ViewModels
 
                                 if (firmwareImge is null)
                                 {
+                                    IsFirmwareUpdating = false;
                                     return;
                                 }
 
@@ -416,6 +426,7 @@ namespace NordeTor.UI.ViewModels
                                 // the picker leaves the logger running.
                                 if (!await StopLoggerBeforeFirmwareUpdate())
                                 {
+                                    IsFirmwareUpdating = false;
                                     return;
                                 }
 
@@ -425,6 +436,7 @@ namespace NordeTor.UI.ViewModels
                             {
                                 if (!await StopLoggerBeforeFirmwareUpdate())
                                 {
+                                    IsFirmwareUpdating = false;
                                     return;
                                 }
 
