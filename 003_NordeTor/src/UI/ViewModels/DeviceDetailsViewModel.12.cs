@@ -232,8 +232,8 @@ namespace NordeTor.UI.ViewModels
         }
 
         /// <summary>
-        /// Resets the header to the manufacturer state. Exceptions are only logged, so a failure
-        /// here can leave the progress dialog open.
+        /// Resets the header to the manufacturer state. Exceptions are logged, and the progress
+        /// dialog is closed before an error message is shown.
         /// </summary>
         private async Task ManufacturerHeaderTapped()
         {
@@ -277,9 +277,12 @@ namespace NordeTor.UI.ViewModels
                         }
                     }
                 }
+                else
+                {
+                    return;
+                }
 
-                // Also reached when StopAndLaunchLogger returns false, so the success message
-                // follows its error message in that case.
+                // Reached only when StopAndLaunchLogger returns true and the header work succeeded.
                 await BaseViewModel.NavigationService.HideDialog();
                 await BaseViewModel.NavigationService.PopAllPopup();
 
@@ -294,6 +297,9 @@ namespace NordeTor.UI.ViewModels
             catch (Exception ex)
             {
                 ApplicationLogger._LogError(this, "Error occure while writing manufacturer header: " + ex.Message);
+                await BaseViewModel.NavigationService.HideDialog();
+                await BaseViewModel.NavigationService.PopAllPopup();
+                await BaseViewModel.DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorCorruptingHeader, "", AppResources.ButtonOK);
             }
         }
 
@@ -639,16 +645,16 @@ namespace NordeTor.UI.ViewModels
                                     , ResetConfigurationProcessFlag(IsGoBackOnDefaultConfigure));
                 }
                 logger.Error($"DeviceDetailsViewModel.UploadConfiguration: failed to upload logger configuration for {configuration.serial_number}");
-                // A failed upload is queued for a later retry, and the result below still reports
-                // success with the uploaded text.
+                // A failed upload is queued for a later retry, and the result below reports it as
+                // still in progress, not uploaded.
                 AddFailedConfigurationInUploadQueue(configuration, modelNumber);
                 logger.Verbose(ex.ToString());
 
                 return new BulkConfigureUploadStatusChangedMessage()
                 {
-                    ErrorMessage = AppResources.MessageLoggerConfiguredAndConfigurationUploaded,
-                    IsUploadSuccess = true,
-                    IsUploadInProgress = false
+                    ErrorMessage = AppResources.ConfigurationUploadMessage,
+                    IsUploadSuccess = false,
+                    IsUploadInProgress = true
                 };
             }
         }
