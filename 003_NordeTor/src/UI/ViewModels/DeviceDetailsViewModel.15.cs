@@ -42,7 +42,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         {
             await NavigationService.NavigateToAsync<PHCalibrationPopupViewModel>(DeviceInfo.Device.GetCalibration(LorraVex.Devices.Calibration.CalibrationType.PHCalibration), DisplayType.Popup);
         }
-        else if (LorraVex.Utilities.UtilityMethods.IsMX2001(DeviceInfo.Device.Properties.ModelNumber.Value))
+        else if (DeviceInfo.Device is not null && LorraVex.Utilities.UtilityMethods.IsMX2001(DeviceInfo.Device.Properties.ModelNumber.Value))
         {
             // MX2001 calibration is offered only when enabled; otherwise an error about a stopped
             // water logger is shown instead.
