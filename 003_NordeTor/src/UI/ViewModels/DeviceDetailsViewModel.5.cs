@@ -128,7 +128,8 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
 
                     displayChannel = (sensorReading.IsLoggingEnabled || sensorReading.IsDerived) &&
                                      (!sensorReading.IsDerived ||
-                                      !channels.Any(s => s.DependentOn.Contains(s.Ordinal) && !s.IsLoggingEnabled));
+                                      !channels.Any(c => c.Ordinal == sensorReading.Ordinal &&
+                                          channels.Any(s => c.DependentOn.Contains(s.Ordinal) && !s.IsLoggingEnabled)));
 
                     //Currently there is a conflict between the mobile app and firmware:
                     //Mobile needs to get a piece of info from the sensor spec in order to enable or disable a channel
