@@ -316,8 +316,11 @@ namespace NordeTor.UI.ViewModels
                 }
                 // This guard is set before the first await, so a repeated close request made
                 // during the disconnect dialog or navigation falls into the early return above. It
-                // is cleared again only after navigation back to root has finished.
+                // is cleared again after navigation back to root has finished, or when the
+                // teardown throws.
                 _isClosing = true;
+                try
+                {
 
                 await BaseViewModel.DialogService.ShowInderminate("", AppResources.MessageDisconnecting + GalraLio.Session.ConnectedDevice.Device.Properties.SerialNumber.Value);
 
@@ -365,6 +368,11 @@ namespace NordeTor.UI.ViewModels
                 GalraLio.AppMessenger.Publish(new ClosingDeviceConnectionMessage(false));
                 ApplicationLogger._LogInfo(this, "Close Connection Completed", nameof(CloseConnection));
                 return result;
+                }
+                finally
+                {
+                    _isClosing = false;
+                }
 
             });
 
@@ -404,6 +412,8 @@ namespace NordeTor.UI.ViewModels
                 if (string.IsNullOrWhiteSpace(param))
                     return;
                 _isMenuTapped = true;
+                try
+                {
                 ApplicationLogger._LogInfo(this, $"{param} Tapped", nameof(MenuClicked));
                 switch (param)
                 {
@@ -562,9 +572,13 @@ namespace NordeTor.UI.ViewModels
                         break;
 
                 }
-                // The flag is cleared only on normal completion of the switch. If an awaited
-                // action throws, it stays set and later taps are ignored.
-                _isMenuTapped = false;
+                }
+                finally
+                {
+                    // The flag is cleared when the switch completes, whether or not an awaited
+                    // action throws.
+                    _isMenuTapped = false;
+                }
             }
         }
     }
