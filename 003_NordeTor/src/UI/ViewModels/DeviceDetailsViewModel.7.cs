@@ -35,7 +35,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         {
             var hwVersion = ConnectedDevice.Properties.RXHardwareVersion.Value;
             var fwVersion = ConnectedDevice.Properties.RXFirmwareVersion.Value;
-            float.TryParse(fwVersion, out float version);
+            float.TryParse(fwVersion, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out float version);
             bool isFasterDownloadSupported = true;
 
             TaskCompletionSource<bool> taskCompletionSource = new TaskCompletionSource<bool>();
