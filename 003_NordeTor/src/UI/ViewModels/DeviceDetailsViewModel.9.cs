@@ -276,7 +276,10 @@ namespace NordeTor.UI.ViewModels
                 {
                     {
                         if (result == true)
+                        {
                             await CalibrateTappedAsync();
+                            taskCompletionSource.SetResult(false);
+                        }
                         else
                         {
                             // Choosing Configure here runs the confirmation right away. The flag
@@ -457,7 +460,10 @@ namespace NordeTor.UI.ViewModels
                         }
                     }
                     else
+                    {
                         _isMenuTapped = choice;
+                        taskCompletionSource.SetResult(false);
+                    }
 
 
                 }, Microsoft.Maui.TextAlignment.Center);
