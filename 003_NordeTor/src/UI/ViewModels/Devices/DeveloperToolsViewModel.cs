@@ -258,6 +258,8 @@ public partial class DeveloperToolsViewModel : BaseViewModel
         catch (Exception ex)
         {
             ApplicationLogger._LogError(this, "Error occured while Resetting Password Protect Config: " + ex.Message);
+            await DialogService.Hide();
+            await DialogService.ShowMessage(AppResources.TitleError, ex.Message, string.Empty, AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
         }
     }
 
@@ -662,6 +664,10 @@ public partial class DeveloperToolsViewModel : BaseViewModel
                     }
                 }
             }
+            else
+            {
+                return;
+            }
 
             await NavigationService.HideDialog();
             await NavigationService.PopAllPopup();
@@ -674,6 +680,9 @@ public partial class DeveloperToolsViewModel : BaseViewModel
         catch (Exception ex)
         {
             ApplicationLogger._LogError(this, "Error occure while writing manufacturer header: " + ex.Message);
+            await NavigationService.HideDialog();
+            await NavigationService.PopAllPopup();
+            await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorCorruptingHeader, string.Empty, AppResources.ButtonOK, null, Microsoft.Maui.TextAlignment.Center);
         }
     }
 
@@ -690,9 +699,8 @@ public partial class DeveloperToolsViewModel : BaseViewModel
         for (i = 0; i < 4096; i += numByte)
         {
             var command = new CommandDATAREAD(null, i, numByte);
-            // This blocks on .Result rather than awaiting, so the calling thread waits for each
-            // read.
-            var res = (ConnectedDevice as Device).ExecuteCommand(command, CancellationToken.None).Result;
+            // Each read is awaited before the next one is sent.
+            var res = await (ConnectedDevice as Device).ExecuteCommand(command, CancellationToken.None);
 
             if (res.CommandStatus != STATUS_CODES.STATUS_OK || res.ResponseLength < numByte)
             {
