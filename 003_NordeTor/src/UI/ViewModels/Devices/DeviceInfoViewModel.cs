@@ -1077,7 +1077,7 @@ namespace NordeTor.UI.ViewModels.Devices
                 IsLocked = device.Properties.IsPasswordLocked.Value;
             }
 
-            DeviceStatus = device.Status;
+            DeviceStatus = IsShuttle ? DeviceStatus.Deployed : device.Status;
 
             IsInRecoveryMode = device.Properties.IsInRecoveryMode.Value;
 
