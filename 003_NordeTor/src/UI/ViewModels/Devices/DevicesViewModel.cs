@@ -369,14 +369,16 @@ namespace NordeTor.UI.ViewModels.Devices
 
 		/// <summary>
 		/// The semaphore makes selection updates run one at a time. The flag disables the command
-		/// through CanExecuteBulkSelection while an update is running. Both are released only on
-		/// the normal path.
+		/// through CanExecuteBulkSelection while an update is running. Both are released when the
+		/// update ends, whether or not it completes.
 		/// </summary>
 		private Task DeviceBulkDownloadCheckBoxHandler(object obj)
 		{
 			return Task.Run(async () =>
 					  {
 						  await semaphoreSlim.WaitAsync();
+						  try
+						  {
 						  isBulkSelectionInProcess = true;
 
 						  var userSelectedDevices = Devices?.ToList().Where(x => ((DeviceInfoViewModel)x).IsDeviceSelectedForBulkOperation).ToList();
@@ -388,9 +390,12 @@ namespace NordeTor.UI.ViewModels.Devices
 							  IsFooterVisible = userSelectedDevices.Count > 0;
 							  SelectedDevices = userSelectedDevices.Count;
 						  }
-
+						  }
+						  finally
+						  {
 						  isBulkSelectionInProcess = false;
 						  semaphoreSlim.Release();
+						  }
 					  });
 		}
 
@@ -832,6 +837,8 @@ namespace NordeTor.UI.ViewModels.Devices
 			ApplicationLogger._LogInfo(this, "Registering Handlers for => DeviceConnectionStateChangedMessege, DeviceDataChangeMessage", "OnAppearing");
 			GalraLio.AppMessenger.Subscribe<DeviceConnectionStateChangedMessege>(DeviceConnectionStateChanged_Handler);
 			GalraLio.AppMessenger.Subscribe<DeviceDataChangeMessage>(DeviceServiceDevicesUpdated);
+			GalraLio.AppMessenger.Unsubscribe<OnResumeMessage>(CheckLocationStatus);
+			GalraLio.AppMessenger.Subscribe<OnResumeMessage>(CheckLocationStatus);
 
 			// Outside a bulk operation, coming back to this page ends any connection left open by
 			// the details page. During bulk work the connections are still needed.
@@ -1002,8 +1009,8 @@ namespace NordeTor.UI.ViewModels.Devices
 			GalraLio.AppMessenger.Unsubscribe<DeviceConnectionStateChangedMessege>(DeviceConnectionStateChanged_Handler);
 			GalraLio.AppMessenger.Unsubscribe<DeviceDataChangeMessage>(DeviceServiceDevicesUpdated);
 
-			// This message was subscribed in the constructor, not in OnAppearing. After the first
-			// disappearance, resume events no longer recheck location for this instance.
+			// This message was first subscribed in the constructor and is subscribed again in
+			// OnAppearing, so resume events recheck location once the page is back.
 			GalraLio.AppMessenger.Unsubscribe<OnResumeMessage>(CheckLocationStatus);
 
 			IsConnectingToDevice = false;
