@@ -181,9 +181,9 @@ public class Chart : ObservableObject
     public void AddChannel(int Tag, int groupId, string title, string channelName,
         UX90ChannelType ux90ChannelType, bool isYAxisVisible = false)
     {
-        // The duplicate check compares GroupId against Tag, while new series store the tag in Tag
-        // and groupId in GroupId.
-        if (!ChartDataSource.Any(s => s.GroupId.Equals(Tag)))
+        // The duplicate check compares each stored Tag against the new tag, since new series store the
+        // tag in Tag and groupId in GroupId.
+        if (!ChartDataSource.Any(s => s.Tag == Tag.ToString()))
         {
             // Axes alternate sides by position: the 1st, 3rd, 5th series added stay on the default
             // side and the 2nd, 4th go opposite.
