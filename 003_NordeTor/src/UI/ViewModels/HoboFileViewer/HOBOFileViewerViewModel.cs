@@ -195,15 +195,15 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
                     _readFileStatusDialogID = await BaseViewModel.DialogService.ShowInderminate(string.Empty,
                         MessageUpdatingGraph, string.Empty);
                     IsChartRefresing = true;
-                    SelectedTimeZone = obj;
 
                     // RefreshChartData converts from SourceTimeZone, so it must hold a zone before
-                    // the first conversion. With none recorded yet, the conversion is from the
-                    // chosen zone to itself.
+                    // the first conversion. With none recorded yet, the zone shown before this
+                    // change is recorded.
                     if (string.IsNullOrEmpty(HOBODataViewModel.SourceTimeZone))
                     {
                         HOBODataViewModel.SourceTimeZone = SelectedTimeZone;
                     }
+                    SelectedTimeZone = obj;
                     
                     await RefreshChartData();
                     var selectedTimeZonAbbrivation = GetTimezoneAbbrivationsForChart(obj);
@@ -363,12 +363,14 @@ namespace NordeTor.UI.ViewModels.HoboFileViewer
 
             // One or more sensor channels of either type opens the conductivity assistant
             // directly. The channel passed on is the first device channel whose spec is
-            // sensorType1.
+            // sensorType1, or sensorType2 when there is none.
             if (parsedFile.Channels.Count(x => 
                     (x.SensorType == sensorType1 || x.SensorType == sensorType2) 
                     && x.DataCatagory == ChannelDataCategory.Normal) >= 1)
             {
-                var channel = parsedFile.Device.Properties.Channels.First(x => x.Value.SensorSpec.SensorType == sensorType1);
+                var channel = parsedFile.Device.Properties.Channels
+                    .Where(x => x.Value.SensorSpec.SensorType == sensorType1 || x.Value.SensorSpec.SensorType == sensorType2)
+                    .OrderBy(x => x.Value.SensorSpec.SensorType == sensorType1 ? 0 : 1).First();
                 sensorSelectionInfo.MultipleSensorType = MultipleSensorType.None;
                 sensorSelectionInfo.SelectedOrdinal = channel.Value.Ordinal;
                 //Navigate to Conductivity assistant for temperature-compensated conductivity
