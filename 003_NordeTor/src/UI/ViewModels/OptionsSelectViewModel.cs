@@ -203,13 +203,13 @@ namespace NordeTor.UI.ViewModels
             {
                 IDevice device = GalraLio.Session.ConnectedDevice.Device;
 
-                // The group name is the first checked option's display text. With nothing checked
+                // The group name is the first checked option's value. With nothing checked
                 // it is set to an empty string.
                 if (_propertyName == "GroupName")
                 {
                     if (Options.Any(x => x.IsCheckVisible))
                     {
-                        device.Properties.GroupName.Value = Options.First(x => x.IsCheckVisible).Option;
+                        device.Properties.GroupName.Value = Options.First(x => x.IsCheckVisible).Value.ToString();
                     }
                     else
                     {
