@@ -1811,13 +1811,13 @@ public class SettingsViewModel : BaseViewModel
                         {
                             string saveFilePath = Path.Combine(folderPickerResult.Folder.Path, zipFileName);
                             File.Copy(filename, saveFilePath);
-                            Directory.Delete(defaultLogsFolder, true);
                             await BaseViewModel.DialogService.ShowMessage(AppResources.MessageOnSetLogs, string.Format(AppResources.MessageShareLogsWithOnsetMac, zipFileName), string.Empty, AppResources.ButtonNameOk, null, null);
                             ShouldEnableShareWithOnset = true;
                         }
-                        // The zip is deleted whether or not a folder was picked. The log folder
-                        // itself is removed only after a successful save.
+                        // The zip and the temporary log copy are deleted whether or not a folder
+                        // was picked.
                         File.Delete(filename);
+                        Directory.Delete(defaultLogsFolder + "New", true);
                         ShouldEnableShareWithOnset = true;
                     }
                     else
