@@ -98,7 +98,7 @@ public class TextEntryConfigViewCellViewModel : ConfigViewCellViewModel
     {
         base.SetDefaultValues();
         // The cell's initial text is read from the device property with the same name.
-        ConfigurationValue = GalraLio.Session.ConnectedDevice.Device[_propertyName].ToString() ?? "";
+        ConfigurationValue = GalraLio.Session.ConnectedDevice.Device[_propertyName]?.ToString() ?? "";
     }
 
     public override void SaveProperty()
@@ -164,7 +164,7 @@ public class TextEntryConfigViewCellViewModel : ConfigViewCellViewModel
         {
             return;
         }
-        ConfigurationValue = GalraLio.Session.ConnectedDevice.Device[_propertyName].ToString();
+        ConfigurationValue = GalraLio.Session.ConnectedDevice.Device[_propertyName]?.ToString() ?? "";
     }
     protected override void ViewModeChanged(ConfigurationViewModeChangedMessage obj)
     {
@@ -243,7 +243,7 @@ public class TextEntryConfigViewCellViewModel : ConfigViewCellViewModel
         switch (deviceProperty.PropertyValueType)
         {
             case PropertyValueType.Float32:
-                ((LorraVex.Devices.Properties.IDeviceProperty<float>)deviceProperty).Value = float.Parse(newTextValue);
+                if (float.TryParse(newTextValue, out var floatValue)) ((LorraVex.Devices.Properties.IDeviceProperty<float>)deviceProperty).Value = floatValue;
                 break;
             case PropertyValueType.Int32:
                 {
@@ -252,7 +252,7 @@ public class TextEntryConfigViewCellViewModel : ConfigViewCellViewModel
                         // An empty integer field is stored as 0 rather than failing to parse.
                         newTextValue = "0";
                     }
-                    ((LorraVex.Devices.Properties.IDeviceProperty<int>)deviceProperty).Value = int.Parse(newTextValue);
+                    if (int.TryParse(newTextValue, out var intValue)) ((LorraVex.Devices.Properties.IDeviceProperty<int>)deviceProperty).Value = intValue;
                     break;
                 }
             default:
