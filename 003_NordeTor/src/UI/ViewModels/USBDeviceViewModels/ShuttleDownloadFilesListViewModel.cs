@@ -236,18 +236,18 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
 
                             if (_deleted)
                             {
-                                MainThread.BeginInvokeOnMainThread(async () =>
+                                MainThread.BeginInvokeOnMainThread(() =>
                                 {
                                     // The list and the banks-written count change only on the main
                                     // thread because they are bound to the UI.
                                     ShuttleFiles.Remove(ShuttleFiles.FirstOrDefault(x => x.BankNumber == file.BankNumber));
 
                                     --ShuttleWrittenBanks;
-
-                                    await NavigationService.HideDialog();
                                 });
                             }
                         }
+
+                        await MainThread.InvokeOnMainThreadAsync(() => NavigationService.HideDialog());
 
                         // Only reflects the last file: an error is shown when the final delete
                         // failed, even if earlier ones worked.
@@ -370,8 +370,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
             int iOffset = 0; 
 
             // Reads a 2048-byte index from bank 0 in 64-byte steps, 32 reads when all succeed. A
-            // failed read repeats the same address, because the counters only move forward on
-            // success.
+            // failed read ends the index read early.
             while (iEndOfData < iEndOfIndex + 2048)
             {
                 DeviceCommand command = new CommandREAD(_logger, iEndOfData);
@@ -395,6 +394,11 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
 
                     iEndOfData += _expectedReadResponseSize;
                     iOffset += _expectedReadResponseSize;
+                }
+                else
+                {
+                    _logger.Error($"CommandREAD: failed, {nameof(ReadShuttleBanks)} abandoned");
+                    break;
                 }
             }
 
@@ -585,7 +589,7 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
                                 }
                                 else
                                 {
-                                    iEndOfData += _expectedReadResponseSize;
+                                    iEndOfData = iTargetAddress + _expectedReadResponseSize - 1;
                                 }
                             }
 
@@ -604,12 +608,14 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
 
                     try
                     {
+                        _bankIndex = endIndex.IndexOf((byte)bank);
+
                         var headerInformation2 = HOBOHeaderTagFactory.CreateLoggerSpecificHeaderTagForConstruction(2564).GetHeaderTagList(m_byLoggerData, 4);
 
                         // this is a workaround for the boomerang version not populating these values...
                         var tzName = headerInformation2.FirstOrDefault(x => x.GetTagNumber() == 0x8814)?.GetBytesAsString() ?? TimeZoneInfo.Local.Id;
 
-                        var shuttle_Info = headerInformation2.Where(x => x.GetTagNumber() == 0x8822).FirstOrDefault().GetAllDataBytes();
+                        var shuttle_Info = headerInformation2.Where(x => x.GetTagNumber() == 0x8822).FirstOrDefault()?.GetAllDataBytes();
 
                         // Datetime updated to reflect use case where Shuttle bought and relaunched into shuttle mode and never actvated
                         if (shuttle_Info != null && shuttle_Info.Length > 0)
@@ -650,8 +656,6 @@ public class ShuttleDownloadFilesListViewModel : BaseViewModel
                         // reset the data
                         Array.Clear(m_byLoggerData);
 
-                        _bankIndex = endIndex.IndexOf((byte)bank);
-                        
                         var endofFiles = headerInformation.Where(x => x.GetTagNumber() == 0x8856).ElementAtOrDefault(_bankIndex)?.GetAllDataBytes();
 
                         // An end-of-file entry is used only when its first byte is even and not
