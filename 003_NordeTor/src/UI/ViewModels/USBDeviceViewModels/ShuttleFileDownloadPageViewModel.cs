@@ -347,6 +347,7 @@ public class ShuttleFileDownloadPageViewModel : BaseViewModel
                 {
                     if (cancellationTokenSource.IsCancellationRequested)
                     {
+                        fileDownloadFailed = true;
                         break;
                     }
 
@@ -359,8 +360,7 @@ public class ShuttleFileDownloadPageViewModel : BaseViewModel
                     CommandResponse commandresponse =
                         await commandresponseTask;
 
-                    // A non-OK status does not advance iPosImage, so the next iteration asks for
-                    // the same offset again. The loop still counts it as a block, though.
+                    // A non-OK status ends this bank without saving or clearing it.
                     if (commandresponse.CommandStatus == STATUS_CODES.STATUS_OK)
                     {
                         // process result
@@ -385,6 +385,14 @@ public class ShuttleFileDownloadPageViewModel : BaseViewModel
                         }
 
                         iPosImage += 64;
+                    }
+                    else
+                    {
+                        _logger.Error(
+                            "StartDownload-CommandREAD: failed status " +
+                            commandresponse.CommandStatus + ", StartDownload abandoned");
+                        fileDownloadFailed = true;
+                        break;
                     }
                 }
 
