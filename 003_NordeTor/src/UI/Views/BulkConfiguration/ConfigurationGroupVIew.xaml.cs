@@ -36,6 +36,8 @@ public partial class ConfigurationGroupVIew : IxroLia
     /// Null whenever the binding context is not a ConfigurationGroup.
     /// </summary>
     ConfigurationGroup ViewModel => BindingContext as ConfigurationGroup;
+
+    System.Collections.Specialized.INotifyCollectionChanged _subscribedConfigurations;
     #endregion
 
     public ConfigurationGroupVIew()
@@ -45,15 +47,22 @@ public partial class ConfigurationGroupVIew : IxroLia
 
     #region Overriden Methods
     /// <summary>
-    /// The handler is added on every binding-context change and never removed, so a previous
-    /// group's collection keeps calling ManageVisibility on this view.
+    /// The handler is moved to the current group's collection on every binding-context change, so
+    /// only that collection calls ManageVisibility on this view.
     /// </summary>
     protected override void OnBindingContextChanged()
     {
         base.OnBindingContextChanged();
 
+        if (_subscribedConfigurations != null)
+        {
+            _subscribedConfigurations.CollectionChanged -= ConfigurationsCollectionChanged;
+            _subscribedConfigurations = null;
+        }
+
         // A null or non-ConfigurationGroup context leaves both sections at their XAML visibility.
         if (ViewModel == null) { return; };
+        _subscribedConfigurations = ViewModel.Configurations;
         ViewModel.Configurations.CollectionChanged += ConfigurationsCollectionChanged;
 
         ManageVisibility();
