@@ -106,6 +106,13 @@ namespace NordeTor.UI.Views.BulkConfiguration {
             stackDeploymentInfo.IsVisible = false;
             stackLoggingSetup.IsVisible = false;
             stackSensors.IsVisible = false;
+            // Cells from an earlier render are removed; each section's header and separator from
+            // the XAML (its first two children) stay.
+            foreach (var stack in new[] { stackDeploymentInfo, stackLoggingSetup, stackSensors }) {
+                while (stack.Children.Count > 2) {
+                    stack.Children.RemoveAt(2);
+                }
+            }
             var obj = MetadataExtractor.GetCategories(ConfigurationViewModel.Device.Properties.ModelNumber.ToString());
             foreach (var item in obj.Keys) {
                 // Keys other than the three known section names return null here, and a group
@@ -155,9 +162,8 @@ namespace NordeTor.UI.Views.BulkConfiguration {
                             containerStackLayout.Children.Add(boxView);
                         } else {
                             // When the factory has no view for an entry, a red label naming the
-                            // entry and its first property is shown instead. This expects at least
-                            // one property in the list.
-                            string text = ResourceLoader.GetResource((string)objectItem["DisplayName"]) + " => " + deviceProperties.First().PropertyName + " " + true;
+                            // entry and its first property, if any, is shown instead.
+                            string text = ResourceLoader.GetResource((string)objectItem["DisplayName"]) + " => " + deviceProperties.FirstOrDefault()?.PropertyName + " " + true;
                             Label label = new Label()
                             {
                                 Text = text,
