@@ -13,7 +13,7 @@ public partial class FreshWaterDOCalibrationConfigView : ContentView
 
     /// <summary>
     /// Null when the binding context is not a FreshWaterDOCalibrationConfig;
-    /// OnBindingContextChanged dereferences it without a check.
+    /// OnBindingContextChanged checks it before use.
     /// </summary>
     public FreshWaterDOCalibrationConfig ViewModel => BindingContext as FreshWaterDOCalibrationConfig;
 
@@ -28,7 +28,8 @@ public partial class FreshWaterDOCalibrationConfigView : ContentView
         base.OnBindingContextChanged();
         // Runs on every binding context change, and nothing here unsubscribes from the previous
         // view model.
-        ViewModel!.HandleUpdateUI += ViewModel_HandleUpdateUI;
+        if (ViewModel is { } viewModel)
+            viewModel.HandleUpdateUI += ViewModel_HandleUpdateUI;
     }
 
     private void ViewModel_HandleUpdateUI(object sender, EventArgs e)
