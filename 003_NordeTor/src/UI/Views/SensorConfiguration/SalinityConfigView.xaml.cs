@@ -60,7 +60,8 @@ public partial class SalinityConfigView : ContentView
 
         // Runs on every BindingContext change and subscribes without unsubscribing, so assigning a
         // new view model leaves the old one still wired to this view. A null or
-        // non-DissolvedOxygenViewModel context makes ViewModel null here and throws.
+        // non-DissolvedOxygenViewModel context makes ViewModel null and nothing is subscribed.
+        if (ViewModel == null) return;
         ViewModel.HandleUpdateUI += ViewModel_HandleUpdateUI;
     }
 
@@ -97,8 +98,9 @@ public partial class SalinityConfigView : ContentView
     private void Entry_TextChanged(object sender, TextChangedEventArgs e)
     {
         // Saves on every keystroke, including the initial binding update and partial input such as
-        // an empty string, so SaveTapped must tolerate incomplete text.
-        ViewModel.SaveTapped();
+        // an empty string, so SaveTapped must tolerate incomplete text. A cleared binding context
+        // also resets the text, with no view model to save to.
+        ViewModel?.SaveTapped();
     }
 
     #endregion
