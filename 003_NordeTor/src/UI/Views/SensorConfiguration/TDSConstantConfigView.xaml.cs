@@ -32,9 +32,11 @@ namespace NordeTor.UI.Views.SensorConfiguration
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
-            // Subscribes on every binding-context change and never unsubscribes, so each
-            // assignment adds another handler.
-            ViewModel.HandleUpdateUI += ViewModel_HandleUpdateUI;
+            // Subscribes on every binding-context change to a TDSConstantConfig and never
+            // unsubscribes, so each assignment adds another handler.
+            var viewModel = ViewModel;
+            if (viewModel != null)
+                viewModel.HandleUpdateUI += ViewModel_HandleUpdateUI;
         }
 
         private void ViewModel_HandleUpdateUI(object sender, EventArgs e)
@@ -60,8 +62,9 @@ namespace NordeTor.UI.Views.SensorConfiguration
 
         private void Entry_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Saves on every keystroke.
-            ViewModel.SaveTapped();
+            // Saves on every keystroke. A cleared binding context also resets the text, with no view
+            // model to save to.
+            ViewModel?.SaveTapped();
         }
 
 
