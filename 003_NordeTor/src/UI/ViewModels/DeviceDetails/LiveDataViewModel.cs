@@ -207,7 +207,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                     bool visibilityToUpadte = false;
 
                     // A reading is shown when its channel logs or it is derived, but a derived
-                    // reading is hidden if any channel depending on itself has logging off.
+                    // reading is hidden if any channel it depends on has logging off.
                     visibilityToUpadte =
                         (channel.IsLoggingEnabled ||
                          reading.IsDerived)
@@ -215,7 +215,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
                         !(reading.IsDerived &&
                           channelsEnabled.Any(
                               s =>
-                              s.DependentOn.Contains(s.Ordinal) &&
+                              channel.DependentOn.Contains(s.Ordinal) &&
                               !s.IsLoggingEnabled));
 
                     // SID 87 is additionally gated on the percent field capacity setting.
