@@ -48,7 +48,8 @@ public partial class CO2AltituteConfigView : ContentView
 
     void Switch_Toggled(System.Object sender, ToggledEventArgs e)
     {
-        ViewModel.SaveTapped();
+        // A cleared binding context also resets the switch, with no view model to save to.
+        ViewModel?.SaveTapped();
     }
 
     /// <summary>

@@ -65,5 +65,6 @@ public partial class DynamicSensorConfigView : ContentView
         }
     }
 
-    private void ScalingChanged(object sender, TextChangedEventArgs e) => ViewModel.ScaledValueUpdated();
+    // A cleared binding context also resets the texts, with no view model to update.
+    private void ScalingChanged(object sender, TextChangedEventArgs e) => ViewModel?.ScaledValueUpdated();
 }

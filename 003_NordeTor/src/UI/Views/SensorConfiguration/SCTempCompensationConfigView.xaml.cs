@@ -56,8 +56,9 @@ namespace NordeTor.UI.Views.SensorConfiguration
         private void Entry_TextChanged(object sender, TextChangedEventArgs e)
         {
             // Saves on every keystroke, including invalid text, so the view model's error state
-            // updates as the user types.
-            ViewModel.SaveTapped();
+            // updates as the user types. A cleared binding context also resets the text, with no view
+            // model to save to.
+            ViewModel?.SaveTapped();
         }
     }
 }
