@@ -8,6 +8,7 @@ using NordeTor.BL.Interfaces;
 using NordeTor.UI.Models;
 using NordeTor.UI.Popups;
 using NordeTor.UI.Popups.DataAssistants;
+using NordeTor.UI.Resources;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
@@ -72,6 +73,49 @@ namespace Program.Tests
                 // Exported with the file's other series.
                 var header = await ExportCsvHeaderAsync(viewer);
                 Assert.Equal(file.Channels.Count(c => c.Readings.Count > 0) + 2, header.Split(',').Length);
+            }
+            finally
+            {
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(async () =>
+                {
+                    await MopupService.Instance.PopAllAsync();
+                    while (navigation.GetMainPage().Navigation.ModalStack.Count > 0)
+                    {
+                        await navigation.GetMainPage().Navigation.PopModalAsync();
+                    }
+                    await navigation.PopToRoot();
+                });
+            }
+        }
+
+        [Fact]
+        public async Task DoAssistantRefusesAnEndingPointAtTheFirstReading()
+        {
+            var viewer = await OpenAsync(await UsbReadoutAsync(U26));
+            var navigation = Bootstrapper.Container.GetInstance<INavigationService>();
+            try
+            {
+                await DevicesPageTests.Tap(viewer.OpenPSCAssistantCommand);
+                UsbDOAssistantPopup popup = null;
+                await AppStart.WaitUntil(() => (popup = navigation.GetMainPage().Navigation.ModalStack.LastOrDefault() as UsbDOAssistantPopup) != null, 20, "DO assistant shown");
+
+                // Constant salinity and barometric pressure; field calibration with its starting
+                // point unchecked and its ending point at the first reading.
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() =>
+                {
+                    Find<CheckBox>(popup, "constantSalinityCheck").IsChecked = true;
+                    Find<Entry>(popup, "constantSalinityValue").Text = "35";
+                    Find<CheckBox>(popup, "constantBaroCheck").IsChecked = true;
+                    Find<Entry>(popup, "constantBaroPressureValue").Text = "101.3";
+                    popup.GetVisualTreeDescendants().OfType<HorizontalStackLayout>().First(h => h.Children.OfType<Label>().Any(l => l.Text == AppResources.LabelCalibrationPoint))
+                        .Children.OfType<CheckBox>().Single().IsChecked = false;
+                    Find<Syncfusion.Maui.Inputs.SfComboBox>(popup, "endingCalibrationPoint").SelectedIndex = 0;
+                    ((IButtonController)DevicesPageTests.FindButton(popup, "proceedButton")).SendClicked();
+                });
+
+                // Refused, with no adjusted DO added to the file.
+                await DevicesPageTests.DialogAsync(AppResources.DODataAssistantFieldCalibrationPointsErrorMessage, 30);
+                Assert.DoesNotContain(viewer.HOBODataViewModel.ParsedFile.Channels, c => c.SensorType == SensorType.DissolvedOxygen);
             }
             finally
             {
