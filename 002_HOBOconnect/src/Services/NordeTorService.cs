@@ -54,69 +54,68 @@ public class NordeTorService : INordeTorService
     }
 
     /// <summary>
-    /// Returns the supported USB device model numbers as decimal strings. Casting to short first
-    /// keeps the text signed, so any value above 32767 would come out negative.
+    /// Returns the supported USB device model numbers as decimal strings.
     /// </summary>
     public IEnumerable<string> GetSupportedDevices()
     {
         var supportedUsbDevices = new List<string>()
         {
-            ((short)9476).ToString(),
-            ((short)20481).ToString(),
-            ((short)9218).ToString(),
-            ((short)9219).ToString(),
-            ((short)9222).ToString(),
-            ((short)9223).ToString(),
-            ((short)9224).ToString(),
-            ((short)9225).ToString(),
-            ((short)8705).ToString(),
-            ((short)8706).ToString(),
-            ((short)8707).ToString(),
-            ((short)8708).ToString(),
-            ((short)8709).ToString(),
-            ((short)9472).ToString(),
-            ((short)8961).ToString(),
-            ((short)8962).ToString(),
-            ((short)8963).ToString(),
-            ((short)8964).ToString(),
-            ((short)8965).ToString(),
-            ((short)8966).ToString(),
-            ((short)8967).ToString(),
-            ((short)4356).ToString(),
-            ((short)4357).ToString(),
-            ((short)8968).ToString(),
-            ((short)8969).ToString(),
-            ((short)10241).ToString(),
-            ((short)10240).ToString(),
-            ((short)9241).ToString(),
-            ((short)8970).ToString(),
-            ((short)8971).ToString(),
-            ((short)2502).ToString(),
-            ((short)9242).ToString(),
-            ((short)8974).ToString(),
-            ((short)8972).ToString(),
-            ((short)8973).ToString()
+            Definitions.MX100.ToString(),
+            Definitions.MXGateway.ToString(),
+            Definitions.MX1101.ToString(),
+            Definitions.MX1102.ToString(),
+            Definitions.MX2001_01.ToString(),
+            Definitions.MX2001_02.ToString(),
+            Definitions.MX2001_03.ToString(),
+            Definitions.MX2001_04.ToString(),
+            Definitions.MX2201.ToString(),
+            Definitions.MX2202.ToString(),
+            Definitions.MX2203.ToString(),
+            Definitions.MX2204.ToString(),
+            Definitions.MX2205.ToString(),
+            Definitions.MX2501.ToString(),
+            Definitions.MX2301.ToString(),
+            Definitions.MX2302.ToString(),
+            Definitions.MX2303.ToString(),
+            Definitions.MX2304.ToString(),
+            Definitions.MX2305.ToString(),
+            Definitions.MX2301A.ToString(),
+            Definitions.MX2302A.ToString(),
+            Definitions.MX1104.ToString(),
+            Definitions.MX1105.ToString(),
+            Definitions.MX2306.ToString(),
+            Definitions.MX2307.ToString(),
+            Definitions.MX801.ToString(),
+            Definitions.MX802.ToString(),
+            Definitions.MX20L.ToString(),
+            Definitions.MX2308.ToString(),
+            Definitions.MX2309.ToString(),
+            Definitions.MX2502.ToString(),
+            Definitions.MX20.ToString(),
+            Definitions.MX2307A.ToString(),
+            Definitions.MX2310.ToString(),
+            Definitions.MX2311.ToString()
         };
 
         // On WinUI the list is extended with additional models that are only supported on that
         // platform.
         if (Microsoft.Maui.Devices.DeviceInfo.Current.Platform == DevicePlatform.WinUI)
         {
-            supportedUsbDevices.Add(((short)772).ToString());
-            supportedUsbDevices.Add(((short)770).ToString());
-            supportedUsbDevices.Add(((short)2564).ToString());
-            supportedUsbDevices.Add(((short)2314).ToString());
-            supportedUsbDevices.Add(((short)2346).ToString());
-            supportedUsbDevices.Add(((short)2317).ToString());
-            supportedUsbDevices.Add(((short)2341).ToString());
-            supportedUsbDevices.Add(((short)2345).ToString());
-            supportedUsbDevices.Add(((short)2342).ToString());
-            supportedUsbDevices.Add(((short)4359).ToString());
-            supportedUsbDevices.Add(((short)4360).ToString());
-            supportedUsbDevices.Add(((short)4361).ToString());
-            supportedUsbDevices.Add(((short)4099).ToString());
-            supportedUsbDevices.Add(((short)4102).ToString());
-            supportedUsbDevices.Add(((short)336).ToString());
+            supportedUsbDevices.Add(Definitions.RX2100.ToString());
+            supportedUsbDevices.Add(Definitions.RX3000.ToString());
+            supportedUsbDevices.Add(Definitions.U_DTW_1.ToString());
+            supportedUsbDevices.Add(Definitions.U20_001_01.ToString());
+            supportedUsbDevices.Add(Definitions.U20L_01.ToString());
+            supportedUsbDevices.Add(Definitions.U22_001.ToString());
+            supportedUsbDevices.Add(Definitions.UTBI_001.ToString());
+            supportedUsbDevices.Add(Definitions.U26_001.ToString());
+            supportedUsbDevices.Add(Definitions.U24_001.ToString());
+            supportedUsbDevices.Add(Definitions.UX90_001.ToString());
+            supportedUsbDevices.Add(Definitions.UX90_002.ToString());
+            supportedUsbDevices.Add(Definitions.UX90_004.ToString());
+            supportedUsbDevices.Add(Definitions.UX90_006.ToString());
+            supportedUsbDevices.Add(Definitions.UX120_018.ToString());
+            supportedUsbDevices.Add(Definitions.U12_015.ToString());
         }
 
         return supportedUsbDevices;
