@@ -50,7 +50,7 @@ namespace HOBOconnect.Pages
 				await Task.Delay(TimeSpan.FromSeconds(2));
 
 				// Set the main page to our application launcher page
-				Application.Current.MainPage = (Page)navigationPage.GetMainPage();
+				Application.Current.MainPage = navigationPage.GetMainPage();
 
 				
 				// Publish the Main Page Launched Message
