@@ -197,7 +197,7 @@ namespace MockBle
                 // channels reports when the cap expires
                 foreach (var (ordinal, _, _) in _mbusChannels.Where(c => c.SensorName is "DOFreshwaterSensor" or "DissolvedOxygenSensor" or "PercentSaturationSensor"))
                     SetParameter(ordinal, "CapExpirationEpochDateTime", UtilityMethods.ConvertUnsignedIntegerToBytes((uint)DateTimeOffset.UtcNow.AddYears(1).ToUnixTimeSeconds()));
-                if (ModelNumber == 10241)
+                if (ModelNumber == Definitions.MX801)
                     _mbusSensorSerialNumber = uint.Parse(SerialNumber) + 1;
             }
 
@@ -1386,10 +1386,10 @@ namespace MockBle
                 var raw = Reading(channel, now);
                 if (channel.SensorSpec?.SensorType == SensorType.Battery)
                 {
-                    if (ModelNumber == 8707 || ModelNumber == 8708 || ModelNumber == 9472)
+                    if (ModelNumber == Definitions.MX2203 || ModelNumber == Definitions.MX2204 || ModelNumber == Definitions.MX2501)
                         readings.AddRange(BitConverter.GetBytes(0u));
                     readings.Add((byte)Math.Min(raw, 255));
-                    if (ModelNumber == 9222)
+                    if (ModelNumber == Definitions.MX2001_01)
                         readings.Add(0);
                 }
                 else

@@ -30,7 +30,7 @@ namespace MockBle
     {
         public const short WaterproofShuttleModelNumber = 0x0A10;
 
-        private const short U26ModelNumber = 2345;
+        private const short U26ModelNumber = LorraVex.Common.Definitions.U26_001;
         private const int ReportSize = 64;
 
         /// <summary>
