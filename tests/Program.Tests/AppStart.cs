@@ -101,7 +101,7 @@ namespace Program.Tests
         {
             // Not a new MX1105: it has no sensor on its ports until one is configured, so it logs
             // nothing.
-            var device = await MockDeviceAsync(d => d.Properties.ModelNumber.Value != 4357);
+            var device = await MockDeviceAsync(d => d.Properties.ModelNumber.Value != LorraVex.Common.Definitions.MX1105);
             string serial = device.Properties.SerialNumber.Value;
 
             // A new logger holds no data: launch it at a 1 s interval (configuring ends by

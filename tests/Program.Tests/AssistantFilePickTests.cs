@@ -24,7 +24,7 @@ namespace Program.Tests
     /// </summary>
     public class AssistantFilePickTests
     {
-        private const short MX802 = 10240;
+        private const short MX802 = LorraVex.Common.Definitions.MX802;
 
         [Fact]
         public async Task BarometricFileGivesTheDepthOfTheWater()

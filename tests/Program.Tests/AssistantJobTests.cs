@@ -26,7 +26,7 @@ namespace Program.Tests
     /// </summary>
     public class AssistantJobTests
     {
-        private const short U26 = 2345;
+        private const short U26 = LorraVex.Common.Definitions.U26_001;
 
         [Fact]
         public async Task DoAssistantOnAU26FileAddsTheAdjustedSeries()

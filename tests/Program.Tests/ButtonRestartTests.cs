@@ -25,7 +25,7 @@ namespace Program.Tests
         {
             var main = await AppStart.MainPageAsync();
             // An MX2303 that the bulk jobs (serials ending in 7 or 8) leave alone.
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8963 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX2303 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var serial = device.Properties.SerialNumber.Value;
 
             // Start on a button push; the button options: allow a button restart (which takes stop

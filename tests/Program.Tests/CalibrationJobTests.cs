@@ -17,7 +17,7 @@ namespace Program.Tests
         {
             await AppStart.MainPageAsync();
             // An MX2501 that the bulk jobs (serials ending in 7 or 8) leave alone.
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 9472 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX2501 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var details = await ConfigurationPageTests.OpenDetailsAsync(device.Properties.SerialNumber.Value, "CalibrateLogger");
             try
             {

@@ -79,7 +79,7 @@ namespace Program.Tests
         /// new MX1105 (no sensor on its ports, so no readings).
         /// </summary>
         private static async Task<string> LoggingAsync(params string[] taken) => (await AppStart.MockDeviceAsync(d => d.Properties.IsLogging.Value
-            && d.Properties.ModelNumber.Value != 4357 && !taken.Contains(d.Properties.SerialNumber.Value))).Properties.SerialNumber.Value;
+            && d.Properties.ModelNumber.Value != LorraVex.Common.Definitions.MX1105 && !taken.Contains(d.Properties.SerialNumber.Value))).Properties.SerialNumber.Value;
 
         /// <summary>
         /// Readout tapped in the logger's details; done when the app says the readout is complete

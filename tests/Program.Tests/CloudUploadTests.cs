@@ -63,7 +63,7 @@ namespace Program.Tests
         /// </summary>
         internal static async Task<string> LaunchedAsync(Func<IDevice, bool> fits = null)
         {
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value != 4357 && (fits == null || fits(d)));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value != LorraVex.Common.Definitions.MX1105 && (fits == null || fits(d)));
             var connected = await device.Connect("", CancellationToken.None);
             AppStart.LogEverySecond(connected);
             var configured = await ((LorraVex.Devices.Device)connected).ConfigureDevice(null);

@@ -27,7 +27,7 @@ namespace Program.Tests
     /// </summary>
     public class ConductivityAssistantTests
     {
-        private const short U24 = 2342;
+        private const short U24 = LorraVex.Common.Definitions.U24_001;
 
         [Fact]
         public async Task ConductivityAssistantOnAU24FileAddsTheSpecificConductance()

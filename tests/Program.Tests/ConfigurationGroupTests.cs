@@ -37,7 +37,7 @@ namespace Program.Tests
             var picker = await DevicesPageTests.PopupAsync<SelectLoggerPopup>();
             var models = Descendants(picker).OfType<ListView>().Single();
             var summaries = models.ItemsSource.Cast<DeviceSummary>().ToList();
-            await Ui(() => models.NotifyRowTapped(0, summaries.FindIndex(s => s.ModelNumber == 8708), null));
+            await Ui(() => models.NotifyRowTapped(0, summaries.FindIndex(s => s.ModelNumber == LorraVex.Common.Definitions.MX2204), null));
 
             // Its configuration: a name typed; then OK.
             var edit = await DevicesPageTests.PopupAsync<EditConfiguration>();

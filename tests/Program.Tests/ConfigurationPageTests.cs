@@ -32,7 +32,7 @@ namespace Program.Tests
             var main = await AppStart.MainPageAsync();
             // A fresh MX2205 (two temperature channels) that the bulk jobs (serials ending in 7 or
             // 8) leave alone.
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8709 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX2205 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var serial = device.Properties.SerialNumber.Value;
             var page = await OpenConfigurationAsync(main, serial);
             var sections = await SectionsAsync(page);
@@ -104,7 +104,7 @@ namespace Program.Tests
         {
             var main = await AppStart.MainPageAsync();
             // An MX1105 (four sensor ports, no sensor picked) that the bulk jobs leave alone.
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 4357 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX1105 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var page = await OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
             var sections = await SectionsAsync(page);
 
@@ -156,7 +156,7 @@ namespace Program.Tests
                 await AppStart.WaitUntil(() => settings.LoginService.SelectedOrg == "Field Team" && !MopupService.Instance.PopupStack.Any(), 20, "Organisation kept");
 
                 // An MX2204 that the bulk jobs leave alone.
-                var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8708 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+                var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX2204 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
                 var page = await OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
                 var sections = await SectionsAsync(page);
                 var integration = sections.ItemsSource.Cast<IDeviceConfigurationSection>().ToList().FindIndex(s => s.CommandParam == "HoboLinkIntegration");

@@ -19,7 +19,7 @@ namespace Program.Tests
         {
             var main = await AppStart.MainPageAsync();
             // An MX2202 that the bulk jobs (serials ending in 7 or 8) leave alone.
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8706 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == Definitions.MX2202 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var serial = device.Properties.SerialNumber.Value;
 
             // Audible alarms on, and an alarm above 5 °C for the temperature (about 22 °C), set

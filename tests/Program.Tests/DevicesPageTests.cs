@@ -211,7 +211,7 @@ namespace Program.Tests
             // after its download), which share the configuration kept for the model (the
             // default profile that configuring with "update the default profile" on keeps): there
             // a 7 s interval.
-            var loggers = await BulkConfigureAsync(7, 9472);
+            var loggers = await BulkConfigureAsync(7, LorraVex.Common.Definitions.MX2501);
 
             // Each logger reads back the profile's interval.
             foreach (var logger in loggers)
@@ -235,7 +235,7 @@ namespace Program.Tests
             // profile at a 1 s interval (which sets them to wrap when their memory fills), then
             // downloaded together.
             // (A new MX1105 logs nothing.)
-            var loggers = await BulkConfigureAsync(1, 9472, 4357);
+            var loggers = await BulkConfigureAsync(1, LorraVex.Common.Definitions.MX2501, LorraVex.Common.Definitions.MX1105);
             await Task.Delay(TimeSpan.FromSeconds(4));
 
             var devices = await DevicesTabAsync(2);
@@ -334,7 +334,7 @@ namespace Program.Tests
         /// </summary>
         private static async Task<string> LaunchAsync(string ending)
         {
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith(ending) && d.Properties.ModelNumber.Value != 4357);
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.SerialNumber.Value.EndsWith(ending) && d.Properties.ModelNumber.Value != LorraVex.Common.Definitions.MX1105);
             var connected = (Device)await device.Connect("", CancellationToken.None);
             AppStart.LogEverySecond(connected);
             await connected.ConfigureDevice(null);

@@ -89,7 +89,7 @@ namespace Program.Tests
             // An MX2205 that the bulk jobs leave alone, launched at 1 s from its configuration
             // page with its first sensor's name typed into its cell, and read out.
             var main = await AppStart.MainPageAsync();
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8709 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX2205 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var page = await ConfigurationPageTests.OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
             var sections = await ConfigurationPageTests.SectionsAsync(page);
             await U26ReadoutTests.OneSecondIntervalAsync(page);

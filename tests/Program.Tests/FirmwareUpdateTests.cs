@@ -29,7 +29,7 @@ namespace Program.Tests
             // A logger of its own, as it restarts into the new version: not the first one, which
             // the other jobs use, nor the model that the mock loggers' own update job takes.
             var first = await AppStart.MockDeviceAsync();
-            var device = await AppStart.MockDeviceAsync(d => d != first && d.Properties.ModelNumber.Value != 8708);
+            var device = await AppStart.MockDeviceAsync(d => d != first && d.Properties.ModelNumber.Value != LorraVex.Common.Definitions.MX2204);
             var catalogue = LoggerCatalogue.Loggers.First(l => l.LoggerPID == device.Properties.ModelNumber.Value);
             const ushort version = 12;
             byte[] application = Enumerable.Range(0, 5000).Select(i => (byte)(i * 3)).ToArray();

@@ -29,7 +29,7 @@ namespace Program.Tests
             var settings = await CloudStandIn.SettingsAsync();
             await CloudStandIn.LoginFromSettingsAsync(settings, CloudAccount.Password);
             await AppStart.WaitUntil(() => settings.LoginService.HasLoggedIn, 20, "Signed in");
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 0x5001, gateway: true);
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MXGateway, gateway: true);
 
             // Wi-Fi: its network name and password typed.
             var (page, sections) = await NetworkSectionAsync(main, device, GatewayNetworkType.WIFI, "WifiSetting");

@@ -27,7 +27,7 @@ namespace Program.Tests
     /// </summary>
     public class MBusCalibrationTests
     {
-        private const short MX2310 = 8972;
+        private const short MX2310 = LorraVex.Common.Definitions.MX2310;
 
         [Fact]
         public async Task PARUserFactorOutsideItsRangeIsRefusedAndTheOneSetScalesThePARReadings()

@@ -30,7 +30,7 @@ namespace Program.Tests
     /// </summary>
     public class MX801AssistantTests
     {
-        private const short MX801 = 10241;
+        private const short MX801 = LorraVex.Common.Definitions.MX801;
 
         [Fact]
         public async Task AnMX801WithItsSensorOnTheBusIsLaunchedFromItsConfigurationPage()

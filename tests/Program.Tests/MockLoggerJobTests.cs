@@ -25,7 +25,7 @@ namespace Program.Tests
             // A logger of its own, as it restarts; away from the Devices list, which would open
             // details for the update's connections.
             var first = await AppStart.MockDeviceAsync();
-            var device = await AppStart.MockDeviceAsync(d => d != first && d.Properties.ModelNumber.Value == 8708);
+            var device = await AppStart.MockDeviceAsync(d => d != first && d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX2204);
             await Task.Delay(TimeSpan.FromSeconds(5));
             await AppStart.ShowTabAsync(1);
             try
@@ -43,7 +43,7 @@ namespace Program.Tests
         [Fact]
         public async Task WaterLevelLoggerKeepsItsWaterParametersAndItsReadoutGivesThePressureLogged()
         {
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 9222);
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX2001_01);
             string serial = device.Properties.SerialNumber.Value;
             var connected = await device.Connect("", CancellationToken.None);
             Assert.NotNull(connected);
@@ -101,7 +101,7 @@ namespace Program.Tests
             // A logger advertised as logging, not configured here: not a new MX1105 (no sensor on
             // its ports) nor the water-level logger that the test above launches.
             var device = await AppStart.MockDeviceAsync(d => d.Properties.IsLogging.Value
-                && d.Properties.ModelNumber.Value != 4357 && d.Properties.ModelNumber.Value != 9222);
+                && d.Properties.ModelNumber.Value != LorraVex.Common.Definitions.MX1105 && d.Properties.ModelNumber.Value != LorraVex.Common.Definitions.MX2001_01);
             string serial = device.Properties.SerialNumber.Value;
             var details = await FirmwareUpdateTests.OpenDetailsAsync(serial);
             string stored = null;

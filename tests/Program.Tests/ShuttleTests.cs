@@ -25,7 +25,7 @@ namespace Program.Tests
     /// </summary>
     public class ShuttleTests
     {
-        private const short Shuttle = 0x0A10;
+        private const short Shuttle = MockBle.MockUsbShuttle.WaterproofShuttleModelNumber;
 
         [Fact]
         public async Task ShuttleEntriesRunAndItsFileDownloadsIsListedAndOpens()

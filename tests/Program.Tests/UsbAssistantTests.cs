@@ -33,7 +33,7 @@ namespace Program.Tests
     /// </summary>
     public class UsbAssistantTests
     {
-        private const short UX90 = 4359;
+        private const short UX90 = LorraVex.Common.Definitions.UX90_001;
 
         [Fact]
         public async Task KwhAssistantAddsEnergyAndCostSeries()

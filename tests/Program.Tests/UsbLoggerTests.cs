@@ -27,8 +27,8 @@ namespace Program.Tests
     /// </summary>
     public class UsbLoggerTests
     {
-        internal const short U26 = 2345;
-        internal const short UX90 = 4359;
+        internal const short U26 = LorraVex.Common.Definitions.U26_001;
+        internal const short UX90 = LorraVex.Common.Definitions.UX90_001;
 
         [Fact]
         public async Task BothUsbLoggersAreListedAndConnect()
