@@ -143,7 +143,7 @@ namespace MockBle
         /// number, which GETSENSORLIST lists; 0 for other loggers, whose M-Bus holds no sensor
         /// besides the logger's own.
         /// </summary>
-        private const short MBusSensorModel = 12292;
+        private const short MBusSensorModel = Definitions.MXDO;
         private const short MBusSensorRevision = 21;
         private const short MBusSensorFirmware = 23;
         private readonly uint _mbusSensorSerialNumber;

@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using LorraVex.Advertisements;
+using LorraVex.Common;
 using LorraVex.Logs;
 using LorraVex.Platform.Devices;
 using LorraVex.Utilities;
@@ -26,7 +27,7 @@ namespace MockBle
             _dispatcher = dispatcher;
             _logger = logger;
             _pluggedIn = new List<(MockUsbLogger, MockUsbHidDevice)>();
-            foreach (var (serialNumber, modelNumber) in new (string, short)[] { ("20912342", 2342), ("20912345", 2345), ("21104359", 4359) })
+            foreach (var (serialNumber, modelNumber) in new (string, short)[] { ("20912342", Definitions.U24_001), ("20912345", Definitions.U26_001), ("21104359", Definitions.UX90_001) })
             {
                 var mockLogger = UtilityMethods.RequiresEEPromDataForConductivity(modelNumber) ? new MockUsbConductivityLogger(serialNumber, modelNumber, logger) : new MockUsbLogger(serialNumber, modelNumber, logger);
                 _pluggedIn.Add((mockLogger, new MockUsbHidDevice(serialNumber, modelNumber)));
