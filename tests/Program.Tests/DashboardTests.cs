@@ -130,8 +130,8 @@ namespace Program.Tests
 
         /// <summary>
         /// A name the field refuses ("Tank/1") typed over a channel's default name, longer than 40
-        /// characters: the field shows the old name, put back once (it was put back and refused in
-        /// turn, without end, so the typing never returned).
+        /// characters: the field shows the old name, put back once, not put back and refused in
+        /// turn without end (the typing would never return).
         /// </summary>
         [Fact]
         public async Task ARefusedNameOverALongNameIsPutBackOnce()
