@@ -370,7 +370,7 @@ namespace LorraVex.HOBO
 
             formatter.Init();
             // write user id row
-            formatter.SetTextCell(_resourceService.GetResourceString(ZenreMex.TitleUserId.ToString()));
+            formatter.SetTextCell(_resourceService.GetResourceString(ResourceKey.TitleUserId.ToString()));
             formatter.ColumnRight();
             formatter.SetTextCell(metadata["userId"]);
             formatter.RowDownColumnReset();
@@ -398,11 +398,11 @@ namespace LorraVex.HOBO
                 List<string> Units = new List<string>();
 
                 //set header
-                formatter.SetTextCell(_resourceService.GetResourceString(ZenreMex.TitleIndex.ToString()));
+                formatter.SetTextCell(_resourceService.GetResourceString(ResourceKey.TitleIndex.ToString()));
                 formatter.ColumnRight();
-                formatter.SetTextCell(_resourceService.GetResourceString(ZenreMex.TitleDate.ToString()));
+                formatter.SetTextCell(_resourceService.GetResourceString(ResourceKey.TitleDate.ToString()));
                 formatter.ColumnRight();
-                formatter.SetTextCell(_resourceService.GetResourceString(ZenreMex.TitleTime.ToString()));
+                formatter.SetTextCell(_resourceService.GetResourceString(ResourceKey.TitleTime.ToString()));
 
                 ChannelParser.PublishExportStatusMessage(ExportStatus.WRITING_ROW, pct, $"{index}/{rows}");
 
@@ -416,7 +416,7 @@ namespace LorraVex.HOBO
                             ? channel.AssociatedChannel.Unit.USUnit
                             : channel.AssociatedChannel.Unit.SIUnit);
 
-                    formatter.SetTextCell(_resourceService.GetResourceString(ZenreMex.TitleReadings.ToString()));
+                    formatter.SetTextCell(_resourceService.GetResourceString(ResourceKey.TitleReadings.ToString()));
                     if (channel.ReadingType != null && channel.ReadingType.Length > 0)
                     {
                         formatter.AppendTextCell(": ");

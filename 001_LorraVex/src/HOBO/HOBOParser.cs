@@ -639,7 +639,7 @@ namespace LorraVex.HOBO
         protected virtual void HandleEndOfFileEvent()
         {
             var eventReading = new EventReading(EventTime, 0,
-                GetResourceString(ZenreMex.EventNameLogged),
+                GetResourceString(ResourceKey.EventNameLogged),
                 CurrentEvent.GetEventCode(), CurrentEvent.GetSubCode());
 
             CreateParsedChannel(CurrentEvent);
@@ -695,7 +695,7 @@ namespace LorraVex.HOBO
                 if (ShouldProcessSafeShutdown())
                 {
                     var eventReading = new EventReading(EventTime, 0,
-                        GetResourceString(ZenreMex.EventNameLogged),
+                        GetResourceString(ResourceKey.EventNameLogged),
                         CurrentEvent.GetEventCode(), CurrentEvent.GetSubCode());
 
                     CreateParsedChannel(CurrentEvent);
@@ -704,7 +704,7 @@ namespace LorraVex.HOBO
                     CurrentEvent = new HOBOEvent(0xE, 2);
 
                     eventReading = new EventReading(EventTime, 0,
-                        GetResourceString(ZenreMex.EventNameLogged),
+                        GetResourceString(ResourceKey.EventNameLogged),
                         CurrentEvent.GetEventCode(), CurrentEvent.GetSubCode());
 
                     CreateParsedChannel(CurrentEvent);
@@ -712,7 +712,7 @@ namespace LorraVex.HOBO
 
                     CurrentEvent = new HOBOEvent(0xF, 0);
                     eventReading = new EventReading(EventTime, 0,
-                        GetResourceString(ZenreMex.EventNameLogged),
+                        GetResourceString(ResourceKey.EventNameLogged),
                         CurrentEvent.GetEventCode(), CurrentEvent.GetSubCode());
 
                     CreateParsedChannel(CurrentEvent);
@@ -768,7 +768,7 @@ namespace LorraVex.HOBO
                 CurrentTime = EventTime;
                 CreateParsedChannel(CurrentEvent);
                 var eventReading = new EventReading(EventTime, 0,
-                    GetResourceString(ZenreMex.EventNameLogged),
+                    GetResourceString(ResourceKey.EventNameLogged),
                     CurrentEvent.GetEventCode(), CurrentEvent.GetSubCode());
 
                 AddEventReading(eventReading);
@@ -925,8 +925,8 @@ namespace LorraVex.HOBO
                 // A data value of 0 means water detection went out; any other value means it came
                 // in.
                 var extraInfo = CurrentEvent.GetDataValue() == 0x00
-                    ? GetResourceString(ZenreMex.WaterDetectOut)
-                    : GetResourceString(ZenreMex.WaterDetectIn);
+                    ? GetResourceString(ResourceKey.WaterDetectOut)
+                    : GetResourceString(ResourceKey.WaterDetectIn);
 
 
                 _logger.Information(
@@ -945,7 +945,7 @@ namespace LorraVex.HOBO
                 CreateParsedChannel(CurrentEvent);
                 const ulong manualOutputEventFlagEventLog = 0x00;
                 string eventMessage = CurrentEvent.GetDataValue() == manualOutputEventFlagEventLog
-                    ? GetResourceString(ZenreMex.EventNameLogged)
+                    ? GetResourceString(ResourceKey.EventNameLogged)
                     : CurrentEvent.GetDataValue().ToString();
 
                 ulong eventValue;
@@ -966,7 +966,7 @@ namespace LorraVex.HOBO
                 var eventValue = CurrentEvent.GetDataValue();
                 var rtcSeconds = UtilityMethods.ConvertBytesToInt32(CurrentEvent.GetUserData(), 0).ToString();
 
-                string stringData = GetResourceString(ZenreMex.SNText) + rtcSeconds;
+                string stringData = GetResourceString(ResourceKey.SNText) + rtcSeconds;
 
                 var eventReading = new EventReading(EventTime, eventValue, stringData,
                     CurrentEvent.GetEventCode(), CurrentEvent.GetSubCode());
@@ -1610,7 +1610,7 @@ namespace LorraVex.HOBO
             unitsInUs = parsedChannel.AssociatedChannel.Unit.USUnit;
             displayValue = outputMeasurementSystem == MeasurementSystem.SI ? value : parsedChannel.AssociatedChannel.Unit.ToUS(value);
             string displayUnit = outputMeasurementSystem == MeasurementSystem.SI ? unitsInSi : unitsInUs;
-            return $"{GetResourceString(ZenreMex.EventNameLogged)}, " + DeviceSensors.FormatReading(displayValue, parsedChannel.AssociatedChannel.DisplayPattern(outputMeasurementSystem)) + displayUnit;
+            return $"{GetResourceString(ResourceKey.EventNameLogged)}, " + DeviceSensors.FormatReading(displayValue, parsedChannel.AssociatedChannel.DisplayPattern(outputMeasurementSystem)) + displayUnit;
         }
 
         protected virtual bool IsHostCalibrationEventMatched(HOBOEvent currentEvent)
@@ -1700,7 +1700,7 @@ namespace LorraVex.HOBO
                     chanTypeHPA = GetResourceString("Label" + chanTypeHPA);
                 }
 
-                decodedValue = GetResourceString(ZenreMex.EventNameLogged);
+                decodedValue = GetResourceString(ResourceKey.EventNameLogged);
                 return new EventReading(EventTime, 0, decodedValue,
                     currentEvent.GetEventCode(), currentEvent.GetSubCode(), parsedChannel?.AssociatedChannel ?? aChannel,
                     dAlarmType);
@@ -1790,7 +1790,7 @@ namespace LorraVex.HOBO
                     }
 
                     decodedValue =
-                        $"{GetResourceString(ZenreMex.EventNameLogged)}, {DeviceSensors.FormatReading(value, parsedChannel?.AssociatedChannel.DisplayPattern(outputMeasurementSystem)) + displayUnit}";
+                        $"{GetResourceString(ResourceKey.EventNameLogged)}, {DeviceSensors.FormatReading(value, parsedChannel?.AssociatedChannel.DisplayPattern(outputMeasurementSystem)) + displayUnit}";
                 }
 
                 // The reading takes its codes from the previous (tripped) event, so it files under
@@ -1810,7 +1810,7 @@ namespace LorraVex.HOBO
             if (IsHostCalibrationEventMatched(currentEvent)) //host calibration event, dissolved gas sensors
             {
                 decodedValue =
-                    $"{GetResourceString(ZenreMex.EventNameLogged)}, {currentEvent.GetDataValue()}ppm";
+                    $"{GetResourceString(ResourceKey.EventNameLogged)}, {currentEvent.GetDataValue()}ppm";
                 return new EventReading(EventTime, currentEvent.GetDataValue(), decodedValue,
                     currentEvent.GetEventCode(), currentEvent.GetSubCode(),
                     parsedChannel?.AssociatedChannel);
@@ -1821,13 +1821,13 @@ namespace LorraVex.HOBO
                 // Only the low byte is used. Example: 0x8D (141) / 35.41 gives 3.982 V.
                 double batteryVoltage = (int)(currentEvent.GetDataValue() & 0x0000FF) / 35.41;
                 decodedValue =
-                    $"{GetResourceString(ZenreMex.EventNameLogged)}, {Math.Round(batteryVoltage, 3)} v";
+                    $"{GetResourceString(ResourceKey.EventNameLogged)}, {Math.Round(batteryVoltage, 3)} v";
                 return new EventReading(EventTime, batteryVoltage, decodedValue,
                     currentEvent.GetEventCode(), currentEvent.GetSubCode(),
                     parsedChannel?.AssociatedChannel);
             }
 
-            string por = GetResourceString(ZenreMex.EventNameLogged);
+            string por = GetResourceString(ResourceKey.EventNameLogged);
             var eventReading = new EventReading(EventTime, 0, por,
                 currentEvent.GetEventCode(), currentEvent.GetSubCode(), parsedChannel?.AssociatedChannel);
             return eventReading;
@@ -2481,9 +2481,9 @@ namespace LorraVex.HOBO
             });
         }
 
-        protected string GetResourceString(ZenreMex zenreMex)
+        protected string GetResourceString(ResourceKey resourceKey)
         {
-            return NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(zenreMex.ToString());
+            return NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(resourceKey.ToString());
         }
 
         protected string GetResourceString(string resource)

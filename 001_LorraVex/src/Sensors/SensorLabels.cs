@@ -13,10 +13,10 @@ namespace LorraVex.Sensors
     public class SensorLabels
     {
         /// <summary>
-        /// Resolves the resource key by the enum member's name, so renaming a ZenreMex
+        /// Resolves the resource key by the enum member's name, so renaming a ResourceKey
         /// member changes which localized string is looked up.
         /// </summary>
-        private static string GetStringByMesurementResource(ZenreMex measurementType)
+        private static string GetStringByMesurementResource(ResourceKey measurementType)
         {
             // Needs NorsaFen.Current and an IResourceService registered before first use,
             // because this runs from the static initializer of STRING.
@@ -27,84 +27,84 @@ namespace LorraVex.Sensors
         /// reflected in this array.
         /// </summary>
         public static string[] STRING = { "",
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeTemperature),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitRH),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitPressure),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitBattery),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitCO2),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitLight),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitSignal),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitEvent),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitMemory),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitACCurrent),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitVoltage),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitAirVelocity),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitCompressedAirflow),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitDifferentialPressure),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitGaugePressure),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitPower),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitVolatileOrganiccompound),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitDCCurrent),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitDewPoint),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitMillivolts),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitpH),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeWaterLevel),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeBarometricPressure),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeAbsolutePressure),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeConductivity),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitVolumetricWaterContent),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitApperentDielectricPermittivity),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitPercentFieldCapacity),
-      GetStringByMesurementResource(ZenreMex.MeasurementUnitUnknown),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeSpecificConductivity),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypePracticalSalinity),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeTotalDissolvableSolids),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeDissolvedOxygen),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypePercentSaturation),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeDOFreshwater),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypePXPressure),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypePXFlowRate),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypePXRenalResistance),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeHighRange),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeLowRange),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypePhotosyntheticallyActiveRadiation),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeVaporPressureDeficit),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeDailyLightIntegral),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeTemperature),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitRH),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitPressure),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitBattery),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitCO2),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitLight),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitSignal),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitEvent),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitMemory),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitACCurrent),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitVoltage),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitAirVelocity),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitCompressedAirflow),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitDifferentialPressure),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitGaugePressure),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitPower),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitVolatileOrganiccompound),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitDCCurrent),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitDewPoint),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitMillivolts),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitpH),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeWaterLevel),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeBarometricPressure),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeAbsolutePressure),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeConductivity),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitVolumetricWaterContent),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitApperentDielectricPermittivity),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitPercentFieldCapacity),
+      GetStringByMesurementResource(ResourceKey.MeasurementUnitUnknown),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeSpecificConductivity),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypePracticalSalinity),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeTotalDissolvableSolids),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeDissolvedOxygen),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypePercentSaturation),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeDOFreshwater),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypePXPressure),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypePXFlowRate),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypePXRenalResistance),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeHighRange),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeLowRange),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypePhotosyntheticallyActiveRadiation),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeVaporPressureDeficit),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeDailyLightIntegral),
 
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeSolarRadiation),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeAccumulatedPAR),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeAccumulatedSR),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeDailySolarIntegral),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeSolarRadiation),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeAccumulatedPAR),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeAccumulatedSR),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeDailySolarIntegral),
 
       "",//Line Noise
 
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeEnergy),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeWaterFlow),
-      GetStringByMesurementResource(ZenreMex.MeasurementCount), //Count
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeEnergy),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeWaterFlow),
+      GetStringByMesurementResource(ResourceKey.MeasurementCount), //Count
       "",//Mass Concentration
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeElectricCharge),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeReactiveEnergy),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeElectricCharge),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeReactiveEnergy),
 
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeUnderwaterPAR),//UnderWater PAR
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeUnderwaterDLI), //Under water DLI
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeUnderwaterAccumulatedPAR), //Under water accumulated Par
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeTilt),//Tilt
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeTiltDirection), //Tilt direction
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeInAirPAR), //PAR
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeSoilTemperature), //Soil temperature
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeUnderwaterPAR),//UnderWater PAR
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeUnderwaterDLI), //Under water DLI
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeUnderwaterAccumulatedPAR), //Under water accumulated Par
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeTilt),//Tilt
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeTiltDirection), //Tilt direction
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeInAirPAR), //PAR
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeSoilTemperature), //Soil temperature
 
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeVolumetricWaterContentMineral),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeVolumetricWaterContentSoilless),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeVolumetricWaterContentMineral),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeVolumetricWaterContentSoilless),
 
-      GetStringByMesurementResource(ZenreMex.MeasurementTypePowerFactor),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeRMSVoltage),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeRMSCurrent),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeActivePower),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeActiveEnergy),
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeApparentPower),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypePowerFactor),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeRMSVoltage),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeRMSCurrent),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeActivePower),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeActiveEnergy),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeApparentPower),
 
       "",
-      GetStringByMesurementResource(ZenreMex.MeasurementTypeThermocouple),
+      GetStringByMesurementResource(ResourceKey.MeasurementTypeThermocouple),
       "", "", "", "", ""};
 
     }
@@ -122,7 +122,7 @@ namespace LorraVex.Sensors
         /// Same lookup as in SensorLabels: the enum member name is the resource key, and the
         /// session's resource service must already be available.
         /// </summary>
-        private static string GetStringByMesurementResource(ZenreMex measurementType)
+        private static string GetStringByMesurementResource(ResourceKey measurementType)
         {
             return NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(measurementType.ToString());
         }
@@ -132,44 +132,44 @@ namespace LorraVex.Sensors
         /// IndexOutOfRangeException unless the caller checks Length.
         /// </summary>
         public static string[] STRING = { "",
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitTemp),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitRH),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitPressure),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitBattery),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitCO2),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitLight),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitSignal),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitEvent),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitMemory),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitACCurrent),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitVoltage),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitAirVelocity),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitCompressedAirflow),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitDifferentialPressure),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitGaugePressure),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitPower),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitVolatileOrganiccompound),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitDCCurrent),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitDewPoint),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitMillivolts),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitpH),
-            GetStringByMesurementResource(ZenreMex.MeasurementTypeWaterLevel),
-            GetStringByMesurementResource(ZenreMex.MeasurementTypeBarometricPressure),
-            GetStringByMesurementResource(ZenreMex.MeasurementTypeAbsolutePressure),
-            GetStringByMesurementResource(ZenreMex.MeasurementTypeConductivity),
-            GetStringByMesurementResource(ZenreMex.MeasurementTypeVolumetricWaterContent),
-            GetStringByMesurementResource(ZenreMex.MeasurementTypeApperentDielectricPermittivity),
-            GetStringByMesurementResource(ZenreMex.MeasurementTypePercentFieldCapacity),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitUnknown),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitSpecificConductivity),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitPracticalSalinity),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitTotalDissolvableSolids),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitDissolvedOxygen),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitPercentSaturation),
-            GetStringByMesurementResource(ZenreMex.AbbvrDOFreshwater),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitPXPressure),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitPXFlowRate),
-            GetStringByMesurementResource(ZenreMex.MeasurementUnitPXRenalResistance)
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitTemp),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitRH),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitPressure),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitBattery),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitCO2),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitLight),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitSignal),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitEvent),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitMemory),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitACCurrent),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitVoltage),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitAirVelocity),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitCompressedAirflow),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitDifferentialPressure),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitGaugePressure),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitPower),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitVolatileOrganiccompound),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitDCCurrent),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitDewPoint),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitMillivolts),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitpH),
+            GetStringByMesurementResource(ResourceKey.MeasurementTypeWaterLevel),
+            GetStringByMesurementResource(ResourceKey.MeasurementTypeBarometricPressure),
+            GetStringByMesurementResource(ResourceKey.MeasurementTypeAbsolutePressure),
+            GetStringByMesurementResource(ResourceKey.MeasurementTypeConductivity),
+            GetStringByMesurementResource(ResourceKey.MeasurementTypeVolumetricWaterContent),
+            GetStringByMesurementResource(ResourceKey.MeasurementTypeApperentDielectricPermittivity),
+            GetStringByMesurementResource(ResourceKey.MeasurementTypePercentFieldCapacity),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitUnknown),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitSpecificConductivity),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitPracticalSalinity),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitTotalDissolvableSolids),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitDissolvedOxygen),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitPercentSaturation),
+            GetStringByMesurementResource(ResourceKey.AbbvrDOFreshwater),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitPXPressure),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitPXFlowRate),
+            GetStringByMesurementResource(ResourceKey.MeasurementUnitPXRenalResistance)
         };
     }
 }

@@ -12,10 +12,10 @@ namespace LorraVex.Sensors
     public class SensorLabelsWithUnits
     {
         /// <summary>
-        /// Resolves the resource by the enum member's name, so renaming a ZenreMex member changes
+        /// Resolves the resource by the enum member's name, so renaming a ResourceKey member changes
         /// the key that is looked up.
         /// </summary>
-        private static string GetStringByMesurementResource(ZenreMex measurementType)
+        private static string GetStringByMesurementResource(ResourceKey measurementType)
         {
             return NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(measurementType.ToString(), null);
         }
@@ -31,44 +31,44 @@ namespace LorraVex.Sensors
         /// </summary>
         public static string[] STRING ={
                                 String.Empty,
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitTemp) + " ",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitRH) + "%",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitPressure) + "psi",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitBattery) + "%",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitCO) + "₂",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitLight) + "lux",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitSignal),
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitEvent),
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitMemory) + "%",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitACCurrent) + "amp",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitVoltage) + "V",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitAirVelocity) + "ms",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitCompressedAirflow) + "scf",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitDifferentialPressure) + "mba",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitGaugePressure) + "psi",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitPower) + "KW",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitVolatileOrganiccompound) + "ppm",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitDCCurrent) + "amp",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitDewPoint) + " ",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitMillivolts) + " ",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitpH) + " ",
-                                GetStringByMesurementResource(ZenreMex.MeasurementTypeWaterLevel) + " ",
-                                GetStringByMesurementResource(ZenreMex.MeasurementTypeBarometricPressure),
-                                GetStringByMesurementResource(ZenreMex.MeasurementTypeAbsolutePressure),
-                                GetStringByMesurementResource(ZenreMex.MeasurementTypeConductivity),
-                                GetStringByMesurementResource(ZenreMex.MeasurementTypeVolumetricWaterContent),
-                                GetStringByMesurementResource(ZenreMex.MeasurementTypeApperentDielectricPermittivity),
-                                GetStringByMesurementResource(ZenreMex.MeasurementTypePercentFieldCapacity),
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitUnknown),
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitSpecificConductivity),
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitPracticalSalinity) + "PSU",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitTotalDissolvableSolids) + "mg/L",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitDissolvedOxygen) + "mg/L",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitPercentSaturation) + "%",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitDOFreshwater) + "mg/L",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitPXPressure) + "mm/Hg",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitPXFlowRate) + "mL/min",
-                                GetStringByMesurementResource(ZenreMex.MeasurementUnitPXRenalResistance) + "Pressure/Flow"
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitTemp) + " ",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitRH) + "%",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitPressure) + "psi",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitBattery) + "%",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitCO) + "₂",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitLight) + "lux",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitSignal),
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitEvent),
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitMemory) + "%",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitACCurrent) + "amp",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitVoltage) + "V",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitAirVelocity) + "ms",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitCompressedAirflow) + "scf",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitDifferentialPressure) + "mba",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitGaugePressure) + "psi",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitPower) + "KW",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitVolatileOrganiccompound) + "ppm",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitDCCurrent) + "amp",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitDewPoint) + " ",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitMillivolts) + " ",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitpH) + " ",
+                                GetStringByMesurementResource(ResourceKey.MeasurementTypeWaterLevel) + " ",
+                                GetStringByMesurementResource(ResourceKey.MeasurementTypeBarometricPressure),
+                                GetStringByMesurementResource(ResourceKey.MeasurementTypeAbsolutePressure),
+                                GetStringByMesurementResource(ResourceKey.MeasurementTypeConductivity),
+                                GetStringByMesurementResource(ResourceKey.MeasurementTypeVolumetricWaterContent),
+                                GetStringByMesurementResource(ResourceKey.MeasurementTypeApperentDielectricPermittivity),
+                                GetStringByMesurementResource(ResourceKey.MeasurementTypePercentFieldCapacity),
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitUnknown),
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitSpecificConductivity),
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitPracticalSalinity) + "PSU",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitTotalDissolvableSolids) + "mg/L",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitDissolvedOxygen) + "mg/L",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitPercentSaturation) + "%",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitDOFreshwater) + "mg/L",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitPXPressure) + "mm/Hg",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitPXFlowRate) + "mL/min",
+                                GetStringByMesurementResource(ResourceKey.MeasurementUnitPXRenalResistance) + "Pressure/Flow"
         };
     }
 }

@@ -890,9 +890,9 @@ namespace LorraVex.Utilities
             var resourceService = NorsaFen.Current.GetInstance<IResourceService>();
             var ts = TimeSpan.FromSeconds(seconds);
             var sb = new StringBuilder();
-            if (ts.Hours > 0) sb.Append(ts.Hours + " " + resourceService.GetResourceString(ZenreMex.LabelHour.ToString()) + " ");
-            if (ts.Minutes > 0) sb.Append(ts.Minutes + " " + resourceService.GetResourceString(ZenreMex.LabelMinutes.ToString()) + " ");
-            if (ts.Seconds > 0) sb.Append(ts.Seconds + " " + resourceService.GetResourceString(ZenreMex.LabelSeconds.ToString()) + " ");
+            if (ts.Hours > 0) sb.Append(ts.Hours + " " + resourceService.GetResourceString(ResourceKey.LabelHour.ToString()) + " ");
+            if (ts.Minutes > 0) sb.Append(ts.Minutes + " " + resourceService.GetResourceString(ResourceKey.LabelMinutes.ToString()) + " ");
+            if (ts.Seconds > 0) sb.Append(ts.Seconds + " " + resourceService.GetResourceString(ResourceKey.LabelSeconds.ToString()) + " ");
             return sb.ToString().Trim();
         }
 

@@ -267,7 +267,7 @@ namespace LorraVex.Bulk.WorkItems
                 var maxDateTime = withReadings.Select(x => x.Readings.Max(a => a.Time)).FirstOrDefault();
                 // The date column header gets the time-zone abbreviation for that range, for
                 // example "Date Time (EST)".
-                commonDictionaryItems.Add("dateTimeColName", $"{_resourceService.GetResourceString(ZenreMex.DateTime.ToString())} ({NorsaFen.Current.GetInstance<ITimeZoneService>().GetTimezoneAbbrivationForDateRange(minDateTime, maxDateTime, timeZone)})");
+                commonDictionaryItems.Add("dateTimeColName", $"{_resourceService.GetResourceString(ResourceKey.DateTime.ToString())} ({NorsaFen.Current.GetInstance<ITimeZoneService>().GetTimezoneAbbrivationForDateRange(minDateTime, maxDateTime, timeZone)})");
             }
             cancellationToken.ThrowIfCancellationRequested();
 

@@ -106,7 +106,7 @@ namespace LorraVex.Common.HOBO
                         }
 
                         EventTime = EventTime.AddSeconds(evt.GetTemporalOffset());
-                        EventReading evtReading = new(EventTime, 0, GetResourceString(ZenreMex.EventNameLogged), evt.GetEventCode(), evt.GetSubCode());
+                        EventReading evtReading = new(EventTime, 0, GetResourceString(ResourceKey.EventNameLogged), evt.GetEventCode(), evt.GetSubCode());
                         CreateParsedChannel(evt);
                         AddEventReading(evtReading);
                     }
@@ -265,7 +265,7 @@ namespace LorraVex.Common.HOBO
                     CreateParsedChannel(CurrentEvent);
                     // If no pH channel has been parsed, chan is null and the next line throws.
                     IParsedChannel chan = ParsedChannels.FirstOrDefault(pc => pc.AssociatedChannel.SensorSpec.SensorType == SensorType.pH);
-                    EventReading evtReading = new(EventTime, 0, GetResourceString(ZenreMex.EventNameLogged), CurrentEvent.GetEventCode(), CurrentEvent.GetSubCode(), chan.AssociatedChannel);
+                    EventReading evtReading = new(EventTime, 0, GetResourceString(ResourceKey.EventNameLogged), CurrentEvent.GetEventCode(), CurrentEvent.GetSubCode(), chan.AssociatedChannel);
                     AddEventReading(evtReading);
                 }
 

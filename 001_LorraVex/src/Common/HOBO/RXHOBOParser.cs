@@ -1211,7 +1211,7 @@ namespace LorraVex.Common.HOBO
                         var time = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(alarm.Time);
                         time = TimeZoneInfo.ConvertTime(time, TimeZoneInfo.Utc, tzData);
                         channel.Readings.Add(new EventReading(time, measurementValue,
-                                       GetResourceString(ZenreMex.EventNameLogged), channel.EventCode, channel.SubEventCode, channel.AssociatedChannel, channel.DataOrdinal));
+                                       GetResourceString(ResourceKey.EventNameLogged), channel.EventCode, channel.SubEventCode, channel.AssociatedChannel, channel.DataOrdinal));
                     }
                     catch (Exception ex)
                     {

@@ -168,7 +168,7 @@ namespace LorraVex.Common.HOBO
         private void ConstructDewPointChannelFromTempAndRH(List<IParsedChannel> parsedChannels, IChannel channel, string typeLabel, int dataChannelOrdinalNumber, ChannelDataCategory channelType, SerialChannel tempChannel)
         {
             var unitString = tempChannel.UnitString;
-            var channelName = GetResourceString(ZenreMex.MeasurementTypeDewPoint);
+            var channelName = GetResourceString(ResourceKey.MeasurementTypeDewPoint);
             var measurementType = (short)96;
             var sensorType = SensorType.DewPoint;
 

@@ -669,10 +669,10 @@ namespace LorraVex.Common.HOBO
                                         kwhscalingAssitantModel.LcdScale = float.Parse(parametersList[1], CultureInfo.InvariantCulture) / 1000;
                                         // These labels are localized strings built for display and
                                         // play no part in the scaling.
-                                        kwhscalingAssitantModel.EnergyTransducerParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.EnergyTransducer.ToString())}"
-                                                                             + " : " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.WattNode.ToString())}" + " " + kwhscalingAssitantModel.SelectedWattNode);
-                                        kwhscalingAssitantModel.ScalingFactorParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.ScalingFactor.ToString())}"
-                                                                           + " : " + parametersList[1] + " " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.WhPulse.ToString())}");
+                                        kwhscalingAssitantModel.EnergyTransducerParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.EnergyTransducer.ToString())}"
+                                                                             + " : " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.WattNode.ToString())}" + " " + kwhscalingAssitantModel.SelectedWattNode);
+                                        kwhscalingAssitantModel.ScalingFactorParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.ScalingFactor.ToString())}"
+                                                                           + " : " + parametersList[1] + " " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.WhPulse.ToString())}");
                                         break;
                                     // Here [3] holds kWh per pulse, so every later field sits one
                                     // position further than in the layout above. Cost fields are
@@ -694,9 +694,9 @@ namespace LorraVex.Common.HOBO
                                         // The kWh-per-pulse value is already in kWh, so it is used
                                         // without dividing by 1000.
                                         kwhscalingAssitantModel.LcdScale = (float)kwhscalingAssitantModel.SelectedKWhPulse;
-                                        kwhscalingAssitantModel.EnergyTransducerParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.EnergyTransducer.ToString())}"
-                                                                             + " : " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.Veris.ToString())}" + " " + kwhscalingAssitantModel.SelectedVeris);
-                                        kwhscalingAssitantModel.ScalingFactorParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.ScalingFactor.ToString())}" +" : " + kwhscalingAssitantModel.SelectedKWhPulse + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.kWhPulse.ToString())}");
+                                        kwhscalingAssitantModel.EnergyTransducerParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.EnergyTransducer.ToString())}"
+                                                                             + " : " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.Veris.ToString())}" + " " + kwhscalingAssitantModel.SelectedVeris);
+                                        kwhscalingAssitantModel.ScalingFactorParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.ScalingFactor.ToString())}" +" : " + kwhscalingAssitantModel.SelectedKWhPulse + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.kWhPulse.ToString())}");
                                         break;
                                     // Layout: [2] the factor text, [3] a unit that must appear in
                                     // OTHER_FACTORS_UNIT, [4] CT size, [5..7] flags, and [8..10]
@@ -732,19 +732,19 @@ namespace LorraVex.Common.HOBO
                                                 kwhscalingAssitantModel.LcdScale = (float)double.Parse(kwhscalingAssitantModel.OtherTextRounded, CultureInfo.InvariantCulture);
                                                 break;
                                         }
-                                        kwhscalingAssitantModel.EnergyTransducerParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.EnergyTransducer.ToString())}"
-                                                                             + " : " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.ConfigOptioncustom.ToString())}");
-                                        kwhscalingAssitantModel.ScalingFactorParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.ScalingFactor.ToString())}"
+                                        kwhscalingAssitantModel.EnergyTransducerParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.EnergyTransducer.ToString())}"
+                                                                             + " : " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.ConfigOptioncustom.ToString())}");
+                                        kwhscalingAssitantModel.ScalingFactorParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.ScalingFactor.ToString())}"
                                                                            + " : " + parametersList[2] + " " + kwhscalingAssitantModel.SelectedOtherOptions);
                                         break;
                                 }
-                                kwhscalingAssitantModel.CTSizeParameter = $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.CTSize.ToString())}" + kwhscalingAssitantModel.CTSize + " " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.Amps.ToString())}";
+                                kwhscalingAssitantModel.CTSizeParameter = $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.CTSize.ToString())}" + kwhscalingAssitantModel.CTSize + " " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.Amps.ToString())}";
                                 if (kwhscalingAssitantModel.IsUsageCostEnabled)
                                 {
-                                    kwhscalingAssitantModel.UsageCostParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.UsageCost.ToString())}"
-                                                                + " : " + kwhscalingAssitantModel.UsageCostStepperValue + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.kWh.ToString())}" + " = " + kwhscalingAssitantModel.UsageCost + kwhscalingAssitantModel.UsageCostUnit);
+                                    kwhscalingAssitantModel.UsageCostParameter = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.UsageCost.ToString())}"
+                                                                + " : " + kwhscalingAssitantModel.UsageCostStepperValue + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.kWh.ToString())}" + " = " + kwhscalingAssitantModel.UsageCost + kwhscalingAssitantModel.UsageCostUnit);
                                 }
-                                kwhscalingAssitantModel.KwhScalingParameterLabel = $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.KwhAssistant.ToString())}" + " " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.Parameters.ToString())}";
+                                kwhscalingAssitantModel.KwhScalingParameterLabel = $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.KwhAssistant.ToString())}" + " " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.Parameters.ToString())}";
                                 // Series names are handed out in the order read. Each one fills
                                 // the first enabled slot that is still empty, checking energy,
                                 // then power, then cost. With energy off and power and cost on,
@@ -800,13 +800,13 @@ namespace LorraVex.Common.HOBO
                                     // as written.
                                     string pulseScalingParameterValuseRounded = parametersList[1].Contains(Constants.Dot) && parametersList[1].Split(Separators.Dot)[1].Length > 7
                                         ? Math.Round(pulseScalingParameterValue, Constants.ROUND_OFF).ToString("F7", CultureInfo.InvariantCulture) : parametersList[1];
-                                    pulseScalingAssistantModel.PulseScalingParameterValue = ($"1" + " " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.AbbvrCount.ToString())}" + " = " +
+                                    pulseScalingAssistantModel.PulseScalingParameterValue = ($"1" + " " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.AbbvrCount.ToString())}" + " = " +
                                         $"{pulseScalingParameterValuseRounded}" + " " + pulseScalingAssistantModel.ScaledUnits);
                                     // If parsing fails, the LCD scale is left at 0.
                                     _ = float.TryParse(pulseScalingParameterValuseRounded, NumberStyles.Any, CultureInfo.InvariantCulture, out float convertedData);
                                     pulseScalingAssistantModel.LcdScale = convertedData;
                                 }
-                                pulseScalingAssistantModel.PulseScalingParameterLabel = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.PulseScalingAssistant.ToString())}" + " " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ZenreMex.Parameters.ToString())}");
+                                pulseScalingAssistantModel.PulseScalingParameterLabel = ($"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.PulseScalingAssistant.ToString())}" + " " + $"{NorsaFen.Current.GetInstance<IResourceService>().GetResourceString(ResourceKey.Parameters.ToString())}");
                             }
                             break;
                         case TAG_DA_TYPE:

@@ -196,22 +196,22 @@ public class UsbHOBOParser : HOBOParser
             if (i == 1)
             {
                 channelData.DerivedPlotChannelType = LorraVex.Common.Enums.DerivedPlotChannelType.LightsOnOccupied;
-                channelData.ChannelName = GetResourceString(ZenreMex.LightOnAndOccupiedText);
+                channelData.ChannelName = GetResourceString(ResourceKey.LightOnAndOccupiedText);
             }
             else if (i == 2)
             {
                 channelData.DerivedPlotChannelType = LorraVex.Common.Enums.DerivedPlotChannelType.LightsOnUnoccupied;
-                channelData.ChannelName = GetResourceString(ZenreMex.LightOnAndUnoccupiedText);
+                channelData.ChannelName = GetResourceString(ResourceKey.LightOnAndUnoccupiedText);
             }
             else if (i == 3)
             {
                 channelData.DerivedPlotChannelType = LorraVex.Common.Enums.DerivedPlotChannelType.LightsOffOccupied;
-                channelData.ChannelName = GetResourceString(ZenreMex.LightOffAndOccupiedText);
+                channelData.ChannelName = GetResourceString(ResourceKey.LightOffAndOccupiedText);
             }
             else if (i == 4)
             {
                 channelData.DerivedPlotChannelType = LorraVex.Common.Enums.DerivedPlotChannelType.LightsOffUnoccupied;
-                channelData.ChannelName = GetResourceString(ZenreMex.LightOffAndUnoccupiedText);
+                channelData.ChannelName = GetResourceString(ResourceKey.LightOffAndUnoccupiedText);
             }
 
             channelData.DataCatagory = channelType;
@@ -457,7 +457,7 @@ public class UsbHOBOParser : HOBOParser
         // Make a note in the Event table for the data that this reading applies to
         var evntReading = new EventReading(EventTime,
             0,
-            GetResourceString(ZenreMex.EventNameLogged),
+            GetResourceString(ResourceKey.EventNameLogged),
             CurrentEvent.GetEventCode(),
             CurrentEvent.GetSubCode());
         // The parsed channel for the event is created before the reading is added to it.
@@ -517,7 +517,7 @@ public class UsbHOBOParser : HOBOParser
         // UX90 events are always recorded as "Logged" with value 0, whatever the decoded name and
         // value were.
         return IsUX90Logger ?
-            (GetResourceString(ZenreMex.EventNameLogged), 0) :
+            (GetResourceString(ResourceKey.EventNameLogged), 0) :
             (stringValue, dataValue);
     }
 
@@ -761,7 +761,7 @@ public class UsbHOBOParser : HOBOParser
                             {
                                 var evntReading = new EventReading(EventTime,
                                     0,
-                                    GetResourceString(ZenreMex.EventNameLogged),
+                                    GetResourceString(ResourceKey.EventNameLogged),
                                     CurrentEvent.GetEventCode(),
                                     CurrentEvent.GetSubCode());
                                 CreateParsedChannel(CurrentEvent);
@@ -795,7 +795,7 @@ public class UsbHOBOParser : HOBOParser
                     // Make a note in the Event table for the data that this reading applies to
                     var evntReading = new EventReading(EventTime,
                         0,
-                        GetResourceString(ZenreMex.EventNameLogged),
+                        GetResourceString(ResourceKey.EventNameLogged),
                         CurrentEvent.GetEventCode(),
                         CurrentEvent.GetSubCode());
                     CreateParsedChannel(CurrentEvent);

@@ -42,15 +42,15 @@ namespace LorraVex.HOBO.Export
             // Resource strings are resolved once per instance, through the session's service
             // container.
             _resourceService = NorsaFen.Current.GetInstance<IResourceService>();
-            deviceSection = _resourceService.GetResourceString(ZenreMex.TitleDevices.ToString());
-            calibrationSection = _resourceService.GetResourceString(ZenreMex.TitleCalibrations.ToString());
-            SeriesSection = _resourceService.GetResourceString(ZenreMex.TitleSeries.ToString());
-            deviceInfoCategory = _resourceService.GetResourceString(ZenreMex.TitleDeviceInfo.ToString());
-            deploymentInfoCategory = _resourceService.GetResourceString(ZenreMex.TitleDeploymentInfo.ToString());
-            manufacturer = _resourceService.GetResourceString(ZenreMex.CopyRightInformation.ToString());
-            alarmSettingsCategory = _resourceService.GetResourceString(ZenreMex.TitleAlarmSettings.ToString());
-            seriesStatisticsCategory = _resourceService.GetResourceString(ZenreMex.TitleSeriesStatistics.ToString());
-            channelParameters = _resourceService.GetResourceString(ZenreMex.ChannelParameters.ToString());
+            deviceSection = _resourceService.GetResourceString(ResourceKey.TitleDevices.ToString());
+            calibrationSection = _resourceService.GetResourceString(ResourceKey.TitleCalibrations.ToString());
+            SeriesSection = _resourceService.GetResourceString(ResourceKey.TitleSeries.ToString());
+            deviceInfoCategory = _resourceService.GetResourceString(ResourceKey.TitleDeviceInfo.ToString());
+            deploymentInfoCategory = _resourceService.GetResourceString(ResourceKey.TitleDeploymentInfo.ToString());
+            manufacturer = _resourceService.GetResourceString(ResourceKey.CopyRightInformation.ToString());
+            alarmSettingsCategory = _resourceService.GetResourceString(ResourceKey.TitleAlarmSettings.ToString());
+            seriesStatisticsCategory = _resourceService.GetResourceString(ResourceKey.TitleSeriesStatistics.ToString());
+            channelParameters = _resourceService.GetResourceString(ResourceKey.ChannelParameters.ToString());
         }
 
         /// <summary>
@@ -124,7 +124,7 @@ namespace LorraVex.HOBO.Export
                 {
                     // With no EEPROM data, no calibration date or no channels, the defaults are
                     // gain 1, offset 0 and the "never" label.
-                    return (1f, 0f, _resourceService.GetResourceString(ZenreMex.LabelNever.ToString()));
+                    return (1f, 0f, _resourceService.GetResourceString(ResourceKey.LabelNever.ToString()));
                 }
                 var calibArray = UtilityMethods.ToFloatArray(device.Properties.EEPROMData.Value.Channels[0].ChannelCalib);
                 var timeZoneId = device.Properties.StartTimezoneId.Value;
@@ -195,7 +195,7 @@ namespace LorraVex.HOBO.Export
                                    (IsWaterDensityInSi(device) ? Units.WaterDensity.SIUnit : Units.WaterDensity.USUnit);
                 // A stored density of zero is shown as the derived-density label instead of a
                 // number.
-                waterDensity = refWaterDensity == 0 ? _resourceService.GetResourceString(ZenreMex.TitleWaterDensityDerived.ToString()) : waterDensity;
+                waterDensity = refWaterDensity == 0 ? _resourceService.GetResourceString(ResourceKey.TitleWaterDensityDerived.ToString()) : waterDensity;
                 return (refWaterLevel, waterDensity, GetCalibrationTime(device));
             }
 
@@ -245,11 +245,11 @@ namespace LorraVex.HOBO.Export
             // 0 Minutes 0 Seconds".
             if (ts.Days > 0)
             {
-                sb.Append(ts.Days); sb.Append(" "); sb.Append(_resourceService.GetResourceString(ZenreMex.LabelDay.ToString())); sb.Append(" ");
+                sb.Append(ts.Days); sb.Append(" "); sb.Append(_resourceService.GetResourceString(ResourceKey.LabelDay.ToString())); sb.Append(" ");
             }
-            sb.Append(ts.Hours); sb.Append(" "); sb.Append(_resourceService.GetResourceString(ZenreMex.LabelHour.ToString())); sb.Append(" ");
-            sb.Append(ts.Minutes); sb.Append(" "); sb.Append(_resourceService.GetResourceString(ZenreMex.LabelMinutes.ToString())); sb.Append(" ");
-            sb.Append(ts.Seconds); sb.Append(" "); sb.Append(_resourceService.GetResourceString(ZenreMex.LabelSeconds.ToString()));
+            sb.Append(ts.Hours); sb.Append(" "); sb.Append(_resourceService.GetResourceString(ResourceKey.LabelHour.ToString())); sb.Append(" ");
+            sb.Append(ts.Minutes); sb.Append(" "); sb.Append(_resourceService.GetResourceString(ResourceKey.LabelMinutes.ToString())); sb.Append(" ");
+            sb.Append(ts.Seconds); sb.Append(" "); sb.Append(_resourceService.GetResourceString(ResourceKey.LabelSeconds.ToString()));
 
             return sb.ToString();
         }
@@ -264,15 +264,15 @@ namespace LorraVex.HOBO.Export
             var sb = new System.Text.StringBuilder();
             if (ts.Hours > 0)
             {
-                sb.Append($"{ts.Hours} {_resourceService.GetResourceString(ZenreMex.LabelHour.ToString())} ");
+                sb.Append($"{ts.Hours} {_resourceService.GetResourceString(ResourceKey.LabelHour.ToString())} ");
             }
             if (ts.Minutes > 0)
             {
-                sb.Append($"{ts.Minutes} {_resourceService.GetResourceString(ZenreMex.LabelMinutes.ToString())} ");
+                sb.Append($"{ts.Minutes} {_resourceService.GetResourceString(ResourceKey.LabelMinutes.ToString())} ");
             }
             if (ts.Seconds > 0)
             {
-                sb.Append($"{ts.Seconds} {_resourceService.GetResourceString(ZenreMex.LabelSeconds.ToString())} ");
+                sb.Append($"{ts.Seconds} {_resourceService.GetResourceString(ResourceKey.LabelSeconds.ToString())} ");
             }
             return sb.ToString();
         }
@@ -317,20 +317,20 @@ namespace LorraVex.HOBO.Export
                 logger_name = device.Properties.Description.Value;
             var deviceInformation = new List<(string, string, string, string, CellStyle, Alignment, int)>()
             {
-                (deviceSection, _resourceService.GetResourceString(ZenreMex.AppInfoTitle.ToString()), _resourceService.GetResourceString(ZenreMex.AppNameTitle.ToString()), _resourceService.GetResourceString(ZenreMex.AppName.ToString()), CellStyle.Default, Alignment.Left, 0),
-                (deviceSection, _resourceService.GetResourceString(ZenreMex.AppInfoTitle.ToString()), _resourceService.GetResourceString(ZenreMex.AppVersionTitle.ToString()), appVersion, CellStyle.Default, Alignment.Left, 0),
-                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleProduct.ToString()),  UtilityMethods.ModelNameFromNumber(device.Properties.ModelNumber.Value), CellStyle.Default,Alignment.Left,0),
-                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleSerialNumber.ToString()),  serial_number, CellStyle.Default,Alignment.Left,0),
-                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleFirmwareVersion.ToString()),  device.FormattedRevision(), CellStyle.Default,Alignment.Left,0),
-                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleManufacturer.ToString()),  manufacturer, CellStyle.Default, Alignment.Left,0),
-                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleDeviceMemory.ToString()), DeviceMemory.ToString(), CellStyle.Default, Alignment.Left,0),
-                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleHeaderCreated.ToString()), calibratedOnDate, CellStyle.Default, Alignment.Left,0),
-                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleName.ToString()), logger_name, CellStyle.Default, Alignment.Left,0),
-                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleLocation.ToString()), UtilityMethods.ConvertLocationInformationToDegreesMinutesSecondsAndDirection(latitude, longitude),  CellStyle.Default,Alignment.Left,0),
-                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleGroupName.ToString()), string.IsNullOrEmpty(group) ? "NA" : group, CellStyle.Default,Alignment.Left,0),
-                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleDeploymentNumber.ToString()), deployment_number.ToString(), CellStyle.Default,Alignment.Left,0),
-                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleWrapEnabled.ToString()), stop_settings.wrap_enabled ? _resourceService.GetResourceString(ZenreMex.ButtonNameYes.ToString()) : _resourceService.GetResourceString(ZenreMex.ButtonNameNo.ToString()),  CellStyle.Default,Alignment.Left,0),
-                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleConfigureDate.ToString()),  calibratedOnDate,  CellStyle.Default,Alignment.Left,0)
+                (deviceSection, _resourceService.GetResourceString(ResourceKey.AppInfoTitle.ToString()), _resourceService.GetResourceString(ResourceKey.AppNameTitle.ToString()), _resourceService.GetResourceString(ResourceKey.AppName.ToString()), CellStyle.Default, Alignment.Left, 0),
+                (deviceSection, _resourceService.GetResourceString(ResourceKey.AppInfoTitle.ToString()), _resourceService.GetResourceString(ResourceKey.AppVersionTitle.ToString()), appVersion, CellStyle.Default, Alignment.Left, 0),
+                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleProduct.ToString()),  UtilityMethods.ModelNameFromNumber(device.Properties.ModelNumber.Value), CellStyle.Default,Alignment.Left,0),
+                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleSerialNumber.ToString()),  serial_number, CellStyle.Default,Alignment.Left,0),
+                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleFirmwareVersion.ToString()),  device.FormattedRevision(), CellStyle.Default,Alignment.Left,0),
+                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleManufacturer.ToString()),  manufacturer, CellStyle.Default, Alignment.Left,0),
+                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleDeviceMemory.ToString()), DeviceMemory.ToString(), CellStyle.Default, Alignment.Left,0),
+                (deviceSection, deviceInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleHeaderCreated.ToString()), calibratedOnDate, CellStyle.Default, Alignment.Left,0),
+                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleName.ToString()), logger_name, CellStyle.Default, Alignment.Left,0),
+                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleLocation.ToString()), UtilityMethods.ConvertLocationInformationToDegreesMinutesSecondsAndDirection(latitude, longitude),  CellStyle.Default,Alignment.Left,0),
+                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleGroupName.ToString()), string.IsNullOrEmpty(group) ? "NA" : group, CellStyle.Default,Alignment.Left,0),
+                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleDeploymentNumber.ToString()), deployment_number.ToString(), CellStyle.Default,Alignment.Left,0),
+                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleWrapEnabled.ToString()), stop_settings.wrap_enabled ? _resourceService.GetResourceString(ResourceKey.ButtonNameYes.ToString()) : _resourceService.GetResourceString(ResourceKey.ButtonNameNo.ToString()),  CellStyle.Default,Alignment.Left,0),
+                (deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleConfigureDate.ToString()),  calibratedOnDate,  CellStyle.Default,Alignment.Left,0)
             };
 
             var isUSBLogger = UtilityMethods.IsUSBLogger(device.Properties.ModelNumber.Value);
@@ -346,13 +346,13 @@ namespace LorraVex.HOBO.Export
                 // If a row is absent, FirstOrDefault yields a default tuple, so Remove does
                 // nothing.
                 deviceInformation.Remove(deviceInformation.FirstOrDefault(x =>
-                   x.Item3 == _resourceService.GetResourceString(ZenreMex.TitleGroupName.ToString())));
+                   x.Item3 == _resourceService.GetResourceString(ResourceKey.TitleGroupName.ToString())));
                 deviceInformation.Remove(deviceInformation.FirstOrDefault(x =>
-                    x.Item3 == _resourceService.GetResourceString(ZenreMex.TitleLocation.ToString())));
+                    x.Item3 == _resourceService.GetResourceString(ResourceKey.TitleLocation.ToString())));
                 if (isUSeriesLogger)
                 {
                     deviceInformation.Remove(deviceInformation.FirstOrDefault(x =>
-                       x.Item3 == _resourceService.GetResourceString(ZenreMex.TitleWrapEnabled.ToString())));
+                       x.Item3 == _resourceService.GetResourceString(ResourceKey.TitleWrapEnabled.ToString())));
                 }
             }
 
@@ -369,7 +369,7 @@ namespace LorraVex.HOBO.Export
             {
                 if (hasMultiRateLoggingIntervals)
                 {
-                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleLoggingInterval.ToString()), "",  CellStyle.Default,Alignment.Left,0));
+                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleLoggingInterval.ToString()), "",  CellStyle.Default,Alignment.Left,0));
 
                     if (subInterval != null && subInterval.Any())
                     {
@@ -393,10 +393,10 @@ namespace LorraVex.HOBO.Export
                                 value = multiRate == subInterval.LastOrDefault() && multiRate.Points == 0 ? maxSamples - total : value;
 
                                 var sampleText = multiRate.Points != 1
-                                   ? $"{value} {_resourceService.GetResourceString(ZenreMex.TextSamples.ToString())}" :
-                                   $"{value} {_resourceService.GetResourceString(ZenreMex.TextSample.ToString())}";
+                                   ? $"{value} {_resourceService.GetResourceString(ResourceKey.TextSamples.ToString())}" :
+                                   $"{value} {_resourceService.GetResourceString(ResourceKey.TextSample.ToString())}";
                                 var intervalText = GetLoggingOrSamplingInterval(multiRate.Interval.TotalSeconds) + ", " + sampleText;
-                                deviceInformation.Add((deviceSection, deploymentInfoCategory, $"{_resourceService.GetResourceString(ZenreMex.TextInterval.ToString())} {index}", intervalText, CellStyle.Default, Alignment.Right,0));
+                                deviceInformation.Add((deviceSection, deploymentInfoCategory, $"{_resourceService.GetResourceString(ResourceKey.TextInterval.ToString())} {index}", intervalText, CellStyle.Default, Alignment.Right,0));
 
                                 index++;
                             }
@@ -431,10 +431,10 @@ namespace LorraVex.HOBO.Export
                                 value = multiRate == subInterval.LastOrDefault() && multiRate.Points == 0 ? maxSamples - total : value;
 
                                 var sampleText = multiRate.Points != 1
-                                   ? $"{value} {_resourceService.GetResourceString(ZenreMex.TextSamples.ToString())}" :
-                                   $"{value} {_resourceService.GetResourceString(ZenreMex.TextSample.ToString())}";
+                                   ? $"{value} {_resourceService.GetResourceString(ResourceKey.TextSamples.ToString())}" :
+                                   $"{value} {_resourceService.GetResourceString(ResourceKey.TextSample.ToString())}";
                                 var intervalText = GetLoggingOrSamplingInterval(multiRate.Interval.TotalSeconds) + ", " + sampleText;
-                                deviceInformation.Add((deviceSection, deploymentInfoCategory, $"{_resourceService.GetResourceString(ZenreMex.TextInterval.ToString())} {index}", intervalText, CellStyle.Default, Alignment.Right, 0));
+                                deviceInformation.Add((deviceSection, deploymentInfoCategory, $"{_resourceService.GetResourceString(ResourceKey.TextInterval.ToString())} {index}", intervalText, CellStyle.Default, Alignment.Right, 0));
 
                                 index++;
                             }
@@ -454,11 +454,11 @@ namespace LorraVex.HOBO.Export
                                     case MBUSMultiRateLoggingType.Logging:
                                         if (multiRateLogging.Points == 0)
                                         {
-                                            intervalType = _resourceService.GetResourceString(ZenreMex.LoggingIndefinitelyLabel.ToString());
+                                            intervalType = _resourceService.GetResourceString(ResourceKey.LoggingIndefinitelyLabel.ToString());
                                         }
                                         else
                                         {
-                                            string resourceString = _resourceService.GetResourceString(ZenreMex.SamplesNotMatchinggDurationError.ToString());
+                                            string resourceString = _resourceService.GetResourceString(ResourceKey.SamplesNotMatchinggDurationError.ToString());
                                             // The logged duration is interval times points. For
                                             // example, 600 s * 6 = 3600 s, which renders as "1
                                             // Hour ". A zero-point logging entry is shown as
@@ -468,17 +468,17 @@ namespace LorraVex.HOBO.Export
                                         }
                                         break;
                                     case MBUSMultiRateLoggingType.Pause:
-                                        intervalType = _resourceService.GetResourceString(ZenreMex.PauseIntervalLabel.ToString());
+                                        intervalType = _resourceService.GetResourceString(ResourceKey.PauseIntervalLabel.ToString());
                                         break;
                                     case MBUSMultiRateLoggingType.Repeat:
-                                        intervalType = _resourceService.GetResourceString(ZenreMex.RepeatIntervalLabel.ToString());
+                                        intervalType = _resourceService.GetResourceString(ResourceKey.RepeatIntervalLabel.ToString());
                                         break;
                                     default:
                                         break;
                                 }
                                 // Repeat rows show only the type label. Every other type is
                                 // prefixed with the interval text.
-                                deviceInformation.Add((deviceSection, deploymentInfoCategory, $"{_resourceService.GetResourceString(ZenreMex.TextInterval.ToString())} {index}", multiRateLogging.IntervalType == MBUSMultiRateLoggingType.Repeat ? intervalType : loggingIntervalString + ", " + intervalType, CellStyle.Default, Alignment.Right,0));
+                                deviceInformation.Add((deviceSection, deploymentInfoCategory, $"{_resourceService.GetResourceString(ResourceKey.TextInterval.ToString())} {index}", multiRateLogging.IntervalType == MBUSMultiRateLoggingType.Repeat ? intervalType : loggingIntervalString + ", " + intervalType, CellStyle.Default, Alignment.Right,0));
                                 index++;
                             }
                         }
@@ -487,12 +487,12 @@ namespace LorraVex.HOBO.Export
                 else
                 {
                     loggingIntervalString = loggingInterval != null ? GetLoggingOrSamplingInterval(loggingInterval.interval, isLaunchedFromShuttle, shuttleinfoBytes) : string.Empty;
-                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleLoggingInterval.ToString()), loggingIntervalString, CellStyle.Default, Alignment.Left, 0));
+                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleLoggingInterval.ToString()), loggingIntervalString, CellStyle.Default, Alignment.Left, 0));
                 }
             }
             else
             {
-                deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleLoggingInterval.ToString()), _resourceService.GetResourceString(ZenreMex.EventDependent.ToString()), CellStyle.Default,Alignment.Left,0));
+                deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleLoggingInterval.ToString()), _resourceService.GetResourceString(ResourceKey.EventDependent.ToString()), CellStyle.Default,Alignment.Left,0));
             }
             IParsedChannel parsedChannel;
             string section;
@@ -500,11 +500,11 @@ namespace LorraVex.HOBO.Export
             {
                 var deviceSamplingInterval = device.Property<int>("SubInterval");
                 // A sub-interval of zero or less is shown as "none".
-                var samplingIntervalString = deviceSamplingInterval.Value <= 0 ? _resourceService.GetResourceString(ZenreMex.LabelNone.ToString()) : GetLoggingOrSamplingInterval(deviceSamplingInterval.Value);
-                deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleSamplingInterval.ToString()), samplingIntervalString, CellStyle.Default,Alignment.Left,0));
+                var samplingIntervalString = deviceSamplingInterval.Value <= 0 ? _resourceService.GetResourceString(ResourceKey.LabelNone.ToString()) : GetLoggingOrSamplingInterval(deviceSamplingInterval.Value);
+                deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleSamplingInterval.ToString()), samplingIntervalString, CellStyle.Default,Alignment.Left,0));
                 if (stop_settings.wrap_enabled)
                 {
-                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleWrapCount.ToString()), device.Property<short>("WrapCount").Value.ToString(), CellStyle.Default,Alignment.Left,0));
+                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleWrapCount.ToString()), device.Property<short>("WrapCount").Value.ToString(), CellStyle.Default,Alignment.Left,0));
                 }
             }
             if (!isUSBLogger)
@@ -523,19 +523,19 @@ namespace LorraVex.HOBO.Export
                     // The audible alarm row needs both device support and a model other than 9222.
                     if ((device.Properties.IsAudibleAlarmSupported?.Value ?? false) && (device.Properties.ModelNumber.Value != 9222))
                     {
-                        deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleAudibleAlarms.ToString()),
-                                    alarmMode.Value ? _resourceService.GetResourceString(ZenreMex.LabelOn.ToString()) : _resourceService.GetResourceString(ZenreMex.LabelOff.ToString()),  CellStyle.Default,Alignment.Left,0));
+                        deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleAudibleAlarms.ToString()),
+                                    alarmMode.Value ? _resourceService.GetResourceString(ResourceKey.LabelOn.ToString()) : _resourceService.GetResourceString(ResourceKey.LabelOff.ToString()),  CellStyle.Default,Alignment.Left,0));
                     }
                 }
 
                 MaintainVisualAlarms(deploymentInfoCategory, deviceInformation);
                 if (UtilityMethods.HasLEDOption(device.Properties.ModelNumber.Value))
                 {
-                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleShowLED.ToString()),
-                        !StealthMode ? _resourceService.GetResourceString(ZenreMex.LabelOn.ToString()) : _resourceService.GetResourceString(ZenreMex.LabelOff.ToString()), CellStyle.Default,Alignment.Left,0));
+                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleShowLED.ToString()),
+                        !StealthMode ? _resourceService.GetResourceString(ResourceKey.LabelOn.ToString()) : _resourceService.GetResourceString(ResourceKey.LabelOff.ToString()), CellStyle.Default,Alignment.Left,0));
                     if (!device.IsMBusLogger())
                     {
-                        deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleBluetoothAlwaysOn.ToString()), !PowerSaveBLEMode ? _resourceService.GetResourceString(ZenreMex.LabelOn.ToString()) : _resourceService.GetResourceString(ZenreMex.LabelOff.ToString()),  CellStyle.Default, Alignment.Left, 0));
+                        deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleBluetoothAlwaysOn.ToString()), !PowerSaveBLEMode ? _resourceService.GetResourceString(ResourceKey.LabelOn.ToString()) : _resourceService.GetResourceString(ResourceKey.LabelOff.ToString()),  CellStyle.Default, Alignment.Left, 0));
                     }
                 }
 
@@ -552,8 +552,8 @@ namespace LorraVex.HOBO.Export
 
             if (UtilityMethods.HasLCDOption(device.Properties.ModelNumber.Value))
             {
-                deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleShowLCD.ToString()),
-                    !StealthMode ? _resourceService.GetResourceString(ZenreMex.LabelOn.ToString()) : _resourceService.GetResourceString(ZenreMex.LabelOff.ToString()), CellStyle.Default,Alignment.Left,0));
+                deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleShowLCD.ToString()),
+                    !StealthMode ? _resourceService.GetResourceString(ResourceKey.LabelOn.ToString()) : _resourceService.GetResourceString(ResourceKey.LabelOff.ToString()), CellStyle.Default,Alignment.Left,0));
             }
 
             // The RX manager and USB loggers have no upload row. Otherwise the row names the
@@ -562,11 +562,11 @@ namespace LorraVex.HOBO.Export
             {
                 if (device.Properties.IsUploadDataEnabled.Value)
                 {
-                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleUploadDataVia.ToString()), IsGatewayLogger ? "Gateway" : "HOBOconnect",  CellStyle.Default,Alignment.Left,0));
+                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleUploadDataVia.ToString()), IsGatewayLogger ? "Gateway" : "HOBOconnect",  CellStyle.Default,Alignment.Left,0));
                 }
                 else
                 {
-                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleUploadDataVia.ToString()), "Off",  CellStyle.Default,Alignment.Left,0));
+                    deviceInformation.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleUploadDataVia.ToString()), "Off",  CellStyle.Default,Alignment.Left,0));
                 }
             }
 
@@ -596,13 +596,13 @@ namespace LorraVex.HOBO.Export
                 if (device.Properties.TryGetValue(userCalibrationKey, out var prop))
                 {
                     var calibration = ((IDeviceProperty<PARCalibration>)prop).Value;
-                    deviceInformation.Add((deviceSection, _resourceService.GetResourceString(ZenreMex.UserCalibrationFactor.ToString()), _resourceService.GetResourceString(ZenreMex.CalibrationFactor.ToString()),
+                    deviceInformation.Add((deviceSection, _resourceService.GetResourceString(ResourceKey.UserCalibrationFactor.ToString()), _resourceService.GetResourceString(ResourceKey.CalibrationFactor.ToString()),
                         calibration.CalibrationValue.ToString("0.00"),  CellStyle.Default, Alignment.Left,0));
 
                     // Calibration dates are Unix seconds, and DateTime from the offset is UTC.
                     var dateTime = DateTimeOffset.FromUnixTimeSeconds(calibration.CalibrationDate);
 
-                    deviceInformation.Add((deviceSection, _resourceService.GetResourceString(ZenreMex.UserCalibrationFactor.ToString()), _resourceService.GetResourceString(ZenreMex.CalibrationDate.ToString()), ConvertToSelectedTimeZone(dateTime.DateTime.ToString(), selectedTimeZone),  CellStyle.Default, Alignment.Left, 0));
+                    deviceInformation.Add((deviceSection, _resourceService.GetResourceString(ResourceKey.UserCalibrationFactor.ToString()), _resourceService.GetResourceString(ResourceKey.CalibrationDate.ToString()), ConvertToSelectedTimeZone(dateTime.DateTime.ToString(), selectedTimeZone),  CellStyle.Default, Alignment.Left, 0));
                 }
 
                 if (device.Properties.TryGetValue("VelravikCalibrationConstant", out var velravikProp))
@@ -634,17 +634,17 @@ namespace LorraVex.HOBO.Export
                             break;
                     }
 
-                    var calibidString = _resourceService.GetResourceString(ZenreMex.VelravikCalibrationconstant.ToString());
-                    deviceInformation.Add((deviceSection, calibidString, _resourceService.GetResourceString(!velravikCalibration.HasOnlyFactoryCalibratedValue ? ZenreMex.CalibrationConstantLabel.ToString() : ZenreMex.VelravikCalibrationConstantFactoryCalib.ToString()),
+                    var calibidString = _resourceService.GetResourceString(ResourceKey.VelravikCalibrationconstant.ToString());
+                    deviceInformation.Add((deviceSection, calibidString, _resourceService.GetResourceString(!velravikCalibration.HasOnlyFactoryCalibratedValue ? ResourceKey.CalibrationConstantLabel.ToString() : ResourceKey.VelravikCalibrationConstantFactoryCalib.ToString()),
                         velravikCalibration.CalibrationValue.ToString("0.00"), CellStyle.Default, Alignment.Left,0));
 
-                    deviceInformation.Add((deviceSection, calibidString, _resourceService.GetResourceString(ZenreMex.SNFromCertificate.ToString()),
+                    deviceInformation.Add((deviceSection, calibidString, _resourceService.GetResourceString(ResourceKey.SNFromCertificate.ToString()),
                        fullsourceNumber, CellStyle.Default, Alignment.Left,0));
                     
 
                     var dateTime = DateTimeOffset.FromUnixTimeSeconds(velravikCalibration.CalibrationDate);
 
-                    deviceInformation.Add((deviceSection, calibidString, _resourceService.GetResourceString(ZenreMex.CDFromCertificate.ToString()), dateTime.DateTime.ToString("yyyy/MM/dd"),  CellStyle.Default, Alignment.Left, 0));
+                    deviceInformation.Add((deviceSection, calibidString, _resourceService.GetResourceString(ResourceKey.CDFromCertificate.ToString()), dateTime.DateTime.ToString("yyyy/MM/dd"),  CellStyle.Default, Alignment.Left, 0));
                 }
             }
             // pH, reference water level and U26 calibrations are each added only when their
@@ -688,12 +688,12 @@ namespace LorraVex.HOBO.Export
 
                                 var alarmRaiseAfterTime =
                                     (logger_channel?.AlarmRaiseAfterTime.TotalSeconds) ?? 0;
-                                section = _resourceService.GetResourceString(ZenreMex.TitleAlarmSettings.ToString());
+                                section = _resourceService.GetResourceString(ResourceKey.TitleAlarmSettings.ToString());
                                 // In burst mode the same rows are grouped under the burst settings
                                 // title.
                                 if (logging_settings.logging_mode == "CURRENT_AND_BURST")
                                 {
-                                    section = _resourceService.GetResourceString(ZenreMex.TitleBurstSettings.ToString());
+                                    section = _resourceService.GetResourceString(ResourceKey.TitleBurstSettings.ToString());
                                 }
                                 AddAlarmSettings(channelName, section, deviceInformation, device, logger_channel, parsedChannel, item, (int)alarmRaiseAfterTime, isUSUnits);
                             }
@@ -719,21 +719,21 @@ namespace LorraVex.HOBO.Export
                             case SpecficConductivityChannel channel:
                                 var SCChannel = (SpecficConductivityChannel)parsedData.AssociatedChannel;
                                 deviceInformation.Add((sensorName, channelParameters,
-                                    _resourceService.GetResourceString($"{ZenreMex.TempCompensationMode}"),
+                                    _resourceService.GetResourceString($"{ResourceKey.TempCompensationMode}"),
                                     SCChannel.TempCompensationMode == Devices.Configuration.TempCompensationMode.NonLinear
-                                        ? _resourceService.GetResourceString($"{ZenreMex.LableNonLinear}")
-                                        : _resourceService.GetResourceString($"{ZenreMex.LabelLinear}"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        ? _resourceService.GetResourceString($"{ResourceKey.LableNonLinear}")
+                                        : _resourceService.GetResourceString($"{ResourceKey.LabelLinear}"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
                                 if (SCChannel.TempCompensationMode == Devices.Configuration.TempCompensationMode.Linear)
                                 {
                                     deviceInformation.Add((sensorName, channelParameters,
-                                    _resourceService.GetResourceString($"{ZenreMex.CompensationLinearValue}"),
+                                    _resourceService.GetResourceString($"{ResourceKey.CompensationLinearValue}"),
                                   $"{SCChannel.CompensationLinearValue} %/°C", CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
                                 }
                                 break;
                             case TDSChannel channel:
                                 var tdsChannel = (TDSChannel)parsedData.AssociatedChannel;
                                 deviceInformation.Add((sensorName, channelParameters,
-                                    _resourceService.GetResourceString($"{ZenreMex.ConfigNameTDSConstantSettings}"),
+                                    _resourceService.GetResourceString($"{ResourceKey.ConfigNameTDSConstantSettings}"),
                                     $"{tdsChannel.TDSConstant} ke", CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
                                 break;
 
@@ -746,7 +746,7 @@ namespace LorraVex.HOBO.Export
                                     continue;
 
                                 var doChannel = (DOChannel)parsedData.AssociatedChannel;
-                                deviceInformation.Add((sensorName, channelParameters, _resourceService.GetResourceString($"{ZenreMex.ConfigNameSalinitySettings}"),
+                                deviceInformation.Add((sensorName, channelParameters, _resourceService.GetResourceString($"{ResourceKey.ConfigNameSalinitySettings}"),
                                 $"{doChannel.Salinity} {(isUSUnits ? Salinity.Shared.USUnit: Salinity.Shared.SIUnit)}", CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
                                 break;
                             case DOChannel channel when parsedData.SensorType == SensorType.DOFreshwater:
@@ -754,49 +754,49 @@ namespace LorraVex.HOBO.Export
                                 switch (doFreshChannel.RDOCalType)
                                 {
                                     case ParameterInfo.CalibrationType.ONE_POINT_DO_PCT_SATURATION:
-                                    deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex._100PctSatTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.MeasurementTypeTemperature.ToString()), GetDisplayValue(Units.Temperature, doFreshChannel.RDOCalTemp1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.MeasurementTypeBarometricPressure.ToString()), GetDisplayValue(Units.Pressure, doFreshChannel.RDOCal100Baro, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.MeasuredDissolvedOxygenTitle.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                    deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey._100PctSatTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.MeasurementTypeTemperature.ToString()), GetDisplayValue(Units.Temperature, doFreshChannel.RDOCalTemp1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.MeasurementTypeBarometricPressure.ToString()), GetDisplayValue(Units.Pressure, doFreshChannel.RDOCal100Baro, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.MeasuredDissolvedOxygenTitle.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
 
-                                        var gainAdjustmentLabel = _resourceService.GetResourceString(ZenreMex.GainAdjustmentLabel.ToString());
-                                        var offsetAdjustmentLabel = _resourceService.GetResourceString(ZenreMex.OffsetAdjustmentLabel.ToString());
+                                        var gainAdjustmentLabel = _resourceService.GetResourceString(ResourceKey.GainAdjustmentLabel.ToString());
+                                        var offsetAdjustmentLabel = _resourceService.GetResourceString(ResourceKey.OffsetAdjustmentLabel.ToString());
                                         // The label loses its last character before being used as
                                         // a key.
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), gainAdjustmentLabel.Remove(gainAdjustmentLabel.Length - 1), doFreshChannel.GainAdjustment.ToString(), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), offsetAdjustmentLabel.Remove(offsetAdjustmentLabel.Length - 1), doFreshChannel.OffsetAdjustment.ToString(), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), gainAdjustmentLabel.Remove(gainAdjustmentLabel.Length - 1), doFreshChannel.GainAdjustment.ToString(), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), offsetAdjustmentLabel.Remove(offsetAdjustmentLabel.Length - 1), doFreshChannel.OffsetAdjustment.ToString(), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
                                         break;
                                     case ParameterInfo.CalibrationType.TWO_POINT_DO_PCT_SATURATION:
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex._100PctSatTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.MeasurementTypeTemperature.ToString()), GetDisplayValue(Units.Temperature, doFreshChannel.RDOCalTemp1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.MeasurementTypeBarometricPressure.ToString()), GetDisplayValue(Units.Pressure, doFreshChannel.RDOCal100Baro, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.MeasuredDissolvedOxygenTitle.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex._0PctSatTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.MeasuredDissolvedOxygenTitle.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured2, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        gainAdjustmentLabel = _resourceService.GetResourceString(ZenreMex.GainAdjustmentLabel.ToString());
-                                        offsetAdjustmentLabel = _resourceService.GetResourceString(ZenreMex.OffsetAdjustmentLabel.ToString());
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), gainAdjustmentLabel.Remove(gainAdjustmentLabel.Length - 1), doFreshChannel.GainAdjustment.ToString(), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOPctSaturationCalTitle.ToString()), offsetAdjustmentLabel.Remove(offsetAdjustmentLabel.Length - 1), doFreshChannel.OffsetAdjustment.ToString(), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey._100PctSatTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.MeasurementTypeTemperature.ToString()), GetDisplayValue(Units.Temperature, doFreshChannel.RDOCalTemp1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.MeasurementTypeBarometricPressure.ToString()), GetDisplayValue(Units.Pressure, doFreshChannel.RDOCal100Baro, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.MeasuredDissolvedOxygenTitle.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey._0PctSatTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.MeasuredDissolvedOxygenTitle.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured2, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        gainAdjustmentLabel = _resourceService.GetResourceString(ResourceKey.GainAdjustmentLabel.ToString());
+                                        offsetAdjustmentLabel = _resourceService.GetResourceString(ResourceKey.OffsetAdjustmentLabel.ToString());
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), gainAdjustmentLabel.Remove(gainAdjustmentLabel.Length - 1), doFreshChannel.GainAdjustment.ToString(), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOPctSaturationCalTitle.ToString()), offsetAdjustmentLabel.Remove(offsetAdjustmentLabel.Length - 1), doFreshChannel.OffsetAdjustment.ToString(), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
                                         break;
                                     case ParameterInfo.CalibrationType.ONE_POINT_DO_CONCENTRATION:
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.NonZeroCalibrationPointTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.ConfigReferenceDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalRef1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.ConfigMeasuredDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.MeasurementTypeTemperature.ToString()), GetDisplayValue(Units.Temperature, doFreshChannel.RDOCalTemp1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.TextSlope.ToString()), doFreshChannel.ConcentrationSlope.ToString("0.000"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.TextOffset.ToString()), doFreshChannel.ConcentrationOffset.ToString("0.00"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.NonZeroCalibrationPointTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.ConfigReferenceDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalRef1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.ConfigMeasuredDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.MeasurementTypeTemperature.ToString()), GetDisplayValue(Units.Temperature, doFreshChannel.RDOCalTemp1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.TextSlope.ToString()), doFreshChannel.ConcentrationSlope.ToString("0.000"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.TextOffset.ToString()), doFreshChannel.ConcentrationOffset.ToString("0.00"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
                                         break;
                                     case ParameterInfo.CalibrationType.TWO_POINT_DO_CONCENTRATION:
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.NonZeroCalibrationPointTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.ConfigReferenceDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalRef1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.ConfigMeasuredDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.MeasurementTypeTemperature.ToString()), GetDisplayValue(Units.Temperature, doFreshChannel.RDOCalTemp1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.ZeroCalibrationPointTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.ConfigReferenceDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalRef2, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.ConfigMeasuredDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured2, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.MeasurementTypeTemperature.ToString()), GetDisplayValue(Units.Temperature, doFreshChannel.RDOCalTemp2, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.TextSlope.ToString()), doFreshChannel.ConcentrationSlope.ToString("0.000"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
-                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ZenreMex.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ZenreMex.TextOffset.ToString()), doFreshChannel.ConcentrationOffset.ToString("0.00"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.NonZeroCalibrationPointTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.ConfigReferenceDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalRef1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.ConfigMeasuredDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.MeasurementTypeTemperature.ToString()), GetDisplayValue(Units.Temperature, doFreshChannel.RDOCalTemp1, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.ZeroCalibrationPointTitle.ToString()), string.Empty, CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.ConfigReferenceDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalRef2, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.ConfigMeasuredDissolvedOxygen.ToString()), GetDisplayValue(Units.DissolvedOxygen, doFreshChannel.RDOCalMeasured2, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.MeasurementTypeTemperature.ToString()), GetDisplayValue(Units.Temperature, doFreshChannel.RDOCalTemp2, isUSUnits), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.TextSlope.ToString()), doFreshChannel.ConcentrationSlope.ToString("0.000"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                        deviceInformation.Add((sensorName, _resourceService.GetResourceString(ResourceKey.DOConcentrationCalTitle.ToString()), _resourceService.GetResourceString(ResourceKey.TextOffset.ToString()), doFreshChannel.ConcentrationOffset.ToString("0.00"), CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
                                         break;
                                     default:
                                         break;
@@ -812,17 +812,17 @@ namespace LorraVex.HOBO.Export
                                 {
                                     var dateTime = DateTimeOffset.FromUnixTimeSeconds(ECChannel.ConductivityCalbration.CalibrationDate);
                                     string calibrationTime = ConvertToSelectedTimeZone(dateTime.DateTime.ToString(), selectedTimeZone);
-                                    deviceInformation.Add((sensorName, channelParameters, _resourceService.GetResourceString(ZenreMex.ConductivityCalibrationDate.ToString()), calibrationTime , CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
+                                    deviceInformation.Add((sensorName, channelParameters, _resourceService.GetResourceString(ResourceKey.ConductivityCalibrationDate.ToString()), calibrationTime , CellStyle.Default, Alignment.Left, parsedData.DataOrdinal));
                                     for (var idx = 0; idx < ECChannel.ConductivityCalbration.Points.Count; idx++)
                                     {
                                         var sb = new System.Text.StringBuilder();
                                         string title = null;
                                         string description = null;
-                                        title = $"{_resourceService.GetResourceString(ZenreMex.ConfigCalibrationPoint.ToString())} {idx + 1} :";
-                                        sb.Append($"{_resourceService.GetResourceString(ZenreMex.NominalConductanceLabel.ToString())}: {Utilities.UtilityMethods.GetMeasurementDisplayValue(ECChannel.Unit,ECChannel.ConductivityCalbration.Points[idx].SCReferenceConductivity,isUSUnits)} \n");
-                                        sb.Append($"{_resourceService.GetResourceString(ZenreMex.ConfigTemperature.ToString())}: {Utilities.UtilityMethods.GetMeasurementDisplayValue(Units.Temperature,ECChannel.ConductivityCalbration.Points[idx].Temperature,isUSUnits,true)} \n");
-                                        sb.Append($"{_resourceService.GetResourceString(ZenreMex.NominalConductivityLabel.ToString())}: {Utilities.UtilityMethods.GetMeasurementDisplayValue(ECChannel.Unit,ECChannel.ConductivityCalbration.Points[idx].ReferenceConductivity, isUSUnits)} \n");
-                                        sb.Append($"{_resourceService.GetResourceString(ZenreMex.PreCalConductivityLabel.ToString())}: {Utilities.UtilityMethods.GetMeasurementDisplayValue(ECChannel.Unit, ECChannel.ConductivityCalbration.Points[idx].MeasuredConductivity, isUSUnits)}");
+                                        title = $"{_resourceService.GetResourceString(ResourceKey.ConfigCalibrationPoint.ToString())} {idx + 1} :";
+                                        sb.Append($"{_resourceService.GetResourceString(ResourceKey.NominalConductanceLabel.ToString())}: {Utilities.UtilityMethods.GetMeasurementDisplayValue(ECChannel.Unit,ECChannel.ConductivityCalbration.Points[idx].SCReferenceConductivity,isUSUnits)} \n");
+                                        sb.Append($"{_resourceService.GetResourceString(ResourceKey.ConfigTemperature.ToString())}: {Utilities.UtilityMethods.GetMeasurementDisplayValue(Units.Temperature,ECChannel.ConductivityCalbration.Points[idx].Temperature,isUSUnits,true)} \n");
+                                        sb.Append($"{_resourceService.GetResourceString(ResourceKey.NominalConductivityLabel.ToString())}: {Utilities.UtilityMethods.GetMeasurementDisplayValue(ECChannel.Unit,ECChannel.ConductivityCalbration.Points[idx].ReferenceConductivity, isUSUnits)} \n");
+                                        sb.Append($"{_resourceService.GetResourceString(ResourceKey.PreCalConductivityLabel.ToString())}: {Utilities.UtilityMethods.GetMeasurementDisplayValue(ECChannel.Unit, ECChannel.ConductivityCalbration.Points[idx].MeasuredConductivity, isUSUnits)}");
                                         description = sb.ToString();
 
 
@@ -858,21 +858,21 @@ namespace LorraVex.HOBO.Export
                         AddWaterLevelInformation(isUSUnits, deviceInformation, associatedSni, associatedSensorClampName, waterLevelChannel);
                     }
                 }
-                deviceInformation.Add((associatedSensorClampName, _resourceService.GetResourceString(ZenreMex.DataSourceSubSection.ToString()), _resourceService.GetResourceString(ZenreMex.DataSourceSectionKey.ToString()), sensorPort.Source, CellStyle.Default, Alignment.Left, associatedSni.DataOrdinal));
+                deviceInformation.Add((associatedSensorClampName, _resourceService.GetResourceString(ResourceKey.DataSourceSubSection.ToString()), _resourceService.GetResourceString(ResourceKey.DataSourceSectionKey.ToString()), sensorPort.Source, CellStyle.Default, Alignment.Left, associatedSni.DataOrdinal));
             }
 
             // RX manager: when deployment snapshots are present, the flat deployment rows
             // are replaced by one sub-section per deployment mission.
-            var reportedSensorInfoKey = _resourceService.GetResourceString(ZenreMex.SensorInfo.ToString());
-            var statusKey = _resourceService.GetResourceString(ZenreMex.Status.ToString());
-            var labelKey = _resourceService.GetResourceString(ZenreMex.Label.ToString());
-            var settingLowKey = _resourceService.GetResourceString(ZenreMex.LowAlarmTypeLabel.ToString());
-            var settingHighKey = _resourceService.GetResourceString(ZenreMex.HighAlarmTypeLabel.ToString());
-            var nameKey = _resourceService.GetResourceString(ZenreMex.TitleName.ToString());
-            var sensorHierarchyInfoHeaderLabel = _resourceService.GetResourceString(ZenreMex.TitleDeviceInfo.ToString());
-            var sensorsHeader = _resourceService.GetResourceString(ZenreMex.LabelSensors.ToString());
-            var timeZoneKey = _resourceService.GetResourceString(ZenreMex.ConfigNameTimeZone.ToString());
-            var loggingKey = _resourceService.GetResourceString(ZenreMex.TitleLoggingInterval.ToString());
+            var reportedSensorInfoKey = _resourceService.GetResourceString(ResourceKey.SensorInfo.ToString());
+            var statusKey = _resourceService.GetResourceString(ResourceKey.Status.ToString());
+            var labelKey = _resourceService.GetResourceString(ResourceKey.Label.ToString());
+            var settingLowKey = _resourceService.GetResourceString(ResourceKey.LowAlarmTypeLabel.ToString());
+            var settingHighKey = _resourceService.GetResourceString(ResourceKey.HighAlarmTypeLabel.ToString());
+            var nameKey = _resourceService.GetResourceString(ResourceKey.TitleName.ToString());
+            var sensorHierarchyInfoHeaderLabel = _resourceService.GetResourceString(ResourceKey.TitleDeviceInfo.ToString());
+            var sensorsHeader = _resourceService.GetResourceString(ResourceKey.LabelSensors.ToString());
+            var timeZoneKey = _resourceService.GetResourceString(ResourceKey.ConfigNameTimeZone.ToString());
+            var loggingKey = _resourceService.GetResourceString(ResourceKey.TitleLoggingInterval.ToString());
 
             if (isRxManager && RxDeploymentSnapshots != null && RxDeploymentSnapshots.Count > 0)
             {
@@ -889,9 +889,9 @@ namespace LorraVex.HOBO.Export
                 {
                     var ts = TimeSpan.FromSeconds(seconds);
                     var sb = new System.Text.StringBuilder();
-                    if (ts.Hours > 0) sb.Append(ts.Hours + " " + _resourceService.GetResourceString(ZenreMex.LabelHour.ToString()) + " ");
-                    if (ts.Minutes > 0) sb.Append(ts.Minutes + " " + _resourceService.GetResourceString(ZenreMex.LabelMinutes.ToString()) + " ");
-                    if (ts.Seconds > 0) sb.Append(ts.Seconds + " " + _resourceService.GetResourceString(ZenreMex.LabelSeconds.ToString()) + " ");
+                    if (ts.Hours > 0) sb.Append(ts.Hours + " " + _resourceService.GetResourceString(ResourceKey.LabelHour.ToString()) + " ");
+                    if (ts.Minutes > 0) sb.Append(ts.Minutes + " " + _resourceService.GetResourceString(ResourceKey.LabelMinutes.ToString()) + " ");
+                    if (ts.Seconds > 0) sb.Append(ts.Seconds + " " + _resourceService.GetResourceString(ResourceKey.LabelSeconds.ToString()) + " ");
                     return sb.ToString().Trim();
                 }
 
@@ -1021,9 +1021,9 @@ namespace LorraVex.HOBO.Export
                     {
                         var loggingTs = TimeSpan.FromSeconds(snap.LoggingIntervalSeconds);
                         var loggingSb = new System.Text.StringBuilder();
-                        if (loggingTs.Hours > 0) loggingSb.Append(loggingTs.Hours + " " + _resourceService.GetResourceString(ZenreMex.LabelHour.ToString()) + " ");
-                        if (loggingTs.Minutes > 0) loggingSb.Append(loggingTs.Minutes + " " + _resourceService.GetResourceString(ZenreMex.LabelMinutes.ToString()) + " ");
-                        if (loggingTs.Seconds > 0) loggingSb.Append(loggingTs.Seconds + " " + _resourceService.GetResourceString(ZenreMex.LabelSeconds.ToString()) + " ");
+                        if (loggingTs.Hours > 0) loggingSb.Append(loggingTs.Hours + " " + _resourceService.GetResourceString(ResourceKey.LabelHour.ToString()) + " ");
+                        if (loggingTs.Minutes > 0) loggingSb.Append(loggingTs.Minutes + " " + _resourceService.GetResourceString(ResourceKey.LabelMinutes.ToString()) + " ");
+                        if (loggingTs.Seconds > 0) loggingSb.Append(loggingTs.Seconds + " " + _resourceService.GetResourceString(ResourceKey.LabelSeconds.ToString()) + " ");
                         deviceInformation.Add((deviceSection, subSectionName, loggingKey, loggingSb.ToString().Trim(), CellStyle.Default, Alignment.Left, 0));
                     }
 
@@ -1046,7 +1046,7 @@ namespace LorraVex.HOBO.Export
 
         private void AddWaterLevelInformation(bool isUSUnits, List<(string, string, string, string, CellStyle, Alignment, int)> list, IParsedChannel channel, string section, WaterLevelChannel wLChannel)
         {
-            list.Add((section, channelParameters, _resourceService.GetResourceString(ZenreMex.TitleReferenceWaterLevel.ToString()),
+            list.Add((section, channelParameters, _resourceService.GetResourceString(ResourceKey.TitleReferenceWaterLevel.ToString()),
                 UtilityMethods.GetMeasurementDisplayValue(wLChannel.Unit, wLChannel.ReferenceWaterLevel, isUSUnits, true), CellStyle.Default, Alignment.Left, channel.DataOrdinal));
 
             string waterType = null;
@@ -1057,23 +1057,23 @@ namespace LorraVex.HOBO.Export
             // and shows only the number.
             if (density == 0f)
             {
-                waterType = _resourceService.GetResourceString(ZenreMex.LabelFreshWaterAdjustedForTemp.ToString());
+                waterType = _resourceService.GetResourceString(ResourceKey.LabelFreshWaterAdjustedForTemp.ToString());
                 isAdjustedForTemp = true;
             }
             else if (density == 1000f)
             {
-                waterType = _resourceService.GetResourceString(ZenreMex.LabelFreshWater.ToString());
+                waterType = _resourceService.GetResourceString(ResourceKey.LabelFreshWater.ToString());
             }
             else if (density == 1025.005f)
             {
-                waterType = _resourceService.GetResourceString(ZenreMex.LabelSaltWater.ToString());
+                waterType = _resourceService.GetResourceString(ResourceKey.LabelSaltWater.ToString());
             }
             else if (density == 1009.996f)
             {
-                waterType = _resourceService.GetResourceString(ZenreMex.LabelBrackishWater.ToString());
+                waterType = _resourceService.GetResourceString(ResourceKey.LabelBrackishWater.ToString());
             }
 
-            list.Add((section, channelParameters, _resourceService.GetResourceString(ZenreMex.TitleWaterDensity.ToString()),
+            list.Add((section, channelParameters, _resourceService.GetResourceString(ResourceKey.TitleWaterDensity.ToString()),
                 isAdjustedForTemp ? waterType : waterType + " " + UtilityMethods.GetMeasurementDisplayValue(Units.WaterDensity, wLChannel.WaterDensity, isUSUnits, true),
                 CellStyle.Default, Alignment.Left, channel.DataOrdinal));
         }
@@ -1094,28 +1094,28 @@ namespace LorraVex.HOBO.Export
             switch (device.Properties.SoilType.Value)
             {
                 case SoilType.Mineral:
-                    name = _resourceService.GetResourceString(ZenreMex.ConfigOptionSoilTypeMineral.ToString());
+                    name = _resourceService.GetResourceString(ResourceKey.ConfigOptionSoilTypeMineral.ToString());
                     break;
                 case SoilType.Soilless:
-                    name = _resourceService.GetResourceString(ZenreMex.ConfigOptionSoilTypeSoilLess.ToString());
+                    name = _resourceService.GetResourceString(ResourceKey.ConfigOptionSoilTypeSoilLess.ToString());
                     break;
                 case SoilType.ApparentDielectricPermittivity:
-                    name = _resourceService.GetResourceString(ZenreMex.ConfigOptionSoilTypeDEPermittivity.ToString());
+                    name = _resourceService.GetResourceString(ResourceKey.ConfigOptionSoilTypeDEPermittivity.ToString());
                     break;
             }
 
-            list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.ConfigNameSoilType.ToString()), name, CellStyle.Default,Alignment.Left,0));
+            list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.ConfigNameSoilType.ToString()), name, CellStyle.Default,Alignment.Left,0));
             // Field-capacity rows apply only to soil types other than apparent dielectric
             // permittivity.
             if (device.Properties.SoilType.Value != SoilType.ApparentDielectricPermittivity)
             {
-                list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.ConfigNameFieldCapacityEnabled.ToString())
+                list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.ConfigNameFieldCapacityEnabled.ToString())
                   , device.Properties.IsPercentFieldCapacityEnabled.Value
-                  ? _resourceService.GetResourceString(ZenreMex.LabelOn.ToString())
-                  : _resourceService.GetResourceString(ZenreMex.LabelOff.ToString()), CellStyle.Default, Alignment.Left, 0));
+                  ? _resourceService.GetResourceString(ResourceKey.LabelOn.ToString())
+                  : _resourceService.GetResourceString(ResourceKey.LabelOff.ToString()), CellStyle.Default, Alignment.Left, 0));
 
                 // The "##.00" format drops the leading zero, for example 0.35 becomes ".35".
-                list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.FieldCapacityLabel.ToString()), device.Properties.FieldCapacity.Value.ToString("##.00"), CellStyle.Default, Alignment.Left, 0));
+                list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.FieldCapacityLabel.ToString()), device.Properties.FieldCapacity.Value.ToString("##.00"), CellStyle.Default, Alignment.Left, 0));
             }
         }
 
@@ -1135,16 +1135,16 @@ namespace LorraVex.HOBO.Export
                     var p = PHCalibrations[i];
                     // pH calibration rows carry 999 as the row index. The slope is a fraction
                     // shown as a percentage, for example 0.98 becomes "98 %".
-                    list.Add((calibrationInfo, $"{_resourceService.GetResourceString(ZenreMex.TitleCalibration.ToString())}#{i + 1}",
-                        _resourceService.GetResourceString(ZenreMex.TextSlope.ToString()) ?? "", $"{p.Slope * 100} %", CellStyle.Default,Alignment.Left,999));
+                    list.Add((calibrationInfo, $"{_resourceService.GetResourceString(ResourceKey.TitleCalibration.ToString())}#{i + 1}",
+                        _resourceService.GetResourceString(ResourceKey.TextSlope.ToString()) ?? "", $"{p.Slope * 100} %", CellStyle.Default,Alignment.Left,999));
 
-                    list.Add((calibrationInfo, $"{_resourceService.GetResourceString(ZenreMex.TitleCalibration.ToString())}#{i + 1}", _resourceService.GetResourceString(ZenreMex.TextOffset.ToString()) ?? "", $"{p.Offset} mV", CellStyle.Default, Alignment.Left,999));
+                    list.Add((calibrationInfo, $"{_resourceService.GetResourceString(ResourceKey.TitleCalibration.ToString())}#{i + 1}", _resourceService.GetResourceString(ResourceKey.TextOffset.ToString()) ?? "", $"{p.Offset} mV", CellStyle.Default, Alignment.Left,999));
 
                     foreach (var b in p.Buffers)
-                        list.Add((calibrationInfo, $"{_resourceService.GetResourceString(ZenreMex.TitleCalibration.ToString())}#{i + 1}", _resourceService.GetResourceString(ZenreMex.TitleCalibrationPoint.ToString()), $"{b.MV} {b.Temp} pH @{b.pH}", CellStyle.Default,Alignment.Left,999));
+                        list.Add((calibrationInfo, $"{_resourceService.GetResourceString(ResourceKey.TitleCalibration.ToString())}#{i + 1}", _resourceService.GetResourceString(ResourceKey.TitleCalibrationPoint.ToString()), $"{b.MV} {b.Temp} pH @{b.pH}", CellStyle.Default,Alignment.Left,999));
                     // The pH calibration date is stored as seconds since the iOS reference date.
                     var calTime  = UtilityMethods.DateForIntervalSinceIOSReference((uint) p.Date);
-                    list.Add((calibrationInfo, $"{_resourceService.GetResourceString(ZenreMex.TitleCalibration.ToString())}#{i + 1}", _resourceService.GetResourceString(ZenreMex.TitleDate.ToString()), ConvertToSelectedTimeZone(calTime.ToString(), selectedTimeZone) ?? "", CellStyle.Default,Alignment.Left,999));
+                    list.Add((calibrationInfo, $"{_resourceService.GetResourceString(ResourceKey.TitleCalibration.ToString())}#{i + 1}", _resourceService.GetResourceString(ResourceKey.TitleDate.ToString()), ConvertToSelectedTimeZone(calTime.ToString(), selectedTimeZone) ?? "", CellStyle.Default,Alignment.Left,999));
                 }
             }
         }
@@ -1155,11 +1155,11 @@ namespace LorraVex.HOBO.Export
             {
                 // These rows use the deployment category with row index 0, so they are replaced
                 // when RX snapshots are present.
-                list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleReferenceWaterLevel.ToString()),
+                list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleReferenceWaterLevel.ToString()),
                     RefWaterLevel.Value.Item1 ?? "", CellStyle.Default, Alignment.Left,0));
-                list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleReferenceTime.ToString()),
+                list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleReferenceTime.ToString()),
                     ConvertToSelectedTimeZone(RefWaterLevel.Value.Item3.ToString(), selectedTimeZone) ?? "", CellStyle.Default, Alignment.Left, 0));
-                list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleWaterDensity.ToString()), RefWaterLevel.Value.Item2 ?? "", CellStyle.Default,Alignment.Left,0));
+                list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleWaterDensity.ToString()), RefWaterLevel.Value.Item2 ?? "", CellStyle.Default,Alignment.Left,0));
             }
         }
 
@@ -1167,9 +1167,9 @@ namespace LorraVex.HOBO.Export
         {
             if (U26DOCalibration.HasValue)
             {
-                list.Add((deviceSection, calibrationSection, _resourceService.GetResourceString(ZenreMex.CalibrationLastCompletedOnLabel.ToString()), U26DOCalibration.Value.Item3, CellStyle.Default,Alignment.Left,0));
-                list.Add((deviceSection, calibrationSection, _resourceService.GetResourceString(ZenreMex.GainAdjustmentLabel.ToString()), U26DOCalibration.Value.Item1.ToString("0.000"), CellStyle.Default,Alignment.Left,0));
-                list.Add((deviceSection, calibrationSection, _resourceService.GetResourceString(ZenreMex.OffsetAdjustmentLabel.ToString()), U26DOCalibration.Value.Item2.ToString("0.000"), CellStyle.Default,Alignment.Left,0));
+                list.Add((deviceSection, calibrationSection, _resourceService.GetResourceString(ResourceKey.CalibrationLastCompletedOnLabel.ToString()), U26DOCalibration.Value.Item3, CellStyle.Default,Alignment.Left,0));
+                list.Add((deviceSection, calibrationSection, _resourceService.GetResourceString(ResourceKey.GainAdjustmentLabel.ToString()), U26DOCalibration.Value.Item1.ToString("0.000"), CellStyle.Default,Alignment.Left,0));
+                list.Add((deviceSection, calibrationSection, _resourceService.GetResourceString(ResourceKey.OffsetAdjustmentLabel.ToString()), U26DOCalibration.Value.Item2.ToString("0.000"), CellStyle.Default,Alignment.Left,0));
             }
         }
         private string ConvertToSelectedTimeZone(string dateTime, string targetTimeZone, bool isDateOnlyFormat = false)
@@ -1198,22 +1198,22 @@ namespace LorraVex.HOBO.Export
                 // times can carry different daylight-saving abbreviations.
                 var firstReadingAbbr = timeZoneService.GetTimeZoneAbbrivationById(selectedTimeZone, channelData.Readings?.FirstOrDefault()?.Time);
                 var lastReadingAbbr = timeZoneService.GetTimeZoneAbbrivationById(selectedTimeZone, channelData.Readings?.LastOrDefault()?.Time);
-                list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ZenreMex.TitleSamples.ToString()), channelData.Readings.Count.ToString(), CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
+                list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ResourceKey.TitleSamples.ToString()), channelData.Readings.Count.ToString(), CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
 
                 // Max, min, average and standard deviation are skipped for UX90 State and Event
                 // channels. Other UX90 channels get their standard deviation formatted as a plain
                 // number.
                 if (!(channelData.AssociatedChannel is UX90Channel UX90ChannelData) || !UtilityMethods.IsEqualsToAny(UX90ChannelData.UX90ChannelType, UX90ChannelType.State, UX90ChannelType.Event))
                 {
-                    list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ZenreMex.TitleMax.ToString()), GetSeriesValueToDisplay(channelData.Readings.Max(c => c.Value), channelData.DerivedPlotChannelType),  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
-                    list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ZenreMex.TitleMin.ToString()), GetSeriesValueToDisplay(channelData.Readings.Min(c => c.Value), channelData.DerivedPlotChannelType),  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
-                    list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ZenreMex.TitleAvg.ToString()), GetSeriesValueToDisplay(channelData.Readings.Average(c => c.Value), channelData.DerivedPlotChannelType),  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
+                    list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ResourceKey.TitleMax.ToString()), GetSeriesValueToDisplay(channelData.Readings.Max(c => c.Value), channelData.DerivedPlotChannelType),  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
+                    list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ResourceKey.TitleMin.ToString()), GetSeriesValueToDisplay(channelData.Readings.Min(c => c.Value), channelData.DerivedPlotChannelType),  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
+                    list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ResourceKey.TitleAvg.ToString()), GetSeriesValueToDisplay(channelData.Readings.Average(c => c.Value), channelData.DerivedPlotChannelType),  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
                     // The UX90 branch passes stdDev so that duration channels keep a numeric
                     // standard deviation.
                     if (!(channelData.AssociatedChannel is UX90Channel))
-                        list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ZenreMex.TitleStdDev.ToString()), GetSeriesValueToDisplay(UtilityMethods.CalculateStandardDeviation(channelData.Readings.Select(c => c.Value).ToList()), channelData.DerivedPlotChannelType), CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
+                        list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ResourceKey.TitleStdDev.ToString()), GetSeriesValueToDisplay(UtilityMethods.CalculateStandardDeviation(channelData.Readings.Select(c => c.Value).ToList()), channelData.DerivedPlotChannelType), CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
                     else
-                        list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ZenreMex.TitleStdDev.ToString()), GetSeriesValueToDisplay(UtilityMethods.CalculateStandardDeviation(channelData.Readings.Select(c => c.Value).ToList()), channelData.DerivedPlotChannelType, true),  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
+                        list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ResourceKey.TitleStdDev.ToString()), GetSeriesValueToDisplay(UtilityMethods.CalculateStandardDeviation(channelData.Readings.Select(c => c.Value).ToList()), channelData.DerivedPlotChannelType, true),  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
                 }
 
                 if (channelData.AssociatedChannel is UX90Channel stateChannel &&
@@ -1232,19 +1232,19 @@ namespace LorraVex.HOBO.Export
                         return channelData.ChannelName + " (" + _resourceService.GetResourceString(trueOrFalseKey) + ")";
                     }
 
-                    var closedLabel = GetLabel(stateChannel.ChannelClosedName, ZenreMex.TrueLabel.ToString());
-                    var openLabel = GetLabel(stateChannel.ChannelOpenName, ZenreMex.FalseLabel.ToString());
+                    var closedLabel = GetLabel(stateChannel.ChannelClosedName, ResourceKey.TrueLabel.ToString());
+                    var openLabel = GetLabel(stateChannel.ChannelOpenName, ResourceKey.FalseLabel.ToString());
 
                     // Item1, Item3 and Item5 describe value 1 and are labelled with the closed
                     // name, while the even items describe value 0 and use the open name.
                     var labels = new[]
                     {
-                        (ZenreMex.TotalTime, closedLabel, stateStats.Item1),
-                        (ZenreMex.TotalTime, openLabel, stateStats.Item2),
-                        (ZenreMex.PercentTime, closedLabel, stateStats.Item3.ToString()),
-                        (ZenreMex.PercentTime, openLabel, stateStats.Item4.ToString()),
-                        (ZenreMex.NumberOfTransitionsTo, closedLabel, stateStats.Item5.ToString()),
-                        (ZenreMex.NumberOfTransitionsTo, openLabel, stateStats.Item6.ToString())
+                        (ResourceKey.TotalTime, closedLabel, stateStats.Item1),
+                        (ResourceKey.TotalTime, openLabel, stateStats.Item2),
+                        (ResourceKey.PercentTime, closedLabel, stateStats.Item3.ToString()),
+                        (ResourceKey.PercentTime, openLabel, stateStats.Item4.ToString()),
+                        (ResourceKey.NumberOfTransitionsTo, closedLabel, stateStats.Item5.ToString()),
+                        (ResourceKey.NumberOfTransitionsTo, openLabel, stateStats.Item6.ToString())
                     };
 
                     foreach (var (resourceKey, label, value) in labels)
@@ -1253,8 +1253,8 @@ namespace LorraVex.HOBO.Export
                     }
                 }
 
-                list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ZenreMex.TitleFirstSampleTime.ToString()),   channelData.Readings.FirstOrDefault()?.Time.ToString(DATE_TIME_FORMAT) + " " + firstReadingAbbr,  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
-                list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ZenreMex.TitleLastSampleTime.ToString()), channelData.Readings.LastOrDefault()?.Time.ToString(DATE_TIME_FORMAT) + " " + lastReadingAbbr,  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
+                list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ResourceKey.TitleFirstSampleTime.ToString()),   channelData.Readings.FirstOrDefault()?.Time.ToString(DATE_TIME_FORMAT) + " " + firstReadingAbbr,  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
+                list.Add((section, seriesStatisticsCategory, _resourceService.GetResourceString(ResourceKey.TitleLastSampleTime.ToString()), channelData.Readings.LastOrDefault()?.Time.ToString(DATE_TIME_FORMAT) + " " + lastReadingAbbr,  CellStyle.Default,Alignment.Left,channelData.DataOrdinal));
             }
             // A blank separator row follows every series, even one that has no readings.
             AddEmptyRow(list);
@@ -1263,9 +1263,9 @@ namespace LorraVex.HOBO.Export
         private (string, string, double, double, int, int) GetSeriesValueToDisplayForState(ObservableCollection<IReading> readings)
         {
             string FormatDuration(TimeSpan ts) =>
-                 $"{ts.Hours} {_resourceService.GetResourceString(ZenreMex.LabelHour.ToString())} " +
-                 $"{ts.Minutes} {_resourceService.GetResourceString(ZenreMex.LabelMinutes.ToString())} " +
-                 $"{ts.Seconds} {_resourceService.GetResourceString(ZenreMex.LabelSeconds.ToString())}";
+                 $"{ts.Hours} {_resourceService.GetResourceString(ResourceKey.LabelHour.ToString())} " +
+                 $"{ts.Minutes} {_resourceService.GetResourceString(ResourceKey.LabelMinutes.ToString())} " +
+                 $"{ts.Seconds} {_resourceService.GetResourceString(ResourceKey.LabelSeconds.ToString())}";
 
             // With fewer than two readings there is no interval to measure, so both durations are
             // zero and all counts and percentages are 0.
@@ -1323,13 +1323,13 @@ namespace LorraVex.HOBO.Export
             {
                 var ts = TimeSpan.FromSeconds(val);
                 
-                var valToReturn = $"{ts.Hours} {_resourceService.GetResourceString(ZenreMex.LabelHour.ToString())} {ts.Minutes} {_resourceService.GetResourceString(ZenreMex.LabelMinutes.ToString())} {ts.Seconds} {_resourceService.GetResourceString(ZenreMex.LabelSeconds.ToString())} ";
+                var valToReturn = $"{ts.Hours} {_resourceService.GetResourceString(ResourceKey.LabelHour.ToString())} {ts.Minutes} {_resourceService.GetResourceString(ResourceKey.LabelMinutes.ToString())} {ts.Seconds} {_resourceService.GetResourceString(ResourceKey.LabelSeconds.ToString())} ";
                 // Milliseconds are rounded to the nearest hundred. For example, 260 ms shows as
                 // 300, and anything that rounds to 0 is omitted.
                 var miliseconds = (int)(Math.Round(ts.Milliseconds / 100.0) * 100);
                 if (miliseconds > 0)
                 {
-                    valToReturn = valToReturn + $"{miliseconds} {_resourceService.GetResourceString(ZenreMex.LabelMiliSeconds.ToString())}";
+                    valToReturn = valToReturn + $"{miliseconds} {_resourceService.GetResourceString(ResourceKey.LabelMiliSeconds.ToString())}";
                 }
                 return valToReturn;
             }
@@ -1412,17 +1412,17 @@ namespace LorraVex.HOBO.Export
                         : GetLowAlarmValue(item).ToString("##.00");
                 }
 
-                list.Add((section, subSection, _resourceService.GetResourceString(ZenreMex.TitleHighAlarmValue.ToString()), item.alarms.high_alarm_enabled ? highAlartmVal : _resourceService.GetResourceString(ZenreMex.TextNotConfigured.ToString()), CellStyle.Default,Alignment.Left,parsedChannel.DataOrdinal));
-                list.Add((section, subSection, _resourceService.GetResourceString(ZenreMex.TitleLowAlarmValue.ToString()), item.alarms.low_alarm_enabled ? lowAlarmValue : _resourceService.GetResourceString(ZenreMex.TextNotConfigured.ToString()), CellStyle.Default,Alignment.Left,parsedChannel.DataOrdinal));
+                list.Add((section, subSection, _resourceService.GetResourceString(ResourceKey.TitleHighAlarmValue.ToString()), item.alarms.high_alarm_enabled ? highAlartmVal : _resourceService.GetResourceString(ResourceKey.TextNotConfigured.ToString()), CellStyle.Default,Alignment.Left,parsedChannel.DataOrdinal));
+                list.Add((section, subSection, _resourceService.GetResourceString(ResourceKey.TitleLowAlarmValue.ToString()), item.alarms.low_alarm_enabled ? lowAlarmValue : _resourceService.GetResourceString(ResourceKey.TextNotConfigured.ToString()), CellStyle.Default,Alignment.Left,parsedChannel.DataOrdinal));
                 // The duration and trip mode are shown only when at least one alarm limit is
                 // enabled.
                 if (item.alarms.high_alarm_enabled || item.alarms.low_alarm_enabled)
                 {
-                    list.Add((section, subSection, _resourceService.GetResourceString(ZenreMex.TitleAlarmDuration.ToString()), GetLoggingOrSamplingInterval(alarmDuration), CellStyle.Default,Alignment.Left,parsedChannel.DataOrdinal));
+                    list.Add((section, subSection, _resourceService.GetResourceString(ResourceKey.TitleAlarmDuration.ToString()), GetLoggingOrSamplingInterval(alarmDuration), CellStyle.Default,Alignment.Left,parsedChannel.DataOrdinal));
                     // The trip action is compared case-insensitively through ToUpper. Anything
                     // other than CUMULATIVE is reported as consecutive.
-                    var alarmModeString = item.alarms.trip_action.ToUpper() == "CUMULATIVE"? ZenreMex.PDFCumulativeLabel.ToString() :ZenreMex.PDFConsecutiveLabel.ToString() ;
-                    list.Add((section, subSection, _resourceService.GetResourceString(ZenreMex.TitleSensorAlarmMode.ToString()),
+                    var alarmModeString = item.alarms.trip_action.ToUpper() == "CUMULATIVE"? ResourceKey.PDFCumulativeLabel.ToString() :ResourceKey.PDFConsecutiveLabel.ToString() ;
+                    list.Add((section, subSection, _resourceService.GetResourceString(ResourceKey.TitleSensorAlarmMode.ToString()),
                         _resourceService.GetResourceString(alarmModeString), CellStyle.Default,Alignment.Left,parsedChannel.DataOrdinal));
                 }
             }
@@ -1447,12 +1447,12 @@ namespace LorraVex.HOBO.Export
                         : GetLowBurstValue(item).ToString("##.00");
                 }
                 list.Add((section, subSection, 
-                    _resourceService.GetResourceString(ZenreMex.TitleHighBurstValue.ToString()), 
-                    item.burst.burst_high_enabled ? highAlartmVal : _resourceService.GetResourceString(ZenreMex.TextNotConfigured.ToString()), CellStyle.Default,
+                    _resourceService.GetResourceString(ResourceKey.TitleHighBurstValue.ToString()), 
+                    item.burst.burst_high_enabled ? highAlartmVal : _resourceService.GetResourceString(ResourceKey.TextNotConfigured.ToString()), CellStyle.Default,
                     Alignment.Left, parsedChannel.DataOrdinal));
                 list.Add((section, subSection,
-                    _resourceService.GetResourceString(ZenreMex.TitleLowBurstValue.ToString()), 
-                    item.burst.burst_low_enabled ? lowAlarmValue : _resourceService.GetResourceString(ZenreMex.TextNotConfigured.ToString()), CellStyle.Default,
+                    _resourceService.GetResourceString(ResourceKey.TitleLowBurstValue.ToString()), 
+                    item.burst.burst_low_enabled ? lowAlarmValue : _resourceService.GetResourceString(ResourceKey.TextNotConfigured.ToString()), CellStyle.Default,
                     Alignment.Left, parsedChannel.DataOrdinal));
             }
         }
@@ -1477,16 +1477,16 @@ namespace LorraVex.HOBO.Export
             switch (MaintainVisualAlarm)
             {
                 case 0:
-                    key = _resourceService.GetResourceString(ZenreMex.TitleSensorsInLimits.ToString());
+                    key = _resourceService.GetResourceString(ResourceKey.TitleSensorsInLimits.ToString());
                     break;
                 case 1:
-                    key = _resourceService.GetResourceString(ZenreMex.TitleAlarmButtonPressed.ToString());
+                    key = _resourceService.GetResourceString(ResourceKey.TitleAlarmButtonPressed.ToString());
                     break;
                 case 2:
-                    key = _resourceService.GetResourceString(ZenreMex.TitleLoggerReconfigured.ToString());
+                    key = _resourceService.GetResourceString(ResourceKey.TitleLoggerReconfigured.ToString());
                     break;
             }
-            list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleMaintainVisualAlarmsUntil.ToString()), key, CellStyle.Default,Alignment.Left,0));
+            list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleMaintainVisualAlarmsUntil.ToString()), key, CellStyle.Default,Alignment.Left,0));
         }
 
         private void AddLoggingModeInformation(string deploymentInfoCategory, List<(string, string, string, string, CellStyle, Alignment, int)> list)
@@ -1497,65 +1497,65 @@ namespace LorraVex.HOBO.Export
             {
                 case "CURRENT_AND_STATS":
                     {
-                        sb.Append(_resourceService.GetResourceString(ZenreMex.TitleFixedNormal.ToString()) + ", ");
+                        sb.Append(_resourceService.GetResourceString(ResourceKey.TitleFixedNormal.ToString()) + ", ");
                         if (logging_settings.is_log_max)
                         {
-                            sb.Append(_resourceService.GetResourceString(ZenreMex.TitleMaximum.ToString()) + ", ");
+                            sb.Append(_resourceService.GetResourceString(ResourceKey.TitleMaximum.ToString()) + ", ");
                         }
                         if (logging_settings.is_log_min)
                         {
-                            sb.Append(_resourceService.GetResourceString(ZenreMex.TitleMinimum.ToString()) + ", ");
+                            sb.Append(_resourceService.GetResourceString(ResourceKey.TitleMinimum.ToString()) + ", ");
                         }
                         if (logging_settings.is_log_avg)
                         {
-                            sb.Append(_resourceService.GetResourceString(ZenreMex.TitleAverage.ToString()) + ", ");
+                            sb.Append(_resourceService.GetResourceString(ResourceKey.TitleAverage.ToString()) + ", ");
                         }
                         if (logging_settings.is_log_std_dev)
                         {
-                            sb.Append(_resourceService.GetResourceString(ZenreMex.TitleStandardDeviation.ToString()) + ", ");
+                            sb.Append(_resourceService.GetResourceString(ResourceKey.TitleStandardDeviation.ToString()) + ", ");
                         }
                         // The sampling interval is written as raw seconds after the selected
                         // statistics, for example "Normal, Maximum, 5 second".
-                        sb.Append($"{logging_settings.sampling_interval} {_resourceService.GetResourceString(ZenreMex.Titlesecond.ToString())}");
+                        sb.Append($"{logging_settings.sampling_interval} {_resourceService.GetResourceString(ResourceKey.Titlesecond.ToString())}");
                         break;
                     }
                 case "CURRENT_ONLY":
                     {
-                        sb.Append($"{_resourceService.GetResourceString(ZenreMex.TitleFixedNormal.ToString())}");
+                        sb.Append($"{_resourceService.GetResourceString(ResourceKey.TitleFixedNormal.ToString())}");
                         break;
                     }
                 case "CURRENT_AND_BURST":
                     {
-                        sb.Append($"{_resourceService.GetResourceString(ZenreMex.TitleBurstLoggingMode.ToString())}");
+                        sb.Append($"{_resourceService.GetResourceString(ResourceKey.TitleBurstLoggingMode.ToString())}");
                         break;
                     }
                 case "STATS_ONLY":
                     {
-                        sb.Append($"{_resourceService.GetResourceString(ZenreMex.TitleStatsOnly.ToString())} - ");
+                        sb.Append($"{_resourceService.GetResourceString(ResourceKey.TitleStatsOnly.ToString())} - ");
                         if (logging_settings.is_log_max)
                         {
-                            sb.Append(_resourceService.GetResourceString(ZenreMex.TitleMaximum.ToString()) + ", ");
+                            sb.Append(_resourceService.GetResourceString(ResourceKey.TitleMaximum.ToString()) + ", ");
                         }
                         if (logging_settings.is_log_min)
                         {
-                            sb.Append(_resourceService.GetResourceString(ZenreMex.TitleMinimum.ToString()) + ", ");
+                            sb.Append(_resourceService.GetResourceString(ResourceKey.TitleMinimum.ToString()) + ", ");
                         }
                         if (logging_settings.is_log_avg)
                         {
-                            sb.Append(_resourceService.GetResourceString(ZenreMex.TitleAverage.ToString()) + ", ");
+                            sb.Append(_resourceService.GetResourceString(ResourceKey.TitleAverage.ToString()) + ", ");
                         }
                         if (logging_settings.is_log_std_dev)
                         {
-                            sb.Append(_resourceService.GetResourceString(ZenreMex.TitleStandardDeviation.ToString()) + ", ");
+                            sb.Append(_resourceService.GetResourceString(ResourceKey.TitleStandardDeviation.ToString()) + ", ");
                         }
-                        sb.Append($"{logging_settings.sampling_interval} {_resourceService.GetResourceString(ZenreMex.Titlesecond.ToString())}");
+                        sb.Append($"{logging_settings.sampling_interval} {_resourceService.GetResourceString(ResourceKey.Titlesecond.ToString())}");
 
                         break;
                     }
                 default:
                     break;
             }
-            list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleLoggingMode.ToString()), sb.ToString(), CellStyle.Default,Alignment.Left,0 ));
+            list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleLoggingMode.ToString()), sb.ToString(), CellStyle.Default,Alignment.Left,0 ));
         }
 
         private void AddPauseLoggingInformation(string deploymentInfoCategory, List<(string, string, string, string, CellStyle, Alignment, int)> list)
@@ -1563,18 +1563,18 @@ namespace LorraVex.HOBO.Export
             var sb = new System.Text.StringBuilder();
             if (stop_settings.allow_stop_with_button)
             {
-                sb.Append(_resourceService.GetResourceString(ZenreMex.TitlePauseOnButtonPush.ToString()) + " ");
+                sb.Append(_resourceService.GetResourceString(ResourceKey.TitlePauseOnButtonPush.ToString()) + " ");
             }
             if (AllowRestart)
             {
-                sb.Append(_resourceService.GetResourceString(ZenreMex.TitleAllowButtonRestart.ToString()) + " ");
+                sb.Append(_resourceService.GetResourceString(ResourceKey.TitleAllowButtonRestart.ToString()) + " ");
             }
             // If neither option is set, the row still appears with the "none selected" text.
             if (sb.Length == 0)
             {
-                sb.Append(_resourceService.GetResourceString(ZenreMex.LabelNoneSelected.ToString()));
+                sb.Append(_resourceService.GetResourceString(ResourceKey.LabelNoneSelected.ToString()));
             }
-            list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitlePauseOptions.ToString()), sb.ToString(), CellStyle.Default,Alignment.Left,0));
+            list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitlePauseOptions.ToString()), sb.ToString(), CellStyle.Default,Alignment.Left,0));
         }
 
         private void AddStopLoggingInformation(string deploymentInfoCategory,
@@ -1585,11 +1585,11 @@ namespace LorraVex.HOBO.Export
             var sb = new System.Text.StringBuilder();
             if (stop_settings.wrap_enabled)
             {
-                sb.Append(_resourceService.GetResourceString(ZenreMex.TitleNeverWrapWhenFull.ToString()) + " ");
+                sb.Append(_resourceService.GetResourceString(ResourceKey.TitleNeverWrapWhenFull.ToString()) + " ");
             }
             else
             {
-                sb.Append(_resourceService.GetResourceString(ZenreMex.TitleWhenMemoryFills.ToString()) + " ");
+                sb.Append(_resourceService.GetResourceString(ResourceKey.TitleWhenMemoryFills.ToString()) + " ");
             }
             // An elapsed-time or date stop replaces the wrap or memory-full text entirely, because
             // the builder is cleared first.
@@ -1597,11 +1597,11 @@ namespace LorraVex.HOBO.Export
             {
                 case "AFTER_ELAPSED_TIME":
                     sb.Clear();
-                    sb.Append($"{_resourceService.GetResourceString(ZenreMex.TitleAfter.ToString())} {GetLoggingOrSamplingInterval(stop_settings.stop_after_seconds)}");
+                    sb.Append($"{_resourceService.GetResourceString(ResourceKey.TitleAfter.ToString())} {GetLoggingOrSamplingInterval(stop_settings.stop_after_seconds)}");
                     break;
                 case "ON_DATE_TIME":
                     sb.Clear();
-                    sb.Append($"{_resourceService.GetResourceString(ZenreMex.TitleOnDateTime.ToString())} {ConvertToSelectedTimeZone(stop_settings.stop_date, selectedTimeZone)}");
+                    sb.Append($"{_resourceService.GetResourceString(ResourceKey.TitleOnDateTime.ToString())} {ConvertToSelectedTimeZone(stop_settings.stop_date, selectedTimeZone)}");
                     break;
                 default:
                     break;
@@ -1611,9 +1611,9 @@ namespace LorraVex.HOBO.Export
             if (!UtilityMethods.IsPauseOptionVisible(device.Properties.ModelNumber.Value) && stop_settings.allow_stop_with_button)
             {
                 if (sb.Length > 0) sb.Append(", ");
-                sb.Append(_resourceService.GetResourceString(ZenreMex.ConfigOptionStopOnButtonPush.ToString()) + " ");
+                sb.Append(_resourceService.GetResourceString(ResourceKey.ConfigOptionStopOnButtonPush.ToString()) + " ");
             }
-            list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleStopLogging.ToString()), sb.ToString(), CellStyle.Default,Alignment.Left,0));
+            list.Add((deviceSection, deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleStopLogging.ToString()), sb.ToString(), CellStyle.Default,Alignment.Left,0));
         }
 
         private void AddStartLoggingInformation(string deploymentInfoCategory,
@@ -1625,19 +1625,19 @@ namespace LorraVex.HOBO.Export
             switch (start_settings.start_logging_option)
             {
                 case "NOW":
-                    list.Add((_resourceService.GetResourceString(ZenreMex.TitleDevices.ToString()), deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleStartLogging.ToString()), _resourceService.GetResourceString(ZenreMex.TitleNowCurrentTimeAbove.ToString()), CellStyle.Default,Alignment.Left,0));
+                    list.Add((_resourceService.GetResourceString(ResourceKey.TitleDevices.ToString()), deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleStartLogging.ToString()), _resourceService.GetResourceString(ResourceKey.TitleNowCurrentTimeAbove.ToString()), CellStyle.Default,Alignment.Left,0));
                     break;
                 case "BUTTON_PUSH":
-                    list.Add((_resourceService.GetResourceString(ZenreMex.TitleDevices.ToString()), deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleStartLogging.ToString()), _resourceService.GetResourceString(IsUSeriesLogger? ZenreMex.ConfigOptionUsingCoupler.ToString() : ZenreMex.TitleOnButtonPush.ToString()), CellStyle.Default,Alignment.Left,0));
+                    list.Add((_resourceService.GetResourceString(ResourceKey.TitleDevices.ToString()), deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleStartLogging.ToString()), _resourceService.GetResourceString(IsUSeriesLogger? ResourceKey.ConfigOptionUsingCoupler.ToString() : ResourceKey.TitleOnButtonPush.ToString()), CellStyle.Default,Alignment.Left,0));
                     break;
                 case "ON_INTERVAL":
-                    list.Add((_resourceService.GetResourceString(ZenreMex.TitleDevices.ToString()), deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleStartLogging.ToString()), _resourceService.GetResourceString(ZenreMex.TitleOnNextLoggingInterval.ToString()), CellStyle.Default,Alignment.Left,0));
+                    list.Add((_resourceService.GetResourceString(ResourceKey.TitleDevices.ToString()), deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleStartLogging.ToString()), _resourceService.GetResourceString(ResourceKey.TitleOnNextLoggingInterval.ToString()), CellStyle.Default,Alignment.Left,0));
                     // Here loggingIntervalString is the single interval, or the last multi-rate
                     // sub-interval. It is empty for event-dependent devices.
-                    list.Add((_resourceService.GetResourceString(ZenreMex.TitleDevices.ToString()), deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleStartAfterSeconds.ToString()),loggingIntervalString, CellStyle.Default,Alignment.Left,0));
+                    list.Add((_resourceService.GetResourceString(ResourceKey.TitleDevices.ToString()), deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleStartAfterSeconds.ToString()),loggingIntervalString, CellStyle.Default,Alignment.Left,0));
                     break;
                 case "ON_DATE_TIME":
-                    list.Add((_resourceService.GetResourceString(ZenreMex.TitleDevices.ToString()), deploymentInfoCategory, _resourceService.GetResourceString(ZenreMex.TitleStartLogging.ToString()), _resourceService.GetResourceString(ZenreMex.TitleOnDateTime.ToString()) + " " + ConvertToSelectedTimeZone(start_settings.start_date, selectedTimeZone), CellStyle.Default, Alignment.Left,0));
+                    list.Add((_resourceService.GetResourceString(ResourceKey.TitleDevices.ToString()), deploymentInfoCategory, _resourceService.GetResourceString(ResourceKey.TitleStartLogging.ToString()), _resourceService.GetResourceString(ResourceKey.TitleOnDateTime.ToString()) + " " + ConvertToSelectedTimeZone(start_settings.start_date, selectedTimeZone), CellStyle.Default, Alignment.Left,0));
                     break;
                 default:
                     break;

@@ -62,10 +62,10 @@ namespace LorraVex.HOBO.Export
             this.exportFormat = format;
             _logger = NorsaFen.Current.Logger;
             _resourceService = NorsaFen.Current.GetInstance<IResourceService>();
-            WORKSHEET_NAME = _resourceService.GetResourceString(ZenreMex.LabelHOBOData.ToString());
-            EVENTSHEET_NAME = _resourceService.GetResourceString(ZenreMex.LabelEventsData.ToString());
-            DEVICECONFIGURATIONSHEET_NAME = _resourceService.GetResourceString(ZenreMex.LabelDetails.ToString());
-            DAILYSHEET_NAME = _resourceService.GetResourceString(ZenreMex.LabelDaily.ToString());
+            WORKSHEET_NAME = _resourceService.GetResourceString(ResourceKey.LabelHOBOData.ToString());
+            EVENTSHEET_NAME = _resourceService.GetResourceString(ResourceKey.LabelEventsData.ToString());
+            DEVICECONFIGURATIONSHEET_NAME = _resourceService.GetResourceString(ResourceKey.LabelDetails.ToString());
+            DAILYSHEET_NAME = _resourceService.GetResourceString(ResourceKey.LabelDaily.ToString());
             _device = device;
         }
         /// <summary>
@@ -434,7 +434,7 @@ namespace LorraVex.HOBO.Export
                 Syncfusion.XlsIO.IHyperLink hyperlink = this.Worksheet.HyperLinks.Add(picture);
                 hyperlink.Type = Syncfusion.XlsIO.ExcelHyperLinkType.Url;
                 hyperlink.Address = "http://www.loggermaker.example";
-                hyperlink.ScreenTip = _resourceService.GetResourceString(ZenreMex.MessageToknowMoreAboutOnsetProducts.ToString());
+                hyperlink.ScreenTip = _resourceService.GetResourceString(ResourceKey.MessageToknowMoreAboutOnsetProducts.ToString());
             }
             catch (Exception ex)
             {
@@ -711,7 +711,7 @@ namespace LorraVex.HOBO.Export
                 // column A keeps its default style, and the dd-MMM-yyyy format set on ordinal 2
                 // earlier is replaced here by the data pattern.
                 Worksheet.SetDefaultColumnStyle(columnOrdinal, cxDailyCheckDataStyle);
-                Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].Text = _resourceService.GetResourceString(ZenreMex.LabelDailyMinimum.ToString()) + " " + channelName;
+                Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].Text = _resourceService.GetResourceString(ResourceKey.LabelDailyMinimum.ToString()) + " " + channelName;
                 Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].CellStyle.Font.Bold = true;
                 Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].AutofitColumns();
                 // The stats are written as text built from double.ToString in the current culture,
@@ -723,7 +723,7 @@ namespace LorraVex.HOBO.Export
                 columnOrdinal++;
                 CurrentColumn = IncrementColumn(CurrentColumn);
                 Worksheet.SetDefaultColumnStyle(columnOrdinal, cxDailyCheckDataStyle);
-                Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].Text = _resourceService.GetResourceString(ZenreMex.LabelDailyMaximum.ToString()) + " " + channelName;
+                Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].Text = _resourceService.GetResourceString(ResourceKey.LabelDailyMaximum.ToString()) + " " + channelName;
                 Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].CellStyle.Font.Bold = true;
                 Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].AutofitColumns();
                 IEnumerable<string> channeldailyMax = dailyStats[i].Select(x => x.Item3?.ToString() ?? string.Empty);
@@ -732,7 +732,7 @@ namespace LorraVex.HOBO.Export
                 columnOrdinal++;
                 CurrentColumn = IncrementColumn(CurrentColumn);
                 Worksheet.SetDefaultColumnStyle(columnOrdinal, cxDailyCheckDataStyle);
-                Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].Text = _resourceService.GetResourceString(ZenreMex.LabelDailyAverage.ToString()) + " " + channelName;
+                Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].Text = _resourceService.GetResourceString(ResourceKey.LabelDailyAverage.ToString()) + " " + channelName;
                 Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].CellStyle.Font.Bold = true;
                 Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].AutofitColumns();
                 IEnumerable<string> channeldailyAverage = dailyStats[i].Select(x => x.Item4?.ToString() ?? string.Empty);
@@ -863,9 +863,9 @@ namespace LorraVex.HOBO.Export
                     columnOrdinal++;
                 }
 
-                Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].Text = _resourceService.GetResourceString(ZenreMex.LabelEventsData.ToString());
+                Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].Text = _resourceService.GetResourceString(ResourceKey.LabelEventsData.ToString());
                 Worksheet.Range[CurrentColumn + HEADER_ROW.ToString()].CellStyle.Font.Bold = true;
-                WriteText(events2.Select(d => d.Item2).ToList(), availablePercentBlock, batchSize, columnOrdinal, _resourceService.GetResourceString(ZenreMex.LabelEventsData.ToString()), cancellationToken, dataStartRow);
+                WriteText(events2.Select(d => d.Item2).ToList(), availablePercentBlock, batchSize, columnOrdinal, _resourceService.GetResourceString(ResourceKey.LabelEventsData.ToString()), cancellationToken, dataStartRow);
                 // Picks the longest event text so autofit measures only that one cell rather than
                 // the whole column. This throws if events2 is empty, and the empty catch around
                 // this method then leaves the rest of the sheet as written so far.
@@ -932,13 +932,13 @@ namespace LorraVex.HOBO.Export
                     switch (eventReading.SubCode)
                     {
                         case 1:
-                            return _resourceService.GetResourceString(ZenreMex.EventNameStarted.ToString());
+                            return _resourceService.GetResourceString(ResourceKey.EventNameStarted.ToString());
                         case 2:
-                            return _resourceService.GetResourceString(ZenreMex.EventNameStopped.ToString());
+                            return _resourceService.GetResourceString(ResourceKey.EventNameStopped.ToString());
                         case 44:
-                            return _resourceService.GetResourceString(ZenreMex.EventNameProbeAttached.ToString());
+                            return _resourceService.GetResourceString(ResourceKey.EventNameProbeAttached.ToString());
                         case 43:
-                            return _resourceService.GetResourceString(ZenreMex.EventNameProbeRemoved.ToString());
+                            return _resourceService.GetResourceString(ResourceKey.EventNameProbeRemoved.ToString());
                         case 24:
                         case 26:
                         case 28:
@@ -958,26 +958,26 @@ namespace LorraVex.HOBO.Export
                             switch (userEventReading!.EventType)
                             {
                                 case CXUserEventType.Start:
-                                    return _resourceService.GetResourceString(ZenreMex.LabelConfguredBy.ToString()) + " : " + userEventReading.EmailAddress;
+                                    return _resourceService.GetResourceString(ResourceKey.LabelConfguredBy.ToString()) + " : " + userEventReading.EmailAddress;
                                 case CXUserEventType.StartOverride:
-                                    return _resourceService.GetResourceString(ZenreMex.LabelStartedBy.ToString()) + " : " + userEventReading.EmailAddress;
+                                    return _resourceService.GetResourceString(ResourceKey.LabelStartedBy.ToString()) + " : " + userEventReading.EmailAddress;
                                 case CXUserEventType.DailyCheck:
-                                    return _resourceService.GetResourceString(ZenreMex.LabelCheckedBy.ToString()) + " : " + userEventReading.EmailAddress;
+                                    return _resourceService.GetResourceString(ResourceKey.LabelCheckedBy.ToString()) + " : " + userEventReading.EmailAddress;
                                 case CXUserEventType.Readout:
-                                    return _resourceService.GetResourceString(ZenreMex.LabelDownloadedBy.ToString()) + " : " + userEventReading.EmailAddress;
+                                    return _resourceService.GetResourceString(ResourceKey.LabelDownloadedBy.ToString()) + " : " + userEventReading.EmailAddress;
                                 default:
                                     return String.Empty;
                             }
                         case 0:
-                            return _resourceService.GetResourceString(ZenreMex.LabelConnected.ToString());
+                            return _resourceService.GetResourceString(ResourceKey.LabelConnected.ToString());
 
                         case 7:
-                            return _resourceService.GetResourceString(ZenreMex.EventNameSafeShutdownLowBattery.ToString());
+                            return _resourceService.GetResourceString(ResourceKey.EventNameSafeShutdownLowBattery.ToString());
 
                         case 45:
-                            return _resourceService.GetResourceString(ZenreMex.EventNameCheckMissed.ToString());
+                            return _resourceService.GetResourceString(ResourceKey.EventNameCheckMissed.ToString());
                         case 47:
-                            return _resourceService.GetResourceString(ZenreMex.EventLowPower.ToString());
+                            return _resourceService.GetResourceString(ResourceKey.EventLowPower.ToString());
                     }
                     break;
             }
@@ -1234,7 +1234,7 @@ namespace LorraVex.HOBO.Export
             gmxDateTimeStyle2.NumberFormat = DATE_TIME_FORMAT;
             Worksheet = Workbook.Worksheets[2];
             CurrentColumn = FIRST_COLUMN;
-            Worksheet[1, 1].Text = _resourceService.GetResourceString(ZenreMex.LabelDetails.ToString());
+            Worksheet[1, 1].Text = _resourceService.GetResourceString(ResourceKey.LabelDetails.ToString());
             var startRow = 2;
             var startColumn = 1;
             HashSet<string> sections = new HashSet<string>(StringComparer.Ordinal);

@@ -7,7 +7,7 @@ namespace LorraVex.Common
     /// Members carry no explicit values, so each one's number is its position in the list;
     /// inserting, removing or reordering any member shifts every later number.
     /// </summary>
-    public enum ZenreMex
+    public enum ResourceKey
     {
         /// <summary>
         /// The trailing numbers record positions in the sequence; they hold only while no member
