@@ -670,7 +670,7 @@ namespace LorraVex.HOBO
                 holder[2 + i] = holder_array[i];
             }
 
-            // Bug 25498 - Pad string with '\0' character to match tag length. Otherwise,
+            // Pad string with '\0' character to match tag length. Otherwise,
             // ASCIIEncoding will shorten the string which is problematic for parsing the output of the command.
             while (strTagValue.Length < iTagLength)
             {
@@ -1218,7 +1218,7 @@ namespace LorraVex.HOBO
 
         public string GetBytesAsString()
         {
-            // Remove any trailing null character, Bug 25498
+            // Remove any trailing null character
             return System.Text.Encoding.UTF8.GetString(m_byaTagDataBytes, 0, m_byaTagDataBytes.Length).TrimEnd('\0');
         }
 

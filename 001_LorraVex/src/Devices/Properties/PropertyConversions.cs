@@ -1063,7 +1063,7 @@ namespace LorraVex.Devices.Properties
                     // launch delay below.
                     if (TelnotroDevice.Properties.ModelNumber.Value == 9219)
                     {
-                        currTime = currTime.AddSeconds(15);    // [BUG #44276]
+                        currTime = currTime.AddSeconds(15);
                         TelnotroDevice.Properties.SetValue<DateTime>("StartTime", currTime);
                     }
                     // Start-now uses a one-second delay, and button start uses zero.
@@ -1082,7 +1082,7 @@ namespace LorraVex.Devices.Properties
                             // for alignment instead of LoggingInterval.
                             logIntervalForCalculation = (int)TelnotroDevice.Properties.MultiRateLoggingIntervals.Value[0].Interval.TotalSeconds;
                         }
-                        int launchDelay = TelnotroDevice.Properties.ModelNumber.Value == 9219 ? 15 : 5; //[BUG #44276]
+                        int launchDelay = TelnotroDevice.Properties.ModelNumber.Value == 9219 ? 15 : 5;
                         var _startTimeForDelay = TimeZoneInfo.ConvertTime(currTime, TimeZoneInfo.Utc, userTimeZoneInfo);
 
                         // The delay is computed from the projected start in the user's zone, so
