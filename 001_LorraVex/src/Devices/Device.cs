@@ -2378,16 +2378,16 @@ namespace LorraVex.Devices
 
         public CommandResponse SendCurruptDeviceCommand()
         {
-            var tatariyaArray = Encoding.ASCII.GetBytes("Corrupted Header");
+            var corruptedHeaderBytes = Encoding.ASCII.GetBytes("Corrupted Header");
             // Writes the text four bytes at a time. A 16-byte string gives writes at offsets 0, 4,
             // 8 and 12. A shorter tail would be copied into a zero-padded 4-byte buffer.
-            for (short packetCounter = 0; packetCounter < tatariyaArray.Length; packetCounter += 4)
+            for (short packetCounter = 0; packetCounter < corruptedHeaderBytes.Length; packetCounter += 4)
             {
                 var data = new byte[4];
-                if ((packetCounter + 4) <= tatariyaArray.Length)
-                    Array.ConstrainedCopy(tatariyaArray, packetCounter, data, 0, 4);
+                if ((packetCounter + 4) <= corruptedHeaderBytes.Length)
+                    Array.ConstrainedCopy(corruptedHeaderBytes, packetCounter, data, 0, 4);
                 else
-                    Array.ConstrainedCopy(tatariyaArray, packetCounter, data, 0, (tatariyaArray.Length % 4));
+                    Array.ConstrainedCopy(corruptedHeaderBytes, packetCounter, data, 0, (corruptedHeaderBytes.Length % 4));
 
                 var WRITECommand = new CommandWRITE(null, packetCounter, data);
                 var WRITEResponse = ExecuteCommand(WRITECommand, CancellationToken.None).Result;

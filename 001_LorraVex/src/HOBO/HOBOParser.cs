@@ -2442,8 +2442,8 @@ namespace LorraVex.HOBO
                 HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, 0x88C7, referenceLevelBytes);
 
                 //reference water level units
-                byte[] ruwl = new[] { updatedDevice.Property<byte>("ReferenceWaterLevelUnits").Value };
-                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, 0x88CB, ruwl);
+                byte[] referenceLevelUnitsBytes = new[] { updatedDevice.Property<byte>("ReferenceWaterLevelUnits").Value };
+                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, 0x88CB, referenceLevelUnitsBytes);
 
                 //reference water level time
                 byte[] rwlt = UtilityMethods.ConvertIntegerToBytes(updatedDevice.Property<int>("ReferenceWaterLevelTime").Value);

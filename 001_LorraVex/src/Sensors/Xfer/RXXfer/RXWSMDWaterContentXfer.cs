@@ -33,9 +33,9 @@ public class RXWSMDWaterContentXfer : BaseXfer
         
         // Closed-form cube root that inverts the cubic above, so it must change whenever the
         // forward coefficients change.
-        double luu = Math.Pow(465.31 * Math.Sqrt(2.16513E+9 * Math.Pow(real, 2) - 1.09135E+9 * real + 1.60141E+8) + 2.16513E+7 * real - 5.45674E+6, (1.0 / 3.0));
+        double cubeRoot = Math.Pow(465.31 * Math.Sqrt(2.16513E+9 * Math.Pow(real, 2) - 1.09135E+9 * real + 1.60141E+8) + 2.16513E+7 * real - 5.45674E+6, (1.0 / 3.0));
         // Undoes the scaling from line 64, using 2^12 - 1 = 4095.
-        double vin = ((827.16 + 1.98112 * luu - 33641.3 / luu) * (Math.Pow(2, wasDataBits) - 1)) / 2.5 / 1020;
+        double vin = ((827.16 + 1.98112 * cubeRoot - 33641.3 / cubeRoot) * (Math.Pow(2, wasDataBits) - 1)) / 2.5 / 1020;
         
         return (int) Math.Round(vin);
     }

@@ -48,21 +48,21 @@ public class RXWWLWaterLevelXfer : BaseXfer
         double atmPressure = (double)  arguments[1];
         double waterOrSewage = (double) arguments[2];
         
-        double luno;
+        double localWaterDensity;
         
         if (waterOrSewage > 0)
         {
-            luno = waterOrSewage;
+            localWaterDensity = waterOrSewage;
         }
         else
         {
-            luno = (999.83952 + 16.945176 * waterTemp - (0.0079870401 * Math.Pow(waterTemp, 2)) 
+            localWaterDensity = (999.83952 + 16.945176 * waterTemp - (0.0079870401 * Math.Pow(waterTemp, 2)) 
                 - (0.000046170461 * Math.Pow(waterTemp, 3)) + (0.00000010556302 * Math.Pow(waterTemp, 4)) 
                 - (0.00000000028054253 * Math.Pow(waterTemp, 5))) / (1.0 + 0.016879850 * waterTemp);
         }
         
-        double lunu = dataRaw - atmPressure;
+        double diffPressure = dataRaw - atmPressure;
         // Inverse of line 231. The cast truncates toward zero.
-        return (int) (9.80665 * luno * lunu / 1000);
+        return (int) (9.80665 * localWaterDensity * diffPressure / 1000);
     }
 }
