@@ -230,7 +230,7 @@ namespace LorraVex.HOBO
             if (length > 0)
             {
                 m_byaTagDataBytes = new byte[m_uiTagDataLength];
-                Array.Copy(data, 0, m_byaTagDataBytes, (int)0, (int)m_uiTagDataLength);
+                Array.Copy(data, 0, m_byaTagDataBytes, 0, (int)m_uiTagDataLength);
             }
             else
             {
@@ -523,7 +523,7 @@ namespace LorraVex.HOBO
             m_bIsGroupMember = false;
             m_bTagIsModified = false;
             m_byaTagDataBytes = new byte[m_uiTagDataLength];
-            Array.Copy(filedata, (int)offset, m_byaTagDataBytes, (int)0, (int)m_uiTagDataLength);
+            Array.Copy(filedata, (int)offset, m_byaTagDataBytes, 0, (int)m_uiTagDataLength);
         }
 
         #endregion

@@ -2246,7 +2246,7 @@ namespace LorraVex.Sensors
                     MeasurementType = MeasurementType.Voltage,
                     SensorRanges = new ISensorRangeSpec[]
                     {
-                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = (double)0.0, RealHigh = (double)130.0 }
+                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = 0.0, RealHigh = 130.0 }
                     },
                     Unit = Units.RMSVoltage
                 },
@@ -2260,7 +2260,7 @@ namespace LorraVex.Sensors
                     MeasurementType = MeasurementType.Current,
                     SensorRanges = new ISensorRangeSpec[]
                     {
-                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = (double)0.0, RealHigh = (double)15.0 }
+                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = 0.0, RealHigh = 15.0 }
                     },
                     Unit = Units.RMSCurrent
                 },
@@ -2274,7 +2274,7 @@ namespace LorraVex.Sensors
                     MeasurementType = MeasurementType.Power,
                     SensorRanges = new ISensorRangeSpec[]
                     {
-                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = (double)0.0, RealHigh = (double)1800.0 }
+                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = 0.0, RealHigh = 1800.0 }
                     },
                     Unit = Units.ActivePower
                 },
@@ -2288,7 +2288,7 @@ namespace LorraVex.Sensors
                     MeasurementType = MeasurementType.State,
                     SensorRanges = new ISensorRangeSpec[]
                     {
-                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = (double)0.0, RealHigh = (double)65.0 }
+                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = 0.0, RealHigh = 65.0 }
                     },
                     Unit = Units.ActiveEnergy
                 },
@@ -2302,7 +2302,7 @@ namespace LorraVex.Sensors
                     MeasurementType = MeasurementType.Power,
                     SensorRanges = new ISensorRangeSpec[]
                     {
-                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = (double)0.0, RealHigh = (double)1800.0 }
+                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = 0.0, RealHigh = 1800.0 }
                     },
                     Unit = Units.ApparentPower
                 },
@@ -2316,7 +2316,7 @@ namespace LorraVex.Sensors
                     MeasurementType = MeasurementType.Power,
                     SensorRanges = new ISensorRangeSpec[]
                     {
-                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = (double)0.0, RealHigh = (double)1.0 }
+                        new SensorRangeSpec { AlarmLow = 0, AlarmHigh = 0, RealLow = 0.0, RealHigh = 1.0 }
                     },
                     Unit = Units.PowerFactor
                 },
