@@ -2439,28 +2439,28 @@ namespace LorraVex.HOBO
 
                 // updated referenceleveldepth
                 byte[] referenceLevelBytes = UtilityMethods.ConvertFloatToBytes(updatedDevice.Property<float>("ReferenceWaterLevel").Value);
-                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, 0x88C7, referenceLevelBytes);
+                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, Definitions.kTAG_REF_WATER_LEVEL, referenceLevelBytes);
 
                 //reference water level units
                 byte[] referenceLevelUnitsBytes = new[] { updatedDevice.Property<byte>("ReferenceWaterLevelUnits").Value };
-                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, 0x88CB, referenceLevelUnitsBytes);
+                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, Definitions.kTAG_REF_WATER_LEVEL_UNITS, referenceLevelUnitsBytes);
 
                 //reference water level time
                 byte[] rwlt = UtilityMethods.ConvertIntegerToBytes(updatedDevice.Property<int>("ReferenceWaterLevelTime").Value);
-                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, 0x88C8, rwlt);
+                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, Definitions.kTAG_REF_WATER_LEVEL_TIME, rwlt);
 
                 //water density
                 byte[] rdl = UtilityMethods.ConvertFloatToBytes(updatedDevice.Property<float>("WaterDensity").Value);
-                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, 0x886D, rdl);
+                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, Definitions.kTAG_WATER_DENSITY, rdl);
 
                 //water density units
                 byte[] wb = new[] { updatedDevice.Property<byte>("WaterDensityUnits").Value };
-                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, 0x88CC, wb);
+                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, Definitions.kTAG_WATER_DENSITY_UNITS, wb);
 
                 //calculated water level
                 byte[] calculatedLevelBytes =
                     UtilityMethods.ConvertFloatToBytes(updatedDevice.Property<float>("CalculateWaterLevel").Value);
-                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, 0x88CD, calculatedLevelBytes);
+                HOBOHeaderTag.ReplaceHeaderTagValue(ref loggerData, Definitions.kTAG_CALC_WATER_LEVEL, calculatedLevelBytes);
 
                 var sensor =
                     updatedDevice.Properties.Channels.First(s => s.Value.ConfiguredSensorId == (byte)SensorId.ExtPress).Value;
