@@ -27,7 +27,7 @@ namespace HOBOconnect
         public static Microsoft.Maui.MauiWinUIWindow window;
         private static void Window_Activated(object sender, Microsoft.UI.Xaml.WindowActivatedEventArgs args)
         {
-            ZentaVia.is_window_active = args.WindowActivationState != Microsoft.UI.Xaml.WindowActivationState.Deactivated;
+            AppConstants.is_window_active = args.WindowActivationState != Microsoft.UI.Xaml.WindowActivationState.Deactivated;
         }
 #endif
         internal static string GetEnvironmentName()
@@ -91,7 +91,7 @@ namespace HOBOconnect
                         }
                         window = _window as Microsoft.Maui.MauiWinUIWindow;
                         window.Activated += Window_Activated;
-                        ZentaVia.window = window;
+                        AppConstants.window = window;
                     });
                     windows.OnResumed((window) =>
                     {

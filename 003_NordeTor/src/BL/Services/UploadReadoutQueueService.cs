@@ -47,9 +47,9 @@ public class UploadReadoutQueueService : IUploadReadoutQueueService
         // The source file is expected in the default location; copying with overwrite lets a
         // retried readout with the same name replace the queued copy.
         var oldLocationWithBinFile = Path.Combine(_fileService.DetfaultLocation, fileName);
-        var newLocationWithBinFile = Path.Combine(_fileService.DetfaultLocation, ZentaVia.ReadoutUploadQueueFolderName, fileName);
+        var newLocationWithBinFile = Path.Combine(_fileService.DetfaultLocation, AppConstants.ReadoutUploadQueueFolderName, fileName);
         _fileService.CopyFile(oldLocationWithBinFile, newLocationWithBinFile, true);
-        ApplicationLogger._LogInfo(this, "File copied to " + ZentaVia.ReadoutUploadQueueFolderName + " folder.", "StoreInFileQueue");
+        ApplicationLogger._LogInfo(this, "File copied to " + AppConstants.ReadoutUploadQueueFolderName + " folder.", "StoreInFileQueue");
 
         _bulkUploadService.Add(newLocationWithBinFile, readoutStartTime, _username, _password);
         _bulkUploadService.StartExecution();
@@ -74,7 +74,7 @@ public class UploadReadoutQueueService : IUploadReadoutQueueService
             _bulkUploadService.Abort();
         }
 
-        var fileNames = _fileService.GetAllFiles(ZentaVia.ReadoutUploadQueueFolderName);
+        var fileNames = _fileService.GetAllFiles(AppConstants.ReadoutUploadQueueFolderName);
         foreach (var file in fileNames)
         {
             // Matches when the file path contains an existing item's name, so a file already
@@ -97,11 +97,11 @@ public class UploadReadoutQueueService : IUploadReadoutQueueService
         // and no folder is created.
         if (_fileService.IsDirectoryExists("ReadoutUploadQueue"))
         {
-            _fileService.RenameFile("ReadoutUploadQueue", ZentaVia.ReadoutUploadQueueFolderName);
+            _fileService.RenameFile("ReadoutUploadQueue", AppConstants.ReadoutUploadQueueFolderName);
             return;
         }
-        ApplicationLogger._LogInfo(this, "Creating " + ZentaVia.ReadoutUploadQueueFolderName + " folder", "CreateFolderForStoringReadoutFiles");
-        _fileService.CreateFolder(ZentaVia.ReadoutUploadQueueFolderName);
+        ApplicationLogger._LogInfo(this, "Creating " + AppConstants.ReadoutUploadQueueFolderName + " folder", "CreateFolderForStoringReadoutFiles");
+        _fileService.CreateFolder(AppConstants.ReadoutUploadQueueFolderName);
     }
 
     public void AbortUpload(string workItemName)

@@ -87,7 +87,7 @@ namespace NordeTor.UI.Constants
 
         /// <summary>
         /// The ".hobo" ending is written out here and not taken from
-        /// ZentaVia.FILE_EXTENSION, so changing one leaves the other as it is.
+        /// AppConstants.FILE_EXTENSION, so changing one leaves the other as it is.
         /// </summary>
         public const string ConfigForcedHeaderReadout = "ForcedHeaderReadout.hobo";
 

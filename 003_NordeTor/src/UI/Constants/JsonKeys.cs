@@ -72,7 +72,7 @@ namespace NordeTor.UI.Constants
         // Config SETTINGS
         public const string ConfigSingleIntervalOptions = "SingleIntervalOptions";
         /// <summary>
-        /// Uses the same text as ZentaVia.DEVICE_CONFIG_SECTION_LOGGING_SETUP.
+        /// Uses the same text as AppConstants.DEVICE_CONFIG_SECTION_LOGGING_SETUP.
         /// </summary>
         public const string ConfigSectionLoggingSetup = "LoggingSetup";
 
@@ -114,7 +114,7 @@ namespace NordeTor.UI.Constants
         public const string TypeMultiRateLoggingInterval = "MultiRateLoggingInterval";
         public const string TypeConfigLock = "ConfigLock";
         /// <summary>
-        /// Uses the same text as ZentaVia.DEVICE_CONFIG_SECTION_HOBOLINK_INTEGRATION.
+        /// Uses the same text as AppConstants.DEVICE_CONFIG_SECTION_HOBOLINK_INTEGRATION.
         /// </summary>
         public const string TypeHoboLinkIntegration = "HoboLinkIntegration";
 

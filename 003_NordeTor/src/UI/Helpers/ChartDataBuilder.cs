@@ -143,7 +143,7 @@ public class ChartDataBuilder
                         ChartDataPoint = new CircularObservableCollection<IReading>(-1),
                         Title = channelName,
                         LegendDisplayText = ld,
-                        Color = ZentaVia.GetColor(ch),
+                        Color = AppConstants.GetColor(ch),
                         IsYAxisVisible = isYAxisVisible,
                         IsStatisticalData = isStaticData,
                         Tag = ch.ToString(),
@@ -191,7 +191,7 @@ public class ChartDataBuilder
                         // under separate codes; e.g. code 544 for ordinal 2 becomes 646.
                         eventCode += (short)(100 + channelOrdinal1);
 
-                        var associatedColor = ZentaVia.GetColor(eventChannel.DataOrdinal);
+                        var associatedColor = AppConstants.GetColor(eventChannel.DataOrdinal);
 
                         eventIcon.MarkerStroke = ColorConverter.ToOxyColor(associatedColor);
                     }

@@ -548,7 +548,7 @@ namespace NordeTor.UI.Utilities
 
                 return theName;
             }
-            else if (key == Constants.ZentaVia.DEVICE_CONFIG_SECTION_CONFIGURATION_LOCK)
+            else if (key == Constants.AppConstants.DEVICE_CONFIG_SECTION_CONFIGURATION_LOCK)
             {
                 return AppResources.PasswordProtectConfigLabel;
             }

@@ -15,7 +15,7 @@ namespace NordeTor.UI.Utilities
         #region Methods
 
         /// <summary>
-        /// The name followed by the date in <see cref="ZentaVia.FILE_NAME_FORMAT"/>. With both
+        /// The name followed by the date in <see cref="AppConstants.FILE_NAME_FORMAT"/>. With both
         /// zones given, the date is read in the source zone and written in the target zone.
         /// </summary>
         public static string GetHoboFileName(string name, DateTime date, TimeZoneInfo sourceTimeZoneInfo = null, TimeZoneInfo targetTimeZoneInfo = null)
@@ -25,7 +25,7 @@ namespace NordeTor.UI.Utilities
                 date = TimeZoneInfo.ConvertTime(DateTime.SpecifyKind(date, DateTimeKind.Unspecified), sourceTimeZoneInfo, targetTimeZoneInfo);
             }
 
-            return name + date.ToString(ZentaVia.FILE_NAME_FORMAT);
+            return name + date.ToString(AppConstants.FILE_NAME_FORMAT);
         }
 
         /// <summary>

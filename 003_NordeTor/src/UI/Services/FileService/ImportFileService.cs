@@ -65,7 +65,7 @@ public class ImportFileService : IImportFileService
                         // Admin mode puts files into one of two subfolders of the default
                         // location, chosen by moveToReadQueue. Existing files of the same name are
                         // overwritten.
-                        string folderPath = Path.Combine(_fileService.DetfaultLocation ,moveToReadQueue ? ZentaVia.ReadoutUploadQueueFolderName :ZentaVia.DataGapHoboFilesFolderName );  
+                        string folderPath = Path.Combine(_fileService.DetfaultLocation ,moveToReadQueue ? AppConstants.ReadoutUploadQueueFolderName :AppConstants.DataGapHoboFilesFolderName );  
                         Directory.CreateDirectory(folderPath);
                         _fileService.CopyFileToFolder(file.FullPath, folderPath);
                     }

@@ -38,7 +38,7 @@ namespace NordeTor.UI.UWP.Services
 
                 var picker = new FileOpenPicker();
 
-                nint windowHandle = WindowNative.GetWindowHandle(ZentaVia.window);
+                nint windowHandle = WindowNative.GetWindowHandle(AppConstants.window);
 
                 picker.ViewMode = PickerViewMode.List;
                 picker.SuggestedStartLocation = PickerLocationId.DocumentsLibrary;
@@ -94,7 +94,7 @@ namespace NordeTor.UI.UWP.Services
         public async Task<string> PickFolder()
         {
             var picker = new FolderPicker(){ SuggestedStartLocation = PickerLocationId.Desktop };
-            var windowHandle = WindowNative.GetWindowHandle(ZentaVia.window);
+            var windowHandle = WindowNative.GetWindowHandle(AppConstants.window);
             // As in PickFile, the picker needs the window handle before it is shown.
             InitializeWithWindow(picker, windowHandle);
 

@@ -37,7 +37,7 @@ namespace NordeTor.UI.ViewModels.Dashboard
                 {
                     if (chartData != null)
                     {
-                        chartData.Color = ZentaVia.GetColor(colorIndex);
+                        chartData.Color = AppConstants.GetColor(colorIndex);
                         // Stored points are not reloaded; each loaded channel starts with an empty
                         // point collection and fills again from live readings.
                         chartData.ChartDataPoint = new CircularObservableCollection<LorraVex.HOBO.IReading>(_pointsRange);
@@ -91,7 +91,7 @@ namespace NordeTor.UI.ViewModels.Dashboard
                 Units = Preferences.Units == 0 ? channel.UsUnit : channel.SiUnit,
                 SiUnit = channel.SiUnit,
                 UsUnit = channel.UsUnit,
-                Color = ZentaVia.GetColor(channelIndex),
+                Color = AppConstants.GetColor(channelIndex),
                 ChartDataPoint = new CircularObservableCollection<LorraVex.HOBO.IReading>(_pointsRange),
                 Title = $"{LorraVex.Sensors.SensorLabels.STRING[(int)channel.SensorType] + " " + (Preferences.Units == 0 ? channel.UsUnit : channel.SiUnit)}",
                 LegendDisplayText = channel.DisplayName,

@@ -227,7 +227,7 @@ namespace NordeTor.UI.ViewModels.Dashboard
             ApplicationLogger._LogInfo(this, "Adjusting Chart Colors");
             for (int i = 0; i < ChartDataSource.Count; i++)
             {
-                ChartDataSource[i].Color = ZentaVia.GetColor(i + 1);
+                ChartDataSource[i].Color = AppConstants.GetColor(i + 1);
             }
         }
         private void EditChannels(object obj)
@@ -382,7 +382,7 @@ namespace NordeTor.UI.ViewModels.Dashboard
             ApplicationLogger._LogInfo(this, $"Adjusting Chart Colors for the theme {newTheme.ToString()}");
             for (int i = 0; i < _chartDataSource.Count; i++)
             {
-                _chartDataSource[i].Color = ZentaVia.GetColor(i + 1);
+                _chartDataSource[i].Color = AppConstants.GetColor(i + 1);
             }
         }
 

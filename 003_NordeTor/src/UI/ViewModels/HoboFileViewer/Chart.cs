@@ -197,7 +197,7 @@ public class Chart : ObservableObject
                     ChartDataPoint = new CircularObservableCollection<IReading>(range),
                     Visible = isYAxisVisible,
                     Title = title,
-                    Color = ZentaVia.GetColor(Tag),
+                    Color = AppConstants.GetColor(Tag),
                     IsYAxisVisible = isYAxisVisible,
                     Units = title,
                     OppositePosition = oppositePosition,

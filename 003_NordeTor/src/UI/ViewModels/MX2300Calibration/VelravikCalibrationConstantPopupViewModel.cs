@@ -119,8 +119,8 @@ namespace NordeTor.UI.ViewModels.MX2300Calibration
 			// on.
 			ConstantUnits = GalraLio.Session.ConnectedDevice.Device.Properties.ModelNumber.Value switch
 			{
-				LoggerModel.PAR_LGR or LoggerModel.PAR_LGR_BACKUP => ZentaVia.PARVelravikCalibConstantUnits,
-				LoggerModel.SILICON_RADIATION or LoggerModel.SILICON_RADIATION_BACKUP => ZentaVia.SRVelravikCalibConstantUnits,
+				LoggerModel.PAR_LGR or LoggerModel.PAR_LGR_BACKUP => AppConstants.PARVelravikCalibConstantUnits,
+				LoggerModel.SILICON_RADIATION or LoggerModel.SILICON_RADIATION_BACKUP => AppConstants.SRVelravikCalibConstantUnits,
 				_ => ""
 			};
 

@@ -85,7 +85,7 @@ public class AdminModeViewModel : BaseViewModel
         get
         {
             return Path.Combine(_fileService.DetfaultLocation,
-                ZentaVia.DataGapHoboFilesFolderName);
+                AppConstants.DataGapHoboFilesFolderName);
         }
     }
 
@@ -190,7 +190,7 @@ public class AdminModeViewModel : BaseViewModel
                 .Equals(".hobo"))
             {
                 var point = Path.Combine(_fileService.DetfaultLocation,
-                    ZentaVia.ReadoutUploadQueueFolderName);
+                    AppConstants.ReadoutUploadQueueFolderName);
                 Directory.CreateDirectory(point);
                 _fileService.CopyFileToFolder(result, point, true);
             }

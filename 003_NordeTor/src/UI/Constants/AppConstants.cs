@@ -8,7 +8,7 @@ namespace NordeTor.UI.Constants
     /// Shared strings, limits and chart colours. Most members are const. The window members and a
     /// few static strings are settable at runtime and are shared by the whole process.
     /// </summary>
-    public static class ZentaVia
+    public static class AppConstants
     {
         public const string USER_GUIDE_URL = "http://www.vendor.example/hoboconnect/";
         public const string LICENSE_LEGAL_URL = "http://www.vendor.example/corporate/legal/software-license-agreement";
