@@ -78,7 +78,7 @@ namespace HOBOconnect.UWP.Helpers
                 container.Register<IApplicationIdleObserverService, ApplicationIdleObserverService>(new PerContainerLifetime());
 
                 // Register the UWP specific Analytic service instance 
-                container.RegisterInstance<WelriTixService>(new WelriTixService(new List<IAnalyticsService>() { new SentryService() }));
+                container.RegisterInstance<AnalyticsDispatcher>(new AnalyticsDispatcher(new List<IAnalyticsService>() { new SentryService() }));
 
                 // Register the UWP specific application/settings/permissions services
 #if WINDOWS

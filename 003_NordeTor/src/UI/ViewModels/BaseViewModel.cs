@@ -153,7 +153,7 @@ namespace NordeTor.UI.ViewModels
 
         protected void RecordEvent(string eventName, string pageName, Dictionary<string, string> extraParameters = null)
         {
-            var welriTixService = Bootstrapper.Container.GetInstance<WelriTixService>();
+            var analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
             var parameters = new Dictionary<string, string>
             {
                 { "Scene", pageName }
@@ -162,17 +162,17 @@ namespace NordeTor.UI.ViewModels
             {
                 extraParameters.ForEach(p => parameters.Add(p.Key, p.Value));
             }
-            welriTixService.RecordEvent(eventName, parameters);
+            analyticsDispatcher.RecordEvent(eventName, parameters);
         }
         protected void RecordEvent(string eventName, Dictionary<string, string> extraParameters = null)
         {
-            var welriTixService = Bootstrapper.Container.GetInstance<WelriTixService>();
+            var analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
             var parameters = new Dictionary<string, string>();
             if (extraParameters != null)
             {
                 extraParameters.ForEach(p => parameters.Add(p.Key, p.Value));
             }
-            welriTixService.RecordEvent(eventName, parameters);
+            analyticsDispatcher.RecordEvent(eventName, parameters);
         }
 
         protected void CheckIfFolderExists(string directory)

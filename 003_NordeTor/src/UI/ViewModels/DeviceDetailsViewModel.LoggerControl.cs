@@ -671,7 +671,7 @@ namespace NordeTor.UI.ViewModels
         private void RecordEvent(string eventName)
         {
             // The analytics service may be absent, in which case nothing is recorded.
-            _welriTixService?.RecordEvent(eventName, new Dictionary<string, string>() {
+            _analyticsDispatcher?.RecordEvent(eventName, new Dictionary<string, string>() {
                     { "Scene","Connected" }
                 });
         }

@@ -187,7 +187,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
                                 { "Scene", "Connected" },
                                 { "AudibleAlarm", key } 
                             };
-                    _welriTixService.RecordEvent("Audible_Alarm", analyticsData);
+                    _analyticsDispatcher.RecordEvent("Audible_Alarm", analyticsData);
                 }
             }
 
@@ -201,7 +201,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
                     var refernceWaterLevel = modifiedProperties.FirstOrDefault(d => d.Key.Equals("ReferenceWaterLevel")); ;
                     if (refernceWaterLevel.Value != null)
                     {
-                        _welriTixService?.RecordEvent("Configure_Water_Level_Params", new Dictionary<string, string>
+                        _analyticsDispatcher?.RecordEvent("Configure_Water_Level_Params", new Dictionary<string, string>
                         {
                             {"Scene" , "Connected"},
                             {"Water_Density_KGM3",  DeviceInfo.Device!.Properties.WaterDensity!.Value.ToString()},

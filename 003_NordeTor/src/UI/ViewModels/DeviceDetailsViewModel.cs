@@ -83,7 +83,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
     private readonly IAccountService _accountService;
     private readonly IFirmwareManager _firmwareManager;
     private readonly ConfigurationUploadQueue _configuraionUploadQueue;
-    private readonly WelriTixService _welriTixService;
+    private readonly AnalyticsDispatcher _analyticsDispatcher;
     private readonly BulkUploadDataFilesViewModel _uploadReadoutService;
     private readonly IDeviceBatteryService _deviceBatteryService;
     private readonly IDeviceGroupsService _deviceGroupsService;
@@ -646,7 +646,7 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
 	// between them.
 	ConfigurationViewModel = new ConfigurationViewModel();
 	_configuraionUploadQueue = Bootstrapper.Container.GetInstance<ConfigurationUploadQueue>();
-	_welriTixService = Bootstrapper.Container.GetInstance<WelriTixService>();
+	_analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
 	_uploadReadoutService = uploadReadoutService;
 	_deviceBatteryService = deviceBatteryService;
 	_deviceGroupsService = deviceGroupsService;

@@ -30,7 +30,7 @@ namespace NordeTor.UI.ViewModels
     /// </summary>
     public class OptionsSelectViewModel : ConfigViewCellViewModel
     {
-        private readonly WelriTixService _welriTixsService = Bootstrapper.Container.GetInstance<WelriTixService>();
+        private readonly AnalyticsDispatcher _analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
 
         private readonly IDeviceGroupsService _deviceGroupService = Bootstrapper.Container.GetInstance<IDeviceGroupsService>();
 
@@ -612,7 +612,7 @@ namespace NordeTor.UI.ViewModels
             };
 
             // A missing analytics service is tolerated; the event is simply not recorded.
-            _welriTixsService?.RecordEvent(eventName, eventInfo);
+            _analyticsDispatcher?.RecordEvent(eventName, eventInfo);
         }
     }
 }

@@ -34,7 +34,7 @@ namespace NordeTor.UI.ViewModels
             set => SetProperty(ref _password, value);
         }
 
-        private readonly WelriTixService _welriTixService;
+        private readonly AnalyticsDispatcher _analyticsDispatcher;
 
         /// <summary>
         /// Resolved at field initialisation, before the constructor body runs. IsLocked copies its
@@ -49,7 +49,7 @@ namespace NordeTor.UI.ViewModels
             Password = "";
             IsLocked = vm.IsLocked;
             InvalidPassword = new EventHandler<InvalidPasswordCharacterEventArgs>(InvalidCharacterEntered);
-            _welriTixService = Bootstrapper.Container.GetInstance<WelriTixService>();
+            _analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
         }
 
         #region Events
@@ -155,7 +155,7 @@ namespace NordeTor.UI.ViewModels
         private void RecordEvent(string eventName)
         {
             // Skipped when the analytic service was not resolved. The scene is always "Connected".
-            _welriTixService?.RecordEvent(eventName, new Dictionary<string, string>{
+            _analyticsDispatcher?.RecordEvent(eventName, new Dictionary<string, string>{
                 { "Scene", "Connected"},});
         }
 

@@ -26,7 +26,7 @@ public class StartLoggingPopupViewModel : ConfigViewCellViewModel
 {
     #region Fields
 
-    private readonly WelriTixService _welriTixService;
+    private readonly AnalyticsDispatcher _analyticsDispatcher;
     private bool _isEventStateOptionSelected;
     private TimeSpan _maximumTime;
     private DateTime _maximumDate;
@@ -46,7 +46,7 @@ public class StartLoggingPopupViewModel : ConfigViewCellViewModel
     {
         #region Dependency Injection setup
 
-        _welriTixService = Bootstrapper.Container.GetInstance<WelriTixService>();
+        _analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
 
         _deviceSerialNumber = GalraLio.Session.ConnectedDevice.Device
             .Properties.SerialNumber.Value;
@@ -350,7 +350,7 @@ public class StartLoggingPopupViewModel : ConfigViewCellViewModel
                     new DeviceConfigurationValuesUpdatedMessage("StartType", null));
 
                 ConfigurationValue = StartLoggingOptions.First(s => s.IsCheckVisible).Option;
-                _welriTixService.RecordEvent("Start_Option", new Dictionary<string, string>{{"Scene", "Config"}});
+                _analyticsDispatcher.RecordEvent("Start_Option", new Dictionary<string, string>{{"Scene", "Config"}});
             }
         }
 

@@ -26,7 +26,7 @@ namespace NordeTor.UI.ViewModels
     /// </summary>
     public class StopLoggingPopupViewModel : ConfigViewCellViewModel
     {
-        private readonly WelriTixService _welriTixService;
+        private readonly AnalyticsDispatcher _analyticsDispatcher;
         /// <summary>
         /// Stays true from the start of the constructor until the end of SetDefaultValues.
         /// </summary>
@@ -170,7 +170,7 @@ namespace NordeTor.UI.ViewModels
             // Set before the base constructor's work continues so that initialization is flagged
             // for the whole default-value setup.
             _isInitializing = true;
-            _welriTixService = Bootstrapper.Container.GetInstance<WelriTixService>();
+            _analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
             // Unsubscribing first keeps the handler from being registered twice for this instance.
             GalraLio.AppMessenger.Unsubscribe<StopOptionsAllowedStateMessage>(UpdateStopOptionsState);
             GalraLio.AppMessenger.Subscribe<StopOptionsAllowedStateMessage>(UpdateStopOptionsState);
@@ -323,7 +323,7 @@ namespace NordeTor.UI.ViewModels
                     // carries null so it does not loop back into that branch.
                     GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("StopType.MemoryOption", null));
 
-                    _welriTixService?.RecordEvent("Stop_Option", new Dictionary<string, string>
+                    _analyticsDispatcher?.RecordEvent("Stop_Option", new Dictionary<string, string>
                     {
                         { "Scene", "Config" },
                     });

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace NordeTor.UI.Services.AnalyticsService
 {
     /// <summary>
-    /// One analytics backend that WelriTixService forwards events to.
+    /// One analytics backend that AnalyticsDispatcher forwards events to.
     /// </summary>
     public interface IAnalyticsService
     {

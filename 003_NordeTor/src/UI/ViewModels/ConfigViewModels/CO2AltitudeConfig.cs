@@ -34,7 +34,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
     {
         private string _sensorChannel;
         private const string translationName = "Label";
-        private readonly WelriTixService _welriTixsService;
+        private readonly AnalyticsDispatcher _analyticsDispatcher;
         /// <summary>
         /// The parent is held weakly so that this view model does not keep the parent cell alive.
         /// </summary>
@@ -126,7 +126,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
         public CO2AltitudeConfig(SensorConfigViewCellViewModel parentVM, Dictionary<string, object> config)
         {
             _parent = new WeakReference<SensorConfigViewCellViewModel>(parentVM);
-            _welriTixsService = Bootstrapper.Container.GetInstance<NordeTor.UI.Services.AnalyticsService.WelriTixService>();
+            _analyticsDispatcher = Bootstrapper.Container.GetInstance<NordeTor.UI.Services.AnalyticsService.AnalyticsDispatcher>();
             Config = config;
             // The channel key is taken as the first entry of the "PropertyName" list. The cast
             // throws if that entry is missing or is not a List<object>.
@@ -188,7 +188,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
         }
         void RecordEvent(string eventName)
         {
-            _welriTixsService?.RecordEvent(eventName, new Dictionary<String, String>() {{"Scene", "Config"}});
+            _analyticsDispatcher?.RecordEvent(eventName, new Dictionary<String, String>() {{"Scene", "Config"}});
         }
         public IDeviceService DeviceService => NordeTor.UI.Utilities.Bootstrapper.Container.GetInstance<IDeviceService>();
 

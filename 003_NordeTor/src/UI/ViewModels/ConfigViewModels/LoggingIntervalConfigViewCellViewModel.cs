@@ -29,7 +29,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 	/// </summary>
 	public class LoggingIntervalConfigViewCellViewModel : ConfigViewCellViewModel
 	{
-		private readonly WelriTixService _welriTixService;
+		private readonly AnalyticsDispatcher _analyticsDispatcher;
 		private TimeSpan _maxTime;
 		public ICommand ItemSelectedCommand { get; set; }
 		public TimeSpan MaximumTime
@@ -145,7 +145,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 				MinimumTime = TimeSpan.FromSeconds(1);
 			}
 				
-			_welriTixService = Bootstrapper.Container.GetInstance<WelriTixService>();
+			_analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
 			propertyName = ((List<object>)Config["PropertyName"]).First().ToString();
 			ItemSelectedCommand = new Command<IOptionItem>(OptionSelected);
 			SetDefaultValues();
@@ -255,7 +255,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
 						UpdateValues();
 
-						_welriTixService?.RecordEvent("Logging_Interval", new Dictionary<string, string>() { { "Scene", "Config" } });
+						_analyticsDispatcher?.RecordEvent("Logging_Interval", new Dictionary<string, string>() { { "Scene", "Config" } });
 
 						DeviceConfigurationValuesUpdatedMessage message = new DeviceConfigurationValuesUpdatedMessage("LoggingInterval");
 						GalraLio.AppMessenger.Publish(message);

@@ -23,7 +23,7 @@ using Command = NordeTor.UI.Utilities.Command;
 
 public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
 {
-    private readonly WelriTixService _welriTixsService;
+    private readonly AnalyticsDispatcher _analyticsDispatcher;
     private readonly int _minBurstIntervalAllowed;
     private TimeSpan _burstLoggingSpan;
     private bool _isStatsEnabled;
@@ -103,7 +103,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
         SamplingIntervalOptions = new ObservableCollection<IOptionItem>();
         // The option lists must exist before the defaults are loaded from the device.
         SetDefaultValues();
-        _welriTixsService = Bootstrapper.Container.GetInstance<WelriTixService>();
+        _analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
 
         LoggingModeOptionCommand = new Command(obj =>
         {
@@ -546,7 +546,7 @@ public class LoggingModeConfigViewCellViewModel : ConfigViewCellViewModel
 
     private void RecordEvent(string eventName)
     {
-        _welriTixsService?.RecordEvent(eventName, new Dictionary<string, string>
+        _analyticsDispatcher?.RecordEvent(eventName, new Dictionary<string, string>
         {
             { "Scene", "Config" }
         });

@@ -33,7 +33,7 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
     /// <summary>
     /// The analytics service.
     /// </summary>
-    private readonly WelriTixService _welriTixService;
+    private readonly AnalyticsDispatcher _analyticsDispatcher;
 
     /// <summary>
     /// The time intervals
@@ -184,7 +184,7 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
         // The eighteen-hour limit is set before SetDefaultValues so it is in place before the
         // intervals are built.
         MaximumTime = new TimeSpan(18, 00, 00);
-        _welriTixService = Bootstrapper.Container.GetInstance<WelriTixService>();
+        _analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
         TimeIntervals = [];
         AddLoggingIntervalCommand = new Command(CheckIfNewLoggingIntervalCanBeAdded);
         DeleteLoggingIntervalCommand = new Command(DeleteLoggingIntervalTapped);
@@ -525,7 +525,7 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
                 }
 
                 device.Properties.MultiRateLoggingIntervals.Value = intervalProperty;
-                _welriTixService.RecordEvent("Multiple_Logging_Intervals", analyticsData);
+                _analyticsDispatcher.RecordEvent("Multiple_Logging_Intervals", analyticsData);
                 GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("LoggingIntervals",
                     TimeIntervals));
 

@@ -41,7 +41,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
     {
         bool isReferenceTimeSelectionInProcess = false;
         private readonly bool isCalibrating;
-        private readonly WelriTixService _welriTixService;
+        private readonly AnalyticsDispatcher _analyticsDispatcher;
         private string _waterDepthSensorName;
         private WaterDepth2ESensor _waterDepthSensor;
         private (string, float)[] _waterLevelDensities;
@@ -148,7 +148,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
         {
             this.isCalibrating = isCalibrating;
 
-            _welriTixService = Utilities.Bootstrapper.Container.GetInstance<WelriTixService>();
+            _analyticsDispatcher = Utilities.Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
 
             ReferenceWaterLevelUnitSelectedCommand = new Command(OnReferenceWaterLevelUnitChanged);
             WaterDensityUnitSelectedCommand = new Command(OnWaterDensityUnitChanged);
@@ -1053,7 +1053,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             string screenType = IsHoboFileViewMode ?
                 "Edit_Datafile_Water_Level_Params" : "Update_Water_Level_Params";
 
-            _welriTixService?.RecordEvent(screenType, new Dictionary<string, string>() {
+            _analyticsDispatcher?.RecordEvent(screenType, new Dictionary<string, string>() {
                 { "Scene", "Connected" },
                 { "Water_Density_KGM3", newWaterDensity.ToString() },
                 { "Reference_Water_Level_Meters", newReferenceWaterLevel.ToString() }

@@ -60,7 +60,7 @@ public class BaseFileExportViewModel : BaseViewModel
 
     protected readonly IPlatformInfo _platformInfo;
 
-    protected readonly WelriTixService _analyticService;
+    protected readonly AnalyticsDispatcher _analyticService;
 
     protected readonly IAppVersion _appVersion;
 
@@ -104,7 +104,7 @@ public class BaseFileExportViewModel : BaseViewModel
         _platformService = platformService;
         _platformInfo = NorsaFen.Current.GetInstance<IPlatformInfo>();
         _appVersion = appVersion;
-        _analyticService = Bootstrapper.Container.GetInstance<WelriTixService>();
+        _analyticService = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
 
         ExportCsvFileCommand = new Utilities.Command((object obj) =>
         {

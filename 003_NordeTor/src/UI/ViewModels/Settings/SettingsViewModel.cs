@@ -46,7 +46,7 @@ public class SettingsViewModel : BaseViewModel
     private readonly DialogStateChangedMessage _shareLogsWithOnsetDialog = new DialogStateChangedMessage();
     private int _taps;
     private const int _requiredTapsForDeveloperMode = 5;
-    private readonly WelriTixService _analyticService = null;
+    private readonly AnalyticsDispatcher _analyticService = null;
     private bool _isBusy;
     public bool isInitalising = true;
 
@@ -400,7 +400,7 @@ public class SettingsViewModel : BaseViewModel
             _ = NavigationService.NavigateToAsync<BulkConfigurationSetupViewModel>(DisplayType.Page);
         });
 
-        _analyticService = BaseViewModel.Container.GetInstance<WelriTixService>();
+        _analyticService = BaseViewModel.Container.GetInstance<AnalyticsDispatcher>();
         // Runs before LoginService is assigned, and only sets CurrentAccount.
         SetHoboLinkAccountStatusAndLogoutVisibility();
         AboutCommand = new Command(AboutTapped);

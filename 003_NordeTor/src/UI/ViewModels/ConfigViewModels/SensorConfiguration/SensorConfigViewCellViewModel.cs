@@ -20,7 +20,7 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
 
 public class SensorConfigViewCellViewModel : ConfigViewCellViewModel, IDeviceConfigurationSection
 {
-    private readonly WelriTixService _welriTixsService;
+    private readonly AnalyticsDispatcher _analyticsDispatcher;
 
     private readonly Dictionary<string, ISensorConfiguration> _customConfigurations = [];
 
@@ -176,7 +176,7 @@ public class SensorConfigViewCellViewModel : ConfigViewCellViewModel, IDeviceCon
     {
         _isInitializing = true;
 
-        _welriTixsService = Bootstrapper.Container.GetInstance<WelriTixService>();
+        _analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
 
         Ordinal = Convert.ToInt32(config["Ordinal"]);
 
@@ -375,7 +375,7 @@ public class SensorConfigViewCellViewModel : ConfigViewCellViewModel, IDeviceCon
         // it to re-run CheckIfLoggingCanBeDisabled.
         GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage(".Sensor.Enabled", channel.ChannelId));
 
-        _welriTixsService.RecordEvent(
+        _analyticsDispatcher.RecordEvent(
             "Alarm_Mode",
             new Dictionary<string, string>
         {

@@ -12,12 +12,12 @@ namespace NordeTor.UI.Services.AnalyticsService
     /// Fans each event out to every registered analytics service, adding device-derived default
     /// parameters first.
     /// </summary>
-    public class WelriTixService
+    public class AnalyticsDispatcher
     {
         private readonly IList<IAnalyticsService> _analyticsServices;
         private readonly INordeTorService _nordeTorService;
 
-        public WelriTixService(IList<IAnalyticsService> analyticsServices)
+        public AnalyticsDispatcher(IList<IAnalyticsService> analyticsServices)
         {
             _analyticsServices = analyticsServices;
             _nordeTorService = NorsaFen.Current.GetInstance<INordeTorService>(UIConstants.DefaultServicesKey);
