@@ -5,6 +5,7 @@ using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Models;
 using NordeTor.UI.Behaviors;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models.BulkExport;
 using NordeTor.UI.Resources;
@@ -303,12 +304,12 @@ namespace NordeTor.UI.ViewModels.BulkExport
                     // their original sizes. If copying fails partway, the total holds only the
                     // files counted before the error, so the size check can fall under the limit.
                     var totalSize = GetFileSizeAndCopyFiles();
-                    ApplicationLogger._LogInfo(this, $"All files size {totalSize} of total file size defined {15728640}", nameof(ShareExportedFiles));
+                    ApplicationLogger._LogInfo(this, $"All files size {totalSize} of total file size defined {AppConstants.TOTAL_FILES_LIMIT}", nameof(ShareExportedFiles));
 
                     // At 15728640 bytes (15 MiB) or more, the copies in _destinationPath are
                     // zipped and shared as one file; below that, each exported file is shared on
                     // its own.
-                    if (totalSize >= 15728640L)
+                    if (totalSize >= AppConstants.TOTAL_FILES_LIMIT)
                     {
                         ZipAndShareFiles();
                     }
@@ -332,11 +333,11 @@ namespace NordeTor.UI.ViewModels.BulkExport
                     var zipFileService = NordeTor.UI.Utilities.Bootstrapper.Container.GetInstance<IZipFileService>();
                     await zipFileService.ZipFileAsync(_destinationPath, _zipFilePath);
                     var fileInfo = new FileInfo(_zipFilePath);
-                    ApplicationLogger._LogInfo(this, $"Zip size {fileInfo.Length} of total zip size defined {20971520}", nameof(ZipAndShareFiles));
+                    ApplicationLogger._LogInfo(this, $"Zip size {fileInfo.Length} of total zip size defined {AppConstants.ZIP_FILE_LIMIT}", nameof(ZipAndShareFiles));
                     // The zip is checked against a second, larger limit of 20971520 bytes (20
                     // MiB). Above it the user is warned first and can still choose to share the
                     // zip.
-                    if (fileInfo.Length > 20971520L)
+                    if (fileInfo.Length > AppConstants.ZIP_FILE_LIMIT)
                     {
                         await DialogService.ShowMessage(AppResources.DataFileExportAndShare, AppResources.ExportZipFileSizeExceededMessage,
                                                                             string.Empty, AppResources.ButtonShare,

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Input;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.AnalyticsService;
 using NordeTor.UI.Utilities;
@@ -741,7 +742,7 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
         else
         {
             MinimumStepperValue = MinimumNumberOfSamples;
-            MaximumStepperValue = 35592;
+            MaximumStepperValue = AppConstants.MaximumNumberOfSamplesFor2001;
         }
     }
 

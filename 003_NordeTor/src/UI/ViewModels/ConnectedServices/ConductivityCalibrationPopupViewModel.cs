@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models;
 using NordeTor.UI.Models.Database;
@@ -234,9 +235,9 @@ namespace NordeTor.UI.ViewModels.ConnectedServices
         {
             base.OnDisAppearing();
             if (Preferences.ShouldDisableShortInactivityTimer)
-                _applicationIdleObserverService.ChangeMaxIdleTime(21600);
+                _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutLongTimeInSeconds);
             else
-                _applicationIdleObserverService.ChangeMaxIdleTime(300);
+                _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutTimeInSeconds);
             NorsaFen.Current.Unsubscribe<ConductivityCalibrationDataMessage>(UpdateReadings);
             NorsaFen.Current.Unsubscribe<ConductivityMeasurementsDataMessage>(UpdateSensorReadings);
             ResetCalibrationInfo();

@@ -1,5 +1,6 @@
 using CommunityToolkit.Mvvm.Input;
 using NordeTor.BL.Helpers;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
@@ -550,11 +551,11 @@ public class U26DoCCalibrationPopupViewModel : BaseViewModel
         // depending on the preference.
         if (Preferences.ShouldDisableShortInactivityTimer)
         {
-            _applicationIdleObserverService.ChangeMaxIdleTime(21600);
+            _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutLongTimeInSeconds);
         }
         else
         {
-            _applicationIdleObserverService.ChangeMaxIdleTime(300);
+            _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutTimeInSeconds);
         }
     }
 

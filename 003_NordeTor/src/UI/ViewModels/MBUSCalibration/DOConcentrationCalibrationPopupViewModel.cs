@@ -1,6 +1,7 @@
 using CommunityToolkit.Mvvm.Input;
 using LightInject;
 using NordeTor.BL.Helpers;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models;
 using NordeTor.UI.Popups;
@@ -386,9 +387,9 @@ public class DOConcentrationCalibrationPopupViewModel : BaseViewModel
     {
         base.OnDisAppearing();
         if (Preferences.ShouldDisableShortInactivityTimer)
-            _applicationIdleObserverService.ChangeMaxIdleTime(21600);
+            _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutLongTimeInSeconds);
         else
-            _applicationIdleObserverService.ChangeMaxIdleTime(300);
+            _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutTimeInSeconds);
         NorsaFen.Current.Unsubscribe<LorraVex.Devices.Calibration.DO.DOCalibrationDataMessage>(UpdateReadings);
         // Clearing the summary and unsubscribing before closing means no later message can touch
         // the old points.

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using CommunityToolkit.Mvvm.Input;
 using NordeTor.BL.Helpers;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Models;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
@@ -430,11 +431,11 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
         base.OnDisAppearing();
         if (Preferences.ShouldDisableShortInactivityTimer == true)
         {
-            _applicationIdleObserverService.ChangeMaxIdleTime(21600);
+            _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutLongTimeInSeconds);
         }
         else
         {
-            _applicationIdleObserverService.ChangeMaxIdleTime(300);
+            _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutTimeInSeconds);
         }
         // Unsubscribing happens before the reset, so no reading arrives into cleared state.
         // Unlocking comes last, after the local state is gone.
