@@ -89,6 +89,6 @@ public class PIDToAudibleAlarms : IValueConverter
         object parameter,
         CultureInfo culture)
     {
-        return (int)0;
+        return 0;
     }
 }

@@ -182,6 +182,6 @@ internal class PIDToImageConverter : IValueConverter
         object parameter,
         CultureInfo culture)
     {
-        return (int)0;
+        return 0;
     }
 }

@@ -149,7 +149,7 @@ public class PIDToModelNumberConverter : IValueConverter
         object parameter,
         CultureInfo culture)
     {
-        return (int)0;
+        return 0;
     }
 
     /// <summary>

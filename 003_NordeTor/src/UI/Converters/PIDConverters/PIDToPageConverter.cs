@@ -92,6 +92,6 @@ internal class PIDToPageConverter : IValueConverter
         object parameter,
         CultureInfo culture)
     {
-        return (int)0;
+        return 0;
     }
 }

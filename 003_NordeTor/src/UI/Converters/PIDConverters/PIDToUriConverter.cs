@@ -172,6 +172,6 @@ internal class PIDToUriConverter : IValueConverter
         object parameter,
         CultureInfo culture)
     {
-        return (int)0;
+        return 0;
     }
 }

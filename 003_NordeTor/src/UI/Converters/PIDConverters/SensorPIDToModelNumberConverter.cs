@@ -50,7 +50,7 @@ public class SensorPIDToModelNumberConverter : IValueConverter
         object parameter,
         CultureInfo culture)
     {
-        return (int)0;
+        return 0;
     }
 
     /// <summary>

@@ -30,6 +30,6 @@ internal class SIDToColorConverter : IValueConverter
 
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
-        return (int)0;
+        return 0;
     }
 }

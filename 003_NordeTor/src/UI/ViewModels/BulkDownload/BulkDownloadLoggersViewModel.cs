@@ -180,7 +180,7 @@ namespace NordeTor.UI.ViewModels.BulkDownload
             else if (obj.ReadoutStatus == READOUT_STATUS.COMPLETED && obj.Status == STATUS_CODES.STATUS_OK)
             {
                 configProgressItem.Status = DownloadStatus.DownloadSucess;
-                configProgressItem.Progress = (int)100;
+                configProgressItem.Progress = 100;
                 // Save the hobo file first
                 try
                 {

@@ -151,8 +151,8 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             // resets the flag.
             if (!IsViewMode && !isPropSubscribed)
             {
-                ((IDeviceProperty<double>)(object)GalraLio.Session.ConnectedDevice.Device["CurrentWiperPosition"])?.Subscribe(CurrentWiperPositionChanged);
-                ((IDeviceProperty<bool>)(object)GalraLio.Session.ConnectedDevice.Device["IsTestInProgress"])?.Subscribe(IsTestInProgressChanged);
+                ((IDeviceProperty<double>)GalraLio.Session.ConnectedDevice.Device["CurrentWiperPosition"])?.Subscribe(CurrentWiperPositionChanged);
+                ((IDeviceProperty<bool>)GalraLio.Session.ConnectedDevice.Device["IsTestInProgress"])?.Subscribe(IsTestInProgressChanged);
                 isPropSubscribed = true;
             }
         }
@@ -249,8 +249,8 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
             _isTesting = false;
             if(isPropSubscribed)
             {
-                ((IDeviceProperty<double>)(object)GalraLio.Session.ConnectedDevice.Device["CurrentWiperPosition"])?.Unsubscribe(CurrentWiperPositionChanged);
-                ((IDeviceProperty<bool>)(object)GalraLio.Session.ConnectedDevice.Device["IsTestInProgress"])?.Unsubscribe(IsTestInProgressChanged);
+                ((IDeviceProperty<double>)GalraLio.Session.ConnectedDevice.Device["CurrentWiperPosition"])?.Unsubscribe(CurrentWiperPositionChanged);
+                ((IDeviceProperty<bool>)GalraLio.Session.ConnectedDevice.Device["IsTestInProgress"])?.Unsubscribe(IsTestInProgressChanged);
                 isPropSubscribed = false;
             }
             base.Takedown();
@@ -268,10 +268,10 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
                     // again.
                     _parkPos2 = ParkPosition1;
                 }
-                ((IDeviceProperty<double>)(object)props["ParkPosition1"]).Value = ParkPosition1;
-                ((IDeviceProperty<double>)(object)props["ParkPosition2"]).Value = ParkPosition2;
-                ((IDeviceProperty<bool>)(object)props["IsCompleteWipe"]).Value = IsFullWipe;
-                ((IDeviceProperty<bool>)(object)props["IsSinglePass"]).Value = IsSinglePass;
+                ((IDeviceProperty<double>)props["ParkPosition1"]).Value = ParkPosition1;
+                ((IDeviceProperty<double>)props["ParkPosition2"]).Value = ParkPosition2;
+                ((IDeviceProperty<bool>)props["IsCompleteWipe"]).Value = IsFullWipe;
+                ((IDeviceProperty<bool>)props["IsSinglePass"]).Value = IsSinglePass;
             }
 
             // Published whether or not validation passed, so listeners refresh even when nothing
