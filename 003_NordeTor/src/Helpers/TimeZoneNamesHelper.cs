@@ -61,8 +61,7 @@ namespace NordeTor.Helpers
         /// <returns>Returns all timezones</returns>
         public static IEnumerable<TimeZoneInfo> GetSystemTimezoneList()
         {
-            var systemTimeZonesList = TimeZoneInfo.GetSystemTimeZones();
-            return systemTimeZonesList;
+            return TimeZoneInfo.GetSystemTimeZones();
         }
 
         /// <summary>

@@ -138,8 +138,7 @@ public class FilterOrderByService : IFilterService
         var finalResult1 = finalResult.Distinct();
 
         // New List
-        var temp = new List<IDeviceInfo>(finalResult1);
-        return temp;
+        return new List<IDeviceInfo>(finalResult1);
     }
 
     private IList<IDeviceInfo> OrderBySelectedOrderByItem(OrderByMenuItem selectedOrderBy, IList<IDeviceInfo> devices, CancellationToken token)
@@ -251,7 +250,6 @@ public class FilterOrderByService : IFilterService
         var finalResult1 = finalResult.Distinct();
 
         // New List
-        var temp = new List<IDeviceInfo>(finalResult1);
-        return temp;
+        return new List<IDeviceInfo>(finalResult1);
     }
 }

@@ -152,7 +152,6 @@ public partial class DynamicSensorsPopup : BasePopupPage
 
     private ISensorSpec GetSelectedSensorInfo(ObservableCollection<SensorInfoGroup> sensorInfoGroups)
     {
-        var spec = sensorInfoGroups.SelectMany(s => s.ToList()).FirstOrDefault(s => s.IsCheckVisible)?.Value as ISensorSpec;
-        return spec;
+        return sensorInfoGroups.SelectMany(s => s.ToList()).FirstOrDefault(s => s.IsCheckVisible)?.Value as ISensorSpec;
     }
 }
