@@ -1,6 +1,7 @@
 using System.Text;
 using Microsoft.Maui.Devices;
 using NordeTor.BL.Messages;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Enums;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
@@ -112,7 +113,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
             {
                 // ChargeLevel is a 0 to 1 fraction; scaled to percent, 0.24 gives 24 and counts as
                 // low, 0.25 does not.
-                return batterService.ChargeLevel * 100 < 25;
+                return batterService.ChargeLevel * 100 < AppConstants.WeakMobileBatteryThreashold;
             }
 
             var powerState = batterService.State;
@@ -138,7 +139,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
             // The threshold is inclusive, so a strength of exactly 25 is treated as weak.
             var isWIFISignalWeak =
                 Bootstrapper.Container.GetInstance<IWIFIHelper>()
-                    .GetWifiSignalStrength() <= 25;
+                    .GetWifiSignalStrength() <= AppConstants.WeakWiFiSignaleStrengthThreashold;
             if(isWIFISignalWeak)
             {
                 _errorMessage.AppendLine($"• {AppResources.MessageWeakWiFiSignaleStrength}");
@@ -150,7 +151,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
         public bool IsLoggerBaterryWeak()
         {
             // Strictly below 25 percent is weak; 25 exactly passes.
-            var isLoggerBaterryWeak = (_device.BatteryPercentage < 25);
+            var isLoggerBaterryWeak = (_device.BatteryPercentage < AppConstants.WeakLoggerBatteryThreashold);
 
             if(isLoggerBaterryWeak)
             {
@@ -163,7 +164,7 @@ namespace NordeTor.UI.ViewModels.DeviceDetails
         public bool IsBLESignalWeak()
         {
             // Compares Rssi with the same 25 cut-off used for the battery checks.
-            bool isBLESignalWeak = _device.Rssi < 25;
+            bool isBLESignalWeak = _device.Rssi < AppConstants.WeakBLESignalStrengthThreashold;
 
             if (isBLESignalWeak)
             {
