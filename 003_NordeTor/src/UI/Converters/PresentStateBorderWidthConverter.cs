@@ -12,9 +12,9 @@ namespace NordeTor.UI.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The parameter must be the IxroLia itself, because the conversion also
+            // The parameter must be the AnimatedBorder itself, because the conversion also
             // starts or stops its border animation.
-            var roundedCornerView = ((IxroLia)parameter);
+            var roundedCornerView = ((AnimatedBorder)parameter);
             // A present device gets a border 2 wide with an animation in the primary colour. Any
             // other state gets no border and no animation.
             if ((PresenseState)value == PresenseState.Present)

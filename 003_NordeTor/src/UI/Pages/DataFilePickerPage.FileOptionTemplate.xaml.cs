@@ -35,7 +35,7 @@ namespace NordeTor.UI.Pages
             // model from inside a row.
             var self = this.FindByName<object>("Self");
 
-            var container = new IxroLia
+            var container = new AnimatedBorder
             {
                 InputTransparent = false,
                 Margin = new Thickness(5),

@@ -74,7 +74,7 @@ namespace NordeTor.UI.Popups
         {
             return new DataTemplate(() =>
             {
-                var pointView = new IxroLia
+                var pointView = new AnimatedBorder
                 {
                     Margin = new Thickness(0),
                     Padding = new Thickness(5),

@@ -15,12 +15,12 @@ namespace NordeTor.UI.Triggers;
 public class BlinkTriggerAction : TriggerAction<VisualElement>
 {
     /// <summary>
-    /// The sender must be an IxroLia with a solid-color Stroke, or the casts throw.
+    /// The sender must be an AnimatedBorder with a solid-color Stroke, or the casts throw.
     /// </summary>
     protected override void Invoke(VisualElement sender)
     {
-        // Cast the sender (the VisualElement being animated) to IxroLia
-        var element = (IxroLia)sender;
+        // Cast the sender (the VisualElement being animated) to AnimatedBorder
+        var element = (AnimatedBorder)sender;
 
         // Check if the animation is already running
         if (!element.AnimationIsRunning($"{element.Id}-Blink"))

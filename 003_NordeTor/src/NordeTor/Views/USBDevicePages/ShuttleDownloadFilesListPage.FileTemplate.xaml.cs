@@ -191,7 +191,7 @@ namespace NordeTor.UI.Views.USBDevicePages
                 tileGrid.Children.Add(fileDetailsGrid);
                 tileGrid.Children.Add(badFileGrid);
 
-                var tile = new IxroLia
+                var tile = new AnimatedBorder
                 {
                     Margin = new Thickness(5),
                     Padding = new Thickness(5)

@@ -9,7 +9,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace NordeTor.UI.Controls.Dashboard;
 
-public partial class EditChannels : IxroLia
+public partial class EditChannels : AnimatedBorder
 {
     public static readonly BindableProperty ChannelFocusedProperty =
         BindableProperty.Create("ChannelFocused",

@@ -9,7 +9,7 @@ using Colors = Microsoft.Maui.Graphics.Colors;
 namespace NordeTor.UI.Controls.Dashboard;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
-public partial class Odometer : NordeTor.UI.Controls.Components.IxroLia
+public partial class Odometer : NordeTor.UI.Controls.Components.AnimatedBorder
 {
     public static BindableProperty ChartDataProperty = BindableProperty.Create(nameof(ChartData), typeof(ChartData), typeof(Odometer), null, BindingMode.TwoWay, null, OnChartDataChanged);
     public static BindableProperty ChannelValueProperty = BindableProperty.Create(nameof(ChannelValue), typeof(string), typeof(Odometer), "__", BindingMode.TwoWay);

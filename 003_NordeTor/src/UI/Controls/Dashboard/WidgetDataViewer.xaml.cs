@@ -10,7 +10,7 @@ using Microsoft.Maui.Controls.Xaml;
 namespace NordeTor.UI.Controls.Dashboard;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
-public partial class WidgetDataViewer : IxroLia, IDisposable
+public partial class WidgetDataViewer : AnimatedBorder, IDisposable
 {
     private WidgetViewModel _viewModel;
     private WidgetType _currentWidgetType = WidgetType.None;

@@ -216,11 +216,11 @@ public partial class DeviceDetailsPage : ContentPage, IBackButtonNavigationAware
     /// <summary>
     /// Occurs when item tapped.
     /// </summary>
-    /// <param name="sender"><see cref="IxroLia"/>.</param>
+    /// <param name="sender"><see cref="AnimatedBorder"/>.</param>
     /// <param name="e">Data passed by the event</param>
     private void MenuButtonTapped(object sender, EventArgs e)
     {
-        if (sender is not IxroLia roundedCornerView)
+        if (sender is not AnimatedBorder roundedCornerView)
         {
             return;
         }

@@ -302,9 +302,9 @@ public partial class PSCAssistantPopup : ContentPage
         return label;
     }
 
-    private IxroLia CreateUnderLine()
+    private AnimatedBorder CreateUnderLine()
     {
-        var underLine = new IxroLia();
+        var underLine = new AnimatedBorder();
         ApplyStyle(underLine, "UnderLineStyle");
         return underLine;
     }

@@ -148,7 +148,7 @@ public partial class SensorConfigViewCellMac : BaseConfigViewCell, IExpanderAwar
             Platforms = { new On { Platform = new List<string> { "WinUI", "Android" }, Value = 40.0 } },
         };
 
-        IxroLia sensorNameUnderline = new IxroLia();
+        AnimatedBorder sensorNameUnderline = new AnimatedBorder();
         sensorNameUnderline.Style = Application.Current.Resources["UnderLineStyle"] as Style;
 
         channelNameStack.Children.Add(this.sensorNameEntry);

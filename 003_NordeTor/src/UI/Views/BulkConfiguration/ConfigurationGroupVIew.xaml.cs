@@ -4,7 +4,7 @@ using NordeTor.UI.Models.BulkConfiguration;
 
 namespace NordeTor.UI.Views.BulkConfiguration;
 
-public partial class ConfigurationGroupVIew : IxroLia
+public partial class ConfigurationGroupVIew : AnimatedBorder
 {
     #region Bindable Properties
     // Define the ShowDevicesCommand property

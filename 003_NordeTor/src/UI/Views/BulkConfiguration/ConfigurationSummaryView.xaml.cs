@@ -3,7 +3,7 @@ using System.Windows.Input;
 
 namespace NordeTor.UI.Views.BulkConfiguration;
 
-public partial class ConfigurationSummaryView : IxroLia
+public partial class ConfigurationSummaryView : AnimatedBorder
 {
     public ConfigurationSummaryView()
     {

@@ -125,7 +125,7 @@ namespace NordeTor.UI.Views.BulkConfiguration {
                 if (!objList.Any()) {
                     // For a section with no entries, the rounded frame around it is hidden as
                     // well, so no empty box is left on screen.
-                    if(containerStackLayout.Parent is IxroLia parentView) { 
+                    if(containerStackLayout.Parent is AnimatedBorder parentView) { 
                         parentView.IsVisible = false;
                     }
                     continue;

@@ -4,7 +4,7 @@ using NordeTor.UI.Models.BulkConfiguration;
 
 namespace NordeTor.UI.Views.BulkConfiguration;
 
-public partial class SelectConfigurationGroupView : IxroLia
+public partial class SelectConfigurationGroupView : AnimatedBorder
 {
     public SelectConfigurationGroupView()
     {

@@ -3,7 +3,7 @@ using NordeTor.UI.Converters.PIDConverters;
 
 namespace NordeTor.UI.Views.BulkConfiguration;
 
-public partial class SelectDeviceView : IxroLia
+public partial class SelectDeviceView : AnimatedBorder
 {
     /// <summary>
     /// Bindable so the card's name label, bound by reference to this view, updates when a parent

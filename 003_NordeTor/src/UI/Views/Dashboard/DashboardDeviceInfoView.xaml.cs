@@ -12,7 +12,7 @@ using NordeTor.UI.ViewModels.Dashboard;
 namespace NordeTor.UI.Views.Dashboard;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
-public partial class DashboardDeviceInfoView : IxroLia
+public partial class DashboardDeviceInfoView : AnimatedBorder
 {
     /// <summary>
     /// Delay in milliseconds before the chips are filled in after the binding context changes, so a

@@ -31,7 +31,7 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
             /// </summary>
             internal object LoadDataTemplate()
             {
-                var border = new IxroLia();
+                var border = new AnimatedBorder();
                 var grid = new Grid();
                 var logForever = new OnsetSwitch();
 

@@ -13,7 +13,7 @@ namespace NordeTor.UI.Views.Devices;
 /// <summary>
 /// Displays a device's information in grid view.
 /// </summary>
-public partial class DeviceInfoView : IxroLia
+public partial class DeviceInfoView : AnimatedBorder
 {
     /// <summary>
     /// A boolean indicating whether the containing view is in bulk configuration mode.

@@ -7,7 +7,7 @@ using NordeTor.UI.Controls.Base;
 
 namespace NordeTor.UI.Views.Devices
 {
-    public partial class DeviceInfoView : IxroLia
+    public partial class DeviceInfoView : AnimatedBorder
     {
         /// <summary>
         /// Shown as the title when choosing a scheduled action; as a const, changing this wording

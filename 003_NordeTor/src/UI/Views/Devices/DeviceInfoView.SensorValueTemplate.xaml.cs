@@ -5,7 +5,7 @@ using NordeTor.UI.Models;
 
 namespace NordeTor.UI.Views.Devices;
 
-public partial class DeviceInfoView : Controls.Components.IxroLia
+public partial class DeviceInfoView : Controls.Components.AnimatedBorder
 {
 	private object CreateSensorValueTemplate()
 	{

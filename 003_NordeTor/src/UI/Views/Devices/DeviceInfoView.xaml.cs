@@ -11,7 +11,7 @@ namespace NordeTor.UI.Views.Devices;
 /// DeviceInfoView.xaml.
 /// </summary>
 [SuppressMessage("Reliability", "SA1122:Use string.Empty for empty strings", Justification = "Intentionally used.")]
-public partial class DeviceInfoView : IxroLia
+public partial class DeviceInfoView : AnimatedBorder
 {
 	/// <summary>
 	/// Initializes a new instance of the <see cref="DeviceInfoView"/> class.

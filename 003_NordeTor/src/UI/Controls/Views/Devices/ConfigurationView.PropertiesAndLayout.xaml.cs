@@ -296,7 +296,7 @@ public partial class ConfigurationView : ContentView
         var startButtonStack = new StackLayout { Style = FindAppResource("EndToEndStackLayoutStyle") as Style };
         startButtonStack.SetBinding(VisualElement.IsVisibleProperty, new Binding("ExitButtonVisible"));
 
-        var startButtonView = new IxroLia
+        var startButtonView = new AnimatedBorder
         {
             HorizontalOptions = LayoutOptions.Start,
             VerticalOptions = LayoutOptions.Start,
@@ -307,7 +307,7 @@ public partial class ConfigurationView : ContentView
             HeightRequest = 80
         };
         startButtonView.SetDynamicResource(VisualElement.BackgroundColorProperty, "ListTileBackgroundColor");
-        startButtonView.Triggers.Add(new DataTrigger(typeof(IxroLia))
+        startButtonView.Triggers.Add(new DataTrigger(typeof(AnimatedBorder))
         {
             Binding = new Binding("IsViewMode"),
             Value = true,

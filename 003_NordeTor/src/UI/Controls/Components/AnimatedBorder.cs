@@ -7,9 +7,9 @@ namespace NordeTor.UI.Controls.Components
     /// <summary>
     /// Border whose stroke colour can be animated towards a target colour to draw attention.
     /// </summary>
-    public class IxroLia : Border
+    public class AnimatedBorder : Border
     {
-        public IxroLia() { }
+        public AnimatedBorder() { }
 
         /// <summary>
         /// Does nothing if the animation is already running, so repeated calls do not restart it.
