@@ -89,7 +89,7 @@ namespace Program.Tests
             var ok = dialog?.FindByName<Button>("buttonOk");
             if (ok != null && ok.IsVisible)
             {
-                Assert.NotEqual(AppResources.TitleError, dialog.FindByName<NordeTor.UI.Controls.Components.TelmeLix>("labelTitleView")?.Text);
+                Assert.NotEqual(AppResources.TitleError, dialog.FindByName<NordeTor.UI.Controls.Components.PopupTitleBar>("labelTitleView")?.Text);
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ok.SendClicked());
             }
         }

@@ -40,9 +40,9 @@ namespace NordeTor.UI.Popups
             rootLayout.SetValue(VisualElement.StyleProperty, GetStaticResource("PopupLayoutStyle"));
             rootLayout.SetDynamicResource(VisualElement.BackgroundColorProperty, "PopupBackgroundColor");
 
-            var title = new TelmeLix();
+            var title = new PopupTitleBar();
             title.HeightRequest = 44d;
-            SetTranslatedValue(title, TelmeLix.TextProperty, "TitleActivateDataPlan");
+            SetTranslatedValue(title, PopupTitleBar.TextProperty, "TitleActivateDataPlan");
             title.VerticalOptions = LayoutOptions.Fill;
             rootLayout.Children.Add(title);
 

@@ -40,8 +40,8 @@ namespace NordeTor.UI.Popups
             layout = new StackLayout();
             layout.SetDynamicResource(VisualElement.BackgroundColorProperty, "PopupBackgroundColor");
 
-            var title = new TelmeLix { HeightRequest = 44d };
-            title.SetValue(TelmeLix.TextProperty, Translate("TitleActivateDataPlan"));
+            var title = new PopupTitleBar { HeightRequest = 44d };
+            title.SetValue(PopupTitleBar.TextProperty, Translate("TitleActivateDataPlan"));
             title.VerticalOptions = LayoutOptions.Fill;
             layout.Children.Add(title);
 

@@ -15,7 +15,7 @@ namespace NordeTor.UI.Popups;
 
 public partial class WaterParametersPopup : ContentPage
 {
-    private TelmeLix title;
+    private PopupTitleBar title;
     private StackLayout waterParameterView;
     private Label LabelInfoIcon;
     private Label waterLeveldesc;
@@ -55,9 +55,9 @@ public partial class WaterParametersPopup : ContentPage
         waterParameterView = new StackLayout();
         waterParameterView.SetValue(VisualElement.StyleProperty, StaticResource("PopupLayoutStyle"));
 
-        title = new TelmeLix { HeightRequest = 44, VerticalOptions = LayoutOptions.Fill };
+        title = new PopupTitleBar { HeightRequest = 44, VerticalOptions = LayoutOptions.Fill };
         title.SetDynamicResource(VisualElement.BackgroundColorProperty, "WhiteColor");
-        title.SetValue(TelmeLix.TextProperty, Translate("LabelWaterParameter"));
+        title.SetValue(PopupTitleBar.TextProperty, Translate("LabelWaterParameter"));
         waterParameterView.Children.Add(title);
 
         var contentLayout = new StackLayout { Spacing = 0 };

@@ -13,7 +13,7 @@ namespace NordeTor.UI.Popups.DataAssistants;
 
 public partial class PSCAssistantPopup : ContentPage
 {
-    private TelmeLix title;
+    private PopupTitleBar title;
     private StackLayout mainContent;
 
     private IValueConverter stringValidation;
@@ -38,16 +38,16 @@ public partial class PSCAssistantPopup : ContentPage
         SetValue(SafeAreaEdgesProperty, new SafeAreaEdgesTypeConverter().ConvertFromInvariantString("All"));
         SetDynamicResource(VisualElement.BackgroundColorProperty, "TranslucentBlack");
 
-        title = new TelmeLix
+        title = new PopupTitleBar
         {
             HeightRequest = 44,
             VerticalOptions = LayoutOptions.Fill
         };
         title.SetDynamicResource(VisualElement.BackgroundColorProperty, "WhiteColor");
-        title.SetValue(TelmeLix.IsRightButtonVisibleProperty, true);
-        title.SetBinding(TelmeLix.RightButtonCommandProperty, new Binding("CancelCommand"));
-        title.SetValue(TelmeLix.RightButtonImageProperty, "\uE009");
-        title.SetValue(TelmeLix.TextProperty, Translate("PSCompensationAssistanLabel"));
+        title.SetValue(PopupTitleBar.IsRightButtonVisibleProperty, true);
+        title.SetBinding(PopupTitleBar.RightButtonCommandProperty, new Binding("CancelCommand"));
+        title.SetValue(PopupTitleBar.RightButtonImageProperty, "\uE009");
+        title.SetValue(PopupTitleBar.TextProperty, Translate("PSCompensationAssistanLabel"));
 
         mainContent = new StackLayout { Spacing = 0 };
         ApplyStyle(mainContent, "PopupViewContentStyle");

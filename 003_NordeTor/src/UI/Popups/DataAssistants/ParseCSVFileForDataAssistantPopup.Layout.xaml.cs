@@ -18,7 +18,7 @@ public partial class ParseCSVFileForDataAssistantPopup : BasePopupPage
     
     #region Fields/Properties
 
-    private TelmeLix title;
+    private PopupTitleBar title;
     private SfComboBox TimezoneCombo;
 
     /// <summary>
@@ -62,16 +62,16 @@ public partial class ParseCSVFileForDataAssistantPopup : BasePopupPage
             Margin = DeviceInfo.Platform == DevicePlatform.WinUI ? new Thickness(0, 20, 0, 10) : new Thickness(0, 10)
         };
 
-        title = new TelmeLix
+        title = new PopupTitleBar
         {
             HeightRequest = 44,
             VerticalOptions = LayoutOptions.Fill
         };
         title.SetDynamicResource(VisualElement.BackgroundColorProperty, "WhiteColor");
-        title.SetValue(TelmeLix.IsRightButtonVisibleProperty, true);
-        title.SetBinding(TelmeLix.RightButtonCommandProperty, "CancelCommand");
-        title.SetValue(TelmeLix.RightButtonImageProperty, "\uE009");
-        SetTranslatedValue(title, TelmeLix.TextProperty, "ParseCSVFileTitle");
+        title.SetValue(PopupTitleBar.IsRightButtonVisibleProperty, true);
+        title.SetBinding(PopupTitleBar.RightButtonCommandProperty, "CancelCommand");
+        title.SetValue(PopupTitleBar.RightButtonImageProperty, "\uE009");
+        SetTranslatedValue(title, PopupTitleBar.TextProperty, "ParseCSVFileTitle");
         AddToGrid(mainGrid, title, 0);
 
         var contentGrid = new Grid

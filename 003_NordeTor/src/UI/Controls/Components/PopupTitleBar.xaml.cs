@@ -3,7 +3,7 @@ using System.Windows.Input;
 
 namespace NordeTor.UI.Controls.Components;
 
-public partial class TelmeLix : ContentView
+public partial class PopupTitleBar : ContentView
 {
     #region BINDABLE PROPIERTIES
 
@@ -11,7 +11,7 @@ public partial class TelmeLix : ContentView
     /// The column keeps this width even when the button is hidden. Equal left and right widths keep
     /// the title visually centred; the default is 40 each.
     /// </summary>
-    public static readonly BindableProperty LeftButtonWidthProperty = BindableProperty.Create(nameof(LeftButtonWidth), typeof(double), typeof(TelmeLix), 40.0);
+    public static readonly BindableProperty LeftButtonWidthProperty = BindableProperty.Create(nameof(LeftButtonWidth), typeof(double), typeof(PopupTitleBar), 40.0);
     public double LeftButtonWidth
     {
         get => (double)GetValue(LeftButtonWidthProperty);
@@ -20,20 +20,20 @@ public partial class TelmeLix : ContentView
     /// <summary>
     /// Keep this equal to LeftButtonWidth if the title must stay centred.
     /// </summary>
-    public static readonly BindableProperty RightButtonWidthProperty = BindableProperty.Create(nameof(RightButtonWidth), typeof(double), typeof(TelmeLix), 40.0);
+    public static readonly BindableProperty RightButtonWidthProperty = BindableProperty.Create(nameof(RightButtonWidth), typeof(double), typeof(PopupTitleBar), 40.0);
     public double RightButtonWidth
     {
         get => (double)GetValue(RightButtonWidthProperty);
         set => SetValue(RightButtonWidthProperty, value);
     }
 
-    public static readonly BindableProperty LeftButtonCommandProperty = BindableProperty.Create(nameof(LeftButtonCommand), typeof(ICommand), typeof(TelmeLix), null);
+    public static readonly BindableProperty LeftButtonCommandProperty = BindableProperty.Create(nameof(LeftButtonCommand), typeof(ICommand), typeof(PopupTitleBar), null);
     public ICommand LeftButtonCommand
     {
         get => (ICommand)GetValue(LeftButtonCommandProperty);
         set => SetValue(LeftButtonCommandProperty, value);
     }
-    public static readonly BindableProperty RightButtonCommandProperty = BindableProperty.Create(nameof(RightButtonCommand), typeof(ICommand), typeof(TelmeLix), null);
+    public static readonly BindableProperty RightButtonCommandProperty = BindableProperty.Create(nameof(RightButtonCommand), typeof(ICommand), typeof(PopupTitleBar), null);
     public ICommand RightButtonCommand
     {
         get => (ICommand)GetValue(RightButtonCommandProperty);
@@ -42,53 +42,53 @@ public partial class TelmeLix : ContentView
     /// <summary>
     /// Both buttons are hidden unless a page turns them on.
     /// </summary>
-    public static readonly BindableProperty IsLeftButtonVisibleProperty = BindableProperty.Create(nameof(IsLeftButtonVisible), typeof(bool), typeof(TelmeLix), false);
+    public static readonly BindableProperty IsLeftButtonVisibleProperty = BindableProperty.Create(nameof(IsLeftButtonVisible), typeof(bool), typeof(PopupTitleBar), false);
     public bool IsLeftButtonVisible
     {
         get => (bool)GetValue(IsLeftButtonVisibleProperty);
         set => SetValue(IsLeftButtonVisibleProperty, value);
     }
-    public static readonly BindableProperty IsRightButtonVisibleProperty = BindableProperty.Create(nameof(IsRightButtonVisible), typeof(bool), typeof(TelmeLix), false);
+    public static readonly BindableProperty IsRightButtonVisibleProperty = BindableProperty.Create(nameof(IsRightButtonVisible), typeof(bool), typeof(PopupTitleBar), false);
     public bool IsRightButtonVisible
     {
         get => (bool)GetValue(IsRightButtonVisibleProperty);
         set => SetValue(IsRightButtonVisibleProperty, value);
     }
-    public static readonly BindableProperty LeftButtonImageFontSizeProperty = BindableProperty.Create(nameof(LeftButtonImageFontSize), typeof(double), typeof(TelmeLix), 20.0);
+    public static readonly BindableProperty LeftButtonImageFontSizeProperty = BindableProperty.Create(nameof(LeftButtonImageFontSize), typeof(double), typeof(PopupTitleBar), 20.0);
     public double LeftButtonImageFontSize
     {
         get => (double)GetValue(LeftButtonImageFontSizeProperty);
         set => SetValue(LeftButtonImageFontSizeProperty, value);
     }
-    public static readonly BindableProperty RightButtonImageFontSizeProperty = BindableProperty.Create(nameof(RightButtonImageFontSize), typeof(double), typeof(TelmeLix), 20.0);
+    public static readonly BindableProperty RightButtonImageFontSizeProperty = BindableProperty.Create(nameof(RightButtonImageFontSize), typeof(double), typeof(PopupTitleBar), 20.0);
     public double RightButtonImageFontSize
     {
         get => (double)GetValue(RightButtonImageFontSizeProperty);
         set => SetValue(RightButtonImageFontSizeProperty, value);
     }
-    public static readonly BindableProperty LeftButtonImageProperty = BindableProperty.Create(nameof(LeftButtonImage), typeof(string), typeof(TelmeLix), string.Empty);
+    public static readonly BindableProperty LeftButtonImageProperty = BindableProperty.Create(nameof(LeftButtonImage), typeof(string), typeof(PopupTitleBar), string.Empty);
     public string LeftButtonImage
     {
         get => (string)GetValue(LeftButtonImageProperty);
         set => SetValue(LeftButtonImageProperty, value);
     }
-    public static readonly BindableProperty RightButtonImageProperty = BindableProperty.Create(nameof(RightButtonImage), typeof(string), typeof(TelmeLix), string.Empty);
+    public static readonly BindableProperty RightButtonImageProperty = BindableProperty.Create(nameof(RightButtonImage), typeof(string), typeof(PopupTitleBar), string.Empty);
     public string RightButtonImage
     {
         get => (string)GetValue(RightButtonImageProperty);
         set => SetValue(RightButtonImageProperty, value);
     }
-    public static readonly BindableProperty DescriptionProperty = BindableProperty.Create(nameof(Description), typeof(string), typeof(TelmeLix), string.Empty,propertyChanged: DescriptionChanged);
+    public static readonly BindableProperty DescriptionProperty = BindableProperty.Create(nameof(Description), typeof(string), typeof(PopupTitleBar), string.Empty,propertyChanged: DescriptionChanged);
     /// <summary>
     /// Buttons are enabled by default, so only IsVisible is needed to show a working button.
     /// </summary>
-    public static readonly BindableProperty IsLeftButtonEnabledProperty = BindableProperty.Create(nameof(IsLeftButtonEnabled), typeof(bool), typeof(TelmeLix), true);
+    public static readonly BindableProperty IsLeftButtonEnabledProperty = BindableProperty.Create(nameof(IsLeftButtonEnabled), typeof(bool), typeof(PopupTitleBar), true);
     public bool IsLeftButtonEnabled
     {
         get => (bool)GetValue(IsLeftButtonEnabledProperty);
         set => SetValue(IsLeftButtonEnabledProperty, value);
     }
-    public static readonly BindableProperty IsRightButtonEnabledProperty = BindableProperty.Create(nameof(IsRightButtonEnabled), typeof(bool), typeof(TelmeLix), true);
+    public static readonly BindableProperty IsRightButtonEnabledProperty = BindableProperty.Create(nameof(IsRightButtonEnabled), typeof(bool), typeof(PopupTitleBar), true);
     public bool IsRightButtonEnabled
     {
         get => (bool)GetValue(IsRightButtonEnabledProperty);
@@ -102,7 +102,7 @@ public partial class TelmeLix : ContentView
     /// </summary>
     private static void DescriptionChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        TelmeLix? control = bindable as TelmeLix;
+        PopupTitleBar? control = bindable as PopupTitleBar;
         control?.UpdateView();
     }
 
@@ -140,7 +140,7 @@ public partial class TelmeLix : ContentView
             SetValue(DescriptionProperty, value);
         }
     }
-    public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(TelmeLix), string.Empty);
+    public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(PopupTitleBar), string.Empty);
     public string Text
     {
         get => (string)GetValue(TextProperty);
@@ -165,7 +165,7 @@ public partial class TelmeLix : ContentView
         }
     }
     #endregion
-    public TelmeLix()
+    public PopupTitleBar()
     {
         // The icon glyphs are assigned before InitializeComponent because these setters touch only
         // bindable values. Text and Description write to labelTitle and labelDescription, which
