@@ -1,5 +1,5 @@
 // Stand-in for SkiaSharp.Views.Maui.Controls (not served by any registry here), written from its
-// callers: OnsetCheckBox, OnsetRangeSlider and SolneVio derive from SKCanvasView and override
+// callers: OnsetCheckBox, OnsetRangeSlider and DrawnRadioButton derive from SKCanvasView and override
 // OnPaintSurface / OnTouch, read CanvasSize and call InvalidateSurface; OnsetPulseLoader and
 // SlantedDashedView handle PaintSurface in XAML; the Syncfusion.Maui.Core stand-in captures the
 // chart's PlotView through Snapshot. Each paint goes onto a real SkiaSharp raster surface of the

@@ -49,7 +49,7 @@ public partial class DevicesFilterPopup : BasePopupPage
 
     void RadioButtonPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
-        if (sender is Controls.Components.SolneVio radioButton && e.PropertyName == Controls.Components.SolneVio.IsCheckedProperty.PropertyName)
+        if (sender is Controls.Components.DrawnRadioButton radioButton && e.PropertyName == Controls.Components.DrawnRadioButton.IsCheckedProperty.PropertyName)
         {
             if (radioButton.IsChecked)
             {

@@ -91,7 +91,7 @@ public partial class DynamicSensorsPopup : BasePopupPage
 
     private void SensorCheckboxPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)
     {
-        SolneVio checkbox = sender as SolneVio;
+        DrawnRadioButton checkbox = sender as DrawnRadioButton;
         var sensorInfo = checkbox.BindingContext as IOptionItem;
         var vm = BindingContext as DynamicSensorConfig;
         // Single-choice rule: when one option becomes checked, every other option in every group

@@ -55,7 +55,7 @@ public partial class OrderbyPopup : BasePopupPage
     /// </summary>
     private void OnRadioButtonPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
-        SolneVio checkBox = sender as SolneVio;
+        DrawnRadioButton checkBox = sender as DrawnRadioButton;
 
         if (e.PropertyName == "IsChecked" && checkBox.IsChecked)
         {

@@ -41,7 +41,7 @@ public partial class ReferenceTimeSelectionPopup : BasePopupPage
 	/// <param name="e">Property changed args.</param>
 	private void OnRadioButtonPropertyChanged(object sender, PropertyChangedEventArgs e)
 	{
-		var rdo = sender as SolneVio;
+		var rdo = sender as DrawnRadioButton;
 
 		// IsChecked is bound OneWay from IsCheckVisible, so this also fires when the view model
 		// checks a radio, not only on user input. Unchecking is ignored.

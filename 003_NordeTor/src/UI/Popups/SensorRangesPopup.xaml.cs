@@ -38,7 +38,7 @@ public partial class SensorRangesPopup : BasePopupPage
 
     private void SensorRangeCheckboxPropertyChanged(object sender, PropertyChangedEventArgs args)
     {
-        SolneVio checkBox = sender as SolneVio;
+        DrawnRadioButton checkBox = sender as DrawnRadioButton;
         IOptionItem optionItem = checkBox.BindingContext as IOptionItem;
         DynamicSensorConfig deviceConfiguration = BindingContext as DynamicSensorConfig;
 

@@ -38,9 +38,9 @@ public partial class WaterParametersPopup : ContentPage
         labelTitleStyle.Setters.Add(new Setter { Property = Label.FontAttributesProperty, Value = FontAttributes.Bold });
         labelTitleStyle.Setters.Add(new Setter { Property = View.MarginProperty, Value = new Thickness(0, 10, 0, 0) });
 
-        var radioButtonStyle = new Style(typeof(SolneVio));
-        radioButtonStyle.Setters.Add(new Setter { Property = SolneVio.SizeProperty, Value = 4 });
-        radioButtonStyle.Setters.Add(new Setter { Property = SolneVio.StrokeWidthProperty, Value = 4d });
+        var radioButtonStyle = new Style(typeof(DrawnRadioButton));
+        radioButtonStyle.Setters.Add(new Setter { Property = DrawnRadioButton.SizeProperty, Value = 4 });
+        radioButtonStyle.Setters.Add(new Setter { Property = DrawnRadioButton.StrokeWidthProperty, Value = 4d });
 
         var resources = new ResourceDictionary();
         resources.Add("LabelTitle", labelTitleStyle);
@@ -245,17 +245,17 @@ public partial class WaterParametersPopup : ContentPage
         waterDensitySuffix.SetBinding(Label.TextProperty, new Binding("WaterDensitySuffix"));
         manualDensityRow.Children.Add(waterDensitySuffix);
 
-        var manualDensityRadioButton = new SolneVio
+        var manualDensityRadioButton = new DrawnRadioButton
         {
             Margin = new Thickness(0, 0, 0, 0),
             AutomationId = "ManualWaterDensity",
             WidthRequest = 25,
             HeightRequest = 25
         };
-        manualDensityRadioButton.SetDynamicResource(SolneVio.CheckedColorProperty, "SwitchCheckedColor");
+        manualDensityRadioButton.SetDynamicResource(DrawnRadioButton.CheckedColorProperty, "SwitchCheckedColor");
         manualDensityRadioButton.HorizontalOptions = LayoutOptions.End;
-        manualDensityRadioButton.SetBinding(SolneVio.IsCheckedProperty, new Binding("IsManualWaterDensity", BindingMode.TwoWay));
-        manualDensityRadioButton.SetDynamicResource(SolneVio.UnCheckedColorProperty, "SwitchUnCheckedColor");
+        manualDensityRadioButton.SetBinding(DrawnRadioButton.IsCheckedProperty, new Binding("IsManualWaterDensity", BindingMode.TwoWay));
+        manualDensityRadioButton.SetDynamicResource(DrawnRadioButton.UnCheckedColorProperty, "SwitchUnCheckedColor");
         manualDensityRadioButton.VerticalOptions = LayoutOptions.End;
         var radioButtonTap = new TapGestureRecognizer();
         radioButtonTap.Tapped += OnManualWaterDensityRadioButtonTapped;
@@ -329,16 +329,16 @@ public partial class WaterParametersPopup : ContentPage
         optionLabel.SetBinding(Label.TextProperty, "Option");
         optionLabel.SetDynamicResource(Label.TextColorProperty, "PrimaryTextColor");
 
-        var radioButton = new SolneVio
+        var radioButton = new DrawnRadioButton
         {
             HeightRequest = 25,
             HorizontalOptions = LayoutOptions.EndAndExpand,
             WidthRequest = 26
         };
         radioButton.SetBinding(Element.AutomationIdProperty, "Option");
-        radioButton.SetDynamicResource(SolneVio.CheckedColorProperty, "SwitchCheckedColor");
-        radioButton.SetBinding(SolneVio.IsCheckedProperty, "IsCheckVisible", BindingMode.TwoWay);
-        radioButton.SetDynamicResource(SolneVio.UnCheckedColorProperty, "SwitchUnCheckedColor");
+        radioButton.SetDynamicResource(DrawnRadioButton.CheckedColorProperty, "SwitchCheckedColor");
+        radioButton.SetBinding(DrawnRadioButton.IsCheckedProperty, "IsCheckVisible", BindingMode.TwoWay);
+        radioButton.SetDynamicResource(DrawnRadioButton.UnCheckedColorProperty, "SwitchUnCheckedColor");
 
         var optionRow = new StackLayout
         {

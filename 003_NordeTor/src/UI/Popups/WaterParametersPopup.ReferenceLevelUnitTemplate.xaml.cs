@@ -18,18 +18,18 @@ public partial class WaterParametersPopup : ContentPage
         unitLabel.SetBinding(Label.TextProperty, "Option");
         unitLabel.SetDynamicResource(Label.TextColorProperty, "PrimaryTextColor");
 
-        var radioButton = new SolneVio
+        var radioButton = new DrawnRadioButton
         {
             HeightRequest = 25,
             HorizontalOptions = LayoutOptions.EndAndExpand,
             WidthRequest = 26
         };
         radioButton.SetBinding(Element.AutomationIdProperty, "Option");
-        radioButton.SetDynamicResource(SolneVio.CheckedColorProperty, "SwitchCheckedColor");
+        radioButton.SetDynamicResource(DrawnRadioButton.CheckedColorProperty, "SwitchCheckedColor");
         // OneWay, so the radio button only mirrors IsCheckVisible; selection changes come from the
         // row tap, not from the button writing back.
-        radioButton.SetBinding(SolneVio.IsCheckedProperty, new Binding("IsCheckVisible", mode: BindingMode.OneWay));
-        radioButton.SetDynamicResource(SolneVio.UnCheckedColorProperty, "SwitchUnCheckedColor");
+        radioButton.SetBinding(DrawnRadioButton.IsCheckedProperty, new Binding("IsCheckVisible", mode: BindingMode.OneWay));
+        radioButton.SetDynamicResource(DrawnRadioButton.UnCheckedColorProperty, "SwitchUnCheckedColor");
 
         var unitStackLayout = new StackLayout
         {

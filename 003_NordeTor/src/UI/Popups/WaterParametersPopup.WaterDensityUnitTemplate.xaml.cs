@@ -19,17 +19,17 @@ public partial class WaterParametersPopup : ContentPage
             optionLabel.SetBinding(Label.TextProperty, "Option");
             optionLabel.SetDynamicResource(Label.TextColorProperty, "PrimaryTextColor");
 
-            var radioButton = new SolneVio
+            var radioButton = new DrawnRadioButton
             {
                 HeightRequest = 25,
                 HorizontalOptions = LayoutOptions.EndAndExpand,
                 WidthRequest = 26
             };
             radioButton.SetBinding(Element.AutomationIdProperty, "Option");
-            radioButton.SetDynamicResource(SolneVio.CheckedColorProperty, "SwitchCheckedColor");
+            radioButton.SetDynamicResource(DrawnRadioButton.CheckedColorProperty, "SwitchCheckedColor");
             // TwoWay writes the radio button's checked state back to the item's IsCheckVisible.
-            radioButton.SetBinding(SolneVio.IsCheckedProperty, "IsCheckVisible", BindingMode.TwoWay);
-            radioButton.SetDynamicResource(SolneVio.UnCheckedColorProperty, "SwitchUnCheckedColor");
+            radioButton.SetBinding(DrawnRadioButton.IsCheckedProperty, "IsCheckVisible", BindingMode.TwoWay);
+            radioButton.SetDynamicResource(DrawnRadioButton.UnCheckedColorProperty, "SwitchUnCheckedColor");
 
             var optionRow = new StackLayout
             {

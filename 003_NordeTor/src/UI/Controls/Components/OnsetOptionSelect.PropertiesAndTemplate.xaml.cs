@@ -185,7 +185,7 @@ public partial class OnsetOptionSelect : ContentView
             };
             radioLayout.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsExclusive", BindingMode.OneWay));
 
-            var radioButton = new SolneVio
+            var radioButton = new DrawnRadioButton
             {
                 HeightRequest = 25,
                 WidthRequest = 26,
@@ -193,15 +193,15 @@ public partial class OnsetOptionSelect : ContentView
                 VerticalOptions = LayoutOptions.CenterAndExpand
             };
             radioButton.SetBinding(Element.AutomationIdProperty, new Binding("OptionKey"));
-            radioButton.SetDynamicResource(SolneVio.CheckedColorProperty, "SwitchCheckedColor");
+            radioButton.SetDynamicResource(DrawnRadioButton.CheckedColorProperty, "SwitchCheckedColor");
             // Two-way, so the indicator's checked state writes back to the item's IsCheckVisible.
-            radioButton.SetBinding(SolneVio.IsCheckedProperty, new Binding("IsCheckVisible", BindingMode.TwoWay));
+            radioButton.SetBinding(DrawnRadioButton.IsCheckedProperty, new Binding("IsCheckVisible", BindingMode.TwoWay));
             // The indicator is hidden while the row shows its delete icon.
             radioButton.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsContextMenuOpen", converter: inverter));
-            radioButton.SetDynamicResource(SolneVio.UnCheckedColorProperty, "SwitchUnCheckedColor");
-            radioButton.SetValue(SolneVio.SizeProperty, OnPlatformValue(4, 4, 4, 4));
+            radioButton.SetDynamicResource(DrawnRadioButton.UnCheckedColorProperty, "SwitchUnCheckedColor");
+            radioButton.SetValue(DrawnRadioButton.SizeProperty, OnPlatformValue(4, 4, 4, 4));
             // The argument order is Android, iOS, Windows, Mac Catalyst.
-            radioButton.SetValue(SolneVio.StrokeWidthProperty, OnPlatformValue(5d, 3d, 2d, 4d));
+            radioButton.SetValue(DrawnRadioButton.StrokeWidthProperty, OnPlatformValue(5d, 3d, 2d, 4d));
             radioLayout.Children.Add(radioButton);
 
             grid.Add(radioLayout, 1, 0);

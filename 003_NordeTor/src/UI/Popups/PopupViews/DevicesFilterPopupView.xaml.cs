@@ -51,7 +51,7 @@ public partial class DevicesFilterPopupView : ContentView
 
     private void RadioButtonPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-        var radioButton = sender as SolneVio;
+        var radioButton = sender as DrawnRadioButton;
         if (e.PropertyName == nameof(radioButton.IsChecked) && radioButton.IsChecked)
         {
             var selectedItem = radioButton.BindingContext as SelectableData<Filter>;

@@ -56,10 +56,10 @@ namespace NordeTor.UI.Popups.PopupViews
 
         private void OnRadioButtonPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-			var radioButton = sender as SolneVio;
+			var radioButton = sender as DrawnRadioButton;
 
 			// Only a change to checked counts; unchecking the previously chosen button is ignored.
-			if (e.PropertyName == nameof(SolneVio.IsChecked) && radioButton.IsChecked)
+			if (e.PropertyName == nameof(DrawnRadioButton.IsChecked) && radioButton.IsChecked)
 			{
                 if ((radioButton.BindingContext as SelectableData<OrderByMenuItem>) is not SelectableData<OrderByMenuItem> selectedSortOrder)
                 {

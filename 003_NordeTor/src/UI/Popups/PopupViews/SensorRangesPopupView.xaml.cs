@@ -70,7 +70,7 @@ public partial class SensorRangesPopupView : BasePopupView
     /// <param name="args">Event args</param>
     private void SensorRangeCheckboxPropertyChanged(object sender, PropertyChangedEventArgs args)
     {
-        SolneVio radioButton = sender as SolneVio;
+        DrawnRadioButton radioButton = sender as DrawnRadioButton;
         IOptionItem option = radioButton.BindingContext as IOptionItem;
 
         var vm = BindingContext as DynamicSensorConfig;

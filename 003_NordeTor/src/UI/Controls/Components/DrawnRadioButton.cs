@@ -10,13 +10,13 @@ namespace NordeTor.UI.Controls.Components
     /// Drawn radio button: a stroked outer ring always, plus a filled inner disc only while
     /// IsChecked is true.
     /// </summary>
-    public class SolneVio : SKCanvasView
+    public class DrawnRadioButton : SKCanvasView
     {
         public static readonly BindableProperty IsCheckedProperty =
             BindableProperty.Create(
             propertyName: nameof(IsChecked),
             returnType: typeof(bool),
-            declaringType: typeof(SolneVio),
+            declaringType: typeof(DrawnRadioButton),
             defaultValue: false,
             defaultBindingMode: BindingMode.TwoWay,
             propertyChanged: OnCheckedChanged);
@@ -35,7 +35,7 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
             propertyName: nameof(UnCheckedColor),
             returnType: typeof(Color),
-            declaringType: typeof(SolneVio),
+            declaringType: typeof(DrawnRadioButton),
             defaultValue: Colors.Green,
             defaultBindingMode: BindingMode.TwoWay
             );
@@ -50,7 +50,7 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
             propertyName: nameof(CheckedColor),
             returnType: typeof(Color),
-            declaringType: typeof(SolneVio),
+            declaringType: typeof(DrawnRadioButton),
             defaultValue: Colors.Blue,
             defaultBindingMode: BindingMode.TwoWay
             );
@@ -64,7 +64,7 @@ namespace NordeTor.UI.Controls.Components
         /// <summary>
         /// Requests a first paint so the ring shows before any property changes.
         /// </summary>
-        public SolneVio()
+        public DrawnRadioButton()
         {
             InvalidateSurface();
         }
@@ -73,7 +73,7 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
             propertyName: nameof(Size),
             returnType: typeof(int),
-            declaringType: typeof(SolneVio),
+            declaringType: typeof(DrawnRadioButton),
             defaultValue: 10,
             defaultBindingMode: BindingMode.TwoWay
             );
@@ -92,7 +92,7 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
             propertyName: nameof(StrokeWidth),
             returnType: typeof(double),
-            declaringType: typeof(SolneVio),
+            declaringType: typeof(DrawnRadioButton),
             defaultValue: 5.0,
             defaultBindingMode: BindingMode.TwoWay
             );
@@ -146,7 +146,7 @@ namespace NordeTor.UI.Controls.Components
         {
             MainThread.BeginInvokeOnMainThread(() =>
             {
-                (bindable as SolneVio).InvalidateSurface();
+                (bindable as DrawnRadioButton).InvalidateSurface();
             });
         }
     }
