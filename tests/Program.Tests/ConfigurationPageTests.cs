@@ -47,7 +47,7 @@ namespace Program.Tests
             var interval = Descendants(page).OfType<SingleIntervalConfigView>().Single();
             var options = Descendants(interval).OfType<IxdaRio>().Single();
             await Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
-            var time = Descendants(interval).OfType<SollaVex>().Single();
+            var time = Descendants(interval).OfType<TimeSpanPicker>().Single();
             foreach (var column in new[] { "Hrs", "Mins", "Secs" })
                 await Ui(() => time.FindByName<SfComboBox>(column).SelectedIndex = 0);
             Assert.True(((ConfigViewCellViewModel)interval.BindingContext).IsError);

@@ -234,8 +234,8 @@ namespace Program.Tests
         /// </summary>
         private static async Task OneSecondIntervalAsync(Page page)
         {
-            SollaVex time = null;
-            await AppStart.WaitUntil(() => (time = ConfigurationPageTests.Descendants(page).OfType<MBUSMultiRateLoggingConfigView>().SingleOrDefault()?.GetVisualTreeDescendants().OfType<SollaVex>()
+            TimeSpanPicker time = null;
+            await AppStart.WaitUntil(() => (time = ConfigurationPageTests.Descendants(page).OfType<MBUSMultiRateLoggingConfigView>().SingleOrDefault()?.GetVisualTreeDescendants().OfType<TimeSpanPicker>()
                 .FirstOrDefault(t => t.AutomationId?.EndsWith("-LoggingInterval") == true && t.CommandParameter is MultiRateIntervalData { Index: 1 })) != null, 30, "Multi-rate logging interval shown");
             await U26ReadoutTests.OneSecondAsync(time);
             Assert.Equal(TimeSpan.FromSeconds(1), GalraLio.Session.ConnectedDevice.Device.Properties.MultiRateLoggingIntervals.Value[0].Interval);

@@ -79,13 +79,13 @@ namespace Program.Tests
             await AppStart.WaitUntil(() => (interval = ConfigurationPageTests.Descendants(page).OfType<SingleIntervalConfigView>().SingleOrDefault()) != null, 30, "Logging interval shown");
             var options = ConfigurationPageTests.Descendants(interval).OfType<IxdaRio>().Single();
             await ConfigurationPageTests.Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
-            await OneSecondAsync(ConfigurationPageTests.Descendants(interval).OfType<SollaVex>().Single());
+            await OneSecondAsync(ConfigurationPageTests.Descendants(interval).OfType<TimeSpanPicker>().Single());
         }
 
         /// <summary>
         /// A time picker of the configuration page set to 0 h 0 min 1 s.
         /// </summary>
-        internal static async Task OneSecondAsync(SollaVex time)
+        internal static async Task OneSecondAsync(TimeSpanPicker time)
         {
             foreach (var (column, index) in new[] { ("Hrs", 0), ("Mins", 0), ("Secs", 1) })
                 await ConfigurationPageTests.Ui(() => time.FindByName<SfComboBox>(column).SelectedIndex = index);

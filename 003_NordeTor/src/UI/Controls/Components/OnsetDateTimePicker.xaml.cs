@@ -37,7 +37,7 @@ public partial class OnsetDateTimePicker : ContentView
     public static readonly BindableProperty MinimumTimeProperty = BindableProperty.Create(
         nameof(MinimumTime),
         typeof(TimeSpan),
-        typeof(SollaVex),
+        typeof(TimeSpanPicker),
         new TimeSpan(0, 0, 1),
         BindingMode.TwoWay);
 

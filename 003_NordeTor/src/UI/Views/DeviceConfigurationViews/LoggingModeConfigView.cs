@@ -344,12 +344,12 @@ public partial class LoggingModeConfigView : ContentView
 		burstIntervalLabel.SetDynamicResource(Label.TextColorProperty, "PrimaryTextColor");
 		burstGrid.Children.Add(burstIntervalLabel);
 
-		var burstTimePicker = new SollaVex { Margin = new Thickness(8.0, 0.0) };
+		var burstTimePicker = new TimeSpanPicker { Margin = new Thickness(8.0, 0.0) };
 		Grid.SetRow(burstTimePicker, 1);
-		burstTimePicker.SetValue(SollaVex.IsDaysVisibleProperty, false);
-		burstTimePicker.SetValue(SollaVex.IsSecondsVisibleProperty, true);
-		burstTimePicker.SetBinding(SollaVex.MaximumTimeProperty, new Binding("MaxBurstLoggingSpan"));
-		burstTimePicker.SetBinding(SollaVex.TimeProperty, new Binding("BurstLoggingSpan"));
+		burstTimePicker.SetValue(TimeSpanPicker.IsDaysVisibleProperty, false);
+		burstTimePicker.SetValue(TimeSpanPicker.IsSecondsVisibleProperty, true);
+		burstTimePicker.SetBinding(TimeSpanPicker.MaximumTimeProperty, new Binding("MaxBurstLoggingSpan"));
+		burstTimePicker.SetBinding(TimeSpanPicker.TimeProperty, new Binding("BurstLoggingSpan"));
 		burstGrid.Children.Add(burstTimePicker);
 
 		Grid.SetRow(sensorList, 2);

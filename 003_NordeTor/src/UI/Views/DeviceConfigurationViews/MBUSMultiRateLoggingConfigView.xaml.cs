@@ -61,7 +61,7 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
         {
             if (_bindContext == null)
                 return;
-            var timePicker = (SollaVex)sender;
+            var timePicker = (TimeSpanPicker)sender;
             var intervalData = (MultiRateIntervalData)timePicker.CommandParameter;
             _bindContext.FixedIntervalDurationTimeChanged(intervalData, e);
         }
@@ -70,7 +70,7 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
         {
             if (_bindContext == null)
                 return;
-            var timePicker = (SollaVex)sender;
+            var timePicker = (TimeSpanPicker)sender;
             var intervalData = (MultiRateIntervalData)timePicker.CommandParameter;
             _bindContext.FixedIntervalLoggingTimeChanged(intervalData, e);
         }
@@ -79,7 +79,7 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
         {
             if (_bindContext == null)
                 return;
-            var timePicker = (SollaVex)sender;
+            var timePicker = (TimeSpanPicker)sender;
             var intervalData = (MultiRateIntervalData)timePicker.CommandParameter;
             _bindContext.PauseIntervalLoggingTimeChanged(intervalData, e);
         }

@@ -138,26 +138,26 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
                 loggingIntervalLabel.FontSize = (double)GetStaticResource("FontSizeLarge");
                 fixedIntervalLayout.Children.Add(loggingIntervalLabel);
 
-                var loggingIntervalPicker = new SollaVex();
+                var loggingIntervalPicker = new TimeSpanPicker();
                 // The N format pads the number with two decimals. For Index 2 under a culture that
                 // uses "." as the separator, the id is "LoggingInterval2.00-LoggingInterval". UI
                 // tests must match that exact text.
                 loggingIntervalPicker.SetBinding(Element.AutomationIdProperty, new Binding("Index", stringFormat: "LoggingInterval{0:N}-LoggingInterval"));
                 // "." passes the whole interval item, so the page handler knows which interval's
                 // time changed.
-                loggingIntervalPicker.SetBinding(SollaVex.CommandParameterProperty, new Binding("."));
+                loggingIntervalPicker.SetBinding(TimeSpanPicker.CommandParameterProperty, new Binding("."));
                 loggingIntervalPicker.TimeChanged += root.FixedInterval_LoggingTimeChanged;
                 loggingIntervalPicker.SetValue(TemplatedView.PaddingProperty, new Thickness(0));
                 loggingIntervalPicker.SetValue(View.MarginProperty, new Thickness(5, 0, 0, 0));
-                loggingIntervalPicker.SetValue(SollaVex.IsDaysVisibleProperty, false);
-                loggingIntervalPicker.SetValue(SollaVex.IsSecondsVisibleProperty, true);
+                loggingIntervalPicker.SetValue(TimeSpanPicker.IsDaysVisibleProperty, false);
+                loggingIntervalPicker.SetValue(TimeSpanPicker.IsSecondsVisibleProperty, true);
                 // Picker error display is off here because validation text comes from the item's
                 // Error and IsError through the label below.
-                loggingIntervalPicker.SetValue(SollaVex.ShouldShowErrorProperty, false);
-                loggingIntervalPicker.SetBinding(SollaVex.TimeProperty, new Binding("LoggingInterval"));
+                loggingIntervalPicker.SetValue(TimeSpanPicker.ShouldShowErrorProperty, false);
+                loggingIntervalPicker.SetBinding(TimeSpanPicker.TimeProperty, new Binding("LoggingInterval"));
                 // The upper bound comes from the page and applies to every interval. The duration
                 // pickers take their bounds from the item instead.
-                loggingIntervalPicker.SetBinding(SollaVex.MaximumTimeProperty, new Binding("BindingContext.MaximumTime", source: self));
+                loggingIntervalPicker.SetBinding(TimeSpanPicker.MaximumTimeProperty, new Binding("BindingContext.MaximumTime", source: self));
                 fixedIntervalLayout.Children.Add(loggingIntervalPicker);
 
                 var errorLabel = new Label();
@@ -227,19 +227,19 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
                 durationLabel.FontSize = (double)GetStaticResource("FontSizeLarge");
                 durationLayout.Children.Add(durationLabel);
 
-                var durationPicker = new SollaVex();
+                var durationPicker = new TimeSpanPicker();
                 durationPicker.SetBinding(Element.AutomationIdProperty, new Binding("Index", stringFormat: "LoggingInterval{0:N}-LoggingDuration"));
-                durationPicker.SetBinding(SollaVex.CommandParameterProperty, new Binding("."));
+                durationPicker.SetBinding(TimeSpanPicker.CommandParameterProperty, new Binding("."));
                 durationPicker.TimeChanged += root.FixedInterval_DurationTimeChanged;
                 durationPicker.SetValue(TemplatedView.PaddingProperty, new Thickness(0));
                 durationPicker.SetValue(View.MarginProperty, new Thickness(5, 0, 0, 0));
-                durationPicker.SetValue(SollaVex.IsDaysVisibleProperty, false);
-                durationPicker.SetValue(SollaVex.IsSecondsVisibleProperty, true);
-                durationPicker.SetBinding(SollaVex.TimeProperty, new Binding("Duration"));
-                durationPicker.SetBinding(SollaVex.MaximumTimeProperty, new Binding("MaxDuration"));
+                durationPicker.SetValue(TimeSpanPicker.IsDaysVisibleProperty, false);
+                durationPicker.SetValue(TimeSpanPicker.IsSecondsVisibleProperty, true);
+                durationPicker.SetBinding(TimeSpanPicker.TimeProperty, new Binding("Duration"));
+                durationPicker.SetBinding(TimeSpanPicker.MaximumTimeProperty, new Binding("MaxDuration"));
                 // Only the logging duration sets a lower bound. The pause picker below has a
                 // maximum only.
-                durationPicker.SetBinding(SollaVex.MinimumTimeProperty, new Binding("MinimumDuration"));
+                durationPicker.SetBinding(TimeSpanPicker.MinimumTimeProperty, new Binding("MinimumDuration"));
                 durationLayout.Children.Add(durationPicker);
 
                 var warningLabel = new Label();
@@ -274,16 +274,16 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews
                 pauseDurationLabel.FontSize = (double)GetStaticResource("FontSizeLarge");
                 pauseSection.Children.Add(pauseDurationLabel);
 
-                var pauseDurationPicker = new SollaVex();
+                var pauseDurationPicker = new TimeSpanPicker();
                 pauseDurationPicker.SetBinding(Element.AutomationIdProperty, new Binding("Index", stringFormat: "LoggingInterval{0:N}-PauseDuration"));
-                pauseDurationPicker.SetBinding(SollaVex.CommandParameterProperty, new Binding("."));
+                pauseDurationPicker.SetBinding(TimeSpanPicker.CommandParameterProperty, new Binding("."));
                 pauseDurationPicker.TimeChanged += root.PauseInterval_DurationTimeChanged;
                 pauseDurationPicker.SetValue(TemplatedView.PaddingProperty, new Thickness(0));
                 pauseDurationPicker.SetValue(View.MarginProperty, new Thickness(5, 0, 0, 0));
-                pauseDurationPicker.SetValue(SollaVex.IsDaysVisibleProperty, false);
-                pauseDurationPicker.SetValue(SollaVex.IsSecondsVisibleProperty, true);
-                pauseDurationPicker.SetBinding(SollaVex.TimeProperty, new Binding("Duration"));
-                pauseDurationPicker.SetBinding(SollaVex.MaximumTimeProperty, new Binding("MaxDuration"));
+                pauseDurationPicker.SetValue(TimeSpanPicker.IsDaysVisibleProperty, false);
+                pauseDurationPicker.SetValue(TimeSpanPicker.IsSecondsVisibleProperty, true);
+                pauseDurationPicker.SetBinding(TimeSpanPicker.TimeProperty, new Binding("Duration"));
+                pauseDurationPicker.SetBinding(TimeSpanPicker.MaximumTimeProperty, new Binding("MaxDuration"));
                 pauseSection.Children.Add(pauseDurationPicker);
 
                 grid.Children.Add(pauseSection);

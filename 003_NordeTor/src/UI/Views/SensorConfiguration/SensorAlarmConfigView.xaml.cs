@@ -19,7 +19,7 @@ public partial class SensorAlarmConfigView : ContentView
 	/// The cast assumes BindingContext is an AlarmConfiguration; any other context throws
 	/// InvalidCastException, and a null context throws NullReferenceException.
 	/// </summary>
-	private void SollaVex_TimeChanged(object sender, TimeSpan e)
+	private void TimeSpanPicker_TimeChanged(object sender, TimeSpan e)
 	{
 		((AlarmConfiguration)BindingContext).UpdatedSensorInformation();
 	}

@@ -7,7 +7,7 @@ using Syncfusion.Maui.Inputs;
 
 namespace NordeTor.UI.Controls.Components;
 
-public partial class SollaVex : ContentView
+public partial class TimeSpanPicker : ContentView
 {
     #region Individual Properties
 
@@ -17,13 +17,13 @@ public partial class SollaVex : ContentView
         set => SetValue(IsErrorVisibleProperty, value);
     }
     public static readonly BindableProperty IsErrorVisibleProperty =
-        BindableProperty.Create("", typeof(bool), typeof(SollaVex), false,
+        BindableProperty.Create("", typeof(bool), typeof(TimeSpanPicker), false,
             defaultBindingMode: BindingMode.TwoWay);
 
     //Command Parameter
     public static readonly BindableProperty CommandParameterProperty =
         BindableProperty.Create(nameof(CommandParameter), typeof(object),
-            typeof(SollaVex), null, defaultBindingMode: BindingMode.OneWay);
+            typeof(TimeSpanPicker), null, defaultBindingMode: BindingMode.OneWay);
 
     public object CommandParameter
     {
@@ -35,7 +35,7 @@ public partial class SollaVex : ContentView
     public static readonly BindableProperty MinimumTimeProperty = BindableProperty.Create(
         nameof(MinimumTime),
         typeof(TimeSpan),
-        typeof(SollaVex),
+        typeof(TimeSpanPicker),
         defaultValue: new TimeSpan(0, 0, 1),
         defaultBindingMode: BindingMode.TwoWay,
         propertyChanged: MinimumTimePropertyChanged);
@@ -54,8 +54,8 @@ public partial class SollaVex : ContentView
     /// <param name="newValue"></param>
     private static void MaximumTimePropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        ((SollaVex)bindable).UpdateTime();
-        ((SollaVex)bindable).UpdateView();
+        ((TimeSpanPicker)bindable).UpdateTime();
+        ((TimeSpanPicker)bindable).UpdateView();
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ public partial class SollaVex : ContentView
     /// </summary>
     private static void MinimumTimePropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
-        var picker = bindable as SollaVex;
+        var picker = bindable as TimeSpanPicker;
         picker.Dispatcher.Dispatch(() =>
         {
             if (picker.Time < picker.MinimumTime)
@@ -82,7 +82,7 @@ public partial class SollaVex : ContentView
     public static readonly BindableProperty MaximumTimeProperty = BindableProperty.Create(
         nameof(MaximumTime),
         typeof(TimeSpan),
-        typeof(SollaVex),
+        typeof(TimeSpanPicker),
         defaultValue: new TimeSpan(23, 59, 59),
         defaultBindingMode: BindingMode.TwoWay,
         propertyChanged: MaximumTimePropertyChanged);
@@ -97,7 +97,7 @@ public partial class SollaVex : ContentView
     public static readonly BindableProperty ShouldShowErrorProperty = BindableProperty.Create(
         nameof(ShouldShowError),
         typeof(bool),
-        typeof(SollaVex),
+        typeof(TimeSpanPicker),
         defaultValue: true,
         defaultBindingMode: BindingMode.OneWay
     );
@@ -112,7 +112,7 @@ public partial class SollaVex : ContentView
     public static readonly BindableProperty IsDaysVisibleProperty = BindableProperty.Create(
     nameof(IsDaysVisible),
     typeof(bool),
-    typeof(SollaVex),
+    typeof(TimeSpanPicker),
     defaultValue: true,
     defaultBindingMode: BindingMode.TwoWay
 );
@@ -127,7 +127,7 @@ public partial class SollaVex : ContentView
     public static readonly BindableProperty IsSecondsVisibleProperty = BindableProperty.Create(
     nameof(IsSecondsVisible),
     typeof(bool),
-    typeof(SollaVex),
+    typeof(TimeSpanPicker),
     defaultValue: true,
     defaultBindingMode: BindingMode.TwoWay
 );
@@ -142,7 +142,7 @@ public partial class SollaVex : ContentView
     public static readonly BindableProperty IsHourVisibleProperty = BindableProperty.Create(
     nameof(IsHourVisible),
     typeof(bool),
-    typeof(SollaVex),
+    typeof(TimeSpanPicker),
     defaultValue: true,
     defaultBindingMode: BindingMode.TwoWay
 );
@@ -156,7 +156,7 @@ public partial class SollaVex : ContentView
     public static readonly BindableProperty TimeProperty = BindableProperty.Create(
         nameof(Time),
         typeof(TimeSpan),
-        typeof(SollaVex),
+        typeof(TimeSpanPicker),
         defaultValue: new TimeSpan(00, 0, 1),
         defaultBindingMode: BindingMode.TwoWay,
         propertyChanged: TimePropertyChanged);
@@ -164,9 +164,9 @@ public partial class SollaVex : ContentView
     private static void TimePropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
         // Only hides the error; showing it is left to ValidateTime and MinimumTimePropertyChanged.
-        if ((bindable as SollaVex).Time >= (bindable as SollaVex).MinimumTime)
-            (bindable as SollaVex).errLbl.IsVisible = (bindable as SollaVex).IsErrorVisible = false;
-        (bindable as SollaVex).UpdateView();
+        if ((bindable as TimeSpanPicker).Time >= (bindable as TimeSpanPicker).MinimumTime)
+            (bindable as TimeSpanPicker).errLbl.IsVisible = (bindable as TimeSpanPicker).IsErrorVisible = false;
+        (bindable as TimeSpanPicker).UpdateView();
     }
 
     public TimeSpan Time
@@ -196,7 +196,7 @@ public partial class SollaVex : ContentView
     /// ItemsSource to its sources; UpdateTime then fills them and UpdateView selects the current
     /// Time.
     /// </summary>
-    public SollaVex()
+    public TimeSpanPicker()
     {
         TimePickerValue = new TimePickerSource();
         InitializeComponent();
