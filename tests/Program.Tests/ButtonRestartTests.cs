@@ -32,9 +32,9 @@ namespace Program.Tests
             // on button push with it).
             var page = await OpenConfigurationAsync(main, serial);
             var sections = await SectionsAsync(page);
-            var start = Descendants(Descendants(page).OfType<StartLoggingConfigView>().Single()).OfType<IxdaRio>().Single();
+            var start = Descendants(Descendants(page).OfType<StartLoggingConfigView>().Single()).OfType<OptionSelectList>().Single();
             await Ui(() => start.Clicked.Execute(start.Options.Single(o => (int)o.Value == 2)));
-            var buttons = Descendants(Descendants(page).OfType<OptionSelectConfigView>().Single()).OfType<IxdaRio>().Single();
+            var buttons = Descendants(Descendants(page).OfType<OptionSelectConfigView>().Single()).OfType<OptionSelectList>().Single();
             var restart = buttons.Options.Single(o => o.OptionKey == "ConfigOptionAllowButtonRestart");
             Assert.True(buttons.Clicked.CanExecute(restart));
             await Ui(() => buttons.Clicked.Execute(restart));

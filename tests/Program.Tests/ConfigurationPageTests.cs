@@ -45,7 +45,7 @@ namespace Program.Tests
 
             // The interval: 0 s picked in the custom time is refused, 2 min taken.
             var interval = Descendants(page).OfType<SingleIntervalConfigView>().Single();
-            var options = Descendants(interval).OfType<IxdaRio>().Single();
+            var options = Descendants(interval).OfType<OptionSelectList>().Single();
             await Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
             var time = Descendants(interval).OfType<TimeSpanPicker>().Single();
             foreach (var column in new[] { "Hrs", "Mins", "Secs" })
@@ -55,7 +55,7 @@ namespace Program.Tests
             await Ui(() => time.FindByName<SfComboBox>("Mins").SelectedIndex = 2);
 
             // Start on button push; stop when the memory fills.
-            var start = Descendants(Descendants(page).OfType<StartLoggingConfigView>().Single()).OfType<IxdaRio>().Single();
+            var start = Descendants(Descendants(page).OfType<StartLoggingConfigView>().Single()).OfType<OptionSelectList>().Single();
             await Ui(() => start.Clicked.Execute(start.Options.Single(o => (int)o.Value == 2)));
             var stop = Descendants(page).OfType<StopLoggingConfigView>().Single();
             await Ui(() => Tap(stop, ((StopLoggingPopupViewModel)stop.BindingContext).MemoryOptionSelectedCommand));

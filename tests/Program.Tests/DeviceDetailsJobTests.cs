@@ -28,7 +28,7 @@ namespace Program.Tests
             var sections = await SectionsAsync(page);
             var names = sections.ItemsSource.Cast<NordeTor.UI.Models.IDeviceConfigurationSection>().Select(s => s.CommandParam).ToList();
             // One reading an hour: the alarm is raised by the first one and not again once cleared.
-            var interval = Descendants(Descendants(page).OfType<NordeTor.UI.Views.DeviceConfigurationViews.SingleIntervalConfigView>().Single()).OfType<IxdaRio>().Single();
+            var interval = Descendants(Descendants(page).OfType<NordeTor.UI.Views.DeviceConfigurationViews.SingleIntervalConfigView>().Single()).OfType<OptionSelectList>().Single();
             await Ui(() => interval.Clicked.Execute(interval.Options.Single(o => (double)o.Value == 3600)));
             await Ui(() => sections.NotifyRowTapped(0, names.IndexOf("AlarmSettings"), null));
             OnsetSwitch audible = null;

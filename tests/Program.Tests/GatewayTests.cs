@@ -91,7 +91,7 @@ namespace Program.Tests
         {
             var page = await OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
             var sections = await SectionsAsync(page);
-            var network = Descendants(page).OfType<RadioOptionsConfigView>().Single().FindByName<IxdaRio>("customOptionSelectControl");
+            var network = Descendants(page).OfType<RadioOptionsConfigView>().Single().FindByName<OptionSelectList>("customOptionSelectControl");
             await Ui(() => network.Clicked.Execute(network.Options.Single(o => (int)o.Value == (int)networkType)));
             await AppStart.WaitUntil(() => sections.ItemsSource.Cast<IDeviceConfigurationSection>().Any(s => s.CommandParam == section), 10, section + " listed");
             var names = sections.ItemsSource.Cast<IDeviceConfigurationSection>().Select(s => s.CommandParam).ToList();

@@ -77,7 +77,7 @@ namespace Program.Tests
         {
             SingleIntervalConfigView interval = null;
             await AppStart.WaitUntil(() => (interval = ConfigurationPageTests.Descendants(page).OfType<SingleIntervalConfigView>().SingleOrDefault()) != null, 30, "Logging interval shown");
-            var options = ConfigurationPageTests.Descendants(interval).OfType<IxdaRio>().Single();
+            var options = ConfigurationPageTests.Descendants(interval).OfType<OptionSelectList>().Single();
             await ConfigurationPageTests.Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
             await OneSecondAsync(ConfigurationPageTests.Descendants(interval).OfType<TimeSpanPicker>().Single());
         }

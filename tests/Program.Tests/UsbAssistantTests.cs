@@ -235,7 +235,7 @@ namespace Program.Tests
             await AppStart.WaitUntil(() => (cell = ConfigurationPageTests.Descendants(page).OfType<InternalExternalLoggingConfigViewCell>()
                 .FirstOrDefault(c => c.BindingContext is InternalExternalLoggingTypeViewModel { Ordinal: 1, StateLoggingTypeValue: not null } vm && vm.InternalExternalLoggingOptions?.Any(o => o.IsCheckVisible) == true)) != null, 30, "Port 1 shown");
             var port = (InternalExternalLoggingTypeViewModel)cell.BindingContext;
-            var loggingType = ConfigurationPageTests.Descendants(cell).OfType<IxdaRio>().First(r => r.Options == port.InternalExternalLoggingOptions);
+            var loggingType = ConfigurationPageTests.Descendants(cell).OfType<OptionSelectList>().First(r => r.Options == port.InternalExternalLoggingOptions);
             await ConfigurationPageTests.Ui(() => loggingType.Clicked.Execute(loggingType.Options.Single(o => (int)o.Value == (int)UX90ChannelType.Pulse)));
             var sensorType = ConfigurationPageTests.Descendants(cell).OfType<OnsetFlyoutMenu>().Single();
             Assert.True(sensorType.IsEnabled);

@@ -81,10 +81,10 @@ public partial class TelnotroOptionSelect : ContentView
     #region Bindable Properties
 
     public static readonly BindableProperty ItemSelectedProperty =
-        BindableProperty.Create(nameof(ItemDeleted), typeof(ICommand), typeof(IxdaRio));
+        BindableProperty.Create(nameof(ItemDeleted), typeof(ICommand), typeof(OptionSelectList));
 
     public static readonly BindableProperty ItemDeletedProperty =
-        BindableProperty.Create(nameof(ItemDeleted), typeof(ICommand), typeof(IxdaRio));
+        BindableProperty.Create(nameof(ItemDeleted), typeof(ICommand), typeof(OptionSelectList));
 
     public static readonly BindableProperty IsScrollDisabledProperty =
         BindableProperty.Create(nameof(IsScrollDisabled), typeof(bool), typeof(TelnotroOptionSelect), false);

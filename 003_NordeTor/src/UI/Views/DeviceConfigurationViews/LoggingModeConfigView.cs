@@ -16,9 +16,9 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews;
 public partial class LoggingModeConfigView : ContentView
 {
 	private LoggingModeConfigView Self;
-	private IxdaRio customOptionSelectControl;
+	private OptionSelectList customOptionSelectControl;
 	private OnsetSwitch statsModeSwitch;
-	private IxdaRio customStatisticsOptions;
+	private OptionSelectList customStatisticsOptions;
 	private Syncfusion.Maui.Inputs.SfComboBox StatsSampling;
 	private CollectionView SensorListView;
 
@@ -76,9 +76,9 @@ public partial class LoggingModeConfigView : ContentView
 		var stringVisibilityConverter = new StringToVisibilityConverter();
 		var boolPlatform = new BoolAndPlatformConverter();
 
-		var modeSelect = new IxdaRio();
+		var modeSelect = new OptionSelectList();
 		var statsSwitch = new OnsetSwitch();
-		var statisticsOptions = new IxdaRio();
+		var statisticsOptions = new OptionSelectList();
 		var samplingComboBox = new Syncfusion.Maui.Inputs.SfComboBox();
 		var sensorList = new CollectionView();
 
@@ -219,8 +219,8 @@ public partial class LoggingModeConfigView : ContentView
 		rootLayout.Children.Add(modeLabel);
 
 		modeSelect.HorizontalOptions = LayoutOptions.FillAndExpand;
-		modeSelect.SetBinding(IxdaRio.ItemSelectedProperty, new Binding("LoggingModeOptionCommand"));
-		modeSelect.SetBinding(IxdaRio.OptionsProperty, new Binding("LoggingModeOptions"));
+		modeSelect.SetBinding(OptionSelectList.ItemSelectedProperty, new Binding("LoggingModeOptionCommand"));
+		modeSelect.SetBinding(OptionSelectList.OptionsProperty, new Binding("LoggingModeOptions"));
 		modeSelect.VerticalOptions = LayoutOptions.Start;
 		rootLayout.Children.Add(modeSelect);
 
@@ -263,11 +263,11 @@ public partial class LoggingModeConfigView : ContentView
 		statisticsLayout.Children.Add(statisticsHeader);
 
 		statisticsOptions.HorizontalOptions = LayoutOptions.FillAndExpand;
-		statisticsOptions.SetValue(IxdaRio.IsMandatoryProperty, false);
-		statisticsOptions.SetValue(IxdaRio.IsMultipleSelectProperty, true);
+		statisticsOptions.SetValue(OptionSelectList.IsMandatoryProperty, false);
+		statisticsOptions.SetValue(OptionSelectList.IsMultipleSelectProperty, true);
 		statisticsOptions.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsToggled", source: statsSwitch));
-		statisticsOptions.SetBinding(IxdaRio.ItemSelectedProperty, new Binding("StatisticsOptionsCommand"));
-		statisticsOptions.SetBinding(IxdaRio.OptionsProperty, new Binding("StatisticsOptions"));
+		statisticsOptions.SetBinding(OptionSelectList.ItemSelectedProperty, new Binding("StatisticsOptionsCommand"));
+		statisticsOptions.SetBinding(OptionSelectList.OptionsProperty, new Binding("StatisticsOptions"));
 		statisticsOptions.VerticalOptions = LayoutOptions.FillAndExpand;
 		statisticsLayout.Children.Add(statisticsOptions);
 		fixedModeLayout.Children.Add(statisticsLayout);

@@ -13,7 +13,7 @@ namespace NordeTor.UI.Controls.Components
     using Utilities;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class IxdaRio
+    public partial class OptionSelectList
     {
         private readonly ScrollView _mainScroll;
         public ICommand LongPressed { get; set; }
@@ -25,7 +25,7 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
                 propertyName: "ItemSelected",
                 returnType: typeof(ICommand),
-                declaringType: typeof(IxdaRio),
+                declaringType: typeof(OptionSelectList),
                 defaultValue: null,
                 defaultBindingMode: BindingMode.OneWay);
         public ICommand ItemSelected
@@ -37,7 +37,7 @@ namespace NordeTor.UI.Controls.Components
         public static readonly BindableProperty ItemDeletedProperty =
             BindableProperty.Create(propertyName: "ItemDeleted",
                 returnType: typeof(ICommand),
-                declaringType: typeof(IxdaRio),
+                declaringType: typeof(OptionSelectList),
                 defaultValue: null,
                 defaultBindingMode: BindingMode.OneWay);
 
@@ -53,14 +53,14 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
                 propertyName: "IsScrollDisabled",
                 returnType: typeof(bool),
-                declaringType: typeof(IxdaRio),
+                declaringType: typeof(OptionSelectList),
                 defaultValue: false,
                 defaultBindingMode: BindingMode.OneWay,
                 propertyChanged: ScrollDisabledChanged);
 
         private static void ScrollDisabledChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            var control = (IxdaRio)bindable;
+            var control = (OptionSelectList)bindable;
 
             // Moves the inner layout out of the scroll view and makes it the direct content.
             // Content must be detached from the scroll view first so it has only one parent.
@@ -86,7 +86,7 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
                 propertyName: "EmptyMessage",
                 returnType: typeof(string),
-                declaringType: typeof(IxdaRio),
+                declaringType: typeof(OptionSelectList),
                 defaultValue: string.Empty,
                 defaultBindingMode: BindingMode.OneWay);
         public string EmptyMessage
@@ -99,7 +99,7 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
                 propertyName: "IsMultipleSelect",
                 returnType: typeof(bool),
-                declaringType: typeof(IxdaRio),
+                declaringType: typeof(OptionSelectList),
                 defaultValue: false,
                 defaultBindingMode: BindingMode.OneWay);
         public bool IsMultipleSelect
@@ -112,7 +112,7 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
                 propertyName: "IsEditable",
                 returnType: typeof(bool),
-                declaringType: typeof(IxdaRio),
+                declaringType: typeof(OptionSelectList),
                 defaultValue: false,
                 defaultBindingMode: BindingMode.OneWay);
         public bool IsEditable
@@ -125,7 +125,7 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
                 propertyName: "IsMandatory",
                 returnType: typeof(bool),
-                declaringType: typeof(IxdaRio),
+                declaringType: typeof(OptionSelectList),
                 defaultValue: true,
                 defaultBindingMode: BindingMode.OneWay);
         public bool IsMandatory
@@ -138,7 +138,7 @@ namespace NordeTor.UI.Controls.Components
             BindableProperty.Create(
                 propertyName: "Options",
                 returnType: typeof(ObservableCollection<IOptionItem>),
-                declaringType: typeof(IxdaRio),
+                declaringType: typeof(OptionSelectList),
                 defaultValueCreator: bindable => new ObservableCollection<IOptionItem>(),
                 defaultBindingMode: BindingMode.TwoWay);
         public ObservableCollection<IOptionItem> Options
@@ -147,7 +147,7 @@ namespace NordeTor.UI.Controls.Components
             set { SetValue(OptionsProperty, value); }
         }
 
-        public IxdaRio()
+        public OptionSelectList()
         {
             _mainScroll = new ScrollView { Style = (Style)LorraVex.Abstractions.Utilities.MauiUtilities.GetResource("EndToEndScrollViewStyle") };
             // Taps and long-presses are disabled while the control itself is disabled.
