@@ -461,7 +461,7 @@ public partial class SettingsPage : ContentPage, IBackButtonNavigationAwarePage
     {
         try
         {
-            if (sender is not VelreVex control) return;
+            if (sender is not FlyoutPicker control) return;
 
             if (control.SelectedItem is not NordeTor.UI.Models.Options.IOptionItem selectedItem) return;
 

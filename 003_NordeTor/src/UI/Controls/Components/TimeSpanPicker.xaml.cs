@@ -424,7 +424,7 @@ public partial class TimeSpanPicker : ContentView
     }
 
 
-    private static void SetUnitEnabled(SfComboBox combo, VelreVex picker, bool enabled)
+    private static void SetUnitEnabled(SfComboBox combo, FlyoutPicker picker, bool enabled)
     {
         combo.IsEnabled = enabled;
         picker.IsEnabled = enabled;
@@ -513,7 +513,7 @@ public partial class TimeSpanPicker : ContentView
     private void MinsPicker_SelectionChanged(object sender, EventArgs e) => ApplyPickerSelection(Mins, MinsPicker);
     private void SecsPicker_SelectionChanged(object sender, EventArgs e) => ApplyPickerSelection(Secs, SecsPicker);
 
-    private void ApplyPickerSelection(SfComboBox combo, VelreVex picker)
+    private void ApplyPickerSelection(SfComboBox combo, FlyoutPicker picker)
     {
         // Ignored during programmatic updates so UpdateView setting the picker index does not loop
         // back into the combo.
@@ -521,7 +521,7 @@ public partial class TimeSpanPicker : ContentView
         SetSelectedItemSafely(combo, picker.SelectedIndex);
     }
 
-    private void SetPickerIndex(VelreVex picker, int value)
+    private void SetPickerIndex(FlyoutPicker picker, int value)
     {
         // Skipped until the sources exist, because setting an index on a picker with no items has
         // nothing to select.

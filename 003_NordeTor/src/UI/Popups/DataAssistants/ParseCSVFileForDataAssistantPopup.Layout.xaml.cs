@@ -182,19 +182,19 @@ public partial class ParseCSVFileForDataAssistantPopup : BasePopupPage
     }
 
     /// <summary> Creates the flyout picker used in place of a combo box on iOS. </summary>
-    private static VelreVex CreateFlyoutPicker(bool isVisible, string itemsSourcePath, string selectedItemPath, string automationId)
+    private static FlyoutPicker CreateFlyoutPicker(bool isVisible, string itemsSourcePath, string selectedItemPath, string automationId)
     {
         // isVisible is passed as the iOS flag, so this picker shows exactly where the matching
         // combo box is hidden, and both share a grid cell.
-        var picker = new VelreVex
+        var picker = new FlyoutPicker
         {
             IsVisible = isVisible,
             HeightRequest = 50
         };
-        picker.SetBinding(VelreVex.ItemsSourceProperty, itemsSourcePath);
+        picker.SetBinding(FlyoutPicker.ItemsSourceProperty, itemsSourcePath);
         // Two-way so a choice in the picker reaches the same view model property as the combo box.
-        picker.SetBinding(VelreVex.SelectedItemProperty, new Binding(selectedItemPath, BindingMode.TwoWay));
-        picker.SetValue(VelreVex.DisplayMemberPathProperty, "Option");
+        picker.SetBinding(FlyoutPicker.SelectedItemProperty, new Binding(selectedItemPath, BindingMode.TwoWay));
+        picker.SetValue(FlyoutPicker.DisplayMemberPathProperty, "Option");
         picker.AutomationId = automationId;
         return picker;
     }

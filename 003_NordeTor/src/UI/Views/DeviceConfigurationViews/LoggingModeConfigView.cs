@@ -310,16 +310,16 @@ public partial class LoggingModeConfigView : ContentView
 		samplingComboBox.SetValue(DropDownListBase.SelectedDropDownItemTextStyleProperty, selectedItemTextStyle);
 		samplingSelectors.Children.Add(samplingComboBox);
 
-		var samplingPicker = new VelreVex();
+		var samplingPicker = new FlyoutPicker();
 		samplingPicker.SetBinding(VisualElement.IsVisibleProperty,
 			new Binding("ShowStatsSampling", converter: boolPlatform, converterParameter: "iOS"));
 		samplingPicker.HorizontalOptions = LayoutOptions.End;
 		samplingPicker.VerticalOptions = LayoutOptions.Center;
 		samplingPicker.WidthRequest = 140.0;
-		samplingPicker.SetBinding(VelreVex.ItemsSourceProperty, new Binding("SamplingIntervalOptions"));
-		samplingPicker.SetBinding(VelreVex.SelectedItemProperty,
+		samplingPicker.SetBinding(FlyoutPicker.ItemsSourceProperty, new Binding("SamplingIntervalOptions"));
+		samplingPicker.SetBinding(FlyoutPicker.SelectedItemProperty,
 			new Binding("SelectedSamplingInterval", BindingMode.TwoWay));
-		samplingPicker.SetValue(VelreVex.DisplayMemberPathProperty, "Option");
+		samplingPicker.SetValue(FlyoutPicker.DisplayMemberPathProperty, "Option");
 		samplingPicker.AutomationId = "Btn_StatisticsSamplingIntervalPicker";
 		samplingSelectors.Children.Add(samplingPicker);
 

@@ -6,7 +6,7 @@ using Microsoft.Maui.Controls;
 
 namespace NordeTor.UI.Controls.Components;
 
-public partial class VelreVex : ContentView
+public partial class FlyoutPicker : ContentView
 {
 	public event EventHandler SelectionChanged;
 
@@ -21,7 +21,7 @@ public partial class VelreVex : ContentView
 
 	private const double DisabledOpacity = 0.5;
 
-	public VelreVex()
+	public FlyoutPicker()
 	{
 		InitializeComponent();
 	}
@@ -30,10 +30,10 @@ public partial class VelreVex : ContentView
 	public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(
 		nameof(ItemsSource), 
 		typeof(IEnumerable), 
-		typeof(VelreVex), 
+		typeof(FlyoutPicker), 
 		null, 
 		BindingMode.OneWay,
-		propertyChanged: (b, o, n) => ((VelreVex)b).OnItemsSourceChanged());
+		propertyChanged: (b, o, n) => ((FlyoutPicker)b).OnItemsSourceChanged());
 
 	public IEnumerable ItemsSource
 	{
@@ -45,10 +45,10 @@ public partial class VelreVex : ContentView
 	public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(
 		nameof(SelectedItem), 
 		typeof(object), 
-		typeof(VelreVex), 
+		typeof(FlyoutPicker), 
 		null, 
 		BindingMode.TwoWay,
-		propertyChanged: (b, o, n) => ((VelreVex)b).OnSelectedItemChanged());
+		propertyChanged: (b, o, n) => ((FlyoutPicker)b).OnSelectedItemChanged());
 
 	public object SelectedItem
 	{
@@ -60,10 +60,10 @@ public partial class VelreVex : ContentView
 	public static readonly BindableProperty SelectedIndexProperty = BindableProperty.Create(
 		nameof(SelectedIndex), 
 		typeof(int), 
-		typeof(VelreVex), 
+		typeof(FlyoutPicker), 
 		-1, 
 		BindingMode.TwoWay,
-		propertyChanged: (b, o, n) => ((VelreVex)b).OnSelectedIndexChanged());
+		propertyChanged: (b, o, n) => ((FlyoutPicker)b).OnSelectedIndexChanged());
 
 	public int SelectedIndex
 	{
@@ -75,10 +75,10 @@ public partial class VelreVex : ContentView
 	public static readonly BindableProperty DisplayMemberPathProperty = BindableProperty.Create(
 		nameof(DisplayMemberPath), 
 		typeof(string), 
-		typeof(VelreVex), 
+		typeof(FlyoutPicker), 
 		null, 
 		BindingMode.OneWay,
-		propertyChanged: (b, o, n) => ((VelreVex)b).RefreshDisplay());
+		propertyChanged: (b, o, n) => ((FlyoutPicker)b).RefreshDisplay());
 
 	public string DisplayMemberPath
 	{
@@ -90,7 +90,7 @@ public partial class VelreVex : ContentView
 	public static readonly BindableProperty SelectedTextProperty = BindableProperty.Create(
 		nameof(SelectedText),
 		typeof(string),
-		typeof(VelreVex),
+		typeof(FlyoutPicker),
 		string.Empty,
 		BindingMode.OneWay);
 
