@@ -71,7 +71,7 @@ public partial class TimeSpanPicker : ContentView
             {
                 picker.errLbl.IsVisible = picker.IsErrorVisible = true;
                 if (picker.ShouldShowError)
-                    picker.errLbl.Text = string.Format(AppResources.ErrorMinimumTimeMessage, picker.MinimumTime); ;
+                    picker.errLbl.Text = string.Format(AppResources.ErrorMinimumTimeMessage, picker.MinimumTime);
             }
             else
                 picker.errLbl.IsVisible = picker.IsErrorVisible = false;
