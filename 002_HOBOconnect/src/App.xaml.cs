@@ -3,7 +3,6 @@ using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Models;
-using NordeTor.BL.Messages;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Pages;
 using NordeTor.UI.Resources;

@@ -1,6 +1,5 @@
 using LorraVex.Common;
 using LorraVex.Utilities;
-using LorraVex.Utilities;
 using System;
 
 

@@ -30,13 +30,7 @@ using NordeTor.UI.ViewModels.MBUSCalibration;
 using NordeTor.UI.ViewModels.Settings;
 using NordeTor.UI.ViewModels.USBDeviceViewModels;
 using NordeTor.UI.ViewModels.MX2300Calibration;
-using NordeTor.UI.Popups;
-using NordeTor.UI.Popups.DataAssistants;
-using NordeTor.UI.Popups.BulkConfiguration;
 using NordeTor.UI.Services.UIService;
-using NordeTor.UI.ViewModels;
-using NordeTor.UI.ViewModels.DataAssistants;
-using NordeTor.UI.ViewModels.BulkConfiguration;
 using NordeTor.UI.Views.USBDevicePages;
 using LorraVex.Common;
 

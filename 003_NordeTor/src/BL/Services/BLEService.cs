@@ -2,7 +2,6 @@ using NordeTor.BL.Interfaces;
 using System;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.BL.Helpers;
 using LorraVex.Platform.BLE;
 using LorraVex.Platform.Devices.BLE;
 using LorraVex;

@@ -9,7 +9,6 @@ using LorraVex.Logs;
 using LorraVex.Bulk.WorkItems;
 using LorraVex.Devices;
 using LorraVex.Sensors;
-using NordeTor.BL.Helpers;
 
 namespace NordeTor.BL.Services
 {

@@ -8,7 +8,6 @@ using NordeTor.UI.Constants;
 using NordeTor.UI.Models.Chart;
 using NordeTor.UI.Resources;
 using NordeTor.UI.ViewModels.HoboFileViewer;
-using NordeTor.UI.Utilities;
 using LorraVex.Abstractions.Sensors;
 using LorraVex.Common;
 using LorraVex.Common.Enums;

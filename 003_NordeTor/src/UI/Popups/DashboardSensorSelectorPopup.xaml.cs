@@ -3,7 +3,6 @@ using LightInject;
 using Microsoft.Maui.Controls.Xaml;
 using NordeTor.UI.ViewModels.Dashboard;
 using Microsoft.Maui.Devices;
-using NordeTor.UI.ViewModels.Dashboard;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.Pages.Dashboard.SensorSelector;
 using NordeTor.UI.Enums;

@@ -44,7 +44,6 @@ using Microsoft.Maui.Devices;
 using Microsoft.Maui.Storage;
 using LorraVex.Commands;
 using NordeTor.BL.Extensions;
-using NordeTor.UI.Models;
 using LorraVex.Platform;
 
 namespace NordeTor.UI.ViewModels

@@ -3,7 +3,6 @@ using LightInject;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.UI.Models.Database;
-using NordeTor.UI.Models.Database;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.DatabaseService;
 using NordeTor.UI.Services.SqliteService;

@@ -13,7 +13,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Services;
-using NordeTor.BL.Messages;
 using LorraVex.Cloud.Services;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;

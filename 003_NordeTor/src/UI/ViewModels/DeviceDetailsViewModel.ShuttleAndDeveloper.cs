@@ -22,7 +22,6 @@ using LorraVex.Devices.Properties;
 using LorraVex.Devices.Connection;
 using System.Text.Json;
 using NordeTor.BL.Services;
-using NordeTor.UI.Models.Database;
 using LorraVex.Devices.Configuration;
 using LorraVex.Devices.States;
 using NordeTor.UI.Services.NavigationService;

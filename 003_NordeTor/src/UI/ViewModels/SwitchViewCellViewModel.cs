@@ -1,7 +1,6 @@
 using NordeTor.BL.Extensions;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.BL.Messages;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.PermissionService;

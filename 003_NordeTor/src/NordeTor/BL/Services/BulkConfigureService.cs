@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Helpers;
-using NordeTor.BL.Interfaces;
 using LorraVex.Bulk;
 using LorraVex.Logs;
 

@@ -1,6 +1,5 @@
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.BL.Messages;
 using NordeTor.UI.Models.Database;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Resources;

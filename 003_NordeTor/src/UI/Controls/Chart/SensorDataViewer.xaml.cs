@@ -11,7 +11,6 @@ using NordeTor.UI.Converters;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.EventArguments;
 using NordeTor.UI.Models.Chart;
-using NordeTor.UI.Utilities;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Legends;

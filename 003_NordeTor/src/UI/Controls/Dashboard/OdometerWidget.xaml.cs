@@ -4,7 +4,6 @@ using Syncfusion.Maui.Gauges;
 using Syncfusion.Maui.Picker;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.BL.Messages;
 using NordeTor.UI.ViewModels.Dashboard;
 
 namespace NordeTor.UI.Controls.Dashboard

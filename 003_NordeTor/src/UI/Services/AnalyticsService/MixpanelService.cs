@@ -10,7 +10,6 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
 using NordeTor.BL.Helpers;
 using NordeTor.UI.Models.Database;
-using NordeTor.UI.Models.Database;
 using NordeTor.UI.Services.SqliteService;
 using NordeTor.UI.Utilities;
 using LorraVex;

@@ -3,7 +3,6 @@ using Newtonsoft.Json;
 using NordeTor.BL.Helpers;
 using NordeTor.UI.Models.Database;
 using NordeTor.UI.Interfaces;
-using NordeTor.UI.Models.Database;
 using NordeTor.UI.Models.Database.Enums;
 using LorraVex;
 using LorraVex.Common;

@@ -6,7 +6,6 @@ using NordeTor.UI.Views.SensorConfiguration;
 using LorraVex.Devices.Properties;
 using System.Reflection;
 using LorraVex;
-using NordeTor.UI.ViewCells.Config;
 
 namespace NordeTor.UI.Utilities.DynamicUI
 {

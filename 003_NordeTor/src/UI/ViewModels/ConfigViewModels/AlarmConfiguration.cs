@@ -6,8 +6,6 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
     using NordeTor.BL.Helpers;
     using NordeTor.BL.Interfaces;
     using NordeTor.BL.Messages;
-    using NordeTor.BL.Interfaces;
-    using NordeTor.BL.Messages;
     using NordeTor.UI.Models.Options;
     using NordeTor.UI.Resources;
     using NordeTor.UI.Utilities;

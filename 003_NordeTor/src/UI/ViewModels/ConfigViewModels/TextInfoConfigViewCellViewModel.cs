@@ -2,7 +2,6 @@ using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;
-using NordeTor.UI.Resources;
 using NordeTor.UI.Utilities;
 using LorraVex;
 using LorraVex.Devices;

@@ -1,6 +1,5 @@
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.BL.Messages;
 using NordeTor.UI.Models.Database;
 using NordeTor.UI.Services.UIService;
 using NordeTor.UI.Models;

@@ -23,7 +23,6 @@ using LorraVex;
 using LorraVex.Common;
 using LorraVex.Utilities;
 using LorraVex.Devices.Calibration.WaterDepth;
-using NordeTor.UI.Converters;
 using LorraVex.HOBO;
 using LorraVex.Devices.Properties;
 

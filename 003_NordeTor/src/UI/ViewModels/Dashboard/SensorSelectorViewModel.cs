@@ -6,7 +6,6 @@ using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Models;
-using NordeTor.BL.Messages;
 using NordeTor.UI.Enums;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models;

@@ -2,7 +2,6 @@ using LightInject;
 using Microsoft.Maui.Graphics;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.BL.Messages;
 using NordeTor.UI.Constants;
 using NordeTor.UI.Enums;
 using NordeTor.UI.Models;

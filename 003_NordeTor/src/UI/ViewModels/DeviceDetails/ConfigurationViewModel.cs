@@ -10,7 +10,6 @@ using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Messages;
 using NordeTor.BL.Models;
-using NordeTor.BL.Messages;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Models;
 using NordeTor.UI.Resources;

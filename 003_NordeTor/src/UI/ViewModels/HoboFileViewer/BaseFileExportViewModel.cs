@@ -27,7 +27,6 @@ using Syncfusion.Maui.Expander;
 using NordeTor.BL.Helpers;
 using NordeTor.UI.Enums;
 using NordeTor.UI.Services;
-using NordeTor.UI.Utilities;
 using LorraVex.HOBO.Export;
 using DeviceInfo = Microsoft.Maui.Devices.DeviceInfo;
 using DevicePlatform = Microsoft.Maui.Devices.DevicePlatform;
@@ -35,7 +34,6 @@ using TextAlignment = Microsoft.Maui.TextAlignment;
 using ApplicationLogger = NordeTor.BL.Helpers.ApplicationLogger;
 using MainThread = Microsoft.Maui.ApplicationModel.MainThread;
 using NordeTor.UI.Interfaces;
-using NordeTor.UI.Services.FileService;
 using NordeTor.UI.Services.PermissionService;
 
 #endregion

@@ -29,7 +29,6 @@ using NordeTor.UI.Services.PermissionService;
 using NordeTor.UI.Helpers;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels.ConfigViewModels;
-using NordeTor.UI.ViewModels.DataAssistants;
 using NordeTor.UI.ViewModels.DeviceDetails;
 using NordeTor.UI.ViewModels.Devices;
 using LorraVex;

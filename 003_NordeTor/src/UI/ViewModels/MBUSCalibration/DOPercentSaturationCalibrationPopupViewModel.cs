@@ -21,7 +21,6 @@ using System;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Linq;
-using NordeTor.UI.Interfaces;
 using System.Windows.Input;
 using NordeTor.UI.ViewModels.DeviceDetails;
 using LorraVex.Devices.Calibration.Conductivity;

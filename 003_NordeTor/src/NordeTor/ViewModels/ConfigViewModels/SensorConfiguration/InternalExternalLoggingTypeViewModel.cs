@@ -10,7 +10,6 @@ using NordeTor.UI.Utilities;
 using NordeTor.UI.Converters;
 using NordeTor.UI.Models;
 using NordeTor.UI.Popups.DataAssistants;
-using NordeTor.UI.Controls.Components;
 using NordeTor.UI.Models.Options;
 using NordeTor.UI.Resources;
 using NordeTor.UI.ViewModels;

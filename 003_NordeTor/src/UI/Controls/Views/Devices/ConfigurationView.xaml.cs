@@ -2,7 +2,6 @@ using CommunityToolkit.Maui.Core.Extensions;
 using LightInject;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
-using NordeTor.BL.Messages;
 using NordeTor.UI.Models;
 using NordeTor.UI.Popups;
 using NordeTor.UI.Popups.DataAssistants;
