@@ -6,6 +6,7 @@ using NordeTor.BL.Helpers;
 using NordeTor.BL.Interfaces;
 using NordeTor.BL.Models;
 using NordeTor.UI.Interfaces;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Models;
 using NordeTor.UI.Models.Database;
 using NordeTor.UI.Models.Options;
@@ -596,7 +597,7 @@ namespace NordeTor.UI.ViewModels
             // below 25, so the method returns true. 0.25 becomes 25, which is not below 25.
             var batteryLevel = _deviceBatteryService.ChargeLevel;
             batteryLevel *= 100;
-            return batteryLevel < 25;
+            return batteryLevel < AppConstants.WeakMobileBatteryThreashold;
         }
 
         private async Task PickFirmwareFile()

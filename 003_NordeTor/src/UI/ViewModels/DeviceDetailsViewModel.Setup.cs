@@ -1,5 +1,6 @@
 using System.Text;
 using NordeTor.UI.Converters;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Converters.DeviceStatusConverters;
 using NordeTor.UI.Models;
 using LorraVex;
@@ -203,7 +204,7 @@ namespace NordeTor.UI.ViewModels
             }
             else
             {
-                _applicationIdleObserverService.ChangeMaxIdleTime(300);
+                _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutTimeInSeconds);
             }
             _applicationIdleObserverService.Start();
 
