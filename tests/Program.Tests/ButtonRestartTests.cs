@@ -25,16 +25,16 @@ namespace Program.Tests
         {
             var main = await AppStart.MainPageAsync();
             // An MX2303 that the bulk jobs (serials ending in 7 or 8) leave alone.
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8963 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX2303 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var serial = device.Properties.SerialNumber.Value;
 
             // Start on a button push; the button options: allow a button restart (which takes stop
             // on button push with it).
             var page = await OpenConfigurationAsync(main, serial);
             var sections = await SectionsAsync(page);
-            var start = Descendants(Descendants(page).OfType<StartLoggingConfigView>().Single()).OfType<IxdaRio>().Single();
+            var start = Descendants(Descendants(page).OfType<StartLoggingConfigView>().Single()).OfType<OptionSelectList>().Single();
             await Ui(() => start.Clicked.Execute(start.Options.Single(o => (int)o.Value == 2)));
-            var buttons = Descendants(Descendants(page).OfType<OptionSelectConfigView>().Single()).OfType<IxdaRio>().Single();
+            var buttons = Descendants(Descendants(page).OfType<OptionSelectConfigView>().Single()).OfType<OptionSelectList>().Single();
             var restart = buttons.Options.Single(o => o.OptionKey == "ConfigOptionAllowButtonRestart");
             Assert.True(buttons.Clicked.CanExecute(restart));
             await Ui(() => buttons.Clicked.Execute(restart));

@@ -32,7 +32,7 @@ namespace Program.Tests
             var main = await AppStart.MainPageAsync();
             // A fresh MX2205 (two temperature channels) that the bulk jobs (serials ending in 7 or
             // 8) leave alone.
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8709 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX2205 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var serial = device.Properties.SerialNumber.Value;
             var page = await OpenConfigurationAsync(main, serial);
             var sections = await SectionsAsync(page);
@@ -45,9 +45,9 @@ namespace Program.Tests
 
             // The interval: 0 s picked in the custom time is refused, 2 min taken.
             var interval = Descendants(page).OfType<SingleIntervalConfigView>().Single();
-            var options = Descendants(interval).OfType<IxdaRio>().Single();
+            var options = Descendants(interval).OfType<OptionSelectList>().Single();
             await Ui(() => options.Clicked.Execute(options.Options.Single(o => (double)o.Value == 0)));
-            var time = Descendants(interval).OfType<SollaVex>().Single();
+            var time = Descendants(interval).OfType<TimeSpanPicker>().Single();
             foreach (var column in new[] { "Hrs", "Mins", "Secs" })
                 await Ui(() => time.FindByName<SfComboBox>(column).SelectedIndex = 0);
             Assert.True(((ConfigViewCellViewModel)interval.BindingContext).IsError);
@@ -55,7 +55,7 @@ namespace Program.Tests
             await Ui(() => time.FindByName<SfComboBox>("Mins").SelectedIndex = 2);
 
             // Start on button push; stop when the memory fills.
-            var start = Descendants(Descendants(page).OfType<StartLoggingConfigView>().Single()).OfType<IxdaRio>().Single();
+            var start = Descendants(Descendants(page).OfType<StartLoggingConfigView>().Single()).OfType<OptionSelectList>().Single();
             await Ui(() => start.Clicked.Execute(start.Options.Single(o => (int)o.Value == 2)));
             var stop = Descendants(page).OfType<StopLoggingConfigView>().Single();
             await Ui(() => Tap(stop, ((StopLoggingPopupViewModel)stop.BindingContext).MemoryOptionSelectedCommand));
@@ -104,7 +104,7 @@ namespace Program.Tests
         {
             var main = await AppStart.MainPageAsync();
             // An MX1105 (four sensor ports, no sensor picked) that the bulk jobs leave alone.
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 4357 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX1105 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var page = await OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
             var sections = await SectionsAsync(page);
 
@@ -156,7 +156,7 @@ namespace Program.Tests
                 await AppStart.WaitUntil(() => settings.LoginService.SelectedOrg == "Field Team" && !MopupService.Instance.PopupStack.Any(), 20, "Organisation kept");
 
                 // An MX2204 that the bulk jobs leave alone.
-                var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8708 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+                var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MX2204 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
                 var page = await OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
                 var sections = await SectionsAsync(page);
                 var integration = sections.ItemsSource.Cast<IDeviceConfigurationSection>().ToList().FindIndex(s => s.CommandParam == "HoboLinkIntegration");

@@ -19,7 +19,7 @@ namespace Program.Tests
         {
             var main = await AppStart.MainPageAsync();
             // An MX2202 that the bulk jobs (serials ending in 7 or 8) leave alone.
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 8706 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == Definitions.MX2202 && !d.Properties.SerialNumber.Value.EndsWith("7") && !d.Properties.SerialNumber.Value.EndsWith("8"));
             var serial = device.Properties.SerialNumber.Value;
 
             // Audible alarms on, and an alarm above 5 °C for the temperature (about 22 °C), set
@@ -28,7 +28,7 @@ namespace Program.Tests
             var sections = await SectionsAsync(page);
             var names = sections.ItemsSource.Cast<NordeTor.UI.Models.IDeviceConfigurationSection>().Select(s => s.CommandParam).ToList();
             // One reading an hour: the alarm is raised by the first one and not again once cleared.
-            var interval = Descendants(Descendants(page).OfType<NordeTor.UI.Views.DeviceConfigurationViews.SingleIntervalConfigView>().Single()).OfType<IxdaRio>().Single();
+            var interval = Descendants(Descendants(page).OfType<NordeTor.UI.Views.DeviceConfigurationViews.SingleIntervalConfigView>().Single()).OfType<OptionSelectList>().Single();
             await Ui(() => interval.Clicked.Execute(interval.Options.Single(o => (double)o.Value == 3600)));
             await Ui(() => sections.NotifyRowTapped(0, names.IndexOf("AlarmSettings"), null));
             OnsetSwitch audible = null;

@@ -29,7 +29,7 @@ namespace Program.Tests
             var settings = await CloudStandIn.SettingsAsync();
             await CloudStandIn.LoginFromSettingsAsync(settings, CloudAccount.Password);
             await AppStart.WaitUntil(() => settings.LoginService.HasLoggedIn, 20, "Signed in");
-            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == 0x5001, gateway: true);
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == LorraVex.Common.Definitions.MXGateway, gateway: true);
 
             // Wi-Fi: its network name and password typed.
             var (page, sections) = await NetworkSectionAsync(main, device, GatewayNetworkType.WIFI, "WifiSetting");
@@ -91,7 +91,7 @@ namespace Program.Tests
         {
             var page = await OpenConfigurationAsync(main, device.Properties.SerialNumber.Value);
             var sections = await SectionsAsync(page);
-            var network = Descendants(page).OfType<RadioOptionsConfigView>().Single().FindByName<IxdaRio>("customOptionSelectControl");
+            var network = Descendants(page).OfType<RadioOptionsConfigView>().Single().FindByName<OptionSelectList>("customOptionSelectControl");
             await Ui(() => network.Clicked.Execute(network.Options.Single(o => (int)o.Value == (int)networkType)));
             await AppStart.WaitUntil(() => sections.ItemsSource.Cast<IDeviceConfigurationSection>().Any(s => s.CommandParam == section), 10, section + " listed");
             var names = sections.ItemsSource.Cast<IDeviceConfigurationSection>().Select(s => s.CommandParam).ToList();

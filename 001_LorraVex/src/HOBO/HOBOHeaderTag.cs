@@ -230,7 +230,7 @@ namespace LorraVex.HOBO
             if (length > 0)
             {
                 m_byaTagDataBytes = new byte[m_uiTagDataLength];
-                Array.Copy(data, 0, m_byaTagDataBytes, (int)0, (int)m_uiTagDataLength);
+                Array.Copy(data, 0, m_byaTagDataBytes, 0, (int)m_uiTagDataLength);
             }
             else
             {
@@ -523,7 +523,7 @@ namespace LorraVex.HOBO
             m_bIsGroupMember = false;
             m_bTagIsModified = false;
             m_byaTagDataBytes = new byte[m_uiTagDataLength];
-            Array.Copy(filedata, (int)offset, m_byaTagDataBytes, (int)0, (int)m_uiTagDataLength);
+            Array.Copy(filedata, (int)offset, m_byaTagDataBytes, 0, (int)m_uiTagDataLength);
         }
 
         #endregion
@@ -670,7 +670,7 @@ namespace LorraVex.HOBO
                 holder[2 + i] = holder_array[i];
             }
 
-            // Bug 25498 - Pad string with '\0' character to match tag length. Otherwise,
+            // Pad string with '\0' character to match tag length. Otherwise,
             // ASCIIEncoding will shorten the string which is problematic for parsing the output of the command.
             while (strTagValue.Length < iTagLength)
             {
@@ -1218,7 +1218,7 @@ namespace LorraVex.HOBO
 
         public string GetBytesAsString()
         {
-            // Remove any trailing null character, Bug 25498
+            // Remove any trailing null character
             return System.Text.Encoding.UTF8.GetString(m_byaTagDataBytes, 0, m_byaTagDataBytes.Length).TrimEnd('\0');
         }
 

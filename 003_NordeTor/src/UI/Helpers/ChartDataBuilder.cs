@@ -8,7 +8,6 @@ using NordeTor.UI.Constants;
 using NordeTor.UI.Models.Chart;
 using NordeTor.UI.Resources;
 using NordeTor.UI.ViewModels.HoboFileViewer;
-using NordeTor.UI.Utilities;
 using LorraVex.Abstractions.Sensors;
 using LorraVex.Common;
 using LorraVex.Common.Enums;
@@ -143,7 +142,7 @@ public class ChartDataBuilder
                         ChartDataPoint = new CircularObservableCollection<IReading>(-1),
                         Title = channelName,
                         LegendDisplayText = ld,
-                        Color = ZentaVia.GetColor(ch),
+                        Color = AppConstants.GetColor(ch),
                         IsYAxisVisible = isYAxisVisible,
                         IsStatisticalData = isStaticData,
                         Tag = ch.ToString(),
@@ -191,7 +190,7 @@ public class ChartDataBuilder
                         // under separate codes; e.g. code 544 for ordinal 2 becomes 646.
                         eventCode += (short)(100 + channelOrdinal1);
 
-                        var associatedColor = ZentaVia.GetColor(eventChannel.DataOrdinal);
+                        var associatedColor = AppConstants.GetColor(eventChannel.DataOrdinal);
 
                         eventIcon.MarkerStroke = ColorConverter.ToOxyColor(associatedColor);
                     }

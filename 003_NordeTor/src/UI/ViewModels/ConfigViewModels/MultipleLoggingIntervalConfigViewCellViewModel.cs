@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Input;
 using NordeTor.BL.Helpers;
 using NordeTor.BL.Messages;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Resources;
 using NordeTor.UI.Services.AnalyticsService;
 using NordeTor.UI.Utilities;
@@ -33,7 +34,7 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
     /// <summary>
     /// The analytics service.
     /// </summary>
-    private readonly WelriTixService _welriTixService;
+    private readonly AnalyticsDispatcher _analyticsDispatcher;
 
     /// <summary>
     /// The time intervals
@@ -184,7 +185,7 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
         // The eighteen-hour limit is set before SetDefaultValues so it is in place before the
         // intervals are built.
         MaximumTime = new TimeSpan(18, 00, 00);
-        _welriTixService = Bootstrapper.Container.GetInstance<WelriTixService>();
+        _analyticsDispatcher = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
         TimeIntervals = [];
         AddLoggingIntervalCommand = new Command(CheckIfNewLoggingIntervalCanBeAdded);
         DeleteLoggingIntervalCommand = new Command(DeleteLoggingIntervalTapped);
@@ -525,7 +526,7 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
                 }
 
                 device.Properties.MultiRateLoggingIntervals.Value = intervalProperty;
-                _welriTixService.RecordEvent("Multiple_Logging_Intervals", analyticsData);
+                _analyticsDispatcher.RecordEvent("Multiple_Logging_Intervals", analyticsData);
                 GalraLio.AppMessenger.Publish(new DeviceConfigurationValuesUpdatedMessage("LoggingIntervals",
                     TimeIntervals));
 
@@ -741,7 +742,7 @@ public class MultipleLoggingIntervalConfigViewCellViewModel : ConfigViewCellView
         else
         {
             MinimumStepperValue = MinimumNumberOfSamples;
-            MaximumStepperValue = 35592;
+            MaximumStepperValue = AppConstants.MaximumNumberOfSamplesFor2001;
         }
     }
 

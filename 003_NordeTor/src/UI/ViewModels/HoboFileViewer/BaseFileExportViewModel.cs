@@ -27,7 +27,6 @@ using Syncfusion.Maui.Expander;
 using NordeTor.BL.Helpers;
 using NordeTor.UI.Enums;
 using NordeTor.UI.Services;
-using NordeTor.UI.Utilities;
 using LorraVex.HOBO.Export;
 using DeviceInfo = Microsoft.Maui.Devices.DeviceInfo;
 using DevicePlatform = Microsoft.Maui.Devices.DevicePlatform;
@@ -35,7 +34,6 @@ using TextAlignment = Microsoft.Maui.TextAlignment;
 using ApplicationLogger = NordeTor.BL.Helpers.ApplicationLogger;
 using MainThread = Microsoft.Maui.ApplicationModel.MainThread;
 using NordeTor.UI.Interfaces;
-using NordeTor.UI.Services.FileService;
 using NordeTor.UI.Services.PermissionService;
 
 #endregion
@@ -60,7 +58,7 @@ public class BaseFileExportViewModel : BaseViewModel
 
     protected readonly IPlatformInfo _platformInfo;
 
-    protected readonly WelriTixService _analyticService;
+    protected readonly AnalyticsDispatcher _analyticService;
 
     protected readonly IAppVersion _appVersion;
 
@@ -104,7 +102,7 @@ public class BaseFileExportViewModel : BaseViewModel
         _platformService = platformService;
         _platformInfo = NorsaFen.Current.GetInstance<IPlatformInfo>();
         _appVersion = appVersion;
-        _analyticService = Bootstrapper.Container.GetInstance<WelriTixService>();
+        _analyticService = Bootstrapper.Container.GetInstance<AnalyticsDispatcher>();
 
         ExportCsvFileCommand = new Utilities.Command((object obj) =>
         {

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using CommunityToolkit.Mvvm.Input;
 using NordeTor.BL.Helpers;
+using NordeTor.UI.Constants;
 using NordeTor.UI.Models;
 using NordeTor.UI.Interfaces;
 using NordeTor.UI.Resources;
@@ -20,7 +21,6 @@ using System;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Linq;
-using NordeTor.UI.Interfaces;
 using System.Windows.Input;
 using NordeTor.UI.ViewModels.DeviceDetails;
 using LorraVex.Devices.Calibration.Conductivity;
@@ -430,11 +430,11 @@ public class DOPercentSaturationCalibrationPopupViewModel : BaseViewModel
         base.OnDisAppearing();
         if (Preferences.ShouldDisableShortInactivityTimer == true)
         {
-            _applicationIdleObserverService.ChangeMaxIdleTime(21600);
+            _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutLongTimeInSeconds);
         }
         else
         {
-            _applicationIdleObserverService.ChangeMaxIdleTime(300);
+            _applicationIdleObserverService.ChangeMaxIdleTime(AppConstants.ConnectedTimoutTimeInSeconds);
         }
         // Unsubscribing happens before the reset, so no reading arrives into cleared state.
         // Unlocking comes last, after the local state is gone.

@@ -16,9 +16,9 @@ namespace NordeTor.UI.Views.DeviceConfigurationViews;
 public partial class LoggingModeConfigView : ContentView
 {
 	private LoggingModeConfigView Self;
-	private IxdaRio customOptionSelectControl;
+	private OptionSelectList customOptionSelectControl;
 	private OnsetSwitch statsModeSwitch;
-	private IxdaRio customStatisticsOptions;
+	private OptionSelectList customStatisticsOptions;
 	private Syncfusion.Maui.Inputs.SfComboBox StatsSampling;
 	private CollectionView SensorListView;
 
@@ -76,9 +76,9 @@ public partial class LoggingModeConfigView : ContentView
 		var stringVisibilityConverter = new StringToVisibilityConverter();
 		var boolPlatform = new BoolAndPlatformConverter();
 
-		var modeSelect = new IxdaRio();
+		var modeSelect = new OptionSelectList();
 		var statsSwitch = new OnsetSwitch();
-		var statisticsOptions = new IxdaRio();
+		var statisticsOptions = new OptionSelectList();
 		var samplingComboBox = new Syncfusion.Maui.Inputs.SfComboBox();
 		var sensorList = new CollectionView();
 
@@ -219,8 +219,8 @@ public partial class LoggingModeConfigView : ContentView
 		rootLayout.Children.Add(modeLabel);
 
 		modeSelect.HorizontalOptions = LayoutOptions.FillAndExpand;
-		modeSelect.SetBinding(IxdaRio.ItemSelectedProperty, new Binding("LoggingModeOptionCommand"));
-		modeSelect.SetBinding(IxdaRio.OptionsProperty, new Binding("LoggingModeOptions"));
+		modeSelect.SetBinding(OptionSelectList.ItemSelectedProperty, new Binding("LoggingModeOptionCommand"));
+		modeSelect.SetBinding(OptionSelectList.OptionsProperty, new Binding("LoggingModeOptions"));
 		modeSelect.VerticalOptions = LayoutOptions.Start;
 		rootLayout.Children.Add(modeSelect);
 
@@ -263,11 +263,11 @@ public partial class LoggingModeConfigView : ContentView
 		statisticsLayout.Children.Add(statisticsHeader);
 
 		statisticsOptions.HorizontalOptions = LayoutOptions.FillAndExpand;
-		statisticsOptions.SetValue(IxdaRio.IsMandatoryProperty, false);
-		statisticsOptions.SetValue(IxdaRio.IsMultipleSelectProperty, true);
+		statisticsOptions.SetValue(OptionSelectList.IsMandatoryProperty, false);
+		statisticsOptions.SetValue(OptionSelectList.IsMultipleSelectProperty, true);
 		statisticsOptions.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsToggled", source: statsSwitch));
-		statisticsOptions.SetBinding(IxdaRio.ItemSelectedProperty, new Binding("StatisticsOptionsCommand"));
-		statisticsOptions.SetBinding(IxdaRio.OptionsProperty, new Binding("StatisticsOptions"));
+		statisticsOptions.SetBinding(OptionSelectList.ItemSelectedProperty, new Binding("StatisticsOptionsCommand"));
+		statisticsOptions.SetBinding(OptionSelectList.OptionsProperty, new Binding("StatisticsOptions"));
 		statisticsOptions.VerticalOptions = LayoutOptions.FillAndExpand;
 		statisticsLayout.Children.Add(statisticsOptions);
 		fixedModeLayout.Children.Add(statisticsLayout);
@@ -310,16 +310,16 @@ public partial class LoggingModeConfigView : ContentView
 		samplingComboBox.SetValue(DropDownListBase.SelectedDropDownItemTextStyleProperty, selectedItemTextStyle);
 		samplingSelectors.Children.Add(samplingComboBox);
 
-		var samplingPicker = new VelreVex();
+		var samplingPicker = new FlyoutPicker();
 		samplingPicker.SetBinding(VisualElement.IsVisibleProperty,
 			new Binding("ShowStatsSampling", converter: boolPlatform, converterParameter: "iOS"));
 		samplingPicker.HorizontalOptions = LayoutOptions.End;
 		samplingPicker.VerticalOptions = LayoutOptions.Center;
 		samplingPicker.WidthRequest = 140.0;
-		samplingPicker.SetBinding(VelreVex.ItemsSourceProperty, new Binding("SamplingIntervalOptions"));
-		samplingPicker.SetBinding(VelreVex.SelectedItemProperty,
+		samplingPicker.SetBinding(FlyoutPicker.ItemsSourceProperty, new Binding("SamplingIntervalOptions"));
+		samplingPicker.SetBinding(FlyoutPicker.SelectedItemProperty,
 			new Binding("SelectedSamplingInterval", BindingMode.TwoWay));
-		samplingPicker.SetValue(VelreVex.DisplayMemberPathProperty, "Option");
+		samplingPicker.SetValue(FlyoutPicker.DisplayMemberPathProperty, "Option");
 		samplingPicker.AutomationId = "Btn_StatisticsSamplingIntervalPicker";
 		samplingSelectors.Children.Add(samplingPicker);
 
@@ -344,12 +344,12 @@ public partial class LoggingModeConfigView : ContentView
 		burstIntervalLabel.SetDynamicResource(Label.TextColorProperty, "PrimaryTextColor");
 		burstGrid.Children.Add(burstIntervalLabel);
 
-		var burstTimePicker = new SollaVex { Margin = new Thickness(8.0, 0.0) };
+		var burstTimePicker = new TimeSpanPicker { Margin = new Thickness(8.0, 0.0) };
 		Grid.SetRow(burstTimePicker, 1);
-		burstTimePicker.SetValue(SollaVex.IsDaysVisibleProperty, false);
-		burstTimePicker.SetValue(SollaVex.IsSecondsVisibleProperty, true);
-		burstTimePicker.SetBinding(SollaVex.MaximumTimeProperty, new Binding("MaxBurstLoggingSpan"));
-		burstTimePicker.SetBinding(SollaVex.TimeProperty, new Binding("BurstLoggingSpan"));
+		burstTimePicker.SetValue(TimeSpanPicker.IsDaysVisibleProperty, false);
+		burstTimePicker.SetValue(TimeSpanPicker.IsSecondsVisibleProperty, true);
+		burstTimePicker.SetBinding(TimeSpanPicker.MaximumTimeProperty, new Binding("MaxBurstLoggingSpan"));
+		burstTimePicker.SetBinding(TimeSpanPicker.TimeProperty, new Binding("BurstLoggingSpan"));
 		burstGrid.Children.Add(burstTimePicker);
 
 		Grid.SetRow(sensorList, 2);
