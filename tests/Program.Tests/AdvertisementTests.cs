@@ -29,5 +29,21 @@ namespace Program.Tests
             Assert.True(mxAdvertisement.IsLogging);
             Assert.False(cxAdvertisement.IsLogging);
         }
+
+        [Fact]
+        public async Task OnlyALoggerThatNeitherLogsNorAwaitsAStartIsStopped()
+        {
+            await AppStart.MainPageAsync();
+            // The MX layout as above; status bits at offset 9: logging (0x02), awaiting a delayed
+            // start (0x04), awaiting a push-button start (0x08), or none of them.
+            byte[] packet = { 0x0C, 0xBB, 0x6F, 0x40, 0x01, 0x02, 0x24, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+            foreach (byte status in new byte[] { 0x02, 0x04, 0x08, 0x00 })
+            {
+                var bytes = (byte[])packet.Clone();
+                bytes[9] = status;
+
+                Assert.Equal(status == 0x00, new Advertisement(bytes, -60).IsStoppedWithNoRestart);
+            }
+        }
     }
 }

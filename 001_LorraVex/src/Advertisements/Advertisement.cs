@@ -102,8 +102,6 @@ public class Advertisement : EventArgs, IAdvertisement
         // switch because their offsets come from _packetMap.
         _sensorReading = GetSensorReading();
         SerialNumber = string.IsNullOrEmpty(SerialNumber) ? InternalSerialNumber() : SerialNumber;
-        // Read before IsLogging and the awaiting flags are assigned below, so here it sees their
-        // default false values and always comes out true.
         IsStoppedWithNoRestart = InternalIsStoppedWithNoRestart();
         IsPasswordLocked = InternalIsPasswordLocked();
         IsAlarmed = InternalIsAlarmed();
@@ -484,12 +482,11 @@ public class Advertisement : EventArgs, IAdvertisement
     }
 
     /// <summary>
-    /// True only when none of the three start states is set, so it depends on them being parsed
-    /// first.
+    /// True only when none of the three start states is set in the packet.
     /// </summary>
     public bool InternalIsStoppedWithNoRestart()
     {
-        return !IsAwaitingDelayedStart && !IsAwaitingPushButtonStart && !IsLogging;
+        return !InternalIsAwaitingDelayedStart() && !InternalIsAwaitingPushButtonStart() && !InternalIsLogging();
     }
 
     public bool InternalIsPasswordLocked()
