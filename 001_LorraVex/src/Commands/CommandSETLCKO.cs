@@ -14,13 +14,11 @@ namespace LorraVex.Commands
 
             CommandBytes[3] = CommandByte;
             CommandBytes[4] = SubCommandByte;
-            // The frame always carries zero for the mask, whatever channelMask was passed.
-            ushort mask = 0x0000; //Not used for the channel mask.
+            ushort mask = channelMask;
             CommandBytes[5] = (byte)((mask >> 8) & 0xFF);
             CommandBytes[6] = (byte)(mask & 0xFF);
 
-            // The lockout time sent is always zero, regardless of the lockoutTime argument.
-            ushort lockoutValue = 0x0000; //Also not used for the lockout time
+            ushort lockoutValue = lockoutTime;
             // Both values are written high byte first.
             CommandBytes[7] = (byte)((lockoutValue >> 8) & 0xFF);
             CommandBytes[8] = (byte)(lockoutValue & 0xFF);
