@@ -509,8 +509,8 @@ namespace LorraVex.Devices
         /// <param name="currentPsi">Should be null if isCalibrating is false</param>
         /// <param name="newReferenceWaterLevel"></param>
         /// <param name="newDensity"></param>
-        /// <returns>(HighAlarm, Lowlarm) water level deltas</returns>
-        public (double? HighAlarm, double? Lowlarm) UpdateWaterLevelAlarms(bool isCalibrating, double currentPsi, double newReferenceWaterLevel, double newDensity)
+        /// <returns>(Lowlarm, HighAlarm) water level deltas</returns>
+        public (double? Lowlarm, double? HighAlarm) UpdateWaterLevelAlarms(bool isCalibrating, double currentPsi, double newReferenceWaterLevel, double newDensity)
         {
             double? highAlarm = default;
             double? lowAlarm = default;
