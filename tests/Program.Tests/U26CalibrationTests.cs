@@ -10,6 +10,7 @@ using NordeTor.UI.Enums;
 using NordeTor.UI.Models;
 using NordeTor.UI.Pages.DeviceDetails;
 using NordeTor.UI.Popups;
+using NordeTor.UI.Resources;
 using NordeTor.UI.Services.NavigationService;
 using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewModels;
@@ -32,11 +33,15 @@ namespace Program.Tests
             var details = await UsbLoggerTests.OpenDetailsAsync(UsbLoggerTests.U26);
             try
             {
-                // Connected, the logger's calibration (EEPROM) is read into its properties; the
-                // calibration entry opens the calibration popup.
+                // Connected, the logger's calibration (EEPROM) is read into its properties, and its
+                // new sensor cap is shown uninitialized; the calibration entry offers to initialize
+                // it, then opens the calibration popup.
                 var device = (Device)details.ConnectedDevice;
                 await AppStart.WaitUntil(() => device.Properties.EEPROMData?.Value != null, 10, "Calibration read");
+                await AppStart.WaitUntil(() => details.SensorCapStatus == AppResources.DOSensorCapUninitializedMessage, 10, "Cap shown uninitialized");
                 await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "CalibrateLogger")));
+                var initialize = await UsbLoggerTests.DialogAsync(d => d.FindByName<Label>("labelMsg")?.Text?.Contains(AppResources.DOSensorCapUninitializedLabCalibPopupMessage) == true);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => initialize.FindByName<Button>("buttonOk").SendClicked());
                 U26DoCalibrationPopup popup = null;
                 await AppStart.WaitUntil(() => (popup = MopupService.Instance.PopupStack.OfType<U26DoCalibrationPopup>().LastOrDefault()) != null
                     && popup.BindingContext is U26DoCCalibrationPopupViewModel, 10, "Calibration popup shown");
@@ -74,6 +79,15 @@ namespace Program.Tests
                 var held = LorraVex.Utilities.UtilityMethods.ToFloatArray(mockLogger.ReadEeprom(20, 8));
                 Assert.Equal(gain, held[0], 3);
                 Assert.Equal(0f, held[1]);
+
+                // The cap now reads as current: its dates are listed, and the calibration entry
+                // opens the popup again without asking to initialize it.
+                await AppStart.WaitUntil(() => details.SensorCapStatus?.Contains(AppResources.DOCapExpiresMessage) == true, 10, "Cap dates shown");
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "CalibrateLogger")));
+                await AppStart.WaitUntil(() => MopupService.Instance.PopupStack.LastOrDefault() is U26DoCalibrationPopup, 10, "Calibration popup shown again");
+                Assert.DoesNotContain(MopupService.Instance.PopupStack, p => p is DialogPage);
+                await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => ((U26DoCCalibrationPopupViewModel)MopupService.Instance.PopupStack.Last().BindingContext).CancelCommand.ExecuteAsync(null));
+                await AppStart.WaitUntil(() => !MopupService.Instance.PopupStack.Any(), 10, "Calibration popup closed");
             }
             finally
             {

@@ -201,11 +201,10 @@ namespace LorraVex.Services.USBLoggerService
 
                 var commandEVENTST = new Commands.USBCommands.CommandEVENTST(_logger);
                 var commandResponse = await device.ExecuteCommand(commandEVENTST);
-                // Accepts a byte only when STATUS_IS_CURRENT (0x08) is clear, so a cap that is
-                // current is reported as null after all retries, and the caller returns false.
-                // Assumes ResponseData has at least 5 bytes.
+                // Accepts a byte once it holds one of the four cap statuses; a byte with none is
+                // read again. Assumes ResponseData has at least 5 bytes.
                 if (commandResponse != null && commandResponse.CommandStatus == Common.STATUS_CODES.STATUS_OK
-                    && (commandResponse.ResponseData[4] & STATUS_IS_CURRENT) == 0)
+                    && (commandResponse.ResponseData[4] & (DO_CAP_EXPIRED | DO_CAP_MISSING | DO_CAP_UNINITIALIZED | STATUS_IS_CURRENT)) != 0)
                 {
                     return commandResponse.ResponseData[4];
                 }
