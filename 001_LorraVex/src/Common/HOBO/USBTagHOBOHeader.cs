@@ -259,13 +259,13 @@ namespace LorraVex.Common.HOBO
                     {
                         var shuttleInfo = PrepareShuttleInfoTagData();
                         var data = shuttleInfo.shuttleInfo;
-                        // Records where the start-of-data field will land in the whole header, so
-                        // FinalizeHeader can patch it once the final length is known; this must be
-                        // taken before AddTagToHeader moves the index.
-                        shuttleInfoStartOfDataIndex = shuttleInfo.shuttleFieldStartIndex + iHeaderIndex;
 
                         if (data.Length != 0)
                         {
+                            // Records where the start-of-data field will land in the whole header,
+                            // so FinalizeHeader can patch it once the final length is known; this
+                            // must be taken before AddTagToHeader moves the index.
+                            shuttleInfoStartOfDataIndex = shuttleInfo.shuttleFieldStartIndex + iHeaderIndex;
                             iHeaderIndex = AddTagToHeader(iHeaderIndex, tagNumber,
                                 (uint)data.Length, data);
                         }
@@ -412,10 +412,13 @@ namespace LorraVex.Common.HOBO
 
                 // The start-of-data field sits 3 bytes after the recorded offset, which skips the
                 // tag header bytes written ahead of the shuttle info payload; the two bytes are
-                // big-endian.
-                shuttleInfoStartOfDataIndex += 3;
-                LoggerHeader[shuttleInfoStartOfDataIndex] = (byte)((dataStart >> 8) & 0xFF);
-                LoggerHeader[shuttleInfoStartOfDataIndex + 1] = (byte)(dataStart & 0xFF);
+                // big-endian. With no shuttle info tag written there is no field to patch.
+                if (shuttleInfoStartOfDataIndex > 0)
+                {
+                    shuttleInfoStartOfDataIndex += 3;
+                    LoggerHeader[shuttleInfoStartOfDataIndex] = (byte)((dataStart >> 8) & 0xFF);
+                    LoggerHeader[shuttleInfoStartOfDataIndex + 1] = (byte)(dataStart & 0xFF);
+                }
             }
             else if(UtilityMethods.IsUSBPhoenixLogger(_onsetDevice.Properties.ModelNumber.Value))
             {
@@ -433,9 +436,12 @@ namespace LorraVex.Common.HOBO
                 // already held by the device is written into the shuttle info field.
                 var dataStart = _onsetDevice.Properties.StartOfData.Value;
 
-                shuttleInfoStartOfDataIndex += 3;
-                LoggerHeader[shuttleInfoStartOfDataIndex] = (byte)((dataStart >> 8) & 0xFF);
-                LoggerHeader[shuttleInfoStartOfDataIndex + 1] = (byte)(dataStart & 0xFF);
+                if (shuttleInfoStartOfDataIndex > 0)
+                {
+                    shuttleInfoStartOfDataIndex += 3;
+                    LoggerHeader[shuttleInfoStartOfDataIndex] = (byte)((dataStart >> 8) & 0xFF);
+                    LoggerHeader[shuttleInfoStartOfDataIndex + 1] = (byte)(dataStart & 0xFF);
+                }
             }
             else
             {
