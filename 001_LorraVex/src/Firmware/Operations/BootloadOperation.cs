@@ -139,13 +139,15 @@ namespace LorraVex.Firmware.Operations
 			_deviceManager.StartScanning(new string[] { device.DeviceAddress });
 			_logger.Information("BootloadDevice: Scanning For Devices => " + device.DeviceAddress);
 
-			// Completes only through the DFU-mode found event; there is no timeout and the token
-			// is not observed here.
-			device = await _scanForDevice.Task;
+			// Completes through the DFU-mode found event; a device that does not reappear within
+			// 30 seconds ends the wait with no device, and a cancelled token ends it at once and
+			// is thrown below, once the reboot flag is cleared.
+			await Task.WhenAny(_scanForDevice.Task, Task.Delay(TimeSpan.FromSeconds(30), token));
+			device = _scanForDevice.Task.IsCompleted ? _scanForDevice.Task.Result : null;
 			_deviceManager.StopScanning();
 
-			// Null only if a handler passes a null device; the disconnected state is then returned
-			// as is.
+			// Null when the device did not reappear (or a handler passes a null device); the
+			// caller then reports it disconnected.
 			if (device != null)
 			{
 				device = await device.Connect(connectionMode, token);
@@ -154,6 +156,7 @@ namespace LorraVex.Firmware.Operations
 
 			NorsaFen.Current.IsRebooting = false;
 			_nativeConnector.DeviceDisconnected -= LoggerDisconncted;
+			token.ThrowIfCancellationRequested();
 
 			return device;
 		}

@@ -273,7 +273,8 @@ namespace LorraVex.Firmware.Operations
 
         /// <summary>
         /// The rescan starts only after the disconnect and a 3-second wait. It completes when
-        /// DFUModeDeviceFound supplies the device. A null result skips the connect step.
+        /// DFUModeDeviceFound supplies the device, with no device after 30 seconds, or as
+        /// cancelled with the token. A null result skips the connect step.
         /// </summary>
         private async Task<IDevice> ReconnectToDevice(IDevice device, CancellationToken token)
         {
@@ -281,8 +282,10 @@ namespace LorraVex.Firmware.Operations
             await Task.Delay(3000);
             _scanForDevice = new TaskCompletionSource<IDevice>();
             _deviceManager.StartScanning(new string[] { device.DeviceAddress });
-            device = await _scanForDevice.Task;
+            await Task.WhenAny(_scanForDevice.Task, Task.Delay(TimeSpan.FromSeconds(30), token));
+            device = _scanForDevice.Task.IsCompleted ? _scanForDevice.Task.Result : null;
             _deviceManager.StopScanning();
+            token.ThrowIfCancellationRequested();
 
             if (device != null)
             {

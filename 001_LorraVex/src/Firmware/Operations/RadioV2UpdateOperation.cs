@@ -258,7 +258,8 @@ namespace LorraVex.Firmware.Operations
 
         /// <summary>
         /// This waits for the disconnect, allows 3 s for the logger to boot, then scans only for
-        /// the original address. It completes when DFUModeDeviceFound supplies a device.
+        /// the original address. It completes when DFUModeDeviceFound supplies a device, with no
+        /// device after 30 seconds, or as cancelled with the token.
         /// </summary>
         private async Task<IDevice> ReconnectToDevice(IDevice device, CancellationToken token)
         {
@@ -272,8 +273,10 @@ namespace LorraVex.Firmware.Operations
             // _scanForDevice is created before scanning starts, so a device found straight away
             // completes the new task and not an earlier one.
             _deviceManager.StartScanning([device.DeviceAddress]);
-            device = await _scanForDevice.Task;
+            await Task.WhenAny(_scanForDevice.Task, Task.Delay(TimeSpan.FromSeconds(30), token));
+            device = _scanForDevice.Task.IsCompleted ? _scanForDevice.Task.Result : null;
             _deviceManager.StopScanning();
+            token.ThrowIfCancellationRequested();
 
             //Found new device, try to connect 
             if (device != null)

@@ -548,8 +548,8 @@ namespace LorraVex.Firmware.Operations
 
         /// <summary>
         /// This waits for the disconnect, pauses 3 seconds, then scans for the same address until a
-        /// DFU-mode device is reported through DFUModeDeviceFound. If a device is found it is
-        /// connected and returned.
+        /// DFU-mode device is reported through DFUModeDeviceFound, for at most 30 seconds or until
+        /// the token is cancelled. If a device is found it is connected and returned.
         /// </summary>
         private async Task<IDevice> ReconnectToDevice(IDevice device, CancellationToken token)
         {
@@ -557,8 +557,10 @@ namespace LorraVex.Firmware.Operations
             await Task.Delay(3000);
             _scanForDevice = new();
             _deviceManager.StartScanning(new string[] { device.DeviceAddress });
-            device = await _scanForDevice.Task;
+            await Task.WhenAny(_scanForDevice.Task, Task.Delay(TimeSpan.FromSeconds(30), token));
+            device = _scanForDevice.Task.IsCompleted ? _scanForDevice.Task.Result : null;
             _deviceManager.StopScanning();
+            token.ThrowIfCancellationRequested();
             if (device != null)
             {
                 device = await ((Device)device).Connect("", token);
