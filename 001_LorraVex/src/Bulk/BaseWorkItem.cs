@@ -92,7 +92,10 @@ namespace LorraVex.Bulk
                     // The Type objects themselves are stored here, not the collected names.
                     failurePolicyDictionary.Add("ExceptionTypes", item.ExceptionTypes);
 
-                    serializedFailurePolicies.Add(item.Policy.GetType().Name, failurePolicyDictionary);
+                    // Policies are kept by their type's name, which the queue is rebuilt from, so
+                    // only the first rule of each policy type is kept; a later one of the same
+                    // type is left out rather than dropping every policy.
+                    serializedFailurePolicies.TryAdd(item.Policy.GetType().Name, failurePolicyDictionary);
                 }
                 return serializedFailurePolicies;
             }
