@@ -140,13 +140,12 @@ namespace LorraVex.Platform.Network
                                         throw new ServerErrorException(sendResponse.StatusCode, "");
 
 									var result = await sendResponse.Content.ReadAsStringAsync();
-                                    // On success only the raw text is returned and the object is
-                                    // left null; the body is deserialized only on a non-success
-                                    // status.
+                                    // On success the body is deserialized into T; a non-success
+                                    // status returns the raw text with a null object.
                                     if (sendResponse.IsSuccessStatusCode)
-                                        return new WebServiceResponse<T>(requestURL + " Completed", result, sendResponse.StatusCode, default(T));
+                                        return new WebServiceResponse<T>(requestURL + " Completed", result, sendResponse.StatusCode, JsonConvert.DeserializeObject<T>(result));
 									else
-                                        return new WebServiceResponse<T>(requestURL + " No Completed", result, sendResponse.StatusCode, JsonConvert.DeserializeObject<T>(result));
+                                        return new WebServiceResponse<T>(requestURL + " No Completed", result, sendResponse.StatusCode, default(T));
 								}
 								// Without parameters the GET returns the raw body text only and
 								// never deserializes into T.
