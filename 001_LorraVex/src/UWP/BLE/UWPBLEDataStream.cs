@@ -100,8 +100,10 @@ namespace LorraVex.UWP.BLE
 
                     argumentTask = SendArguments(outboundCommand, argumentResultExpected, (int)outboundCommand.CommandTimeOut, token);
                 }
-                if (argumentTask != null)
-                    await argumentTask;
+                // A write that fails all its attempts is reported as not sent; a command that
+                // expects a reply keeps the connection lost status it started with.
+                if (argumentTask != null && !(await argumentTask).success && !outboundCommand.IsReponseExpected)
+                    CommandResponse.CommandStatus = STATUS_CODES.STATUS_CANNOT_SEND_COMMAND;
 
                 // The command does not process the response on a timeout. Any other status,
                 // including connection lost, is passed on.
