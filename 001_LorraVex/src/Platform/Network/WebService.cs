@@ -239,9 +239,9 @@ namespace LorraVex.Platform.Network
                                     throw new ServerErrorException(getResponse.StatusCode, "");
                                 
                                 httpContent = await getResponse.Content.ReadAsStringAsync();
-								// The status is reported as OK because every non-server-error GET
-								// reply reaches this line, including 401 or 404.
-								return new WebServiceResponse<T>(requestURL + " Completed", httpContent, HttpStatusCode.OK, default(T));
+								// Every non-server-error GET reply reaches this line, including 401
+								// or 404, and is reported with its own status.
+								return new WebServiceResponse<T>(requestURL + " Completed", httpContent, getResponse.StatusCode, default(T));
                             case "POST":
 							case "PUT":
 								HttpResponseMessage response;
@@ -315,7 +315,7 @@ namespace LorraVex.Platform.Network
                                     throw new ServerErrorException(getResponse.StatusCode, "");
 
                                 httpContent = await getResponse.Content.ReadAsStringAsync();
-                                return new WebServiceResponse<T>(requestURL + " Completed", httpContent, HttpStatusCode.OK, default(T));
+                                return new WebServiceResponse<T>(requestURL + " Completed", httpContent, getResponse.StatusCode, default(T));
                             case "POST":
                             case "PUT":
                                 HttpResponseMessage response;
@@ -388,10 +388,10 @@ namespace LorraVex.Platform.Network
                             if (IsServerError(getResponse))
                                 throw new ServerErrorException(getResponse.StatusCode, "");
 
-                            // The GET reply body is returned as raw bytes, and the status is
-                            // reported as OK for any reply that is not a server error.
+                            // The GET reply body is returned as raw bytes, with the reply's own
+                            // status for any reply that is not a server error.
                             var data = await getResponse.Content.ReadAsByteArrayAsync();
-                            return new WebServiceResponse<byte[]>($"{requestURL} Completed", "", HttpStatusCode.OK, data);
+                            return new WebServiceResponse<byte[]>($"{requestURL} Completed", "", getResponse.StatusCode, data);
                         case "POST":
                         case "PUT":
                             // The body is always sent as JSON and the contentType argument is not
