@@ -44,9 +44,13 @@ namespace Program.Tests
                 await AppStart.WaitUntil(() => Answers(utility) == 1, 20, "STATUS64 answered");
                 await SendAsync(page, utility, "DATAREAD", "0 4");
                 await AppStart.WaitUntil(() => Answers(utility) == 2, 20, "DATAREAD answered");
+                // A lockout of channel mask 1 and 5 s: the frame carries both, high byte first.
+                await SendAsync(page, utility, "SETLCKO", "1 5");
+                await AppStart.WaitUntil(() => Answers(utility) == 3, 20, "SETLCKO answered");
 
                 Assert.Contains("CommandSTATUS64", utility.Logs);
                 Assert.Contains("484F424F", utility.Logs.ToUpperInvariant());
+                Assert.Matches("CommandSETLCKO -> command<[0-9A-F]{10}00010005", utility.Logs);
                 // The utility stays shown over the logger's details, which stay connected.
                 Assert.Same(page, navigation.GetMainPage().Navigation.NavigationStack.LastOrDefault());
                 Assert.True(details.ConnectedDevice.IsConnected);
