@@ -318,6 +318,9 @@ namespace NordeTor.BL.Bulk.WorkItems
                     chunkSize = _uploadChunkSizePref / channelCount; //chunk size is maintained as per sensor records only
                 }
                 var currentIndex = 0;
+                // The token is refreshed once for the file; a chunk refused again after it fails
+                // the run.
+                var isTokenRefreshed = false;
 
                 // Each pass covers indexes currentIndex to currentIndex + chunkSize - 1 of the
                 // sensor and event sequences; the loop stops once the start index passes the last
@@ -447,8 +450,9 @@ namespace NordeTor.BL.Bulk.WorkItems
 
                         // un-authorized error
                         // retry once after refreshing token
-                        if (result.Item2 == 401)
+                        if (result.Item2 == 401 && !isTokenRefreshed)
                         {
+                            isTokenRefreshed = true;
                             // Notifying the Uploading of Currently Readout chunk. - Retrying
                             PublishStatus(ReadoutUploadStatus.RefreshingToken, availableRecords, availableRecords > newIndex ? currentIndex + chunkSize : availableRecords);
 
@@ -473,17 +477,18 @@ namespace NordeTor.BL.Bulk.WorkItems
                                 }
                                 throw new InvalidCredentialsException("Invalid credentials used for HOBO Upload");
                             }
-                            if (refreshTokenResult.Result == CloudConnectionStatus.Unknown)
+                            if (refreshTokenResult.Result == CloudConnectionStatus.LoggedIn || refreshTokenResult.Result == CloudConnectionStatus.Unknown)
                             {
-                                // An Unknown refresh result restarts the loop without advancing
-                                // currentIndex, so the same from/till window is rebuilt and posted
-                                // again.
+                                // A refreshed token (or an Unknown refresh result) restarts the loop
+                                // without advancing currentIndex, so the same from/till window is
+                                // rebuilt and posted once more.
                                 continue;
                             }
                         }
-                        // Reached for every non-401 failure and for a 401 whose refresh succeeded
-                        // with a status other than the ones handled above; ProcessResult turns the
-                        // status into one of the exceptions caught at the end of RunAsync.
+                        // Reached for every non-401 failure, for a 401 after the token was already
+                        // refreshed, and for a refresh that ended with a status not handled above;
+                        // ProcessResult turns the status into one of the exceptions caught at the
+                        // end of RunAsync.
                         ProcessResult(new Tuple<bool, int>(result.Item1, result.Item2));
                     }
 
