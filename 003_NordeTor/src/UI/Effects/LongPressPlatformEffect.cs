@@ -87,13 +87,14 @@ namespace NordeTor.UI.Effects
         }
 
         /// <summary>
-        /// A tap runs the click command only when no long press was just raised.
+        /// A tap runs the click command only when no long press was just raised; either way the
+        /// press has ended, so the next press starts its own timer.
         /// </summary>
         private void Control_Click(object sender, TappedRoutedEventArgs e)
         {
+            isHolding = false;
             if (!isLongPressed)
             {
-                isHolding = false;
                 LongPressEffect.GetClickCommand(Element)?.Execute(LongPressEffect.GetClickCommandParameter(Element));
             }
         }
