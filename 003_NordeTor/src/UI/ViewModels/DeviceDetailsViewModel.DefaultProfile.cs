@@ -64,7 +64,8 @@ public partial class DeviceDetailsViewModel : BaseFileExportViewModel
         // looked up by the passed device's model.
         IDevice device = _isfromBulkNGHLprepare ? _device : GalraLio.Session.ConnectedDevice.Device;
 
-        foreach (var logOption in profileModel.LoggingOptions)
+        // With no stored profile there is nothing to check here; the null check below returns.
+        foreach (var logOption in profileModel?.LoggingOptions ?? Enumerable.Empty<LoggingOptionsModel>())
         {
             if (logOption.LoggingOptionType == Models.Database.Enums.LoggingOptionType.Start)
             {
