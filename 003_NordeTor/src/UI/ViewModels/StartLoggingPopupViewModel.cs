@@ -241,10 +241,10 @@ public class StartLoggingPopupViewModel : ConfigViewCellViewModel
                     {
                         option.IsCheckVisible = false;
                     }
-
-                    // Save value to config here since we can't with SetDefaultValues
-                    SaveProperty();
                 }
+
+                // Save value to config here since we can't with SetDefaultValues
+                SaveProperty();
             }
 
             // With no checked option this becomes null.
