@@ -1,8 +1,12 @@
+using LightInject;
 using LorraVex.Commands;
 using LorraVex.Common;
 using NordeTor.UI.Controls.Components;
+using NordeTor.UI.Popups;
 using NordeTor.UI.Resources;
+using NordeTor.UI.Utilities;
 using NordeTor.UI.ViewCells.Config;
+using NordeTor.UI.ViewModels.ConfigViewModels;
 using NordeTor.UI.ViewModels.ConfigViewModels.SensorConfiguration;
 using Xunit;
 using static Program.Tests.ConfigurationPageTests;
@@ -74,6 +78,41 @@ namespace Program.Tests
                 await Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "ClearLoggerAlarms" && m.IsEnabled)));
                 await AnswerOneOfAsync(AppResources.MessageAlarmsCleared);
                 await AppStart.WaitUntil(() => !details.IsAlarmed && !details.SensorListData.Any(s => s.IsAlarmed), 30, "Alarm cleared");
+            }
+            finally
+            {
+                await details.CloseConnection();
+            }
+        }
+
+        [Fact]
+        public async Task ReferenceWaterLevelCalibratedTwiceLeavesNoClosedPopupListening()
+        {
+            var main = await AppStart.MainPageAsync();
+            // A water-level logger, launched through the configuration page's Start as it is.
+            var device = await AppStart.MockDeviceAsync(d => d.Properties.ModelNumber.Value == Definitions.MX2001_01);
+            var serial = device.Properties.SerialNumber.Value;
+            var sections = await SectionsAsync(await OpenConfigurationAsync(main, serial));
+            await Ui(() => ((IButtonController)Descendants((Element)sections.Header).OfType<Button>().Single()).SendClicked());
+            await AnswerOneOfAsync(AppResources.MessageLoggerConfiguredSuccessfully, AppResources.MessageNoInternet);
+            var details = await OpenDetailsAsync(serial, "CalibrateLogger");
+            try
+            {
+                // Calibrated twice: the water parameters saved as shown, and the success answered.
+                for (int run = 0; run < 2; run++)
+                {
+                    await AppStart.WaitUntil(() => details.Menus.Any(m => m.CommandParam == "CalibrateLogger" && m.IsEnabled), 30, "Calibrate offered");
+                    await Ui(() => details.ItemTappedCommand.Execute(details.Menus.First(m => m.CommandParam == "CalibrateLogger")));
+                    WaterParametersPopup popup = null;
+                    await AppStart.WaitUntil(() => (popup = Bootstrapper.Container.GetInstance<NordeTor.UI.Services.NavigationService.INavigationService>().GetMainPage()
+                        .Navigation.ModalStack.OfType<WaterParametersPopup>().LastOrDefault()) != null, 30, "Water parameters shown");
+                    await Ui(() => ((WaterParameterPopupViewModel)popup.BindingContext).SaveCommand.Execute(null));
+                    await AnswerOneOfAsync(AppResources.MessageSuccessCalibrationCompleted);
+                }
+
+                // Both popups are closed and neither still listens for calibration news, so none
+                // answers a later calibration.
+                Assert.False(Messenger.Current.Exists<LorraVex.Devices.Calibration.WaterDepth.WaterLevelCalibrationOperationMessage>());
             }
             finally
             {

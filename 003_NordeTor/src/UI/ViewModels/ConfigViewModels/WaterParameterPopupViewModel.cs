@@ -541,15 +541,18 @@ namespace NordeTor.UI.ViewModels.ConfigViewModels
 
         async void CalibrationStatusHandler(WaterLevelCalibrationOperationMessage obj)
         {
-            // A failure status ends the handler with only an error message.
+            // A failure status ends the handler with only an error message. Either end of the
+            // calibration releases the handler, which the next save subscribes again.
             if (obj.Status != STATUS_CODES.STATUS_OK)
             {
+                LorraVex.NorsaFen.Current.Unsubscribe<WaterLevelCalibrationOperationMessage>(CalibrationStatusHandler);
                 await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorCalibratingRefWaterLevel, "", AppResources.ButtonOK);
 
                 return;
             }
             else if (obj.CalibrationStatus == WaterLevelCalibrationStatus.COMPLETED)
             {
+                LorraVex.NorsaFen.Current.Unsubscribe<WaterLevelCalibrationOperationMessage>(CalibrationStatusHandler);
                 await DialogService.Hide();
 
                 // Notify to the UI same as save ref. parameters.
