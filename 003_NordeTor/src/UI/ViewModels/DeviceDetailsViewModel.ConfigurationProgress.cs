@@ -151,13 +151,12 @@ namespace NordeTor.UI.ViewModels{
                 if (DeviceInfo.IsGateway == true)
                 {
                     // This block handles a gateway that is not connected. When none of the
-                    // combinations below match, no message is shown, yet the idle observer still
-                    // restarts.
+                    // combinations below match, the plain gateway failure is shown.
                     if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.NETWORK_CONNECTED) == 0)
                     {
                         // Each Ethernet case needs both the Ethernet-configured bit and a second
                         // bit, so a lone Wi-Fi failure bit without Ethernet configured falls
-                        // through to the command-error checks.
+                        // through to the command-error checks and then to the plain failure.
                         if ((msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.ETHERNET_CONNECTED) != 0
                             && (msg.GatewayNetworkStatus & ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.WIFI_INVALID_PASSWORD) != 0)
                         {
@@ -192,6 +191,10 @@ namespace NordeTor.UI.ViewModels{
                         else if (msg.GatewayNetworkStatus.HasFlag(ConfigurationProgressStatus.GATEWAY_NETWORK_CONFIGURATION_STATUS.CONFIGURATION_FAILED))
                         {
 
+                            await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorGatewayConfigurationFailed, "", AppResources.ButtonOK, ResetConfigurationProcessFlag());
+                        }
+                        else
+                        {
                             await DialogService.ShowMessage(AppResources.TitleError, AppResources.ErrorGatewayConfigurationFailed, "", AppResources.ButtonOK, ResetConfigurationProcessFlag());
                         }
                     }
