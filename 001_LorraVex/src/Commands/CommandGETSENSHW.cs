@@ -36,14 +36,13 @@ namespace LorraVex.Commands
             if (((CommandResponse)commandResponse).CommandStatus == STATUS_CODES.STATUS_OK)
             {
                 _logger.Verbose($"{nameof(CommandGETSENSHW)}.{nameof(ProcessCommandResults)}: Data " + UtilityMethods.ByteArrayToHexString(((commandResponse) as CommandResponse).ResponseData));
-                // Always exactly four slots, from response offsets 0 to 3; unlike the other
-                // commands here, these are offsets into the raw reply, not from the message data
-                // index.
+                // Always exactly four slots, one byte each from the message data index on, as the
+                // other commands here read their replies.
                 ConnectedSIDs = new int[4];
-                ConnectedSIDs[0] = UtilityMethods.ConvertBytesToUInt8(((commandResponse) as CommandResponse).ResponseData, 0);
-                ConnectedSIDs[1] = UtilityMethods.ConvertBytesToUInt8(((commandResponse) as CommandResponse).ResponseData, 1);
-                ConnectedSIDs[2] = UtilityMethods.ConvertBytesToUInt8(((commandResponse) as CommandResponse).ResponseData, 2);
-                ConnectedSIDs[3] = UtilityMethods.ConvertBytesToUInt8(((commandResponse) as CommandResponse).ResponseData, 3);
+                ConnectedSIDs[0] = UtilityMethods.ConvertBytesToUInt8(((commandResponse) as CommandResponse).ResponseData, METADATA.COMM_BYTE_INDEX_MESSAGE_DATA);
+                ConnectedSIDs[1] = UtilityMethods.ConvertBytesToUInt8(((commandResponse) as CommandResponse).ResponseData, METADATA.COMM_BYTE_INDEX_MESSAGE_DATA + 1);
+                ConnectedSIDs[2] = UtilityMethods.ConvertBytesToUInt8(((commandResponse) as CommandResponse).ResponseData, METADATA.COMM_BYTE_INDEX_MESSAGE_DATA + 2);
+                ConnectedSIDs[3] = UtilityMethods.ConvertBytesToUInt8(((commandResponse) as CommandResponse).ResponseData, METADATA.COMM_BYTE_INDEX_MESSAGE_DATA + 3);
                 return true;
             }
             return false;
