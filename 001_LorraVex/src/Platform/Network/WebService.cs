@@ -140,13 +140,12 @@ namespace LorraVex.Platform.Network
                                         throw new ServerErrorException(sendResponse.StatusCode, "");
 
 									var result = await sendResponse.Content.ReadAsStringAsync();
-                                    // On success only the raw text is returned and the object is
-                                    // left null; the body is deserialized only on a non-success
-                                    // status.
+                                    // On success the body is deserialized into T; a non-success
+                                    // status returns the raw text with a null object.
                                     if (sendResponse.IsSuccessStatusCode)
-                                        return new WebServiceResponse<T>(requestURL + " Completed", result, sendResponse.StatusCode, default(T));
+                                        return new WebServiceResponse<T>(requestURL + " Completed", result, sendResponse.StatusCode, JsonConvert.DeserializeObject<T>(result));
 									else
-                                        return new WebServiceResponse<T>(requestURL + " No Completed", result, sendResponse.StatusCode, JsonConvert.DeserializeObject<T>(result));
+                                        return new WebServiceResponse<T>(requestURL + " No Completed", result, sendResponse.StatusCode, default(T));
 								}
 								// Without parameters the GET returns the raw body text only and
 								// never deserializes into T.
@@ -240,9 +239,9 @@ namespace LorraVex.Platform.Network
                                     throw new ServerErrorException(getResponse.StatusCode, "");
                                 
                                 httpContent = await getResponse.Content.ReadAsStringAsync();
-								// The status is reported as OK because every non-server-error GET
-								// reply reaches this line, including 401 or 404.
-								return new WebServiceResponse<T>(requestURL + " Completed", httpContent, HttpStatusCode.OK, default(T));
+								// Every non-server-error GET reply reaches this line, including 401
+								// or 404, and is reported with its own status.
+								return new WebServiceResponse<T>(requestURL + " Completed", httpContent, getResponse.StatusCode, default(T));
                             case "POST":
 							case "PUT":
 								HttpResponseMessage response;
@@ -316,7 +315,7 @@ namespace LorraVex.Platform.Network
                                     throw new ServerErrorException(getResponse.StatusCode, "");
 
                                 httpContent = await getResponse.Content.ReadAsStringAsync();
-                                return new WebServiceResponse<T>(requestURL + " Completed", httpContent, HttpStatusCode.OK, default(T));
+                                return new WebServiceResponse<T>(requestURL + " Completed", httpContent, getResponse.StatusCode, default(T));
                             case "POST":
                             case "PUT":
                                 HttpResponseMessage response;
@@ -389,10 +388,10 @@ namespace LorraVex.Platform.Network
                             if (IsServerError(getResponse))
                                 throw new ServerErrorException(getResponse.StatusCode, "");
 
-                            // The GET reply body is returned as raw bytes, and the status is
-                            // reported as OK for any reply that is not a server error.
+                            // The GET reply body is returned as raw bytes, with the reply's own
+                            // status for any reply that is not a server error.
                             var data = await getResponse.Content.ReadAsByteArrayAsync();
-                            return new WebServiceResponse<byte[]>($"{requestURL} Completed", "", HttpStatusCode.OK, data);
+                            return new WebServiceResponse<byte[]>($"{requestURL} Completed", "", getResponse.StatusCode, data);
                         case "POST":
                         case "PUT":
                             // The body is always sent as JSON and the contentType argument is not
