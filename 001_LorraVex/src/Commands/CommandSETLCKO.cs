@@ -14,14 +14,12 @@ namespace LorraVex.Commands
 
             CommandBytes[3] = CommandByte;
             CommandBytes[4] = SubCommandByte;
-            ushort mask = channelMask;
-            CommandBytes[5] = (byte)((mask >> 8) & 0xFF);
-            CommandBytes[6] = (byte)(mask & 0xFF);
+            CommandBytes[5] = (byte)((channelMask >> 8) & 0xFF);
+            CommandBytes[6] = (byte)(channelMask & 0xFF);
 
-            ushort lockoutValue = lockoutTime;
             // Both values are written high byte first.
-            CommandBytes[7] = (byte)((lockoutValue >> 8) & 0xFF);
-            CommandBytes[8] = (byte)(lockoutValue & 0xFF);
+            CommandBytes[7] = (byte)((lockoutTime >> 8) & 0xFF);
+            CommandBytes[8] = (byte)(lockoutTime & 0xFF);
         }
 
         public static string ParameterInfo()
