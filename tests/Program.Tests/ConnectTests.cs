@@ -50,5 +50,26 @@ namespace Program.Tests
                 await device.Disconnect();
             }
         }
+
+        [Fact]
+        public async Task ConnectCancelledAsTheLinkOpensClosesTheLink()
+        {
+            var device = await AppStart.MockDeviceAsync();
+            string serial = device.Properties.SerialNumber.Value;
+
+            // Cancelled (as the connecting dialog's tap does) as soon as the link to the logger is
+            // open, before the transport hands it over.
+            using var cancel = new CancellationTokenSource();
+            var connecting = device.Connect("", cancel.Token);
+            var end = DateTime.UtcNow.AddSeconds(30);
+            while (MockBle.MockLoggerStore.Current.Find(serial)?.IsConnected != true && DateTime.UtcNow < end)
+            {
+                await Task.Delay(5);
+            }
+            cancel.Cancel();
+
+            Assert.Null(await connecting);
+            Assert.False(MockBle.MockLoggerStore.Current.Find(serial).IsConnected);
+        }
     }
 }

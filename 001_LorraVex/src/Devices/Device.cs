@@ -1158,10 +1158,11 @@ namespace LorraVex.Devices
                 {
                     datastream = await NorsaFen.Current.DeviceManager.Connect(this, DeviceConnectionMode.Onset, token);
                     
-                    // Returns null when cancelled after the transport opened; the stream stays
-                    // assigned.
+                    // A failed or cancelled connection closes the transport and resumes
+                    // housekeeping before returning null, as the other failure paths do.
                     if (datastream == null || token.IsCancellationRequested == true)
                     {
+                        await Disconnect(STATUS_CODES.STATUS_DEVICE_CONNECTION_FAILED, "Device.Connect: Connection failed or cancelled");
                         return null;
                     }
 
