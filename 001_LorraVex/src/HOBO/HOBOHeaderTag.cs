@@ -2055,10 +2055,10 @@ namespace LorraVex.HOBO
                 if (match.Groups[1].Value == "-")
                     offset = -offset;
 
-                // Find all system time zones with this offset
-                var now = DateTimeOffset.UtcNow;
+                // Find all system time zones with this standard offset, so the match does not
+                // change with daylight saving time
                 var candidates = TimeZoneInfo.GetSystemTimeZones()
-                    .Where(tz => tz.GetUtcOffset(now) == offset)
+                    .Where(tz => tz.BaseUtcOffset == offset)
                     .ToList();
 
                 // Prefer the Eastern zones
