@@ -1,3 +1,4 @@
+using CloudServer;
 using LightInject;
 using LorraVex.Devices.Configuration;
 using Microsoft.Maui.Controls;
@@ -208,6 +209,32 @@ namespace Program.Tests
                 Preferences.CurrentEnvironment = environment;
                 await AppStart.ShowTabAsync(0);
             }
+        }
+
+        [Fact]
+        public async Task ResetMyDevicesClearsTheLoggerPasswordsAndKeepsTheSignIn()
+        {
+            await using var cloud = await CloudStandIn.StartAsync();
+            var settings = await CloudStandIn.SettingsAsync();
+            await CloudStandIn.LoginFromSettingsAsync(settings, CloudAccount.Password);
+            await AppStart.WaitUntil(() => settings.LoginService.HasLoggedIn, 20, "Signed in");
+
+            // A logger opened once is one of my devices; a password is stored for it.
+            string serial = (await AppStart.MockDeviceAsync()).Properties.SerialNumber.Value;
+            await (await FirmwareUpdateTests.OpenDetailsAsync(serial)).CloseConnection();
+            SecureStorageUtility.LoggerPassword[serial] = "1234";
+
+            // Reset my devices, as its label's tap does.
+            var page = await SettingsPageAsync();
+            var reset = Find<Label>(page, "resetMyDevices");
+            await AppStart.WaitUntil(() => reset.IsEnabled, 10, "Reset my devices enabled");
+            await MauiHost.HostPlatform.Dispatcher.DispatchAsync(() => settings.ResetMyDevicesTapped(reset));
+            await AppStart.ShowTabAsync(0);
+
+            Assert.False(settings.MyDevicesAvailable);
+            Assert.Equal(string.Empty, SecureStorageUtility.LoggerPassword[serial]);
+            Assert.Equal(CloudAccount.UserName, SecureStorageUtility.Username);
+            Assert.Equal(CloudAccount.Password, SecureStorageUtility.Password);
         }
 
         /// <summary>

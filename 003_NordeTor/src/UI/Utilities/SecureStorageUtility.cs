@@ -184,9 +184,18 @@ public static class SecureStorageUtility
     {
         public void RemoveAll()
         {
-            // This calls RemoveAll on the same store that holds the sign-in keys above, not on a
-            // logger-only area.
+            // The store has no logger-only area and lists no keys, so the sign-in keys above (for
+            // every environment) are read before RemoveAll and written back after it.
+            var signInKeys = Enum.GetNames(typeof(LorraVex.Cloud.CloudEnvironment))
+                .SelectMany(environment => new[] { "_access_token", "_firstName", "_lastName", "_org", "_uuid", "_org_uuid" }
+                    .Select(key => environment.ToLower() + key))
+                .Concat(new[] { "Username", "Password" });
+            var signIn = signInKeys.Select(key => (key, value: secureStorage.GetAsync(key).Result)).Where(x => x.value != null).ToList();
             secureStorage.RemoveAll();
+            foreach (var (key, value) in signIn)
+            {
+                secureStorage.SetAsync(key, value).GetAwaiter().GetResult();
+            }
         }
 
         public string this[string DeviceSN]
