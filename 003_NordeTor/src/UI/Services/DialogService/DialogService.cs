@@ -10,6 +10,7 @@ using Mopups.Pages;
 using Mopups.Services;
 using System;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Maui.ApplicationModel;
 
@@ -19,10 +20,10 @@ public class DialogService : IDialogService
 {
     private readonly INavigationService _navigationService;
     /// <summary>
-    /// A plain flag, not a lock: it guards only against re-entry on the main thread, where the
-    /// popup pushes below are dispatched.
+    /// Lets one popup push run at a time on the main thread, where the popup pushes below are
+    /// dispatched; a push requested meanwhile waits for it.
     /// </summary>
-    private bool _isPushPopupIsInProgress;
+    private readonly SemaphoreSlim _pushPopupSemaphore = new SemaphoreSlim(1, 1);
 
 
     public DialogService(INavigationService navigationService)
@@ -32,11 +33,8 @@ public class DialogService : IDialogService
 
     private async Task PushPopup(Page newPage)
     {
-        // While a push is running, further requests are dropped silently. The caller still
-        // receives the dropped page's Id as if it had been shown.
-        if (_isPushPopupIsInProgress) { return; }
-
-        _isPushPopupIsInProgress = true;
+        // While a push is running, further requests wait for it and are then pushed in turn.
+        await _pushPopupSemaphore.WaitAsync();
 
         try
         { 
@@ -59,8 +57,8 @@ public class DialogService : IDialogService
         }
         finally
         {
-            // Cleared in finally so one failed push does not block all later popups.
-            _isPushPopupIsInProgress = false;
+            // Released in finally so one failed push does not block all later popups.
+            _pushPopupSemaphore.Release();
         }
     }
 
