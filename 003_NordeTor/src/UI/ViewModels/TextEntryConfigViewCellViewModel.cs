@@ -203,10 +203,10 @@ public class TextEntryConfigViewCellViewModel : ConfigViewCellViewModel
         if (keyChanged == ".Sensor.Enabled" && _propertyName == "FieldCapacity")
         {
             var channels = GalraLio.Session.ConnectedDevice.Device.Properties.Channels;
-            // First throws if no channel has a soil moisture sensor. Field capacity stays disabled
+            // With no soil moisture channel nothing is depended on. Field capacity stays disabled
             // while any channel that this sensor depends on is not logging.
-            var soilTemp = channels.First(x => x.Value.SensorSpec.SensorType == SensorType.VolumetricWaterContent);
-            var dependantOns = soilTemp?.Value.DependentOn.ToList();
+            var soilTemp = channels.FirstOrDefault(x => x.Value.SensorSpec.SensorType == SensorType.VolumetricWaterContent);
+            var dependantOns = soilTemp?.Value.DependentOn.ToList() ?? new List<int>();
             var disabled = channels.Where(z => dependantOns.Contains(z.Value.Ordinal)).Any(x => !x.Value.IsLoggingEnabled);
 
             IsEnabled = !disabled && GalraLio.Session.ConnectedDevice.Device.Properties.IsPercentFieldCapacityEnabled.Value;
