@@ -57,9 +57,9 @@ namespace HOBOconnect.Host.Services
             return true;
         }
 
-        public bool IsLocationServiceEnabled()
+        public Task<bool> IsLocationServiceEnabled()
         {
-            return true;
+            return Task.FromResult(true);
         }
 
         public void OpenLocationSettings()
@@ -89,7 +89,7 @@ namespace HOBOconnect.Host.Services
 
         public bool IsDeviceLocationServiceEnabled()
         {
-            return IsLocationServiceEnabled();
+            return true;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace NordeTor.UI.Interfaces
         /// This checks for the location service being enabled on a phone setting - do not confuse with App Setting Configuration 
         /// </summary>
         /// <returns></returns>
-        bool IsLocationServiceEnabled();
+        Task<bool> IsLocationServiceEnabled();
         void OpenLocationSettings();
         Task OpenPermissionsSettings();
         bool IsBluetoothEnabled();

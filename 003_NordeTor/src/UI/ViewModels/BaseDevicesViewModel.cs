@@ -694,7 +694,7 @@ namespace NordeTor.UI.ViewModels
             IsPermissionGiven = locationPermissionStatus == AppPermissionStatus.Granted;
             if (IsPermissionGiven)
             {
-                var isLocationServiceEnabled = _platformService.IsLocationServiceEnabled();
+                var isLocationServiceEnabled = await _platformService.IsLocationServiceEnabled();
                 IsLocationDisbled = !isLocationServiceEnabled;
                 if (IsLocationDisbled)
                 {

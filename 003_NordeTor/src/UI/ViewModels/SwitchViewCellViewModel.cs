@@ -239,7 +239,7 @@ public class SwitchViewCellViewModel : ConfigViewCellViewModel
         // Check if both device location is on & location permission are enabled or not.
         if (DeviceInfo.Platform == DevicePlatform.Android || DeviceInfo.Platform == DevicePlatform.WinUI)
         {
-            isDeviceLocationOn = _platformService!.IsLocationServiceEnabled();
+            isDeviceLocationOn = await _platformService!.IsLocationServiceEnabled();
         }
         else if (DeviceInfo.Platform == DevicePlatform.iOS)
         {

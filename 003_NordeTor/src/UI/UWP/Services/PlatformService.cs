@@ -105,11 +105,11 @@ namespace NordeTor.UI.UWP.Services
             return radioTask.Result;
         }
 
-        public bool IsLocationServiceEnabled()
+        public async Task<bool> IsLocationServiceEnabled()
         {
-            // Blocks on the access request, which may prompt the user; any status except Allowed
-            // gives false.
-            return Geolocator.RequestAccessAsync().AsTask().Result == GeolocationAccessStatus.Allowed;
+            // Awaits the access request, which may prompt the user on the UI thread; any status
+            // except Allowed gives false.
+            return await Geolocator.RequestAccessAsync() == GeolocationAccessStatus.Allowed;
         }
 
         public void OpenLocationSettings()
