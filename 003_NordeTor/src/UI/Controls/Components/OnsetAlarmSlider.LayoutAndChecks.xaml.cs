@@ -363,9 +363,8 @@ public partial class OnsetAlarmSlider : ContentView, INotifyPropertyChanged
             AlarmLowEntry.Unfocus();
             PerformChecks();
         }
-        // The slider's low handle is enabled only while both checkboxes are checked, so unchecking
-        // either side disables both handles.
-        rangeslider.IsLowEnabled = lowcheckbox.IsChecked && highcheckbox.IsChecked;
+        // The slider's low handle is enabled while the low checkbox is checked.
+        rangeslider.IsLowEnabled = lowcheckbox.IsChecked;
         LowEntryEnabled();
         UpdatesDescription();
     }
@@ -381,9 +380,8 @@ public partial class OnsetAlarmSlider : ContentView, INotifyPropertyChanged
             PerformChecks();
         }
 
-        // Same rule as the low side: both checkboxes must be checked for the slider handle to be
-        // enabled.
-        rangeslider.IsHighEnabled = lowcheckbox.IsChecked && highcheckbox.IsChecked;
+        // Same rule as the low side: the high checkbox enables the slider's high handle.
+        rangeslider.IsHighEnabled = highcheckbox.IsChecked;
         HighEntryEnabled();
         UpdatesDescription();
     }
