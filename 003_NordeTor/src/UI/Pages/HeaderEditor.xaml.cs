@@ -35,8 +35,8 @@ public partial class HeaderEditor : ContentPage
     /// <summary>
     /// Offset of the data that follows the header, read from TAG_START_OF_DATA when a file is
     /// parsed. If the file has no such tag, the value from the previous file stays, or 0 before any
-    /// file is parsed. Saving uses it both as the length of the header area and as the point where
-    /// data copying starts.
+    /// file is parsed. Saving copies the data from this point, and keeps it as the length of the
+    /// header area only when the tag reads 4096 or is missing.
     /// </summary>
     uint StartOfData;
 
@@ -542,9 +542,9 @@ public partial class HeaderEditor : ContentPage
     }
 
     /// <summary>
-    /// Writes a copy of the file made of the current tags, then 0xFF padding up to StartOfData,
-    /// then the original bytes from StartOfData onward. It is offered as HOBOFileMod.hobo, and any
-    /// exception is swallowed.
+    /// Writes a copy of the file made of the current tags, then 0xFF padding up to the start of
+    /// data that the saved TAG_START_OF_DATA gives, then the original bytes from StartOfData
+    /// onward. It is offered as HOBOFileMod.hobo, and any exception is swallowed.
     /// </summary>
     private async void OnSaveButtonClicked(object sender, EventArgs e)
     {
@@ -590,6 +590,7 @@ public partial class HeaderEditor : ContentPage
             }
 
             //Start of Data Adjust - Always do this last!  Ensure it is modulo 4
+            uint newStartOfData = StartOfData;
             HOBOHeaderTag startOfData = HOBOHeaderTag.FindTagInList("TAG_START_OF_DATA", updatedHeaderList, 1);
             if (startOfData != null && startOfData.GetDataString() != "4096")
             {
@@ -600,17 +601,19 @@ public partial class HeaderEditor : ContentPage
                                 startOfData.GetTagLengthString(),
                                 Convert.ToString(totOffset));
                 newTag.UpdateFullTagByteArray();
+                updatedHeaderList[updatedHeaderList.IndexOf(startOfData)] = newTag;
+                newStartOfData = totOffset;
             }
 
 
 
             // diff is the number of padding bytes between the end of the header and the data. For
-            // example, a 1000-byte header with StartOfData 1024 gives 24.
-            var diff = StartOfData - pendingChanges;
+            // example, a 1000-byte header with a new start of data of 1004 gives 4.
+            var diff = newStartOfData - pendingChanges;
 
-            // The buffer length is pendingChanges + (StartOfData − pendingChanges) + (data.Length
-            // − StartOfData), which equals data.Length. In the example above that is 1000 + 24 +
-            // (data.Length − 1024).
+            // The buffer length is pendingChanges + (newStartOfData − pendingChanges) + (data.Length
+            // − StartOfData), the new header area followed by the original data. In the example
+            // above, with an original StartOfData of 1024, that is 1000 + 4 + (data.Length − 1024).
             byte[] fbytes = new byte[pendingChanges + diff + (data.Length-StartOfData)];
 
             int iterator = 0;
@@ -621,17 +624,17 @@ public partial class HeaderEditor : ContentPage
                 iterator = iterator + tagBody.Length;
             }
 
-            // The padding is filled with 0xFF so the data begins exactly at StartOfData.
+            // The padding is filled with 0xFF so the data begins exactly at the new start of data.
             while(diff-->0)
             {
                 fbytes[iterator++] = 0xFF;
             }
 
-            // checked throws if StartOfData does not fit in an int, and the catch then ends the
-            // save.
-            int start = checked((int)StartOfData);
-            // The data keeps the same offset as in the source file, so only the header area of the
-            // copy differs.
+            // checked throws if the new start of data does not fit in an int, and the catch then
+            // ends the save.
+            int start = checked((int)newStartOfData);
+            // The data is read from its offset in the source file and written at the new start of
+            // data.
             Array.Copy(data, (int.Parse(StartOfData.ToString())), fbytes, start, int.Parse((data.Length - StartOfData).ToString()));
 
 
