@@ -488,6 +488,20 @@ namespace LorraVex.HOBO
             {
                 m_boolValidTag = false;
             }
+            // The number, data length and data bytes are taken from the bytes just built, as the
+            // byte constructor takes them from a file, so the tag can be rebuilt and shown. The end
+            // tag already has its number and length from IsKnownTag.
+            if (m_byaFullTag != null)
+            {
+                m_uiFullLength = (uint)m_byaFullTag.Length;
+                if (m_uiTagNumber != TAG_END)
+                {
+                    m_uiTagNumber = holderN;
+                    m_uiTagDataLength = m_uiFullLength - TAG_BYTE_COUNT - GetReducedByteFormatLength(m_byaFullTag[TAG_BYTE_COUNT]);
+                }
+                m_byaTagDataBytes = new byte[m_uiTagDataLength];
+                Array.Copy(m_byaFullTag, (int)(m_uiFullLength - m_uiTagDataLength), m_byaTagDataBytes, 0, (int)m_uiTagDataLength);
+            }
             // Building from text does not count as an edit, so HasTagBeenModified stays false.
             m_bTagIsModified = false;
         }
