@@ -359,7 +359,8 @@ public partial class HeaderEditor : ContentPage
     {
         try
         {
-            uint pendingChanges = 0;
+            // The count starts at the file's 4 leading bytes, which come before the tags.
+            uint pendingChanges = 4;
             List<HOBOHeaderTag> updatedHeaderList = new List<HOBOHeaderTag>();
             foreach (HOBOHeaderTag tag in tagList)
             {
@@ -375,8 +376,8 @@ public partial class HeaderEditor : ContentPage
                                 tag.GetTagLengthString(),
                                 tag.GetTagDataString());
                     updatedHeaderList.Add(newTag);
-                    // pendingChanges is the total byte length of all tags, that is, the size of
-                    // the header.
+                    // pendingChanges is the 4 leading bytes plus the total byte length of all
+                    // tags, that is, the size of the header.
                     pendingChanges += (uint) newTag.GetFullTagByteArray().Length;
                 }
                 else
@@ -542,15 +543,16 @@ public partial class HeaderEditor : ContentPage
     }
 
     /// <summary>
-    /// Writes a copy of the file made of the current tags, then 0xFF padding up to the start of
-    /// data that the saved TAG_START_OF_DATA gives, then the original bytes from StartOfData
-    /// onward. It is offered as HOBOFileMod.hobo, and any exception is swallowed.
+    /// Writes a copy of the file made of its 4 leading bytes and the current tags, then 0xFF
+    /// padding up to the start of data that the saved TAG_START_OF_DATA gives, then the original
+    /// bytes from StartOfData onward. It is offered as HOBOFileMod.hobo, and any exception is swallowed.
     /// </summary>
     private async void OnSaveButtonClicked(object sender, EventArgs e)
     {
         try
         {
-            uint pendingChanges = 0;
+            // The count starts at 4 for the file's leading bytes, as in RefreshTagList.
+            uint pendingChanges = 4;
             List<HOBOHeaderTag> updatedHeaderList = new List<HOBOHeaderTag>();
             foreach (HOBOHeaderTag tag in tagList)
             {
@@ -616,7 +618,9 @@ public partial class HeaderEditor : ContentPage
             // above, with an original StartOfData of 1024, that is 1000 + 4 + (data.Length − 1024).
             byte[] fbytes = new byte[pendingChanges + diff + (data.Length-StartOfData)];
 
-            int iterator = 0;
+            // The file's 4 leading bytes are kept, and the tags follow them, where parsing starts.
+            Array.Copy(data, 0, fbytes, 0, 4);
+            int iterator = 4;
             foreach(var tag in updatedHeaderList)
             {
                 var tagBody = tag.GetFullTagByteArray();
