@@ -89,7 +89,7 @@ namespace HOBOconnect.Host.Services
 
         public bool IsDeviceLocationServiceEnabled()
         {
-            return true;
+            return IsLocationServiceEnabled().Result;
         }
     }
 }
